@@ -1,0 +1,9 @@
+namespace App.Defaults
+{
+    public class DefaultProcessHandler : ProcessHandlerBase
+    {
+        public DefaultProcessHandler() : base()
+        {
+        }
+    }
+}

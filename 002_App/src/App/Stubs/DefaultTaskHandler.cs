@@ -1,0 +1,6 @@
+namespace App.Stubs
+{
+    public class DefaultTaskHandler : TaskHandlerBase
+    {
+    }
+}

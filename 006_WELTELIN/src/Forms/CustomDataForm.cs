@@ -1,0 +1,9 @@
+namespace Forms
+{
+    public class CustomDataForm : RaldaVia.Client.RaldaViaDataForm
+    {
+        public CustomDataForm()
+        {
+        }
+    }
+}

@@ -1,0 +1,365 @@
+using System;
+using System.Data;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using RaldaVia.Common;
+using RaldaVia.Expressions;
+using IXRARIX.Entities;
+using IXRARIX.Server;
+using IXRARIX.Communication;
+using System.Xml;
+using GEst;
+using System.Web.Script.Serialization;
+using RaldaVia.Entities;
+using IXRARIX.Common.Plugins;
+using StoredProcedures;
+
+namespace App.Unloading
+{
+  #region Реализация обработчиков процессов
+  class UnloadFilesProcessHandler : ProcessCore.ProcessHandlerBase
+  {
+    internal static readonly HandlerRegistry.HandlerKey UnloadHandlerKey = new HandlerRegistry.HandlerKey("IXRARIX", "UnloadFilesProcessHandler");
+
+    public override List<ProcessModel.ProcessDescriptor> GetProcessDefinitions()
+    {
+      return new List<ProcessModel.ProcessDescriptor>()
+      {
+        new ProcessModel.ProcessDescriptor("UnloadActsFormProcess", null),
+        new ProcessModel.ProcessDescriptor("UnloadActsReportPeriodProcess", null),
+        new ProcessModel.ProcessDescriptor("UnloadSMOActsRBProcess", null),
+        new ProcessModel.ProcessDescriptor("UnloadSSTUCRCProcess", null)
+      };
+    }
+    public override void ExecuteProcess(Process p, RaldaVia.Common.ProcessOutput po)
+    {
+
+      if (Tools.AreEqual(GetIDNameProcess(p), "UnloadActsFormProcess"))
+      {
+        SetActRunningMessage(p, 0, "Выгрузка актов...");
+        Guid medActID = (Guid)GetVariable(p, "MedActID");
+        bool isMEE = (bool)GetVariable(p, "IsMEE");
+        bool isEKMP = (bool)GetVariable(p, "IsEKMP");
+        Hashtable hashActs = new Hashtable();
+        // With neither flag set the act is exported under the MEK key; with both set the same act
+        // is fetched twice and stored under both MEE and EKMP.
+        if (!isMEE && !isEKMP)
+          Utils.AddValue(hashActs, "MEK", GetActsXml(medActID));
+        if (isMEE)
+          Utils.AddValue(hashActs, "MEE", GetActsXml(medActID));
+        if (isEKMP)
+          Utils.AddValue(hashActs, "EKMP", GetActsXml(medActID));
+
+
+        SetProcessResult( po, p, hashActs);
+      }
+      
+      if (Tools.AreEqual(GetIDNameProcess(p), "UnloadActsReportPeriodProcess"))
+      {
+        SetActRunningMessage(p, 0, "Выгрузка экспертизы...");
+        int year = (int)GetVariable(p, "Year");
+        int month = (int)GetVariable(p, "Month");
+        Hashtable hashActs = new Hashtable();
+        List<DictionaryEntry> dicFiles = new List<DictionaryEntry>();
+        // The list is registered under ACTS before it is filled, so rows added in the loop below
+        // end up in the result; no rows leaves an empty list.
+        Utils.AddValue(hashActs, "ACTS", dicFiles);
+        using (IDbCommand command = Connection.GetCommand(ConnectionManager.CommandType))
+        {
+          using (IDbConnection conn = ConnectionManager.GetConnection(ResourceProvider.ConnectionStr))
+          {
+            conn.Open();
+            command.Connection = conn;
+            command.CommandType = CommandType.StoredProcedure;
+            command.CommandTimeout = DefaultCommandTimeout;
+            command.CommandText = ServerTools.GetFullTableName(SpReplaceDictionary.SchemaDBO, "sp_GetActsReportPeriodXml");
+            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("year", year));
+            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("month", month));
+            using (IDataReader dr = command.ExecuteReader())
+            {
+              while (dr.Read())
+              {
+                string actnumber = (string)dr.GetValue(0);
+                string actXml = (string)dr.GetValue(1);
+                XmlDocument xmlActDox = new XmlDocument();
+                // The XML is written to a temp file only to re-encode it; the file is read back
+                // into the archive and deleted right after.
+                string xmlActPath = FileUtils.CreateTempFileName();
+                using (StringReader textReader = new StringReader(actXml))
+                {
+                  xmlActDox.Load(textReader);
+                  // Code page 1251 is the Windows Cyrillic encoding; the XML declaration written
+                  // by Save names that encoding, so the bytes and the header agree.
+                  using (XmlTextWriter xmlActWriter = new XmlTextWriter(xmlActPath, Encoding.GetEncoding(1251)))
+                  {
+                    xmlActWriter.Formatting = System.Xml.Formatting.Indented;
+                    xmlActDox.Save(xmlActWriter); // переписываем Xml c нужными свойствами
+                  }
+                }
+
+                ZipModel.ZipArchive zip = new ZipModel.ZipArchive()
+                {
+                  FileName = Path.ChangeExtension(actnumber, ".zip")
+                };
+                FileModel.FileAttachment file = new FileModel.FileAttachment(Path.ChangeExtension(actnumber, ".xml"), File.ReadAllBytes(xmlActPath));
+                FileUtils.DeleteFile(xmlActPath);
+                zip.GetFiles().Add(file);
+                dicFiles.Add(new DictionaryEntry(zip.FileName, zip.Serialize()));
+              }
+            }
+          }
+        }
+        SetProcessResult(po, p, hashActs);
+      }
+      if (Tools.AreEqual(GetIDNameProcess(p), "UnloadSMOActsRBProcess"))
+      {
+        SetActRunningMessage(p, 0, "Выгрузка экспертизы...");
+        DateTime dateBegin = (DateTime)GetVariable(p, "DateBegin");
+        DateTime dateEnd = (DateTime)GetVariable(p, "DateEnd");
+        bool isMEK = (bool)GetVariable(p, "isMEK");
+        bool isMEEEKMP = (bool)GetVariable(p, "isMEEEKMP");
+        Hashtable hashActs = new Hashtable();
+        List<DictionaryEntry> files = new List<DictionaryEntry>();
+        Utils.AddValue(hashActs, "RESULTS", files);
+        using (IDbCommand command = Connection.GetCommand(ConnectionManager.CommandType))
+        {
+          using (IDbConnection conn = ConnectionManager.GetConnection(ResourceProvider.ConnectionStr))
+          {
+            conn.Open();
+            command.Connection = conn;
+            command.CommandType = CommandType.StoredProcedure;
+            command.CommandTimeout = DefaultCommandTimeout;
+            command.CommandText = ServerTools.GetFullTableName(SpReplaceDictionary.SchemaDBO, "sp_GetExpertiseXml");
+            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("databegin", dateBegin));
+            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("dataend", dateEnd));
+            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("isMEK", isMEK));
+            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("isMEEEKMP", isMEEEKMP));
+            using (IDataReader dr = command.ExecuteReader())
+            {
+              while (dr.Read())
+              {
+                var actsXmls = new object[dr.FieldCount];
+                // GetValues fills every column of the row; the loop below reads them as pairs
+                // (number, xml), so the procedure's result set must have an even column count or
+                // actsXmls[i+1] runs past the end of the array.
+                dr.GetValues(actsXmls);
+                
+                // Each pair becomes its own zip, so one row with four columns yields two archives
+                // in the RESULTS list.
+                for (int i = 0; i < actsXmls.Length; i += 2)
+                {
+                  string actnumber = (string)actsXmls[i];              
+                  string actXml = (string)actsXmls[i+1];
+
+                  XmlDocument xmlActDox = new XmlDocument();
+                  string xmlActPath = FileUtils.CreateTempFileName();
+                  using (StringReader textReader = new StringReader(actXml))
+                  {
+                    xmlActDox.Load(textReader);
+                    using (XmlTextWriter xmlActWriter = new XmlTextWriter(xmlActPath, Encoding.GetEncoding(1251)))
+                    {
+                      xmlActWriter.Formatting = System.Xml.Formatting.Indented;
+                      xmlActDox.Save(xmlActWriter); // переписываем Xml c нужными свойствами
+                    }
+                  }
+
+                  ZipModel.ZipArchive zip = new ZipModel.ZipArchive()
+                  {
+                    FileName = Path.ChangeExtension(actnumber, ".zip")
+                  };
+                  FileModel.FileAttachment file = new FileModel.FileAttachment(Path.ChangeExtension(actnumber, ".xml"), File.ReadAllBytes(xmlActPath));
+                  FileUtils.DeleteFile(xmlActPath);
+                  zip.GetFiles().Add(file);
+                  files.Add(new DictionaryEntry(zip.FileName, zip.Serialize()));
+                }
+              }
+            }
+          }
+        }
+        SetProcessResult(po, p, hashActs);
+      }
+
+      if (Tools.AreEqual(GetIDNameProcess(p), "UnloadSSTUCRCProcess"))
+      {
+        SetActRunningMessage(p, 0, "Выгрузка файла...");
+        GEst.Expression.Lexem lex = (GEst.Expression.Lexem)GetVariable(p, "lexem");
+        QueryModel.EntityQuery query = new QueryModel.EntityQuery("IXRARIX.CONTROL_REGISTRATION_CARD", lex);
+        query.Info = new QueryAttributes.AttributeList();
+        query.Info.Add(CONTROL_REGISTRATION_CARD.sichSource);
+        query.Info.Add(CONTROL_REGISTRATION_CARD.siaNumber);
+        query.Info.Add(CONTROL_REGISTRATION_CARD.siaDateCall);
+        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaLastName }));
+        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaFirstName }));
+        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaPatronymic }));
+        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaFIO }));
+        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.sipADDRES_G, ADDRESS.siaAddress }));
+        query.Info.Add(CONTROL_REGISTRATION_CARD.siaEmailFree);
+        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipF016Theme, F016_THEME.siaCode }));
+        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.sicIrpAttachmentDocs, IRP_ATTACHMENT_DOC.siaName }));
+        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.sicIrpAttachmentDocs, IRP_ATTACHMENT_DOC.siaContentB64 }));
+        query.Info.Add(CONTROL_REGISTRATION_CARD.siaDATA_PLAN);
+        query.Info.Add(CONTROL_REGISTRATION_CARD.siaCounter);
+        QueryResults.QueryResult list = query.Select();
+        Process pi = new Process("BLANK_PROCESS");
+        ZipModel.ZipArchive zipFile = new ZipModel.ZipArchive();
+        foreach (CONTROL_REGISTRATION_CARD crc in list)// рассматриваем записи
+        {
+          SSTUUnload message = new SSTUUnload();
+
+
+          // SnilsOperator is sent as an all-zero GUID string for every card.
+          message.SnilsOperator = "00000000-0000-0000-0000-000000000000";// ID httpclient
+          // MotelFlag is true only when sichSource holds exactly 1; a null source or any other
+          // value gives false.
+          message.MotelFlag = (crc.siaSource().IsValueNull() ? 0 : GConvert.ToInt32(crc.siaSource()).Equals(1) ? 1 : 0) == 1;
+          message.Source = "Electronic";
+          message.TypeCode = GConvert.ToString(crc.siaNumber());
+          // BirthDate and the question dates are all taken from the call date, formatted as
+          // yyyy-MM-dd.
+          message.BirthDate = crc.siaDateCall().GetValueDateTime().ToString("yyyy-MM-dd");
+          if (crc.sipInsuredPolicy() != null)
+          {
+            message.Gender = GConvert.ToString(crc.sipInsuredPolicy().siaGENDER());
+            if (crc.sipInsuredPolicy().sipHEALTH_INC_MARK() != null)
+            {
+              message.Eview = GConvert.ToString(crc.sipInsuredPolicy().sipHEALTH_INC_MARK().siaInsuredeView());
+            }
+          }            
+          message.Email = GConvert.ToString(crc.siaEmailFree());
+
+          // разбираем вопросы
+          message.Questions = new List<IXRARIX.Communication.Question>(); // инициализируем список
+          
+          Question questionService = new Question();
+          // Each card yields exactly one question with a fixed type code and form.
+          questionService.TypeCode = "0002.0014.0143.0417";
+          questionService.TypeForm = "Explained";
+          questionService.PayDate = crc.siaDateCall().GetValueDateTime().ToString("yyyy-MM-dd");
+          questionService.ServDate = crc.siaDateCall().GetValueDateTime().ToString("yyyy-MM-dd");
+          // PlanDate is left unset when the card has no planned date.
+          if (!crc.siaDATA_PLAN().IsValueNull())
+            questionService.PlanDate = crc.siaDATA_PLAN().GetValueDateTime().ToString("yyyy-MM-dd");
+
+          // Cards with no rights-protection record or no attachment documents get a question
+          // without an Attach.
+          if (crc.sipInsuredRigthProtect() != null && crc.sipInsuredRigthProtect().sicIrpAttachmentDocs().Count() > 0)
+          {
+            Attach attach;
+            // A single attachment is passed through as it is: its stored base64 content goes
+            // straight into RegCode and keeps its own file name.
+            if (crc.sipInsuredRigthProtect().sicIrpAttachmentDocs().Count() == 1)
+            {
+              Attach tempoAttach = new Attach();
+              tempoAttach.RegCode = GConvert.ToString((crc.sipInsuredRigthProtect().sicIrpAttachmentDocs()[0] as IRP_ATTACHMENT_DOC).siaContentB64());
+              tempoAttach.FileName = GConvert.ToString((crc.sipInsuredRigthProtect().sicIrpAttachmentDocs()[0] as IRP_ATTACHMENT_DOC).siaName());
+              attach = tempoAttach;
+            }
+            else // архивируем
+            {
+              // With two or more attachments the documents are decoded from base64 and packed into
+              // one archive, which is then base64-encoded again, so the message always carries
+              // exactly one Attach.
+              ZipModel.ZipArchive tempoAttach = new ZipModel.ZipArchive() { FileName = "attachment.zip" };
+              foreach (IRP_ATTACHMENT_DOC itemDoc in crc.sipInsuredRigthProtect().sicIrpAttachmentDocs())
+              {
+                // Convert.FromBase64String throws FormatException on content that is not valid
+                // base64, which aborts the whole export before any counter is saved.
+                FileModel.FileAttachment file = new FileModel.FileAttachment(GConvert.ToString(itemDoc.siaName()), Convert.FromBase64String(GConvert.ToString(itemDoc.siaContentB64())));
+                tempoAttach.GetFiles().Add(file);
+              }
+              Attach zipAttach = new Attach();
+              zipAttach.FileName = tempoAttach.FileName;
+              zipAttach.RegCode = Convert.ToBase64String(tempoAttach.Serialize());                
+              attach = zipAttach;
+            }
+            questionService.Attach = attach;
+          }
+          message.Questions.Add(questionService);
+
+          string strJson = new JavaScriptSerializer().Serialize(message);
+          // The entry name is the card number with a .json extension; two cards with the same
+          // number give two entries with the same name inside one archive.
+          FileModel.FileAttachment fileJson = new FileModel.FileAttachment(Path.ChangeExtension(crc.siaNumber().ToString(), ".json"), Encoding.Default.GetBytes(strJson));
+          zipFile.GetFiles().Add(fileJson);
+
+          // The export counter starts at 1 on the first export and is raised by one on each later
+          // run, e.g. 3 becomes 4.
+          if (crc.siaCounter().IsValueNull())
+          {
+            crc.siaCounter().SetValue(1);
+          }
+          else
+          {
+            NullableValues.NullableValue counter = crc.siaCounter();
+            counter.SetValue(counter.GetValueInt32() + 1);
+          }
+          // Only the cards collected here are written back, by the single UpdateProcess call after
+          // the loop.
+          pi.AddID(Entities.GetEntityIDInst(crc));
+        }
+
+        // Counters are saved before the archive is serialized and returned, so a failure in
+        // Serialize still leaves them raised.
+        DBManager.ABS.UpdateProcess(pi);
+        
+        SetProcessResult(po, p, zipFile.Serialize());
+      }
+    }
+    
+    /// <summary>
+    /// Returns one (zip name, zip bytes) entry per row of sp_GetActsXml for the given act; each zip
+    /// holds a single XML named after the act number.
+    /// </summary>
+    private List<DictionaryEntry> GetActsXml(Guid MedActID)
+    {
+      List<DictionaryEntry> dicFiles = new List<DictionaryEntry>();
+      using (IDbCommand command = Connection.GetCommand(ConnectionManager.CommandType))
+      {
+        using (IDbConnection conn = ConnectionManager.GetConnection(ResourceProvider.ConnectionStr))
+        {
+          conn.Open();
+          command.Connection = conn;
+          command.CommandType = CommandType.StoredProcedure;
+          command.CommandTimeout = DefaultCommandTimeout;
+          command.CommandText = ServerTools.GetFullTableName(SpReplaceDictionary.SchemaDBO, "sp_GetActsXml");
+          Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("MedActID", MedActID));
+          using (IDataReader dr = command.ExecuteReader())
+          {
+            while (dr.Read())
+            {
+              string actnumber = (string)dr.GetValue(0);
+              string actXml = (string)dr.GetValue(1);
+              XmlDocument xmlActDox = new XmlDocument();
+              string xmlActPath = FileUtils.CreateTempFileName();
+              using (StringReader textReader = new StringReader(actXml))
+              {
+                // Load throws on malformed XML, and because the temp file is created before this
+                // call, that file is left behind.
+                xmlActDox.Load(textReader);
+                using (XmlTextWriter xmlActWriter = new XmlTextWriter(xmlActPath, Encoding.GetEncoding(1251)))
+                {
+                  xmlActWriter.Formatting = System.Xml.Formatting.Indented;
+                  xmlActDox.Save(xmlActWriter); // переписываем Xml c нужными свойствами
+                }
+              }
+
+              ZipModel.ZipArchive zip = new ZipModel.ZipArchive()
+              {
+                FileName = Path.ChangeExtension(actnumber, ".zip")
+              };
+              FileModel.FileAttachment file = new FileModel.FileAttachment(Path.ChangeExtension(actnumber, ".xml"), File.ReadAllBytes(xmlActPath));
+              FileUtils.DeleteFile(xmlActPath);
+              zip.GetFiles().Add(file);
+              dicFiles.Add(new DictionaryEntry(zip.FileName, zip.Serialize()));
+            }
+          }
+        }
+      }
+      return dicFiles;
+    }
+
+  }
+  #endregion
+}

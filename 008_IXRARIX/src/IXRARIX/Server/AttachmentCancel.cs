@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+
+namespace IXRARIX.Server
+{
+    /// <summary>
+    /// Cancellation of an attachment; its dictionary is the attachment's own dictionary with the
+    /// cancel fields added at the same level.
+    /// </summary>
+    public class AttachmentCancel: IMessageObject, IRoutedObject
+    {
+
+        #region Параметры событий
+
+        private string routingKey;
+
+        public string AttachmentCancelID
+        {
+            get; set;
+        }
+        public Attachment CancelledAttachment
+        {
+            get; set;
+        }
+        public DateTime DocDate
+        {
+            get; set;
+        }
+        public string DocNumber
+        {
+            get; set;
+        }
+
+        #endregion
+
+        public AttachmentCancel() { }
+
+        public AttachmentCancel(string rKey):this()
+        {
+            routingKey = rKey;
+        }
+
+        #region IMessageObject
+        public string TypeName {
+            get { return "AttachmentCancel"; }
+        }
+
+        public IDictionary<string, object> GetJsonObject()
+        {
+            // The cast needs CancelledAttachment to be set and its GetJsonObject to return
+            // XmlSerializableDictionary; a null attachment throws NullReferenceException.
+            var result = (IXRARIX.XmlSerializers.XmlSerializableDictionary<string, object>)CancelledAttachment.GetJsonObject();
+            result["AttachmentCancelID"] = AttachmentCancelID;
+            // DocDate goes out as "dd.MM.yyyy", but FillFromJsonObject reads it with
+            // culture-dependent DateTime.Parse rather than ParseExact.
+            result["DocDate"] = DocDate.ToString("dd.MM.yyyy");
+            result["DocNumber"] = DocNumber;
+
+            return result;
+        }
+
+        public void FillFromJsonObject(IDictionary<string, object> obj)
+        {
+            // The same flat dictionary is read as the cancelled attachment first, so every key
+            // Attachment requires must be present here as well.
+            CancelledAttachment = new Attachment();
+            CancelledAttachment.FillFromJsonObject(obj);
+            AttachmentCancelID = obj["AttachmentCancelID"] as string;
+            DocDate = DateTime.Parse((string)obj["DocDate"]);
+            DocNumber = obj["DocNumber"] as string;
+        }
+
+        string IRoutedObject.RoutingKey
+        {
+            get
+            {
+                return routingKey;
+            }
+            set
+            {
+                routingKey = value;
+            }
+        }
+        public string AnswerTo
+        {
+            get; set;
+        }
+        public string ReplyTo
+        {
+            get; set;
+        }
+
+        #endregion
+
+    }
+}

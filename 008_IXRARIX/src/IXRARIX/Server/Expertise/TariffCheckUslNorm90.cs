@@ -1,0 +1,283 @@
+namespace IXRARIX.Server.Expertise;
+
+/// <summary>
+/// Rebuilds a case price from its services and the case's base tariff, records every step in
+/// listItem, and flags error "101" when a final bill's SUMV differs from the rebuilt price.
+/// </summary>
+public class TariffCheckUslNorm90 : TariffCheckBase
+{
+    /// <summary>
+    /// Returns true only on a price mismatch; any exception is rethrown wrapped with IDCASE, SL_ID
+    /// and the last currentStep mark.
+    /// </summary>
+    protected override bool InnerEvaluate(GEst.Common.BaseObject item, out string description, HashSet<string> errorslist, List<RaldaVia.Common.Process> process, List<IXRARIX.Entities.TariffItem> listItem)
+    {
+        var schetSluch = (IXRARIX.Entities.OMS_SCHET_SLUCH)item;
+
+        description = null;
+        var currentStep = 0;
+        try
+        {
+            var sbfinal = new System.Text.StringBuilder();
+            decimal ourPrice = 0.0m;
+            decimal tariff = 0.0m;
+            TariffInfo BaseTariff = tarifVerify.GetBaseTariff(schetSluch, schetSluch.SchetSluchAccomplished.DATE_Z_2.Value);
+
+            listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "", TarifAgrementName=BaseTariff.TarifAgrementName, Name = BaseTariff.TarifAgrementName, Value = "0", StepValue = "0"});
+
+            // Case-level coefficients are combined once here and applied after the services are
+            // summed.
+            var listCoefficient = Combine(tarifVerify.GetCoefficients(schetSluch));
+
+            currentStep = 3;
+
+            var summa = 0.0m;
+            var sb = new System.Text.StringBuilder();
+
+            // Services without a found base tariff add nothing to summa and get no OurPrice or
+            // comment.
+            foreach (IXRARIX.Entities.OMS_SCHET_USL schetUsl in schetSluch.SchetUsls)
+            {
+                sb = new System.Text.StringBuilder();
+                var uslPrice = 0.0m;
+                TariffInfo BaseTariff1 = tarifVerify.GetBaseTariff(schetUsl, schetSluch.SchetSluchAccomplished.DATE_Z_2.Value);
+                if (BaseTariff1.IsFind)
+                {
+                    var listCoefficient1 = Combine(tarifVerify.GetCoefficients(schetUsl, schetSluch.SchetSluchAccomplished.DATE_Z_2.Value));
+
+                    uslPrice = BaseTariff1.Tariff(schetUsl);
+                    listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "У", TarifAgrementName = BaseTariff1.TarifAgrementName, Name = BaseTariff1.Name, Value = uslPrice.ToString(), StepValue = uslPrice.ToString() });
+                    sb.AppendFormat("({0}){1} ", BaseTariff1.Name, uslPrice.ToString("0.00"));
+
+                    var value = uslPrice;
+                    if (!BaseTariff1.IsNoCoeffs)
+                    {
+                        foreach (CoefficentInfo ci in listCoefficient1)
+                        {
+                            // Coefficients marked IsNotMultiply still reach the attribute loop
+                            // below but never change the price.
+                            if (ci.IsNotMultiply) continue;
+                            uslPrice *= ci.Coefficent;
+                            sb.AppendFormat("* ({0}){1} ", ci.Comment ?? "K", ci.Coefficent.ToString("0.00"));
+                            // Rounding happens after each such coefficient, so order matters: 100
+                            // * 1.115 rounded to 2 gives 111.50, then * 1.2 = 133.80.
+                            if (ci.IsRound)
+                            {
+                                uslPrice = Math.Round(uslPrice, ci.Decimals, MidpointRounding.AwayFromZero);
+                                sb.AppendFormat("(={0}) ", uslPrice.ToString("0.00"));
+                            }
+                            listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "К", TarifAgrementName = ci.TarifAgrementName, Name = ci.Name, Value = ci.Coefficent.ToString(), StepValue = uslPrice.ToString(), RoundValue= ci.IsRound? ci.Decimals.ToString():null });                            
+                        }
+                    }
+                    if (BaseTariff1.IsDays)
+                    {
+                        // A null KOL_USL counts as one unit.
+                        uslPrice *= schetUsl.KOL_USL.IsNull ? 1.0m : schetUsl.KOL_USL.Value;
+                        uslPrice = Math.Round(uslPrice, 2, MidpointRounding.AwayFromZero);
+                        sb.AppendFormat("* (кол-во){0} (={1}) ", schetUsl.KOL_USL.IsNull ? 1.0m : schetUsl.KOL_USL.Value, uslPrice.ToString("0.00"));
+                        listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "Д", TarifAgrementName = BaseTariff.TarifAgrementName, Name = "Умножаем на количество", Value = (schetUsl.KOL_USL.IsNull ? 1.0m : schetUsl.KOL_USL.Value).ToString(), StepValue = uslPrice.ToString() });
+                    }
+                    schetUsl.OurPrice.Value = Math.Round(uslPrice, 2, MidpointRounding.AwayFromZero);
+                    schetUsl.COMENTU.Value = sb.ToString();
+                    // Only a TEMP_SCHET bill gets its services queued for update and their
+                    // coefficient attributes written.
+                    if (schetSluch.SchetZap.Schet is IXRARIX.Entities.TEMP_SCHET)
+                    {
+                        schetUsl.OurPrice.Value = Math.Round(uslPrice, 2, MidpointRounding.AwayFromZero);
+
+                        if (process != null)
+                        {
+                            process.Add(GEst.Processes.LowLevel.KernelUpdateProcess.Create(schetUsl));
+                        }
+                    }
+                    summa += uslPrice;
+                    // The first service opens the formula text; later ones are joined with "+".
+                    sbfinal.AppendFormat(sbfinal.Length == 0 ? "({0})" : "+ ({0})", sb.ToString());
+                    foreach (CoefficentInfo ci in listCoefficient1)
+                    {
+                        if (schetSluch.SchetZap.Schet is IXRARIX.Entities.TEMP_SCHET)
+                        {
+                            if (ci.Info != null)
+                            {
+                                schetUsl.SetAttribute(new GEst.Expression.StepString(ci.Info), ci.Coefficent);
+                            }
+                        }
+                    }
+                }
+
+            }
+            // This assignment to tariff is overwritten by the base tariff below; summa is added
+            // back only after rounding.
+            if (summa > 0.0m)
+            {
+                ourPrice = tariff = summa;
+                sb.AppendFormat("={0} ", ourPrice.ToString("0.00"));
+            }
+            currentStep = 1;
+
+            tariff = BaseTariff.Tariff(schetSluch);
+            sbfinal.AppendFormat("({0}){1} ", BaseTariff.Name, tariff.ToString("0.00"));
+            currentStep = 2;
+            listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "Т", TarifAgrementName = BaseTariff.TarifAgrementName, Name = BaseTariff.Name, Value = tariff.ToString(), StepValue = tariff.ToString() });   
+            // A missing USL_OK falls back to key 3.
+            var USL_OK = (RaldaVia.Entities.SP_USLOVPOMU_Entity)(schetSluch.SchetSluchAccomplished.USL_OK == null ? (Int32)3 : (Int32)schetSluch.SchetSluchAccomplished.USL_OK.PrimaryKey);
+
+            currentStep = 4;
+
+            // A null or zero KD counts as one day, so a day-based tariff is never zeroed by a
+            // missing bed-day count.
+            var days = Convert.ToDecimal(schetSluch.KD.IsNull || schetSluch.KD.Value == 0m ? 1 : schetSluch.KD.Value);
+
+            // With IsNoCoeffs set, ourPrice stays the bare tariff and the coefficient loop is
+            // skipped.
+            var value1 = ourPrice = tariff;
+            if (!BaseTariff.IsNoCoeffs)
+            {
+                foreach (CoefficentInfo ci in listCoefficient)
+                {
+                    if (ci.IsNotMultiply) continue;
+                    value1 *= ci.Coefficent;
+                    sbfinal.AppendFormat("* ({0}){1} ", ci.Comment ?? "T",ci.Coefficent.ToString("0.00"));
+
+                    if (ci.IsRound)
+                    {
+                        value1 = Math.Round(value1, ci.Decimals, MidpointRounding.AwayFromZero);
+                        sbfinal.AppendFormat("(={0}) ", value1.ToString("0.00"));
+                        listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "К", TarifAgrementName = ci.TarifAgrementName, Name = ci.Name, Value = ci.Coefficent.ToString(), StepValue = value1.ToString(), RoundValue = ci.Decimals.ToString() });
+                    }
+                    else
+                    {
+                        listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "К", TarifAgrementName = ci.TarifAgrementName, Name = ci.Name, Value = ci.Coefficent.ToString(), StepValue = value1.ToString() });
+                    }
+                }
+                ourPrice = value1;
+            }
+            if (BaseTariff.IsDays)
+            {
+                ourPrice *= days;
+                sbfinal.AppendFormat("* (кол-во){0} (={1}) ", days, ourPrice.ToString("0.00"));
+                listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "Д", TarifAgrementName = BaseTariff.TarifAgrementName, Name = "Умножаем на количество", Value = days.ToString(), StepValue = ourPrice.ToString() });
+            }
+            // The case part is rounded to 2 places before the already-rounded service sum is
+            // added: 1000 * 1.3 * 3 = 3900.00, plus 250.00 gives 4150.00.
+            ourPrice = Math.Round(ourPrice, 2, MidpointRounding.AwayFromZero);
+            sbfinal.AppendFormat("={0} ", ourPrice.ToString("0.00"));
+            listItem.Add(new IXRARIX.Entities.TariffItem() { Type = " ", TarifAgrementName = BaseTariff.TarifAgrementName, Name = "Округляем", Value = "", StepValue = ourPrice.ToString(), RoundValue="2" });
+            if (summa > 0.0m)
+            {
+                ourPrice += summa;
+                listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "С ", TarifAgrementName = BaseTariff.TarifAgrementName, Name = "Прибавляем услуги", Value = summa.ToString(), StepValue = ourPrice.ToString() });
+            }
+            currentStep = 10;
+
+            schetSluch.OurPrice.Value = Math.Round(ourPrice, 2, MidpointRounding.AwayFromZero);
+
+            // A temporary bill takes the rebuilt price as its SUMV; any other bill is only
+            // compared against it.
+            if (schetSluch.SchetZap.Schet is IXRARIX.Entities.TEMP_SCHET)
+            {
+                currentStep = 33;
+                schetSluch.SUMV.Value = ourPrice;
+                // A zero tariff is stored as null rather than 0.
+                if (tariff == 0.0m)
+                {
+                    schetSluch.TARIF.IsNull = true;
+                }
+                else
+                {
+                    schetSluch.TARIF.Value = Math.Round(tariff, 2, MidpointRounding.AwayFromZero);
+                }
+            }
+
+            if (!(schetSluch.SchetZap.Schet is IXRARIX.Entities.TEMP_SCHET))
+            {
+                currentStep = 34;
+                // Any difference, even 0.01, is a mismatch.
+                if (Math.Abs(schetSluch.SUMV.Value - ourPrice) > 0.0M)
+                {
+                    errorslist.Add("101");
+                    description = "Не верно рассчитан тариф";
+                    return true;
+                }
+            }
+
+
+
+        }
+        catch (Exception exception)
+        {
+            throw new Exception(String.Format("Ошибка в расчете! IDCASE: {0} SL_ID: {1} Метка: {2}",
+                    schetSluch.SchetSluchAccomplished.GetAttributeAsString(IXRARIX.Entities.SCHET_SLUCH.siaIDCASE),
+                    schetSluch.GetAttributeAsString(IXRARIX.Entities.SCHET_SLUCH.siaSL_ID),
+                    currentStep),
+                exception);
+        }
+
+        return false;
+    }
+
+
+    /// <summary>
+    /// Merges coefficients sharing a GroupName into one entry whose value is 1 plus the sum of each
+    /// member's excess above 1, capped at 1.8 unless a member has IsRvreat. Ungrouped ones stay
+    /// separate under a random key.
+    /// </summary>
+    private List<CoefficentInfo> Combine(List<CoefficentInfo> list)
+    {
+        Dictionary<string, CoefficentInfo> dict = new Dictionary<string, CoefficentInfo>();
+        List<string> keys0 = new List<string>();
+        List<string> keys = new List<string>();
+        foreach (var item in list)
+        {
+            CoefficentInfo coefficent;
+            if (String.IsNullOrEmpty(item.GroupName))
+            {
+                // A fresh GUID key keeps every ungrouped coefficient, even duplicates.
+                dict.Add(Guid.NewGuid().ToString(), item);
+                continue;
+            }
+            if (!dict.TryGetValue(item.GroupName, out coefficent!))
+            {
+                // The first item of a group becomes the group entry itself, so that item's Name
+                // and Coefficent are changed in place.
+                coefficent = item;
+                coefficent.Name = coefficent.GroupName;
+                dict.Add(coefficent.GroupName, coefficent);
+            }
+            if (item.IsRvreat)
+            {
+                keys.Add(item.GroupName);
+            }
+            // First member: the earlier TryGetValue branch already stored its own value, so adding
+            // 1 here turns e.g. 0.2 into 1.2; later members add their raw value, e.g. +0.3 gives
+            // 1.5.
+            if (!keys0.Contains(coefficent.GroupName))
+            {
+                coefficent.Coefficent += 1.0m;
+                keys0.Add(coefficent.GroupName);
+            }
+            else
+            {
+                coefficent.Coefficent += item.Coefficent;
+            }
+            // The cap is skipped once any member seen so far had IsRvreat; a later one cannot undo
+            // a cap already applied.
+            if (coefficent.Coefficent > 1.8m && !keys.Contains(item.GroupName))
+            {
+                coefficent.Coefficent = 1.8m;
+            }
+            dict[coefficent.GroupName] = coefficent;
+        }
+        return dict.Values.ToList();
+    }
+    public override string Name
+    {
+        get
+        {
+            return "Проверка тарифов Херсонской Области";
+        }
+    }
+
+
+
+}

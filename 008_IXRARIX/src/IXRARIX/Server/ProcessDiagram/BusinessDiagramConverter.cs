@@ -1,0 +1,35 @@
+using BusinessDiagramModel.Core;
+using FOMS_HL7.Parameters.TargetClasses;
+using GEst.Expression;
+using IXRARIX.Entities;
+using IXRARIX.Entities.Attributes;
+using IXRARIX.Entities.Expressions;
+using IES.XmlSerializers;
+using System;
+using System.Tools.Logging;
+
+namespace IXRARIX.Server.ProcessDiagram
+{
+    public class BusinessDiagramConverter : Converter
+    {
+        public override Type LexemType => typeof(Lexem);
+
+        public override bool TryCompileType(string type, out Type result)
+        {
+            if (base.TryCompileType(type, out result))
+                return true;
+
+            result = ProcessDiagramEntityManager.Type(type);
+            return true;
+        }
+
+        public override bool TryDecompileType(Type type, out string result)
+        {
+            if (base.TryDecompileType(type, out result))
+                return true;
+
+            result = ProcessDiagramEntityManager.Type(type);
+            return true;
+        }
+    }
+}

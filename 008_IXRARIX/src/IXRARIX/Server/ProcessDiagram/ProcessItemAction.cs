@@ -1,0 +1,9 @@
+namespace IXRARIX.Server.ProcessDiagram
+{
+    public enum ProcessItemAction
+    {
+        ProcessEntered,
+        ProcessOut,
+        ProcessLog
+    }
+}

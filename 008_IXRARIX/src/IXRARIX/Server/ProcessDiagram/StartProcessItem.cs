@@ -1,0 +1,9 @@
+namespace IXRARIX.Server.ProcessDiagram
+{
+    public class StartProcessItem : ProcessItem
+    {
+        public StartProcessItem()
+        {
+        }
+    }
+}

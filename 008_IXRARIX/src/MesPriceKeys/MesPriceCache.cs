@@ -1,0 +1,28 @@
+using IXRARIX.Entities;
+using System;
+using RaldaVia.Server;
+
+namespace MesPriceKeys
+{
+    public partial class MesPriceCache : EntityCacheForAllServers<string, IXRARIX.Entities.MES_PRICE>
+    {
+        public MesPriceCache()
+            : base("")
+        {
+            this.EntityClassName = "IES.MES_PRICE";
+            instance = this;
+        }
+        protected override EntityMapping BuildQuery()
+        {
+            EntityMapping siaTopLevel = base.BuildQuery();
+            siaTopLevel.Add(EntityMeta.MappingKind.Standard);
+            return siaTopLevel;
+        }
+        protected override string BuildKey(IXRARIX.Entities.MES_PRICE price)
+        {
+            // For a price running 2020-2021 with codes 5 and none, the key is "2020-2021-5-".
+            // Prices that share these years and codes collide.
+            return string.Format("{0}-{1}-{2}-{3}", price.DateBegin.Year, price.DateEnd.Year, Convert.ToString(price.fi_MkbId1), price.fi_MkbId2 == null ? string.Empty : price.fi_MkbId2.ToString());
+        }
+    }
+}

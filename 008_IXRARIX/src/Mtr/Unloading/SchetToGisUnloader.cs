@@ -1,0 +1,182 @@
+using Mtr.Unloading;
+using RaldaVia.Utilities;
+using RaldaVia.Utilities.Applied;
+
+namespace Mtr.Unloading
+{
+	using System;
+	using System.Xml;
+	using System.Text;
+	using System.IO;
+	using System.IO.Compression;
+	using System.Data;
+	using System.Threading;
+	using System.Collections.Generic;
+	using IXRARIX.Entities;
+	using RaldaVia.Common;
+	using RaldaVia.Entities;
+	using RaldaVia.Expressions;
+	using RaldaVia.SDProcessing.Common;
+	using RaldaVia.Expressions.Common;
+	using GEst.Expression;
+	using RaldaVia.Entities.Collections;
+	using RaldaVia.Utilities.DataBase;
+
+	/// <summary>Выгрузка счетов МТР от МО в ГИС</summary>
+	class SchetToGisUnloader : ProcessCore.ProcessHandlerBase
+	{
+		/// <summary>Список обрабатываемых событий</summary>
+		public override List<ProcessModel.ProcessDescriptor> GetProcessDescriptors()
+		{
+			var result = base.GetProcessDescriptors();
+
+			result.Add(new ProcessModel.ProcessDescriptor("UnloadSchetToGISProcess", null));
+
+			return result;
+		}
+
+		/// <summary>Выгрузка счетов МТР от МО в ГИС</summary>
+		/// <param name="process">Информация о процессе, в контексте которого произошло событие</param>
+		/// <param name="output">Внутреннее состояние процесса, в котором произошло событие</param>
+		public override void ExecuteProcess(Process process, ProcessOutput output)
+		{
+			if (process.GetOwnerEvent() != "UnloadSchetToGISProcess")
+				return;
+			if (!(process.GetData() is Lexem list))
+				return;
+			var zipChildFilesData = new Dictionary<string, byte[]>();
+			var zipfilename = process.LookupValue("UnloadSchetToGISResult") as string;
+			process.Log(0, "Подготовка выгрузки МТР от МО в ГИС");
+
+			var totalFiles = 0;
+			var attrs = new AttributeList();
+			attrs.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[]
+			{
+				MTR_SCHET_LPU.sipUnloadedFileToGIS, FILE.siaName
+			}));
+			// The Lexem from the process data is the filter; the stored GIS file name is loaded
+			// with each invoice, and the read uses snapshot isolation.
+			var query = new QueryModel.EntityQuery("IES.MTR_SCHET_LPU", (ExpressionCore.PathSegment)list)
+			{
+				ForcedLoad = true
+			};
+			((QueryCore.QueryOptions)query).Isolation = IsolationLevel.Snapshot;
+			query.Attrs = attrs;
+			var mtrSchet = query.List();
+			foreach (MTR_SCHET_LPU schet in mtrSchet)
+			{
+				totalFiles++;
+				// Integer progress: invoice 3 of 8 logs 300 / 8 = 37 percent.
+				int percent = totalFiles * 100 / mtrSchet.TotalCount;
+				process.Log(percent, $"{totalFiles} файлов из {mtrSchet.TotalCount}");
+				BuildUnloadArchive(schet, zipChildFilesData, zipfilename);
+			}
+
+			process.EndProgress(true, true, true, 100, "Выгрузка МТР от МО в ГИС");
+			output.SetFilesParam(process, zipChildFilesData);
+			process.Log(100,"Готово...");
+		}
+		public static void BuildUnloadArchive(MTR_SCHET_LPU schet, Dictionary<string, byte[]> dictionary, string flag = null)
+		{
+			// With flag "Again" and a file already saved, the stored content is zipped again and
+			// the procedure is not run.
+			if (schet.UnloadedFileToGIS != null && flag == "Again")
+			{
+				var file = System.IO.Path.GetFileNameWithoutExtension(
+					MTR_SCHET_LPU.FormatMtrOtMoGISFilenameToXmlFilename(schet.UnloadedFileToGIS.Name));
+				// The XML inside the zip is named from the stored file name after
+				// FormatMtrOtMoGISFilenameToXmlFilename, with ".XML" added.
+				var xmlFile = new FileAttachment(file + ".XML", schet.UnloadedFileToGIS.FileContent);
+				var zip = new ZipModel.ZipArchive();
+				zip.Items.Add(xmlFile);
+
+				if (!dictionary.ContainsKey(file + ".zip"))
+					dictionary.Add(file + ".zip", zip.ZipData());
+				else
+					throw new Exception("Процедура выгрузки МТР от МО в ГИС вернула дублирующее имя файла " + file + ".zip");
+			}
+			else
+			{
+				List<object> xmlList = new List<object>();
+				using (var conn = DBManager.GetConnection())
+				{
+					conn.Open();
+					using (var tr = conn.BeginTransaction())
+					{
+						using (var cmd = DBManager.CreateCommand())
+						{
+							cmd.Transaction = tr;
+							cmd.Connection = tr.Connection;
+							cmd.CommandText =
+								SpReplaceDictionary.Default.Replace("sp_GetSchetMtrOtMoGIS_Main");
+							cmd.CommandType = CommandType.StoredProcedure;
+							cmd.CommandTimeout = 6000;
+							cmd.Parameters.Add(DBManager.CreateParameter("SchetID", schet.ID));
+							using (var reader = (IDataReader)cmd.Execute(CommandBehavior2.Reader, CancellationToken.None))
+							{
+								while (reader.Read())
+								{
+									// Each row holds file name and XML text; rows with no file
+									// name are skipped, but a named row with empty XML stops the
+									// export.
+									var filename = reader[0] as string;
+									var xml = reader[1] as string;
+									if (!filename.IsEmpty())
+									{
+										if (xml.IsEmpty())
+											throw new Exception("Процедура выгрузки МТР от МО в ГИС вернула пустой xml!");
+										var doc = new XmlDocument();
+										doc.LoadXml(xml);
+
+										var sb = new StringBuilder();
+										// The XML is rewritten without a declaration and then
+										// encoded as Windows-1251 bytes.
+										using (var xmlWriter = XmlWriter.Create(sb, new XmlWriterSettings()
+										{
+											OmitXmlDeclaration = true,
+											Encoding = Encoding.GetEncoding(1251)
+										}))
+										{
+											doc.Save(xmlWriter);
+										}
+
+										var memoryFile = new FileAttachment(filename, Encoding.GetEncoding("Windows-1251").GetBytes(sb.ToString()));
+										xmlList.Add(memoryFile);
+									}
+								}
+
+								reader.Close();
+							}
+						}
+						tr.Commit();
+					}
+				}
+
+				var allxmllist = new ZipModel.ZipArchive();
+				foreach (var item in xmlList)
+				{
+					allxmllist.Items.Add(((FileAttachment)item));
+				}
+
+				// When the procedure gives no named rows, nothing is added and the invoice is not
+				// saved.
+				if (xmlList.Count == 0) return;
+				// The zip is named after the first XML file, without its extension; for "A.xml" it
+				// is "A.zip".
+				allxmllist.Name = System.IO.Path.GetFileNameWithoutExtension(allxmllist.Items[0].FilenameWithExtension) + ".zip";
+				if (!dictionary.ContainsKey(allxmllist.Name))
+					dictionary.Add(allxmllist.Name, allxmllist.ZipData());
+				else
+					throw new Exception("Процедура выгрузки МТР от МО в ГИС вернула дублирующее имя файла " + allxmllist.Name);
+
+				// The result is saved as a clone of UnloadedFile with the new name and zip
+				// content, so a later "Again" run can reuse it.
+				var file2 = schet.UnloadedFile.Clone("RaldaVia.FILE", true) as FILE;
+				file2.Name = allxmllist.Name;
+				file2.SetContent(allxmllist.ZipData());
+				schet.UnloadedFileToGIS = file2;
+				schet.Save();
+			}
+		}
+	}
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.ServiceModel;
+using System.Text;
+using System.Xml.Serialization;
+using RaldaVia.Common;
+using RaldaVia.Server;
+using RaldaVia.Tools;
+using IXRARIX.Entities;
+using IES.Communication;
+using RaldaVia.Communication;
+using RaldaVia.SDProcessing;
+using FOMS_algorithms;
+using RaldaVia.Crypto;
+using Neodynamic.WebControls.BarcodeProfessional;
+using ExcelDataReader;
+using System.Runtime.Serialization.Json;
+using System.Data;
+
+namespace PolicyHistoryProcesses
+{
+    /// <summary>
+    /// обработчик запроса истории страхования по ФИО и ДР
+    /// </summary>
+    class PolicyHistoryProcessor : ProcessCore.ProcessHandlerBase
+    {
+        public static readonly HandlerKey HandlerInfo = new HandlerKey("IES", "GetPolicyHistoryHandler");
+
+        public override List<ProcessModel.ProcessDescriptor> GetProcessDescriptors()
+        {
+            return new List<ProcessModel.ProcessDescriptor>
+            {
+                 new ProcessModel.ProcessDescriptor("GetPolicyHistoryProcess", null)
+            };
+        }
+
+        public override void Execute(Process process, ProcessOutput callback)
+        {
+            if (process.ProcessType == "GetPolicyHistoryProcess")
+            {
+                string firstName = (string)process.GetAdditionalParam("FirstName");
+                string lastName = (string)process.GetAdditionalParam("LastName");
+                string patronimic = (string)process.GetAdditionalParam("Patronymic");
+                // The key is spelled "Birhday" and must match what the caller sends; if it is
+                // missing, the unboxing to DateTime throws before the try block starts.
+                DateTime birhday = (DateTime)process.GetAdditionalParam("Birhday");
+
+                List<PolicyItem> items = new List<PolicyItem>();
+                try
+                {
+                    // A channel is created on every call from the "CheckPolicyService" endpoint
+                    // configuration and is never closed here.
+                    IMsgService numberService = new ChannelFactory<IMsgService>("CheckPolicyService").CreateChannel();
+                    MsgRequest request = new MsgRequest();
+                    request.Name = "GetPolicys";
+                    MsgResponse response;
+                    // Отправлять запрос на информацию об застрахованном в ТФОМС
+                    UlPatients urPatients = new UlPatients();
+
+                    UlPatient urPatient = new UlPatient();
+                    urPatient.LastName = lastName;
+                    urPatient.FirstName = firstName;
+                    urPatient.Patronymic = patronimic;
+                    // The external service receives the birth date as yyyyMMdd, for example
+                    // 1985-03-07 becomes "19850307".
+                    urPatient.BirthDay = birhday.ToString("yyyyMMdd");
+
+                    urPatients.Add(urPatient);
+
+                    var _UlPatientSerializer = new XmlSerializer(typeof(UlPatients));
+                    StringBuilder data = new StringBuilder();
+                    UTF8StringWriter utf8StringWriter = new UTF8StringWriter(data);
+
+                    _UlPatientSerializer.Serialize(utf8StringWriter, urPatients);
+                    request.XML = data.ToString();
+                    response = numberService.Call(request);
+                    //
+                    // Результат операции
+                    //
+                    if (response.ResultName == "GetPolicys")
+                    {
+                        // Формирование ответа
+                        UlPatients resultPatients = (UlPatients)(new XmlSerializer(typeof(UlPatients)).Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(response.XML))));
+                        // A history is returned only when exactly one person matches; with no
+                        // match or several matches the list stays empty.
+                        if (resultPatients.Count == 1 && resultPatients[0].ULPOLICIES != null && resultPatients[0].ULPOLICIES.Count > 0)
+                        {
+                            foreach (var ulResult in resultPatients[0].ULPOLICIES)
+                            {
+                                PolicyItem item = new PolicyItem();
+                                item.InsuranceOGRN = ulResult.OGRN_STRH;
+                                item.InsuranceOKATO = ulResult.OKATO_STRH;
+                                // StartDate is filled from DATE_END and EndDate from DATE_STRHEND.
+                                item.StartDate = ulResult.DATE_END;
+                                item.EndDate = ulResult.DATE_STRHEND;
+                                item.Title = ulResult.NAMESTRH;
+                                items.Add(item);
+                            }
+                        }
+                    }
+                    else
+                        throw new Exception("Неверное наименование результата операции: " + response.ResultName);
+
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex.ToString());
+                }
+
+                callback.SetResult(process, items);
+            }
+        }
+    }
+}

@@ -1,0 +1,127 @@
+namespace SupportProcessing
+{
+	using System.Collections.Generic;
+	using System.Security;
+	using System.Security.Cryptography.Pkcs;
+	using System.IO.Compression;
+	using System.Security.Cryptography;
+	using System.Security.Cryptography.X509Certificates;
+
+
+	using Pc.Shared.Barcode.Services;
+
+	using RaldaVia.Common;
+
+	/// <summary>
+	/// Lists the support processes and holds helpers for barcodes, CMS signing and certificate
+	/// lookup.
+	/// </summary>
+	internal class SupportProcessHandler : ProcessCore.ProcessHandlerBase
+	{
+		public static readonly HandlerKey Key = new HandlerKey("IES", "SupportProcessHandler");
+
+		public SupportProcessHandler()
+		{
+		}
+
+		#region Methods
+
+		/// <summary>
+		/// Считывает баркод с файла
+		/// </summary>
+		/// <param name="fileNameWithBarcode">Содержимое файла с баркодом</param>
+		/// <returns></returns>
+		private string ReadBarcode(byte[] fileNameWithBarcode)
+		{
+			BarcodeService barcodeService = new BarcodeService();
+
+			string recognizedStringFromTiff = barcodeService.Decode(fileNameWithBarcode);
+			return recognizedStringFromTiff;
+		}
+
+		/// <summary>
+		/// Adds every signer in the list to the same envelope and returns the encoded result; an
+		/// empty list throws when the envelope is encoded.
+		/// </summary>
+		private byte[] SignFile(byte[] source, List<CmsSigner> listSigners)
+		{
+			SignedCms signedCms;
+			// If the source already decodes as a CMS message, new signatures are added alongside
+			// the existing ones; otherwise the raw bytes become the signed content.
+			try
+			{
+				signedCms = new SignedCms();
+				signedCms.Decode(source);
+			}
+			catch
+			{
+				signedCms = new SignedCms(new ContentInfo(source));
+			}
+			foreach (CmsSigner cmsSigner in listSigners)
+			{
+				// Passing false means no prompt is shown, so each signer's private key has to be
+				// reachable without user interaction.
+				signedCms.ComputeSignature(cmsSigner, false);
+			}
+			return signedCms.Encode();
+		}
+
+		/// <summary>
+		/// Searches only the local machine's personal store and returns the first match, or null
+		/// when nothing matches.
+		/// </summary>
+		public static X509Certificate2 FindCertificateByThumbprint(string thumbprint)
+		{
+			X509Certificate2 cert = null;
+
+			CertificateStore store = new CertificateStore(StoreName.My, StoreLocation.LocalMachine);
+			store.Open(OpenFlags.ReadOnly);
+			try
+			{
+				// Passing false for validOnly means expired or otherwise invalid certificates are
+				// returned as well.
+				X509Certificate2Collection coll = store.Find(X509FindType.FindByThumbprint, thumbprint, false);
+				if (coll.Count > 0)
+				{
+					cert = coll[0];
+				}
+			}
+			finally
+			{
+				// The store is closed in finally so it is released even if the search throws.
+				store.Close();
+			}
+			return cert;
+		}
+
+
+		#endregion
+		public override List<ProcessModel.ProcessDescriptor> GetProcesses()
+		{
+			return new List<ProcessModel.ProcessDescriptor>
+				{
+					new ProcessModel.ProcessDescriptor("OncologyProcess", null),
+					new ProcessModel.ProcessDescriptor("PatientProcess", null),
+					new ProcessModel.ProcessDescriptor("ReadBarcode", null),
+					new ProcessModel.ProcessDescriptor("GetF004XML", null),
+					new ProcessModel.ProcessDescriptor("MassSchetClose", null),
+					new ProcessModel.ProcessDescriptor("MassSchetOpen", null),
+					new ProcessModel.ProcessDescriptor("MassSchetExpertise", null),
+					new ProcessModel.ProcessDescriptor("MassCreateMtrSchetOut", null),
+					new ProcessModel.ProcessDescriptor("MassSchetActFile", null),
+					new ProcessModel.ProcessDescriptor("MassSchetGenFile", null),
+					new ProcessModel.ProcessDescriptor("MassActPrint", null),
+					new ProcessModel.ProcessDescriptor("GetReportName", null),
+					new ProcessModel.ProcessDescriptor("UnZip", null),
+					new ProcessModel.ProcessDescriptor("LoadSchetsFileToDB", null),
+					new ProcessModel.ProcessDescriptor("MassReportUnload", null),
+					new ProcessModel.ProcessDescriptor("MassAttachmentUnload", null),
+					new ProcessModel.ProcessDescriptor("MassDictionaryBaseEdit", null),
+					new ProcessModel.ProcessDescriptor("GenerateResponse", null),
+					new ProcessModel.ProcessDescriptor("CheckAttachmentByAddress", null),
+					new ProcessModel.ProcessDescriptor("SavePaymentsSluch", null),
+					new ProcessModel.ProcessDescriptor("SendMessageProcess", null)
+				};
+		}
+	}
+}

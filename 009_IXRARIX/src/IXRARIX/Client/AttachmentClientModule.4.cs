@@ -1,0 +1,220 @@
+namespace IXRARIX.Client
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.Windows.Forms;
+    using GEst.Client.ClientModules;
+    using GEst.Entities;
+    using GEst.UI.Common;
+    using global::IXRARIX.Entities;
+    using RaldaVia.Common;
+    using RaldaVia.Common.ClientFeatures;
+    using RaldaVia.Entities.Collections;
+    using IES.OMS;
+
+    [Loader(Activation = LoaderActivation.OnServer, Level = LoaderLevel.High, Context = "COMMAND_OPEN_FORM", Type = "IES.ATTACHMENT_DATA_FILE")]
+    [Loader(Activation = LoaderActivation.OnServer, Level = LoaderLevel.High, Context = "COMMAND_OPEN_FORM", Type = "IES.ATTACHMENT_INFO_FILE")]
+    [Loader(Activation = LoaderActivation.OnServer, Level = LoaderLevel.High, Context = "COMMAND_OPEN_FORM", Type = "IES.INSURED",CheckAccessRight = false)]
+    [Loader(Activation = LoaderActivation.OnServer, Level = LoaderLevel.High, Context = UnloadAttachment, CheckAccessRight = false)]
+    [Loader(Activation = LoaderActivation.OnServer, Level = LoaderLevel.High, Context = OpenAttachmentJournalProcessClient, CheckAccessRight = false)]
+    [Feature("AttachmentPacketUnload", "Выгрузка пакета подачи прикреплений")]
+    [Feature("InsuredAttachmentOpenForm", "Открытие формы прикрепленного ЗЛ")]
+    partial class AttachmentClientModule: RaldaVia.Client.ClientModuleBase, IAttachmentProvider
+    {
+        public static bool IsLoaded
+        {
+            get
+            {
+                // This checks whether the module is registered by its full name, so it stays valid
+                // even when no instance is at hand.
+                return ClientModulesProcessor.IsModuleLoaded(new FullName("IES", "AttachmentClientModule"));
+            }
+        }
+
+        public override void InitializeModule(ICommandCollection commands, Hashtable features)
+        {
+            // A feature counts as enabled when its key is present in the table, whatever value is
+            // stored under it.
+            AttachmentPacketUnload = features["AttachmentPacketUnload"] != null;
+            InsuredAttachmentOpenForm = features["InsuredAttachmentOpenForm"] != null;
+
+            ICommandCollection mainCommands = commands.GetCollection("Модуль Администратора/Сервис");
+            mainCommands.Add(new CommandItem("Журнал прикреплений", new RaldaVia.Common.Process(OpenAttachmentJournalProcessClient)));
+            if (InsuredAttachmentOpenForm)
+            {
+                ICommandCollection tabbedCommands = commands.GetCollection("Журналы");
+                SingeltonFormInfo attachedInsuredForm = new SingeltonFormInfo();
+                attachedInsuredForm.Caption = "Застрахованные(прикрепления)";
+                attachedInsuredForm.EntitySetName = "IES.INSURED";
+                attachedInsuredForm.Context = Context;
+
+                tabbedCommands.Add(CommandItem.Create(new CommandItem("Застрахованные(прикрепления)", new RaldaVia.Common.Process("COMMAND_OPEN_FORM", attachedInsuredForm))));
+            }
+            if (AttachmentPacketUnload)
+            {
+                commands.GetCollection("ТулбарДляОператоров").AddVisualItem(new CommandItem("Выгрузка прикреплений XML", new RaldaVia.Common.Process(UnloadAttachment)), "IES.Client", "IES.Client.Resources.ActualSizeHS.ico", 3);
+            }
+        }
+
+        /// <summary>
+        /// These entries mirror the Loader attributes on the class, so a process added to one list
+        /// must also be added to the other.
+        /// </summary>
+        public override List<KnownProcess> GetKnownProcess()
+        {
+            List<KnownProcess> l = base.GetKnownProcess();
+            l.Add(new KnownProcess(UnloadAttachment));
+            l.Add(new KnownProcess(OpenAttachmentJournalProcessClient));
+            l.Add(new KnownProcess("COMMAND_OPEN_FORM", "IES.ATTACHMENT_DATA_FILE"));
+            l.Add(new KnownProcess("COMMAND_OPEN_FORM", "IES.ATTACHMENT_INFO_FILE"));
+            l.Add(new KnownProcess("COMMAND_OPEN_FORM", "IES.INSURED"));
+            return l;
+        }
+
+        public override void ProcessClient(RaldaVia.Common.Process process, ProcessOutput processOutput)
+        {
+            // bo stays null for any object that is not an entity. In that case none of the form
+            // branches below match.
+            EntityBaseObject bo = null;
+            if(process.Object is EntityBaseObject)
+                bo = (EntityBaseObject)process.Object;
+            switch (process.Name)
+            {
+                case UnloadAttachment:
+                    {
+                        var unloadAttachmentForm = new MassUnloadForm("Выгрузка прикреплений за период");
+                        string path = System.Configuration.ConfigurationManager.AppSettings["UnloadAttachmentProcessPath"];
+                        // A missing or empty setting leaves the form's own default folder in
+                        // place.
+                        if (path != null && !String.IsNullOrEmpty(path))
+                        {
+                            unloadAttachmentForm.SelectedPath = path;
+                        }
+
+                        // The chosen folder is saved only when the dialog returns OK, so a
+                        // cancelled dialog leaves the stored path and the files untouched.
+                        if (unloadAttachmentForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                        {
+                            try
+                            {
+                                // The chosen folder is written to the executable's own config file
+                                // so that the next export opens in the same place. If the file
+                                // cannot be saved, the error is swallowed and the export still
+                                // runs.
+                                var config = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None);
+                                // Remove comes before Add because Add on an existing appSettings
+                                // key joins the old and new values with a comma instead of
+                                // replacing the old one.
+                                config.AppSettings.Settings.Remove("UnloadAttachmentProcessPath");
+                                config.AppSettings.Settings.Add("UnloadAttachmentProcessPath", unloadAttachmentForm.SelectedPath);
+                                config.Save(System.Configuration.ConfigurationSaveMode.Modified);
+                                // Without this refresh, AppSettings would keep returning the
+                                // cached old path for the rest of the session.
+                                System.Configuration.ConfigurationManager.RefreshSection("appSettings");
+                            }
+                            catch (System.Configuration.ConfigurationErrorsException)
+                            {
+                            }
+                            var p = new RaldaVia.Common.Process("MassAttachmentUnload");
+                            p.SetParameterValue("DateBegin", unloadAttachmentForm.DateBegin);
+                            p.SetParameterValue("DateEnd", unloadAttachmentForm.DateEnd);
+                            p.SetIndicationMode(true, true, true, 100, "Выгрузка отчетов за период...");
+                            // The result maps file names to file contents. If the result is null
+                            // or empty, nothing is written and the folder is not created.
+                            Hashtable result = p.Run()[p] as Hashtable;
+                            if (result != null && result.Count > 0)
+                            {
+                                if (!System.IO.Directory.Exists(unloadAttachmentForm.SelectedPath))
+                                {
+                                    System.IO.Directory.CreateDirectory(unloadAttachmentForm.SelectedPath);
+                                }
+                                foreach (DictionaryEntry res in result)
+                                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(unloadAttachmentForm.SelectedPath, (string)res.Key), (byte[])res.Value);
+                            }
+                        }
+                        // The export is handled entirely on the client, so the process is not sent
+                        // on to the server.
+                        process.SendOnServer = false;
+                        break;
+                    }
+                case OpenAttachmentJournalProcessClient:
+                    {
+                        AttachmentJournalForm.OpenJournal(false);
+                        process.SendOnServer = false;
+                        break;
+                    }
+                case "COMMAND_OPEN_FORM":
+                    {
+                        string searchContext = process.GetParameter("Context") as string;
+                        if (bo is AttDataFile)
+                        {
+                            var attDataForm = new FindInsuredForm();
+                            ((AttDataFile)bo).AddRequestedObject(new WELTELINRequester(LoadType.Insured));
+                            ((AttDataFile)bo).ForceReCheck(false);
+                            // If the record has no LPU, no form opens at all.
+                            if (((AttDataFile)bo).LPU != null)
+                            {
+                                attDataForm.Data = ((AttDataFile)bo).LPU;
+                                // This form is run at once through CommandsClient. The other
+                                // branches instead add their form to the current process.
+                                CommandsClient.Instance.Run(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", attDataForm));
+                            }
+                        }
+                        else if(bo as AttInfoFile != null)
+                        {
+                            var attInfoForm = new AttachmentInfoFileForm();
+                            // Attachment info files are shown read-only. This matches
+                            // EnableContextCommands, which removes edit and delete for them.
+                            attInfoForm.ForceReadOnly = true;
+                            attInfoForm.Data = bo as AttInfoFile;
+                            process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", attInfoForm));
+                        }
+                        else if(bo as Insured != null)
+                        {
+                            // The Context parameter picks the form. Only a context equal to this
+                            // module's Context, which the journal command sets at line 51, opens
+                            // the attachments view. Any other context, or none, opens the ordinary
+                            // insured form.
+                            if(String.IsNullOrEmpty(searchContext) || !searchContext.Equals(Context))
+                            {
+                                var insuredForm = new FindInsuredForm();
+                                process.SetParameterValue("ForceModal", true);
+                                insuredForm.Data = bo as Insured;
+                                process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", insuredForm));
+                            }
+                            else if (!String.IsNullOrEmpty(searchContext) && searchContext.Equals(Context))
+                            {
+                                var insuredForm = new FindAttachmentsInsuredForm();
+                                process.SetParameterValue("ForceModal", true);
+                                insuredForm.Data = bo as Insured;
+                                process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", insuredForm));
+                            }
+                        }
+                        process.SendOnServer = false;
+                        break;
+                    }
+            }
+        }
+
+        #region IAttachmentProvider implementation
+
+        public void EnableContextCommands(ICommandCollection collection, EntityBaseObject bo, String context, IRequestTypeFilter requestType)
+        {
+            if (bo is AttInfoFile)
+            {
+                collection.Remove(CommandsClient.DELETE);
+                collection.Remove(CommandsClient.EDIT);
+            }
+            // Edit and delete are hidden for an insured person only in this module's context. In
+            // every other context they keep their normal commands.
+            if(bo is Insured && (!String.IsNullOrEmpty(context) && context.Equals(Context)) )
+            {
+                collection.Remove(CommandsClient.DELETE);
+                collection.Remove(CommandsClient.EDIT);
+            }
+        }
+        #endregion IAttachmentProvider implementation
+    }
+}

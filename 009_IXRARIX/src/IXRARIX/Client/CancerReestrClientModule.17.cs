@@ -1,0 +1,33 @@
+using System;
+
+using RaldaVia.Client;
+using RaldaVia.Client.Commands;
+using RaldaVia.Client.SD.Processing;
+using RaldaVia.Core;
+using RaldaVia.Presentation;
+using VLib.Core.SD.Graphical.SaDiComponents.Commands;
+using RaldaVia.Core.Commands;
+using Prism.Mvvm;
+
+using IXRARIX.BusinessObjects;
+using IXRARIX.Model;
+using IESlib.Client.Controls;
+using VLib.Core.SD.Graphical.SaDiComponents.Controls;
+
+namespace IXRARIX.Client
+{
+    /// <summary>
+    /// Cancer registry module; both the framework base and the post-initialization hook are
+    /// attached, but the hook does nothing yet.
+    /// </summary>
+    class CancerReestrClientModule : ClientModuleBase, Core.Client.PostInitializer
+    {
+        /// <summary>
+        /// Empty body, so the commands, business object and request type passed in are left
+        /// untouched for every call.
+        /// </summary>
+        public void PostInitialize(CommandCollection collection, BusinessObject bo, String context, SDRequest requestType)
+        {
+        }
+    }
+}

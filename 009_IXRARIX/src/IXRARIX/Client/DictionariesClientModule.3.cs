@@ -1,0 +1,788 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.IO;
+using System.Text;
+
+using IXRARIX;
+using IXRARIX.Entities;
+using RaldaVia.Common;
+using RaldaVia.Entities;
+using RaldaVia.Entities.QueryExpressions;
+using RaldaVia.WinForms.Controls;
+using RaldaVia.Client;
+using RaldaVia.SDProcessing;
+using GEst.UI;
+
+namespace IXRARIX.Client
+{
+    internal partial class DictionariesClientModule : ClientModuleBase, ISelectionButtonsProvider
+    {
+        static public bool IsLoaded { get { return isLoaded; } }
+        public override void InitializeModule(ITreeList commands, System.Collections.Hashtable features)
+        {
+            // The module builds its menu once. A second load is rejected. isLoaded is set only
+            // after the tree is built, so a failure during building leaves it false.
+            if (isLoaded)
+                throw new Exception("Повторная загрузка модуля справочников.");
+            ITreeList menu = commands["Справочники"];
+            // Only the presence of a feature key matters, not its value.
+            isEditing = features["IsDictionaryEdit"] != null;
+            showPrimaryKey = features["ShowPrimaryKey"] != null;
+            CreateDictionaryTree(menu);
+            isLoaded = true;
+        }
+
+        public override System.Collections.Generic.List<RaldaVia.Common.SecuredProcess> GetSecuredProcesses()
+        {
+            System.Collections.Generic.List<RaldaVia.Common.SecuredProcess> securedProcesses = base.GetSecuredProcesses();
+            // Keys for every listed dictionary are added before the fixed form keys below.
+            CreateDictionaryProcessKeys(securedProcesses);
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.VISIT_STANDARTS"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_DEPARTMENT"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_DEPARTMENT_ADDRESS"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_ADDRESS"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_ADDRESS_LICENSE_WORK"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.F014_DENY_LEXEM"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.F014_DENY_REASON"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.F014_DENY_TYPE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.V018_VMP_TYPE_PREV"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.V019_VMP_METHOD_PREV"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.Q022_FLK_MPR_TYPE_MD"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.Q023_MEK_MPR_TYPE_MD"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.SANK_TYPES"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.DICTIONARY_BASE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_LICENSE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_MEDICAL_TYPE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_TYPE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_DATE_TYPE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_SERVICE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MES_GROUPING"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MES_MKB"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MES_NOMENCLATURE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MES_PRICE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.SMO_LICENSE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.SCHET_TARIFF_TYPE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_CAPITA_TARIFF"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.BUILD_FILE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_KATEGORY"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_SPECIALITY"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_INCLUDE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_EXCLUDE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_DIPLOM"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_REQUISITE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_CERTIFICATE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_UCH_ST"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_PREPARE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_LICENSE_USL_OK"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_LICENSE_PROFILE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.FIRST_NAME"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.LAST_NAME"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.PATRONYMIC"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.STOP_LIST_ERROR"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.REP_LIST_ERROR"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.WEEKEND_DICTIONARY"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("NewExpert", null));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("UnloadF004", null));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("ViewHistory", "IES.DICTIONARY_BASE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("MassEdit", "IES.DICTIONARY_BASE"));
+            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("NewF003Mo", null));
+            
+            return securedProcesses;
+        }
+
+        public override void ProcessStandart(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        {
+            switch (process.Name)
+            {
+                case "COMMAND_OPEN_FORM":
+                    string context = process.GetParameter("Context") as String;
+                    INSIDE_Class cur = (INSIDE_Class)process.Object;
+                    GEst.UI.Common.IForm result = null;
+                    // The outer switch only singles out the plan dictionary. Every other class
+                    // falls through to the inner switch.
+                    switch (((INSIDE_Class_Type)cur.O_Class).class_name)
+                    {
+                        case "IES.PLAN_DICTIONARY":
+                            result = new PlanDictionaryForm(); break;
+                        default:
+                            switch (((INSIDE_Class_Type)cur.O_Class).class_name)
+                            {
+                                case "IES.ADDRESS":
+                                    result = new AddressForm(); break;
+                                case "IES.STREET":
+                                    result = new StreetForm(); break;
+                                case "IES.CITY":
+                                    result = new CityForm(); break;
+                                case "IES.RAJON":
+                                    result = new RajonForm(); break;
+                                case "IES.REGION":
+                                    result = new RegionForm(); break;
+                                case "IES.COUNTRY":
+                                    result = new CountryForm(); break;
+                                case "IES.DISTRICT":
+                                    result = new DistrictForm(); break;
+                                case "IES.POLITICAL_DISTRICT":
+                                    result = new PoliticalDistrictForm(); break;
+                                case "IES.BUILD_FILE":
+                                    // A build file opens only in the "BF" context. Otherwise
+                                    // result stays null and no form is opened.
+                                    if (context != null && context == "BF")
+                                        result = new BuildFileForm();
+                                    break;
+                                case "IES.F004_EXPERT":
+                                    result = new F004ExpertForm(); break;
+                                case "IES.EXPERT_SPECIALITY":
+                                    result = new ExpertSpecialityForm(); break;
+                                case "IES.F001_TFOMS":
+                                    result = new F001TfomsForm(); break;
+                                case "IES.F002_SMO":
+                                    result = new F002SmoForm(); break;
+                                case "IES.F003_MO":
+                                    result = new F003MoForm(); break;
+                                case "IES.MES":
+                                    result = new MesForm(); break;
+                                case "IES.MKB":
+                                    result = new MKBForm(); break;
+                                case "IES.T002_DOCTOR":
+                                    result = new T002DoctorForm(); break;
+                                case "IES.T001_SERVICES":
+                                    result = new T001ServicesForm(); break;
+                                case "IES.MO_CAPITA_TARIFF":
+                                    result = new MoCapitaTariffForm(); break;
+                                case "IES.MO_SERVICE":
+                                    result = new MoServiceForm(); break;
+                                case "IES.F014_DENY_LEXEM":
+                                    // IsSum is set only on new records, from the calling context.
+                                    // An existing record keeps its stored value.
+                                    if (((F014_Deny_Lexem)cur).IsNew())
+                                    {
+                                        F014_Deny_Lexem tmpDl = (F014_Deny_Lexem)cur;
+                                        tmpDl.IsSum = context == "CalcSum" ? 1 : 0;
+                                    }
+                                    result = new F014DenyLexemForm(); break;
+                                case "IES.F014_DENY_REASON":
+                                    result = new F014DenyReasonForm(); break;
+                                case "IES.F014_DENY_TYPE":
+                                    result = new F014DenyTypeForm(); break;
+                                case "IES.EXPERT_KATEGORY":
+                                    result = new ExpertKategoryForm(); break;
+                                case "IES.EXPERT_INCLUDE":
+                                    result = new ExpertIncludeForm(); break;
+                                case "IES.EXPERT_EXCLUDE":
+                                    result = new ExpertExcludeForm(); break;
+                                case "IES.EXPERT_DIPLOM":
+                                    result = new ExpertDiplomForm(); break;
+                                case "IES.EXPERT_REQUISITE":
+                                    result = new ExpertRequisiteForm(); break;
+                                case "IES.EXPERT_CERTIFICATE":
+                                    result = new ExpertCertificateForm(); break;
+                                case "IES.EXPERT_UCH_ST":
+                                    result = new ExpertUchStForm(); break;
+                                case "IES.EXPERT_PREPARE":
+                                    result = new ExpertPrepareForm(); break;
+                                case "IES.WEEKEND_DICTIONARY":
+                                    result = new AutoDataForm(); break;
+                                case "IES.SMO_ERRORS":
+                                    result = new SmoDefectForm(); break;
+                                case "IES.MO_ADDRESS":
+                                    result = new MoAddressForm(); break;
+                                case "IES.MO_LICENSE":
+                                    result = new MoLicenseForm(); break;
+                                case "IES.MO_DEPARTMENT":
+                                    // The "MOCard" context opens departments without the licence
+                                    // part. Any other context opens the full form.
+                                    if (context != null && context == "MOCard")
+                                        result = new MoDepartmentWithoutLicensesForm();
+                                    else
+                                        result = new MoDepartmentForm();
+                                    break;
+                                case "IES.V019_VMP_METHOD":
+                                    result = new V019VmpMethodForm();
+                                    break;
+                                default:
+                                    // The generic form is used for any class without a dedicated
+                                    // form.
+                                    result = new AutoDataForm() { ShowPrimaryKey = showPrimaryKey };
+                                    // Data is assigned here so the mapper-specific setup below
+                                    // works on this record. It is assigned again after the switch
+                                    // for every form.
+                                    result.Data = cur;
+                                    // The form is read-only unless the administration module is
+                                    // loaded or the dictionary-edit feature was granted at load.
+                                    if (!AdministrationClientModule.IsLoaded() && !isEditing)
+                                        ((AutoDataForm)result).ForceReadOnly = true;
+                                    AutoDataForm adf;
+                                    switch (((INSIDE_Class_Type)cur.O_Class).s_mapper)
+	                                {
+	                                    case "NSI_MO":
+                                            adf = (AutoDataForm)result;
+                                            // InitControls must run before GetControlByAttrName,
+                                            // or the controls looked up below do not exist yet.
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            // A class without this attribute has no such control,
+                                            // so the filter is skipped. A control that is found is
+                                            // assumed to be a DbcLinkBox2.
+                                            Control mo_sublevelControl = adf.GetControlByAttrName("SUBLEVEL_A");
+                                            if (mo_sublevelControl != null)
+                                            {
+                                                ((DbcLinkBox2)mo_sublevelControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("SUBLEVEL_A"));
+                                            }
+                                            break;
+                                        case "NSI_SERVICE":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control service_units_dictionaryControl = adf.GetControlByAttrName("ED_IZM");
+                                            if (service_units_dictionaryControl != null)
+                                            {
+                                                ((DbcLinkBox2)service_units_dictionaryControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("ED_IZM"));
+                                            }
+                                            Control service_planning_groupControl = adf.GetControlByAttrName("GR_PLAN");
+                                            if (service_planning_groupControl != null)
+                                            {
+                                                ((DbcLinkBox2)service_planning_groupControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("GR_PLAN"));
+                                            }
+                                            break;
+                                        case "NSI_TARIF":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control tarif_typeControl = adf.GetControlByAttrName("VID_MP");
+                                            if (tarif_typeControl != null)
+                                            {
+                                                ((DbcLinkBox2)tarif_typeControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("VID_MP"));
+                                            }
+                                            Control tarif_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (tarif_ucovControl != null)
+                                            {
+                                                ((DbcLinkBox2)tarif_ucovControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                            }
+                                            Control tarif_ageControl = adf.GetControlByAttrName("VOZR");
+                                            if (tarif_ageControl != null)
+                                            {
+                                                ((DbcLinkBox2)tarif_ageControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("VOZR"));
+                                            }
+                                            break;
+                                        case "NSI_PROFIL":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control profile_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (profile_ucovControl != null)
+                                            {
+                                                ((DbcLinkBox2)profile_ucovControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                            }
+                                            break;
+                                        case "NSI_ICOEF":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control icoef_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (icoef_ucovControl != null)
+                                            {
+                                                ((DbcLinkBox2)icoef_ucovControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                            }
+                                            break;
+                                        case "NSI_RSLT":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control result_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (result_ucovControl != null)
+                                            {
+                                                ((DbcLinkBox2)result_ucovControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                            }
+                                            break;
+                                        case "NSI_ISHOD":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control ishod_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (ishod_ucovControl != null)
+                                            {
+                                                ((DbcLinkBox2)ishod_ucovControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                            }
+                                            break;
+                                        case "NSI_PVP":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control region_pvpControl = adf.GetControlByAttrName("SMOCOD");
+                                            if (region_pvpControl != null)
+                                            {
+                                                ((DbcLinkBox2)region_pvpControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("REGION"), EXP.Attr("REGION")), EXP.Literal("46000000"));
+                                            }
+                                            break;
+                                        case "NSI_DVS":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control region_dvsControl = adf.GetControlByAttrName("SMOCOD");
+                                            if (region_dvsControl != null)
+                                            {
+                                                ((DbcLinkBox2)region_dvsControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("REGION"), EXP.Attr("REGION")), EXP.Literal("46000000"));
+                                            }
+                                            break;
+                                        case "NSI_DVN":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control lgot_sex_Control = adf.GetControlByAttrName("SEX");
+                                            if (lgot_sex_Control != null)
+                                            {
+                                                ((DbcLinkBox2)lgot_sex_Control).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("SEX"));
+                                            }
+                                            break;
+                                        case "NSI_PROV":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control prov_typeControl = adf.GetControlByAttrName("VID_PROV");
+                                            if (prov_typeControl != null)
+                                            {
+                                                ((DbcLinkBox2)prov_typeControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("VID_PROV"));
+                                            }
+                                            Control prov_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (prov_ucovControl != null)
+                                            {
+                                                ((DbcLinkBox2)prov_ucovControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                            }
+                                            break;
+                                        case "NSI_OTD":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control otd_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (otd_ucovControl != null)
+                                            {
+                                                ((DbcLinkBox2)otd_ucovControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                            }
+                                            Control otd_kslpControl = adf.GetControlByAttrName("TYPE_OTD");
+                                            if (otd_kslpControl != null)
+                                            {
+                                                ((DbcLinkBox2)otd_kslpControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("TYPE_OTD"));
+                                            }
+                                            break;
+                                        case "NSI_GDG":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control gdg_sexControl = adf.GetControlByAttrName("SEX");
+                                            if (gdg_sexControl != null)
+                                            {
+                                                ((DbcLinkBox2)gdg_sexControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("SEX"));
+                                            }
+                                            Control gdg_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (gdg_ucovControl != null)
+                                            {
+                                                // The USL_OK lookup is narrowed to rows of that type
+                                                // whose CODE_OBJ is one of "01", "02", "04" or "05".
+                                                // The OR group is nested inside log1 together with
+                                                // the type predicate.
+                                                DbcLinkBox2 tmp = (DbcLinkBox2)gdg_ucovControl;
+                                                Logical log1 = new Logical();
+                                                log1.Add(new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK")));
+                                                Logical log2 = new Logical(LogicalOperation.Or);
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("01")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("02")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("04")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("05")));
+                                                log1.Add(log2);
+                                                tmp.HiddenFilter = log1;
+                                            }
+                                            break;
+                                        case "NSI_ODG":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control odg_excControl = adf.GetControlByAttrName("TYPE_EXC");
+                                            if (odg_excControl != null)
+                                            {
+                                                ((DbcLinkBox2)odg_excControl).HiddenFilter =
+                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("TYPE_EXC"));
+                                            }
+                                            Control odg_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (odg_ucovControl != null)
+                                            {
+                                                DbcLinkBox2 tmp = (DbcLinkBox2)odg_ucovControl;
+                                                Logical log1 = new Logical();
+                                                log1.Add(new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK")));
+                                                Logical log2 = new Logical(LogicalOperation.Or);
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("01")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("02")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("04")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("05")));
+                                                log1.Add(log2);
+                                                tmp.HiddenFilter = log1;
+                                            }
+                                            break;
+                                        case "NSI_KDG":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control kdg_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (kdg_ucovControl != null)
+                                            {
+                                                DbcLinkBox2 tmp = (DbcLinkBox2)kdg_ucovControl;
+                                                Logical log1 = new Logical();
+                                                log1.Add(new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK")));
+                                                Logical log2 = new Logical(LogicalOperation.Or);
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("01")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("02")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("04")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("05")));
+                                                log1.Add(log2);
+                                                tmp.HiddenFilter = log1;
+                                            }
+                                            break;
+                                        case "NSI_KSG":
+                                            adf = (AutoDataForm)result;
+                                            adf.InitControls(cur.OwnerDatabase);
+                                            Control ksg_ucovControl = adf.GetControlByAttrName("USL_OK");
+                                            if (ksg_ucovControl != null)
+                                            {
+                                                DbcLinkBox2 tmp = (DbcLinkBox2)ksg_ucovControl;
+                                                Logical log1 = new Logical();
+                                                log1.Add(new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK")));
+                                                Logical log2 = new Logical(LogicalOperation.Or);
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("01")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("02")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("04")));
+                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("05")));
+                                                log1.Add(log2);
+                                                tmp.HiddenFilter = log1;
+                                            }
+                                            break;
+                                        default:
+                                            break;
+	                                }
+                                    break;
+                            }
+                            break;
+                    }
+                    // A null result, as for a build file outside "BF", opens nothing but still
+                    // stops the server call below.
+                    if (result != null)
+                    {
+                        // The form gets the record, and a nested open-form process displays it.
+                        result.Data = cur;
+                        process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", result));
+                    }
+                    // Form opening is handled on the client only.
+                    process.SendOnServer = false;
+                    break;
+                case "NewExpert":
+                    INSIDE_Filter flt1 = new INSIDE_Filter("IES.F004_EXPERT");
+                    flt1.AddPredicate(new SimplePredicate(INSIDE_Class_F004_Expert.f_SPECCOD));
+                    flt1.AddOrder(INSIDE_Class_F004_Expert.f_SPECCOD, true);
+                    flt1.TopCount = 1;
+                    ICollectionBase<INSIDE_Class> experts = flt1.ExecuteQuery();
+                    CustomNumberForm newExpertNum;
+                    if (experts.Count > 0)
+                    {
+                        INSIDE_Class_F004_Expert experts0 = (INSIDE_Class_F004_Expert)experts[0];
+                        // The query returns at most one row, ordered by SPECCOD, and that row's
+                        // code is taken as the base for the proposal. Example: "0001234" gives
+                        // 1235, shown as "0001235". The value "9999999" wraps the proposal to
+                        // "0000000" rather than producing an eighth digit. A code that is not all
+                        // digits makes int.Parse throw here, before the dialog opens.
+                        int code = experts0.SPECCOD.AsString() != "9999999" ? int.Parse(experts0.SPECCOD.AsString()) + 1 : 0;
+                        newExpertNum = new CustomNumberForm(code.ToString("D7"), "Введите уникальный номер добавляемого эксперта", "Код нового эксперта");
+                    }
+                    else
+                        newExpertNum = new CustomNumberForm();
+                    if (newExpertNum.ShowDialog() == DialogResult.OK)
+                    {
+                        // The entered number becomes the key of the new expert. Init() prepares it
+                        // as a new record before it is handed to COMMAND_OPEN_FORM on the next
+                        // pass.
+                        INSIDE_Class_F004_Expert result1 = (INSIDE_Class_F004_Expert)INSIDE_Class.Get("IES.F004_EXPERT", newExpertNum.Number);
+                        result1.Init();
+                        process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", result1));
+                    }
+                    process.SendOnServer = false;
+                    break;
+
+                case "NewF003Mo":
+                    INSIDE_Filter flt2 = new INSIDE_Filter("IES.F003_MO");
+                    flt2.AddPredicate(new SimplePredicate(INSIDE_Class_F003_Mo.f_FILIAL));
+                    flt2.AddOrder(INSIDE_Class_F003_Mo.f_FILIAL, true);
+                    flt2.TopCount = 1;
+                    ICollectionBase<INSIDE_Class> fl = flt2.ExecuteQuery();
+                    CustomNumberForm newMoNum;
+                    if (fl.Count > 0)
+                    {
+                        INSIDE_Class_F003_Mo mo = (INSIDE_Class_F003_Mo)fl[0];
+                        // This follows the same rule as the expert code, but with six digits.
+                        // Example: "000417" gives 418, shown as "000418", and "999999" wraps to
+                        // "000000". A non-numeric FILIAL makes int.Parse throw.
+                        int code = mo.FILIAL.AsString() != "999999" ? int.Parse(mo.FILIAL.AsString()) + 1: 0;
+                        newMoNum = new CustomNumberForm(code.ToString("D6"), "Введите уникальный код МО", "Код новой МО");
+                    }
+                    else
+                    {
+                        newMoNum = new CustomNumberForm("Введите уникальный код МО", "Код новой МО"); 
+                    }
+                    if (newMoNum.ShowDialog() == DialogResult.OK)
+                    {
+                        INSIDE_Class_F003_Mo result2 = (INSIDE_Class_F003_Mo)INSIDE_Class.Get("IES.F003_MO", newMoNum.Number);
+                        result2.Init();
+                        process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", result2));
+                    }
+                    process.SendOnServer = false;
+                    break;
+				
+                case "UnloadF004":
+                    SaveFileDialog xmlSaveFileDialog = new SaveFileDialog();
+                    xmlSaveFileDialog.DefaultExt = ".XML";
+                    xmlSaveFileDialog.Filter = "XML файл (*.XML)|*.XML";
+                    if (xmlSaveFileDialog.ShowDialog() == DialogResult.OK)
+                    {
+                        RaldaVia.Common.Process p = new RaldaVia.Common.Process("GetF004XML");
+                        RaldaVia.Common.ProcessOutput outt = p.Run();
+                        // The server returns the XML as a string. It is written with code page
+                        // 1251, and any existing file is overwritten.
+                        File.WriteAllText(xmlSaveFileDialog.FileName, (String)outt[p], Encoding.GetEncoding(1251));
+                    }
+                    process.SendOnServer = false;
+                    break;
+                case "ViewHistory":
+                    INSIDE_Class curClass = (INSIDE_Class)process.Object;
+                    DictionaryFolderLink historyLink = new DictionaryFolderLink() { Lexem = "Изменения, связанные с записью" };
+                    historyLink.Link = "IES.DICTIONARY_BASE_CHANGE";
+                    historyLink.Visible = false;
+                    // History shows changes whose IDN_CLASS refers to the current record. The
+                    // hidden link is opened directly, not shown in the menu.
+                    historyLink.Filter = new EqualPredicate(INSIDE_Class_DictionaryBaseChange.f_IDN_CLASS, new ObjectReference(curClass, null));
+
+                    StatusForm.ShowStatusForm(historyLink);
+
+                    process.SendOnServer = false;
+                    break;
+                case "MassEdit":
+                    INSIDE_Class currObject = (INSIDE_Class)process.Object;
+                    RaldaVia.Common.Process head = process.GetHeadProcess();
+                    // With no child processes, mass edit was started without a selection. The
+                    // objects to change are then chosen by a filter on the server side.
+                    if (head.Count == 0)
+                    {
+                        SelectForm sForm = new SelectForm(((INSIDE_Class_Type)currObject.O_Class).class_name);
+                        RaldaVia.Common.Process currProcess = ClientCommandManager.CreateFormProcess(sForm);
+                        currProcess.SetParameterValue("ForceModal", true);
+                        currProcess.Run();
+                        Lexem lg = sForm.SelectedLexem;
+                        // A null lexem means the user set no filter, and the change would reach
+                        // every entry of the list. The run continues past this point only if a
+                        // filter was chosen or the warning is confirmed with OK.
+                        if (lg != null || MessageBox.Show("ФИЛЬТР НЕ УКАЗАН!\n\rИЗМЕНЕНИЮ ПОДВЕРГНУТСЯ все ЭЛЕМЕНТЫ СПИСКА!\n\rОТМЕНИТЬ ЭТО ДЕЙСТВИЕ БУДЕТ СЛОЖНО И очень ДОЛГО!\n\rВы уверены что хотите продолжить?",
+                            "ВНИМАНИЕ! ATTENTION! ACHTUNG!", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
+                        {
+                            // The template is a fresh instance of the same class. Only its fields
+                            // marked for change are meant to be applied, and the object itself is
+                            // never saved.
+                            INSIDE_Class dictCurrentObject = INSIDE_Class.CreateNewInstance(((INSIDE_Class_Type)currObject.O_Class).Name, true);
+                            IESAutoDataForm form = new IESAutoDataForm("Заполните поля, которые хотите установить ВЫДЕЛЕННЫМ РАНЕЕ объектам", true);
+                            form.Data = dictCurrentObject;
+                            currProcess = ClientCommandManager.CreateFormProcess(form);
+                            currProcess.SetParameterValue("ForceModal", true);
+                            currProcess.Run();
+                            // When this returns false, nothing is sent. This covers a cancelled
+                            // form or a template with no usable fields.
+                            if (dictCurrentObject.CheckCloneObjectFields())
+                            {
+                                RaldaVia.Common.Process MassDictionaryBaseEdit = new RaldaVia.Common.Process("MassDictionaryBaseEdit", dictCurrentObject);
+                                // The lexem, possibly null after confirmation, tells the server
+                                // which entries get the template's values.
+                                MassDictionaryBaseEdit.SetParameterValue("Lexem", lg); 
+                                MassDictionaryBaseEdit.Run();
+                            }
+                        }
+                    }
+                    else
+                    {
+                        System.Collections.Generic.List<INSIDE_Class> idList = head.GetParameterValue("IDList") as System.Collections.Generic.List<INSIDE_Class>;
+                        // The first object of a selection finds no list on the head, so it starts
+                        // an empty one.
+                        if (idList == null)
+                        {
+                            idList = new System.Collections.Generic.List<INSIDE_Class>();
+                        }
+                        idList.Add(currObject);
+
+                        // Mass edit over a selection arrives once per selected object, each as a
+                        // child of the same head process. The list grows on the head until its
+                        // size equals head.Count. Only the last call shows the form and writes, so
+                        // the form appears once for the whole selection.
+                        if (idList.Count == head.Count)
+                        {
+                            INSIDE_Class dictCurrentObjectMass = INSIDE_Class.CreateNewInstance(((INSIDE_Class_Type)currObject.O_Class).Name, true);
+                            IESAutoDataForm formMass = new IESAutoDataForm("Заполните поля, которые хотите установить ВЫДЕЛЕННЫМ РАНЕЕ объектам", true);
+                            formMass.Data = dictCurrentObjectMass;
+                            RaldaVia.Common.Process currProcessMass = ClientCommandManager.CreateFormProcess(formMass);
+                            currProcessMass.SetParameterValue("ForceModal", true);
+                            currProcessMass.Run();
+                            if (dictCurrentObjectMass.CheckCloneObjectFields())
+                            {
+                                foreach (Field_NameField nameField in dictCurrentObjectMass.GetNameFields())
+                                {
+                                    // Only fields enabled in the template are copied. Every other
+                                    // attribute of the selected objects keeps its value.
+                                    if (nameField.Enable())
+                                    {
+                                        foreach (INSIDE_Class dict in idList)
+                                        {
+                                            dict.SetAttributeValue(((INSIDE_Class_Attribute)nameField.AttributeCName.ClassObj).s_attr_name, nameField.AttributeCName.Value);
+                                        }
+                                    }
+                                }
+                                // All updates go into one process so they are sent together in a
+                                // single Run.
+                                RaldaVia.Common.Process process2 = new RaldaVia.Common.Process("BLANK_PROCESS");
+                                foreach (INSIDE_Class dict in idList)
+                                {
+                                    process2.Add(RaldaVia.Common.Process.UpdateObj(dict));
+                                }
+                                process2.Run();
+                            }
+                        }
+                        else
+                        {
+                            // This is not the last object yet. The list is stored back on the head
+                            // so the next call can see it, and nothing is written.
+                            head.SetParameterValue("IDList", idList);
+                        }
+                    }
+                    process.SendOnServer = false;
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        public void AddCustomButtons_SelectionEvent(ITreeList collection, INSIDE_Class selectedObject, string context, OnClientParametrsRequestType requestType)
+        {
+            // Experts get the F004 unload button and nothing else, even in a selection context.
+            if (selectedObject is INSIDE_Class_F004_Expert)
+            {
+                collection.Add(RaldaVia.Common.Menu.Item("Выгрузить справочник F004", "UnloadF004"));
+            }
+            else
+                if (selectedObject.O_Class as INSIDE_Class_Type != null && ((INSIDE_Class_Type)selectedObject.O_Class).class_name == "IES.DICTIONARY_BASE" && context != "Selection")
+                {
+                    collection.Add(RaldaVia.Common.Menu.Item("История изменений", "ViewHistory"));
+                    collection.Add(RaldaVia.Common.Menu.Item("Редактировать", "MassEdit"));
+                }
+                else
+                    if (context == "Selection")
+                    {
+                        // When picking a value, edit, new, delete and history are removed so the
+                        // picker cannot change data.
+                        collection.Remove(INSIDE_Class.CommandEditObject);
+                        collection.Remove(INSIDE_Class.CommandNewObject);
+                        collection.Remove(INSIDE_Class.CommandDeleteObject);
+                        collection.Remove("История изменений");
+                    }
+        }
+
+        private void CreateDictionaryProcessKeys(System.Collections.Generic.List<RaldaVia.Common.SecuredProcess> list)
+        {
+            // This selects entries that are actual or in Created status. The entry status is used
+            // for the link and the meta status for the version.
+            SimpleStatusPredicate sp = new SimpleStatusPredicate();
+            sp.Add(DummyActualStatusField.ActualStatusField, DummyActualStatusEnum.ActualStatus);
+            sp.Add(Status.StatusField, StatusEnum.Created);
+            SimpleStatusPredicate spVers = new SimpleStatusPredicate();
+            spVers.Add(DummyActualStatusField.ActualStatusField, DummyActualStatusEnum.ActualStatus);
+            spVers.Add(Status.MetaStatusField, StatusEnum.Created);
+            INSIDE_Filter flt2 = new INSIDE_Filter("IES.DICTIONARY_LIST");
+            flt2.CommonLinkLexem = sp;
+            flt2.ActualVersionLexem = spVers;
+            System.Collections.Generic.List<object[]> collection = flt2.ListExecute();
+            foreach (object[] item in collection)
+                if (item.Length > 1)
+                    list.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", string.Format("{0}.{1}", item[1], item[0])));
+        }
+
+        private void CreateDictionaryTree(ITreeList cc)
+        {
+            Dictionary<string, string> foldersDictionary = new Dictionary<string, string>();
+            INSIDE_Filter flt1 = new INSIDE_Filter("IES.DICTIONARY_TYPE");
+            flt1.AddOrder(INSIDE_Class_DictionaryType.f_NAME, Relation.Ascending);
+            flt1.AddPredicate(Status.ActualStatusPredicate);
+            // Both the entry status and the meta status must be actual or Created for a dictionary
+            // type to produce menu items.
+            flt1.AddArrayPredicate(Status.StatusField, new Operator[2] { DummyActualStatusEnum.ActualStatus, StatusEnum.Created });
+            flt1.AddArrayPredicate(Status.MetaStatusField, new Operator[2] { DummyActualStatusEnum.ActualStatus, StatusEnum.Created });
+            SimpleStatusPredicate simpleStatusPredicate = new SimpleStatusPredicate();
+            simpleStatusPredicate.Add(DummyActualStatusField.ActualStatusField, DummyActualStatusEnum.ActualStatus);
+            flt1.ActualVersionLexem = simpleStatusPredicate;
+            foreach (INSIDE_Class_DictionaryType item in flt1.ExecuteQuery())
+            {
+                // The map goes from a dotted folder key to a slash-separated menu path. Example:
+                // "A" maps to "Ref", and "A.B" under it maps to "Ref/Sub". Only the first type
+                // seen for a key sets its path.
+                if (!foldersDictionary.ContainsKey(item.NAMEFOLDERS.AsString()))
+                {
+                    if (item.NAMEFOLDERS.AsString().Contains("."))
+                    {
+                        // A parent key must already be in the map when a child key is first seen.
+                        // Otherwise the indexer throws KeyNotFoundException. This depends on the
+                        // order the query returns the rows.
+                        string parentKey = item.NAMEFOLDERS.AsString().Substring(0, item.NAMEFOLDERS.AsString().LastIndexOf("."));
+                        foldersDictionary.Add(item.NAMEFOLDERS.AsString(), foldersDictionary[parentKey] + "/" + item.DICTIONARYNAME.AsString());
+                    }
+                    else
+                        foldersDictionary.Add(item.NAMEFOLDERS.AsString(), item.DICTIONARYNAME.AsString());
+                }
+                // Types are hung under their parent folder's path. A type whose parent key is not
+                // registered gets no menu nodes.
+                if (item.NAMEFOLDERS.AsString().Contains("."))
+                {
+                    var parentKey = item.NAMEFOLDERS.AsString().Substring(0, item.NAMEFOLDERS.AsString().LastIndexOf("."));
+                    if (foldersDictionary.ContainsKey(parentKey))
+                    {
+                        ITreeList foldersLink = cc[foldersDictionary[parentKey]];
+                        AddNodesByDictionaryType(item, foldersLink);
+                    }
+                }
+                else
+                {
+                    AddNodesByDictionaryType(item, cc);
+                }
+            }
+        }
+
+        private void AddNodesByDictionaryType(INSIDE_Class_DictionaryType dictType, ITreeList foldersLink)
+        {
+            // Nodes go under a sub-list named by the type's own dictionary name, inside the folder
+            // list passed in.
+            ITreeList lk = foldersLink[dictType.DICTIONARYNAME.AsString()];
+            // Only actual-status class types are listed under the dictionary type.
+            dictType.NAMECLASS.FilterExpress = new SimpleStatusPredicate(null, null, DummyActualStatusEnum.ActualStatus);
+            foreach (INSIDE_Class_Type tt in dictType.NAMECLASS)
+            {
+                INSIDE_Class_TYPE type = (INSIDE_Class_TYPE)tt;
+                var user = IXRARIX.Class.GetDbcLinkClient().User;
+                // A class appears in the menu only if the current user can access at least one of
+                // its linked tables.
+                if (type.DA_TYPE.FirstOrDefault(x => user.CheckAccessClass(((INSIDE_Class_DaType)x).IES_Class.TableName.AsString())) != null)
+                {
+                    DictionaryFolderLink link = new DictionaryFolderLink();
+                    link.Lexem = type.NAME.AsString();
+                    // The link has the form "<dictionary type name>.<class code>". It is the same
+                    // two-part dotted form that CreateDictionaryProcessKeys registers as
+                    // COMMAND_OPEN_FORM keys.
+                    link.Link = dictType.NAME.AsString() + "." + type.s_code.AsString();
+                    link.Visible = true;
+                    lk.Add(GetBaseLink.CreateLink(RaldaVia.Common.Menu.Item(link)));
+                }
+            }
+        }
+    }
+}

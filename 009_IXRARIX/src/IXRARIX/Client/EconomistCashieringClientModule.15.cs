@@ -1,0 +1,74 @@
+using PriteTra;
+using PriteTra.Common;
+using PriteTra.Common.Bases;
+using IXRARIX.Vspo;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace IXRARIX.Client
+{
+    class EconomistCashieringClientModule : RaldaVia.Client.ClientModuleBase
+    {
+
+        public override void InitializeModule(PriteTra.Client.ContextCommandCollection commands, System.Collections.Hashtable features)
+        {
+            
+        }
+        public override List<ProcessName> GetProcessList()
+        {
+            List<ProcessName> list = base.GetProcessList();
+            list.Add(new ProcessName(EconomistCashiering, "IXRARIX.OMS_SCHET"));
+            list.Add(new ProcessName(CasheringBySMO, "IXRARIX.OMS_SCHET"));
+            return list;
+        }
+        public override void ProcessClientAction(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        {
+            if (process.Name == "COMMAND_OPEN_FORM")
+            {
+                process.SendOnServer = false;
+            }
+
+        }
+
+        public void CommandOper(PriteTra.Client.ContextCommandCollection collection, PriteTra.Server.IBizObject bo, string context, PriteTra.UI.Common.ContextCommandsFactory.RequestType requestType)
+        {
+            // Commands are offered only for OMS_SCHET objects requested in the "operator" context.
+            // Every other case adds nothing.
+            if (bo.BizObjectName.Equals("IXRARIX.OMS_SCHET") && context == "operator")
+            {
+                VPTable vptable = (VPTable)bo;
+                // An OMS admin who is not an equipment operator always gets CasheringBySMO, in
+                // both branches below. Everyone else gets EconomistCashiering.
+                if (!base.CurrentUser.R7accessright.IsOMSEquipOperator() && base.CurrentUser.R7accessright.IsOMSAdmin())
+                {
+                    if (requestType == PriteTra.UI.Common.ContextCommandsFactory.RequestType.GetMenu)
+                    {
+                        collection.Add(PriteTra.Client.ContextHelper.Profile<PriteTra.UI.Common.ContextCommandsFactory>().SelectOneObject().CreateContextCommand("Раскассировать", CasheringBySMO), null, null);
+                    }
+                    else
+                    {
+
+                        collection.Add(PriteTra.Client.ContextHelper.Profile<PriteTra.UI.Common.ContextCommandsFactory>().SelectOneObject().CreateContextCommand("Раскассировать", CasheringBySMO), null, null);
+
+                    }
+                }
+                else
+                {
+                    if (requestType == PriteTra.UI.Common.ContextCommandsFactory.RequestType.GetMenu)
+                    {
+                        // When the menu is being built, the command is always listed. In other
+                        // request types it is added only when SMOService is null.
+                        collection.Add(PriteTra.Client.ContextHelper.Profile<PriteTra.UI.Common.ContextCommandsFactory>().SelectOneObject().CreateContextCommand("Раскассировать", EconomistCashiering), null, null);
+                    }
+                    else if (vptable.SMOService == null)
+                    {
+                        collection.Add(PriteTra.Client.ContextHelper.Profile<PriteTra.UI.Common.ContextCommandsFactory>().SelectOneObject().CreateContextCommand("Раскассировать", EconomistCashiering), null, null);
+                    }
+                }
+            }
+        }
+
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections;
+using RaldaVia.Windows.Editors;
+using RaldaVia.Windows.Executor;
+using IXRARIX.Entities;
+using r = RaldaVia.Resources;
+
+namespace IXRARIX.Client
+{
+	/// <summary>
+	/// Модуль для клиентской части административного интерфейса.
+	/// </summary>
+	/// <remarks>
+	/// Клиентский интерфейс реализует doShowWindow(), doCreateWindow() или doExecuteCommand() согласно интерфейсу
+	/// IWinClientModule.
+	/// </remarks>
+	internal class EconomistCashieringClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Windows.Executor.IWinClientModule
+	{
+		/// <summary>
+		/// Инициализация модуля.
+		/// </summary>
+		public override void InitializeModule(CommandCollection commands, Hashtable features)
+		{
+		}
+
+	} //IES.Client.EconomistCashieringClientModule
+}

@@ -1,0 +1,664 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using EdsProcessing;
+using FondOMS.ReestrFormAccessProducer;
+using FondOMS.ReestrFormProcessing;
+using GEst.Client;
+using GEst.Client.ClientModules;
+using GEst.Client.Comm;
+using GEst.Client.Commands;
+using GEst.Client.FondOMS;
+using GEst.Client.RelationsMetadata;
+using GEst.Comm;
+using GEst.Expressions;
+using GEst.Expressions.Operators;
+using GEst.FondOMS;
+using GEst.FondOMS.AdditionalTypeServices;
+using GEst.FondOMS.EconomistMTR;
+using GEst.Metadata;
+using GEst.Processing;
+using System.Collections.Generic;
+using RaldaVia.Client;
+using RaldaVia.Common;
+using RaldaVia.Expressions;
+using RaldaVia.Expressions.Operators;
+
+
+namespace IXRARIX.Client
+{
+    internal partial class EconomistMTRClientModule : ClientModuleBase, IReestrCommandsProvider
+    {
+        public static bool IsLoaded
+        {
+            get
+            {
+                return ClientModulesProcessor.IsModuleLoaded(new ModuleID("IES", "EconomistMTRClientModule"));
+            }
+        }
+
+        #region Команды
+
+        private static RaldaVia.Client.UI.Command commandGoToSchetMTRbyZap
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Счет МТР", "GoToSchetMTRbyZap"); }
+        }
+        private static RaldaVia.Client.UI.Command commandGoToZapMTR
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Запись МТР", "GoToZapMTR"); }
+        }
+        private static RaldaVia.Client.UI.Command commandSchetCorrectBySelectionProcess
+        {
+            get { return RaldaVia.Client.UI.Command.Create("По выделенным записям", "SchetCorrectBySelectionProcess"); }
+        }
+        private static RaldaVia.Client.UI.Command commandGoToSchetOMSbyZap
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Счет ОМС", "GoToSchetOMSbyZap"); }
+        }
+        private static RaldaVia.Client.UI.Command commandGoToSchetOMSbySluch
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Счет ОМС", "GoToSchetOMSbySluch"); }
+        }
+        private static RaldaVia.Client.UI.Command commandGoToSluchOMS
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Случай ОМС", "GoToSluchOMS"); }
+        }
+        private static RaldaVia.Client.UI.Command commandGoToZapOMS
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Запись ОМС", "GoToZapOMS"); }
+        }
+        private static RaldaVia.Client.UI.Command commandGoToSluchMTR
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Случай МТР", "GoToSluchMTR"); }
+        }
+        private static RaldaVia.Client.UI.Command commandGoToSchetMTRbySluch
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Счет МТР", "GoToSchetMTRbySluch"); }
+        }
+        private static RaldaVia.Client.UI.Command commandSetPartiallyRetainedCorrectFlag
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Отметить как частично удержанный", "SetPartiallyRetainedCorrectFlag"); }
+        }
+        private static RaldaVia.Client.UI.Command commandDropCorrectFlag
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Отметить как не исправленный", "DropCorrectFlag"); }
+        }
+        private static RaldaVia.Client.UI.Command commandSetDefaultCorrectFlag
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Отметить как исправленный", "SetDefaultCorrectFlag"); }
+        }
+        private static RaldaVia.Client.UI.Command commandSetOverridedCorrectFlag
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Отметить как перевыставленный", "SetOverridedCorrectFlag"); }
+        }
+        private static RaldaVia.Client.UI.Command commandBackToWork
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Вернуть в работу", "BackToWork"); }
+        }
+        private static RaldaVia.Client.UI.Command commandSendOuterResultToLPU
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Отправить данные стороннего акта в МО", "SendOuterResultToLPU"); }
+        }
+        private static RaldaVia.Client.UI.Command commandSetIsPay
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Отметить как (не)оплаченный для МО", "SetIsPay"); }
+        }
+        private static RaldaVia.Client.UI.Command commandDropMtrOutAct
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Удалить сторонний акт", "DropMtrOutAct"); }
+        }
+        private static RaldaVia.Client.UI.Command commandCreateSchetOutCorrect
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Сформировать исправленный счет", "CreateSchetOutCorrect"); }
+        }
+        private static RaldaVia.Client.UI.Command commandCreateSchetOut
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Сформировать счет", "CreateSchetOut"); }
+        }
+        private static RaldaVia.Client.UI.Command commandManualCashering
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Ручное раскассирование", "ManualCashering"); }
+        }
+        private static RaldaVia.Client.UI.Command commandSendOuterResult
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Отправить отказы в МО", "SendOuterResult"); }
+        }
+        private static RaldaVia.Client.UI.Command commandUnloadMtrLpuToGIS
+        {
+            get { return RaldaVia.Client.UI.Command.Create("Выгрузить в ГИС ОМС", "UnloadMtrLpuToGIS"); }
+        }
+        private static RaldaVia.Client.UI.Command commandLoadMtrSchet
+        {
+            get { return RaldaVia.Client.UI.Command.CreateProcess("Загрузка счета МТР", "LoadMtrSchet"); }
+        }
+        private static RaldaVia.Client.UI.Command commandLoadMtrSchetOut
+        {
+            get { return RaldaVia.Client.UI.Command.CreateProcess("Загрузка исходящего счёта из ГИС", "LoadMtrSchetOut"); }
+        }
+        private static RaldaVia.Client.UI.Command commandLoadMtrAct
+        {
+            get { return RaldaVia.Client.UI.Command.CreateProcess("Загрузка акта МТР", "LoadMtrAct"); }
+        }
+        private static RaldaVia.Client.UI.Command commandLoadMtrLpuSchet
+        {
+            get { return RaldaVia.Client.UI.Command.CreateProcess("Загрузить счёт МТР от МО", "LoadMtrLpuSchet"); }
+        }
+        private static RaldaVia.Client.UI.Command commandMTRCopySchetSluchSank
+        {
+            get { return RaldaVia.Client.UI.Command.CreateProcess("Проставить санкции по исходящим счетам (в работе)", "MTRCopySchetSluchSank"); }
+        }
+        private static RaldaVia.Client.UI.Command commandSchetCorrectByFilterProcess
+        {
+            get { return RaldaVia.Client.UI.Command.CreateProcess("По фильтру", "SchetCorrectByFilterProcess"); }
+        }
+        #endregion
+
+        public override void InitializeModule(RaldaVia.Client.UI.CommandsCollection commands, Hashtable features)
+        {
+            // Each feature is on when its key is present in the table, whatever its value; a
+            // missing key turns it off.
+            FeatureMtrSchetOutByHandByPaymentDate = features["MtrSchetOutByHandByPaymentDate"] != null;
+            FeatureMtrSchetOutByHandOnOpenSchets = features["MtrSchetOutByHandOnOpenSchets"] != null;
+            FeatureLoadMtrActSetHoldDate = features["LoadMtrActSetHoldDate"] != null;
+            FeatureCanDropMtrOutAct = features["CanDropMtrOutAct"] != null;
+            FeatureMtrRefundMeans = features["MtrRefundMeans"] != null;
+            FeatureMTRCopySchetSluchSank = features["MTRCopySchetSluchSank"] != null;
+            FeatureCreateMtrSchetSluchSank = features["CreateMtrSchetSluchSank"] != null;
+            FeatureLoadMtrSchet = features["LoadMtrSchet"] != null;
+            FeatureLoadMtrAct = features["LoadMtrAct"] != null;
+            FeatureLoadMtrLpuSchet = features["LoadMtrLpuSchet"] != null;            
+            FeatureMtrSchetOutHide = features["MtrSchetOutHide"] != null;
+            FeatureRequestsToMO = features["RequestsToMO"] != null;
+            // This one is read from the key "FeatureLoadMtrSchetOut", with the prefix, unlike the
+            // other keys.
+            FeatureLoadMtrSchetOut = features["FeatureLoadMtrSchetOut"] != null;
+
+            // The process commands below are added only when their feature is on, while
+            // GetActionsInfo always lists them.
+            if (FeatureMTRCopySchetSluchSank)
+            {
+                commands["Действия"].AddCommand(commandMTRCopySchetSluchSank);
+            }
+
+            RaldaVia.Client.UI.CommandsCollection toolbar = commands.GetCollection("ТулбарДляОператоров");
+            if (FeatureLoadMtrSchetOut)
+            {
+                toolbar.AddCommand(commandLoadMtrSchetOut, "IES.Client", "IES.Client.Resources.download.ico", RaldaVia.Client.UI.CommandDisplayMode.Image);
+            }
+            if (FeatureLoadMtrSchet)
+            {
+                toolbar.AddCommand(commandLoadMtrSchet, "IES.Client", "IES.Client.Resources.download.ico", RaldaVia.Client.UI.CommandDisplayMode.Image);
+            }
+            if (FeatureLoadMtrAct)
+            {
+                toolbar.AddCommand(commandLoadMtrAct, "IES.Client", "IES.Client.Resources.document_revert.ico", RaldaVia.Client.UI.CommandDisplayMode.Image);
+            }
+            if (FeatureLoadMtrLpuSchet)
+            {
+                toolbar.AddCommand(commandLoadMtrLpuSchet, "IES.Client", "IES.Client.Resources.ActualSizeHS.ico", RaldaVia.Client.UI.CommandDisplayMode.Image);
+            }
+
+            RaldaVia.Client.UI.CommandsCollection collection = commands.GetCollection("Счета-реестры/Межтерриториальные счета");
+
+            var schetMtrLpu = new RaldaVia.Client.UI.CommandReestrOpenForm()
+            {
+                DisplayName = "Входящие счета МТР от МО",
+                RelationName = "IES.MTR_SCHET_LPU",
+                CollectionName = this.Context,
+                ApplyRequestTypeToReestrCollection = true,
+                IconKey = "COLOR_TYPE"
+            };
+            // The form lists only invoices whose IS_LIST_CORRECT_OK is false or null, so a null
+            // flag counts as not yet corrected; dropping the null branch would hide invoices that
+            // were never marked.
+            var schetMtrLpuFilter = new OperatorGroup(OperatorGroupType.Or);
+            schetMtrLpuFilter.Add(new EqualOperator(Entities.MTR_SCHET_LPU.IS_LIST_CORRECT_OK, new ConstantOperator(false)));
+            // The null constant is built from a cast null ConstantOperator so the comparison
+            // matches a missing value rather than a literal.
+            schetMtrLpuFilter.Add(new EqualOperator(Entities.MTR_SCHET_LPU.IS_LIST_CORRECT_OK, new ConstantOperator((ConstantOperator)null)));
+            schetMtrLpu.Filter = schetMtrLpuFilter;
+
+            var schetMtrIn = new RaldaVia.Client.UI.CommandReestrOpenForm()
+            {
+                DisplayName = "Входящие счета МТР от ТФОМС",
+                RelationName = "IES.MTR_SCHET"
+            };
+            // Incoming invoices from other funds are picked by colour type; only the two listed
+            // codes appear here, and any other COLOR_TYPE is left out of this form.
+            var schetMtrInFilter = new OperatorGroup(OperatorGroupType.Or);
+            schetMtrInFilter.Add(new EqualOperator(Entities.SCHET.COLOR_TYPE, new ConstantOperator(538)));
+            schetMtrInFilter.Add(new EqualOperator(Entities.SCHET.COLOR_TYPE, new ConstantOperator(555)));
+            schetMtrIn.Filter = schetMtrInFilter;
+            schetMtrIn.CollectionName = this.Context;
+            schetMtrIn.ApplyRequestTypeToReestrCollection = true;
+            schetMtrIn.IconKey = "COLOR_TYPE";
+
+            var commandMtrOut = new RaldaVia.Client.UI.CommandReestrOpenForm()
+            {
+                DisplayName = "Исходящие счета МТР",
+                RelationName = "IES.MTR_SCHET_OUT",
+                CollectionName = this.Context,
+                ApplyRequestTypeToReestrCollection = true,
+                IconKey = "COLOR_TYPE"
+            };
+            // The default group combines its conditions, so the outgoing form shows only invoices
+            // whose REAL_TYPE equals relation constant 0 of IES.MTR_SCHET_OUT, plus the hide
+            // condition when that feature is on.
+            var mtrOutFilter = new OperatorGroup();
+            mtrOutFilter.Add(new EqualOperator(Entities.MTR_SCHET_OUT.REAL_TYPE, new RelationConstantOperator(0, "IES.MTR_SCHET_OUT", "RealType")));
+            // With MtrSchetOutHide on, the form also requires the path invoice to record to case
+            // to exist, so outgoing invoices that have no cases through their records are not
+            // shown.
+            if (FeatureMtrSchetOutHide)
+            {
+                var hideFilter = new OperatorGroup();
+                var hideZapPath = new RelationPathOperator();
+                hideZapPath.SetOperand(new PropertyOperator(Entities.SCHET.ZAPS));
+                hideZapPath.SetRelationName("IES.SCHET_ZAP");
+                var hideSluchPath = new RelationPathOperator();
+                hideSluchPath.SetOperand(new PropertyOperator(Entities.SCHET_ZAP.SLUCHS));
+                hideSluchPath.SetRelationName("IES.SCHET_SLUCH");
+                // The case path is chained after the record path, so the condition runs SCHET.ZAPS
+                // first and then SCHET_ZAP.SLUCHS on each record.
+                hideZapPath.Next = hideSluchPath;
+                hideFilter.Add(hideZapPath);
+                mtrOutFilter.Add(hideFilter);
+            }
+            commandMtrOut.Filter = mtrOutFilter;
+
+            // The in-work form uses the fixed collection "Work" instead of this.Context;
+            // SetFeatures checks for the same "Work" string to add the correction flag commands,
+            // so both must stay in step.
+            var commandMtrOutInWork = new RaldaVia.Client.UI.CommandReestrOpenForm()
+            {
+                DisplayName = "Счета в работе",
+                RelationName = "IES.MTR_SCHET_OUT",
+                CollectionName = "Work",
+                ApplyRequestTypeToReestrCollection = true,
+                IconKey = "COLOR_TYPE"
+            };
+            // In-work invoices are told apart from finished outgoing ones by relation constant 1
+            // of the same RealType, against 0 for the outgoing form.
+            var mtrOutInWorkFilter = new OperatorGroup();
+            mtrOutInWorkFilter.Add(new EqualOperator(Entities.MTR_SCHET_OUT.REAL_TYPE, new RelationConstantOperator(1, "IES.MTR_SCHET_OUT", "RealType")));
+            // Unlike the outgoing form, the record-to-case path is always applied here, so an
+            // in-work invoice with no cases through its records never appears.
+            var zapPath = new RelationPathOperator();
+            zapPath.SetOperand(new PropertyOperator(Entities.SCHET.ZAPS));
+            zapPath.SetRelationName("IES.SCHET_ZAP");
+            var sluchPath = new RelationPathOperator();
+            sluchPath.SetOperand(new PropertyOperator(Entities.SCHET_ZAP.SLUCHS));
+            sluchPath.SetRelationName("IES.SCHET_SLUCH");
+            zapPath.Next = sluchPath;
+            mtrOutInWorkFilter.Add(zapPath);
+            commandMtrOutInWork.Filter = mtrOutInWorkFilter;
+
+            // The command names used here must match the names listed in GetActionsInfo, or the
+            // menu entries are not tied to the declared actions.
+            collection.Add(ClientCommands.Prepare(RaldaVia.Client.UI.Command.CreateWithParameter(schetMtrLpu.DisplayName, "OpenReestrFormMtrLpu", schetMtrLpu)));
+            collection.Add(ClientCommands.Prepare(RaldaVia.Client.UI.Command.CreateWithParameter(schetMtrIn.DisplayName, "OpenReestrFormMtrIn", schetMtrIn)));
+            collection.Add(ClientCommands.Prepare(RaldaVia.Client.UI.Command.CreateWithParameter(commandMtrOut.DisplayName, "OpenReestrFormMtrOut", commandMtrOut)));
+            collection.Add(ClientCommands.Prepare(RaldaVia.Client.UI.Command.CreateWithParameter(commandMtrOutInWork.DisplayName, "OpenReestrFormMtrInWork", commandMtrOutInWork)));
+
+            // This entry is added through CreateOpenForm, not as a named command with a parameter;
+            // it appears only with the RequestsToMO feature on.
+            if (FeatureRequestsToMO)
+            {
+                var requestsToMOEDS = new RaldaVia.Client.UI.CommandReestrOpenForm()
+                {
+                    DisplayName = "Запросы в МО",
+                    RelationName = "IES.REQUESTS_TO_MO",
+                    CollectionName = this.Context,
+                    ApplyRequestTypeToReestrCollection = true,
+                    IconKey = "COLOR_TYPE"
+                };
+                collection.Add(ClientCommands.Prepare(RaldaVia.Client.UI.Command.CreateOpenForm(requestsToMOEDS)));
+            }
+        }
+
+        /// <summary>
+        /// Lists the forms and commands this module declares, each with the relation it applies to,
+        /// or null when it is not tied to one.
+        /// </summary>
+        public override List<Info> GetActionsInfo()
+        {
+            List<Info> list = base.GetActionsInfo();
+
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.OUTER_ACT"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_LPU"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_IN"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_SANK"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_SANK_EXP"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_CORRECT"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SCHET"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_OUT"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_OUT_ZAP"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_PROTOCOL"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.PAYMENT_ORDER"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_DS"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SIGNED_MESSAGE"));
+            list.Add(new Info("COMMAND_OPEN_FORM", "IES.REQUESTS_TO_MO"));
+
+            list.Add(new Info(commandLoadMtrSchetOut.GetIName(), null));
+            list.Add(new Info(commandLoadMtrSchet.GetIName(), null));
+            list.Add(new Info(commandLoadMtrAct.GetIName(), null));
+            list.Add(new Info(commandDropMtrOutAct.GetIName(), null));
+            list.Add(new Info("OpenReestrFormMtrIn", null));
+            list.Add(new Info("OpenReestrFormMtrInWork", null));
+            list.Add(new Info("OpenReestrFormMtrLpu", null));
+            list.Add(new Info("OpenReestrFormMtrOut", null));
+            list.Add(new Info(commandLoadMtrLpuSchet.GetIName(), null));
+            list.Add(new Info(commandCreateSchetOut.GetIName(), "IES.MTR_SCHET_OUT"));
+            list.Add(new Info(commandBackToWork.GetIName(), "IES.MTR_SCHET_OUT"));
+            list.Add(new Info(commandCreateSchetOutCorrect.GetIName(), "IES.MTR_SCHET"));
+            list.Add(new Info(commandDropCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            // The correction flag commands are declared for both the case relation and the
+            // accomplished-case relation, to match the two kinds of case that SetFeatures handles.
+            list.Add(new Info(commandDropCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            list.Add(new Info(commandSetDefaultCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new Info(commandSetDefaultCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            list.Add(new Info(commandSetOverridedCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new Info(commandSetOverridedCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            list.Add(new Info(commandSetPartiallyRetainedCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new Info(commandSetPartiallyRetainedCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            list.Add(new Info(commandGoToSluchOMS.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new Info(commandGoToSchetOMSbySluch.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new Info(commandGoToZapOMS.GetIName(), "IES.MTR_SCHET_OUT_ZAP"));
+            list.Add(new Info(commandGoToSchetOMSbyZap.GetIName(), "IES.MTR_SCHET_OUT_ZAP"));
+            list.Add(new Info(commandGoToSluchMTR.GetIName(), "IES.OMS_SCHET_SLUCH"));
+            list.Add(new Info(commandGoToSchetMTRbySluch.GetIName(), "IES.OMS_SCHET_SLUCH"));
+            list.Add(new Info(commandGoToZapMTR.GetIName(), "IES.OMS_SCHET_ZAP"));
+            list.Add(new Info(commandGoToSchetMTRbyZap.GetIName(), "IES.OMS_SCHET_ZAP"));
+            list.Add(new Info(commandSetIsPay.GetIName(), "IES.MTR_SCHET_OUT"));
+            list.Add(new Info(commandSendOuterResult.GetIName(), "IES.MTR_SCHET_LPU"));
+            list.Add(new Info(commandSendOuterResultToLPU.GetIName(), "IES.MTR_SCHET_OUT"));
+            list.Add(new Info(commandManualCashering.GetIName(), "IES.MTR_SCHET_LPU"));
+            list.Add(new Info(commandUnloadMtrLpuToGIS.GetIName(), "IES.MTR_SCHET_LPU"));
+            // "Close" is declared for requests to medical organisations; SetFeatures adds it only
+            // on forms opened in this module's context.
+            list.Add(new Info("Close", "IES.REQUESTS_TO_MO"));
+
+            list.Add(new Info(commandSchetCorrectBySelectionProcess.GetIName(), "IES.OUTER_ACT_ITEM"));
+            list.Add(new Info(commandSchetCorrectByFilterProcess.GetIName(), null));
+            list.Add(new Info(commandMTRCopySchetSluchSank.GetIName(), null));
+
+            return list;
+        }
+
+        /// <summary>
+        /// Adds the response that lets the server ask the client to show a message box.
+        /// </summary>
+        public override List<Info> GetResponsesInfo()
+        {
+            List<Info> list = base.GetResponsesInfo();
+
+            list.Add(new Info("GenerateMessageBoxOnClient", null));
+            return list;
+        }
+
+        /// <summary>
+        /// Метод вызов на стадиях выполнения процесса
+        /// </summary>
+        /// <param name="stage">Стадия</param>
+        public override void HandleProcessStage(ProcessStage stage, RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        {
+            base.HandleProcessStage(stage, process, processOutput);
+
+            // Only the end of a process that loads an outgoing invoice from the table is acted on
+            // here; other processes and stages pass through with only the base handling.
+            if (stage == ProcessStage.ProcessEnded)
+            {
+                if (process.Object is CreateReestrMessageInProcessing p && p.RequestType == MTRReestrRequestType.LoadMtrOut_EdsTable)
+                {
+                    // When that load carried a follow-up correction process as a parameter, a copy
+                    // is run with FORCE set, so the parameter object itself is never changed or
+                    // run.
+                    if (process.GetParameterValue("CreateSchetCorrectProcess") is RaldaVia.Common.Process innerProcess)
+                    {
+                        innerProcess = new RaldaVia.Common.Process(innerProcess);
+                        innerProcess.SetParameterValue("FORCE", true);
+                        innerProcess.Run();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds or removes context commands for the entity on the form; the result depends on the
+        /// entity type, the form context ("reestrselect", "Work" or this module's context) and the
+        /// request type.
+        /// </summary>
+        public void SetFeatures(RaldaVia.Client.UI.CommandsCollection collection, GEst.Metadata.Entity bo, string context, RequestsToMOParserCodesOfChanges requestType)
+        {
+            // Acts and incoming invoices cannot be opened as register forms, so both open commands
+            // are removed.
+            if (bo is Entities.OUTER_ACT || bo is Entities.MTR_SCHET_IN)
+            {
+                collection.RemoveCommand(GEst.Metadata.Entity.OpenReestr_Reestrselect);
+                collection.RemoveCommand(GEst.Metadata.Entity.OpenReestr_Reestr);
+            }
+            if (bo is Entities.MTR_SCHET_LPU && context != "reestrselect")
+            {
+                // With the table-based request type the GIS unload is always offered; otherwise it
+                // is offered only when LPU is 1 and LPU_OLD is set.
+                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                {
+                    collection.AddCommand(commandUnloadMtrLpuToGIS);
+                }//IF_ELSE
+                else
+                {
+                    var schetLpu = (Entities.MTR_SCHET_LPU)bo;
+                    if (schetLpu.GetLPU().ExecuteIntOrNull() == 1 && schetLpu.GetLPU_OLD() != null)
+                    {
+                        collection.AddCommand(commandUnloadMtrLpuToGIS);
+                    }
+                }
+
+                // Only the first row of the cached settings is read, so at least one settings row
+                // must exist or this throws.
+                var settings = MtrSettingsCache.Instance.GetValues()[0];
+                // Sending refusals is offered only when the setting is present and true, and only
+                // on this module's own forms, not in selection or work contexts.
+                if (!settings.GetSendOuterResult().IsNull() && settings.GetSendOuterResult().IsTrue() && context == this.Context)
+                {
+                    collection.AddCommand(commandSendOuterResult);
+                }//IF
+
+                // Manual cash distribution needs the setting and at least one of the two
+                // manual-invoicing features.
+                if (settings.GetManualCashering().IsTrue() &&
+                    (FeatureMtrSchetOutByHandByPaymentDate || FeatureMtrSchetOutByHandOnOpenSchets))
+                {
+                    if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                    {
+                        collection.AddCommand(commandManualCashering);
+                    }
+                    else
+                    {
+                        var schetLpu = (Entities.MTR_SCHET_LPU)bo;
+                        // Outside the table-based request type the invoice must have status 8, and
+                        // either have LPU_OLD and a payment date under the payment-date feature,
+                        // or have no LPU_OLD under the open-invoices feature.
+                        if (!schetLpu.GetSTATUS().IsNull() &&
+                            schetLpu.GetSTATUS().ExecuteIntOrNull() == 8 &&
+                            ((FeatureMtrSchetOutByHandByPaymentDate && schetLpu.GetLPU_OLD() != null && !schetLpu.GetPAYMENT_DATE().IsNull()) ||
+                            (FeatureMtrSchetOutByHandOnOpenSchets && schetLpu.GetLPU_OLD() == null)))
+                        {
+                            collection.AddCommand(commandManualCashering);
+                        }//IF
+                    }//IF_ELSE
+                }//IF
+            }//IF
+            else if (bo is Entities.MTR_SCHET_OUT)
+            {
+                if (context == this.Context)
+                {
+                    // Creating an outgoing invoice is offered on this module's forms whatever the
+                    // request type.
+                    collection.AddCommand(commandCreateSchetOut, "IES.Client", "IES.Client.Resources.archive.ico");
+                }
+                var mtrOut = (Entities.MTR_SCHET_OUT)bo;
+                var settings = MtrSettingsCache.Instance.GetValues()[0];
+                // With the table-based request type the commands depend only on the context;
+                // otherwise some depend on the invoice's own data, checked below.
+                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                {
+                    if (context == "Work")
+                    {
+                        collection.AddCommand(commandCreateSchetOutCorrect, "IES.Client", "IES.Client.Resources.archive.ico");
+                    }
+                    else if (context == this.Context)
+                    {
+                        collection.AddCommand(commandBackToWork);
+                        if (FeatureCanDropMtrOutAct)
+                        {
+                            collection.AddCommand(commandDropMtrOutAct, "IES.Client", "IES.Client.Resources.delete_16x.ico");
+                        }
+                        collection.AddCommand(commandSetIsPay);
+
+                        if (!settings.GetSendOuterResult().IsNull() && settings.GetSendOuterResult().IsTrue())
+                        {
+                            collection.AddCommand(commandSendOuterResultToLPU);
+                        }//IF
+                    }
+                }//IF
+                else if (context == "Work")
+                {
+                    collection.AddCommand(commandCreateSchetOutCorrect, "IES.Client", "IES.Client.Resources.archive.ico");
+                }
+                else if (context == this.Context)
+                {
+                    collection.AddCommand(commandSetIsPay);
+                    // Dropping an outside act and sending its data are offered only when the
+                    // invoice has an act.
+                    if (mtrOut.GetSch_RegLpu_Act() != null)
+                    {
+                        if (FeatureCanDropMtrOutAct)
+                        {
+                            collection.AddCommand(commandDropMtrOutAct, "IES.Client", "IES.Client.Resources.delete_16x.ico");
+                        }//IF
+                        if (!settings.GetSendOuterResult().IsNull() && settings.GetSendOuterResult().IsTrue())
+                        {
+                            collection.AddCommand(commandSendOuterResultToLPU);
+                        }//IF
+                    }//IF
+                    // Returning to work is allowed only for invoice types 1 and 3 with no LPU_OLD;
+                    // a null type matches neither.
+                    if ((mtrOut.GetTIP_SCHET().ExecuteIntOrNull() == 1 ||
+                        mtrOut.GetTIP_SCHET().ExecuteIntOrNull() == 3) &&
+                        mtrOut.GetLPU_OLD() == null)
+                    {
+                        collection.AddCommand(commandBackToWork);
+                    }
+                }//IF
+            }//IF
+            else if (bo is Entities.MTR_SCHET_SLUCH || (bo is Entities.SCHET_SLUCH_ACCOMPLISHED && context == "Work"))
+            {
+                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                {
+                    if (context == "Work")
+                    {
+                        collection.AddCommand(commandDropCorrectFlag, "IES.Client", "IES.Client.Resources.checkout.ico");
+                        collection.AddCommand(commandSetDefaultCorrectFlag, "IES.Client", "IES.Client.Resources.checkout.ico");
+                        collection.AddCommand(commandSetOverridedCorrectFlag, "IES.Client", "IES.Client.Resources.checkout.ico");
+                        collection.AddCommand(commandSetPartiallyRetainedCorrectFlag, "IES.Client", "IES.Client.Resources.checkout.ico");
+                    }
+                    else if (context == this.Context)
+                    {
+                        collection.AddCommand(commandGoToSluchOMS);
+                        collection.AddCommand(commandGoToSchetOMSbySluch);
+                    }
+                }//IF
+                else
+                {
+                    var mtrSchetSluch = bo as Entities.MTR_SCHET_SLUCH;
+                    var sluchAccomplished = bo as Entities.SCHET_SLUCH_ACCOMPLISHED;
+                    // Outside the table-based request type, case commands are offered only when
+                    // the case's record belongs to an outgoing invoice; a missing record adds
+                    // nothing.
+                    if ((mtrSchetSluch != null && mtrSchetSluch.GetZap() != null && mtrSchetSluch.GetZap().GetSchet() is Entities.MTR_SCHET_OUT) ||
+                        (sluchAccomplished != null && sluchAccomplished.GetSchetZap() != null && sluchAccomplished.GetSchetZap().GetSchet() is Entities.MTR_SCHET_OUT))
+                    {
+                        if (context == "Work")
+                        {
+                            collection.AddCommand(commandDropCorrectFlag, "IES.Client", "IES.Client.Resources.checkout.ico");
+                            collection.AddCommand(commandSetDefaultCorrectFlag, "IES.Client", "IES.Client.Resources.checkout.ico");
+                            collection.AddCommand(commandSetOverridedCorrectFlag, "IES.Client", "IES.Client.Resources.checkout.ico");
+                            collection.AddCommand(commandSetPartiallyRetainedCorrectFlag, "IES.Client", "IES.Client.Resources.checkout.ico");
+                        }
+                        else if (context == this.Context)
+                        {
+                            collection.AddCommand(commandGoToSluchOMS);
+                            collection.AddCommand(commandGoToSchetOMSbySluch);
+                        }
+                    }//IF
+                }//IF_ELSE
+            }//IF
+            else if (bo is Entities.OMS_SCHET_SLUCH && context == this.Context)
+            {
+                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                {
+                    collection.AddCommand(commandGoToSluchMTR);
+                    collection.AddCommand(commandGoToSchetMTRbySluch);
+                }
+                else
+                {
+                    var omsSchetSluch = (Entities.OMS_SCHET_SLUCH)bo;
+                    // The jumps to the other fund's case and invoice are offered only when the
+                    // case's invoice came from a medical organisation.
+                    if (omsSchetSluch.GetZap() != null && omsSchetSluch.GetZap().GetSchet() is Entities.MTR_SCHET_LPU)
+                    {
+                        collection.AddCommand(commandGoToSluchMTR);
+                        collection.AddCommand(commandGoToSchetMTRbySluch);
+                    }//IF
+                }//IF_ELSE
+            }//IF
+            else if (bo is Entities.MTR_SCHET_OUT_ZAP && context == this.Context)
+            {
+                collection.AddCommand(commandGoToZapOMS);
+                collection.AddCommand(commandGoToSchetOMSbyZap);
+            }//IF
+            else if (bo is Entities.OMS_SCHET_ZAP && context == this.Context)
+            {
+                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                {
+                    collection.AddCommand(commandGoToZapMTR);
+                    collection.AddCommand(commandGoToSchetMTRbyZap);
+                }
+                else
+                {
+                    var omsSchetZap = (Entities.OMS_SCHET_ZAP)bo;
+                    if (omsSchetZap.GetSchet() != null && omsSchetZap.GetSchet() is Entities.MTR_SCHET_LPU)
+                    {
+                        collection.AddCommand(commandGoToZapMTR);
+                        collection.AddCommand(commandGoToSchetMTRbyZap);
+                    }//IF
+                }//IF_ELSE
+            }//IF
+
+            // This check runs apart from the chain above, so it applies whatever was added before.
+            if (bo is Entities.REQUESTS_TO_MO)
+            {
+                collection.RemoveCommand(GEst.Metadata.Entity.OpenReestr_Reestrselect);
+                collection.RemoveCommand(GEst.Metadata.Entity.OpenReestr_Reestr);
+                if (context == this.Context)
+                {
+                    collection.AddCommand(RaldaVia.Client.UI.Command.Create("Закрыть", "Close"), null, null);
+                }
+            }//IF
+
+            // The correction submenu must already exist under this name on the act form, since the
+            // indexer is used directly.
+            if (bo is Entities.OUTER_ACT)
+            {
+                RaldaVia.Client.UI.CommandsCollection createSchetInWork = collection["Создать счёт в работе"];
+                createSchetInWork.AddCommand(commandSchetCorrectBySelectionProcess);
+                // The property builds a new command on each read, so changing its display mode
+                // here affects only this instance.
+                var process = commandSchetCorrectByFilterProcess;
+                process.SetDisplayMode(RaldaVia.Client.UI.CommandTextMode.MenuText);
+                createSchetInWork.AddCommand(process);
+            }
+        }
+    }
+}

@@ -1,0 +1,229 @@
+namespace IXRARIX.Client
+{
+    using System.Collections.Generic;
+    using GEst.UI.Common;
+    using GEst.UI.Desktop.Controls;
+    using IXRARIX.Client.Process;
+    using System;
+    using System.Windows.Forms;
+    using RaldaVia.Client;
+    using RaldaVia.Common;
+    using RaldaVia.Entities;
+
+    class ExpertiseFiltersEditiorClientModule : ClientModuleBase, IClientModule, IProcess
+    {
+        /// <summary>
+        /// Folder types must match the schemes registered in GetProcessTypes so that opening a
+        /// record reaches Process.
+        /// </summary>
+        public override void InitializeModule(Commands commands, System.Collections.Hashtable features)
+        {
+            var folder = commands.GetCommand("Фильтры экспертизы");
+            folder.Add(new FolderCommand { Description = "Экспертиза", Type = "IES.CRITERIA_GROUP", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
+            folder.Add(new FolderCommand { Description = "Мед. экспертиза", Type = "IES.MEDICAL_EXPERTISE_FOLDER", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
+            folder.Add(new FolderCommand { Description = "Мед. экспертиза - группировка заявок", Type = "IES.MEDICAL_REQUEST_GROUPING", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
+            folder.Add(new FolderCommand { Description = "Проверка по регистру", Type = "IES.INSURED_CHECK_CRITERIA", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
+            folder.Add(new FolderCommand { Description = "Мед. экспертиза - группировка актов", Type = "IES.MEDICAL_ACT_GROUPING", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
+            folder.Add(new FolderCommand { Description = "Справочник ошибок экспертизы", Type = "IES.EXPERTISE_ERROR", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
+        }
+
+        public override List<ProcessType> GetProcessTypes()
+        {
+            var list = base.GetProcessTypes();
+
+            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.CRITERIA_GROUP"));
+            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.MEDICAL_EXPERTISE_FOLDER"));
+            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.MEDICAL_REQUEST_GROUPING"));
+            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.MEDICAL_ACT_GROUPING"));
+            // IES.CRITERIA_ITEM is registered here, but the form switch only handles the _LEXEM
+            // and _CODE schemes. A scheme that matches no case leaves form null, and nothing
+            // opens.
+            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.CRITERIA_ITEM"));
+            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.EXPERTISE_ERROR"));
+            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.INSURED_CHECK_CRITERIA"));
+            list.Add(new ProcessType("SetCloseDate", "IES.CRITERIA_GROUP"));
+            list.Add(new ProcessType("OpenDate", "IES.CRITERIA_GROUP"));
+            // Registered with a null type, so it is not tied to any entity scheme. It is the only
+            // process that builds a new entity instead of acting on the one passed in.
+            list.Add(new ProcessType("NewExpertiseError", (string)null));
+            return list;
+        }
+
+        public override void Process(RaldaVia.Common.Process process, ProcessOutput processOutput)
+        {
+            // The cast runs before the switch, so every process here needs an IESObject, or null,
+            // as its object. In the two close/open cases a null fails the type test and nothing is
+            // changed.
+            var bo = (IXRARIX.Entities.Server.IESObject)process.Object;
+            switch (process.Name)
+            {
+                case "COMMAND_OPEN_FORM":
+                    var context = process.GetParameter("Context");
+                    IForm form = null;
+                    switch (bo.GetEntityScheme().ToString())
+                    {
+                        case "IES.CRITERIA_GROUP":
+                            form = new CriteriaGroupForm();
+                            break;
+                        case "IES.MEDICAL_EXPERTISE_FOLDER":
+                            form = new MedicalExpertiseFolderForm();
+                            break;
+                        case "IES.MEDICAL_REQUEST_GROUPING":
+                            form = new MedicalRequestGroupingForm();
+                            break;
+                        case "IES.MEDICAL_ACT_GROUPING":
+                            form = new MedicalActGroupingForm();
+                            break;
+                        // Lexem items need their lexem, criteria and process references loaded
+                        // before the form is built. The other schemes are opened with the data as
+                        // it was passed in.
+                        case "IES.CRITERIA_ITEM_LEXEM":
+                            bo.AddIncludeReference(new Common.EntityReferenceCollection(new[] { IXRARIX.Entities.Server.CriteriaItemLexem.LexemReference, IXRARIX.Entities.Server.CriteriaItemLexem.CriteriaReference, Entities.Server.CriteriaItemLexem.CriteriaItem.ProcessReference }));
+                            bo.LoadIncludeReferences();
+                            form = new CriteriaItemLexemForm();
+                            break;
+                        case "IES.CRITERIA_ITEM_CODE":
+                            form = new CriteriaItemCodeForm();
+                            break;
+                        case "IES.EXPERTISE_ERROR":
+                            form = new ExpertiseErrorForm();
+                            break;
+                        case "IES.INSURED_CHECK_CRITERIA":
+                            form = new InsuredCheckCriteriaForm();
+                            break;
+                    }
+
+                    if (form != null)
+                    {
+                        form.Data = bo;
+                        process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", form));
+                    }
+
+                    // Each branch is handled entirely on the client and sets SendOnServer to false
+                    // so the process is not forwarded.
+                    process.SendOnServer = false;
+
+                    break;
+                case "NewExpertiseError":
+
+                    var filter = new IXRARIX.Entities.Server.EntityFilter("IES.EXPERTISE_ERROR");
+                    filter.AddCondition(new Common.EntityReferenceCollection(IXRARIX.Entities.Server.ExpertiseError.IdReference));
+                    // Sorted descending on Id with a page size of one, so the single row returned
+                    // holds the highest existing Id. For example, a top Id of 1234 gives 1235 for
+                    // the new entry.
+                    filter.SetSortCriteria(IXRARIX.Entities.Server.ExpertiseError.IdReference, true);
+                    filter.PageSize = 1;
+                    var rows = filter.GetEntities();
+
+                    int id;
+                    if (rows.Count > 0)
+                    {
+                        var row = (IXRARIX.Entities.Server.ExpertiseError)rows[0];
+                        // Wraps to 1000 when the top Id is int.MaxValue, so Id + 1 cannot
+                        // overflow. The wrapped value may already be taken, since nothing here
+                        // checks for that.
+                        id = (row.Id.GetIntegerValue() == int.MaxValue) ? 1000 : row.Id.GetIntegerValue() + 1; 
+                    }
+                    else
+                    {
+                        // With no error entries yet, numbering starts at 1000.
+                        id = 1000;
+                    }
+
+                    // The number is picked on the client from one read and is not reserved. Two
+                    // clients creating entries at the same time can pick the same Id.
+                    var newItem = (IXRARIX.Entities.Server.ExpertiseError)IXRARIX.Entities.Server.IESObject.CreateEntity("IES.EXPERTISE_ERROR", id);
+                    newItem.LoadDefaultValues();
+                    process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", newItem));
+
+                    process.SendOnServer = false;
+
+					break;
+
+                case "SetCloseDate":
+                    if (bo is IXRARIX.Entities.Server.CriteriaGroup criteriaGroup)
+                    {
+                        // Loads each criteria item of the group together with its process
+                        // reference. The loop below writes to Process().Close, so both must be
+                        // loaded before iterating.
+                        var filterIncludeReference = new IXRARIX.Entities.Server.EntityFilter(IXRARIX.Entities.Server.CriteriaGroup.CriteriaItemReference);
+                        filterIncludeReference.AddCondition(new Common.EntityReferenceCollection(IXRARIX.Entities.Server.CriteriaItem.ProcessReference));
+
+                        criteriaGroup.AddIncludeReference(filterIncludeReference);
+                        criteriaGroup.LoadIncludeReferences();
+
+
+                        // Stays null when the dialog is cancelled, and then nothing is changed or
+                        // saved.
+                        DateTime? selectedDate = null;
+
+                        var dateForm = new ChangeCloseDateForm();
+                        if (dateForm.ShowDialog() == DialogResult.OK)
+                        {
+                            selectedDate = dateForm.Date;
+                        }
+
+                        if (selectedDate != null)
+                        {
+                            foreach (IXRARIX.Entities.Server.IESObject item in criteriaGroup.CriteriaItems())
+                            {
+                                var criteriaItem = (IXRARIX.Entities.Server.ICriteriaItem)item;
+                                // Every item in the group gets the same close date, and any
+                                // earlier close date is overwritten.
+                                criteriaItem.Process().Close.Value = (DateTime)selectedDate;
+                            }
+
+
+                            // A single save on the group writes back the changes made to the
+                            // loaded items.
+                            IXRARIX.Entities.Server.IESObject.SaveEntity(criteriaGroup);
+                        }
+                    }
+
+                    process.SendOnServer = false;
+
+                    break;
+                case "OpenDate":
+                    if (bo is IXRARIX.Entities.Server.CriteriaGroup folderDate)
+                    {
+                        var filterIncludeReference = new IXRARIX.Entities.Server.EntityFilter(IXRARIX.Entities.Server.CriteriaGroup.CriteriaItemReference);
+                        filterIncludeReference.AddCondition(new Common.EntityReferenceCollection(IXRARIX.Entities.Server.CriteriaItem.ProcessReference));
+
+                        folderDate.AddIncludeReference(filterIncludeReference);
+                        folderDate.LoadIncludeReferences();
+
+                        foreach (IXRARIX.Entities.Server.IESObject item in folderDate.CriteriaItems())
+                        {
+                            var criteriaItem = (IXRARIX.Entities.Server.ICriteriaItem)item;
+                            // Clears the close date on every item, which reopens the whole group.
+                            // No dialog is shown, so this runs as soon as the command is picked.
+                            criteriaItem.Process().Close.IsNull = true;
+                        }
+
+                        IXRARIX.Entities.Server.IESObject.SaveEntity(folderDate);
+                    }
+
+                    process.SendOnServer = false;
+
+	                break;
+            }
+        }
+
+
+
+        /// <summary>
+        /// The close and open commands appear only on criteria groups. Their names must match the
+        /// process types registered in GetProcessTypes.
+        /// </summary>
+        public void ExtendCreateMenu(Commands collection, IXRARIX.Entities.Server.IESObject bo, string context, IXRARIX.Client.Process.RequestType requestType)
+        {
+            if (bo is IXRARIX.Entities.Server.CriteriaGroup)
+            {
+                collection.Add(new Command("Закрыть ", "SetCloseDate"));
+                collection.Add(new Command("Открыть ", "OpenDate"));
+            }
+        }
+    }
+
+
+}

@@ -1,0 +1,236 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+using GEst.Client.ClientModules;
+using GEst.UI.Attributes;
+using GEst.UI.Common;
+using GEst.Client.Configuration;
+using GEst.Expression;
+using GEst.Entities.ExcelExport;
+using GEst.Processes.UI;
+using RaldaVia.Common;
+using RaldaVia.Client;
+using RaldaVia.Entities;
+using RaldaVia.SDProcessing;
+using IXRARIX.Entities;
+using IXRARIX.Processes;
+
+namespace IXRARIX.Client
+{
+    /// <summary>
+    /// Client module for social insurance fund files: adds the import command, registers the fund
+    /// views and handles opening, closing and matching fund records to treatment cases.
+    /// </summary>
+    class FSSClientModule : RaldaVia.Client.ClientModuleBase, IClientModule
+    {
+        public override void DefineCommands(SDCommandCollection commands, Hashtable features)
+        {
+            // The fund file command is placed under the "Импорт" group, not at the top level of
+            // the command tree.
+            SDCommandCollection groupCommand = commands.CreateCommand(@"Импорт");
+
+            DatabaseItem fssFile = new DatabaseItem();
+            fssFile.Header = "Данные от ФСС";
+            fssFile.Path = "IES.FSS_FILE";
+            fssFile.Context = this.Context;
+            fssFile.ImageColorType = "COLOR_TYPE";
+            fssFile.inListButton = false;
+            fssFile.ContextMenuOnly = false;
+
+            groupCommand.Add(new SDCommand(fssFile));
+        }
+
+        /// <summary>
+        /// Each process name handled in RunProcess must be registered here against its entity path,
+        /// or the process is never routed to this module.
+        /// </summary>
+        public override List<RaldaVia.Entities.ViewModuleItem> DefineViewModules()
+        {
+            List<ViewModuleItem> modules = base.DefineViewModules();
+            modules.Add(new RaldaVia.Entities.ViewModuleItem("COMMAND_OPEN_FORM", "IES.FSS_FILE"));
+            modules.Add(new RaldaVia.Entities.ViewModuleItem("COMMAND_OPEN_FORM", "IES.FSS_SLUCH"));
+            modules.Add(new RaldaVia.Entities.ViewModuleItem("OpenFss", "IES.FSS_FILE"));
+            modules.Add(new RaldaVia.Entities.ViewModuleItem("CloseFss", "IES.FSS_FILE"));
+            modules.Add(new RaldaVia.Entities.ViewModuleItem("SetFss", "IES.FSS_SLUCH"));
+            return modules;
+        }
+
+        public override void RunProcess(Process process, ProcessOutput processOutput)
+        {
+            // The return value is discarded; the call has no visible effect on this method.
+            process.GetParameter("Context");
+            ObjectProxy proxy = null;
+            // Proxy stays null for non-proxy objects, and COMMAND_OPEN_FORM then only clears
+            // SendOnServer.
+            if (process.Object is ObjectProxy)
+                proxy = process.Object as ObjectProxy;
+
+            switch (process.Name)
+            {
+                case "COMMAND_OPEN_FORM":
+                    IForm formToOpen = null;
+                    if (proxy != null)
+                    {
+                        switch (proxy.Description.Name)
+                        {
+                            case "IES.FSS_FILE":
+                                // A new fund file record is not shown in a form: the user picks an
+                                // XML file and the import process builds the record from its
+                                // bytes. Cancelling the dialog leaves no record behind.
+                                if (proxy.IsNew)
+                                {
+                                    System.Windows.Forms.OpenFileDialog op = new System.Windows.Forms.OpenFileDialog();
+                                    op.Filter = "XML файл (*.xml)|*.xml|Все файлы (*.*)|*.*";
+                                    if (op.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                                        break;
+
+                                    FSS_FILE ffile = (FSS_FILE)ObjectProxy.CreateObject("IES.FSS_FILE", true);
+                                    // The whole file is read into memory and stored in the record
+                                    // before LoadFss parses it, so the stored content and the
+                                    // imported data come from the same bytes.
+                                    ffile.Content.Write(System.IO.File.ReadAllBytes(op.FileName));
+                                    ffile.Name.Set(System.IO.Path.GetFileName(op.FileName));
+
+                                    ImportOuterInfoProcess.LoadFss(ffile);
+                                    break;
+                                }
+
+                                formToOpen = new FssFileForm();
+                                break;
+                            case "IES.FSS_SLUCH":
+                                FSS_SLUCH sluch = (FSS_SLUCH)proxy;
+                                // Potential cases and the account columns reached through case,
+                                // register entry and account have to be loaded before the count
+                                // check below; otherwise Count may be zero for a record that has
+                                // candidates.
+                                sluch.FssPotentialSluchs.LoadIfNeed(FSS_SLUCH.sicFssPotentialSluchs);
+                                sluch.FssPotentialSluchs.LoadColumnInformationFromLink(new Path(FSS_SLUCH.sipSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet));
+                                sluch.Load();
+
+                                // The candidate picker opens when candidates exist and either no
+                                // case is set yet or the user agrees to replace the case already
+                                // set. If it shows, the offer to open the account below is
+                                // skipped.
+                                if (sluch.FssPotentialSluchs.Count > 0 && (sluch.SchetSluch == null || System.Windows.Forms.MessageBox.Show("У этой записи есть точно определенный случай лечения, хотите изменить его?", "Внимание", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Information) == System.Windows.Forms.DialogResult.Yes))
+                                {
+                                    DatabaseItem item = new DatabaseItem();
+                                    item.Path = "IES.FSS_POTENTIAL_SLUCH";
+                                    item.SelectOnlyOneObject = true;
+                                    item.Header = "Наиболее вероятные случаи";
+                                    // The picker shows only the candidates linked to this fund
+                                    // record.
+                                    GenericFilter f = new GenericFilter(FSS_POTENTIAL_SLUCH.sipFssSluch, new ParametrClass(sluch));
+                                    item.Filter = f;
+
+                                    FSS_POTENTIAL_SLUCH potSluch = (FSS_POTENTIAL_SLUCH)GEst.Client.CommonClient.UIHelper.CreateObject(item);
+                                    // A null result means the user closed the picker; the record
+                                    // is left unchanged.
+                                    if (potSluch == null)
+                                        break;
+
+                                    potSluch.SchetSluch.LoadIfNeed(FSS_POTENTIAL_SLUCH.sipSchetSluch);
+                                    // The policy link through case and register entry is loaded so
+                                    // that SchetZap.Policy below is filled in.
+                                    potSluch.SchetSluch.LoadColumnInformationFromLink(new Path(FSS_POTENTIAL_SLUCH.sipSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipPolicy));
+                                    potSluch.Load();
+
+                                    // Clones are stored so the fund record does not share entity
+                                    // instances with the picker's candidate.
+                                    sluch.SchetSluch = potSluch.SchetSluch.Clone();
+                                    sluch.InsuredPolicy = potSluch.SchetSluch.SchetZap.Policy.Clone();
+                                    sluch.Save();
+                                    break;
+                                }
+
+                                if (sluch.SchetSluch != null && System.Windows.Forms.MessageBox.Show("Открыть счет в котором находится этот случай?", "Информация", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
+                                {
+                                    process.Add(OpenFormProcess.Create(sluch.SchetSluch.Clone()));
+                                }
+
+                                break;
+                        }
+                    }
+                    
+                    if (formToOpen != null)
+                    {
+                        formToOpen.Data = proxy;
+
+                        process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", formToOpen));
+                    }
+                    // All branches here are handled on the client; the request is never sent on to
+                    // the server.
+                    process.SendOnServer = false;
+                    break;
+                case "OpenFss":
+                    // Opening a file sets status 0 and, like closing, stamps the current user and
+                    // today's date into CloseDate. Unlike CloseFss, SendOnServer is left unchanged
+                    // here.
+                    FSS_FILE fss = (FSS_FILE)proxy;
+                    fss.Users = LocalConfiguration.CurrentUser.Clone();
+                    fss.CloseDate.Set(LocalConfiguration.GetDateTime().Date);
+                    fss.Status.Set(0);
+                    fss.Save();
+                    break;
+                case "CloseFss":
+                    FSS_FILE fss2 = (FSS_FILE)proxy;
+                    fss2.Users = LocalConfiguration.CurrentUser.Clone();
+                    fss2.CloseDate.Set(LocalConfiguration.GetDateTime().Date);
+                    fss2.Status.Set(1);
+                    fss2.Save();
+                    process.SendOnServer = false;
+                    break;
+                case "SetFss": // указание случая лечения вручную
+                    FSS_SLUCH sl = (FSS_SLUCH)proxy;
+                    sl.FssPotentialSluchs.LoadIfNeed(FSS_SLUCH.sicFssPotentialSluchs);
+                    sl.FssPotentialSluchs.LoadColumnInformationFromLink(new Path(FSS_SLUCH.sipSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet));
+                    sl.Load();
+
+                    DatabaseItem item2 = new DatabaseItem();
+                    item2.Path = "IES.SCHET_SLUCH";
+                    item2.SelectOnlyOneObject = true;
+                    item2.Header = "Укажите случай лечения";
+                    // Only cases from the last 30 days are offered; e.g. on the 31st the lower
+                    // bound is the 1st. The meaning of operand 2 is set by DateOperandClass.
+                    GenericFilter f2 = new GenericFilter(SCHET_SLUCH.siaDATE_2,
+                        new DateOperandClass(LocalConfiguration.GetDateTime().Date.AddDays(-30), 2));
+                    item2.Filter = f2;
+
+                    SCHET_SLUCH result = (SCHET_SLUCH)GEst.Client.CommonClient.UIHelper.CreateObject(item2);
+                    if (result != null)
+                    {
+                        sl.SchetSluch = result.Clone();
+                        sl.Save();
+                    }
+                    process.SendOnServer = false;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Adds per-object commands. In a card both open and close are offered; elsewhere only the
+        /// one that flips the current status: 0 gives close, any other value gives open.
+        /// </summary>
+        public void DefineCommands(SDCommandCollection collection, RaldaVia.Client.ObjectProxy bo, string context, RaldaVia.Client.EditRequestType requestType)
+        {
+            if (bo is FSS_FILE)
+            {
+                if (requestType == RaldaVia.Client.EditRequestType.Card)
+                {
+                    collection.AddToBegin(new SDCommand(new DatabaseItem("Открыть", "OpenFss")), "IES.Client", "IES.Client.Resources.unlock.ico");
+                    collection.AddToBegin(new SDCommand(new DatabaseItem("Закрыть ФСС", "CloseFss")), "IES.Client", "IES.Client.Resources.lock.ico");
+                }
+                else
+                    if (((FSS_FILE)bo).Status.Get() == 0)
+                    collection.AddToBegin(new SDCommand(new DatabaseItem("Закрыть ФСС", "CloseFss")), "IES.Client", "IES.Client.Resources.lock.ico");
+                else
+                    collection.AddToBegin(new SDCommand(new DatabaseItem("Открыть", "OpenFss")), "IES.Client", "IES.Client.Resources.unlock.ico");
+            }
+
+            if (bo is FSS_SLUCH)
+            {
+                collection.AddToBegin(new SDCommand(new DatabaseItem("Указать случай вручную", "SetFss")));
+            }
+        }
+    }
+}

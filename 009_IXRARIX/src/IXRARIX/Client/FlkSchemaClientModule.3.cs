@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using System.Collections;
+using GEst.Client.ClientModules;
+using GEst.UI;
+using IES.InsuredRightsProtect.Client.FlkSchemaClientModule.Forms;
+using RaldaVia.Client;
+using RaldaVia.Common;
+using Common = GEst.UI.Common;
+namespace IXRARIX.Client
+{
+  internal class FlkSchemaClientModule : ClientModuleBase, IAvailableCommandsProvider
+  {
+    public override void InitializeModule(CommandCollection commands, Hashtable features)
+    {
+      var cmdGroup = commands["Модуль Администратора/Администрирование/Настройка принятия"];
+      var command = new SimpleCommand()
+      {
+          Name = "Настройки загрузки",
+          TypeName = "IES.FLK_SETTINGS",
+          Context = "UniteObjectsCtx",
+          IsDefaultCommand = true,
+      };
+
+        cmdGroup.Add(SimpleCommand.CreatePath(command));
+
+        command = new SimpleCommand()
+        {
+            Name = "ФЛК Схема",
+            TypeName = "IES.FLK_SCHEMA",
+            Context = "UniteObjectsCtx",
+            IsDefaultCommand = true,
+        };
+
+        cmdGroup.Add(SimpleCommand.CreatePath(command));
+    }
+
+    public override List<AvailableProcessCommand> GetAvailableProcessCommands()
+    {
+      var list = base.GetAvailableProcessCommands();
+
+      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SCHEMA"));
+      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SCHEMA_ITEM"));
+      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SCHEMA_TYPE"));
+      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SETTINGS"));
+      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SETTINGS_ITEM"));
+      list.Add( new AvailableProcessCommand( "RefreshFLK"));
+      list.Add( new AvailableProcessCommand( "LoadSchemaFile"));
+
+      return list;
+    }
+
+    public override void RunProcess( RaldaVia.Common.Process process, ProcessOutput processOutput)
+    {
+        // The cast is made for every process name. RefreshFLK and LoadSchemaFile do not use bo,
+        // but their object must still be null or a BusinessObject.
+        var bo = (BusinessObject) process.Object;
+        process.SendOnServer = false;
+
+        switch (process.Name)
+        {
+            case "COMMAND_OPEN_FORM":
+                Common.IForm form = null;
+                // Each FLK entity type maps to its own editor. Other types return without opening
+                // anything.
+                switch (bo.GetBusinessObjectActualType().ToEntityName())
+                {
+                    case "IES.FLK_SCHEMA":
+                        form = new SchemaMenuEditorForm();
+                        break;
+                    case "IES.FLK_SCHEMA_ITEM":
+                        form = new SchemaItemEditorForm();
+                        break;
+                    case "IES.FLK_SCHEMA_TYPE":
+                        form = new SchemaTypeEditorForm();
+                        break;
+                    case "IES.FLK_SETTINGS":
+                        form = new SchemaSettingsEditorForm();
+                        break;
+                    case "IES.FLK_SETTINGS_ITEM":
+                        form = new SchemaSettingItemsEditorForm();
+                        break;
+                }
+                if (form == null) return;
+
+                form.Data = bo;
+
+                process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", form));
+                process.SendOnServer = false;
+                break;
+            case "RefreshFLK":
+                // Sends a request to rebuild the validation holder, so that edited schemas and
+                // settings take effect.
+                var refreshFlk = new RaldaVia.Common.Process("REFRESH_FLK_HOLDER");
+                refreshFlk.Run();
+                break;
+            case "LoadSchemaFile":
+                var openFileDialog = new System.Windows.Forms.OpenFileDialog();
+                // The filter offers XSD schemas first, and XML bulk schemas second.
+                openFileDialog.Filter = "XSD схема (*.xsd)|*.xsd|XML булк схема (*.xml)|*.xml";
+                if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    var fileName = openFileDialog.FileName;
+                    var loadFlkFile = new RaldaVia.Common.Process("LOAD_FLK_SCHEMA", fileName);
+
+                    loadFlkFile.Run();
+                }
+                break;
+        }
+    }
+
+    public static bool IsLoaded()
+    {
+        return ClientModulesProcessor.IsModuleLoaded(new QualifiedName( "IES", nameof(FlkSchemaClientModule)));
+    }
+
+    public void OnGetAvailableCommands(CommandCollection collection, RaldaVia.Common.BusinessObject bo, string context, RaldaVia.Common.MaintenanceRequestType requestType)
+    {
+        // The refresh and load commands are offered only on schemas, settings and setting items.
+        // They are not offered on schema items or types.
+        if(bo is BusinessObjects.FlkSchema ||
+            bo is BusinessObjects.FlkSchemaSetting ||
+            bo is BusinessObjects.FlkSchemaSettingItem)
+        {
+            collection.Add(SimpleCommand.Create("Обновить холдер ФЛК", "RefreshFLK"), null, null);
+            collection.Add(SimpleCommand.Create("Загрузить ФЛК схему","LoadSchemaFile"), null, null);
+        }
+    }
+  }
+}

@@ -1,0 +1,25 @@
+using TALDALIO.Client.Core.Processing;
+using TALDALIO.Client.Core.Networking;
+using System.Security.Cryptography.X509Certificates;
+using IXRARIX.Client;
+using GNSD;
+using RaldaVia.Forms;
+using System.Windows.Forms;
+using RaldaVia.Entities;
+using RaldaVia.SDProcessing;
+using TALDALIO.Commands;
+using ZENDATRA.Client.Methodology;
+using IXRARIX.Entities;
+using TALDALIO.Client.Core;
+
+namespace IXRARIX.Client.Handlers
+{
+    internal class DataRequestNotifyHandler : PeriodicProcessTracker
+    {
+        /// <summary>
+        /// Same UserID as ProcessTracker.Key, so only the CommandID taken from DataRequestNotify.ID
+        /// separates the two trackers' keys.
+        /// </summary>
+        public static ProcessKey Key = new ProcessKey { UserID = 1, CommandID = GNSD.Entities.DataRequestNotify.ID };
+    }
+}

@@ -1,0 +1,169 @@
+using IXRARIX.Client.Resources;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Xml;
+using RaldaVia.Client;
+using RaldaVia.Common;
+using RaldaVia.Entities;
+using RaldaVia.Expressions;
+
+namespace IXRARIX.Client
+{
+    /// <summary>
+    /// Client side of the "OpenFormITI-9" process. For a SCHET_SLUCH it takes the patient's SNILS
+    /// and the region code, runs the ITI-9 process and opens the document list form.
+    /// </summary>
+    class IEMKClientModule : ClientModuleBase
+    {
+        const string localeProcessName = "OpenFormITI-9";
+        const string text_caption = "Просмотр документов из ЕИМК";
+
+        public override void InitializeModule(Commands commands, Hashtable features)
+        {
+        }
+
+        public override List<ICommonProcess> GetProcesses()
+        {
+            List<ICommonProcess> processes = base.GetProcesses();
+
+            processes.Add(new CommonProcess(localeProcessName, "IES.SCHET_SLUCH"));
+
+            return processes;
+        }
+
+        public override void ClientExecute(Process process, ProcessOutput processOutput)
+        {
+            IContext context = process.GetParameter("Context");
+
+            BussinessObject bo = null;
+            if (process.Object is BussinessObject)
+            {
+                bo = (BussinessObject)process.Object;
+            }
+
+            if (process.Name == localeProcessName)
+            {
+                string lpuCode = null;
+                string snils = null;
+
+                SCHET_SLUCH sCHET_SLUCH = bo as SCHET_SLUCH;
+                if (sCHET_SLUCH != null)
+                {
+                    // The patient, the LPU and its OMS_SCHET are loaded here, before the SNILS and
+                    // REGION_NEW reads below.
+                    sCHET_SLUCH.__LoadDependencies(CommonDependents.SCHET_SLUCH_Patient);
+                    sCHET_SLUCH.__LoadDependencies(SCHET_SLUCH_Dependents.LPU);
+                    sCHET_SLUCH.__LoadDependencies(LPU_Dependents.OMS_SCHET);
+                    sCHET_SLUCH.__SetContext(false);
+
+                    if (sCHET_SLUCH.Patient != null)
+                    {
+                        if (!sCHET_SLUCH.Patient.SNILS.Is_NULL())
+                        {
+                            snils = sCHET_SLUCH.Patient.SNILS.StringValue;
+                        }
+                        else if (sCHET_SLUCH.Patient.@__OBSERVATION_BEG != null && sCHET_SLUCH.Patient.@__OBSERVATION_BEG.PATIENT != null && !sCHET_SLUCH.Patient.@__OBSERVATION_BEG.PATIENT.SNILS.Is_NULL())
+                        {
+                            snils = sCHET_SLUCH.Patient.@__OBSERVATION_BEG.PATIENT.SNILS.StringValue;
+                        }
+                        // The all-zero SNILS is handled like an empty one, so such a patient gets
+                        // the same message as a patient with no SNILS.
+                        if ((String.IsNullOrEmpty(snils) || snils == "000-000-000 00"))
+                        {
+                            snils = null;
+                        }
+
+                        // The region code is taken from the patient's LPU, not from the LPU of the
+                        // case.
+                        LPU LPU = sCHET_SLUCH.Patient.LPU as LPU;
+                        if (LPU != null && LPU.@__OMS_SCHET != null && !LPU.@__OMS_SCHET.REGION_NEW.Is_NULL()) { lpuCode = LPU.@__OMS_SCHET.REGION_NEW.StringValue; }
+                    }
+                }
+
+                // Both values are required. Without either one, ITI-9 is never run and an error
+                // box is shown.
+                if (!String.IsNullOrEmpty(snils) && !String.IsNullOrEmpty(lpuCode))
+                {
+                    // The SNILS is sent with digits only, so "123-456-789 01" becomes
+                    // "12345678901".
+                    snils = snils.Trim().Replace("-", String.Empty).Replace(" ", String.Empty);
+                    string result = "";
+                    string error = "";
+
+                    Process iti9_run = new Process("ITI-9");
+                    iti9_run.SetParameterValue("lpuCode", lpuCode);
+                    iti9_run.SetParameterValue("snils", snils);
+                    iti9_run.SetParameterValue("error", "");
+                    ProcessOutput po = iti9_run.Run();
+                    object o = po[iti9_run];
+                    // A fault from ITI-9 is rethrown as it is, before the reply text is read.
+                    Exception xx = (Exception)po["Fault"];
+                    if (xx != null)
+                    {
+                        throw xx;
+                    }
+                    else
+                    {
+                        if (o is String)
+                        {
+                            XmlDocument xd = new XmlDocument();
+                            // With the resolver off, the reply's DTDs and external entities are
+                            // not fetched while it is parsed.
+                            xd.XmlResolver = null;
+                            xd.LoadXml(o as String);
+                            // Lookup by local-name() finds the Error and Result elements whatever
+                            // namespace prefix the reply uses.
+                            XmlNode xa = xd.SelectSingleNode("//*[local-name()='Error']");
+                            if (xa != null) { error = xa.InnerText; }
+                            XmlNode xr = xd.SelectSingleNode("//*[local-name()='Result']");
+                            if (xr != null) { result = xr.InnerText; }
+                        }
+                    }
+                    // Error is checked before Result. A reply that has both raises the Error text,
+                    // and a reply that has neither raises the "user not found" message.
+                    if (!String.IsNullOrEmpty(error))
+                    {
+                        throw new Exception(error);
+                    }
+                    else if (String.IsNullOrEmpty(result))
+                    {
+                        throw new Exception("Не удалось найти пользователя на сервере ИЭМК");
+                    }
+
+                    // The returned Result is extended with a fixed suffix before it is given to
+                    // the form, and the form receives this composed string.
+                    result = result + "^^^&2.16.840.1.113883.12.203.80.84&ISO";
+
+                    // запуск формы с информацией о документах
+                    DataFormActivator.GetInstance(new DataForms.IEMK.IEMKGetDocumentsForm(result), true).Run();
+                }
+                else
+                {
+                    MessageBox.Show("Только для пациентов со СНИЛСом!", text_caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                // This process finishes on the client and is never sent to the server, whichever
+                // branch ran above.
+                process.SendOnServer = false;
+            }
+        }
+
+        public void ShowIEMKMenu(Commands collection, BussinessObject bo, string context, CommandMenuItem_RequestType requestType)
+        {
+            if (bo is SCHET_SLUCH)
+            {
+                SCHET_SLUCH sCHET_SLUCH = bo as SCHET_SLUCH;
+                // Both request types add the same menu item.
+                if (requestType == CommandMenuItem_RequestType.ITEM_COMMAND)
+                {
+                    collection.Add(new CommandMenuItem(text_caption, localeProcessName), "IES.Client", "IES.Client.Resources.text_act.ico");
+                }
+                else
+                {
+                    collection.Add(new CommandMenuItem(text_caption, localeProcessName), "IES.Client", "IES.Client.Resources.text_act.ico");
+                }
+            }
+        }
+    }
+}

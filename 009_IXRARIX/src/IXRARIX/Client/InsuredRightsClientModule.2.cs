@@ -1,0 +1,449 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+using GEst.Client;
+using GEst.Client.ClientModules;
+using GEst.Expression;
+using GEst.UI.Common;
+using IXRARIX.Entities;
+using RaldaVia.Client;
+using RaldaVia.Entities;
+using RaldaVia.Common;
+
+namespace IXRARIX.Client
+{
+    internal class InsuredRightsClientModule : ClientModuleBase, IInsuredRightsClientModule
+    {
+        public static bool IsLoaded
+        {
+            get
+            {
+                return ClientModulesProcessor.IsModuleLoaded(new ClientModuleLoadInfo("IES", "InsuredRightsClientModule"));
+            }
+        }
+
+        public override void RegisterCommand(CommandCollection commands, Hashtable features)
+        {
+            // The flag depends only on the key being present; the stored value is ignored.
+            ShowExpertiseResultsTab = features["ShowExpertiseResultsTab"] != null;
+            commands.TryAddMenuPath("Модуль реэкспертизы/Сервис/Загрузка").Insert(
+                new CommandCaptionAction(
+                    "Загрузить файл обращений и жалоб граждан",
+                    "ManualLoadIrp"
+                )
+            );
+
+            // Each document type appears three times: once in the working list, once under Archive
+            // and once under СМО. A new type needs all three entries to match.
+            CommandCollection irp = commands.TryAddMenuElement("Защита прав застрахованных");
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Жалобы";
+                capacity.ForSelect = "IES.COMPLAINT";
+                capacity.DefaultContext = Context;
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                capacity.PreviewFormType = typeof(ComplaintIPreviewForm);
+                // The working list shows records that are not archived and whose file reference
+                // does not match the custom value. СМО uses the same comparison with true, so the
+                // two lists split records on that comparison.
+                ConditionGroup group = new ConditionGroup();
+                group.Add(new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(false)));
+                // The last argument of CompareCondition is false here and true under СМО. That
+                // flag is the only thing that separates the two lists.
+                group.Add(new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), false));
+                capacity.Condition = group;
+                irp.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Консультации";
+                capacity.ForSelect = "IES.HANDLING";
+                capacity.DefaultContext = Context;
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                ConditionGroup group = new ConditionGroup();
+                group.Add(new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(false)));
+                group.Add(new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), false));
+                capacity.Condition = group;
+                irp.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Предложения";
+                capacity.ForSelect = "IES.PROPOSITION";
+                capacity.DefaultContext = Context;
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                ConditionGroup group = new ConditionGroup();
+                group.Add(new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(false)));
+                group.Add(new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), false));
+                capacity.Condition = group;
+                irp.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Заявления";
+                capacity.ForSelect = "IES.STATEMENT";
+                capacity.DefaultContext = Context;
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                ConditionGroup group = new ConditionGroup();
+                group.Add(new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(false)));
+                group.Add(new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), false));
+                capacity.Condition = group;
+                irp.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            CommandCollection mnemo = irp.TryAddMenuElement("Архив");
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Жалобы";
+                capacity.ForSelect = "IES.COMPLAINT";
+                capacity.DefaultContext = "operator_archive";
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                // The archive lists filter only on IsArchive and ignore the file reference, so СМО
+                // records can appear here too.
+                capacity.Condition = new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(true));
+                mnemo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Консультации";
+                capacity.ForSelect = "IES.HANDLING";
+                capacity.DefaultContext = "operator_archive";
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                capacity.Condition = new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(true));
+                mnemo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Предложения";
+                capacity.ForSelect = "IES.PROPOSITION";
+                capacity.DefaultContext = "operator_archive";
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                capacity.Condition = new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(true));
+                mnemo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Заявления";
+                capacity.ForSelect = "IES.STATEMENT";
+                capacity.DefaultContext = "operator_archive";
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                capacity.Condition = new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(true));
+                mnemo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            CommandCollection smo = irp.TryAddMenuElement("СМО");
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Жалобы";
+                capacity.ForSelect = "IES.COMPLAINT";
+                capacity.DefaultContext = "operator_smo";
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                capacity.Condition = new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), true);
+                smo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Консультации";
+                capacity.ForSelect = "IES.HANDLING";
+                capacity.DefaultContext = "operator_smo";
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                capacity.Condition = new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), true);
+                smo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Предложения";
+                capacity.ForSelect = "IES.PROPOSITION";
+                capacity.DefaultContext = "operator_smo";
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                capacity.Condition = new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), true);
+                smo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+            {
+                MetaPreviewCapacity capacity = new MetaPreviewCapacity();
+                capacity.EntityName = "Заявления";
+                capacity.ForSelect = "IES.STATEMENT";
+                capacity.DefaultContext = "operator_smo";
+                capacity.IsVisibleColorTypeAndRemark = true;
+                capacity.ColorTypePropertyName = "COLOR_TYPE";
+                capacity.Condition = new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), true);
+                smo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
+            }
+        }
+
+        /// <summary>
+        /// Each process name a handler in OnProcessing accepts must be declared here with its
+        /// entity type. ManualLoadIrp is not tied to an entity.
+        /// </summary>
+        public override List<ProcessInfo> GetMetadata()
+        {
+            List<ProcessInfo> metadata = base.GetMetadata();
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.COMPLAINT_ITEM"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.COMPLAINT_ORGANIZATION"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.IRP_WAY"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.STATEMENT_REASON"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.HANDLING_REASON"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.COMPLAINT_REASON"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.COMPLAINT_INITIATOR"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.IRP_ORIGIN_ORGANIZATION"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.IRP_ATTACHMENT_DOC"));
+            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.TREATMENT_TYPE"));
+            metadata.Add(new ProcessInfo("DoArchive", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessInfo("UndoArchive", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessInfo("Open", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessInfo("Close", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessInfo("ManualLoadIrp", (string)null));
+            return metadata;
+        }
+
+
+        public override void OnProcessing(Process process, ProcessOutput processOutput)
+        {
+            switch (process.Name)
+            {
+                //======================= обработка формы
+                case "COMMAND_OPEN_FORM":
+                    process.GetParameter("Context");
+                    SimpleBase IesEntity = (SimpleBase)process.Object;
+                    IForm form = null;
+                    switch (IesEntity.GetEntityInfo().GetName())
+                    {
+                        case "IES.HANDLING":
+                            form = new HandlingForm();
+                            break;
+                        case "IES.OTHER":
+                            form = new OtherForm();
+                            break;
+                        case "IES.STATEMENT":
+                            form = new StatementForm();
+                            break;
+                        case "IES.COMPLAINT":
+                            form = new ComplaintForm();
+                            break;
+                        case "IES.PROPOSITION":
+                            form = new PropositionForm();
+                            break;
+                        case "IES.COMPLAINT_ORGANIZATION":
+                            form = new ComplaintOrganizationForm();
+                            break;
+                        case "IES.COMPLAINT_ITEM":
+                            form = new ComplaintItemForm();
+                            break;
+                        case "IES.IRP_WAY":
+                        case "IES.IRP_ORIGIN_ORGANIZATION":
+                        case "IES.HANDLING_REASON":
+                        case "IES.STATEMENT_REASON":
+                        case "IES.COMPLAINT_REASON":
+                        case "IES.COMPLAINT_INITIATOR":
+                        case "IES.TREATMENT_TYPE":
+                            form = new AutoDataForm();
+                            break;
+                        // An attachment is opened as a file, not a form, so form stays null and
+                        // nothing is queued. Only the content and name attributes are loaded. The
+                        // content is Base64 text, and a malformed value makes
+                        // Convert.FromBase64String throw a FormatException.
+                        case "IES.IRP_ATTACHMENT_DOC":
+                            (IesEntity as IRP_ATTACHMENT_DOC).SetLoadOptions(new PartialLoadOptions());
+
+                            // Unlike the call above, this cast is not checked against null; the
+                            // entity name guarantees the type.
+                            IRP_ATTACHMENT_DOC doc = IesEntity as IRP_ATTACHMENT_DOC;
+                            doc.GetLoadOptions().AddAttribute(IRP_ATTACHMENT_DOC.siaContentB64);
+                            doc.GetLoadOptions().AddAttribute(IRP_ATTACHMENT_DOC.siaName);
+                            doc.Load(false);
+                            byte[] data = Convert.FromBase64String(doc.ContentB64.GetValue());
+                            ClientFile.OpenFileSimple(doc.Name.GetValue(), data, null, false, null, null);
+                            break;
+                    }
+                    // Entities with no case here, or attachments, leave form null, and the command
+                    // then ends on the client without opening anything.
+                    if (form != null)
+                    {
+                        form.Data = IesEntity;
+                        process.Add(new Process("COMMAND_OPEN_FORM", form));
+                    }
+                    // Every branch of this module handles the command on the client; SendOnServer
+                    // is set false so the server does not process it too.
+                    process.SendOnServer = false;
+                    break;
+
+                case "DoArchive":
+                    {
+                        // становится в архив
+                        IXRARIX.Entities.INSURED_RIGTH_PROTECT irp_do = (Entities.INSURED_RIGTH_PROTECT)process.Object;
+                        // Only the work-status path is loaded before the archive flag is set.
+                        // CallUpdate then writes the record back with IsArchive true.
+                        irp_do.SetLoadOptions(new PartialLoadOptions());
+                        irp_do.GetLoadOptions().AddPath(new Path(INSURED_RIGTH_PROTECT.sichWorkStatus));
+                        irp_do.Load();
+                        irp_do.IsArchive.SetValue(true);
+                        irp_do.CallUpdate();
+                        process.SendOnServer = false;
+                    }
+                    break;
+                case "UndoArchive":
+                    {
+                        // возврат из архива
+                        IXRARIX.Entities.INSURED_RIGTH_PROTECT irp_undo = (Entities.INSURED_RIGTH_PROTECT)process.Object;
+                        // Mirror of DoArchive, clearing IsArchive instead of setting it.
+                        irp_undo.SetLoadOptions(new PartialLoadOptions());
+                        irp_undo.GetLoadOptions().AddPath(new Path(INSURED_RIGTH_PROTECT.sichWorkStatus));
+                        irp_undo.Load();
+                        irp_undo.IsArchive.SetValue(false);
+                        irp_undo.CallUpdate();
+
+                        process.SendOnServer = false;
+                    }
+                    break;
+
+                case "Open":
+                    {
+                        Entities.INSURED_RIGTH_PROTECT irp = process.Object as Entities.INSURED_RIGTH_PROTECT;
+                        if (irp != null)
+                        {
+                            // Opening clears the user closing date and sets work status 0. Close
+                            // sets it to 1, so 0 and 1 are the open and closed states.
+                            irp.UserClosingDate.SetNull(true);
+                            irp.WorkStatus.SetValue(0);
+                            // ClosingUser is overwritten on open as well. It records the current
+                            // user, or null when no user is configured.
+                            if (Entities.LocalConfiguration.CurrentUser != null)
+                            {
+                                irp.ClosingUser = (Entities.USERS)Entities.LocalConfiguration.CurrentUser.ToReference(null);
+                            }
+                            else
+                            {
+                                irp.ClosingUser = null;
+                            }
+
+                            EntityUpdater.Update(irp);
+                        }
+                        process.SendOnServer = false;
+                    }
+                    break;
+                case "Close":
+                    {
+                        Entities.INSURED_RIGTH_PROTECT irp = process.Object as Entities.INSURED_RIGTH_PROTECT;
+                        if (irp != null)
+                        {
+                            // Without a current user the record is not closed; an error message is
+                            // shown instead.
+                            if ((Entities.LocalConfiguration.CurrentUser != null))
+                            {
+                                // The close date lives on the head process, so in a multi-record
+                                // close the dialog appears once and every record gets the same
+                                // date. A cancel stores null there as well, so the remaining
+                                // records are skipped without asking again.
+                                DateTime? closeDate = process.GetHeadProcess().GetParameterValue("CloseDate") as DateTime?;
+                                if (closeDate == null)
+                                {
+                                    ChangeCloseDateForm closeForm = new ChangeCloseDateForm();
+                                    DialogResult result = closeForm.ShowDialog();
+                                    if (result == DialogResult.OK)
+                                    {
+                                        closeDate = closeForm.Date;
+                                    }
+                                    else
+                                    {
+                                        closeDate = null;
+                                    }
+                                    // This also caches a cancelled (null) answer. Because the next
+                                    // record reads null again, the dialog reappears for it, so the
+                                    // cache only holds when the user confirms a date.
+                                    process.GetHeadProcess().SetParameterValue("CloseDate", closeDate);
+                                }
+                                // A cancelled dialog leaves closeDate null, and the record is left
+                                // unchanged.
+                                if (closeDate.HasValue)
+                                {
+                                    irp.UserClosingDate.SetValue(closeDate.Value);
+                                    irp.ClosingUser = (Entities.USERS)Entities.LocalConfiguration.CurrentUser.ToReference(null);
+                                    irp.WorkStatus.SetValue(1);
+
+                                    EntityUpdater.Update(irp);
+                                }
+                            }
+                            else
+                            {
+                                MessageBox.Show("Сбой в настройках системы, не установлен пользователь", "Ошибка");
+                            }
+                        }
+                        process.SendOnServer = false;
+                    }
+                    break;
+
+                case "ManualLoadIrp":
+                    // This opens a ZIP picker and passes the chosen file to the shared loader with
+                    // fixed options.
+                    Utils.LoadSelectedFile("ZIP файл (*.zip)|*.zip", 0, 7, false, false, "Загрузка обращений и жалоб граждан", null);
+                    process.SendOnServer = false;
+                    break;
+            }
+        }
+
+        public void FillMenu(CommandCollection collection, SimpleBase bo, string context, CommandRequestType requestType)
+        {
+            if (bo is IXRARIX.Entities.INSURED_RIGTH_PROTECT)
+            {
+                // Standard commands are stripped from every INSURED_RIGTH_PROTECT menu.
+                // Administration commands are stripped too unless the administration module is
+                // loaded.
+                collection.RemoveCommands(SimpleBase.StandardCommands);
+                if (!AdministrationClientModule.IsLoaded())
+                {
+                    collection.RemoveCommands(SimpleBase.AdministrationCommands);
+                }
+
+                // In the Before pass no record state is known yet, so archive direction is taken
+                // from the context name, and Open and Close are both added unconditionally. In the
+                // later pass they are chosen from the record's own fields.
+                if (requestType == CommandRequestType.Before)
+                {
+                    // Any context whose name contains "archive", such as "operator_archive",
+                    // counts as the archive view. Renaming those contexts changes which archive
+                    // command appears.
+                    if (context != null && context.Contains("archive"))
+                        collection.AddCommand(CommandCaptionAction.Create("Вернуть из архива", "UndoArchive"), null, null);
+                    else
+                        collection.AddCommand(CommandCaptionAction.Create("В архив", "DoArchive"), null, null);
+                    collection.AddCommand(CommandCaptionAction.Create("Открыть", "Open"), null, null);
+                    collection.AddCommand(CommandCaptionAction.Create("Закрыть\u00A0", "Close"), null, null); // сделано с пробелом, чтобы были разные
+
+                }
+                else
+                {
+                    IXRARIX.Entities.INSURED_RIGTH_PROTECT irp = (IXRARIX.Entities.INSURED_RIGTH_PROTECT)bo;
+                    if (irp.IsArchive.GetValue())
+                        collection.AddCommand(CommandCaptionAction.Create("Вернуть из архива", "UndoArchive"), null, null);
+                    else
+                        collection.AddCommand(CommandCaptionAction.Create("В архив", "DoArchive"), null, null);
+
+                    // "Open" is offered only for a closed record when LocalAdminClientModule is
+                    // loaded. A closed record without that module gets neither Open nor Close, and
+                    // an open record always gets Close.
+                    if (!irp.UserClosingDate.IsNull() && LocalAdminClientModule.IsLoaded)
+                    {
+                        collection.AddCommand(CommandCaptionAction.Create("Открыть", "Open"), null, null);
+                    }
+                    else if (irp.UserClosingDate.IsNull())
+                    {
+                        collection.AddCommand(CommandCaptionAction.Create("Закрыть\u00A0", "Close"), null, null); // сделано с пробелом, чтобы были разные
+                    }
+                }
+            }
+        }
+    }
+}

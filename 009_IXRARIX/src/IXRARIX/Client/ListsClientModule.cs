@@ -1,0 +1,327 @@
+using GEst.Expression;
+using System;
+using System.Linq;
+using System.Collections;
+using System.Collections.Generic;
+using RaldaVia.Common;
+using RaldaVia.Common.Expressions;
+using RaldaVia.Client;
+using GEst.Client.ClientModules;
+using RaldaVia.Common.Collections;
+using IXRARIX.Entities;
+using RaldaVia.Entities;
+using GEst.UI;
+using GEst.UI.Common;
+using RaldaVia.Common.Expressions.Lexemes;
+using RaldaVia.Common.Expressions.Lexemes.Internals;
+using IXRARIX.Common;
+
+namespace IXRARIX.Client
+{
+    internal partial class ListsClientModule : ClientModuleBase, IListsClientModule
+    {
+        public override void DefineMenu(RaldaVia.Common.MenuItemCollection commands, System.Collections.Hashtable features)
+        {
+            MenuItem menu2 = new MenuItem();
+            // The admin settings menus are added only when the ShowSettings feature is present,
+            // while the list menus below are built for every user.
+            if (features["ShowSettings"] != null)
+            {
+                RaldaVia.Common.MenuItemCollection menu1 = commands.FindMenuItem("Модуль Администратора/Администрирование");
+
+                menu2 = new MenuItem();
+                menu2.Name = "Настройки списков";
+                menu2.TypeName = "IES.LISTS_ENTITY";
+                menu2.AddInToolBar = true;
+                menu1.Add(MenuNode.Create(MenuItemHelper.AddMenuItem(menu2)));
+
+                menu2 = new MenuItem();
+                menu2.Name = "Настройки кастомных форм";
+                menu2.TypeName = "IES.PROPERTY_CUSTOM_FORM_BASE";
+                menu2.AddInToolBar = false;
+                menu1.Add(MenuNode.Create(MenuItemHelper.AddMenuItem(menu2)));
+            }
+
+            // Set before the list query runs, so IsLoaded reports true even if building the list
+            // menus later throws.
+            isLoaded = true;
+
+            // Loading the entity name, color style, groups and group filters with the query avoids
+            // per-list loads inside the loops below.
+            Query query = new Query("IES.LISTS_ENTITY");
+            query.ExecuteOnAllConfigurations = true;
+            QueryNodePowerExpression expression = new QueryNodePowerExpression(SchemaItem.Self);
+            expression.AddMember(new Path(new ExpressionWrapper[] { LISTS_ENTITY.sipEntities, RaldaVia.Entities.ENTITIES.siaEntName }));
+            expression.AddMember(new Path(LISTS_ENTITY.sichColorStyle));
+            expression.AddMember(new Path(new ExpressionWrapper[] { LISTS_ENTITY.sicListsEntityUsersGroups, LISTS_ENTITY_USERS_GROUP.sipUsersGroup }));
+            expression.AddMember(new Path(new ExpressionWrapper[] { LISTS_ENTITY.sicListsEntityUsersGroups, LISTS_ENTITY_USERS_GROUP.sipUsersGroup, RaldaVia.Entities.USERS_GROUP.siaFilter }));
+            query.AddCondition(expression);
+            QueryResults queryResult = query.GetResults();
+            USERS currentUser = LocalConfiguration.CurrentUser;
+
+            // A list is shown only to users in at least one of its allowed groups; a list with no
+            // groups is never added.
+            foreach (LISTS_ENTITY listEntity in queryResult)
+            {
+                //Если пользователь состоит в разрешенной группе
+                bool inGroup = false;
+                foreach (LISTS_ENTITY_USERS_GROUP entityUserGroup in listEntity.ListsEntityUsersGroups)
+                {
+                    ValueQuery query1 = new ValueQuery();
+                    query1.SetTypeName("RaldaVia.BASE_USERS");
+                    // Each allowed group carries its own stored filter; running it against
+                    // BASE_USERS yields the user IDs that belong to that group.
+                    query1.Condition = entityUserGroup.UsersGroup.Filter.Value.GetExpression();
+                    query1.ResultMember = RaldaVia.Entities.BASE_USERS.siaUserID;
+
+                    foreach (object[] row in (List<object[]>)query1.Execute())
+                    {
+                        //Если пользователь входит в разрешённую группу
+                        if (currentUser.UserID.Id == (Guid)row[0])
+                        {
+                            inGroup = true;
+
+                            menu2 = new MenuItem();
+                            // GetFileName keeps only the text after the last separator, which for
+                            // "Reports/Clients/Active" is "Active", matching the segment dropped
+                            // below.
+                            menu2.Name = System.IO.Path.GetFileName(listEntity.ListName.Value);
+                            menu2.TypeName = listEntity.Entities.EntName.Value;
+                            menu2.DefaultContext = listEntity.Context.Value;
+                            menu2.AddInToolBar = listEntity.MultiSelect.Value;
+                            if (!listEntity.ColorStyle.IsNull())
+                            {
+                                // A stored ColorStyle of 0 selects COLOR_TYPE and any other value
+                                // selects COLOR_TYPE2; a null value leaves the item's default
+                                // style.
+                                menu2.ColorStyleName = listEntity.ColorStyle.Value == 0 ? "COLOR_TYPE" : "COLOR_TYPE2";
+                            }
+                            if (!string.IsNullOrEmpty(listEntity.PreferedFilter.Value))
+                            {
+                                menu2.PreferedFilter = listEntity.PreferedFilter.Value.GetExpression();
+                            }
+                            if (!string.IsNullOrEmpty(listEntity.HiddenFilter.Value))
+                            {
+                                menu2.HiddenFilter = listEntity.HiddenFilter.Value.GetExpression();
+                            }
+
+                            // ListName is a slash-separated menu path whose last segment is the
+                            // item's own caption, e.g. "Reports/Clients/Active" puts "Active"
+                            // under Reports, then Clients.
+                            List<string> path = listEntity.ListName.Value.Split('/').ToList();
+                            // A top-level menu named after the first segment gets a command
+                            // placement only once; later lists under the same root find it and
+                            // skip this.
+                            if (commands.FindTopMenuItem(path[0]) == null)
+                            {
+                                CommandPlacement placeToComm = new GEst.Client.ClientModules.CommandPlacement(path[0], "SetTreeLinks", string.Empty);
+                                GEst.Client.Configuration.CommandPlacements.Add(placeToComm);
+                            }
+                            // Dropping the last segment leaves only the parent folders, so
+                            // FindCollectionsTree lands on the collection that should hold the
+                            // item. A name with no slash leaves an empty path and the item goes
+                            // straight into commands.
+                            path.RemoveAt(path.Count - 1);
+                            FindCollectionsTree(commands, path).Add(MenuNode.Create(MenuItemHelper.AddMenuItem(menu2)));
+                        }
+                        // Both breaks stop the search as soon as the current user matches, so a
+                        // list whose groups overlap is added to the menu once, not once per
+                        // matching group.
+                        if (inGroup) break;
+                    }
+                    if (inGroup) break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Walks the menu tree one level per path segment and returns the collection reached after
+        /// the last one; an empty path returns commands itself. The loop body always returns on its
+        /// first pass, so each call handles only path[0]. Because path.Remove changes the caller's
+        /// list, the list passed in is emptied by the walk.
+        /// </summary>
+        private static RaldaVia.Common.MenuItemCollection FindCollectionsTree(RaldaVia.Common.MenuItemCollection commands, List<string> path)
+        {
+            foreach (string name in path)
+            {
+                RaldaVia.Common.MenuItemCollection subCommand = commands.FindMenuItem(name);
+                // Removing the element before recursing is what makes the next call see the
+                // following segment; the foreach never advances to a second item.
+                path.Remove(name);
+                return FindCollectionsTree(subCommand, path);
+            }
+            return commands;
+        }
+
+        public static bool IsLoaded()
+        {
+            return isLoaded;
+        }
+
+        public override List<Permission> DefinePermissions()
+        {
+            List<Permission> listPermitions = base.DefinePermissions();
+            listPermitions.Add(new Permission("COMMAND_OPEN_FORM", "IES.LISTS_ENTITY"));
+            listPermitions.Add(new Permission("COMMAND_OPEN_FORM", "IES.CUSTOM_FORM_BASE"));
+            listPermitions.Add(new Permission("COMMAND_OPEN_FORM", "IES.PROPERTY_CUSTOM_FORM_BASE"));
+            listPermitions.Add(new Permission("Print", "IES.CUSTOM_FORM_BASE"));
+            return listPermitions;
+        }
+
+        public override void ExecuteProcess(Process process, ProcessOutput processOutput)
+        {
+            GestObject obj = (GestObject)process.Object;
+            switch (process.Name)
+            {
+                case "COMMAND_OPEN_FORM":
+                    string context = process.GetParameter("Context") as string;
+                    IForm form = null;
+                    switch (obj.Description.Name)
+                    {
+                        case "IES.LISTS_ENTITY":
+                            form = new ListsSettingForm();
+                            break;
+                        case "IES.PROPERTY_CUSTOM_FORM_BASE":
+                            form = new PropertyCustomForm();
+                            break;
+                        default:
+                            CUSTOM_FORM_BASE customFormBase = obj as CUSTOM_FORM_BASE;
+                            if (customFormBase != null)
+                            {
+                                form = new CustomForm();
+
+                                //Если форма новая, определяем шаблон по умолчанию
+                                if (obj.IsNew)
+                                {
+                                    // A new custom form has no template yet, so the first
+                                    // PROPERTY_CUSTOM_FORM_BASE registered for this object's type
+                                    // is taken; MaxCount 1 means with several candidates only one
+                                    // is used.
+                                    Query query = new Query("IES.PROPERTY_CUSTOM_FORM_BASE");
+                                    QueryNodeExpression expression = new QueryNodeExpression();
+                                    expression.AddNode(new QueryNodeMemberExpression(
+                                        new Path(new ExpressionWrapper[] { PROPERTY_CUSTOM_FORM_BASE.sipEntities, RaldaVia.Entities.ENTITIES.siaEntName }),
+                                        new QueryNodeConstantExpression(obj.Description.GetName())));
+                                    query.Condition = expression;
+                                    query.MaxCount = 1;
+                                    query.GetResultMembers().AddMember(new Path(SchemaItem.Self));
+                                    QueryResults queryResultsQueryResults = query.GetResults();
+                                    if (queryResultsQueryResults.Count == 1)
+                                    {
+                                        PROPERTY_CUSTOM_FORM_BASE propCustomFormBase = (PROPERTY_CUSTOM_FORM_BASE)queryResultsQueryResults[0];
+                                        customFormBase.PropertyCustomFormBase = (PROPERTY_CUSTOM_FORM_BASE)queryResultsQueryResults[0];
+
+                                        if (!propCustomFormBase.Lexem.IsNull())
+                                        {
+                                            ExpressionWrapper expressionWrapper = (ExpressionWrapper)propCustomFormBase.Lexem.Value.GetExpression();
+                                            // The user members the access expression reads must be
+                                            // loaded before Check, or it would be evaluated
+                                            // against unloaded values.
+                                            LocalConfiguration.CurrentUser.AddMembersToLoad(ExpressionAnalyzer.GetUsedMembers(expressionWrapper, null));
+                                            LocalConfiguration.CurrentUser.LoadMembers(false);
+                                            // For a new object a failed access check stops
+                                            // creation with an exception; for an existing one it
+                                            // only makes the form read-only.
+                                            if (expressionWrapper != null &&
+                                                !expressionWrapper.Check(LocalConfiguration.CurrentUser, (Hashtable)null))
+                                                throw new Exception("У пользователя нет прав на создание данного объекта");
+                                        }
+                                    }
+                                    else
+                                        throw new Exception("Нет формы для отображения данного объекта");
+                                }
+                                else
+                                {
+                                    // Lexem, Designer and PropertyName are loaded together through
+                                    // the template link so the access check and
+                                    // CustomFormInitialize need no further round trips.
+                                    customFormBase.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaLexem }));
+                                    customFormBase.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaDesigner }));
+                                    customFormBase.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaPropertyName }));
+                                    customFormBase.LoadMembers(false);
+
+                                    if (!customFormBase.PropertyCustomFormBase.Lexem.IsNull())
+                                    {
+                                        ExpressionWrapper expressionWrapper = (ExpressionWrapper)customFormBase.PropertyCustomFormBase.Lexem.Value.GetExpression();
+                                        LocalConfiguration.CurrentUser.AddMembersToLoad(ExpressionAnalyzer.GetUsedMembers(expressionWrapper, null));
+                                        LocalConfiguration.CurrentUser.LoadMembers(false);
+                                        if (expressionWrapper != null && !expressionWrapper.Check(LocalConfiguration.CurrentUser, (Hashtable)null))
+                                            ((CustomForm)form).ForceReadOnly = true;
+                                    }
+                                }
+
+                                // Data is set here because CustomFormInitialize runs on the next
+                                // line, before the common assignments after the switch.
+                                form.Data = obj;
+                                ((CustomForm)form).CustomFormInitialize(null);
+                            }
+                            break;
+                    }
+                    if (form != null)
+                    {
+                        form.Context = context;
+                        form.Data = obj;
+                        form.SchemaComponent = this;
+                        process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", form));
+                    }
+
+                    // Opening the form is handled entirely on the client, so the process is not
+                    // forwarded to the server.
+                    process.SendOnServer = false;
+                    break;
+                case "Print":
+                    CUSTOM_FORM_BASE customFormBase1 = (CUSTOM_FORM_BASE)process.Object;
+                    // Only the template file's name and content are needed to build the document,
+                    // so just those members are loaded.
+                    customFormBase1.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.sipFile, RaldaVia.Entities.FILE.siaName }));
+                    customFormBase1.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.sipFile, RaldaVia.Entities.FILE.siaContent }));
+                    customFormBase1.LoadMembers(false);
+
+                    //Если файл шаблона не задан, выводим сообщение об этом
+                    if (customFormBase1.PropertyCustomFormBase.File == null)
+                    {
+                        System.Windows.Forms.MessageBox.Show("Не задан шаблон для печати протокола");
+                        break;
+                    }
+
+                    Process process1 = new Process("CREATE_DOCUMENT_FROM_MEMORY", customFormBase1);
+                    // The document is built on the server from the template content passed in
+                    // memory rather than from a stored template reference.
+                    process1.SetParameterValue("FORCE_SERVER_SIDE_GENERATION", true);
+                    process1.SetParameterValue("TemplateName", customFormBase1.PropertyCustomFormBase.File.Name.Value);
+                    process1.SetParameterValue("TemplateContent", customFormBase1.PropertyCustomFormBase.File.Content.Value);
+
+                    ReportResults reportResults = (ReportResults)process1.Run()[process1];
+                    // An empty or null result opens nothing; only the first generated document is
+                    // opened, on its own printer.
+                    if (reportResults != null && reportResults.Count > 0)
+                        Utils.OpenFile(reportResults[0], false, false, reportResults[0].Printer);
+
+                    process.SendOnServer = false;
+                    break;
+            }
+        }
+
+        public void DefineCommands(RaldaVia.Common.MenuItemCollection collection, RaldaVia.Common.GestObject bo, string context, RequestType requestType)
+        {
+            CUSTOM_FORM_BASE customFormBase = bo as CUSTOM_FORM_BASE;
+            if (customFormBase != null)
+            {
+                // From the main table Print is always offered and the template check is left to
+                // Print itself. From a module node it is offered only when a template file is set.
+                if (requestType == RequestType.FromMainTable)
+                {
+                    collection.AddMenuItem(MenuItemHelper.CreateMenuItem("Печать", "Print"), null, null);
+                    return;
+                }
+                if (requestType == RequestType.FromModuleNode)
+                {
+                    customFormBase.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.sipFile }));
+                    customFormBase.LoadMembers(false);
+                    if (customFormBase.PropertyCustomFormBase.File != null)
+                        collection.AppendMenuItem(MenuItemHelper.CreateMenuItem("Печать", "Print"), null, null);
+                }
+            }
+        }
+    }
+}

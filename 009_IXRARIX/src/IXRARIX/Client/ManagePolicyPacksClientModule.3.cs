@@ -1,0 +1,278 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Xml;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using RaldaVia.Client;
+using RaldaVia.Common;
+using RaldaVia.Entities;
+using IXRARIX.Entities;
+using RaldaVia.Reporting;
+using RaldaVia.Client.WinForms.Forms;
+using GEst.UI.Common;
+
+namespace IXRARIX.Client
+{
+    /// <summary>
+    /// Client module for policy packs: registers open and closed pack lists, the create and load
+    /// actions, and the by-hand re-send and protocol export processes, all run on the client.
+    /// </summary>
+    public class ManagePolicyPacksClientModule : ClientModuleBase, IContextCommandProvider
+    {
+        public override void InitializeModule(CommandCollection commands, Hashtable features)
+        {
+            CommandCollection policyPacks = commands.GetFolder("Регистр полисов/Пакеты полисов");
+
+            // The create and load actions are added only when the first session organization has
+            // type code 0; with no organizations, GetValues()[0] throws.
+            if (((KeyedDictionary<string, OrganizationInfo>)ClientSession.Organizations).GetValues()[0].GetOrganization().GetOrganizationType().GetCode() == 0)
+            {
+                CommandCollection actionsExp = commands.GetGroup("Действия");
+
+                actionsExp.AddCommand(new ProcessCommand("Создать пакеты полисов на даты", "CreateAllPolicyPacks"));
+
+                var processLoadFromSMO = new Process(LoadSMOPolicyPack);
+                actionsExp.AddCommand(new ProcessCommand("Загрузка пакета полисов от СМО", processLoadFromSMO));
+            }
+
+            ListCommand newExpression;
+
+            newExpression = new ListCommand();
+            newExpression.Caption = "Открытые";
+            newExpression.TypeName = "IES.POLICY_PACK";
+            newExpression.Context = OpenContext;
+            newExpression.ShowInMainMenu = false;    // выводить в главное меню или нет
+            newExpression.Filter = new DT.KeyValueM(PolicyPack.FLDCLOSED, new IXRARIX.Client.LocalEntities.BoolC(false));
+
+            policyPacks.Add(CommandDecorator.Decorate(ProcessCommand.FromListCommand(newExpression)));
+
+            newExpression = new ListCommand();
+            newExpression.Caption = "Закрытые";
+            newExpression.TypeName = "IES.POLICY_PACK";
+            newExpression.Context = ClosedContext;
+            newExpression.ShowInMainMenu = false;    // выводить в главное меню или нет
+            newExpression.Filter = new DT.KeyValueM(PolicyPack.FLDCLOSED, new IXRARIX.Client.LocalEntities.BoolC(true));
+
+            policyPacks.Add(CommandDecorator.Decorate(ProcessCommand.FromListCommand(newExpression)));
+        }
+
+        public override List<SupportedProcess> GetSupportedProcesses()
+        {
+            List<SupportedProcess> dropDownList = base.GetSupportedProcesses();
+            dropDownList.Add(new SupportedProcess("COMMAND_OPEN_FORM", "IES.POLICY_PACK"));
+            dropDownList.Add(new SupportedProcess("CreateAllPolicyPacks"));
+            dropDownList.Add(new SupportedProcess("A08ByHand", "IES.POLICY_PACK"));
+            dropDownList.Add(new SupportedProcess("ZP1ByHand", "IES.POLICY_PACK"));
+            dropDownList.Add(new SupportedProcess("ReplistByHand", "IES.POLICY_PACK"));
+            dropDownList.Add(new SupportedProcess(LoadSMOPolicyPack));
+            return dropDownList;
+        }
+
+        public override void ExecuteProcess(Process process, ProcessOutput processOutput)
+        {
+            var contextString = process.GetParameter("Context");
+            var bo = process.Object as BusinessObject;
+
+            switch(process.Name)
+            {
+                case "CreateAllPolicyPacks":
+                    GetBeginEndDateForm getBeginEndDateForm;
+                    getBeginEndDateForm = new GetBeginEndDateForm();
+                    getBeginEndDateForm.Title = "Укажите даты";
+                    if (getBeginEndDateForm.ShowDialog() == DialogResult.OK)
+                    {
+                        var dict = new Dictionary<string, object>();
+                        dict.Add("DateBegin", getBeginEndDateForm.DateBegin);
+                        dict.Add("DateEnd", getBeginEndDateForm.DateEnd);
+                        dict.Add("date", ServerTime.GetToday());
+                        DataServer.Instance.ExecuteProcedure("sp_CreateAllPolicyPacks", dict);
+                    }
+                    process.SendOnServer = false;
+                    break;
+                default:
+                    // The default label sits above later case labels, so it only runs for names no
+                    // other case matches; anything other than LoadSMOPolicyPack falls through
+                    // untouched and is still sent on the server.
+                    if (process.Name != LoadSMOPolicyPack)
+                        break;
+                    // Content and FileName go to the server as process parameters; if the dialog
+                    // is cancelled, the server call is dropped.
+                    using (var ofd = new OpenFileDialog())
+                    {
+                        ofd.Filter = "Xml файл (Пакет полисов) (I*.xml)|I*.xml";
+                        ofd.Multiselect = false;
+                        if (ofd.ShowDialog() == DialogResult.OK)
+                        {
+                            var content = File.ReadAllBytes(ofd.FileName);
+                            process.SetParameterValue("Content", content);
+                            process.SetParameterValue("FileName", Path.GetFileName(ofd.FileName));
+                        }
+                        else
+                        {
+                            process.SendOnServer = false;
+                        }                            
+                    }
+                    break;
+
+                case "COMMAND_OPEN_FORM":
+                    IForm form = null;
+                    if (bo != null && bo.Metadata.GetTypeName() == "IES.POLICY_PACK")
+                    {
+                        // Type code 0 chooses between opening PolicyPackForm and loading a file
+                        // for validation; the same index-0 rule as in InitializeModule applies.
+                        var isSMO = ((KeyedDictionary<string, OrganizationInfo>)ClientSession.Organizations).GetValues()[0].GetOrganization().GetOrganizationType().GetCode() == 0;
+
+                        // Main-context objects are treated as the new-item request: bo is cleared
+                        // so the form starts empty, or, for other organization types, no form
+                        // opens and the file is sent to the FLK service.
+                        if (bo.IsInMainContext())
+                        {
+                            if (isSMO)
+                            {
+                                bo = null;
+                                form = new PolicyPackForm(isSMO);
+                            }
+                            else //Заводим файл в TFOMSFLK на основе загружаемого пакета
+                            {
+                                using (var ofd = new OpenFileDialog())
+                                {
+                                    ofd.Filter = "Xml файл (Пакет полисов) (I*.xml)|I*.xml| Zip файл (Пакет полисов) (I*.zip)|I*.zip";
+                                    ofd.Multiselect = false;
+                                    if (ofd.ShowDialog() == DialogResult.OK)
+                                    {
+                                        // LoadFile's result is read by type: an Exception is
+                                        // rethrown, a string is the error report to save, and a
+                                        // Boolean means success. Any other result leaves no
+                                        // message.
+                                        var response = FlkService.LoadFile(File.ReadAllBytes(ofd.FileName), Path.GetFileName(ofd.FileName),FlkService.LoadType.LoadA08);
+                                        if (response is Exception)
+                                        {
+                                            throw (Exception)response;
+                                        }
+                                        else if (response is String)
+                                        {
+                                            var fbd = new FolderBrowserDialog();
+                                            fbd.ShowNewFolderButton = true;
+                                            fbd.SelectedPath = Path.GetDirectoryName(ofd.FileName);
+                                            if (fbd.ShowDialog() == DialogResult.OK)
+                                            {
+                                                // The report is written as FLK_<source name without
+                                                // extension>.txt in code page 1251, so I123.xml
+                                                // gives FLK_I123.txt; an existing file of that name
+                                                // is overwritten.
+                                                File.WriteAllText(String.Concat(Path.Combine(fbd.SelectedPath, "FLK_" + Path.GetFileNameWithoutExtension(ofd.FileName)), ".txt"), (string)response, Encoding.GetEncoding(1251));
+
+                                            }
+                                        }
+                                        else if (response is Boolean)
+                                        {
+                                            MessageBox.Show("Загрузка завершена успешно");
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        else
+                        {
+                            form = new PolicyPackForm(isSMO);
+                        }
+
+
+                    }
+
+
+                    // The form is opened through a nested COMMAND_OPEN_FORM process; when no form
+                    // was made, as in the file-load path, nothing opens.
+                    if (form != null)
+                    {
+                        form.Data = bo;
+                        process.Add(new Process("COMMAND_OPEN_FORM", form));
+                    }
+                    // Every handled case clears SendOnServer, since the work has already been done
+                    // on the client.
+                    process.SendOnServer = false;
+                    break;
+
+                case "A08ByHand":
+                    var packKeyToA08 = process.Object as PolicyPack;
+                    if(packKeyToA08 != null)
+                    {
+                        SelectFlagForm selectFlagAHand = new SelectFlagForm();
+                        if (selectFlagAHand.ShowDialog() == DialogResult.OK)
+                        {
+                            // The A08 re-send goes out only after the flag form is confirmed, and
+                            // it passes the chosen mask.
+                            IXRARIX.Utils.PolicyPackTasks.SendRequestByHand(packKeyToA08, IXRARIX.Utils.PolicyPackTasks.RequestType.A08, selectFlagAHand.Mask);
+                        }
+                        
+                    }
+                    process.SendOnServer = false;
+                    break;
+                case "ZP1ByHand":
+                    var packKeyToZP1 = process.Object as PolicyPack;
+                    if (packKeyToZP1 != null)
+                    {
+                        IXRARIX.Utils.PolicyPackTasks.SendRequestByHand(packKeyToZP1, IXRARIX.Utils.PolicyPackTasks.RequestType.ZP1);
+                    }
+                    process.SendOnServer = false;
+                    break;
+                case "ReplistByHand":
+                    var packKeyRP = process.Object as PolicyPack;
+                    if (packKeyRP != null)
+                    {
+                        // Only the result field is loaded before the stored XML text is parsed.
+                        packKeyRP.SetLoadFields(new FieldSet(PolicyPack.FLDRESULT));
+                        packKeyRP.Load();
+                        var xmlDoc = new XmlDocument();
+                        // With XmlResolver set to null, external entities and DTDs in the stored
+                        // result are not fetched.
+                        xmlDoc.XmlResolver = null;
+                        xmlDoc.LoadXml(packKeyRP.GetResult().GetText());
+
+                        // The default save name is taken from REPLIST/FILENAME; if that node is
+                        // missing, fileNameNode is null and the InnerText read throws.
+                        var fileNameNode = xmlDoc.SelectSingleNode("REPLIST/FILENAME");
+                        var stringBuilderM = new StringBuilder();
+                        // The document is rewritten with indentation. The StringBuilder writer
+                        // marks its declaration as UTF-16, but the file is saved in code page
+                        // 1251.
+                        using (var writer = XmlWriter.Create(stringBuilderM, new XmlWriterSettings { Indent = true }))
+                        {
+                            xmlDoc.WriteTo(writer);
+                        }
+                        var sfd = new SaveFileDialog();
+                        sfd.FileName = fileNameNode.InnerText;
+                        sfd.Title = "Сохранение файла протокола";
+                        if (sfd.ShowDialog() == DialogResult.OK)
+                            File.WriteAllText(sfd.FileName, stringBuilderM.ToString(), Encoding.GetEncoding(1251));
+                    }
+                    process.SendOnServer = false;
+                    break;
+            }
+        }
+
+        public void   FillContextCommands(CommandCollection collection, BusinessObject bo, String context, ContextRequestType requestType)
+        {
+            // The re-send commands appear only in the open-packs context; the protocol export is
+            // offered in every context.
+            if (bo is PolicyPack)
+            {
+                if (context == OpenContext)
+                {
+                    collection.AddContextCommand(ProcessCommand.CreateContextCommand("Отправить повторный A08", "A08ByHand"));
+                    collection.AddContextCommand(ProcessCommand.CreateContextCommand("Отправить повторный ZP1", "ZP1ByHand"));
+                }
+                collection.AddContextCommand(ProcessCommand.CreateContextCommand("Выгрузить протокол обработки", "ReplistByHand"));
+
+                // Sign-field commands are removed unless the administration module is loaded.
+                if (!AdministrationClientModule.IsLoaded()) {
+                    collection.RemoveFieldCommands(PolicyPack.FLDSIGN);
+
+                }
+
+            }
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Windows.Forms;
+using System.Windows;
+using RaldaVia.Client.ClientModules;
+using RaldaVia.Common;
+using RaldaVia.Controls;
+using RaldaVia.Expressions;
+using RaldaVia.WinForms;
+using RaldaVia.WinForms.Controls;
+using RaldaVia.WPF.Hosting;
+using GEst.Bo.ReasonNotAccept;
+using GEst.Client;
+using IXRARIX.Entities;
+using IES.Expressions;
+using Draw = System.Drawing;
+using GEst.Expression;
+using System.Windows.Media;
+using RaldaVia.Client;
+using GEst.Client.ClientModules;
+using RaldaVia.SDProcessing.Data;
+using GEst.Bo.FieldsRoleView;
+
+namespace IXRARIX.Client
+{
+    internal partial class MedicalExpertiseClientModule
+    {        
+         /// <summary>
+         /// True only when at least one of the MEE, EKMP or MEK acts is set and
+         /// ExpertizeWithoutCheck is false; with ExpertizeWithoutCheck set the answer is always
+         /// false, whatever acts exist.
+         /// </summary>
+         bool IsExistAnyMedicalAct(MEDICAL_REQUEST_ITEM mri)
+        {
+            return (mri.MedicalActMEE != null ||
+                    mri.MedicalActEKMP != null ||
+                    mri.MedicalActMEK != null) &&
+                !ExpertizeWithoutCheck;
+        }
+    }
+}

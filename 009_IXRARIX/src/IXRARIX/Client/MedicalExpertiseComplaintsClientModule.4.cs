@@ -1,0 +1,257 @@
+using GEst.Client.ClientModules;
+using GEst.Criteria;
+using GEst.Entities;
+using GEst.Entities.Data;
+using GEst.Processing;
+using GEst.Queries;
+using GEst.UI.Common;
+using GEst.Validation;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Windows.Forms;
+using RaldaVia.Client;
+using RaldaVia.Common;
+using RaldaVia.Common.Criteria;
+using RaldaVia.Entities.Expressions;
+using static IXRARIX.dbDataClassesDataContext;
+
+namespace IXRARIX.Client
+{
+    /// <summary>
+    /// Client module that registers menu commands for claims, complaints, claim requests and added
+    /// invoices, opens their forms, and runs claim generation from inspection acts.
+    /// </summary>
+    class MedicalExpertiseComplaintsClientModule : ClientModuleBase, IEntityCommandsInitializer
+	{
+		/// <summary>
+		/// Подключён ли модуль.
+		/// </summary>
+		static public bool IsLoaded
+		{
+            get { return ClientModulesProcessor.IsModuleLoaded(new ClientModuleQualifier("IES", "MedicalExpertiseComplaintsClientModule")); }
+		}
+
+		/// <summary>
+		/// Создать команды модуля для клиентского приложения.
+		/// </summary>
+		/// <param name="commands">Коллекция команд.</param>
+		/// <param name="features">Возможности текущего процесса формирования контекста команд.</param>
+		public override void InitializeModule(CommandsCollection commands, Hashtable features)
+		{
+			#region ПРЕТЕНЗИИ И ЖАЛОБЫ
+			CommandsCollection attachmentCommands = (CommandsCollection)commands["Медицинская экспертиза"];
+
+			CommandDataSource cds;
+
+			cds = new CommandDataSource();
+			cds.Text = "Претензии";
+			cds.FormType = "IES.CLAIM";
+			cds.DataSourceKey = "IES.CLAIM";
+			cds.ShowInContextMenu = false;
+			attachmentCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+
+
+			cds = new CommandDataSource();
+			cds.Text = "Жалобы";
+			cds.FormType = "IES.EXPERTISE_COMPLAINT";
+			cds.DataSourceKey = "IES.EXPERTISE_COMPLAINT";
+			cds.ShowInContextMenu = false;
+			attachmentCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+
+
+			ReferenceExpression requestContext = new ReferenceExpression();
+			ReferenceExpression requestContextAdded = new ReferenceExpression();
+			ReferenceExpression requestInvisibleExpression = new ReferenceExpression(ReferenceExpressionType.Group);
+
+            // The two IS_ARCHIVE assignments sit in one group expression, so a request counts as
+            // current when the flag is false or has no value at all; dropping the null case would
+            // hide requests that never had the flag set.
+            requestInvisibleExpression.Add(new AssignmentExpression(clMedicalRequest.IS_ARCHIVE, new ConstantExpression(false)));
+            requestInvisibleExpression.Add(new AssignmentExpression(clMedicalRequest.IS_ARCHIVE, new ConstantExpression(null)));
+            requestContext.Add(requestInvisibleExpression);
+            requestContext.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.EXPERTISE), new EntityValueExpression("IES.MEDICAL_EXPERTISE", null, null)));
+			// The performer filter applies only when MainOfficeClientModule is not loaded; with it
+			// loaded, the list is filtered by expertise alone.
+			if (!MainOfficeClientModule.IsLoaded())
+			{
+				MainOfficeClientSettings mainOfficeClientSettings = ClientSession.GetMainOfficeSettings();
+				// With a base agent configured, requests are matched through AGENT → BASEAGENT_ID
+				// to that base agent; otherwise they are matched directly to the performer's
+				// territory.
+				if (mainOfficeClientSettings != null && mainOfficeClientSettings.GetBaseAgent() != null)
+				{
+                    requestContext.Add(new AssignmentExpression(new ColumnExpression(new Expression[] { clMedicalRequest.AGENT, clAgent.BASEAGENT_ID, MainOfficeClientSettings.BASEAGENT }), new EntityValueExpression(mainOfficeClientSettings.GetBaseAgent(), null)));
+                }
+				else
+				{
+                    requestContext.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.AGENT), new EntityValueExpression(ClientSession.GetPerformerTER(), null)));
+				}
+			}
+            // DataAppendContext is always the performer's territory, even when the list is
+            // filtered by base agent, so new requests are assigned to the performer and not to the
+            // base agent.
+            requestContextAdded.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.AGENT), new EntityValueExpression(ClientSession.GetPerformerTER(), null)));
+
+			cds = new CommandDataSource();
+			cds.Text = "Заявки по жалобам и претензиям";
+			cds.FormType = "IES.MEDICAL_REQUEST";
+			cds.DataSourceKey = "IES.MEDICAL_REQUEST";
+			cds.ColorSetMethodName = "COLOR_TYPE";
+			cds.ShowInContextMenu = true;
+			cds.ContextExpression = requestContext;
+			cds.DataAppendContext = requestContextAdded;
+			attachmentCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+
+			// The "Архив" group must already exist under "Медицинская экспертиза"; the cast and
+			// the Add below assume it is present.
+			CommandsCollection documentCommands = (CommandsCollection)attachmentCommands["Архив"];
+
+			ReferenceExpression archiveContext = new ReferenceExpression();
+			ReferenceExpression archiveContextAdded = new ReferenceExpression();
+
+            // Archived requests need IS_ARCHIVE to be exactly true, so a request with a null flag
+            // appears only in the current list.
+            archiveContext.Add(new AssignmentExpression(clMedicalRequest.IS_ARCHIVE, new ConstantExpression(true)));
+            archiveContext.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.EXPERTISE), new EntityValueExpression("IES.MEDICAL_EXPERTISE", null, null)));
+			// Same agent filter as for current requests; change both blocks together so the two
+			// lists stay consistent.
+			if (!MainOfficeClientModule.IsLoaded())
+			{
+				MainOfficeClientSettings mainOfficeClientSettings = ClientSession.GetMainOfficeSettings();
+				if (mainOfficeClientSettings != null && mainOfficeClientSettings.GetBaseAgent() != null)
+				{
+                    archiveContext.Add(new AssignmentExpression(new ColumnExpression(new Expression[] { clMedicalRequest.AGENT, clAgent.BASEAGENT_ID, MainOfficeClientSettings.BASEAGENT }), new EntityValueExpression(mainOfficeClientSettings.GetBaseAgent(), null)));
+                }
+				else
+				{
+                    archiveContext.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.AGENT), new EntityValueExpression(ClientSession.GetPerformerTER(), null)));
+				}
+			}
+            archiveContextAdded.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.AGENT), new EntityValueExpression(ClientSession.GetPerformerTER(), null)));
+
+			cds = new CommandDataSource();
+			cds.Text = "Заявки по жалобам и претензиям";
+			cds.FormType = "IES.MEDICAL_REQUEST";
+			// The archive list shares the form type with the current list but needs its own
+			// DataSourceKey so the two commands stay apart.
+			cds.DataSourceKey = "IES.MEDICAL_REQUEST_archive";
+			cds.ColorSetMethodName = "COLOR_TYPE";
+			cds.ShowInContextMenu = true;
+			cds.DataAppendContext = archiveContextAdded;
+			cds.ContextExpression = archiveContext;
+			documentCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+
+			// The "Счета-реестры" group is assumed to exist in the collection passed in.
+			CommandsCollection addedSchetCommands = (CommandsCollection)commands["Счета-реестры"];
+			cds = new CommandDataSource();
+			cds.Text = "Добавленные счета";
+			cds.FormType = "IES.ADDED_SCHET";
+			cds.DataSourceKey = "IES.ADDED_SCHET";
+			cds.ShowInContextMenu = false;
+			addedSchetCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+			#endregion
+		}
+
+		/// <summary>
+		/// Создать команды - обработчики процессов для клиентского приложения.
+		/// </summary>
+		public override List<ClientProcessCommand> CreateCommands()
+		{
+			// Every entity key handled in ProcessCommandOnClient has to be listed here with its
+			// process name, or that process is not routed to this module.
+			List<ClientProcessCommand> commands = base.CreateCommands();
+            commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.CLAIM_STATUS"));
+			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.CLAIM"));
+			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.CLAIM_ATTACHMENT_DOC"));
+			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.EXPERTISE_ATTACHMENT_DOC"));
+			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.EXPERTISE_COMPLAINT"));
+			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.EXPERTISE_COMPLAINT_DECLARANT"));
+			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.ADDED_SCHET"));
+            commands.Add(new ClientProcessCommand("CreateClaim", "IES.MAIN_SMO_ACT"));
+            commands.Add(new ClientProcessCommand("CreateClaim", "IES.SMO_ACT"));
+			return commands;
+		}
+
+		/// <summary>
+		/// Обработка процесса клиентом.
+		/// </summary>
+		/// <param name="process">Процесс.</param>
+		/// <param name="processOutput">Выходные данные процесса.</param>
+		public override void ProcessCommandOnClient(RaldaVia.Common.Process process, ProcessOutput processOutput)
+		{
+			// The cast assumes each process sent here carries a BaseObject; both branches below
+			// read it.
+			BaseObject bo = (BaseObject)process.Object;
+
+            switch (process.Name)
+			{
+
+                case "COMMAND_OPEN_FORM":
+                    object context = process.GetParameter("Context");
+                    IForm form = null;
+
+                    // Keys without a case leave form null, so no form opens, but the process is
+                    // still kept on the client.
+                    switch (bo.EntityType.GetKey())
+                    {
+
+                        case "IES.CLAIM": form = new IXRARIX.Client.ClaimForm(); break;
+                        case "IES.CLAIM_STATUS": form = new IXRARIX.Client.ClaimStatusForm(); break;
+                        case "IES.EXPERTISE_COMPLAINT": form = new IXRARIX.Client.ExpertiseComplaintForm(); break;
+                        case "IES.CLAIM_ATTACHMENT_DOC": form = new IXRARIX.Client.ClaimAttachmentDocForm(); break;
+                        case "IES.EXPERTISE_ATTACHMENT_DOC": form = new IXRARIX.Client.ExpertiseAttachmentDocForm(); break;
+                        case "IES.EXPERTISE_COMPLAINT_DECLARANT": form = new AutoDataForm(); break;
+                        case "IES.ADDED_SCHET": form = new AddedSchetForm(); break;
+                    }
+
+					if (form != null)
+					{
+						form.Data = bo;
+						process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", form));
+					}
+					// Set on every path, so opening a form never goes to the server, even when no
+					// form was created.
+					process.SendOnServer = false;
+                    break;
+
+                case "CreateClaim":
+					// Claim generation runs entirely on the client.
+					process.SendOnServer = false;
+					// Anything that is not SMO_ACT is taken to be MAIN_SMO_ACT, which matches the
+					// two entity keys registered for "CreateClaim".
+					if (process.Object is IXRARIX.SMO_ACT)
+					{
+						PretensionListProcessor.CreateClaims((IXRARIX.SMO_ACT)process.Object, null);
+					}
+					else
+					{
+						PretensionListProcessor.CreateClaims((IXRARIX.MAIN_SMO_ACT)process.Object, null);
+					}
+					// The message appears once CreateClaims returns and reports no counts, so the
+					// user has to check the claims that were produced.
+					System.Windows.Forms.MessageBox.Show("Выполнено! Проверьте результат!", "Формирование претензий");
+                    break;
+				}
+			}
+		/// <summary>
+		/// Создание команд сущностей.
+		/// </summary>
+		/// <param name="collection">Коллекция команд.</param>
+		/// <param name="bo">Сущность.</param>
+		/// <param name="context">Контекст команды.</param>
+		/// <param name="requestType">Тип запроса.</param>
+		public void InitializeEntityCommand(CommandsCollection collection, GEst.Processing.BaseObject bo, string context, RequestTypeEnum requestType)
+		{
+			// The "Отобрать для претензии" command is offered only on inspection acts, the same
+			// two types that the "CreateClaim" branch handles.
+			if (bo is SMO_ACT || bo is MAIN_SMO_ACT)
+			{
+                Command command = Command.CreateProcessCommand("Отобрать для претензии", "CreateClaim");
+				command.IsSeparate = true;
+                collection.AddWithFlags(command, null, null);
+			}
+		}
+	}
+}

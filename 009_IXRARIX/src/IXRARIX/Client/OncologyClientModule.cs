@@ -1,0 +1,175 @@
+namespace IXRARIX.Client
+{
+    public partial class OncologyClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.Commands.IKernelCommandsDefiner
+    {
+        /// <summary>
+        /// Registers the module's menu commands. The refresh command is added only when the
+        /// "IsOncologyMonitorUpdate" feature key is present, while the monitor form command is
+        /// always added.
+        /// </summary>
+        public override void DefineCommands(RaldaVia.Client.Commands.CommandCollection commands, System.Collections.Hashtable features)
+        {
+            // Only the presence of the key counts; its stored value is ignored, so a key mapped to
+            // false still enables the command.
+            IsOncologyMonitorUpdate = features["IsOncologyMonitorUpdate"] != null;
+            if (IsOncologyMonitorUpdate)
+            {
+                commands.Find("Модуль Администратора/Сервис").AddChild(
+                    new RaldaVia.Client.Commands.HardCodedIntegratedCommand("Обновить монитор онкологии", OncologyMonitorUpdate));
+            }
+            GEst.Client.Configuration.CommandPlacements.Add(new GEst.Client.ClientModules.CommandPlacement("Мониторинг онкологии", "SetTreeLinks", string.Empty));
+
+            RaldaVia.Client.Commands.OpenFormCommand oncologyMonitor = new RaldaVia.Client.Commands.OpenFormCommand();
+            oncologyMonitor.Caption = "Мониторинг онкологии";
+            oncologyMonitor.FormName = "IES.ONCOLOGY_MONITOR";
+            oncologyMonitor.Context = Context;
+            // Wrapping through CommandAccess routes the open-form command through access checks
+            // before it is added to the collection.
+            commands.Add((RaldaVia.Client.Commands.IntegratedCommand)RaldaVia.Client.Commands.CommandAccess.Wrap(
+                RaldaVia.Client.Commands.HardCodedIntegratedCommand.FromOpenForm(oncologyMonitor)));
+        }
+        public static bool IsLoaded()
+        {
+            return GEst.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(new GEst.Client.ClientModules.ModuleIdentifier(
+                "IES", typeof(OncologyClientModule).Name));
+        }
+        /// <summary>
+        /// Claims form opening for the monitor and case entities, plus the two hard-coded commands,
+        /// so ProcessCommand receives them instead of the default handlers.
+        /// </summary>
+        public override System.Collections.Generic.List<RaldaVia.Client.Commands.OvertakenCommand> GetOvertakenCommands()
+        {
+            System.Collections.Generic.List<RaldaVia.Client.Commands.OvertakenCommand> cmds = base.GetOvertakenCommands();
+            cmds.Add(new RaldaVia.Client.Commands.OvertakenCommand("COMMAND_OPEN_FORM", "IES.ONCOLOGY_MONITOR"));
+            cmds.Add(new RaldaVia.Client.Commands.OvertakenCommand("COMMAND_OPEN_FORM", "IES.ONCOLOGY_SLUCH"));
+            cmds.Add(new RaldaVia.Client.Commands.OvertakenCommand(this.AddToExpertise, "IES.ONCOLOGY_SLUCH"));
+            cmds.Add(new RaldaVia.Client.Commands.OvertakenCommand(this.OncologyMonitorUpdate, (string)null));
+            return cmds;
+        }
+        public override void ProcessCommand(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        {
+            // The return value is discarded, so this call has no effect on the code below.
+            process.GetParameter("Context");
+            RaldaVia.Entities.Entity _bo = null;
+            if (process.Object is RaldaVia.Entities.Entity)
+            {
+                _bo = (RaldaVia.Entities.Entity)process.Object;
+            }
+            switch (process.Name)
+            {
+                // A monitor is shown in this module's read-only form. A case is never shown in its
+                // own form; the linked claim record opens instead, and form stays null so nothing
+                // is queued.
+                case "COMMAND_OPEN_FORM":
+                    {
+                        GEst.UI.Common.IForm form = null;
+                        if (_bo != null)
+                        {
+                            if (_bo is IXRARIX.Entities.ONCOLOGY_MONITOR)
+                            {
+                                form = new OncologyMonitorForm();
+                                form.Data = _bo;
+                                form.ForceReadOnly = true;
+                            }
+                            else
+                            if (_bo is IXRARIX.Entities.ONCOLOGY_SLUCH)
+                            {
+                                IXRARIX.Entities.ONCOLOGY_SLUCH sluch = (IXRARIX.Entities.ONCOLOGY_SLUCH)_bo;
+                                // Tracking and a full changing state are set before the claim path
+                                // is requested, so the linked record is loaded along with the case
+                                // before the form opens.
+                                sluch.SetTracking(new RaldaVia.Entities.EditTracking());
+                                sluch.GetState().SetChangingState(GEst.Expression.PathNode.All);
+                                sluch.GetState().AddStateByRequest(new GEst.Expression.Path((GEst.Expression.PathNode)IXRARIX.Entities.ONCOLOGY_SLUCH.sipSchetSluch));
+                                sluch.DropBypassWarningMessages();
+                                // Passing false as the second argument opens the claim record with
+                                // this module's context.
+                                GEst.Processes.UI.OpenFormProcess.Run(sluch.SchetSluch, false, Context);
+                            }
+                        }
+                        if (form != null)
+                        {
+                            form.SchemaComponent = this;
+                            process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", form));
+                        }
+                        // Each branch sets this, so these commands are handled entirely on the
+                        // client.
+                        process.SendOnServer = false;
+                        break;
+                    }
+                case OncologyMonitorUpdate:
+                    {
+                        RaldaVia.Common.Process procProgress = new RaldaVia.Common.Process("OncologyProcess");
+                        procProgress.SetIndicationMode(true, true, true, 100, "Обновление онкологического монитора...");
+                        // Run blocks until the server step finishes, so the completion message
+                        // only appears afterwards.
+                        procProgress.Run();
+                        System.Windows.Forms.MessageBox.Show("Обновление онкологического регистра завершено", "Обновление онкологического монитора");
+                        process.SendOnServer = false;
+                        break;
+                    }
+                case AddToExpertise:
+                    {
+                        IXRARIX.Entities.ONCOLOGY_SLUCH sluch = _bo as IXRARIX.Entities.ONCOLOGY_SLUCH;
+                        if (sluch != null)
+                        {
+                            sluch.SetTracking(new RaldaVia.Entities.EditTracking());
+                            // Requests the claim and its expertise flag in one path, so both are
+                            // loaded before the checks below read them.
+                            sluch.GetState().AddStateByRequest(new GEst.Expression.Path(new GEst.Expression.PathMember[] { IXRARIX.Entities.ONCOLOGY_SLUCH.sipSchetSluch, IXRARIX.Entities.SCHET_SLUCH.siaIsToExpertise }));
+                            sluch.DropBypassWarningMessages();
+                            if (sluch.SchetSluch != null)
+                            {
+                                // A null flag counts as not yet sent. The record is saved only
+                                // when the flag actually changes, so repeating the command on a
+                                // flagged claim does nothing.
+                                if (sluch.SchetSluch.IsToExpertise.IsNull() || !sluch.SchetSluch.IsToExpertise.GetValue())
+                                {
+                                    sluch.SchetSluch.IsToExpertise.SetValue(true);
+                                    sluch.SchetSluch.SaveProcess();
+                                }
+                            }
+                        }
+                        process.SendOnServer = false;
+                        break;
+                    }
+            }
+        }
+        /// <summary>
+        /// Save and undo are removed from both entity types, since edits to them go through the
+        /// commands here.
+        /// </summary>
+        public void DefineCommands(RaldaVia.Client.Commands.CommandCollection collection, RaldaVia.Entities.Entity bo, string context, RaldaVia.Client.Commands.CommandRequestType requestType)
+        {
+            if (bo is IXRARIX.Entities.ONCOLOGY_MONITOR
+                || bo is IXRARIX.Entities.ONCOLOGY_SLUCH)
+            {
+                collection.RemoveCommand(RaldaVia.Entities.Entity.COMMAND_SAVE);
+                collection.RemoveCommand(RaldaVia.Entities.Entity.COMMAND_UNDO);
+            }
+            var sluch = bo as IXRARIX.Entities.ONCOLOGY_SLUCH;
+            if(sluch != null)
+            {
+                // List context menus always offer the command without checking the flag, because
+                // list rows may not have the claim loaded. A repeated call has no effect, because
+                // the handler checks the flag again.
+                if(requestType == RaldaVia.Client.Commands.CommandRequestType.ListContextMenu)
+                {
+                    collection.AddCommand(RaldaVia.Client.Commands.HardCodedIntegratedCommand.Create("Выставить на экспертизу", AddToExpertise), null, null);
+                }
+                else
+                {
+                    // Other request types offer the command only when a linked claim exists and
+                    // its flag is null or false.
+                    if(sluch.SchetSluch != null)
+                    {
+                        if(sluch.SchetSluch.IsToExpertise.IsNull() || !sluch.SchetSluch.IsToExpertise.GetValue())
+                        {
+                            collection.AddCommand(RaldaVia.Client.Commands.HardCodedIntegratedCommand.Create("Выставить на экспертизу", AddToExpertise), null, null);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

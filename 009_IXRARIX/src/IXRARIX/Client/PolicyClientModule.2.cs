@@ -1,0 +1,353 @@
+using System;
+using System.IO;
+using System.Collections;
+using System.Collections.Generic;
+using RaldaVia.Client;
+using RaldaVia.Common;
+using RaldaVia.Expressions;
+using RaldaVia.Entities;
+using RaldaVia.SDProcessing;
+using GEst;
+using GEst.UI.Common;
+using GEst.Entities;
+using GEst.Client;
+using GEst.Client.ClientModules;
+using GEst.Common;
+using GEst.Expression;
+using RaldaVia.Reporting;
+using RaldaVia.WinForms.Controls;
+using RaldaVia.Processes;
+
+namespace IXRARIX.Client
+{
+	public class PolicyClientModule : ClientModuleBase, IClientModuleDynamic, IClientModuleAccess
+	{
+		public override void LoadCommandBars(CommandBarsCollection commands, Hashtable features)
+		{		
+			// Команда "Регистр полисов"
+			CommandBarsCollection operatorToolbar = commands["ТулбарДляОператоров"];
+
+			// A button is added only when its feature key is present in the features table, so a
+			// missing feature hides the command rather than disabling it.
+			if (features["SearchPolicyProcess"] != null)
+				operatorToolbar.Add(new Command(new CommandBarButton("Регистр полисов", "SearchPolicyProcess"), 
+					"IES.Client", "IES.Client.Resources.ActualSizeHS.ico", CommandBarButtonStyle.TextAndImage));
+			
+			// Команда "Загрузка K файлов"
+			if (features[LoadKFiles] != null)
+				operatorToolbar.Add(new Command(new CommandBarButton("Загрузка K файлов", LoadKFiles), 
+					"IES.Client", "IES.Client.Resources.ActualSizeHS.ico", CommandBarButtonStyle.TextAndImage));
+
+            // Команды "Фильтры для списка полисов"
+            CommandBarsCollection policySingleTable = commands["Регистр полисов"];
+
+            DocumentProcessingFilter filterRReestr = new DocumentProcessingFilter();
+            ((ProcessingFilter)filterRReestr).Text = "В обработке";
+            ((ProcessingFilter)filterRReestr).TableName = "IES.INSURED_POLICY";
+            // CurrentState values 1, 2 and 3 give the three filters "В обработке", "Приняты" and
+            // "Отклонены"; each filter is a new object because the command keeps a reference to
+            // the one it is given.
+            filterRReestr.Expression = new BinaryOperator(Entities.INSURED_POLICY.sichCurrentState,
+                new Value(1, "IES.INSURED_POLICY", "CurrentState"));
+            filterRReestr.UseButtons = false;
+
+            policySingleTable.Add(new Command(new CommandBarButton(filterRReestr)));
+
+            filterRReestr = new DocumentProcessingFilter();
+            ((ProcessingFilter)filterRReestr).Text = "Приняты";
+            ((ProcessingFilter)filterRReestr).TableName = "IES.INSURED_POLICY";
+            filterRReestr.Expression = new BinaryOperator(Entities.INSURED_POLICY.sichCurrentState,
+                new Value(2, "IES.INSURED_POLICY", "CurrentState"));
+            filterRReestr.UseButtons = false;
+
+            policySingleTable.Add(new Command(new CommandBarButton(filterRReestr)));
+
+            filterRReestr = new DocumentProcessingFilter();
+            ((ProcessingFilter)filterRReestr).Text = "Отклонены";
+            ((ProcessingFilter)filterRReestr).TableName = "IES.INSURED_POLICY";
+            filterRReestr.Expression = new BinaryOperator(Entities.INSURED_POLICY.sichCurrentState,
+                new Value(3, "IES.INSURED_POLICY", "CurrentState"));
+            filterRReestr.UseButtons = false;
+
+            policySingleTable.Add(new Command(new CommandBarButton(filterRReestr)));
+
+            // фильтры для "Сроки действия временного свидетельства"
+            CommandBarsCollection regions =
+                commands["Справочники"]["Региональные справочники"];
+
+
+            // для "Сроки действия временного свидетельства"
+            filterRReestr = new DocumentProcessingFilter();
+            ((ProcessingFilter)filterRReestr).Text = "Сроки действия временного свидетельства";
+            ((ProcessingFilter)filterRReestr).TableName = "IES.TEMP_POLICY_PERIOD";
+
+            regions.Add(new Command(new CommandBarButton(filterRReestr)));
+        }
+
+        public static bool IsLoaded()
+        {
+            return ClientModulesProcessor.IsModuleLoaded(new ModuleID("IES", "PolicyClientModule"));
+        }
+
+        public override List<TableCommand> GetTableCommands()
+        {
+            List<TableCommand> tableCommands = base.GetTableCommands();
+            
+            // Диалог "Регистр полисов"
+            ((CommandData)RaldaVia.Client.Localizer.Instance.GetLocalization()).AddHint("SearchPolicyProcess", null, this);
+
+            // Добавляем для всех форм редактирования (они работают из формы просмотра, например из регистра полисов)
+            tableCommands.Add(new TableCommand(LoadKFiles, null));
+            // Every entity that can be opened from the viewer needs a command registered here; an
+            // entity left out of this list never reaches the COMMAND_OPEN_FORM switch.
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.INSURED_POLICY"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.INSURED"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.INSURED_CONTACT"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.OLD_PERSON"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.POLICY_PERSONB"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.PERSONB_TYPE"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.DOCUMENT"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.ISSUE_TYPE"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.TEMP_POLICY_PERIOD"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.ATTACHMENT_INFO"));
+            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.CONTACT_TYPE"));
+        
+			// Классы на печать
+            tableCommands.Add(new TableCommand("PrintPolicy", "IES.INSURED_POLICY"));
+            tableCommands.Add(new TableCommand("PrintDeclaration", "IES.INSURED_POLICY"));
+            tableCommands.Add(new TableCommand("PrintDeclarationLost", "IES.INSURED_POLICY"));
+
+            return tableCommands;
+		}
+
+		public override void ProcessCustomProcess(Process process, ProcessOutput processOutput)
+		{
+			string context = process.GetParameter("Context") as string;
+			
+			// Обрабатываемый объект
+			IVCObject processedObject = null;
+			if (process.Object is IVCObject)
+				processedObject = (IVCObject)process.Object;
+			
+			// Выполняемая команда
+			switch (process.Name)
+			{
+				case LoadKFiles:
+					GEst.Utils.LoadSelectedFile("К файл (K*.xml)|K*.xml",
+						VCDirHelper.HOME_DIR, 
+						FileHelper.INSURED_DIRECTORY,
+						false,
+						false
+						);
+				
+					process.SendOnServer = false;
+					break;
+				case "PrintPolicy":
+					// Печать полиса
+					Utils.Show(process.Object, "POLICY_FORM", false, true);
+
+					process.SendOnServer = false;
+					break;
+				case "PrintDeclaration":
+					Utils.Show(process.Object, "POLICY_DECLARATION");
+
+					process.SendOnServer = false;
+					break;
+				case "PrintDeclarationLost":
+					Utils.Show(process.Object, "POLICY_DECLARATION_LOST");
+
+					process.SendOnServer = false;
+					break;
+				case "COMMAND_OPEN_LIST":
+					break;
+
+				case "SearchPolicyProcess":
+					Process searchPolicyProcess = new FindInsuredForm().AddToRunningSession(true);
+					// Начинаем обработку
+					Hashtable searchPolicyParameters = searchPolicyProcess.Run();
+				
+					// The search result is stored in the returned table under the process itself
+					// as key; anything that is not an IVCObject, including a cancelled search,
+					// leaves the result null and nothing is opened.
+					IVCObject searchPolicyResults = searchPolicyParameters[searchPolicyProcess] as IVCObject;
+					if (searchPolicyResults != null)
+					{
+						// обрабатываем параметры выбора страхового полиса
+						searchPolicyResults.GetForeignObjects().Add(Entities.INSURED.sipActualInsuredPolicy);
+						searchPolicyResults.SetBrowserMode(false);
+
+
+						// The policy opens modally so that the search step finishes only after the
+						// registry form is closed.
+						process.SetParameterValue("ForceModal", true);
+
+						process.Add(Utils.Show(((Entities.INSURED)searchPolicyResults).ActualInsuredPolicy,
+							true, "registry"));
+					}
+
+					process.SendOnServer = false;
+					break;
+				case "COMMAND_OPEN_FORM":
+					IForm formInfo = null;
+					if (processedObject != null)
+					{
+						// Types with no case leave formInfo null, so no form opens for them,
+						// though SendOnServer is still cleared.
+						switch (processedObject.GetTypeOfObject().GetFullClassName())
+						{
+							case "IES.INSURED":
+                                // The null check comes first because Context is an optional
+                                // parameter; without it Equals would throw on a process that has
+                                // no context.
+                                if (!String.IsNullOrEmpty(context) && context.Equals("WorkWithAttachments"))
+                                    formInfo = new FindAttachmentsInsuredForm();
+                                else
+									formInfo = new FindInsuredForm();
+                                process.SetParameterValue("ForceModal", true);
+								break;
+							case "IES.INSURED_CONTACT":
+								formInfo = new InsuredContactForm();
+								break;
+                            case "IES.POLICY_PERSONB":
+                                // A new record has no stored content to open, so it gets the edit
+                                // form instead of the shell viewer.
+                                if (processedObject.IsNew())
+                                {
+                                    formInfo = new PolicyPersonbForm();
+                                }
+                                else
+                                {
+                                    Entities.POLICY_PERSONB policy_personb = (Entities.POLICY_PERSONB)processedObject;
+                                    // An existing attachment is opened read-only in a viewer, yet
+                                    // its content still has to be fetched; the access right and
+                                    // the File name path are set before browser mode is turned off
+                                    // so that GetFileContentProcess gets the name used for the
+                                    // extension.
+                                    policy_personb.AddRightForUpdateProcess(new CreateObjectsAccess());
+                                    policy_personb.GetForeignObjects().Add(new GEst.Expression.Path(RaldaVia.Entities.FILE.siaName));
+                                    policy_personb.SetBrowserMode(false);
+                                    OpenDocument(policy_personb);
+                                    // The document is opened here directly, so no form is built
+                                    // and processing stops; formInfo stays null and no
+                                    // COMMAND_OPEN_FORM subprocess is added below.
+                                    process.StopProcessing = true;
+                                }
+                                break;
+
+							case "IES.PERSONB_TYPE":
+							case "IES.ISSUE_TYPE":
+							case "IES.TEMP_POLICY_PERIOD":
+							case "IES.CONTACT_TYPE":
+								formInfo = new AutoDataForm();
+								break;
+
+                            case "IES.INSURED_POLICY":
+                            case "IES.TEMP_INSURED_POLICY":
+                                // A plain comparison is used because context may be null here;
+                                // only the "PrInfo" context gets the PrInsuredForm, and every
+                                // other value, null included, gets the regular policy form.
+                                if (context == "PrInfo")
+                                    formInfo = new PrInsuredForm();
+                                else
+                                    formInfo = new CustomInsuredPolicyForm();
+                                break;
+
+                            case "IES.OLD_PERSON":
+                                formInfo = new OldPersonForm();
+                                break;
+                            case "IES.DOCUMENT":
+                                formInfo = new DocumentForm();
+                                break;
+                            case "IES.ATTACHMENT_INFO":
+                                formInfo = new AttachmentInfoForm();
+                                break;
+						}
+					}
+                    else
+                    {
+                        // Список полисов по фильтру
+                        DocumentProcessingFilter processingFilter = process.Object as DocumentProcessingFilter;
+                        if (processingFilter != null)
+                        {
+                            // Страховые полисы
+                            formInfo = new ReestrListForm(processingFilter);                              
+                        }
+                    }
+					if (formInfo != null)
+					{
+						formInfo.Data = processedObject;
+                        process.Add(new Process("COMMAND_OPEN_FORM", formInfo));
+					}
+					// Every branch of this module runs only on the client; leaving SendOnServer
+					// set would pass the command on to the server as well.
+					process.SendOnServer = false;
+					break;
+			}
+		}
+
+
+        /// <summary>
+        /// Приведение имени к единому формату
+        /// </summary>
+        /// <param name="name"></param>
+        /// <returns></returns>
+        public static string ImproveName(string name)
+        {
+            // A null name is returned unchanged, and a name with only spaces becomes null, so "
+            // ivanov " becomes "IVANOV" and "   " becomes null; the invariant culture keeps the
+            // result independent of the user's locale.
+            if (name != null)
+            {
+                name = name.Trim();
+                if (name.Length == 0)
+                    return null;
+                name = name.ToUpperInvariant();
+            }
+
+            return name;
+        }
+
+        /// <summary>
+        /// Открывает документ с помощью соответствующего приложения
+        /// сопоставленного с расширением документа
+        /// </summary>
+        /// <param name="policy_personb"></param>
+        private void OpenDocument(Entities.POLICY_PERSONB policy_personb)
+        {
+            // Используем расширения тех документов, которые хранятся в базе
+            // для создания временного файла
+            string extension = System.IO.Path.GetExtension(policy_personb.Name);
+            // GetRandomFileName gives a fresh name on every call, so opening the same attachment
+            // twice writes a new temp file instead of overwriting one the associated application
+            // may still hold open; the stored name only supplies the extension, which is what
+            // picks the application.
+            string fileName = System.IO.Path.GetRandomFileName() + extension;
+            string tempPath = System.IO.Path.Combine(RaldaVia.Client.Utils.UserTempDirectory, fileName);
+            // Получаем содержимое документа из базы
+            byte[] tmp = GetFileContentProcess.Run(policy_personb);
+            // Сохраняем во временую директорию
+            File.WriteAllBytes(tempPath, tmp);
+            // Открываем файл с помощью соответствующего приложения
+            System.Diagnostics.Process tempProcess = new System.Diagnostics.Process();
+            System.Diagnostics.ProcessStartInfo ps = 
+                new System.Diagnostics.ProcessStartInfo(tempPath);
+            
+            ps.CreateNoWindow = false;
+            // The shell must start the file so that Windows chooses the application by extension;
+            // with UseShellExecute false, Start would try to run the document itself as an
+            // executable.
+            ps.UseShellExecute = true; // указываем что используем приложения операционной системы
+            tempProcess.StartInfo = ps;
+            tempProcess.Start();
+        }
+
+        #region IClientModuleDynamic Members
+
+        public bool Authenticated()
+        {
+            return Utils.TryClientModuleAccess();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+using TALDALIO.Client.Core.Processing;
+using IXRARIX.Client.Handlers;
+using RaldaVia.Entities;
+using WELTELIN.Client.IESHandlers;
+
+namespace IXRARIX.Client
+{
+    public class ProcessTracker : PeriodicProcessTracker
+    {
+        /// <summary>
+        /// Fixed process key; UserID matches DataRequestNotifyHandler.Key, so only CommandID tells
+        /// them apart.
+        /// </summary>
+        public static ProcessKey Key = new ProcessKey { UserID = 1, CommandID = 0 };
+    }
+}

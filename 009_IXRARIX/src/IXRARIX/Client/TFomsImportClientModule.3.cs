@@ -1,0 +1,183 @@
+using GEst.Client.ClientModules;
+using GEst.Common;
+using GEst.Common.Logging;
+using GEst.Entities;
+using GEst.UI.Client;
+using GEst.UI.Common;
+using IXRARIX.Entities;
+using IES.Helpers;
+using IES.WinForms;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using RaldaVia.Client;
+using RaldaVia.Common;
+using RaldaVia.Common.Serialization.SerializationComponents;
+using RaldaVia.Entities;
+using RaldaVia.WinForms.Forms;
+
+namespace IXRARIX.Client
+{
+    public class TFomsImportClientModule : ClientModuleBase, IClientModule
+    {
+        public override void InitializeModule(CommandCollection commands, Hashtable features)
+        {
+            CommandCollection rpGroup = commands.AddCommandGroup("Загрузка данных из ФОМС");
+
+            CreateEntityListCommand command = new CreateEntityListCommand() { Caption = "Загрузка стоп-листов", EntityName = "IES.STOP_LIST", IsBeginGroup = true };
+            rpGroup.Add(Command.CreateCommand(command));
+
+            command = new CreateEntityListCommand() { Caption = "Загрузка протоколов", EntityName = "IES.REP_LIST", IsBeginGroup = true };
+            rpGroup.Add(Command.CreateCommand(command));
+        }
+
+        public override List<ProcessKey> ProcessKeys()
+        {
+            List<ProcessKey> keys = base.ProcessKeys();
+
+            keys.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.STOP_LIST"));
+            keys.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REP_LIST"));
+            keys.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REP_LIST_ITEM"));
+            keys.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PACKED_POLICY_LINK"));
+
+            keys.Add(new ProcessKey(StopListUnLoad, "IES.STOP_LIST"));
+
+
+            return keys;
+        }
+
+        public override void ProcessServerEvent(RaldaVia.Common.Process process, ProcessOutput processOutput)
+        {
+            // The returned value is discarded.
+            process.GetParameter("Context");
+            IEntity entity = null;
+            if (process.Object is IEntity)
+                entity = (IEntity)process.Object;
+
+            if (process.Name == "COMMAND_OPEN_FORM")
+            {
+                IForm form = null;
+                if (entity != null)
+                {
+                    // A STOP_LIST or REP_LIST still in creating state is filled by importing a
+                    // file rather than by opening a form. If the file dialog is cancelled, no
+                    // import process is added.
+                    switch (entity.EntityManager.GetEntityName())
+                    {
+                        case "IES.STOP_LIST":
+                            if (entity.IsCreatingState())
+                            {
+                                using (OpenFileDialog dlg = new OpenFileDialog())
+                                {
+                                    dlg.Filter = "Xml файл (STOP_LIST) (*.xml)|*.xml";
+                                    dlg.Multiselect = false;
+
+                                    if (dlg.ShowDialog() == DialogResult.OK)
+                                    {
+                                        byte[] inFile = File.ReadAllBytes(dlg.FileName);
+                                        process.Add(ImportFileHelper.CreateProcess(entity, inFile, false, dlg.FileName));
+                                    }
+                                }
+                            }
+                            else
+                                form = new StopListForm();
+                            break;
+                        case "IES.REP_LIST":
+                            if (entity.IsCreatingState())
+                            {
+                                using (OpenFileDialog dlg = new OpenFileDialog())
+                                {
+                                    dlg.Filter = "Xml файл (Протокол обработки) (*.xml)|*.xml|Zip файл (FLK) (*.zip)|*.zip";
+                                    dlg.Multiselect = false;
+
+                                    if (dlg.ShowDialog() == DialogResult.OK)
+                                    {
+                                        byte[] inFile = File.ReadAllBytes(dlg.FileName);
+                                        string ext = Path.GetExtension(dlg.FileName).ToLower();
+                                        // Only a ".zip" extension (compared case-insensitively) is
+                                        // imported as packed; every other file is passed as plain
+                                        // xml.
+                                        process.Add(ImportFileHelper.CreateProcess(entity, inFile, ext == ".zip", dlg.FileName));
+                                    }
+                                }
+                            }
+                            else
+                                form = new RepListForm();
+                            break;
+                        case "IES.REP_LIST_ITEM":
+                            form = new RepListItemForm();
+                            break;
+                        case "IES.PACKED_POLICY_LINK":
+                            PackedPolicyLink link = (PackedPolicyLink)entity;
+                            ((IEntity)link).BeginUpdating(new EntityListExpand(PackedPolicyLink.PATH));
+                            ((IEntity)link).EndUpdating();
+                            if (link.GetPath() != null)
+                                process.Add(ModalFormLauncher.CreateOpenFormProcess(link.GetPath(), true));
+                            break;
+                    }
+                }
+                if (form != null)
+                {
+                    form.Data = entity;
+                    process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", form));
+                }
+                // Form opening is handled entirely on the client, so the request is not sent to
+                // the server.
+                process.SendOnServer = false;
+                return;
+            }
+
+            if (process.Name == StopListUnLoad)
+            {
+                string filePath;
+                int processCount;
+                // The first registry attachment pointing to IES.POLICY_PACK provides the export
+                // folder, stored on the head process so every stop list in the run shares it.
+                foreach (IAttachmentLink item in ((KeyedList<string, AttachmentLinkCollection>)DocumentsRegistry.Items).GetValues()[0].GetAll())
+                    if (item.GetAttachedObject() != null && item.GetAttachedObject().GetEntityType().GetValue() == "IES.POLICY_PACK")
+                    {
+                        process.GetHeadProcess().SetParameterValue("StopListUnLoadPath", item.GetPath().GetValue());
+                        break;
+                    }
+
+                StopList item2 = (StopList)entity;
+                // processCount is reported by Utils.GetPathParamFromProcess alongside the path.
+                // After subtracting one, zero means the last stop list of a batch and a single
+                // summary message is shown; minus one is taken as the single-export case. Any
+                // other value writes the file quietly.
+                filePath = Utils.GetPathParamFromProcess(process, "StopListUnLoadPath", out processCount);
+                int remaining = processCount;
+                // With an empty path nothing is written and no message appears.
+                if (filePath != string.Empty)
+                {
+                    remaining -= 1;
+                    KeyValuePair<string, byte[]> res = StopListSerializer.Serialize(item2);
+                    // The file name comes from the serializer, so stop lists whose names collide
+                    // in the same folder overwrite one another.
+                    File.WriteAllBytes(Path.Combine(filePath, res.Key), res.Value);
+                    if (remaining == 0)
+                    {
+                        MessageBox.Show($"Успешно выгружено {processCount} стоп-листов!", "Выгрузка стоп-листов");
+                    }
+                    if (remaining == -1)
+                    {
+                        MessageBox.Show("Стоп-лист выгружен успешно!", "Выгрузка стоп-листа");
+                    }
+                }
+                process.SendOnServer = false;
+                return;
+            }
+        }
+
+        public void ProcessFormEvent(CommandCollection collection, IEntity entity,
+                             string context, RaldaVia.Client.FormRequestType requestType)
+        {
+            if (entity is StopList)
+            {
+                collection.Add(Command.CreateCommand(new CommandClick("Выгрузить стоп-лист", StopListUnLoad)));
+            }
+        }
+    }
+}

@@ -1,0 +1,400 @@
+namespace IXRARIX.Client
+{
+	using System;
+	using System.Collections;
+	using System.Collections.Generic;
+	using RaldaVia.Common;
+	using RaldaVia.Client;
+	using RaldaVia.Entities;
+	using RaldaVia.Expressions;
+	using GEst.Expression;
+	using GEst.Processes.UI;
+	using GEst.UI.Common;
+
+	internal class TarifAgreementClientModule : ClientModuleBase, IContextCommandProvider
+	{
+		#region Команды формирующие систему меню, панель инструментов и контекстное меню
+		/// <summary>
+		/// Метод вызывается для определения команд системы меню относящихся к модулю.
+		/// </summary>
+		public override void DefineSystemMenuCommands(CommandCollection commands, Hashtable features)
+		{
+			CommandCollection pricing = commands.GetSubMenu("Ценообразование");
+
+			ListFormParameters agreements = new ListFormParameters() { Caption = "Тарифные соглашения" };
+			agreements.EntityName = "IES.TARIFF_AGREEMENT";
+			agreements.HasIcon = false;
+			MenuCommand menuItem = MenuCommand.Create(CommandFactory.CreateOpenListFormCommand(agreements));
+			pricing.Add(menuItem);
+
+			ListFormParameters soulTariffs = new ListFormParameters() { Caption = "Годовые подушевые нормативы" };
+			soulTariffs.EntityName = "IES.SOUL_TARIFF";
+			soulTariffs.HasIcon = false;
+			menuItem = MenuCommand.Create(CommandFactory.CreateOpenListFormCommand(soulTariffs));
+			pricing.Add(menuItem);
+
+			ListFormParameters smoFinance = new ListFormParameters() { Caption = "Финансирование СМО на ведение дел" };
+			smoFinance.EntityName = "IES.SMO_FINANCE";
+			smoFinance.HasIcon = false;
+			menuItem = MenuCommand.Create(CommandFactory.CreateOpenListFormCommand(smoFinance));
+			pricing.Add(menuItem);
+
+			ListFormParameters staticSums = new ListFormParameters() { Caption = "Статичные суммы, установленные РФ" };
+			staticSums.EntityName = "IES.MIN_CBRF";
+			staticSums.HasIcon = false;
+			menuItem = MenuCommand.Create(CommandFactory.CreateOpenListFormCommand(staticSums));
+			pricing.Add(menuItem);
+		}
+		#endregion
+
+		#region Команды открывающие формы
+
+		public override List<OpenFormCommand> DefineOpenFormCommands()
+		{
+			List<OpenFormCommand> commands = base.DefineOpenFormCommands();
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.COEFFICIENT_LEXEM"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_AGREEMENT"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_SECTION"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.AGREEMENT_COEFFICIENT"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_GROUP"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.AGREEMENT_TARIFF"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.SOUL_TARIFF"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.SMO_FINANCE"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.MIN_CBRF"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.CBRF_TYPE"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_PARAMETER"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_VALUE_GROUP"));
+			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_VALUE_CONDITION"));
+			commands.Add(new OpenFormCommand("CopyTariffAgreement", "IES.TARIFF_AGREEMENT"));
+			commands.Add(new OpenFormCommand("CopyCoefficientLexem", "IES.COEFFICIENT_LEXEM"));
+			commands.Add(new OpenFormCommand("CopyTariffGroup", "IES.TARIFF_GROUP"));
+			commands.Add(new OpenFormCommand("CopyCoefficient", "IES.AGREEMENT_COEFFICIENT"));
+			return commands;
+		}
+
+		public override void DefineOpenFormProcess(Process process, ProcessOutput processOutput)
+		{
+			process.GetParameter("Context");
+
+			BusinessObject ce = null;
+			if (process.Object is BusinessObject)
+			{
+				ce = (BusinessObject)process.Object;
+			}
+			switch (process.Name)
+			{
+				// Copies the whole agreement: its coefficients, its tariff groups and each group's
+				// tariffs go into one new agreement saved with a single Save on the client.
+				case "CopyTariffAgreement":
+				{
+					// The cast assumes the process object is a TARIFF_AGREEMENT; if it is not a
+					// BusinessObject, ce stays null and the property calls below fail.
+					var tariffAgreement = (IXRARIX.Entities.TARIFF_AGREEMENT)ce;
+					var expandTariffAgreement = new ExpandComplexPropExpression();
+					expandTariffAgreement.IncludeLexem(Lexem.Parent);
+					// The expand paths name every collection read below, so coefficients, groups
+					// and the tariffs inside groups are filled before the loops walk them.
+					expandTariffAgreement.IncludePath(new Path(new PathItem[] { IXRARIX.Entities.TARIFF_AGREEMENT.sicAgreementCoefficients, Lexem.Parent }));
+					expandTariffAgreement.IncludePath(new Path(new PathItem[] { IXRARIX.Entities.TARIFF_AGREEMENT.sicTariffGroups, Lexem.Parent }));
+					expandTariffAgreement.IncludePath(new Path(new PathItem[] { IXRARIX.Entities.TARIFF_AGREEMENT.sicTariffGroups, IXRARIX.Entities.TARIFF_GROUP.sicAgreementTariffs, Lexem.Parent }));
+					tariffAgreement.FillComplexProps(expandTariffAgreement);
+					// Refresh runs after FillComplexProps so the reload brings in the paths just
+					// declared.
+					tariffAgreement.Refresh(true, true);
+					var ta = (IXRARIX.Entities.TARIFF_AGREEMENT)BusinessObject.Create("IES.TARIFF_AGREEMENT", true);
+					// The code is kept as is, so the copy and its source share a code; the name
+					// gets the current time appended to tell them apart.
+					ta.Code.SetString(tariffAgreement.Code.GetString());
+					ta.Name.SetString(String.Format("{0} (Копия от {1})", tariffAgreement.Name.GetString(), DateTime.Now));
+					ta.DateBegin.SetDateTime(tariffAgreement.DateBegin.GetDateTime());
+					// Related objects are passed through CreateOrCopy instead of being assigned
+					// directly, and every reference below does the same.
+					ta.TariffSection = EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_SECTION>(tariffAgreement.TariffSection, (ObjectModelData)null);
+					foreach (IXRARIX.Entities.AGREEMENT_COEFFICIENT a in tariffAgreement.AgreementCoefficients)
+					{
+						var coefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)ta.AgreementCoefficients.AddNew();
+						coefficient.Name.SetString(a.Name.GetString());
+						coefficient.Priority.SetInt(a.Priority.GetInt());
+						// Coefficient and CalcCoefficient are written only when the source has a
+						// value, so a null in the source leaves the new field at its default.
+						if (!a.Coefficient.IsNull())
+							coefficient.Coefficient.SetDecimal(a.Coefficient.GetDecimal());
+						if (!a.CalcCoefficient.IsNull())
+							coefficient.CalcCoefficient.SetString(a.CalcCoefficient.GetString());
+						coefficient.CustomCondition.SetString(a.CustomCondition.IsNull() ? null : a.CustomCondition.GetString());
+						// A null flag in the source becomes false in the copy, because of the
+						// short-circuit on IsNull.
+						coefficient.IsRdop.SetBool(!a.IsRdop.IsNull() && a.IsRdop.GetBool());
+						coefficient.IsRvreat.SetBool(!a.IsRvreat.IsNull() && a.IsRvreat.GetBool());
+						coefficient.CoefficientLexem = a.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(a.CoefficientLexem, (ObjectModelData)null);
+						coefficient.Lpu = a.Lpu == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.F003_MO>(a.Lpu, (ObjectModelData)null);
+						coefficient.IsMTR.SetBool(!a.IsMTR.IsNull() && a.IsMTR.GetBool());
+						coefficient.IsKslp.SetBool(!a.IsKslp.IsNull() && a.IsKslp.GetBool());
+						coefficient.IsRound.SetBool(!a.IsRound.IsNull() && a.IsRound.GetBool());
+						coefficient.EntPath.SetString(a.EntPath.IsNull() ? null : a.EntPath.GetString());
+						// GroupName and SysDescription are checked against null as objects, not
+						// with IsNull, unlike the neighbouring fields.
+						coefficient.GroupName.SetString((object)a.GroupName == null ? null : a.GroupName.GetString());
+						coefficient.SysDescription.SetString((object)a.SysDescription == null ? null : a.SysDescription.GetString());
+						coefficient.IsCalculateAndNotMultiply.SetBool(!a.IsCalculateAndNotMultiply.IsNull() && a.IsCalculateAndNotMultiply.GetBool());
+						coefficient.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, (ObjectModelData)null);
+						// Decimals is carried through GetValue/SetValue by its descriptor, so
+						// whatever the source holds goes over unchanged.
+						coefficient.SetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, a.GetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
+					}
+					foreach (IXRARIX.Entities.TARIFF_GROUP a in tariffAgreement.TariffGroups)
+					{
+						var tariffGroup = (IXRARIX.Entities.TARIFF_GROUP)ta.TariffGroups.AddNew();
+						tariffGroup.Name.SetString(a.Name.GetString());
+						tariffGroup.Priority.SetInt(a.Priority.GetInt());
+						tariffGroup.Condition.SetString(a.Condition.IsNull() ? null : a.Condition.GetString());
+						tariffGroup.EntPath.SetString(a.EntPath.IsNull() ? null : a.EntPath.GetString());
+						tariffGroup.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, (ObjectModelData)null);
+						foreach (IXRARIX.Entities.AGREEMENT_TARIFF t in a.AgreementTariffs)
+						{
+							var tariff = (IXRARIX.Entities.AGREEMENT_TARIFF)tariffGroup.AgreementTariffs.AddNew();
+							tariff.Name.SetString(t.Name.GetString());
+							tariff.Priority.SetInt(t.Priority.GetInt());
+							if (!t.Tariff.IsNull())
+								tariff.Tariff.SetDecimal(t.Tariff.GetDecimal());
+							if (!t.TariffLexem.IsNull())
+								tariff.TariffLexem.SetString(t.TariffLexem.GetString());
+							tariff.CustomLexem.SetString(t.CustomLexem.IsNull() ? null : t.CustomLexem.GetString());
+							tariff.IsDays.SetBool(!t.IsDays.IsNull() && t.IsDays.GetBool());
+							tariff.CoefficientLexem = t.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(t.CoefficientLexem, (ObjectModelData)null);
+							tariff.SchetTariffType = t.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(t.SchetTariffType, (ObjectModelData)null);
+							tariff.TariffType.SetEnum(t.TariffType.GetEnum());
+							// TariffType and IsNotCoefficients are read with no IsNull check,
+							// unlike the other tariff fields.
+							tariff.IsNotCoefficients.SetBool(t.IsNotCoefficients.GetBool());
+						}
+					}
+					// Clearing SendOnServer keeps this process on the client; the work is finished
+					// by the Save that follows.
+					process.SendOnServer = false;
+					ta.Save();
+					break;
+				}
+				// Copies a coefficient formula and opens it unsaved in its edit form, so the user
+				// decides whether to keep it.
+				case "CopyCoefficientLexem":
+				{
+					var lexem = (IXRARIX.Entities.COEFFICIENT_LEXEM)ce;
+					lexem.FillComplexProps(new ExpandComplexPropExpression(Lexem.Parent));
+					lexem.Load();
+					var newLexem = (IXRARIX.Entities.COEFFICIENT_LEXEM)BusinessObject.Create("IES.COEFFICIENT_LEXEM", true);
+					if (!lexem.Condition.IsNull()) newLexem.Condition.SetString(lexem.Condition.GetString());
+					newLexem.Code.SetString(lexem.Code.GetString());
+					newLexem.Name.SetString(lexem.Name.GetString());
+					// Entities is assigned by reference here, unlike the CreateOrCopy used for
+					// Entities in the other copy branches.
+					newLexem.Entities = lexem.Entities;
+					process.Add(GEst.Processes.UI.OpenFormProcess.Create(newLexem, true));
+					process.SendOnServer = false;
+					break;
+				}
+				// Copies a tariff group with its tariffs into the same agreement, then saves the
+				// agreement that owns both groups.
+				case "CopyTariffGroup":
+				{
+					var tariffGroup = (IXRARIX.Entities.TARIFF_GROUP)ce;
+					var expand = new ExpandComplexPropExpression();
+					expand.IncludeLexem(Lexem.Parent);
+					// The parent agreement is expanded because the new group is added to its
+					// TariffGroups and the save goes through it.
+					expand.IncludePath(new Path(IXRARIX.Entities.TARIFF_GROUP.sipTariffAgreement));
+					expand.IncludePath(new Path(new PathItem[] { IXRARIX.Entities.TARIFF_GROUP.sicAgreementTariffs, Lexem.Parent }));
+					tariffGroup.FillComplexProps(expand);
+					tariffGroup.Refresh(true, true);
+					var tariffAgreement = tariffGroup.TariffAgreement;
+
+					// The copy keeps the source name and priority, so the agreement ends up with
+					// two groups that share both.
+					var newTariffGroup = (IXRARIX.Entities.TARIFF_GROUP)tariffAgreement.TariffGroups.AddNew();
+					newTariffGroup.Name.SetString(tariffGroup.Name.GetString());
+					newTariffGroup.Priority.SetInt(tariffGroup.Priority.GetInt());
+					newTariffGroup.Condition.SetString(tariffGroup.Condition.IsNull() ? null : tariffGroup.Condition.GetString());
+					newTariffGroup.EntPath.SetString(tariffGroup.EntPath.IsNull() ? null : tariffGroup.EntPath.GetString());
+					newTariffGroup.Entities = tariffGroup.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(tariffGroup.Entities, (ObjectModelData)null);
+
+					foreach (IXRARIX.Entities.AGREEMENT_TARIFF a in tariffGroup.AgreementTariffs)
+					{
+						var newTariff = (IXRARIX.Entities.AGREEMENT_TARIFF)newTariffGroup.AgreementTariffs.AddNew();
+						newTariff.Name.SetString(a.Name.GetString());
+						newTariff.Priority.SetInt(a.Priority.GetInt());
+						if (!a.Tariff.IsNull()) {
+							newTariff.Tariff.SetDecimal(a.Tariff.GetDecimal());
+						}
+						if (!a.TariffLexem.IsNull()) {
+							newTariff.TariffLexem.SetString(a.TariffLexem.GetString());
+						}
+						newTariff.CustomLexem.SetString(a.CustomLexem.IsNull() ? null : a.CustomLexem.GetString());
+						newTariff.IsDays.SetBool(!a.IsDays.IsNull() && a.IsDays.GetBool());
+						newTariff.CoefficientLexem = a.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(a.CoefficientLexem, (ObjectModelData)null);
+						newTariff.SchetTariffType = a.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(a.SchetTariffType, (ObjectModelData)null);
+						newTariff.TariffType.SetEnum(a.TariffType.GetEnum());
+						newTariff.IsNotCoefficients.SetBool(a.IsNotCoefficients.GetBool());
+					}
+					process.SendOnServer = false;
+					tariffAgreement.Save();
+					break;
+				}
+				// Copies one coefficient into the same agreement; nothing marks it as a copy, so
+				// it matches the source field for field.
+				case "CopyCoefficient":
+				{
+					var coefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)ce;
+					var expandCoefficient = new ExpandComplexPropExpression();
+					expandCoefficient.IncludeLexem(Lexem.Parent);
+					// The owning agreement is loaded so the new coefficient can be added to its
+					// collection and saved with it.
+					expandCoefficient.IncludePath(new Path(IXRARIX.Entities.AGREEMENT_COEFFICIENT.sipTariffAgreement));
+					coefficient.FillComplexProps(expandCoefficient);
+					coefficient.Refresh(true, true);
+					var tariffAgreement = coefficient.TariffAgreement;
+					var newCoefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)tariffAgreement.AgreementCoefficients.AddNew();
+					newCoefficient.Name.SetString(coefficient.Name.GetString());
+					newCoefficient.Priority.SetInt(coefficient.Priority.GetInt());
+					if (!coefficient.Coefficient.IsNull())
+						newCoefficient.Coefficient.SetDecimal(coefficient.Coefficient.GetDecimal());
+					if (!coefficient.CalcCoefficient.IsNull())
+						newCoefficient.CalcCoefficient.SetString(coefficient.CalcCoefficient.GetString());
+					newCoefficient.CustomCondition.SetString(coefficient.CustomCondition.IsNull() ? null : coefficient.CustomCondition.GetString());
+					newCoefficient.IsRdop.SetBool(!coefficient.IsRdop.IsNull() && coefficient.IsRdop.GetBool());
+					newCoefficient.IsRvreat.SetBool(!coefficient.IsRvreat.IsNull() && coefficient.IsRvreat.GetBool());
+					newCoefficient.CoefficientLexem = coefficient.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(coefficient.CoefficientLexem, (ObjectModelData)null);
+					newCoefficient.Lpu = coefficient.Lpu == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.F003_MO>(coefficient.Lpu, (ObjectModelData)null);
+					newCoefficient.IsMTR.SetBool(!coefficient.IsMTR.IsNull() && coefficient.IsMTR.GetBool());
+					newCoefficient.IsKslp.SetBool(!coefficient.IsKslp.IsNull() && coefficient.IsKslp.GetBool());
+					newCoefficient.IsRound.SetBool(!coefficient.IsRound.IsNull() && coefficient.IsRound.GetBool());
+					newCoefficient.EntPath.SetString(coefficient.EntPath.IsNull() ? null : coefficient.EntPath.GetString());
+					newCoefficient.GroupName.SetString((object)coefficient.GroupName == null ? null : coefficient.GroupName.GetString());
+					newCoefficient.SysDescription.SetString((object)coefficient.SysDescription == null ? null : coefficient.SysDescription.GetString());
+					newCoefficient.Entities = coefficient.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(coefficient.Entities, (ObjectModelData)null);
+					newCoefficient.SetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, coefficient.GetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
+					process.SendOnServer = false;
+					tariffAgreement.Save();
+					break;
+				}
+				// Picks the edit form by the object's entity name; an entity not listed here gets
+				// no form, and the process still stays on the client.
+				case "COMMAND_OPEN_FORM":
+				{
+					IForm form = null;
+					// ce is used without a null check, so this branch needs the process object to
+					// be a BusinessObject.
+					switch (ce.GetEntityName())
+					{
+						case "IES.COEFFICIENT_LEXEM":
+							form = new CoefficientLexemForm();
+							break;
+						case "IES.TARIFF_SECTION":
+							form = new TariffSectionForm();
+							break;
+						case "IES.TARIFF_AGREEMENT":
+							form = new TariffAgreementForm2();
+							break;
+						case "IES.AGREEMENT_COEFFICIENT":
+							form = new AgreementCoefficientForm();
+							break;
+						case "IES.TARIFF_GROUP":
+							form = new TariffGroupForm();
+							break;
+						case "IES.AGREEMENT_TARIFF":
+							form = new AgreementTariffForm();
+							break;
+						case "IES.SOUL_TARIFF":
+						// These four reference entities have no dedicated form and share the
+						// generic AutoDataForm.
+						case "IES.SMO_FINANCE":
+						case "IES.MIN_CBRF":
+						case "IES.CBRF_TYPE":
+							form = new AutoDataForm();
+							break;
+						case "IES.TARIFF_VALUE_GROUP":
+							form = new TariffValueGroupForm();
+							break;
+						case "IES.TARIFF_VALUE_CONDITION":
+							// Only a new condition is prefilled from its parent group; an existing
+							// condition opens as it is stored.
+							if (ce.IsNew)
+							{
+								// The parent group arrives through the list-form parameters; when
+								// the list was not opened under a group, nothing is prefilled.
+								var groupParameter = process.GetParameter("ListFormParametersParamName") as ListFormParameters;
+								if (groupParameter != null)
+								{
+									var group = groupParameter.ParentObject as IXRARIX.Entities.TARIFF_VALUE_GROUP;
+									if (group != null)
+									{
+										// The new condition takes its Entities and TariffAgreement
+										// from the parent group, so it points at the same
+										// agreement as the group.
+										ce.SetValue(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipEntities, EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(group.Entities, (ObjectModelData)null));
+										ce.SetValue(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipTariffAgreement, EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_AGREEMENT>(group.TariffAgreement, (ObjectModelData)null));
+									}
+								}
+							}
+							form = new TariffValueConditionForm();
+							break;
+						case "IES.TARIFF_PARAMETER":
+							form = new TariffParameterForm();
+							break;
+					}
+					if (form != null)
+					{
+						form.Data = ce;
+						// The form gets this module as its schema component, which the other
+						// branches do not set.
+						form.SchemaComponent = this;
+						process.Add(new Process("COMMAND_OPEN_FORM", form));
+					}
+					process.SendOnServer = false;
+					break;
+				}
+			}
+		}
+		#endregion
+
+		#region Методы вызывающиеся при получении увеличения команд в контекстном меню списочной формы
+
+		/// <summary>
+		/// Adds a "Копировать" command to the context menu of agreements, tariff groups,
+		/// coefficient formulas and coefficients; each command name matches a case in
+		/// DefineOpenFormProcess and a copy entry in DefineOpenFormCommands.
+		/// </summary>
+		public void DefineCommands(CommandCollection collection, BusinessObject bo, string context, CommandRequestType requestType)
+		{
+			if (bo is IXRARIX.Entities.TARIFF_AGREEMENT)
+			{
+				// Agreements and tariff groups can be deleted from the list only when the
+				// administration module is loaded; otherwise the delete command is removed.
+				if (!AdministrationClientModule.IsLoaded())
+				{
+					collection.RemoveCommand(BusinessObject.DeleteCommandName);
+				}
+				collection.AddCommand(CommandFactory.CreateProcessCommand("Копировать", "CopyTariffAgreement"), null, null);
+			}
+			else if (bo is IXRARIX.Entities.TARIFF_GROUP)
+			{
+				if (!AdministrationClientModule.IsLoaded())
+				{
+					collection.RemoveCommand(BusinessObject.DeleteCommandName);
+				}
+				collection.AddCommand(CommandFactory.CreateProcessCommand("Копировать", "CopyTariffGroup"), null, null);
+			}
+			else if (bo is IXRARIX.Entities.COEFFICIENT_LEXEM)
+			{
+				// Coefficient formulas and coefficients keep their delete command whether or not
+				// the administration module is loaded.
+				collection.AddCommand(CommandFactory.CreateProcessCommand("Копировать", "CopyCoefficientLexem"), null, null);
+			}
+			else if (bo is IXRARIX.Entities.AGREEMENT_COEFFICIENT)
+			{
+				collection.AddCommand(CommandFactory.CreateProcessCommand("Копировать", "CopyCoefficient"), null, null);
+			}
+		}
+
+		#endregion
+	}
+}

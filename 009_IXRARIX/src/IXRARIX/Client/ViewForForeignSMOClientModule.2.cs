@@ -1,0 +1,24 @@
+using RaldaVia.Client;
+using RaldaVia.Clientproxy;
+using RaldaVia.Common;
+using System.Collections;
+
+namespace IXRARIX.Client
+{
+    /// <summary>
+    /// Client module for views for other insurers; it overrides a ClientModuleBase member.
+    /// </summary>
+    internal class ViewForForeignSMOClientModule : ClientModuleBase, __n819888bafe2394a0f9eabe90.bf643cb26cd44ee5af5d0586f2ffa332
+    {
+		#region ClientModuleBase Members
+
+        /// <summary>
+        /// Empty override: no commands or features are added.
+        /// </summary>
+        public override void fd92b23813d44fbda702169c69689a2d(de3492e8afb54a2d8decb9c5b24d7edb.a53f336abdcc4fc58b56b278d8d02221 commands, Hashtable features)
+        {
+		}
+
+		#endregion
+    }
+}

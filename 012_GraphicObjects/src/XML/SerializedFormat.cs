@@ -1,0 +1,11 @@
+namespace GraphicObjects.XML
+{
+  /// <summary>
+  /// Names the two storage forms, Binary and Document.
+  /// </summary>
+  public enum SerializedFormat
+  {
+    Binary,
+    Document
+  }
+}

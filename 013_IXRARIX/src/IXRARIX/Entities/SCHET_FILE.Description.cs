@@ -1,0 +1,212 @@
+using System;
+using System.CodeDom.Compiler;
+
+using System.Runtime.Serialization;
+using GEst.Common;
+using GEst.Common.Collections;
+using GEst.Common.Fields;
+using GEst.Description;
+using GEst.Exceptions;
+using GEst.Expression;
+using GEst.Types;
+using GEst.Print;
+using RaldaVia.Entities;
+using RaldaVia.Expressions;
+using RaldaVia.Tasks;
+using RaldaVia.Exchange;
+namespace IXRARIX.Entities
+{
+	/// <summary>
+	/// Файл счета-реестра.
+	/// </summary> 
+	[SerializableAttribute]
+	public class SCHET_FILE : FILE 
+	{
+		#region Описание сущности.
+		/// <summary>
+		/// Описание объекта.
+		/// </summary>
+		public const System.String ObjectDescription = "Файл счета-реестра";
+
+		/// <summary>
+		/// Невизуальный уникальный идентификатор сущности.
+		/// </summary>
+		public const System.String _Entity = "IXRARIX.SCHET_FILE";
+
+			
+		/// <summary>
+		/// Конструктор для создания описания сущности. Метод не должен вызываться напрямую. 
+		/// </summary>
+		public SCHET_FILE() : base("IXRARIX.SCHET_FILE")
+		{
+		}
+		
+		/// <summary>
+		/// Конструктор для создания описания сущности-наследника. Метод не должен вызываться напрямую. 
+		/// </summary>
+		/// <param name="DataName">Уникальное имя описания.</param>
+		protected SCHET_FILE(string DataName) : base(DataName) { }
+		
+		/// <summary>
+		/// Конструктор для создания объекта. Метод не должен вызываться напрямую. 
+		/// </summary>
+		/// <param name="od">Описание объекта.</param>
+		/// <param name="apartment">Рабочая область.</param>
+		/// <param name="pkValue">Значение первичного ключа объекта.</param>
+		protected SCHET_FILE(IObjectDescription od, Apartment apartment, System.Object pkValue) : base(od, apartment, pkValue) { }
+		
+		/// <summary>
+		/// Конструктор для сериализации.
+		/// </summary>
+        /// <param name="info">Данные потока.</param>
+        /// <param name="context">Контекст потока.</param>
+		protected SCHET_FILE(SerializationInfo info, StreamingContext context) : base(info, context){}
+		
+		/// <summary>
+		/// Создание объекта сущности. Метод не должен вызываться напрямую.
+		/// </summary>
+        protected override BaseObject KernelGetObject(IObjectDescription od, Apartment apartment, System.Object pkValue)
+		{
+				// Builds a live instance bound to the given workspace and key, which the framework
+				// calls when it loads or creates an invoice-register file.
+				return new SCHET_FILE(od, apartment, pkValue);
+		}
+		
+		/// <summary>
+		/// Создание объекта сущности. Метод не должен вызываться напрямую.
+		/// </summary>
+        protected override BaseObject KernelGetObject()
+		{
+				// Builds another descriptor under the same data name for the framework, not a data
+				// object.
+				return new SCHET_FILE(this.DataName);
+		}
+					
+		
+		#endregion
+		#region Типизированные свойства.
+		#region Реализованные поля
+		/// <summary>
+		/// Имя поля "Признак подписанного файла".
+		/// </summary>
+		public const System.String aIsSigned = "IsSigned";
+		/// <summary>
+		/// Имя поля "Счет-реестр".
+		/// </summary>
+		public const System.String pSchet = "Schet";
+		/// <summary>
+		/// Имя поля "Подписанты".
+		/// </summary>
+		public const System.String cSigners = "Signers";
+		#endregion
+		#region Типизированные свойства для доступа к полям
+				
+		#region Реализованные поля
+			#region Стандартные поля
+		/// <summary>
+		/// Признак подписанного файла. 
+		/// </summary>
+		public  BoolField IsSigned { get { return (BoolField)Fields[aIsSigned]; } }
+			#endregion
+
+			#region Системные поля
+			#endregion
+
+			#region Системные поля безлистовых реализаций
+			#endregion
+		#endregion
+		#region Реализованные ссылки
+		/// <summary>
+		/// Визуализатор. Счет-реестр. 
+		/// </summary>
+		public SCHET Schet
+		{
+			// The cast assumes the Schet field holds a SCHET or null; any other type here throws
+			// InvalidCastException.
+			get { return  (SCHET)Fields[pSchet].Value; }
+			set { Fields[pSchet].Value = value; }
+		}
+			/// <summary>
+			/// Подписанты. Файл счета-реестра. 
+			/// </summary>
+			public ChildList Signers
+			{
+				// Signers is a child collection, returned as the field itself rather than as its
+				// Value.
+				get { return  (ChildList)Fields[cSigners]; }
+			}
+		#endregion
+		#endregion
+		#endregion
+
+		#region Методы к свойствам
+
+
+		#endregion
+		#region Порождение новых экземпляров.
+		/// <summary>
+        /// Метод позволяет создать новый экземпляр класса в рабочей области "Черновик", минуя торговый автомат.
+        /// </summary>
+        /// <param name="isNew">Вновь создаваемый объект.</param>
+        /// <returns>Новый экземпляр класса в рабочей области "Черновик".</returns>
+		public static new SCHET_FILE GetInstance(bool isNew = true, Apartment apartment = null)
+        {
+            // With no workspace given, the file is created through the global BaseObject factory;
+            // otherwise it is created in the given workspace.
+            if (apartment == null)
+            {
+                return ((SCHET_FILE)BaseObject.GetInstance(_Entity, isNew));
+            }
+            return ((SCHET_FILE)apartment.GetInstance(_Entity, isNew));
+        }
+		
+		/// <summary>
+        /// Метод позволяет получить экземпляр класса по значению его ключа или уникальных полей, минуя торговый автомат.
+        /// </summary>
+        /// <param name="primaryKey">Значение ключа или уникальных полей.</param>
+        /// <returns>Экземпляр класса.</returns>
+		public static new SCHET_FILE GetInstance(object primaryKey, Apartment apartment = null)
+        {
+            // Lookup by key or unique fields uses the given workspace when there is one, otherwise
+            // the global factory.
+            if (apartment == null)
+            {
+                return ((SCHET_FILE)BaseObject.GetInstance(_Entity, primaryKey));
+            }
+            return ((SCHET_FILE)apartment.GetInstance(_Entity, primaryKey));
+        }
+        #endregion
+
+		#region KERNEL часть
+		#region Скрипты
+		#endregion
+		#region Списки параметров
+		#endregion
+		#region Строковые константы для цепочек шагов выражений
+		#region Реализованные поля
+		/// <summary>
+		/// Признак подписанного файла. 
+		/// </summary>
+		public static readonly StepString siaIsSigned = new StepString("IsSigned");
+		/// <summary>
+		/// Визуализатор. Счет-реестр. 
+		/// </summary>
+		public static readonly StepString sipSchet = new StepString("Schet");
+		/// <summary>
+		/// Подписанты. Файл счета-реестра. 
+		/// </summary>
+		public static readonly StepString sicSigners = new StepString("Signers");
+		#endregion
+
+		#region Системные поля
+		#endregion
+
+		#region Системные поля безлистовых реализаций
+		#endregion
+		#region Реализованные ссылки
+		#endregion
+
+		#endregion
+		#endregion
+	}
+}

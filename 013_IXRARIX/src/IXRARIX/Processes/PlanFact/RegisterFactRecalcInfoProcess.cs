@@ -1,0 +1,15 @@
+using GEst.Common;
+using IXRARIX.Entities;
+using RaldaVia.Common;
+using RaldaVia.SDProcessing;
+
+namespace IXRARIX.Processes.PlanFact
+{
+    /// <summary>
+    /// Holds only the process name used to look this process up.
+    /// </summary>
+    public static class RegisterFactRecalcInfoProcess
+    {
+        public const string Name = "RegisterFactRecalcInfoProcess";
+    }
+}

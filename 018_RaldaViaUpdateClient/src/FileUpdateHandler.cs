@@ -1,0 +1,31 @@
+namespace RaldaVia.Update.Client {
+    using System.IO;
+    using System.Xml;
+
+    public sealed class FileUpdateHandler : FileHandler, IHandler {
+        // Methods
+        public void ApplyItem(string appFolder, string tmpFolder, XmlElement item) {
+            string source;
+            string dest;
+            GetFileNames(item, out source, out dest);
+            string path = Path.Combine(appFolder, dest);
+            string backupPath = Path.Combine(Path.Combine(tmpFolder, "BACKUP"), dest);
+            string updatePath = Path.Combine(tmpFolder, source);
+            this.CopyFile(path, backupPath);
+            this.CopyFile(updatePath, path);
+        }
+        public void RollbackItem(string appFolder, string tmpFolder, XmlElement item) {
+            string source;
+            string dest;
+            GetFileNames(item, out source, out dest);
+            string path = Path.Combine(appFolder, dest);
+            string sourceFileName = Path.Combine(Path.Combine(tmpFolder, "BACKUP"), dest);
+            if (!File.Exists(sourceFileName)) {
+                File.Delete(path);
+            } else {
+                this.CopyFile(sourceFileName, path);
+            }
+        }
+    }
+
+}

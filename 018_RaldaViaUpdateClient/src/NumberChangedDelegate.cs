@@ -1,0 +1,4 @@
+namespace RaldaVia.Update.Client
+{
+    public delegate void NumberChangedDelegate(int number);
+}

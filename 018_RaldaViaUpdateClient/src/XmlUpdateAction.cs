@@ -1,0 +1,12 @@
+using System.Reflection;
+
+namespace RaldaVia.Update.Client
+{
+    [Obfuscation(ApplyToMembers=true, Exclude=true)]
+    public enum XmlUpdateAction
+    {
+        UpdateAttribute,
+        InsertElement,
+        DeleteNode
+    }
+}
