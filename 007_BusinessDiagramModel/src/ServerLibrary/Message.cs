@@ -8,7 +8,7 @@ namespace BusinessDiagramModel.ServerLibrary
     /// Excluded from renaming because names are matched across processes.
     /// </summary>
     [Obfuscation(Exclude = true, ApplyToMembers = true)]
-    public class AckFinish : IMessage
+    public class AckFinish : IBinarySerializable
     {
         public string MessageType { get { return "AckFinish"; } }
         public Guid ID { get; set; }
@@ -30,7 +30,7 @@ namespace BusinessDiagramModel.ServerLibrary
         }
     }
     [Obfuscation(Exclude = true, ApplyToMembers = true)]
-    public class DiagramFinish : IMessage
+    public class DiagramFinish : IBinarySerializable
     {
         public string MessageType { get { return "DiagramFinish"; } }
         public Guid ID { get; set; }
@@ -54,7 +54,7 @@ namespace BusinessDiagramModel.ServerLibrary
         Continue, Finish, ProcessEnter, ProcessExit
     }
     [Obfuscation(Exclude = true, ApplyToMembers = true)]
-    public struct WSResult : IMessage
+    public struct WSResult : IBinarySerializable
     {
         public string MessageType { get { return "WSResult"; } }
         public WSResultType ResultType { get; set; }

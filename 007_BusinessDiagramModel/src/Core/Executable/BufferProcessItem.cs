@@ -1,5 +1,4 @@
 using System.Reflection;
-using static MessageTools.Converter;
 
 namespace BusinessDiagramModel.Core.Executable
 {
@@ -26,7 +25,7 @@ namespace BusinessDiagramModel.Core.Executable
             {
                 Name = "OrderLexem",
                 Description = "Лексема сортировки",
-                SystemType = LexemType,
+                SystemType = MessageTools.Converter.LexemType,
                 Value = null
             });
         }
