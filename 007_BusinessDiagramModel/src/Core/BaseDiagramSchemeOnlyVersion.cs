@@ -15,6 +15,7 @@ namespace BusinessDiagramModel.Core
     public class BaseDiagramSchemeOnlyVersion : SerializableModel
     {
         [JsonProperty("version", Order = 1)]
+        [JsonConverter(typeof(Newtonsoft.Json.Converters.VersionConverter))]
         [XmlIgnore]
         public Version Version { get; set; }
 
