@@ -17,11 +17,11 @@ using RaldaVia.Common.Logging;
 using ZipModel;
 using Path = PriteTra.Expression.Path;
 
-namespace Attachments
+namespace IXRARIX.Server
 {
-    internal sealed partial class AttachmentExporter : ProcessHandlerBase
+    internal sealed partial class ProcessAttachmentProcessHandler : BaseHandler
     {
-        public override void Execute(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             string nmProcessType = process.Name;
             switch (nmProcessType)
@@ -29,13 +29,13 @@ namespace Attachments
                 case "LoadRespCsAttachmentsFilesProcess":
                     {
                         #region LoadRespCsAttachmentsFilesProcess
-                        string csvFilePath = (string)process.GetParameter("CSVFilePath");
+                        string csvFilePath = (string)process.GetParameterValue("CSVFilePath");
 
                         if (csvFilePath == null)
                         {
                             ServerApp.ProcessClient.UpdateProgress(process, 20, "Копируем файл. Это может занять несколько минут. Пожалуйста, подождите...");
 
-                            byte[] csvFileContent = (byte[])process.GetParameter("CSVFileContent");
+                            byte[] csvFileContent = (byte[])process.GetParameterValue("CSVFileContent");
 
                             csvFilePath = System.IO.Path.GetTempFileName();
                             System.IO.File.WriteAllBytes(csvFilePath, csvFileContent);
@@ -132,7 +132,7 @@ namespace Attachments
                                 erLastPolicy.Filter = new FilterCondition(pathInsured, pathOuterInsured);
                                 cndInsuredPolicy.Add(new FilterCondition(new Path(INSURED_POLICY.siaInsuredPolicyID), erLastPolicy));
                                 cndInsuredPolicy.Add(new FilterCondition(new Path(INSURED_POLICY.sipInsured, INSURED.siaSendSigned), new ConstantValue(false)));
-                                Dictionary<string, object> dctPeriod = process.Parameter as Dictionary<string, object>;
+                                Dictionary<string, object> dctPeriod = process.Object as Dictionary<string, object>;
                                 if (dctPeriod != null)
                                 {
                                     cndInsuredPolicy.Add(new FilterCondition(new Path(INSURED_POLICY.sipInsured, INSURED.siaCreateDateTime), new ConstantValue((DateTime)dctPeriod["DateBegin"]), ComparisonOperator.GreaterOrEqual));
@@ -272,19 +272,19 @@ namespace Attachments
                         {
                             UserSessionEvents.ExecuteRebuildForQueryProviders(false);
                         }
-                        processOutput.SetValue(process, res);
+                        processOutput.SetResult(process, res);
 
                         break;
                     }
                 case "ProcessAttachmentProcessJson":
                     {
-                        processOutput.SetValue(process, BuildAttachmentRecords((PROCESS_IMPORT_OBJECT)process.Parameter));
+                        processOutput.SetResult(process, BuildAttachmentRecords((PROCESS_IMPORT_OBJECT)process.Object));
                         break;
                     }
                 case "ProcessAttachmentProcessXml":
                     {
                         #region processattachmentprocessxml
-                        PROCESS_IMPORT_OBJECT data = (PROCESS_IMPORT_OBJECT)process.Parameter;
+                        PROCESS_IMPORT_OBJECT data = (PROCESS_IMPORT_OBJECT)process.Object;
                         byte[] file_content = ExportAttachmentsFilesProcessPlugin.GetData_to_send(data, false);
 
                         ATTACHMENT_INFO_FILE file = (ATTACHMENT_INFO_FILE)EntityContext.CreateObject("IES.ATTACHMENT_INFO_FILE", true);
@@ -336,7 +336,7 @@ namespace Attachments
 
                                                 file.Value = Encoding.Default.GetBytes(xmlResult);
                                                 file.ProcessResult = strResult;
-                                                processOutput.SetValue(process, strResult);
+                                                processOutput.SetResult(process, strResult);
                                             }
                                         }
                                     }
@@ -392,7 +392,7 @@ namespace Attachments
                             erLastPolicy.Filter = new FilterCondition(pathInsured, pathOuterInsured);
                             cndInsuredPolicy.Add(new FilterCondition(new Path(INSURED_POLICY.siaInsuredPolicyID), erLastPolicy));
                             cndInsuredPolicy.Add(new FilterCondition(new Path(INSURED_POLICY.sipInsured, INSURED.siaSendSigned), new ConstantValue(false)));
-                            Dictionary<string, object> dctPeriod = process.Parameter as Dictionary<string, object>;
+                            Dictionary<string, object> dctPeriod = process.Object as Dictionary<string, object>;
                             if (dctPeriod != null)
                             {
                                 cndInsuredPolicy.Add(new FilterCondition(new Path(INSURED_POLICY.sipInsured, INSURED.siaCreateDateTime), new ConstantValue((DateTime)dctPeriod["DateBegin"]), ComparisonOperator.GreaterOrEqual));
@@ -615,17 +615,17 @@ namespace Attachments
                             log.Save();
                             UserSessionEvents.ExecuteRebuildForQueryProviders(false);
                         }
-                        processOutput.SetValue(process, res);
+                        processOutput.SetResult(process, res);
 
                         break;
                         #endregion
                     }
                 case "LoadAttachmentsFilesProcess":
                     {
-                        string csvFilePath = (string)process.GetParameter("CSVFilePath");
-                        string csvTempTableName = (string)process.GetParameter("CSVTempTableName");
+                        string csvFilePath = (string)process.GetParameterValue("CSVFilePath");
+                        string csvTempTableName = (string)process.GetParameterValue("CSVTempTableName");
 
-                        byte[] csvFileContent = (byte[])process.GetParameter("CSVFileContent");
+                        byte[] csvFileContent = (byte[])process.GetParameterValue("CSVFileContent");
                         if (String.IsNullOrEmpty(csvFilePath) || System.IO.Path.GetExtension(csvFilePath).Equals(".zip", StringComparison.InvariantCultureIgnoreCase))
                         {
                             ServerApp.ProcessClient.UpdateProgress(process, 10, "Распаковываем архив. Это может занять несколько минут. Пожалуйста, подождите...");

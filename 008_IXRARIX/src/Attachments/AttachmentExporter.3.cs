@@ -14,9 +14,9 @@ using RaldaVia.Common;
 using RaldaVia.Communication;
 using RaldaVia.SDProcessing;
 
-namespace Attachments
+namespace IXRARIX.Server
 {
-    internal sealed partial class AttachmentExporter : ProcessCore.ProcessHandlerBase
+    internal sealed partial class ProcessAttachmentProcessHandler : BaseHandler
     {
         /// <summary>
         /// Builds a client-side message box request with the question mode; the process name must
@@ -332,7 +332,7 @@ namespace Attachments
             return lContext.Results;
         }
 
-        public override void OnCalcFinished(RaldaVia.Common.Process inProcess, ProcessOutput inProcessOutput)
+        public override void PostExecute(RaldaVia.Common.Process inProcess, ProcessOutput inProcessOutput)
         {
             CancellationToken lCancellationToken = default(CancellationToken);
             // Only these two process names are handled; every other finished process is ignored.

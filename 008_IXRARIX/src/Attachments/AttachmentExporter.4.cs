@@ -6,9 +6,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
 
-namespace Attachments
+namespace IXRARIX.Server
 {
-    internal sealed partial class AttachmentExporter : ProcessCore.ProcessHandlerBase
+    internal sealed partial class ProcessAttachmentProcessHandler : BaseHandler
     {
         /// <summary>
         /// Turns one incoming fund message into outgoing queue items, choosing the handling by

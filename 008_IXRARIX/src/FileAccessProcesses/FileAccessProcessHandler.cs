@@ -6,28 +6,28 @@ using RaldaVia.Common;
 using RaldaVia.Server;
 using IXRARIX.Processes;
 
-namespace FileAccessProcesses
+namespace IXRARIX.Server.Handlers
 {
-    class FileAccessProcessHandler : ProcessCore.ProcessHandlerBase
+    class FileAccessProcessHandler : BaseHandler
     {
-        public override List<ProcessModel.ProcessDescriptor> GetParameters()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ProcessModel.ProcessDescriptor> actions = base.GetParameters();
-            actions.Add(new ProcessModel.ProcessDescriptor("FileAccessProcessGet", null));
-            actions.Add(new ProcessModel.ProcessDescriptor("FileAccessProcessDownload", null));
-            actions.Add(new ProcessModel.ProcessDescriptor("FileAccessProcessUpload", null));
+            List<ProcessKey> actions = base.GetProcessKeys();
+            actions.Add(new ProcessKey("FileAccessProcessGet", null));
+            actions.Add(new ProcessKey("FileAccessProcessDownload", null));
+            actions.Add(new ProcessKey("FileAccessProcessUpload", null));
             return actions;
         }
 
-        public override void Execute(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             try
             {
-                string factoryName = Process.getFactoryName(process);
+                string factoryName = process.Name;
 
                 if (factoryName == "FileAccessProcessGet")
                 {
-                    FileAccessProcess.FolderRequest folType = (FileAccessProcess.FolderRequest)Process.getInParam(process, "Folder");
+                    FileAccessProcess.FolderRequest folType = (FileAccessProcess.FolderRequest)process.GetParameterValue("Folder");
                     FileAccessProcess.FolderResponse response = new FileAccessProcess.FolderResponse();
 
                     string appRootPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -90,26 +90,26 @@ namespace FileAccessProcesses
                             } break;
                     }
 
-                    Process.setOutParams(processOutput, process, response);
+                    processOutput.SetResult(process, response);
                 }
                 else if (factoryName == "FileAccessProcessDownload")
                 {
-                    using (FileStream sendStream = new FileStream((string)Process.getInParam(process, "FileName"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    using (FileStream sendStream = new FileStream((string)process.GetParameterValue("FileName"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         int len = (int)sendStream.Length;
                         byte[] chunk = new Byte[len];
                         sendStream.Read(chunk, 0, len);
 
-                        Process.setOutParams(processOutput, process, chunk);
+                        processOutput.SetResult(process, chunk);
                     }
 
                 }
                 else if (factoryName == "FileAccessProcessUpload")
                 {
-                    string fileName = (string)Process.getInParam(process, "FileName");
-                    Byte[] chunk = (Byte[])Process.getInParam(process, "Content");
+                    string fileName = (string)process.GetParameterValue("FileName");
+                    Byte[] chunk = (Byte[])process.GetParameterValue("Content");
                     File.WriteAllBytes(fileName, chunk);
-                    Process.setOutParams(processOutput, process, true);
+                    processOutput.SetResult(process, true);
                 }
 
             }

@@ -11,34 +11,34 @@ using RaldaVia.Tools;
 using IXRARIX.Entities;
 using RaldaVia.SDProcessing;
 
-namespace MedicalActProcesses
+namespace IXRARIX.Server
 {
-    class MedicalActXmlProcessor : ProcessCore.ProcessHandlerBase
+    class GetMedicalActXmlProcessHandler : BaseHandler
     {
-        public static readonly HandlerKey HandlerInfo = new HandlerKey("IES", "GetMedicalActXmlProcessHandler");
+        public static ComponentKey Key = new ComponentKey("IES", "GetMedicalActXmlProcessHandler");
 
-        public override List<ProcessModel.ProcessDescriptor> GetProcessDescriptors()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            return new List<ProcessModel.ProcessDescriptor>
+            return new List<ProcessKey>
                 {
                     // Выгрузка XML-файлов для SMO
-                    new ProcessModel.ProcessDescriptor("GetMedicalActXmlProcess", "IES.MEDICAL_ACT"),
-                    new ProcessModel.ProcessDescriptor("GetMedicalActXmlProcess", "IES.OMS_SCHET"),
+                    new ProcessKey("GetMedicalActXmlProcess", "IES.MEDICAL_ACT"),
+                    new ProcessKey("GetMedicalActXmlProcess", "IES.OMS_SCHET"),
                 };
         }
 
-        public override void Execute(Process a, ProcessOutput b)
+        public override void Prepare(Process a, ProcessOutput b)
         {
             // Because && binds tighter than ||, any SCHET environment passes this check whatever
             // the process type; only MEDICAL_ACT is tied to "GetMedicalActXmlProcess".
-            if (a.ProcessType == "GetMedicalActXmlProcess" && a.Environment is MEDICAL_ACT ||
-                a.Environment is SCHET)
+            if (a.Name == "GetMedicalActXmlProcess" && a.Object is MEDICAL_ACT ||
+                a.Object is SCHET)
             {
                 SCHET schet = null;
 
-                if (a.Environment is MEDICAL_ACT)
+                if (a.Object is MEDICAL_ACT)
                 {
-                    var act = (MEDICAL_ACT)a.Environment;
+                    var act = (MEDICAL_ACT)a.Object;
 
                     // считаем заголовки
                     AttributeList maft = new AttributeList();
@@ -58,7 +58,7 @@ namespace MedicalActProcesses
                 }
                 else
                 {
-                    schet = (SCHET)a.Environment;
+                    schet = (SCHET)a.Object;
 
                     // считаем заголовки
                     AttributeList sft = new AttributeList();

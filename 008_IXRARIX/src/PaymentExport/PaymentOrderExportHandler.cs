@@ -1,4 +1,4 @@
-namespace PaymentExport
+namespace IXRARIX.Server.Handlers
 {
     using __n30d149901c42fb4f7d907eb4;
     using __n941caabadd16db0ddcda5f70;
@@ -29,35 +29,37 @@ namespace PaymentExport
     /// A branch whose Data has an unexpected type falls through to the next check and ends with no
     /// output set.
     /// </summary>
-    internal sealed class PaymentOrderExportHandler : ProcessHandlerBase
+    internal sealed class CreatePaymentOrderXmlProcessHandler : BaseHandler
     {
-        static PaymentOrderExportHandler()
+        public static ComponentKey Key;
+
+        static CreatePaymentOrderXmlProcessHandler()
         {
-            flz = new HandlerKey("IES", "CreatePaymentOrderXmlProcessHandler");
+            Key = new ComponentKey("IES", "CreatePaymentOrderXmlProcessHandler");
         }
 
         /// <summary>
         /// Each descriptor pairs a process type with the entity it runs on. A null entity registers
         /// the type without a bound entity, so UnLoadFomsPaymentProcess is listed both ways.
         /// </summary>
-        public override List<ProcessDescriptor> GetProcessDescriptors()
+        public override List<ProcessKey> GetProcessKeys()
         {
             return new()
             {
-                new ProcessDescriptor("PaymentOrderXmlProcess", "IES.MTR_SCHET"),
-                new ProcessDescriptor("UnLoadFomsPaymentProcess", "IES.FOMS_PAYMENT"),
-                new ProcessDescriptor("UnLoadFomsPaymentProcess", null),
-                new ProcessDescriptor("PaymentConvertProcess", null),
-                new ProcessDescriptor("UnLoadSchetsFomsPaymentName", "IES.PAYMENT_ORDER"),
-                new ProcessDescriptor("UnloadPaymentOrderName", null),
+                new ProcessKey("PaymentOrderXmlProcess", "IES.MTR_SCHET"),
+                new ProcessKey("UnLoadFomsPaymentProcess", "IES.FOMS_PAYMENT"),
+                new ProcessKey("UnLoadFomsPaymentProcess", null),
+                new ProcessKey("PaymentConvertProcess", null),
+                new ProcessKey("UnLoadSchetsFomsPaymentName", "IES.PAYMENT_ORDER"),
+                new ProcessKey("UnloadPaymentOrderName", null),
             };
         }
 
-        public override void ExecuteProcess(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
-            if (process.Type == "PaymentOrderXmlProcess")
+            if (process.Name == "PaymentOrderXmlProcess")
             {
-                if (process.Data is MTR_SCHET schet)
+                if (process.Object is MTR_SCHET schet)
                 {
                     // The file name is read below to build the output name, so it has to be loaded
                     // before the reader loop starts.
@@ -90,15 +92,15 @@ namespace PaymentExport
                             formattedDoc.WriteContentTo(myXmlWriter);
                         }
                         // For example, a schet file "ABC.xml" gives the output name "ZABC.XML".
-                        processOutput.Set("ParamName", $"Z{schet.SchetFile.FileName.RemoveExtention()}.XML");
-                        processOutput.Set(process, Encoding.GetEncoding("Windows-1251").GetBytes(stringBuilder.ToString()));
+                        processOutput["ParamName"] = $"Z{schet.SchetFile.FileName.RemoveExtention()}.XML";
+                        processOutput.SetResult(process, Encoding.GetEncoding("Windows-1251").GetBytes(stringBuilder.ToString()));
                     }
                     return;
                 }
             }
-            if (process.Type == "UnLoadFomsPaymentProcess")
+            if (process.Name == "UnLoadFomsPaymentProcess")
             {
-                if (process.Data is FOMS_PAYMENT payment)
+                if (process.Object is FOMS_PAYMENT payment)
                 {
                     // Loading through PaymentOrders[0] brings in the first order's Schet. The
                     // Count check comes after this load.
@@ -109,7 +111,7 @@ namespace PaymentExport
                     // output is set to null and nothing is stored.
                     if (payment.PaymentOrders.Count == 0)
                     {
-                        processOutput.Set(process, null);
+                        processOutput.SetResult(process, null);
                         return;
                     }
                     var company = ((SettingsMap<string, COMPANY_SETTINGS>)CompanySettingsHolder.CurrentHolder)[0];
@@ -182,15 +184,15 @@ namespace PaymentExport
                         // name with an .OMS extension.
                         var dir = new ZipArchive();
                         dir.Files.Add(new FileAttachment(fileName.RemoveExtention() + ".XML", enc.GetBytes(stringBuilder.ToString())));
-                        processOutput.Set("ParamName", $"{fileName.RemoveExtention()}.OMS");
-                        processOutput.Set(process, dir.GetBytes());
+                        processOutput["ParamName"] = $"{fileName.RemoveExtention()}.OMS";
+                        processOutput.SetResult(process, dir.GetBytes());
                     }
                     return;
                 }
             }
-            if (process.Type == "PaymentConvertProcess")
+            if (process.Name == "PaymentConvertProcess")
             {
-                if (process.Data is QueryResult paymentOrders)
+                if (process.Object is QueryResult paymentOrders)
                 {
                     int count = 0;
                     foreach (PAYMENT_ORDER paymentOrder in paymentOrders)
@@ -212,13 +214,13 @@ namespace PaymentExport
                             ConvertToFomsPayment(schet, paymentOrder);
                         }
                     }
-                    processOutput.Set(process, count);
+                    processOutput.SetResult(process, count);
                     return;
                 }
             }
-            if (process.Type == "UnloadPaymentOrderName")
+            if (process.Name == "UnloadPaymentOrderName")
             {
-                if (process.Data is QueryResult payments)
+                if (process.Object is QueryResult payments)
                 {
                     var buffer = new Dictionary<string, byte[]>();
                     foreach (PAYMENT_ORDER paymentOrder in payments)
@@ -281,13 +283,13 @@ namespace PaymentExport
                             }
                         }
                     }
-                    processOutput.Set(process, buffer);
+                    processOutput.SetResult(process, buffer);
                     return;
                 }
             }
-            if (process.Type == "UnLoadSchetsFomsPaymentName")
+            if (process.Name == "UnLoadSchetsFomsPaymentName")
             {
-                if (process.Data is PAYMENT_ORDER payment)
+                if (process.Object is PAYMENT_ORDER payment)
                 {
                     // The casts inside the load paths assume Schet is an MTR_SCHET. The cast below
                     // makes the same assumption.
@@ -314,8 +316,8 @@ namespace PaymentExport
                     // copied straight into this output.
                     ProcessOutput buffer = sendProcess.Execute();
 
-                    processOutput.Set("ParamName", (string)buffer.Get("ParamName"));
-                    processOutput.Set(process, (byte[])buffer.Get(sendProcess));
+                    processOutput["ParamName"] = (string)buffer.Get("ParamName");
+                    processOutput.SetResult(process, (byte[])buffer.Get(sendProcess));
                 }
             }
         }

@@ -19,33 +19,33 @@ using ExcelDataReader;
 using System.Runtime.Serialization.Json;
 using System.Data;
 
-namespace PolicyHistoryProcesses
+namespace IXRARIX.Server
 {
     /// <summary>
     /// обработчик запроса истории страхования по ФИО и ДР
     /// </summary>
-    class PolicyHistoryProcessor : ProcessCore.ProcessHandlerBase
+    class GetPolicyHistoryHandler : BaseHandler
     {
-        public static readonly HandlerKey HandlerInfo = new HandlerKey("IES", "GetPolicyHistoryHandler");
+        public static ComponentKey Key = new ComponentKey("IES", "GetPolicyHistoryHandler");
 
-        public override List<ProcessModel.ProcessDescriptor> GetProcessDescriptors()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            return new List<ProcessModel.ProcessDescriptor>
+            return new List<ProcessKey>
             {
-                 new ProcessModel.ProcessDescriptor("GetPolicyHistoryProcess", null)
+                 new ProcessKey("GetPolicyHistoryProcess", null)
             };
         }
 
-        public override void Execute(Process process, ProcessOutput callback)
+        public override void Prepare(Process process, ProcessOutput callback)
         {
-            if (process.ProcessType == "GetPolicyHistoryProcess")
+            if (process.Name == "GetPolicyHistoryProcess")
             {
-                string firstName = (string)process.GetAdditionalParam("FirstName");
-                string lastName = (string)process.GetAdditionalParam("LastName");
-                string patronimic = (string)process.GetAdditionalParam("Patronymic");
+                string firstName = (string)process.GetParameterValue("FirstName");
+                string lastName = (string)process.GetParameterValue("LastName");
+                string patronimic = (string)process.GetParameterValue("Patronymic");
                 // The key is spelled "Birhday" and must match what the caller sends; if it is
                 // missing, the unboxing to DateTime throws before the try block starts.
-                DateTime birhday = (DateTime)process.GetAdditionalParam("Birhday");
+                DateTime birhday = (DateTime)process.GetParameterValue("Birhday");
 
                 List<PolicyItem> items = new List<PolicyItem>();
                 try

@@ -28,9 +28,9 @@ using QueryResultModel;
 using AttributeModel;
 using EntityValueModel;
 
-namespace PolicyPackExpertise
+namespace IXRARIX.Server
 {
-    internal class ExpertisePolicyProcessor : ProcessHandlerBase
+    internal class ExpertisePolicyProcessHandler : BaseHandler
     {
         private static object exceptionLock = new object();
         private static object resultLock = new object();
@@ -59,18 +59,18 @@ namespace PolicyPackExpertise
             }
         }
 
-        public override List<ProcessDescriptor> GetPackRegistrations()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var groups = base.GetPackRegistrations();
-            groups.Add(new ProcessDescriptor("ExpertisePolicy", "IES.POLICY_PACK"));
+            var groups = base.GetProcessKeys();
+            groups.Add(new ProcessKey("ExpertisePolicy", "IES.POLICY_PACK"));
             return groups;
         }
 
-        public override void Execute(RaldaVia.Common.Process process, ProcessOutput output)
+        public override void Prepare(RaldaVia.Common.Process process, ProcessOutput output)
         {
-            if (GetProcessID(process).Contains("ExpertisePolicy"))
+            if (process.Name.Contains("ExpertisePolicy"))
             {
-                var pol = GetEntity(process) as POLICY_PACK;
+                var pol = process.Object as POLICY_PACK;
 
                 if (pol != null)
                 {

@@ -10,29 +10,29 @@ using RaldaVia.Common;
 using IXRARIX.Entities;
 using IXRARIX.Server.Services;
 
-namespace RabbitReports
+namespace IXRARIX.Server
 {
     /// <summary>
     /// Handles two queue selectors. LoadRLRabbitFile imports a register list from a message, and
     /// CreateRabbitRepListFile packs a policy pack's register XML into a zip for the queue.
     /// </summary>
-    internal sealed class RabbitRepListProcess : ProcessCore.ProcessHandlerBase
+    internal sealed class RepListProcessHandler : BaseHandler
     {
-        public override List<ProcessModel.ProcessDescriptor> GetRabbitProcesses()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ProcessModel.ProcessDescriptor> lResults = base.GetRabbitProcesses();
-            lResults.Add(new ProcessModel.ProcessDescriptor("CreateRabbitRepListFile", null));
-            lResults.Add(new ProcessModel.ProcessDescriptor("LoadRLRabbitFile", null));
+            List<ProcessKey> lResults = base.GetProcessKeys();
+            lResults.Add(new ProcessKey("CreateRabbitRepListFile", null));
+            lResults.Add(new ProcessKey("LoadRLRabbitFile", null));
             return lResults;
         }
 
-        public override void ExecuteRabbitProcess(Process aProcess, ProcessOutput aProcessOutput)
+        public override void Prepare(Process aProcess, ProcessOutput aProcessOutput)
         {
-            string lSelector = ProcessHelper.GetSelector(aProcess);
+            string lSelector = aProcess.Name;
 
             if (lSelector == "LoadRLRabbitFile")
             {
-                BasicGetResult lMessage = aProcess.Parameters[ProcessParameterNames.RobotParameter] as BasicGetResult;
+                BasicGetResult lMessage = aProcess.Object as BasicGetResult;
                 if (lMessage == null)
                     return;
 
@@ -55,7 +55,7 @@ namespace RabbitReports
             }
             else if (lSelector == "CreateRabbitRepListFile")
             {
-                POLICY_PACK lPack = aProcess.Parameters[ProcessParameterNames.RobotParameter] as POLICY_PACK;
+                POLICY_PACK lPack = aProcess.Object as POLICY_PACK;
                 // Loads and refreshes siaRepXml from storage before reading it.
                 lPack.LoadAttributes(new AttributeList(POLICY_PACK.siaRepXml));
                 lPack.Refresh();

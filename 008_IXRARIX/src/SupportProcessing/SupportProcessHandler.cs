@@ -1,4 +1,4 @@
-namespace SupportProcessing
+namespace IXRARIX.Server
 {
 	using System.Collections.Generic;
 	using System.Security;
@@ -16,9 +16,9 @@ namespace SupportProcessing
 	/// Lists the support processes and holds helpers for barcodes, CMS signing and certificate
 	/// lookup.
 	/// </summary>
-	internal class SupportProcessHandler : ProcessCore.ProcessHandlerBase
+	internal class SupportProcessHandler : BaseHandler
 	{
-		public static readonly HandlerKey Key = new HandlerKey("IES", "SupportProcessHandler");
+		public static ComponentKey Key = new ComponentKey("IES", "SupportProcessHandler");
 
 		public SupportProcessHandler()
 		{
@@ -96,31 +96,31 @@ namespace SupportProcessing
 
 
 		#endregion
-		public override List<ProcessModel.ProcessDescriptor> GetProcesses()
+		public override List<ProcessKey> GetProcessKeys()
 		{
-			return new List<ProcessModel.ProcessDescriptor>
+			return new List<ProcessKey>
 				{
-					new ProcessModel.ProcessDescriptor("OncologyProcess", null),
-					new ProcessModel.ProcessDescriptor("PatientProcess", null),
-					new ProcessModel.ProcessDescriptor("ReadBarcode", null),
-					new ProcessModel.ProcessDescriptor("GetF004XML", null),
-					new ProcessModel.ProcessDescriptor("MassSchetClose", null),
-					new ProcessModel.ProcessDescriptor("MassSchetOpen", null),
-					new ProcessModel.ProcessDescriptor("MassSchetExpertise", null),
-					new ProcessModel.ProcessDescriptor("MassCreateMtrSchetOut", null),
-					new ProcessModel.ProcessDescriptor("MassSchetActFile", null),
-					new ProcessModel.ProcessDescriptor("MassSchetGenFile", null),
-					new ProcessModel.ProcessDescriptor("MassActPrint", null),
-					new ProcessModel.ProcessDescriptor("GetReportName", null),
-					new ProcessModel.ProcessDescriptor("UnZip", null),
-					new ProcessModel.ProcessDescriptor("LoadSchetsFileToDB", null),
-					new ProcessModel.ProcessDescriptor("MassReportUnload", null),
-					new ProcessModel.ProcessDescriptor("MassAttachmentUnload", null),
-					new ProcessModel.ProcessDescriptor("MassDictionaryBaseEdit", null),
-					new ProcessModel.ProcessDescriptor("GenerateResponse", null),
-					new ProcessModel.ProcessDescriptor("CheckAttachmentByAddress", null),
-					new ProcessModel.ProcessDescriptor("SavePaymentsSluch", null),
-					new ProcessModel.ProcessDescriptor("SendMessageProcess", null)
+					new ProcessKey("OncologyProcess", null),
+					new ProcessKey("PatientProcess", null),
+					new ProcessKey("ReadBarcode", null),
+					new ProcessKey("GetF004XML", null),
+					new ProcessKey("MassSchetClose", null),
+					new ProcessKey("MassSchetOpen", null),
+					new ProcessKey("MassSchetExpertise", null),
+					new ProcessKey("MassCreateMtrSchetOut", null),
+					new ProcessKey("MassSchetActFile", null),
+					new ProcessKey("MassSchetGenFile", null),
+					new ProcessKey("MassActPrint", null),
+					new ProcessKey("GetReportName", null),
+					new ProcessKey("UnZip", null),
+					new ProcessKey("LoadSchetsFileToDB", null),
+					new ProcessKey("MassReportUnload", null),
+					new ProcessKey("MassAttachmentUnload", null),
+					new ProcessKey("MassDictionaryBaseEdit", null),
+					new ProcessKey("GenerateResponse", null),
+					new ProcessKey("CheckAttachmentByAddress", null),
+					new ProcessKey("SavePaymentsSluch", null),
+					new ProcessKey("SendMessageProcess", null)
 				};
 		}
 	}

@@ -9,24 +9,24 @@ using IXRARIX.Entities;
 using IXRARIX.Server;
 using RaldaVia.Common;
 
-namespace UnloadPolicyPackHandlers
+namespace IXRARIX.Server
 {
     /// <summary>
     /// Handles two process names: the start name launches a background loop that builds policy
     /// packs and writes their XML files, and the stop name aborts that loop.
     /// </summary>
-    class UnloadPolicyPackProcessHandler : ProcessCore.ProcessHandlerBase
+    class UnloadPolicyPackProcessHandler : BaseHandler
     {
-        public override List<ProcessModel.ProcessDescriptor> GetProcessDefinitions()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            return new List<ProcessModel.ProcessDescriptor>() {
-                new ProcessModel.ProcessDescriptor("UnloadPolicyPackStartProcess", null),
-                new ProcessModel.ProcessDescriptor("UnloadPolicyPackStopProcess", null),
+            return new List<ProcessKey>() {
+                new ProcessKey("UnloadPolicyPackStartProcess", null),
+                new ProcessKey("UnloadPolicyPackStopProcess", null),
 
             };
         }
-        private static
-             HandlerKey handlerKey = new HandlerKey("IES", "UnloadPolicyPackProcessHandler");
+        public static
+             ComponentKey Key = new ComponentKey("IES", "UnloadPolicyPackProcessHandler");
 
         /// <summary>
         /// Only one thread is held here; a second start replaces this reference and leaves the
@@ -34,9 +34,9 @@ namespace UnloadPolicyPackHandlers
         /// </summary>
         private Thread workerThread;
 
-        public override void Execute(Process _process, ProcessOutput _po)
+        public override void Prepare(Process _process, ProcessOutput _po)
         {
-            if (Services2.StringOps.AreEqual(Services2.ProcessInfo.GetName(_process), "UnloadPolicyPackStartProcess"))
+            if (_process.Name == "UnloadPolicyPackStartProcess")
             {
                 UnloadPolicyPackProcessHandler handler = this;
                 // The loop never returns on its own, so it runs on its own thread and the process
@@ -47,7 +47,7 @@ namespace UnloadPolicyPackHandlers
                 handler.workerThread = thread;
                 Services2.ThreadControl.Start(workerThread);
             }
-            if (Services2.StringOps.AreEqual(Services2.ProcessInfo.GetName(_process), "UnloadPolicyPackStopProcess"))
+            if (_process.Name == "UnloadPolicyPackStopProcess")
             {
                 // If no start has run on this handler instance, the field is still null here.
                 Services2.ThreadControl.Abort(workerThread);

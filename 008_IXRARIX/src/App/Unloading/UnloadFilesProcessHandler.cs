@@ -16,56 +16,56 @@ using RaldaVia.Entities;
 using IXRARIX.Common.Plugins;
 using StoredProcedures;
 
-namespace App.Unloading
+namespace IXRARIX.Server
 {
   #region Реализация обработчиков процессов
-  class UnloadFilesProcessHandler : ProcessCore.ProcessHandlerBase
+  class UnloadFilesProcessHandler : BaseHandler
   {
-    internal static readonly HandlerRegistry.HandlerKey UnloadHandlerKey = new HandlerRegistry.HandlerKey("IXRARIX", "UnloadFilesProcessHandler");
+    public static ComponentKey Key = new ComponentKey("IES", "UnloadFilesProcessHandler");
 
-    public override List<ProcessModel.ProcessDescriptor> GetProcessDefinitions()
+    public override List<ProcessKey> GetProcessKeys()
     {
-      return new List<ProcessModel.ProcessDescriptor>()
+      return new List<ProcessKey>()
       {
-        new ProcessModel.ProcessDescriptor("UnloadActsFormProcess", null),
-        new ProcessModel.ProcessDescriptor("UnloadActsReportPeriodProcess", null),
-        new ProcessModel.ProcessDescriptor("UnloadSMOActsRBProcess", null),
-        new ProcessModel.ProcessDescriptor("UnloadSSTUCRCProcess", null)
+        new ProcessKey("UnloadActsFormProcess", null),
+        new ProcessKey("UnloadActsReportPeriodProcess", null),
+        new ProcessKey("UnloadSMOActsRBProcess", null),
+        new ProcessKey("UnloadSSTUCRCProcess", null)
       };
     }
-    public override void ExecuteProcess(Process p, RaldaVia.Common.ProcessOutput po)
+    public override void Prepare(Process p, RaldaVia.Common.ProcessOutput po)
     {
 
-      if (Tools.AreEqual(GetIDNameProcess(p), "UnloadActsFormProcess"))
+      if (p.Name == "UnloadActsFormProcess")
       {
-        SetActRunningMessage(p, 0, "Выгрузка актов...");
-        Guid medActID = (Guid)GetVariable(p, "MedActID");
-        bool isMEE = (bool)GetVariable(p, "IsMEE");
-        bool isEKMP = (bool)GetVariable(p, "IsEKMP");
+        p.SetProcesStatus(0, "Выгрузка актов...");
+        Guid medActID = (Guid)p.GetParameterValue("MedActID");
+        bool isMEE = (bool)p.GetParameterValue("IsMEE");
+        bool isEKMP = (bool)p.GetParameterValue("IsEKMP");
         Hashtable hashActs = new Hashtable();
         // With neither flag set the act is exported under the MEK key; with both set the same act
         // is fetched twice and stored under both MEE and EKMP.
         if (!isMEE && !isEKMP)
-          Utils.AddValue(hashActs, "MEK", GetActsXml(medActID));
+          hashActs.Add("MEK", GetActsXml(medActID));
         if (isMEE)
-          Utils.AddValue(hashActs, "MEE", GetActsXml(medActID));
+          hashActs.Add("MEE", GetActsXml(medActID));
         if (isEKMP)
-          Utils.AddValue(hashActs, "EKMP", GetActsXml(medActID));
+          hashActs.Add("EKMP", GetActsXml(medActID));
 
 
-        SetProcessResult( po, p, hashActs);
+        po.SetResult(p, hashActs);
       }
       
-      if (Tools.AreEqual(GetIDNameProcess(p), "UnloadActsReportPeriodProcess"))
+      if (p.Name == "UnloadActsReportPeriodProcess")
       {
-        SetActRunningMessage(p, 0, "Выгрузка экспертизы...");
-        int year = (int)GetVariable(p, "Year");
-        int month = (int)GetVariable(p, "Month");
+        p.SetProcesStatus(0, "Выгрузка экспертизы...");
+        int year = (int)p.GetParameterValue("Year");
+        int month = (int)p.GetParameterValue("Month");
         Hashtable hashActs = new Hashtable();
         List<DictionaryEntry> dicFiles = new List<DictionaryEntry>();
         // The list is registered under ACTS before it is filled, so rows added in the loop below
         // end up in the result; no rows leaves an empty list.
-        Utils.AddValue(hashActs, "ACTS", dicFiles);
+        hashActs.Add("ACTS", dicFiles);
         using (IDbCommand command = Connection.GetCommand(ConnectionManager.CommandType))
         {
           using (IDbConnection conn = ConnectionManager.GetConnection(ResourceProvider.ConnectionStr))
@@ -111,18 +111,18 @@ namespace App.Unloading
             }
           }
         }
-        SetProcessResult(po, p, hashActs);
+        po.SetResult(p, hashActs);
       }
-      if (Tools.AreEqual(GetIDNameProcess(p), "UnloadSMOActsRBProcess"))
+      if (p.Name == "UnloadSMOActsRBProcess")
       {
-        SetActRunningMessage(p, 0, "Выгрузка экспертизы...");
-        DateTime dateBegin = (DateTime)GetVariable(p, "DateBegin");
-        DateTime dateEnd = (DateTime)GetVariable(p, "DateEnd");
-        bool isMEK = (bool)GetVariable(p, "isMEK");
-        bool isMEEEKMP = (bool)GetVariable(p, "isMEEEKMP");
+        p.SetProcesStatus(0, "Выгрузка экспертизы...");
+        DateTime dateBegin = (DateTime)p.GetParameterValue("DateBegin");
+        DateTime dateEnd = (DateTime)p.GetParameterValue("DateEnd");
+        bool isMEK = (bool)p.GetParameterValue("isMEK");
+        bool isMEEEKMP = (bool)p.GetParameterValue("isMEEEKMP");
         Hashtable hashActs = new Hashtable();
         List<DictionaryEntry> files = new List<DictionaryEntry>();
-        Utils.AddValue(hashActs, "RESULTS", files);
+        hashActs.Add("RESULTS", files);
         using (IDbCommand command = Connection.GetCommand(ConnectionManager.CommandType))
         {
           using (IDbConnection conn = ConnectionManager.GetConnection(ResourceProvider.ConnectionStr))
@@ -178,13 +178,13 @@ namespace App.Unloading
             }
           }
         }
-        SetProcessResult(po, p, hashActs);
+        po.SetResult(p, hashActs);
       }
 
-      if (Tools.AreEqual(GetIDNameProcess(p), "UnloadSSTUCRCProcess"))
+      if (p.Name == "UnloadSSTUCRCProcess")
       {
-        SetActRunningMessage(p, 0, "Выгрузка файла...");
-        GEst.Expression.Lexem lex = (GEst.Expression.Lexem)GetVariable(p, "lexem");
+        p.SetProcesStatus(0, "Выгрузка файла...");
+        GEst.Expression.Lexem lex = (GEst.Expression.Lexem)p.GetParameterValue("lexem");
         QueryModel.EntityQuery query = new QueryModel.EntityQuery("IXRARIX.CONTROL_REGISTRATION_CARD", lex);
         query.Info = new QueryAttributes.AttributeList();
         query.Info.Add(CONTROL_REGISTRATION_CARD.sichSource);
@@ -304,7 +304,7 @@ namespace App.Unloading
         // Serialize still leaves them raised.
         DBManager.ABS.UpdateProcess(pi);
         
-        SetProcessResult(po, p, zipFile.Serialize());
+        po.SetResult(p, zipFile.Serialize());
       }
     }
     

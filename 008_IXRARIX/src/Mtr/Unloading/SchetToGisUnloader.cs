@@ -2,7 +2,7 @@ using Mtr.Unloading;
 using RaldaVia.Utilities;
 using RaldaVia.Utilities.Applied;
 
-namespace Mtr.Unloading
+namespace IXRARIX.Server.Handlers
 {
 	using System;
 	using System.Xml;
@@ -23,14 +23,14 @@ namespace Mtr.Unloading
 	using RaldaVia.Utilities.DataBase;
 
 	/// <summary>Выгрузка счетов МТР от МО в ГИС</summary>
-	class SchetToGisUnloader : ProcessCore.ProcessHandlerBase
+	class UnloadSchetToGISProcessHandler : BaseHandler
 	{
 		/// <summary>Список обрабатываемых событий</summary>
-		public override List<ProcessModel.ProcessDescriptor> GetProcessDescriptors()
+		public override List<ProcessKey> GetProcessKeys()
 		{
-			var result = base.GetProcessDescriptors();
+			var result = base.GetProcessKeys();
 
-			result.Add(new ProcessModel.ProcessDescriptor("UnloadSchetToGISProcess", null));
+			result.Add(new ProcessKey("UnloadSchetToGISProcess", null));
 
 			return result;
 		}
@@ -38,15 +38,15 @@ namespace Mtr.Unloading
 		/// <summary>Выгрузка счетов МТР от МО в ГИС</summary>
 		/// <param name="process">Информация о процессе, в контексте которого произошло событие</param>
 		/// <param name="output">Внутреннее состояние процесса, в котором произошло событие</param>
-		public override void ExecuteProcess(Process process, ProcessOutput output)
+		public override void Prepare(Process process, ProcessOutput output)
 		{
-			if (process.GetOwnerEvent() != "UnloadSchetToGISProcess")
+			if (process.Name != "UnloadSchetToGISProcess")
 				return;
-			if (!(process.GetData() is Lexem list))
+			if (!(process.Object is Lexem list))
 				return;
 			var zipChildFilesData = new Dictionary<string, byte[]>();
-			var zipfilename = process.LookupValue("UnloadSchetToGISResult") as string;
-			process.Log(0, "Подготовка выгрузки МТР от МО в ГИС");
+			var zipfilename = process.GetParameterValue("UnloadSchetToGISResult") as string;
+			process.SetProcesStatus(0, "Подготовка выгрузки МТР от МО в ГИС");
 
 			var totalFiles = 0;
 			var attrs = new AttributeList();
@@ -68,13 +68,13 @@ namespace Mtr.Unloading
 				totalFiles++;
 				// Integer progress: invoice 3 of 8 logs 300 / 8 = 37 percent.
 				int percent = totalFiles * 100 / mtrSchet.TotalCount;
-				process.Log(percent, $"{totalFiles} файлов из {mtrSchet.TotalCount}");
+				process.SetProcesStatus(percent, $"{totalFiles} файлов из {mtrSchet.TotalCount}");
 				BuildUnloadArchive(schet, zipChildFilesData, zipfilename);
 			}
 
 			process.EndProgress(true, true, true, 100, "Выгрузка МТР от МО в ГИС");
 			output.SetFilesParam(process, zipChildFilesData);
-			process.Log(100,"Готово...");
+			process.SetProcesStatus(100,"Готово...");
 		}
 		public static void BuildUnloadArchive(MTR_SCHET_LPU schet, Dictionary<string, byte[]> dictionary, string flag = null)
 		{

@@ -14,18 +14,18 @@ namespace IXRARIX.Server.ProcessDiagram
     {
         public override Type LexemType => typeof(Lexem);
 
-        public override bool TryCompileType(string type, out Type result)
+        public override bool TryDeserializeType(string type, out Type result)
         {
-            if (base.TryCompileType(type, out result))
+            if (base.TryDeserializeType(type, out result))
                 return true;
 
             result = ProcessDiagramEntityManager.Type(type);
             return true;
         }
 
-        public override bool TryDecompileType(Type type, out string result)
+        public override bool TrySerializeType(Type type, out string result)
         {
-            if (base.TryDecompileType(type, out result))
+            if (base.TrySerializeType(type, out result))
                 return true;
 
             result = ProcessDiagramEntityManager.Type(type);

@@ -1,7 +1,6 @@
-using Medical.Expertise.Requests;
 using RaldaVia.Utilities.Applied;
 
-namespace Medical.Expertise.Requests
+namespace IXRARIX.Server
 {
 	using System.Data;
 	using System.Threading;
@@ -20,29 +19,29 @@ namespace Medical.Expertise.Requests
 	/// Registers the request-creation and error-deletion processes, and hooks kernel updates of
 	/// request items and sub-items to reset the stored main sub-item links.
 	/// </summary>
-	class MedicalRequestProcesses : ProcessCore.ProcessHandlerBase
+	class MedicalRequestsProcessHandler : BaseHandler
 	{
 		/// <summary>Список обрабатываемых событий</summary>
-		public override List<ProcessModel.ProcessDescriptor> GetProcessDescriptors()
+		public override List<ProcessKey> GetProcessKeys()
 		{
-			var result = base.GetProcessDescriptors();
-			result.Add(new ProcessModel.ProcessDescriptor("CreateMedicalRequestsProcess", "IES.MEDICAL_EXPERTISE"));
-			result.Add(new ProcessModel.ProcessDescriptor("CreateFromClaimMedicalRequestsProcess", "IES.MAIN_SMO_ACT"));
-			result.Add(new ProcessModel.ProcessDescriptor("CreateFromClaimMedicalRequestsProcess", "IES.SMO_ACT"));
-			result.Add(new ProcessModel.ProcessDescriptor("CreateFromComplaintMedicalRequestsProcess", "IES.EXPERTISE_COMPLAINT"));
-			result.Add(new ProcessModel.ProcessDescriptor("DeleteMedicalRequestItemErrors", null));
-			result.Add(new ProcessModel.ProcessDescriptor("DeleteMedicalRequestSubItemErrors", null));
-			result.Add(new ProcessModel.ProcessDescriptor("DeleteSankPreviewMedicalError", null));
+			var result = base.GetProcessKeys();
+			result.Add(new ProcessKey("CreateMedicalRequestsProcess", "IES.MEDICAL_EXPERTISE"));
+			result.Add(new ProcessKey("CreateFromClaimMedicalRequestsProcess", "IES.MAIN_SMO_ACT"));
+			result.Add(new ProcessKey("CreateFromClaimMedicalRequestsProcess", "IES.SMO_ACT"));
+			result.Add(new ProcessKey("CreateFromComplaintMedicalRequestsProcess", "IES.EXPERTISE_COMPLAINT"));
+			result.Add(new ProcessKey("DeleteMedicalRequestItemErrors", null));
+			result.Add(new ProcessKey("DeleteMedicalRequestSubItemErrors", null));
+			result.Add(new ProcessKey("DeleteSankPreviewMedicalError", null));
 
 			return result;
 		}
 		/// <summary>Список обрабатываемых событий ядром</summary>
-		public override List<ProcessModel.ProcessDescriptor> GetUpdateDescriptors()
+		public override List<ProcessKey> GetNotifyKeys()
 		{
-			var result = base.GetUpdateDescriptors();
+			var result = base.GetNotifyKeys();
 
-			result.Add(new ProcessModel.ProcessDescriptor("KERNEL_UPDATE", "IES.MEDICAL_REQUEST_ITEM"));
-			result.Add(new ProcessModel.ProcessDescriptor("KERNEL_UPDATE", "IES.MEDICAL_REQUEST_SUBITEM"));
+			result.Add(new ProcessKey("KERNEL_UPDATE", "IES.MEDICAL_REQUEST_ITEM"));
+			result.Add(new ProcessKey("KERNEL_UPDATE", "IES.MEDICAL_REQUEST_SUBITEM"));
 
 			return result;
 		}
@@ -50,18 +49,18 @@ namespace Medical.Expertise.Requests
 		/// <summary>Обработка успешного вызова процессов ядра портала</summary>
 		/// <param name="moment">Момент вызова, на котором процессор может влиять на результат обработки</param>
 		/// <param name="process">Данные о процессе, который будет выполняться</param>
-		public override void ExecuteProcess(ProcessEvent moment, Process process, ProcessOutput output)
+		public override void Notify(NotifyStage moment, Process process, ProcessOutput output)
 		{
 			var ct = new CancellationToken();
-			if (moment != ProcessEvent.BeforeRun)
+			if (moment != NotifyStage.BeforeRun)
 				return;
 			// Only kernel updates are handled here, and only before they run, so the link reset
 			// goes into the same transaction as the update.
-			if (process.GetOwnerEvent() != "KERNEL_UPDATE")
+			if (process.Name != "KERNEL_UPDATE")
 				return;
 			string sqlUpdate = null;
 			var subItem = conn.Manager("IES.MEDICAL_REQUEST_SUBITEM");
-			switch (process.GetData())
+			switch (process.Object)
 			{
 				// An item is handled only when at least one of its MEK, MEE or EKMP error fields
 				// is filled; other items fall through with no SQL.
