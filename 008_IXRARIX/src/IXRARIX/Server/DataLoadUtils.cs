@@ -1314,7 +1314,7 @@ namespace IXRARIX.Server
             {
                 schet_data["MultiFile"] = $"{multiFile}";
             }
-            var deleteSchet = Starter.CurrentStarter.GetComponentInfo(SearchCriteriaHolder.Key).Get<SearchCriteriaHolder>().GetValues().OfType<DELETE_SCHET_OPTION>().ToList();
+            var deleteSchet = Starter.CurrentStarter.GetComponentInfo(Holders.SearchCriteriaHolder.Key).Get<Holders.SearchCriteriaHolder>().GetValues().OfType<DELETE_SCHET_OPTION>().ToList();
 
             //Получаем параметры компании
             var cs = CompanySettingsHolder.CurrentHolder.GetValues()[0];

@@ -10,19 +10,19 @@ using RaldaVia.Common;
 using RaldaVia.Entities;
 using RaldaVia.Expressions;
 
-namespace IXRARIX.Server
+namespace IXRARIX.Server.Handlers
 {
     /// <summary>
     /// Handles "SIMPLE_XML_IMPORT": builds an invoice entity from a header XML file and a
     /// personal-data XML file.
     /// </summary>
-    class SimpleXmlImportProcessHandler : ProcessHandlerBase
+    class SimpleXmlImportProcessHandler : BaseHandler
     {
         /// <inheritdoc />
-        public override List<ProcessDescriptor> GetProcessList()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var innerResult = base.GetProcessList();
-            innerResult.Add(new ProcessDescriptor("SIMPLE_XML_IMPORT", null));
+            var innerResult = base.GetProcessKeys();
+            innerResult.Add(new ProcessKey("SIMPLE_XML_IMPORT", null));
             return innerResult;
         }
 
@@ -52,13 +52,13 @@ namespace IXRARIX.Server
 
         private void PrepareAndRun(Process a, ProcessOutput b)
         {
-            string H_FILE = (string)a.Fields["H_FILE"];
-            string L_FILE = (string)a.Fields["L_FILE"];
+            string H_FILE = (string)a.GetParameterValue("H_FILE");
+            string L_FILE = (string)a.GetParameterValue("L_FILE");
 
             System.Xml.XmlDocument xh = new System.Xml.XmlDocument();
             xh.LoadXml(H_FILE);
 
-            var hXsd = (SchemaDefinition)a.Fields["H_XSD"];
+            var hXsd = (SchemaDefinition)a.GetParameterValue("H_XSD");
             ImportContext hEntityClass = null;
             EntityItem hEntity = null;
             var factory = new EntityFactory();
@@ -75,12 +75,12 @@ namespace IXRARIX.Server
             var h = (SCHET)hEntity;
             System.Xml.XmlDocument xl = new System.Xml.XmlDocument();
             xl.LoadXml(L_FILE);
-            var lXsd = (SchemaDefinition)a.Fields["L_XSD"];
+            var lXsd = (SchemaDefinition)a.GetParameterValue("L_XSD");
             var lPers = xl.DocumentElement.GetElementsByTagName("PERS");
             var persXsd = lXsd.Children["PERS"];
             // A PERS element with no mapped entity falls back to the class
-            // "IXRARIX.OMS_SCHET_ZAP".
-            persXsd.EntityClass = EntityModel.Current.ResolveClass(persXsd.Entity == null ? "IXRARIX.OMS_SCHET_ZAP" : persXsd.Entity.ClassName);
+            // "IES.OMS_SCHET_ZAP".
+            persXsd.EntityClass = EntityModel.Current.ResolveClass(persXsd.Entity == null ? "IES.OMS_SCHET_ZAP" : persXsd.Entity.ClassName);
             IList<EntityItem> zaps = h.LIST_SCHET_ZAP;
             foreach (System.Xml.XmlElement le in lPers)
             {
@@ -109,9 +109,9 @@ namespace IXRARIX.Server
         }
 
         /// <inheritdoc />
-        public override void Execute(Process resp, ProcessOutput finalOutput)
+        public override void Prepare(Process resp, ProcessOutput finalOutput)
         {
-            var type = GetTypeWithoutProcessPackage(resp);
+            var type = resp.Name;
             if (type != null)
             {
                 if (string.Equals(type, "SIMPLE_XML_IMPORT"))

@@ -28,6 +28,9 @@ namespace IXRARIX.Server.ProcessDiagram
 {
     partial class ComponentsDiagram : Holder<Guid, ProcessInfo>
 	{
+		public static ComponentKey Key = new ComponentKey("IES", "ComponentsDiagram");
+		public static readonly System.Data.IsolationLevel IsolationLevel = System.Data.IsolationLevel.Snapshot;
+
 		public static Version ClientVersion
 		{
 			get { return Current.clientVersion; }
@@ -519,7 +522,7 @@ namespace IXRARIX.Server.ProcessDiagram
 			return true;
 		}
 
-		public void SetProcesStatus(int percent, string status)
+		public void SetProcessStatus(int percent, string status)
 		{
 			ProcessInfo info = GetProcessInfo(System.Threading.Thread.CurrentThread.ManagedThreadId);
 			if (info != null && info.Process != null)

@@ -17,7 +17,7 @@ internal class DiagramMonitoringHolder : HolderBase
     /// </summary>
     protected override void OnLoad(Dictionary<string, object> data)
     {
-        var thread = new DiagramMonitoringServerThread();
+        var thread = new DiagramMonitoringServer("DiagramMonitoringServerThread");
         data["_serverThread"] = thread;
         base.OnLoad(data);
     }
@@ -25,7 +25,7 @@ internal class DiagramMonitoringHolder : HolderBase
     protected override void OnStart(Dictionary<string, object> data)
     {
         // OnStart depends on OnLoad having put the thread in data.
-        _serverThread = (DiagramMonitoringServerThread)data["_serverThread"];
+        _serverThread = (DiagramMonitoringServer)data["_serverThread"];
 
         _serverThread.Start();
         base.OnStart(data);
@@ -53,5 +53,5 @@ internal class DiagramMonitoringHolder : HolderBase
         _serverThread = null;
     }
 
-    DiagramMonitoringServerThread _serverThread;
+    DiagramMonitoringServer _serverThread;
 }
