@@ -1,21 +1,21 @@
-namespace App.Frzl.Processes
+namespace IXRARIX.Server
   {
    /// <summary>
    /// Процесс обработки сообщений и параметров обращения к сервису ФРЗЛ
    /// </summary>
-   internal sealed class FrzlPersonDataProcess : ProcessCore.ProcessHandlerBase
+   internal sealed class FrzlCreateProcessHandler : BaseHandler
      {
-      public override global::System.Collections.Generic.List<ProcessModel.ProcessDescriptor> GetEntityMappings()
+      public override global::System.Collections.Generic.List<ProcessKey> GetProcessKeys()
         {
          // Both message entities map to FRZL_Processes. The batch process has no entity and takes
          // its records from a parameter.
-         var mappings = base.GetEntityMappings();
-         mappings.Add(new ProcessModel.ProcessDescriptor(@"FRZL_Processes", @"IES.FRZL_MESSAGE_PACK"));
-         mappings.Add(new ProcessModel.ProcessDescriptor(@"FRZL_Processes", @"IES.FRZL_MESSAGE"));
-         mappings.Add(new ProcessModel.ProcessDescriptor(@"FRZL_Process_PersonData", null));
+         var mappings = base.GetProcessKeys();
+         mappings.Add(new ProcessKey(@"FRZL_Processes", @"IES.FRZL_MESSAGE_PACK"));
+         mappings.Add(new ProcessKey(@"FRZL_Processes", @"IES.FRZL_MESSAGE"));
+         mappings.Add(new ProcessKey(@"FRZL_Process_PersonData", null));
          return mappings;
         }
-      public override void ExecuteProcess(RaldaVia . Common . Process process, RaldaVia . Common . ProcessOutput output)
+      public override void Prepare(RaldaVia . Common . Process process, RaldaVia . Common . ProcessOutput output)
         {
          try
            {
@@ -24,7 +24,7 @@ namespace App.Frzl.Processes
                //Запрос в ФРЗЛ на получение данных по ПД.
                case @"FRZL_Processes":
                   //7450: начало
-                  if (process.Entity is global::IXRARIX.Entities.FRZL_MESSAGE frzlMessage && frzlMessage is global::IXRARIX.Entities.FRZL_MESSAGE_ZP message)
+                  if (process.Object is global::IXRARIX.Entities.FRZL_MESSAGE frzlMessage && frzlMessage is global::IXRARIX.Entities.FRZL_MESSAGE_ZP message)
                     {
                      // Only the first settings entry is used. An empty settings list throws here,
                      // and the throw ends up in the fatal log.
@@ -142,7 +142,7 @@ namespace App.Frzl.Processes
                case @"FRZL_Process_PersonData":
                   {
                   //получаем параметры по обработке
-                  var queryResult = new QueryModel.EntityQuery(@"IES.SCHET_ZAP", (ExpressionCore.PathSegment)process.GetParameter(@"FrzlPersonDataLexemParameter")) { FetchAll = true }.Execute();
+                  var queryResult = new QueryModel.EntityQuery(@"IES.SCHET_ZAP", (ExpressionCore.PathSegment)process.GetParameterValue(@"FrzlPersonDataLexemParameter")) { FetchAll = true }.Execute();
                   //пакет сообщений для ФРЗЛ для массовых отправлений
                   global::IXRARIX.Entities.FRZL_MESSAGE_PACK pack = null;
                   //находим пакеты с SCHET_ZAP
