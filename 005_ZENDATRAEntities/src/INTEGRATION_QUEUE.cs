@@ -6,7 +6,6 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Entities;
 using GEst.Expression;
-using GEst.Expression.Steps;
 using GEst.Description;
 
 namespace ZENDATRA.Entities

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using GEst.Entities;
 using GEst.Common;
-using GEst.Events;
 using GEst.Description;
 using GEst.Common.Fields;
 using GEst;

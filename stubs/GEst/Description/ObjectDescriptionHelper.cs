@@ -1,0 +1,121 @@
+// Stand-in for the framework's GEst.Description.ObjectDescriptionHelper: the set of entity
+// descriptions, one per entity type registered by name (Starter.RegisterObjectType).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GEst.EntityDescription;
+
+namespace GEst.Description
+{
+	public static partial class ObjectDescriptionHelper
+	{
+		private static DescriptionSet currentSet = new DescriptionSet();
+
+		public static DescriptionSet CurrentSet
+		{
+			get { return currentSet; }
+		}
+	}
+
+	public partial class DescriptionSet
+	{
+		private readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+		private readonly Dictionary<string, ObjectDescription> descriptions = new Dictionary<string, ObjectDescription>();
+
+		/// <summary>Registers the class whose objects are made for the entity name.</summary>
+		public void RegisterObjectType(string entity, Type type)
+		{
+			lock (types)
+			{
+				types[entity] = type;
+				descriptions.Remove(entity);
+			}
+		}
+
+		public bool IsRegistered(string entity)
+		{
+			lock (types)
+				return types.ContainsKey(entity);
+		}
+
+		public IEnumerable<string> Names
+		{
+			get { lock (types) return types.Keys.ToList(); }
+		}
+
+		/// <summary>The description of a registered entity (null when nothing is registered under the name).</summary>
+		public IObjectDescription GetObjectDescription(string entity)
+		{
+			if (entity == null)
+				return null;
+			lock (types)
+			{
+				ObjectDescription od;
+				if (descriptions.TryGetValue(entity, out od))
+					return od;
+				Type type;
+				if (!types.TryGetValue(entity, out type))
+				{
+					// a framework entity class (RaldaVia.Entities.*) needs no registration
+					type = ObjectDescription.FindEntityClass(typeof(DescriptionSet).Assembly, entity);
+					if (type == null)
+						return null;
+					types[entity] = type;
+				}
+				od = new ObjectDescription(this, entity, type);
+				descriptions[entity] = od;
+				od.Build();
+				return od;
+			}
+		}
+
+		/// <summary>The description of the entity whose class is the type (or its nearest registered base).</summary>
+		public IObjectDescription GetObjectDescription(Type type)
+		{
+			for (; type != null; type = type.BaseType)
+			{
+				string name;
+				lock (types)
+					name = types.Where(p => p.Value == type || ObjectDescription.EntityClass(p.Key, p.Value) == type).Select(p => p.Key).FirstOrDefault();
+				name = name ?? ObjectDescription.DeclaredEntityName(type);
+				if (name != null)
+					return GetObjectDescription(name);
+			}
+			return null;
+		}
+
+		public IEnumerable<IObjectDescription> All
+		{
+			get { return Names.Select(GetObjectDescription).ToList(); }
+		}
+
+		/// <summary>Descriptions whose base is the key.</summary>
+		public DerivedDescriptionsIndex DerivedDescriptions
+		{
+			get { return new DerivedDescriptionsIndex(this); }
+		}
+
+		/// <summary>The description and every description derived from it.</summary>
+		public IEnumerable<IObjectDescription> WithDerived(IObjectDescription od)
+		{
+			if (od == null)
+				return new IObjectDescription[0];
+			return new[] { od }.Concat(All.Where(d => d != od && d.IsSubclassOf(od)));
+		}
+
+		public partial class DerivedDescriptionsIndex
+		{
+			private readonly DescriptionSet set;
+
+			internal DerivedDescriptionsIndex(DescriptionSet set)
+			{
+				this.set = set;
+			}
+
+			public List<IObjectDescription> this[IObjectDescription od]
+			{
+				get { return set.All.Where(d => d.BaseDescription == od).ToList(); }
+			}
+		}
+	}
+}

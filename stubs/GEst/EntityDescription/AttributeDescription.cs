@@ -1,0 +1,179 @@
+// Stand-in for the framework's attribute descriptions (GEst.EntityDescription): one per attribute-name
+// constant of an entity class; the field class comes from the typed property that reads the attribute.
+using System;
+using System.Linq;
+using System.Reflection;
+using GEst.Common;
+using GEst.Common.Collections;
+using GEst.Common.Fields;
+using GEst.Description;
+
+namespace GEst.EntityDescription
+{
+	public abstract partial class AttributeDescription : IAttributeDescription
+	{
+		protected AttributeDescription(ObjectDescription owner, string name, Type fieldType)
+		{
+			Owner = owner;
+			Name = name;
+			Caption = name;
+			FieldType = fieldType;
+			MappingInfo = new AttributeMappingInfo { Name = name, Table = owner.MappingInfo.DefaultTable };
+		}
+
+		public string Name { get; private set; }
+		public string Caption { get; set; }
+		public IObjectDescription Owner { get; private set; }
+		public Type FieldType { get; private set; }
+		public IAttributeMappingInfo MappingInfo { get; private set; }
+		public virtual bool IsRequired { get { return IsPrimaryKey; } }
+		public bool IsPrimaryKey { get { return Owner.PrimaryKey == this; } }
+		public virtual bool IsValue { get { return false; } }
+		public bool IsChoice { get { return FieldType == typeof(ChoiceField); } }
+		public virtual bool IsParent { get { return false; } }
+		public virtual bool IsLink { get { return false; } }
+		public bool IsLexem { get; protected set; }
+		public bool IsSpread { get { return false; } }
+		public bool IsCalculating { get { return false; } }
+		public virtual bool IsMappedToDB { get { return !IsLink; } }
+		public virtual string MetadataType { get { return null; } }
+
+		public override string ToString()
+		{
+			return Owner.Name + "." + Name;
+		}
+
+		private static readonly string[] prefixes = { "ch", "a", "p", "c", "l" };
+
+		/// <summary>The description of the attribute a constant names, e.g. aName = "Name" (null if it names none).</summary>
+		internal static AttributeDescription FromConstant(ObjectDescription owner, FieldInfo fi)
+		{
+			if (!fi.IsLiteral || fi.FieldType != typeof(string))
+				return null;
+			string value = fi.GetRawConstantValue() as string;
+			string prefix = prefixes.FirstOrDefault(p => fi.Name == p + value);
+			if (string.IsNullOrEmpty(value) || prefix == null)
+				return null;
+			Type propertyType = owner.EntityType.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+				.Where(p => string.Equals(p.Name, value, StringComparison.OrdinalIgnoreCase))
+				.OrderBy(p => p.Name == value ? 0 : 1).Select(p => p.PropertyType).FirstOrDefault();
+			switch (prefix)
+			{
+				case "p":
+					return new ParentAttributeDescription(owner, value,
+						propertyType != null && typeof(BaseObject).IsAssignableFrom(propertyType) ? propertyType : typeof(BaseObject));
+				case "c":
+					return new ChildAttributeDescription(owner, value);
+				case "ch":
+					return new ValueAttributeDescription(owner, value, typeof(ChoiceField));
+				default:
+					Type fieldType = propertyType != null && typeof(ObjectField).IsAssignableFrom(propertyType) && !propertyType.IsAbstract
+						&& !typeof(ChildList).IsAssignableFrom(propertyType) ? propertyType : typeof(StringField);
+					return new ValueAttributeDescription(owner, value, fieldType) { IsLexem = prefix == "l" };
+			}
+		}
+	}
+
+	public partial class ValueAttributeDescription : AttributeDescription, IValueAttributeDescription
+	{
+		public ValueAttributeDescription(ObjectDescription owner, string name, Type fieldType) : base(owner, name, fieldType)
+		{
+			for (Type t = fieldType; t != null; t = t.BaseType)
+				if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(ObjectField<>))
+					Type = t.GetGenericArguments()[0];
+			CharacterMaximumLength = NumericPrecision = NumericScale = -1;
+		}
+
+		public Type Type { get; private set; }
+		public int CharacterMaximumLength { get; set; }
+		public int NumericPrecision { get; set; }
+		public int NumericScale { get; set; }
+		public object DefaultValue { get; set; }
+		public bool IsIdentity { get { return false; } }
+		public override bool IsValue { get { return true; } }
+
+		public override string MetadataType
+		{
+			get
+			{
+				if (Type == typeof(string)) return "varchar";
+				if (Type == typeof(Guid)) return "uniqueidentifier";
+				if (Type == typeof(int)) return "int";
+				if (Type == typeof(long)) return "bigint";
+				if (Type == typeof(short)) return "smallint";
+				if (Type == typeof(byte)) return "tinyint";
+				if (Type == typeof(bool)) return "bit";
+				if (Type == typeof(DateTime)) return "datetime";
+				if (Type == typeof(decimal)) return "decimal";
+				if (Type == typeof(double)) return "float";
+				return "varbinary";
+			}
+		}
+	}
+
+	public partial class ParentAttributeDescription : AttributeDescription, IParentAttributeDescription, IChildLink
+	{
+		private readonly Type relatedType;
+
+		public ParentAttributeDescription(ObjectDescription owner, string name, Type relatedType) : base(owner, name, typeof(ParentField))
+		{
+			this.relatedType = relatedType;
+		}
+
+		public Type RelatedType { get { return relatedType; } }
+
+		public IObjectDescription RelatedObjectDescription
+		{
+			get { return ((ObjectDescription)Owner).Set.GetObjectDescription(relatedType); }
+		}
+
+		public override bool IsParent { get { return true; } }
+		public override string MetadataType { get { return RelatedObjectDescription?.PrimaryKey?.MetadataType; } }
+
+		/// <summary>The parent's child list that mirrors this attribute.</summary>
+		public string ChildAttributeName(BaseObject parent)
+		{
+			if (parent == null)
+				return null;
+			return parent.Description.Attributes.OfType<IChildAttributeDescription>()
+				.FirstOrDefault(c => c.RelatedAttributeDescription == this)?.Name;
+		}
+	}
+
+	public partial class ChildAttributeDescription : AttributeDescription, IChildAttributeDescription
+	{
+		private bool resolved;
+		private IParentAttributeDescription related;
+
+		public ChildAttributeDescription(ObjectDescription owner, string name) : base(owner, name, typeof(ChildList)) { }
+
+		public IObjectDescription RelatedObjectDescription
+		{
+			get { return RelatedAttributeDescription?.Owner; }
+		}
+
+		/// <summary>The parent attribute, among the registered entities, that points at the owner and whose
+		/// entity name begins the child list's name (e.g. FilePatterns: FILE_PATTERN.VerificationPattern).</summary>
+		public IParentAttributeDescription RelatedAttributeDescription
+		{
+			get
+			{
+				if (!resolved)
+				{
+					Func<string, string> norm = s => s.Replace("_", "").ToLowerInvariant();
+					string childName = norm(Name);
+					var candidates = ((ObjectDescription)Owner).Set.All.OfType<ObjectDescription>()
+						.SelectMany(d => d.Attributes.OfType<ParentAttributeDescription>().Where(p => p.Owner == d))
+						.Where(p => p.RelatedType.IsAssignableFrom(((ObjectDescription)Owner).EntityType)).ToList();
+					related = candidates.Where(p => childName.StartsWith(norm(((ObjectDescription)p.Owner).EntityType.Name)))
+						.OrderByDescending(p => ((ObjectDescription)p.Owner).EntityType.Name.Length)
+						.FirstOrDefault();
+					resolved = true;
+				}
+				return related;
+			}
+		}
+
+		public override bool IsLink { get { return true; } }
+	}
+}
