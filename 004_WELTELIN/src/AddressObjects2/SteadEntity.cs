@@ -1,82 +1,74 @@
 using System;
-using RaldaVia.Entities;
-using RaldaVia.Expressions;
-using Dates;
-using Domain;
-using EntityBase;
-using Flags;
-using Metadata;
-using NormDocs;
-using Records;
-using Sessions;
-using Statuses;
-using Texts;
-using Types;
-using Values;
+using GEst.Common;
+using GEst.Common.Fields;
+using GEst.Description;
+using GEst.Expression;
+using WELTELIN.Entities;
 
-namespace AddressObjects2
+namespace WELTELIN.Entities
 {
     /// <summary>
     /// Record entity for a land plot; each instance is bound to the data definition "WELTELIN.STEAD"
     /// unless a subclass passes another name.
     /// </summary>
     [Serializable]
-    public class SteadEntity: DataObjectBase
+    public class SteadEntity: WELTELINDataObject
     {
+		public const string _Entity = "WELTELIN.STEAD";
 
 		/// <summary>
 		/// Property keys mirror the column names used by the getters below; a key and its getter
 		/// string must change together.
 		/// </summary>
-		static readonly public PropertyKey STEADGUID = new PropertyKey("STEADGUID");
+		static readonly public StepString STEADGUID = new StepString("STEADGUID");
 		
-		static readonly public PropertyKey NUMBER = new PropertyKey("NUMBER");
+		static readonly public StepString NUMBER = new StepString("NUMBER");
 		
-		static readonly public PropertyKey REGIONCODE = new PropertyKey("REGIONCODE");
+		static readonly public StepString REGIONCODE = new StepString("REGIONCODE");
 		
-		static readonly public PropertyKey POSTALCODE = new PropertyKey("POSTALCODE");
+		static readonly public StepString POSTALCODE = new StepString("POSTALCODE");
 		
-		static readonly public PropertyKey IFNSFL = new PropertyKey("IFNSFL");
+		static readonly public StepString IFNSFL = new StepString("IFNSFL");
 		
-		static readonly public PropertyKey TERRIFNSFL = new PropertyKey("TERRIFNSFL");
+		static readonly public StepString TERRIFNSFL = new StepString("TERRIFNSFL");
 		
-		static readonly public PropertyKey IFNSUL = new PropertyKey("IFNSUL");
+		static readonly public StepString IFNSUL = new StepString("IFNSUL");
 		
-		static readonly public PropertyKey TERRIFNSUL = new PropertyKey("TERRIFNSUL");
+		static readonly public StepString TERRIFNSUL = new StepString("TERRIFNSUL");
 		
-		static readonly public PropertyKey OKATO = new PropertyKey("OKATO");
+		static readonly public StepString OKATO = new StepString("OKATO");
 		
-		static readonly public PropertyKey OKTMO = new PropertyKey("OKTMO");
+		static readonly public StepString OKTMO = new StepString("OKTMO");
 		
-		static readonly public PropertyKey UPDATEDATE = new PropertyKey("UPDATEDATE");
+		static readonly public StepString UPDATEDATE = new StepString("UPDATEDATE");
 		
-		static readonly public PropertyKey PARENTGUID = new PropertyKey("PARENTGUID");
+		static readonly public StepString PARENTGUID = new StepString("PARENTGUID");
 		
-		static readonly public PropertyKey STEADID = new PropertyKey("STEADID");
+		static readonly public StepString STEADID = new StepString("STEADID");
 		
-		static readonly public PropertyKey PREVID = new PropertyKey("PREVID");
+		static readonly public StepString PREVID = new StepString("PREVID");
 		
-		static readonly public PropertyKey NEXTID = new PropertyKey("NEXTID");
+		static readonly public StepString NEXTID = new StepString("NEXTID");
 		
-		static readonly public PropertyKey OPERSTATUS = new PropertyKey("OPERSTATUS");
+		static readonly public StepString OPERSTATUS = new StepString("OPERSTATUS");
 		
-		static readonly public PropertyKey STARTDATE = new PropertyKey("STARTDATE");
+		static readonly public StepString STARTDATE = new StepString("STARTDATE");
 		
-		static readonly public PropertyKey ENDDATE = new PropertyKey("ENDDATE");
+		static readonly public StepString ENDDATE = new StepString("ENDDATE");
 		
-		static readonly public PropertyKey CADNUM = new PropertyKey("CADNUM");
+		static readonly public StepString CADNUM = new StepString("CADNUM");
 		
 		/// <summary>
 		/// Unlike the other keys, this name is mixed case, and the IsDelete getter looks it up with
 		/// the same spelling.
 		/// </summary>
-		static readonly public PropertyKey ISDELETE = new PropertyKey("IsDelete");
+		static readonly public StepString ISDELETE = new StepString("IsDelete");
 		
-		static readonly public PropertyKey LIVESTATUS = new PropertyKey("LIVESTATUS");
+		static readonly public StepString LIVESTATUS = new StepString("LIVESTATUS");
 		
-		static readonly public PropertyKey DIVTYPE = new PropertyKey("DIVTYPE");
+		static readonly public StepString DIVTYPE = new StepString("DIVTYPE");
 		
-		static readonly public PropertyKey NORMDOC = new PropertyKey("NORMDOC");
+		static readonly public StepString NORMDOC = new StepString("NORMDOC");
 		
 
         #region " Конструкторы "
@@ -94,7 +86,7 @@ namespace AddressObjects2
         { 
         }
 
-        protected SteadEntity(ObjectDefinition od, Partition apartment, object pkValue)
+        protected SteadEntity(IObjectDescription od, Apartment apartment, object pkValue)
             : base(od, apartment, pkValue)
         { 
         }
@@ -111,12 +103,12 @@ namespace AddressObjects2
         /// Factory hook used by the base class, so records it creates come back as SteadEntity
         /// rather than a base type.
         /// </summary>
-        protected override DataRecord CreateInstance(ObjectDefinition definition, Partition partition, object key)
+        protected override BaseObject KernelGetObject(IObjectDescription definition, Apartment partition, object key)
         {
             return new SteadEntity(definition, partition, key);
         }
 
-        protected override DataRecord Duplicate()
+        protected override BaseObject KernelGetObject()
         {
             // Keeps DataName, so a duplicate of a subclass instance stays tied to the same
             // definition.
@@ -130,182 +122,182 @@ namespace AddressObjects2
 		/// Getters cast the stored property object directly; a definition whose column type differs
 		/// throws InvalidCastException on access.
 		/// </summary>
-		public GuidValue SteadGuid
+		public GuidField SteadGuid
 		{
 			get
 			{
-				return (GuidValue)this.Properties["STEADGUID"];
+				return (GuidField)this.Fields["STEADGUID"];
 			}
 		}
 		
-		public TextValue Number
+		public StringField Number
 		{
 			get
 			{
-				return (TextValue)this.Properties["NUMBER"];
+				return (StringField)this.Fields["NUMBER"];
 			}
 		}
 		
-		public TextValue RegionCode
+		public StringField RegionCode
 		{
 			get
 			{
-				return (TextValue)this.Properties["REGIONCODE"];
+				return (StringField)this.Fields["REGIONCODE"];
 			}
 		}
 		
-		public TextValue PostalCode
+		public StringField PostalCode
 		{
 			get
 			{
-				return (TextValue)this.Properties["POSTALCODE"];
+				return (StringField)this.Fields["POSTALCODE"];
 			}
 		}
 		
-		public TextValue IfnsFl
+		public StringField IfnsFl
 		{
 			get
 			{
-				return (TextValue)this.Properties["IFNSFL"];
+				return (StringField)this.Fields["IFNSFL"];
 			}
 		}
 		
-		public TextValue TerrIfnsFl
+		public StringField TerrIfnsFl
 		{
 			get
 			{
-				return (TextValue)this.Properties["TERRIFNSFL"];
+				return (StringField)this.Fields["TERRIFNSFL"];
 			}
 		}
 		
-		public TextValue IfnsUl
+		public StringField IfnsUl
 		{
 			get
 			{
-				return (TextValue)this.Properties["IFNSUL"];
+				return (StringField)this.Fields["IFNSUL"];
 			}
 		}
 		
-		public TextValue TerrIfnsUl
+		public StringField TerrIfnsUl
 		{
 			get
 			{
-				return (TextValue)this.Properties["TERRIFNSUL"];
+				return (StringField)this.Fields["TERRIFNSUL"];
 			}
 		}
 		
-		public TextValue Okato
+		public StringField Okato
 		{
 			get
 			{
-				return (TextValue)this.Properties["OKATO"];
+				return (StringField)this.Fields["OKATO"];
 			}
 		}
 		
-		public TextValue Oktmo
+		public StringField Oktmo
 		{
 			get
 			{
-				return (TextValue)this.Properties["OKTMO"];
+				return (StringField)this.Fields["OKTMO"];
 			}
 		}
 		
-		public DateValue UpdateDate
+		public DateTimeField UpdateDate
 		{
 			get
 			{
-				return (DateValue)this.Properties["UPDATEDATE"];
+				return (DateTimeField)this.Fields["UPDATEDATE"];
 			}
 		}
 		
-		public GuidValue ParentGuid
+		public GuidField ParentGuid
 		{
 			get
 			{
-				return (GuidValue)this.Properties["PARENTGUID"];
+				return (GuidField)this.Fields["PARENTGUID"];
 			}
 		}
 		
-		public GuidValue SteadId
+		public GuidField SteadId
 		{
 			get
 			{
-				return (GuidValue)this.Properties["STEADID"];
+				return (GuidField)this.Fields["STEADID"];
 			}
 		}
 		
-		public GuidValue PrevId
+		public GuidField PrevId
 		{
 			get
 			{
-				return (GuidValue)this.Properties["PREVID"];
+				return (GuidField)this.Fields["PREVID"];
 			}
 		}
 		
-		public GuidValue NextId
+		public GuidField NextId
 		{
 			get
 			{
-				return (GuidValue)this.Properties["NEXTID"];
+				return (GuidField)this.Fields["NEXTID"];
 			}
 		}
 		
-		public SmallIntValue OperStatus
+		public IntField OperStatus
 		{
 			get
 			{
-				return (SmallIntValue)this.Properties["OPERSTATUS"];
+				return (IntField)this.Fields["OPERSTATUS"];
 			}
 		}
 		
-		public DateValue StartDate
+		public DateTimeField StartDate
 		{
 			get
 			{
-				return (DateValue)this.Properties["STARTDATE"];
+				return (DateTimeField)this.Fields["STARTDATE"];
 			}
 		}
 		
-		public DateValue EndDate
+		public DateTimeField EndDate
 		{
 			get
 			{
-				return (DateValue)this.Properties["ENDDATE"];
+				return (DateTimeField)this.Fields["ENDDATE"];
 			}
 		}
 		
-		public TextValue CadNum
+		public StringField CadNum
 		{
 			get
 			{
-				return (TextValue)this.Properties["CADNUM"];
+				return (StringField)this.Fields["CADNUM"];
 			}
 		}
 		
-		public FlagValue IsDelete
+		public BoolField IsDelete
 		{
 			get
 			{
-				return (FlagValue)this.Properties["IsDelete"];
+				return (BoolField)this.Fields["IsDelete"];
 			}
 		}
 		
 		/// <summary>
-		/// Both status properties are read through the same DivisionType cast.
+		/// Both status properties are read through the same ChoiceField cast.
 		/// </summary>
-		public DivisionType LiveStatus
+		public ChoiceField LiveStatus
 		{
 			get
 			{
-				return (DivisionType)this.Properties["LIVESTATUS"];
+				return (ChoiceField)this.Fields["LIVESTATUS"];
 			}
 		}
 		
-		public DivisionType DivType
+		public ChoiceField DivType
 		{
 			get
 			{
-				return (DivisionType)this.Properties["DIVTYPE"];
+				return (ChoiceField)this.Fields["DIVTYPE"];
 			}
 		}
 		
@@ -317,16 +309,16 @@ namespace AddressObjects2
 		/// The only writable property; it reads and writes the inner Value, whereas the getters
 		/// above return the property object itself.
 		/// </summary>
-		public NormDoc NormDoc
+		public NORMDOC NormDoc
 		{
 			get
 			{
 				// A null Value comes back as null, since a reference cast of null does not throw.
-				return (NormDoc)this.Properties["NORMDOC"].Value;
+				return (NORMDOC)this.Fields["NORMDOC"].Value;
 			}
 			set
 			{
-				this.Properties["NORMDOC"].Value = value;
+				this.Fields["NORMDOC"].Value = value;
 			}
 		}
 		
@@ -338,26 +330,26 @@ namespace AddressObjects2
 		/// Without a partition the global entity store is used; with one, the item is created or
 		/// fetched inside that partition.
 		/// </summary>
-		public static SteadEntity Open(bool isNew = true, Partition partition = null)
+		public static SteadEntity Open(bool isNew = true, Apartment partition = null)
 		{
-			// The object cast forces a reference comparison, bypassing any == overload Partition
+			// The object cast forces a reference comparison, bypassing any == overload Apartment
 			// may define.
 			if ((object)partition == null)
-				return (SteadEntity)RaldaVia.Entities.Entity.GetItem("WELTELIN.STEAD", isNew);
+				return (SteadEntity)BaseObject.GetInstance("WELTELIN.STEAD", isNew);
 			else
-				return (SteadEntity)partition.GetItem("WELTELIN.STEAD", isNew);
+				return (SteadEntity)partition.GetInstance("WELTELIN.STEAD", isNew);
 		}
 
 		/// <summary>
 		/// Loads an existing plot by key; without a partition the lookup goes through TableSelect
 		/// instead of Entity.
 		/// </summary>
-		public static SteadEntity OpenFrom(object key, Partition partition = null)
+		public static SteadEntity OpenFrom(object key, Apartment partition = null)
 		{
 			if ((object)partition == null)
-				return (SteadEntity)RaldaVia.Entities.TableSelect.GetItem("WELTELIN.STEAD", key);
+				return (SteadEntity)BaseObject.GetInstance("WELTELIN.STEAD", key);
 			else
-				return (SteadEntity)partition.GetItem("WELTELIN.STEAD", key);
+				return (SteadEntity)partition.GetInstance("WELTELIN.STEAD", key);
 		}
 		
 		#endregion

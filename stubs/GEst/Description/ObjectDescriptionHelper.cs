@@ -56,8 +56,11 @@ namespace GEst.Description
 				Type type;
 				if (!types.TryGetValue(entity, out type))
 				{
-					// a framework entity class (RaldaVia.Entities.*) needs no registration
-					type = ObjectDescription.FindEntityClass(typeof(DescriptionSet).Assembly, entity);
+					// an entity class that is not registered (framework entities, packages that
+					// register nothing) is found by its _Entity constant among the loaded assemblies
+					type = AppDomain.CurrentDomain.GetAssemblies()
+						.Where(a => a == typeof(DescriptionSet).Assembly || a.GetReferencedAssemblies().Any(r => r.Name == typeof(DescriptionSet).Assembly.GetName().Name))
+						.Select(a => ObjectDescription.FindEntityClass(a, entity)).FirstOrDefault(t => t != null);
 					if (type == null)
 						return null;
 					types[entity] = type;

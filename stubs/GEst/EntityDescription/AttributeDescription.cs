@@ -48,10 +48,20 @@ namespace GEst.EntityDescription
 		/// <summary>The description of the attribute a constant names, e.g. aName = "Name" (null if it names none).</summary>
 		internal static AttributeDescription FromConstant(ObjectDescription owner, FieldInfo fi)
 		{
-			if (!fi.IsLiteral || fi.FieldType != typeof(string))
+			string value, prefix;
+			if (fi.IsLiteral && fi.FieldType == typeof(string))
+			{
+				value = fi.GetRawConstantValue() as string;
+				prefix = prefixes.FirstOrDefault(p => fi.Name == p + value);
+			}
+			else if (fi.IsInitOnly && fi.FieldType == typeof(GEst.Expression.StepString))
+			{
+				// a step named as its attribute (STEADGUID = new StepString("STEADGUID")) declares it
+				value = ((GEst.Expression.StepString)fi.GetValue(null))?.Name;
+				prefix = string.Equals(fi.Name, value, StringComparison.OrdinalIgnoreCase) ? "" : null;
+			}
+			else
 				return null;
-			string value = fi.GetRawConstantValue() as string;
-			string prefix = prefixes.FirstOrDefault(p => fi.Name == p + value);
 			if (string.IsNullOrEmpty(value) || prefix == null)
 				return null;
 			Type propertyType = owner.EntityType.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
@@ -67,6 +77,8 @@ namespace GEst.EntityDescription
 				case "ch":
 					return new ValueAttributeDescription(owner, value, typeof(ChoiceField));
 				default:
+					if (prefix == "" && propertyType != null && typeof(BaseObject).IsAssignableFrom(propertyType))
+						return new ParentAttributeDescription(owner, value, propertyType);
 					Type fieldType = propertyType != null && typeof(ObjectField).IsAssignableFrom(propertyType) && !propertyType.IsAbstract
 						&& !typeof(ChildList).IsAssignableFrom(propertyType) ? propertyType : typeof(StringField);
 					return new ValueAttributeDescription(owner, value, fieldType) { IsLexem = prefix == "l" };

@@ -94,7 +94,10 @@ namespace GEst.EntityDescription
 				&& a.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase)
 				&& (a.Type == typeof(Guid) || a.Type == typeof(int) || a.Type == typeof(long))).ToList();
 			string className = norm(EntityType.Name);
-			return keys.FirstOrDefault(a => norm(a.Name) == className + "id") ?? keys.FirstOrDefault();
+			if (className.EndsWith("entity"))
+				className = className.Substring(0, className.Length - "entity".Length);
+			return keys.FirstOrDefault(a => norm(a.Name) == className + "id")
+				?? keys.FirstOrDefault(a => !a.Name.EndsWith("guid", StringComparison.OrdinalIgnoreCase)) ?? keys.FirstOrDefault();
 		}
 
 		/// <summary>Entity name declared by the class itself (its own _Entity constant).</summary>

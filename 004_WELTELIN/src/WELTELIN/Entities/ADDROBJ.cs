@@ -1,7 +1,6 @@
 using System;
 using GEst.Common;
 using GEst.Description;
-using GEst.Manager;
 using GEst.Common.Fields;
 using GEst.Expression;
 

@@ -1,7 +1,6 @@
 using GEst.Common;
 using GEst.Expression;
 using GEst.Common.Fields;
-using GEst.Common.Exceptions;
 using GEst.Description;
 using System;
 using System.Runtime.Serialization;

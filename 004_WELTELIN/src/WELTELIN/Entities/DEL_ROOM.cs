@@ -5,8 +5,6 @@ using GEst.Description;
 using GEst.Common.Fields;
 using GEst.Expression;
 using GEst.Common;
-using GEst.Report;
-using WELTELIN.Expressions;
 
 
 namespace WELTELIN.Entities {

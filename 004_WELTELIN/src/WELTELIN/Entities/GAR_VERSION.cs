@@ -1,9 +1,7 @@
 using System;
-using RaldaVia.Expressions.Dom;
 using GEst.Description;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Expression.Parser;
 using GEst.Expression;
 using RaldaVia.Entities;
 using System.Runtime.Serialization;

@@ -2,7 +2,6 @@ using System;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.EntityManage;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using System.ComponentModel.Design;
