@@ -170,6 +170,6 @@ namespace GEst.EntityDescription
 		public ITable Table { get; set; }
 		public ITable RefTable { get; set; }
 		public bool IsFunction { get; set; }
-		public string CharacterSet { get; set; }
+		public RaldaVia.Expressions.Enums.CharacterSet? CharacterSet { get; set; }
 	}
 }
