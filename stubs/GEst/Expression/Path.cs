@@ -115,6 +115,13 @@ namespace GEst.Expression
 			prefix = new ILexem[0];
 		}
 
+		/// <summary>A collection holding one path made of the steps.</summary>
+		public PathsCollection(params ILexem[] steps) : this()
+		{
+			if (steps.Length > 0)
+				Add(new Path(steps));
+		}
+
 		private PathsCollection(List<Path> paths, ILexem[] prefix)
 		{
 			this.paths = paths;
