@@ -28,6 +28,24 @@ namespace Tests.ZendatraEntities
 		}
 
 		[Fact]
+		public void CommittedQueueIsFoundByKeyFromAnotherApartment()
+		{
+			var apartment = new Apartment();
+			INTEGRATION_QUEUE queue = INTEGRATION_QUEUE.GetInstance(true, apartment);
+			queue.Name.Value = "Входящие";
+			queue.State.Value = INTEGRATION_QUEUE._State._1;
+			Guid key = queue.IntegrationQueueID.Value;
+
+			Assert.True(INTEGRATION_QUEUE.GetInstance((object)key, new Apartment()).Name.IsNull);
+			apartment.Commit();
+
+			INTEGRATION_QUEUE found = INTEGRATION_QUEUE.GetInstance((object)key.ToString(), new Apartment());
+			Assert.False(found.IsNew);
+			Assert.Equal("Входящие", found.Name.Value);
+			Assert.Equal(INTEGRATION_QUEUE._State._1, found.State.Value);
+		}
+
+		[Fact]
 		public void PatternLinkedToSettingsAppearsInItsChildList()
 		{
 			var apartment = new Apartment();

@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using System.Transactions;
 using RaldaVia.Common;
-using RaldaVia.DbAccess;
 
 namespace WELTELIN.Processes
 {
