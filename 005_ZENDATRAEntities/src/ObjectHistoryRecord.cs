@@ -11,6 +11,7 @@ namespace ZENDATRA.Entities
 	/// <summary>
 	/// Класс представления записи истории объекта
 	/// </summary>
+	[System.Serializable]
 	public class ObjectHistoryRecord : GEst.Entities.ObjectHistoryRecord
 	{
 		#region Имена наборов функций

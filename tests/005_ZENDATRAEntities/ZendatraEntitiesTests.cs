@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using GEst.Common;
 using ZENDATRA.Entities;
 using Xunit;
@@ -69,6 +71,31 @@ namespace Tests.ZendatraEntities
 			Assert.Equal(new[] { "ShowChangesetDetails", "ShowHistoryForm" }, commands.Cast<ProcessCommand>().Select(c => c.ProcessName));
 			Assert.True(commands[0].Default);
 			Assert.All(commands, c => Assert.True(c.RequiresExternalObject));
+		}
+	
+
+		[Fact]
+		public void ObjectsCrossToTheOtherSideWithTheirValuesAndLinks()
+		{
+			var apartment = new Apartment();
+			LOAD_SETTINGS ls = LOAD_SETTINGS.GetInstance(true, apartment);
+			ls.Name.Value = "Ежедневная";
+			LOAD_SETTINGS_PATTERNS link = LOAD_SETTINGS_PATTERNS.GetInstance(true, apartment);
+			link.LoadSettings = ls;
+
+			var copy = (LOAD_SETTINGS_PATTERNS)RoundTrip(link);
+			Assert.Equal("Ежедневная", copy.LoadSettings.Name.Value);
+			Assert.Equal(ls.CreateData.Value, copy.LoadSettings.CreateData.Value);
+			Assert.IsType<ObjectHistoryRecord>(RoundTrip(BaseObject.GetInstance(INTEGRATION_QUEUE_HISTORY._Entity, true)));
+		}
+
+		private static object RoundTrip(object o)
+		{
+			var formatter = new BinaryFormatter();
+			var stream = new MemoryStream();
+			formatter.Serialize(stream, o);
+			stream.Position = 0;
+			return formatter.Deserialize(stream);
 		}
 	}
 }

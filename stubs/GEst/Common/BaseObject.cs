@@ -13,7 +13,7 @@ using GEst.Expression;
 namespace GEst.Common
 {
 	[Serializable]
-	public abstract partial class BaseObject : ISerializable
+	public abstract partial class BaseObject : ISerializable, IDeserializationCallback
 	{
 		private string dataName;
 		private IObjectDescription description;
@@ -40,20 +40,38 @@ namespace GEst.Common
 		{
 			dataName = info.GetString("DataName");
 			IsNew = info.GetBoolean("IsNew");
-			var values = (Dictionary<string, object>)info.GetValue("Values", typeof(Dictionary<string, object>));
-			foreach (var pair in values)
-				Fields[pair.Key].Value = pair.Value;
+			pendingNames = (string[])info.GetValue("Names", typeof(string[]));
+			pendingValues = (object[])info.GetValue("Values", typeof(object[]));
+		}
+
+		[NonSerialized] private string[] pendingNames;
+		[NonSerialized] private object[] pendingValues;
+
+		/// <summary>Stores the values read by the serialization constructor once the whole graph is read.</summary>
+		void IDeserializationCallback.OnDeserialization(object sender)
+		{
+			if (pendingNames == null)
+				return;
+			for (int i = 0; i < pendingNames.Length; i++)
+				Fields[pendingNames[i]].LoadValue(pendingValues[i]);
+			pendingNames = null;
+			pendingValues = null;
 		}
 
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-			var values = new Dictionary<string, object>();
+			var names = new List<string>();
+			var values = new List<object>();
 			foreach (ObjectField field in Fields)
 				if (!(field is ChildList) && field.IsAssigned && field.RawValue != null)
-					values[field.Name] = field.RawValue;
+				{
+					names.Add(field.Name);
+					values.Add(field.RawValue);
+				}
 			info.AddValue("DataName", DataName);
 			info.AddValue("IsNew", IsNew);
-			info.AddValue("Values", values);
+			info.AddValue("Names", names.ToArray());
+			info.AddValue("Values", values.ToArray());
 		}
 
 		/// <summary>Entity name, e.g. "ZENDATRA.LOAD_SETTINGS".</summary>

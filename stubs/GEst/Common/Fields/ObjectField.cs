@@ -76,6 +76,13 @@ namespace GEst.Common.Fields
 			return v;
 		}
 
+		/// <summary>Stores a value read from storage or a stream: no links are updated and the field is not modified.</summary>
+		public void LoadValue(object v)
+		{
+			value = v == null || v is DBNull ? null : Convert(v);
+			IsAssigned = true;
+		}
+
 		/// <summary>Converts a stored or given value to the field's type (numbers, Guid and DateTime from strings).</summary>
 		public static object ConvertTo(object v, Type type)
 		{
