@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using GEst.Common.Collections;
@@ -33,7 +34,7 @@ namespace GEst.Common
 			dataName = od?.Name;
 			Apartment = apartment;
 			if (pkValue != null && od?.PrimaryKey != null)
-				Fields[od.PrimaryKey.Name].Value = pkValue;
+				Fields[od.PrimaryKey.Name].LoadValue(pkValue);
 		}
 
 		protected BaseObject(SerializationInfo info, StreamingContext context)
@@ -104,15 +105,103 @@ namespace GEst.Common
 			get { return Convert.ToString(PrimaryKey); }
 		}
 
+		/// <summary>Pseudo-attribute: the object's entity name.</summary>
+		public static readonly StepString SSObjectTypeID = new StepString("type_");
+		/// <summary>Pseudo-attribute: the object's display text.</summary>
+		public static readonly StepString SSDisplayName = new StepString("displayname_");
+
 		/// <summary>Sets an attribute's value by name.</summary>
 		public void SetAttribute(string name, object value)
 		{
 			Fields[name].Value = value;
 		}
 
+		/// <summary>Sets the value at the end of a path (its earlier steps lead to the object that holds it).</summary>
+		public void SetAttribute(ILexem path, object value)
+		{
+			Path p = path as Path ?? new Path(path);
+			BaseObject holder = this;
+			for (int i = 0; i < p.Count - 1 && holder != null; i++)
+				holder = StepValues(holder, p[i]).OfType<BaseObject>().FirstOrDefault();
+			if (holder == null)
+				throw new InvalidOperationException("Путь " + p + " не ведет к объекту");
+			holder.Fields[((GEst.Expression.Step)p[p.Count - 1]).Name].Value = value;
+		}
+
 		public object GetAttribute(string name)
 		{
 			return Fields[name].Value;
+		}
+
+		/// <summary>The value at the end of a path (the first one, where the path goes through child lists).</summary>
+		public object GetAttribute(ILexem path)
+		{
+			IEnumerable<object> values = new object[] { this };
+			foreach (ILexem step in path as Path ?? new Path(path))
+				values = values.OfType<BaseObject>().SelectMany(bo => StepValues(bo, step)).ToList();
+			return values.FirstOrDefault();
+		}
+
+		/// <summary>The objects or values one step leads to from an object.</summary>
+		internal static IEnumerable<object> StepValues(BaseObject bo, ILexem step)
+		{
+			if (step is StepAs cast)
+			{
+				IObjectDescription target = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(cast.Name);
+				if (bo.Description == target || (bo.Description?.IsSubclassOf(target) ?? false))
+					yield return bo;
+			}
+			else if (step is StepString s)
+			{
+				if (s.Name == SSObjectTypeID.Name)
+					yield return bo.DataName;
+				else if (s.Name == SSDisplayName.Name)
+					yield return bo.ToString();
+				else if (bo.Fields.Contains(s.Name))
+				{
+					object value = bo.Fields[s.Name].Value;
+					if (value is ChildList children)
+						foreach (BaseObject child in children)
+							yield return child;
+					else
+						yield return value;
+				}
+			}
+		}
+
+		/// <summary>True when a value was set since the object was made or read.</summary>
+		public bool IsModified()
+		{
+			return IsModified(false);
+		}
+
+		/// <summary>deep: children changed count too.</summary>
+		public bool IsModified(bool deep)
+		{
+			foreach (ObjectField field in Fields)
+			{
+				if (field.IsModified)
+					return true;
+				if (deep && field is ChildList children && children.Any(c => c.IsModified(true)))
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>Whether the entity with the index is the other one or derived from it.</summary>
+		public static bool IsInheritedFrom(int entityIndex, int baseEntityIndex)
+		{
+			IObjectDescription od = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entityIndex);
+			IObjectDescription baseOd = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntityIndex);
+			return od != null && baseOd != null && (od == baseOd || od.IsSubclassOf(baseOd));
+		}
+
+		/// <summary>Whether the entity is derived from the other one (or is it, when includeSelf).</summary>
+		public static bool IsInheritedFrom(string entity, string baseEntity, bool includeSelf)
+		{
+			IObjectDescription od = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity);
+			IObjectDescription baseOd = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntity);
+			return od != null && baseOd != null && ((includeSelf && od == baseOd) || od.IsSubclassOf(baseOd));
 		}
 
 		#region Creation

@@ -20,6 +20,7 @@ namespace GEst.Description
 	public partial class DescriptionSet
 	{
 		private readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+		private readonly List<string> order = new List<string>();
 		private readonly Dictionary<string, ObjectDescription> descriptions = new Dictionary<string, ObjectDescription>();
 
 		/// <summary>Registers the class whose objects are made for the entity name.</summary>
@@ -27,6 +28,8 @@ namespace GEst.Description
 		{
 			lock (types)
 			{
+				if (!types.ContainsKey(entity))
+					order.Add(entity);
 				types[entity] = type;
 				descriptions.Remove(entity);
 			}
@@ -36,6 +39,22 @@ namespace GEst.Description
 		{
 			lock (types)
 				return types.ContainsKey(entity);
+		}
+
+		/// <summary>Index of an entity type: its order of registration, from 1 (0: unknown).</summary>
+		public int IndexOf(string entity)
+		{
+			lock (types)
+				return order.IndexOf(entity) + 1;
+		}
+
+		/// <summary>The description with the index.</summary>
+		public IObjectDescription GetObjectDescription(int index)
+		{
+			string name;
+			lock (types)
+				name = index > 0 && index <= order.Count ? order[index - 1] : null;
+			return GetObjectDescription(name);
 		}
 
 		public IEnumerable<string> Names
@@ -64,6 +83,7 @@ namespace GEst.Description
 					if (type == null)
 						return null;
 					types[entity] = type;
+					order.Add(entity);
 				}
 				od = new ObjectDescription(this, entity, type);
 				descriptions[entity] = od;

@@ -42,6 +42,18 @@ namespace GEst.EntityDescription
 		public AttributeDescriptionCollection Attributes { get { return attributes; } }
 		public IObjectMappingInfo MappingInfo { get; private set; }
 		public bool IsMappedToDB { get { return true; } }
+		public int Index { get { return set.IndexOf(Name); } }
+
+		public IObjectDescription RootDescription
+		{
+			get
+			{
+				IObjectDescription root = this;
+				while (root.BaseDescription != null)
+					root = root.BaseDescription;
+				return root;
+			}
+		}
 		internal DescriptionSet Set { get { return set; } }
 
 		public bool IsSubclassOf(IObjectDescription od)

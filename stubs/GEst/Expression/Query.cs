@@ -194,27 +194,7 @@ namespace GEst.Expression
 		private static IEnumerable<object> Follow(IEnumerable<object> objects, Path path)
 		{
 			foreach (ILexem step in path)
-			{
-				var next = new List<object>();
-				foreach (BaseObject bo in objects.OfType<BaseObject>())
-				{
-					if (step is StepAs cast)
-					{
-						IObjectDescription target = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(cast.Name);
-						if (bo.Description == target || (bo.Description?.IsSubclassOf(target) ?? false))
-							next.Add(bo);
-					}
-					else if (step is StepString s && bo.Fields.Contains(s.Name))
-					{
-						object value = bo.Fields[s.Name].Value;
-						if (value is ChildList children)
-							next.AddRange(children);
-						else
-							next.Add(value);
-					}
-				}
-				objects = next;
-			}
+				objects = objects.OfType<BaseObject>().SelectMany(bo => BaseObject.StepValues(bo, step)).ToList();
 			return objects;
 		}
 
