@@ -199,8 +199,12 @@ namespace GEst.Common
 		/// <summary>Whether the entity is derived from the other one (or is it, when includeSelf).</summary>
 		public static bool IsInheritedFrom(string entity, string baseEntity, bool includeSelf)
 		{
-			IObjectDescription od = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity);
-			IObjectDescription baseOd = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntity);
+			return IsInheritedFrom(ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity),
+				ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntity), includeSelf);
+		}
+
+		public static bool IsInheritedFrom(IObjectDescription od, IObjectDescription baseOd, bool includeSelf)
+		{
 			return od != null && baseOd != null && ((includeSelf && od == baseOd) || od.IsSubclassOf(baseOd));
 		}
 
@@ -255,6 +259,12 @@ namespace GEst.Common
 		public static IObjectDescription GetObjectDescription(string entity)
 		{
 			return ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity);
+		}
+
+		/// <summary>The description with the index (see IObjectDescription.Index).</summary>
+		public static IObjectDescription GetObjectDescription(int entityIndex)
+		{
+			return ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entityIndex);
 		}
 		#endregion
 

@@ -115,6 +115,12 @@ namespace GEst.Expression
 			prefix = new ILexem[0];
 		}
 
+		/// <summary>A copy of another collection's paths.</summary>
+		public PathsCollection(PathsCollection other) : this()
+		{
+			Add(other);
+		}
+
 		/// <summary>A collection holding one path made of the steps.</summary>
 		public PathsCollection(params ILexem[] steps) : this()
 		{

@@ -36,6 +36,9 @@ namespace GEst.Common.Fields
 		/// <summary>True when a value was set after the object was made or loaded.</summary>
 		public bool IsModified { get; set; }
 
+		/// <summary>The value was set after the object was made or read.</summary>
+		public bool WasEdited { get { return IsModified; } }
+
 		internal object RawValue { get { return value; } }
 
 		public object Value
