@@ -134,9 +134,11 @@ namespace GEst.EntityDescription
 
 		public Type RelatedType { get { return relatedType; } }
 
+		private IObjectDescription related;
+
 		public IObjectDescription RelatedObjectDescription
 		{
-			get { return ((ObjectDescription)Owner).Set.GetObjectDescription(relatedType); }
+			get { return related ?? (related = ((ObjectDescription)Owner).Set.GetObjectDescription(relatedType)); }
 		}
 
 		public override bool IsParent { get { return true; } }
