@@ -21,6 +21,7 @@ namespace GEst.Description
 	{
 		private readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 		private readonly List<string> order = new List<string>();
+		private readonly Dictionary<IObjectDescription, List<IObjectDescription>> withDerived = new Dictionary<IObjectDescription, List<IObjectDescription>>();
 		private readonly Dictionary<string, ObjectDescription> descriptions = new Dictionary<string, ObjectDescription>();
 
 		/// <summary>Registers the class whose objects are made for the entity name.</summary>
@@ -32,6 +33,7 @@ namespace GEst.Description
 					order.Add(entity);
 				types[entity] = type;
 				descriptions.Remove(entity);
+				withDerived.Clear();
 			}
 		}
 
@@ -87,6 +89,7 @@ namespace GEst.Description
 				}
 				od = new ObjectDescription(this, entity, type);
 				descriptions[entity] = od;
+				withDerived.Clear();
 				od.Build();
 				return od;
 			}
@@ -123,7 +126,14 @@ namespace GEst.Description
 		{
 			if (od == null)
 				return new IObjectDescription[0];
-			return new[] { od }.Concat(All.Where(d => d != od && d.IsSubclassOf(od)));
+			List<IObjectDescription> list;
+			lock (types)
+				if (withDerived.TryGetValue(od, out list))
+					return list;
+			list = new[] { od }.Concat(All.Where(d => d != od && d.IsSubclassOf(od))).ToList();
+			lock (types)
+				withDerived[od] = list;
+			return list;
 		}
 
 		public partial class DerivedDescriptionsIndex
