@@ -15,6 +15,7 @@ namespace RaldaVia.Common
 
 		public string Schema { get; private set; }
 		public string Name { get; private set; }
+		public string ComponentName { get { return Name; } }
 
 		public override bool Equals(object obj)
 		{
