@@ -1,0 +1,382 @@
+// Stand-in for the framework's GEst.Common.BaseObject: an entity object keeping its field values by
+// attribute name, made through an Apartment from the description registered for its entity name.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using GEst.Common.Collections;
+using GEst.Common.Fields;
+using GEst.Description;
+using GEst.Expression;
+
+namespace GEst.Common
+{
+	[Serializable]
+	public abstract partial class BaseObject : ISerializable, IDeserializationCallback
+	{
+		private string dataName;
+		private IObjectDescription description;
+		private FieldCollection fields;
+
+		protected BaseObject() { }
+
+		/// <summary>Prototype: a local object that only knows its entity name.</summary>
+		protected BaseObject(string DataName)
+		{
+			dataName = DataName;
+		}
+
+		protected BaseObject(IObjectDescription od, Apartment apartment, object pkValue)
+		{
+			description = od;
+			dataName = od?.Name;
+			Apartment = apartment;
+			if (pkValue != null && od?.PrimaryKey != null)
+				Fields[od.PrimaryKey.Name].LoadValue(pkValue);
+		}
+
+		protected BaseObject(SerializationInfo info, StreamingContext context)
+		{
+			dataName = info.GetString("DataName");
+			IsNew = info.GetBoolean("IsNew");
+			pendingNames = (string[])info.GetValue("Names", typeof(string[]));
+			pendingValues = (object[])info.GetValue("Values", typeof(object[]));
+		}
+
+		[NonSerialized] private string[] pendingNames;
+		[NonSerialized] private object[] pendingValues;
+
+		/// <summary>Stores the values read by the serialization constructor once the whole graph is read.</summary>
+		void IDeserializationCallback.OnDeserialization(object sender)
+		{
+			if (pendingNames == null)
+				return;
+			for (int i = 0; i < pendingNames.Length; i++)
+				Fields[pendingNames[i]].LoadValue(pendingValues[i]);
+			pendingNames = null;
+			pendingValues = null;
+		}
+
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			var names = new List<string>();
+			var values = new List<object>();
+			foreach (ObjectField field in Fields)
+				if (!(field is ChildList) && field.IsAssigned && field.RawValue != null)
+				{
+					names.Add(field.Name);
+					values.Add(field.RawValue);
+				}
+			info.AddValue("DataName", DataName);
+			info.AddValue("IsNew", IsNew);
+			info.AddValue("Names", names.ToArray());
+			info.AddValue("Values", values.ToArray());
+		}
+
+		/// <summary>Entity name, e.g. "ZENDATRA.LOAD_SETTINGS".</summary>
+		public string DataName
+		{
+			get { return dataName ?? description?.Name; }
+		}
+
+		public IObjectDescription Description
+		{
+			get { return description ?? (description = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(DataName)); }
+		}
+
+		public Apartment Apartment { get; internal set; }
+
+		public bool IsNew { get; internal set; }
+
+		public FieldCollection Fields
+		{
+			get { return fields ?? (fields = new FieldCollection(this)); }
+		}
+
+		public object PrimaryKey
+		{
+			get { return Description.PrimaryKey == null ? null : Fields[Description.PrimaryKey.Name].Value; }
+		}
+
+		public string PrimaryKeyAsString
+		{
+			get { return Convert.ToString(PrimaryKey); }
+		}
+
+		/// <summary>Pseudo-attribute: the object's entity name.</summary>
+		public static readonly StepString SSObjectTypeID = new StepString("type_");
+		/// <summary>Pseudo-attribute: the object's display text.</summary>
+		public static readonly StepString SSDisplayName = new StepString("displayname_");
+
+		/// <summary>Sets an attribute's value by name.</summary>
+		public void SetAttribute(string name, object value)
+		{
+			Fields[name].Value = value;
+		}
+
+		/// <summary>Sets the value at the end of a path (its earlier steps lead to the object that holds it).</summary>
+		public void SetAttribute(ILexem path, object value)
+		{
+			Path p = path as Path ?? new Path(path);
+			BaseObject holder = this;
+			for (int i = 0; i < p.Count - 1 && holder != null; i++)
+				holder = StepValues(holder, p[i]).OfType<BaseObject>().FirstOrDefault();
+			if (holder == null)
+				throw new InvalidOperationException("Путь " + p + " не ведет к объекту");
+			holder.Fields[((GEst.Expression.Step)p[p.Count - 1]).Name].Value = value;
+		}
+
+		public object GetAttribute(string name)
+		{
+			return Fields[name].Value;
+		}
+
+		/// <summary>The value at the end of a path (the first one, where the path goes through child lists).</summary>
+		public object GetAttribute(ILexem path)
+		{
+			IEnumerable<object> values = new object[] { this };
+			foreach (ILexem step in path as Path ?? new Path(path))
+				values = values.OfType<BaseObject>().SelectMany(bo => StepValues(bo, step)).ToList();
+			return values.FirstOrDefault();
+		}
+
+		/// <summary>The objects or values one step leads to from an object.</summary>
+		internal static IEnumerable<object> StepValues(BaseObject bo, ILexem step)
+		{
+			if (step is StepAs cast)
+			{
+				IObjectDescription target = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(cast.Name);
+				if (bo.Description == target || (bo.Description?.IsSubclassOf(target) ?? false))
+					yield return bo;
+			}
+			else if (step is StepString s)
+			{
+				if (s.Name == SSObjectTypeID.Name)
+					yield return bo.DataName;
+				else if (s.Name == SSDisplayName.Name)
+					yield return bo.ToString();
+				else if (bo.Fields.Contains(s.Name))
+				{
+					object value = bo.Fields[s.Name].Value;
+					if (value is ChildList children)
+						foreach (BaseObject child in children)
+							yield return child;
+					else
+						yield return value;
+				}
+			}
+		}
+
+		/// <summary>True when a value was set since the object was made or read.</summary>
+		public bool IsModified()
+		{
+			return IsModified(false);
+		}
+
+		/// <summary>deep: children changed count too.</summary>
+		public bool IsModified(bool deep)
+		{
+			foreach (ObjectField field in Fields)
+			{
+				if (field.IsModified)
+					return true;
+				if (deep && field is ChildList children && children.Any(c => c.IsModified(true)))
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>Whether the entity with the index is the other one or derived from it.</summary>
+		public static bool IsInheritedFrom(int entityIndex, int baseEntityIndex)
+		{
+			IObjectDescription od = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entityIndex);
+			IObjectDescription baseOd = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntityIndex);
+			return od != null && baseOd != null && (od == baseOd || od.IsSubclassOf(baseOd));
+		}
+
+		/// <summary>Whether the entity is derived from the other one (or is it, when includeSelf).</summary>
+		public static bool IsInheritedFrom(string entity, string baseEntity, bool includeSelf)
+		{
+			return IsInheritedFrom(ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity),
+				ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntity), includeSelf);
+		}
+
+		public static bool IsInheritedFrom(IObjectDescription od, IObjectDescription baseOd, bool includeSelf)
+		{
+			return od != null && baseOd != null && ((includeSelf && od == baseOd) || od.IsSubclassOf(baseOd));
+		}
+
+		#region Creation
+		/// <summary>Makes an object of this class attached to an apartment (through its (od, apartment, pkValue) constructor).</summary>
+		protected virtual BaseObject KernelGetObject(IObjectDescription od, Apartment apartment, object pkValue)
+		{
+			return (BaseObject)Activator.CreateInstance(GetType(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
+				null, new object[] { od, apartment, pkValue }, null);
+		}
+
+		/// <summary>Makes a local object of this class with the same entity name.</summary>
+		protected virtual BaseObject KernelGetObject()
+		{
+			return (BaseObject)Activator.CreateInstance(GetType(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
+				null, new object[] { DataName }, null);
+		}
+
+		internal BaseObject CreateObject(IObjectDescription od, Apartment apartment, object pkValue)
+		{
+			return KernelGetObject(od, apartment, pkValue);
+		}
+
+		internal void RunInitialize()
+		{
+			Initialize();
+		}
+
+		/// <summary>Sets a new object's default values; the key of a new object gets a new value.</summary>
+		protected virtual void Initialize()
+		{
+			IValueAttributeDescription pk = Description.PrimaryKey;
+			if (pk != null && Fields[pk.Name].IsNull)
+			{
+				if (pk.Type == typeof(Guid))
+					Fields[pk.Name].Value = Guid.NewGuid();
+				else if (Apartment != null)
+					Fields[pk.Name].Value = Apartment.NextKey(Description, pk.Type);
+			}
+		}
+
+		public static BaseObject GetInstance(string entity, bool isNew = true)
+		{
+			return Apartment.Root.GetInstance(entity, isNew);
+		}
+
+		public static BaseObject GetInstance(string entity, object primaryKey)
+		{
+			return Apartment.Root.GetInstance(entity, primaryKey);
+		}
+
+		public static IObjectDescription GetObjectDescription(string entity)
+		{
+			return ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity);
+		}
+
+		/// <summary>The description with the index (see IObjectDescription.Index).</summary>
+		public static IObjectDescription GetObjectDescription(int entityIndex)
+		{
+			return ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entityIndex);
+		}
+		#endregion
+
+		#region Calculated attributes
+		private static readonly ConcurrentDictionary<string, bool> calculated = new ConcurrentDictionary<string, bool>();
+		[NonSerialized] private HashSet<string> calculating;
+		[NonSerialized] private bool calculationReachedBase;
+
+		/// <summary>Fills a calculated attribute's field; attributes that no override handles are plain stored ones.</summary>
+		protected virtual void CalculateAttribute(IObjectField of, StepString step)
+		{
+			calculationReachedBase = true;
+		}
+
+		/// <summary>Runs CalculateAttribute for a field read before anything was stored in it.</summary>
+		internal void Calculate(ObjectField field)
+		{
+			string key = GetType().FullName + "|" + field.Name;
+			bool isCalculated;
+			if (calculated.TryGetValue(key, out isCalculated) && !isCalculated)
+				return;
+			if (calculating == null)
+				calculating = new HashSet<string>();
+			if (!calculating.Add(field.Name))
+				return;
+			try
+			{
+				calculationReachedBase = false;
+				CalculateAttribute(field, new StepString(field.Name));
+				calculated[key] = !calculationReachedBase;
+			}
+			finally
+			{
+				calculating.Remove(field.Name);
+			}
+		}
+		#endregion
+
+		#region Commands and styles
+		public const string OpenFormCommandName = "OpenForm";
+		public const string NewObjectCommandName = "NewObject";
+		public const string DeleteObjectCommandName = "DeleteObject";
+
+		/// <summary>Lists the commands that apply to objects of this type: open (default), new and delete.</summary>
+		public virtual void DefineCommands(CommandCollection collection, BaseObject bo, string context, CommandsRequestType requestType)
+		{
+			RaldaVia.Entities.RaldaViaDataObject.CreateStandardCommands(collection, bo, context, requestType);
+		}
+
+		/// <summary>The commands of objects of this type in a context.</summary>
+		public CommandCollection GetCommands(string context, CommandsRequestType requestType)
+		{
+			var collection = new CommandCollection();
+			DefineCommands(collection, this, context, requestType);
+			return collection;
+		}
+
+		/// <summary>Display style of the object (empty: the default style).</summary>
+		public virtual string GetStyle(string styleType, string context)
+		{
+			return null;
+		}
+		#endregion
+
+		#region Validation
+		/// <summary>Paths that must be filled (ValidationContext) or loaded (other contexts).</summary>
+		public virtual PathsCollection GetRequiredAttributes(RequiredAttributeContext context)
+		{
+			return new PathsCollection();
+		}
+
+		public static PathsCollection GetRequiredAttributes(string entity, RequiredAttributeContext context)
+		{
+			return Apartment.Prototype(entity).GetRequiredAttributes(context);
+		}
+
+		/// <summary>Checks the object; the base rule refuses every required attribute left empty.</summary>
+		protected virtual ValidateErrorsCollection InternalValidate(ValidationContext context)
+		{
+			var result = new ValidateErrorsCollection();
+			foreach (Path path in GetRequiredAttributes(context))
+			{
+				if (path.Count != 1 || !(path[0] is StepString step) || !Description.Attributes.Contains(step.Name))
+					continue;
+				ObjectField field = Fields[step.Name];
+				if (field is ChildList ? ((ChildList)field).Count == 0 : field.IsNull)
+					result[this, step] = "Обязательное поле";
+			}
+			return result;
+		}
+
+		public ValidateErrorsCollection Validate(ValidationContext context)
+		{
+			return InternalValidate(context ?? new ValidationContext());
+		}
+
+		public ValidateErrorsCollection Validate()
+		{
+			return Validate(new ValidationContext());
+		}
+
+		/// <summary>Validates the objects of a child list, adding their errors to result.</summary>
+		protected void Validate(ValidationContext context, StepString childList, ValidateErrorsCollection result)
+		{
+			foreach (BaseObject child in (ChildList)Fields[childList.Name])
+				result.Join(child.Validate(context));
+		}
+		#endregion
+
+		public override string ToString()
+		{
+			return DataName + ":" + PrimaryKeyAsString;
+		}
+	}
+}
