@@ -1,0 +1,70 @@
+// Stands in for the framework's server handler (GEst.Common.BaseHandler, ProcessKey, NotifyStage): a handler
+// names the processes it takes by ProcessKey (process name, optionally the entity of the process's object);
+// the process manager calls Notify(Before), Prepare, Execute, Notify(After) for a process it matches.
+using System;
+using System.Collections.Generic;
+using RaldaVia.Common;
+
+namespace GEst.Common
+{
+    public enum NotifyStage { Before, After }
+
+    [Serializable]
+    public partial class ProcessKey
+    {
+        public ProcessKey(string processName, string entityName)
+        {
+            ProcessName = processName;
+            EntityName = entityName;
+        }
+
+        public string ProcessName { get; }
+
+        /// <summary>
+        /// Entity of the process's object ("SCHEMA.NAME"); null: any object.
+        /// </summary>
+        public string EntityName { get; }
+
+        public bool Matches(Process process)
+        {
+            return ProcessName == process.Name && (EntityName == null || EntityName == EntityNameOf(process.Object));
+        }
+
+        private static string EntityNameOf(object obj)
+        {
+            return obj == null ? null : obj.GetType().GetProperty("DataName")?.GetValue(obj) as string;
+        }
+
+        public override string ToString() { return EntityName == null ? ProcessName : ProcessName + "(" + EntityName + ")"; }
+    }
+
+    public abstract partial class BaseHandler
+    {
+        /// <summary>
+        /// Processes this handler takes.
+        /// </summary>
+        public virtual List<ProcessKey> GetProcessKeys() { return new List<ProcessKey>(); }
+
+        /// <summary>
+        /// Saves and deletes this handler wants to hear of (a holder's stored entity).
+        /// </summary>
+        protected virtual List<ProcessKey> GetNotifyKeys() { return new List<ProcessKey>(); }
+
+        /// <summary>
+        /// Called once when the server starts (after every handler is registered) and when it stops.
+        /// </summary>
+        protected virtual void OnStart() { }
+
+        protected virtual void OnStop() { }
+
+        public virtual void Notify(NotifyStage stage, Process process, ProcessOutput processOutput) { }
+
+        public virtual void Prepare(Process process, ProcessOutput processOutput) { }
+
+        public virtual void Execute(Process process, ProcessOutput processOutput) { }
+
+        internal void Start() { OnStart(); }
+
+        internal void Stop() { OnStop(); }
+    }
+}

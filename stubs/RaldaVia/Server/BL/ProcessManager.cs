@@ -1,0 +1,195 @@
+// Stands in for the framework's server process dispatch (RaldaVia.Server.BL: ProcessManager, ProcessBuilder,
+// TypeRuleManager, ProcessHandler): handlers registered from an assembly or as components, found for a process
+// by ProcessKey (and by type rules on its object), builders (ProcessBase) found by process name, and the run
+// of one process: Notify(Before), Prepare, Execute (in a transaction when asked), builders, Notify(After),
+// then its child processes.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using GEst.Common;
+using GEst.Server.Processing;
+using RaldaVia.Common;
+
+namespace RaldaVia.Server.BL
+{
+    public static partial class ProcessManager
+    {
+        private static readonly List<KeyValuePair<BaseHandler, List<ProcessKey>>> handlers = new List<KeyValuePair<BaseHandler, List<ProcessKey>>>();
+
+        public static IEnumerable<BaseHandler> Handlers { get { return handlers.Select(h => h.Key); } }
+
+        /// <summary>
+        /// Registers every handler class of the named assembly (made by its parameterless constructor).
+        /// </summary>
+        public static void AddResourceFromAssembly(string assemblyName)
+        {
+            Assembly assembly = Assembly.Load(assemblyName);
+            foreach (Type type in assembly.GetTypes())
+            {
+                if (type.IsAbstract || !typeof(BaseHandler).IsAssignableFrom(type) || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+                    continue;
+                if (!handlers.Any(h => h.Key.GetType() == type))
+                    AddHandler((BaseHandler)Activator.CreateInstance(type, true));
+            }
+        }
+
+        public static void AddHandler(BaseHandler handler)
+        {
+            handlers.Add(new KeyValuePair<BaseHandler, List<ProcessKey>>(handler, handler.GetProcessKeys()));
+        }
+
+        /// <summary>
+        /// The registered handler of that class name (or full name).
+        /// </summary>
+        public static BaseHandler GetHandler(string name)
+        {
+            return Handlers.FirstOrDefault(h => h.GetType().Name == name || h.GetType().FullName == name);
+        }
+
+        /// <summary>
+        /// Handlers whose keys match the process, then those a type rule binds to its object.
+        /// </summary>
+        public static List<BaseHandler> FindHandlers(Process process)
+        {
+            var found = handlers.Where(h => h.Value.Any(k => k.Matches(process))).Select(h => h.Key).ToList();
+            foreach (var handler in TypeRuleManager.FindHandlers(process.Object))
+                if (!found.Contains(handler))
+                    found.Add(handler);
+            return found;
+        }
+
+        /// <summary>
+        /// Handlers with no keys: they hear of every process (and filter it themselves).
+        /// </summary>
+        private static IEnumerable<BaseHandler> Listeners { get { return handlers.Where(h => h.Value.Count == 0).Select(h => h.Key); } }
+
+        public static void Start()
+        {
+            foreach (var handler in Handlers.ToList())
+                handler.Start();
+        }
+
+        public static void Stop()
+        {
+            foreach (var handler in Handlers.Reverse().ToList())
+                handler.Stop();
+        }
+
+        public static void Clear()
+        {
+            handlers.Clear();
+            ProcessBuilder.Clear();
+            TypeRuleManager.Clear();
+        }
+
+        public static ProcessOutput Run(Process process)
+        {
+            var output = new ProcessOutput();
+            Run(process, output);
+            return output;
+        }
+
+        public static void Run(Process process, ProcessOutput output)
+        {
+            var found = FindHandlers(process);
+            var builders = ProcessBuilder.FindBuilders(process.Name);
+            if (found.Count == 0 && builders.Count == 0 && process.Processes.Count == 0)
+                process.AddError("Не найден обработчик процесса " + process.Name);
+
+            var listeners = Listeners.Concat(found).Distinct().ToList();
+            foreach (var handler in listeners)
+                handler.Notify(NotifyStage.Before, process, output);
+            foreach (var handler in found)
+                if (!process.IsAborted)
+                    handler.Prepare(process, output);
+            if (!process.IsAborted)
+            {
+                using (var scope = new ServerProcessor(process.NeedTransaction))
+                {
+                    foreach (var handler in found)
+                        handler.Execute(process, output);
+                    foreach (var builder in builders)
+                    {
+                        builder.OnStart(process, output);
+                        if (process.IsHandled)
+                            builder.OnCall(process, output);
+                    }
+                    scope.Complete();
+                }
+                foreach (var handler in listeners)
+                    handler.Notify(NotifyStage.After, process, output);
+                foreach (var child in process.Processes.ToList())
+                    Run(child, output);
+            }
+            foreach (var error in process.Errors)
+                output.Errors.Add(error);
+        }
+    }
+
+    public static partial class ProcessBuilder
+    {
+        private static readonly List<KeyValuePair<string, ProcessBase>> builders = new List<KeyValuePair<string, ProcessBase>>();
+
+        /// <summary>
+        /// Registers every ProcessBase class of the assembly under the names of the processes it builds.
+        /// </summary>
+        public static void AddBuilder(Assembly assembly)
+        {
+            foreach (Type type in assembly.GetTypes().Where(t => !t.IsAbstract && typeof(ProcessBase).IsAssignableFrom(t)))
+            {
+                var builder = (ProcessBase)Activator.CreateInstance(type, true);
+                foreach (var entry in builder.GetChildProcesses())
+                    builders.Add(new KeyValuePair<string, ProcessBase>(entry.Name, builder));
+            }
+        }
+
+        public static List<ProcessBase> FindBuilders(string processName)
+        {
+            return builders.Where(b => b.Key == processName).Select(b => b.Value).Distinct().ToList();
+        }
+
+        internal static void Clear() { builders.Clear(); }
+    }
+
+    /// <summary>
+    /// A handler named by its class; found among the registered handlers when a process needs it.
+    /// </summary>
+    public partial class ProcessHandler
+    {
+        public ProcessHandler(ModuleStarter starter, string handlerName)
+        {
+            Starter = starter;
+            HandlerName = handlerName;
+        }
+
+        public ModuleStarter Starter { get; }
+        public string HandlerName { get; }
+
+        public BaseHandler Handler { get { return ProcessManager.GetHandler(HandlerName); } }
+    }
+
+    /// <summary>
+    /// Binds objects of a type (and its subclasses) to a handler: their processes go to it too.
+    /// </summary>
+    public static partial class TypeRuleManager
+    {
+        private static readonly List<Tuple<Assembly, ProcessHandler, Type>> rules = new List<Tuple<Assembly, ProcessHandler, Type>>();
+
+        public static void Add(Assembly assembly, ProcessHandler handler, Type type)
+        {
+            rules.Add(Tuple.Create(assembly, handler, type));
+        }
+
+        public static IEnumerable<BaseHandler> FindHandlers(object obj)
+        {
+            if (obj == null)
+                yield break;
+            foreach (var rule in rules)
+                if (rule.Item3.IsInstanceOfType(obj) && rule.Item2.Handler != null)
+                    yield return rule.Item2.Handler;
+        }
+
+        internal static void Clear() { rules.Clear(); }
+    }
+}
