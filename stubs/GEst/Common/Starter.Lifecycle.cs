@@ -1,6 +1,6 @@
-// Stands in for the framework's starter (GEst.Common.Starter), its lifecycle and component half: schema
-// starters run in rounds (BeforeStart, Start, components made, AfterStart); components are added and
-// overridden by ComponentKey and made once at start.
+// Stands in for the framework's starter (GEst.Common.Starter, SchemaStarter), their lifecycle and component
+// half: schema starters run in rounds (BeforeStart, Start, components made, AfterStart); components are added
+// and overridden by ComponentKey and made once at start.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,13 +13,6 @@ namespace GEst.Common
         private readonly Dictionary<ComponentKey, ComponentInfo> components = new Dictionary<ComponentKey, ComponentInfo>();
         private readonly List<ComponentKey> componentOrder = new List<ComponentKey>();
         private readonly List<SchemaStarter> schemas = new List<SchemaStarter>();
-
-        /// <summary>
-        /// The starter of this process (the last one started).
-        /// </summary>
-        public static Starter CurrentStarter { get; protected set; }
-
-        public bool IsServerSide { get; protected set; }
 
         public IList<SchemaStarter> Schemas { get { return schemas; } }
 
@@ -80,5 +73,10 @@ namespace GEst.Common
         }
 
         protected virtual void OnComponentsCreated() { }
+    }
+
+    public abstract partial class SchemaStarter
+    {
+        public virtual void AfterStart() { }
     }
 }

@@ -12,10 +12,7 @@ namespace RaldaVia.Server
     /// </summary>
     public partial class ModuleStarter : Starter
     {
-        public ModuleStarter()
-        {
-            IsServerSide = true;
-        }
+        public ModuleStarter() : base(true) { }
 
         public IList<ServerExtender> Extenders { get; } = new List<ServerExtender>();
 
