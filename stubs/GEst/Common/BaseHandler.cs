@@ -32,7 +32,7 @@ namespace GEst.Common
 
         private static string EntityNameOf(object obj)
         {
-            return obj == null ? null : obj.GetType().GetProperty("DataName")?.GetValue(obj) as string;
+            return (obj as BaseObject)?.DataName;
         }
 
         public override string ToString() { return EntityName == null ? ProcessName : ProcessName + "(" + EntityName + ")"; }

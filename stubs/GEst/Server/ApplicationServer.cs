@@ -30,6 +30,8 @@ namespace GEst.Server
         public void Start()
         {
             ProcessManager.Clear();
+            // The framework's own handlers.
+            ProcessManager.AddHandler(new RaldaVia.SDProcessing.ExecStoredProcedureHandler());
             Starter = new ModuleStarter();
             foreach (string plugin in plugins)
             {

@@ -1,5 +1,5 @@
 // Stands in for the framework's server transaction scope (GEst.Server.Processing.ServerProcessor): one per
-// process run on the server thread; a transaction on the settings' connection string is opened only when a
+// process run on the server thread (processes run inside it join it); a transaction on the settings' connection string is opened only when a
 // handler asks for one, committed when the run completes and rolled back otherwise.
 using System;
 using System.Collections.Generic;
@@ -18,14 +18,13 @@ namespace GEst.Server.Processing
         private readonly Dictionary<DbProviderFactory, IDbTransaction> transactions = new Dictionary<DbProviderFactory, IDbTransaction>();
         private bool completed;
 
-        public ServerProcessor(bool needTransaction)
+        public ServerProcessor()
         {
-            NeedTransaction = needTransaction;
             outer = current;
             current = this;
         }
 
-        public bool NeedTransaction { get; }
+        public static ServerProcessor Current { get { return current; } }
 
         /// <summary>
         /// The SQL Server transaction of the running process (Microsoft.Data.SqlClient).
@@ -45,6 +44,8 @@ namespace GEst.Server.Processing
 
         private IDbTransaction Open(DbProviderFactory factory)
         {
+            if (outer != null)
+                return outer.Open(factory);
             IDbTransaction transaction;
             if (!transactions.TryGetValue(factory, out transaction))
             {

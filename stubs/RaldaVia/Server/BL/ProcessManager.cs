@@ -92,6 +92,19 @@ namespace RaldaVia.Server.BL
 
         public static void Run(Process process, ProcessOutput output)
         {
+            try
+            {
+                RunHandlers(process, output);
+            }
+            finally
+            {
+                foreach (var error in process.Errors)
+                    output.Errors.Add(error);
+            }
+        }
+
+        private static void RunHandlers(Process process, ProcessOutput output)
+        {
             var found = FindHandlers(process);
             var builders = ProcessBuilder.FindBuilders(process.Name);
             if (found.Count == 0 && builders.Count == 0 && process.Processes.Count == 0)
@@ -100,30 +113,27 @@ namespace RaldaVia.Server.BL
             var listeners = Listeners.Concat(found).Distinct().ToList();
             foreach (var handler in listeners)
                 handler.Notify(NotifyStage.Before, process, output);
-            foreach (var handler in found)
-                if (!process.IsAborted)
-                    handler.Prepare(process, output);
-            if (!process.IsAborted)
+            using (var scope = new ServerProcessor())
             {
-                using (var scope = new ServerProcessor(process.NeedTransaction))
+                foreach (var handler in found)
+                    if (!process.IsAborted)
+                        handler.Prepare(process, output);
+                if (process.IsAborted)
+                    return;
+                foreach (var handler in found)
+                    handler.Execute(process, output);
+                foreach (var builder in builders)
                 {
-                    foreach (var handler in found)
-                        handler.Execute(process, output);
-                    foreach (var builder in builders)
-                    {
-                        builder.OnStart(process, output);
-                        if (process.IsHandled)
-                            builder.OnCall(process, output);
-                    }
-                    scope.Complete();
+                    builder.OnStart(process, output);
+                    if (process.IsHandled)
+                        builder.OnCall(process, output);
                 }
-                foreach (var handler in listeners)
-                    handler.Notify(NotifyStage.After, process, output);
-                foreach (var child in process.Processes.ToList())
-                    Run(child, output);
+                scope.Complete();
             }
-            foreach (var error in process.Errors)
-                output.Errors.Add(error);
+            foreach (var handler in listeners)
+                handler.Notify(NotifyStage.After, process, output);
+            foreach (var child in process.Processes.ToList())
+                Run(child, output);
         }
     }
 
