@@ -28,7 +28,7 @@ namespace Weltelin
 		{
 			ProcessManager.AddResourceFromAssembly("WELTELIN.Server");
 			// WeltelinEntity types are bound to the handler named "LoadWELTELINProcessHandler".
-			TypeRuleManager.Add(base.ExtensionAssembly, new ProcessHandler(base.Starter, "LoadWELTELINProcessHandler"), typeof(WeltelinEntity));
+			TypeRuleManager.Add(base.ExtensionAssembly, new ProcessHandler(base.Starter, "LoadWELTELINProcessHandler"), typeof(WELTELIN.Entities.WELTELINDataObject));
 		}
 
 		public override void OnStart()

@@ -4,14 +4,14 @@ namespace RaldaVia.Common.Logging
     public enum LogLevel
     {
         All = 0,
-        Debug = 1,
-        Info = 2,
-        Information = 2,
-        Normal = 2,
-        Warning = 3,
-        High = 4,
-        Error = 4,
-        ALERT = 5,
-        Fatal = 6
+        Debug = 10,
+        Info = 20,
+        Information = 21,
+        Normal = 22,
+        Warning = 30,
+        High = 35,
+        Error = 40,
+        ALERT = 45,
+        Fatal = 50
     }
 }

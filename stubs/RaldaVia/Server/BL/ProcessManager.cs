@@ -64,10 +64,22 @@ namespace RaldaVia.Server.BL
         /// </summary>
         private static IEnumerable<BaseHandler> Listeners { get { return handlers.Where(h => h.Value.Count == 0).Select(h => h.Key); } }
 
+        /// <summary>
+        /// Starts every handler; one that fails to start is logged and the others go on.
+        /// </summary>
         public static void Start()
         {
             foreach (var handler in Handlers.ToList())
-                handler.Start();
+            {
+                try
+                {
+                    handler.Start();
+                }
+                catch (Exception ex)
+                {
+                    TraceWrapper.WriteLine("On Start: " + ex, handler.GetType().Name, RaldaVia.Common.Logging.LogLevel.Error);
+                }
+            }
         }
 
         public static void Stop()
