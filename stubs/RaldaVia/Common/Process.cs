@@ -44,7 +44,7 @@ namespace RaldaVia.Common
         public string AbortMessage { get; private set; }
         public bool IsAborted { get { return AbortMessage != null; } }
         public IList<string> Errors { get { return errors; } }
-        public IDictionary<string, object> InputParams { get { return parameters; } }
+        public ProcessParameters InputParams { get { return new ProcessParameters(parameters); } }
 
         public void Add(Process process)
         {
@@ -93,5 +93,26 @@ namespace RaldaVia.Common
         }
 
         public override string ToString() { return Name; }
+    }
+
+    /// <summary>
+    /// A process's parameters by name; a name not set reads as null.
+    /// </summary>
+    public partial class ProcessParameters
+    {
+        private readonly Dictionary<string, object> parameters;
+
+        internal ProcessParameters(Dictionary<string, object> parameters)
+        {
+            this.parameters = parameters;
+        }
+
+        public object this[string name]
+        {
+            get { object value; return parameters.TryGetValue(name, out value) ? value : null; }
+            set { parameters[name] = value; }
+        }
+
+        public bool ContainsKey(string name) { return parameters.ContainsKey(name); }
     }
 }

@@ -1,0 +1,79 @@
+// Stands in for the framework's low-level object processes (GEst.Processes.LowLevel: KernelInsertProcess,
+// KernelUpdateProcess, KernelDeleteProcess) and their server handler (GEst.Processes.KernelProcessHandler):
+// a process carrying one object, run on the server, that writes it into the server's store (Apartment.Root,
+// the entity layer's in-memory stand-in for the database); handlers keyed on it hear of it (Notify).
+using System.Collections.Generic;
+using System.Linq;
+using GEst.Common;
+using GEst.Common.Collections;
+using GEst.Common.Fields;
+using RaldaVia.Common;
+
+namespace GEst.Processes.LowLevel
+{
+    public static partial class KernelInsertProcess
+    {
+        public const string Name = "KernelInsertProcess";
+
+        public static Process Create(BaseObject bo) { return new Process(Name, bo); }
+    }
+
+    public static partial class KernelUpdateProcess
+    {
+        public const string Name = "KernelUpdateProcess";
+
+        public static Process Create(BaseObject bo) { return new Process(Name, bo); }
+    }
+
+    public static partial class KernelDeleteProcess
+    {
+        public const string Name = "KernelDeleteProcess";
+
+        public static Process Create(BaseObject bo) { return new Process(Name, bo); }
+    }
+}
+
+namespace GEst.Processes
+{
+    using GEst.Processes.LowLevel;
+
+    public partial class KernelProcessHandler : BaseHandler
+    {
+        public override List<ProcessKey> GetProcessKeys()
+        {
+            var keys = base.GetProcessKeys();
+            keys.Add(new ProcessKey(KernelInsertProcess.Name, null));
+            keys.Add(new ProcessKey(KernelUpdateProcess.Name, null));
+            keys.Add(new ProcessKey(KernelDeleteProcess.Name, null));
+            return keys;
+        }
+
+        public override void Execute(Process process, ProcessOutput processOutput)
+        {
+            var bo = (BaseObject)process.Object;
+            var stored = Apartment.Root.GetObjects(bo.DataName).FirstOrDefault(o => Equals(o.PrimaryKey, bo.PrimaryKey));
+            switch (process.Name)
+            {
+                case KernelDeleteProcess.Name:
+                    if (stored != null)
+                        Apartment.Root.Remove(stored);
+                    break;
+                case KernelUpdateProcess.Name:
+                    // Only the attributes the object holds are written over the stored ones.
+                    if (stored != null && stored != bo)
+                    {
+                        foreach (ObjectField field in bo.Fields)
+                            if (field.IsAssigned && !(field is ChildList))
+                                stored.Fields[field.Name].Value = field.Value;
+                        break;
+                    }
+                    goto default;
+                default:
+                    bo.IsNew = false;
+                    Apartment.Root.Add(bo);
+                    break;
+            }
+            processOutput.SetValue(process, bo.PrimaryKey);
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Threading;
+using RaldaVia.Common;
+using Xunit;
+
+namespace Tests.ServerApp
+{
+    /// <summary>
+    /// The server app 014 started as the README says (mono IXRARIX.ServerApp.exe, its exe.config beside it),
+    /// reached the way the client reaches it: .NET Remoting to tcp://127.0.0.1:8085.
+    /// </summary>
+    public sealed class ServerAppFixture : IDisposable
+    {
+        public readonly List<string> Log = new List<string>();
+        private readonly System.Diagnostics.Process app;
+        private readonly IChannel channel = new TcpClientChannel("ixrarix-tests-client", null);
+
+        public ServerAppFixture()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            var start = new ProcessStartInfo("mono", "IXRARIX.ServerApp.exe") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            start.EnvironmentVariables["LANG"] = "C.UTF-8";
+            app = System.Diagnostics.Process.Start(start);
+            var started = new ManualResetEventSlim();
+            DataReceivedEventHandler read = (s, e) =>
+            {
+                lock (Log)
+                    Log.Add(e.Data);
+                if (e.Data == null || e.Data.Contains("сервер приложений запущен") || e.Data.Contains("Ошибка старта"))
+                    started.Set();
+            };
+            app.OutputDataReceived += read;
+            app.ErrorDataReceived += read;
+            app.BeginOutputReadLine();
+            app.BeginErrorReadLine();
+            started.Wait(TimeSpan.FromSeconds(60));
+            ChannelServices.RegisterChannel(channel, false);
+            Server = (IApplicationServer)Activator.GetObject(typeof(IApplicationServer), "tcp://127.0.0.1:8085/" + ApplicationServerInfo.ObjectUri);
+        }
+
+        public IApplicationServer Server { get; }
+
+        public string LogText
+        {
+            get { lock (Log) return string.Join(Environment.NewLine, Log); }
+        }
+
+        public void Dispose()
+        {
+            ChannelServices.UnregisterChannel(channel);
+            if (!app.HasExited)
+                app.Kill();
+            app.WaitForExit(10000);
+        }
+    }
+
+    [CollectionDefinition("IXRARIX server")]
+    public class ServerCollection { }
+
+    [Collection("IXRARIX server")]
+    public class ServerAppTests : IClassFixture<ServerAppFixture>
+    {
+        private readonly ServerAppFixture app;
+
+        public ServerAppTests(ServerAppFixture app)
+        {
+            this.app = app;
+        }
+
+        /// <summary>
+        /// Runs a process by name as the client does: Process.Run through the Remoting proxy.
+        /// </summary>
+        private object Send(RaldaVia.Common.Process process)
+        {
+            var runner = RaldaVia.Common.Process.Runner;
+            RaldaVia.Common.Process.Runner = app.Server;
+            try
+            {
+                return process.Run()[process];
+            }
+            finally
+            {
+                RaldaVia.Common.Process.Runner = runner;
+            }
+        }
+
+        [Fact]
+        public void StartsPluginsAndAnswersServerConfigurationSentByName()
+        {
+            Assert.Contains("Модуль WELTELIN запущен", app.LogText);
+
+            var now = Send(new RaldaVia.Common.Process("ServerConfigurationProcess", "GetDateTime"));
+            Assert.InRange((DateTime)now, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+            // Any other key is the server's appSettings value.
+            Assert.Equal("http://127.0.0.1:8087/GetAllDownloadFileInfo", Send(new RaldaVia.Common.Process("ServerConfigurationProcess", "GAR_URI")));
+        }
+
+        [Fact]
+        public void GenerateNumberGoesToTheDatabaseProcedure()
+        {
+            // sp_GenerateNumber runs on the settings' SQL Server, which this machine lacks.
+            var process = new RaldaVia.Common.Process("GenerateNumberProcess");
+            process.SetParameterValue("EntityID", 1);
+            process.SetParameterValue("NumberName", "SCHET");
+            var ex = Assert.ThrowsAny<Exception>(() => Send(process));
+            Assert.IsAssignableFrom<System.Data.Common.DbException>(ex);
+        }
+    }
+}
