@@ -92,6 +92,7 @@ namespace Tests.ServerApp
         [Fact]
         public void StartsPluginsAndAnswersServerConfigurationSentByName()
         {
+            Assert.Contains("Схема ZENDATRA запущена", app.LogText);
             Assert.Contains("Модуль WELTELIN запущен", app.LogText);
 
             var now = Send(new RaldaVia.Common.Process("ServerConfigurationProcess", "GetDateTime"));
