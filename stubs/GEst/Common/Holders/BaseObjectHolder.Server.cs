@@ -8,13 +8,10 @@ namespace GEst.Common.Holders
 {
     public abstract partial class BaseObjectHolder<TKey, T>
     {
-        public const string SaveProcessName = "Save";
-        public const string DeleteProcessName = "Delete";
-
         protected override List<ProcessKey> GetNotifyKeys()
         {
             var keys = base.GetNotifyKeys();
-            foreach (string name in new[] { SaveProcessName, DeleteProcessName, KernelInsertProcess.Name, KernelUpdateProcess.Name, KernelDeleteProcess.Name })
+            foreach (string name in new[] { BaseObject.SaveProcessName, BaseObject.DeleteProcessName, KernelInsertProcess.Name, KernelUpdateProcess.Name, KernelDeleteProcess.Name })
                 keys.Add(new ProcessKey(name, storedEntity));
             return keys;
         }

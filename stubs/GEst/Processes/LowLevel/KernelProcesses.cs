@@ -1,6 +1,6 @@
 // Stands in for the framework's low-level object processes (GEst.Processes.LowLevel: KernelInsertProcess,
-// KernelUpdateProcess, KernelDeleteProcess) and their server handler (GEst.Processes.KernelProcessHandler):
-// a process carrying one object, run on the server, that writes it into the server's store (Apartment.Root,
+// KernelUpdateProcess, KernelDeleteProcess) and their server handler (GEst.Processes.KernelProcessHandler),
+// which also takes the objects' "Save" and "Delete": a process carrying one object, run on the server, that writes it into the server's store (Apartment.Root,
 // the entity layer's in-memory stand-in for the database); handlers keyed on it hear of it (Notify).
 using System.Collections.Generic;
 using System.Linq;
@@ -42,6 +42,8 @@ namespace GEst.Processes
         public override List<ProcessKey> GetProcessKeys()
         {
             var keys = base.GetProcessKeys();
+            keys.Add(new ProcessKey(BaseObject.SaveProcessName, null));
+            keys.Add(new ProcessKey(BaseObject.DeleteProcessName, null));
             keys.Add(new ProcessKey(KernelInsertProcess.Name, null));
             keys.Add(new ProcessKey(KernelUpdateProcess.Name, null));
             keys.Add(new ProcessKey(KernelDeleteProcess.Name, null));
@@ -52,26 +54,22 @@ namespace GEst.Processes
         {
             var bo = (BaseObject)process.Object;
             var stored = Apartment.Root.GetObjects(bo.DataName).FirstOrDefault(o => Equals(o.PrimaryKey, bo.PrimaryKey));
-            switch (process.Name)
+            if (process.Name == KernelDeleteProcess.Name || process.Name == BaseObject.DeleteProcessName)
             {
-                case KernelDeleteProcess.Name:
-                    if (stored != null)
-                        Apartment.Root.Remove(stored);
-                    break;
-                case KernelUpdateProcess.Name:
-                    // Only the attributes the object holds are written over the stored ones.
-                    if (stored != null && stored != bo)
-                    {
-                        foreach (ObjectField field in bo.Fields)
-                            if (field.IsAssigned && !(field is ChildList))
-                                stored.Fields[field.Name].Value = field.Value;
-                        break;
-                    }
-                    goto default;
-                default:
-                    bo.IsNew = false;
-                    Apartment.Root.Add(bo);
-                    break;
+                if (stored != null)
+                    Apartment.Root.Remove(stored);
+            }
+            else if (stored != null && stored != bo)
+            {
+                // Only the attributes the object holds are written over the stored ones.
+                foreach (ObjectField field in bo.Fields)
+                    if (field.IsAssigned && !(field is ChildList))
+                        stored.Fields[field.Name].Value = field.Value;
+            }
+            else
+            {
+                bo.IsNew = false;
+                Apartment.Root.Add(bo);
             }
             processOutput.SetValue(process, bo.PrimaryKey);
         }

@@ -1,0 +1,52 @@
+// Stands in for the framework's object persistence calls (GEst.Common.BaseObject: Save, Delete, Fetch,
+// FetchAttributes): Save and Delete run the processes "Save" and "Delete" on the object (on the server,
+// in place; on the client, sent to it); Fetch reads the object's attributes from the server's store.
+using System.Linq;
+using GEst.Common.Collections;
+using GEst.Common.Fields;
+using GEst.Expression;
+using RaldaVia.Common;
+
+namespace GEst.Common
+{
+    public abstract partial class BaseObject
+    {
+        public const string SaveProcessName = "Save";
+        public const string DeleteProcessName = "Delete";
+
+        /// <summary>
+        /// Attributes Fetch reads (all when null).
+        /// </summary>
+        [System.NonSerialized]
+        private PathsCollection fetchAttributes;
+
+        public PathsCollection FetchAttributes
+        {
+            get { return fetchAttributes; }
+            set { fetchAttributes = value; }
+        }
+
+        public void Save() { new Process(SaveProcessName, this).Run(); }
+
+        public void Delete() { new Process(DeleteProcessName, this).Run(); }
+
+        /// <summary>
+        /// Reads the stored values of the fetched attributes into this object; refresh: also over values it holds.
+        /// </summary>
+        public void Fetch(bool refresh)
+        {
+            var stored = Apartment.Root.GetObjects(DataName).FirstOrDefault(o => Equals(o.PrimaryKey, PrimaryKey));
+            if (stored == null || stored == this)
+                return;
+            foreach (ObjectField field in stored.Fields)
+            {
+                if (field is ChildList || !field.IsAssigned)
+                    continue;
+                if (fetchAttributes != null && !fetchAttributes.Any(p => p.ToString() == field.Name || p.ToString() == Step.All.Name))
+                    continue;
+                if (refresh || !Fields[field.Name].IsAssigned)
+                    Fields[field.Name].Value = field.Value;
+            }
+        }
+    }
+}
