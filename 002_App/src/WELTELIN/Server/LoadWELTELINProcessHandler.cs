@@ -417,6 +417,8 @@ namespace WELTELIN.Server
                 case "LoadGARFIAS":
                     {
                         var filePath = process.GetParameterValue("filePath") as string;
+                        if (filePath == null)
+                            break;
                         var garWeltelin = GetGarDictionary();
                         var filesWeltelin = Directory.GetFiles(filePath, "*.xml", SearchOption.AllDirectories);
 

@@ -13,21 +13,21 @@ namespace GEst.Processes.LowLevel
 {
     public static partial class KernelInsertProcess
     {
-        public const string Name = "KernelInsertProcess";
+        public const string Name = "KERNEL_INSERT";
 
         public static Process Create(BaseObject bo) { return new Process(Name, bo); }
     }
 
     public static partial class KernelUpdateProcess
     {
-        public const string Name = "KernelUpdateProcess";
+        public const string Name = "KERNEL_UPDATE";
 
         public static Process Create(BaseObject bo) { return new Process(Name, bo); }
     }
 
     public static partial class KernelDeleteProcess
     {
-        public const string Name = "KernelDeleteProcess";
+        public const string Name = "KERNEL_DELETE";
 
         public static Process Create(BaseObject bo) { return new Process(Name, bo); }
     }
