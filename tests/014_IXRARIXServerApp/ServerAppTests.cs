@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Text;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Threading;
@@ -99,6 +101,52 @@ namespace Tests.ServerApp
             Assert.InRange((DateTime)now, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
             // Any other key is the server's appSettings value.
             Assert.Equal("http://127.0.0.1:8087/GetAllDownloadFileInfo", Send(new RaldaVia.Common.Process("ServerConfigurationProcess", "GAR_URI")));
+        }
+
+        /// <summary>
+        /// Answers the GAR version list service's GET on the address of the server app's GAR_URI with body.
+        /// </summary>
+        private static void ServeGarVersions(int status, string body, Action run)
+        {
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add("http://127.0.0.1:8087/");
+                listener.Start();
+                listener.BeginGetContext(r =>
+                {
+                    var context = listener.EndGetContext(r);
+                    Assert.Equal("/GetAllDownloadFileInfo", context.Request.Url.AbsolutePath);
+                    var bytes = Encoding.UTF8.GetBytes(body);
+                    context.Response.StatusCode = status;
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }, null);
+                run();
+            }
+        }
+
+        private static string Message(ProcessOutput output, string key)
+        {
+            var process = (RaldaVia.Common.Process)output[key];
+            Assert.Equal("GenerateMessageBoxOnClient", process.Name);
+            return ((GEst.Common.ClientMessageBoxInfo)process.Object).Text;
+        }
+
+        [Fact]
+        public void WeltelinVersionsUpdateAddsOnlyNewVersions()
+        {
+            const string versions = @"[{""VersionId"":20210108,""TextVersion"":""БД ФИАС от 08.01.2021"",""GarXMLFullURL"":""http://127.0.0.1/gar_xml.zip"",""GarXMLDeltaURL"":""http://127.0.0.1/gar_delta_xml.zip"",""Date"":""2021-01-08""},
+                {""VersionId"":20210105,""TextVersion"":""БД ФИАС от 05.01.2021"",""GarXMLFullURL"":""http://127.0.0.1/gar_xml.zip"",""GarXMLDeltaURL"":""http://127.0.0.1/gar_delta_xml.zip"",""Date"":""2021-01-05""}]";
+            ProcessOutput output = null;
+            ServeGarVersions(200, versions, () => output = app.Server.Run(new RaldaVia.Common.Process("WeltelinVersionsUpdate")));
+            Assert.Contains("загружены данные о версиях ГАР ФИАС с 2021-01-05 по 2021-01-08", Message(output, "successMessage"));
+
+            ServeGarVersions(200, versions, () => output = app.Server.Run(new RaldaVia.Common.Process("WeltelinVersionsUpdate")));
+            Assert.Contains("текущие версии актуальны", Message(output, "successMessage"));
+
+            ServeGarVersions(500, "", () => output = app.Server.Run(new RaldaVia.Common.Process("WeltelinVersionsUpdate")));
+            Assert.StartsWith("Не удалось обновить данные", Message(output, "errorMessage"));
         }
 
         [Fact]
