@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Xml;
 using DBStructure;
 using DBUtils;
+using Npgsql;
 using Xunit;
 
 namespace Tests.DBUtils
@@ -40,33 +43,115 @@ namespace Tests.DBUtils
   </Table>
 </Tables></Database></Databases>";
 
-    [Fact]
-    public void ModelXmlBecomesTablesOnPostgreSQL()
+    /// <summary>
+    /// Runs body on a command of a new database that is dropped afterwards.
+    /// </summary>
+    internal static void WithDatabase(DBDialectBase dialect, Action<IDbCommand> body)
     {
-      var dialect = DBDialectBase.Create(DBDialectBase.POSTGRE);
-      var dbName = "dbutils_example_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+      var dbName = "dbutils_test_" + Guid.NewGuid().ToString("N").Substring(0, 8);
       dialect.CreateDatabase(Server, dbName, Login, Password, false, "C");
       try
       {
-        var project = DatabaseProject.ReadXml(new XmlTextReader(new StringReader(Model)));
-        var script = dialect.DoModelTransform(project.GetXml());
         using (var connection = dialect.CreateConnection(Server, dbName, Login, Password, false))
         {
           connection.Open();
           using (var command = connection.CreateCommand())
-          {
-            command.CommandText = script;
-            command.ExecuteNonQuery();
-            command.CommandText = "select count(*) from information_schema.tables where table_schema = 'sales' and table_name in ('CUSTOMER', 'ORDER')";
-            Assert.Equal(2L, Convert.ToInt64(command.ExecuteScalar()));
-          }
+            body(command);
         }
       }
       finally
       {
         dialect.DropDatabase(Server, dbName, Login, Password, false);
       }
-      Assert.False(dialect.DatabaseExists(Server, dbName, Login, Password, false));
+    }
+
+    static string Script(DBDialectBase dialect, string model)
+    {
+      return dialect.DoModelTransform(DatabaseProject.ReadXml(new XmlTextReader(new StringReader(model))).GetXml());
+    }
+
+    [Fact]
+    public void ModelXmlBecomesTablesOnPostgreSQL()
+    {
+      var dialect = DBDialectBase.Create(DBDialectBase.POSTGRE);
+      WithDatabase(dialect, command =>
+      {
+        command.CommandText = Script(dialect, Model);
+        command.ExecuteNonQuery();
+        command.CommandText = "select count(*) from information_schema.tables where table_schema = 'sales' and table_name in ('CUSTOMER', 'ORDER')";
+        Assert.Equal(2L, Convert.ToInt64(command.ExecuteScalar()));
+
+        // The keys, defaults and constraints hold: a default fills Active, the cascade removes the order.
+        command.CommandText = @"insert into sales.""CUSTOMER"" (""Code"") values ('c1');
+insert into sales.""ORDER"" values ('9b2f7a34-1111-4c4c-8888-000000000001', 1, 5);
+delete from sales.""CUSTOMER"" where ""Active"";
+select count(*) from sales.""ORDER"";";
+        Assert.Equal(0L, Convert.ToInt64(command.ExecuteScalar()));
+        foreach (var bad in new[] { @"insert into sales.""ORDER"" values ('9b2f7a34-1111-4c4c-8888-000000000002', 7, 1)",
+          @"insert into sales.""CUSTOMER"" (""Code"") values ('c2'), ('c2')", @"insert into sales.""CUSTOMER"" (""Code"") values ('c3');
+insert into sales.""ORDER"" values ('9b2f7a34-1111-4c4c-8888-000000000003', 2, -1)" })
+        {
+          command.CommandText = bad;
+          Assert.Throws<PostgresException>(() => command.ExecuteNonQuery());
+        }
+        command.CommandText = @"select col_description('sales.""CUSTOMER""'::regclass, 2) || '|' || indexdef from pg_indexes where indexname = 'IX_ORDER_Customer'";
+        Assert.Equal(@"Customer's code|CREATE INDEX ""IX_ORDER_Customer"" ON sales.""ORDER"" USING btree (""Customer"" DESC)", command.ExecuteScalar());
+      });
+    }
+
+    [Fact]
+    public void PostgreChangeListsKeepTheRows()
+    {
+      var dialect = DBDialectBase.Create(DBDialectBase.POSTGRE);
+      WithDatabase(dialect, command =>
+      {
+        command.CommandText = @"create schema s; create table s.""T"" (""Id"" int primary key, ""State"" varchar(10), ""Sum"" int, ""Old"" int);
+insert into s.""T"" values (1, 'open', null, 0), (2, 'closed', 3, 0), (3, 'open', 4, 0);";
+        command.ExecuteNonQuery();
+        command.CommandText = Script(dialect, @"<Databases><Database><Tables>
+  <Table Name='STATE' Schema='s'><Columns><Column Name='Id' Type='int' IsNullable='0' Identity='1'/><Column Name='Value' Type='string' Length='10' IsNullable='0'/></Columns><PrimaryKey Name='PK_STATE'><Column Name='Id'/></PrimaryKey></Table>
+  <Table Name='T' Schema='s'>
+    <AddColumns><Column Name='Qty' Type='int' IsNullable='0' DefaultValue='7'/><Column Name='Note' Type='string' IsNullable='1' CheckExisting='1'/></AddColumns>
+    <AlterColumns><Column Name='Sum' Type='decimal' Precision='10' Scale='2' IsNullable='0' DefaultValue='0'/></AlterColumns>
+    <ConvertsToRefTable><ConvertToRefTable Name='STATE'><Column Name='State' Type='int' IsNullable='0'/></ConvertToRefTable></ConvertsToRefTable>
+    <DropColumns><Column Name='Old'/></DropColumns>
+    <ForeignKeys><ForeignKey Name='FK_STATE_T_State' Column='State' Table='STATE' TableSchema='s' TableColumn='Id'/></ForeignKeys>
+  </Table>
+</Tables></Database></Databases>");
+        command.ExecuteNonQuery();
+        command.CommandText = @"select string_agg(concat_ws(' ', t.""Id"", st.""Value"", t.""Sum"", t.""Qty"", t.""Note""), ',' order by t.""Id"")
+  || ' ' || (select count(*) from s.""STATE"") || ' ' || (select count(*) from information_schema.columns where column_name = 'Old')
+  from s.""T"" t join s.""STATE"" st on st.""Id"" = t.""State""";
+        Assert.Equal("1 open 0.00 7,2 closed 3.00 7,3 open 4.00 7 2 0", command.ExecuteScalar());
+        command.CommandText = @"insert into s.""T"" (""Id"", ""State"", ""Sum"") values (4, 1, 1)";
+        Assert.Throws<PostgresException>(() => command.ExecuteNonQuery());
+      });
+    }
+
+    [Fact]
+    public void MssqlScriptsTheModelInTransactSql()
+    {
+      var script = Script(DBDialectBase.Create(DBDialectBase.MSSQL2000), Model);
+
+      Assert.Contains("IF OBJECT_ID('sales.CUSTOMER', 'U') IS NULL CREATE TABLE [sales].[CUSTOMER] (\n  [Id] int IDENTITY(1,1) NOT NULL,\n  [Code] varchar(20) NOT NULL,\n"
+        + "  [Active] bit NOT NULL CONSTRAINT [DF_CUSTOMER_Active] DEFAULT 'True',\n  CONSTRAINT [PK_CUSTOMER] PRIMARY KEY CLUSTERED ([Id])\n);", script);
+      Assert.Contains("EXEC sp_addextendedproperty 'MS_Description', 'Customer''s code', 'schema', 'sales', 'table', 'CUSTOMER', 'column', 'Code';", script);
+      Assert.Contains("CREATE NONCLUSTERED INDEX [IX_ORDER_Customer] ON [sales].[ORDER] ([Customer] DESC);", script);
+      Assert.EndsWith("ALTER TABLE [sales].[ORDER] ADD CONSTRAINT [FK_CUSTOMER_ORDER_Customer] FOREIGN KEY ([Customer]) REFERENCES [sales].[CUSTOMER] ([Id]) ON DELETE CASCADE;\n", script);
+    }
+
+    [Fact]
+    public void DatabaseAttributesFillOnlyWhatTheModelLeavesOut()
+    {
+      var dialect = DBDialectBase.Create(DBDialectBase.MSSQL2000, new Dictionary<string, string> { { "CharacterSet", "Unicode" } });
+      var doc = new XmlDocument();
+      doc.LoadXml("<Databases><Database><Tables><Table Name='A'><Columns><Column Name='C' Type='string' Length='5' IsNullable='1'/></Columns></Table></Tables></Database>"
+        + "<Database CharacterSet='Ansi'><Tables><Table Name='B'><Columns><Column Name='C' Type='string' Length='5' IsNullable='1'/></Columns></Table></Tables></Database></Databases>");
+
+      var script = dialect.DoModelTransform(doc);
+
+      Assert.Contains("CREATE TABLE [A] (\n  [C] nvarchar(5) NULL\n);", script);
+      Assert.Contains("CREATE TABLE [B] (\n  [C] varchar(5) NULL\n);", script);
     }
   }
 }
