@@ -105,24 +105,31 @@ insert into sales.""ORDER"" values ('9b2f7a34-1111-4c4c-8888-000000000003', 2, -
       var dialect = DBDialectBase.Create(DBDialectBase.POSTGRE);
       WithDatabase(dialect, command =>
       {
-        command.CommandText = @"create schema s; create table s.""T"" (""Id"" int primary key, ""State"" varchar(10), ""Sum"" int, ""Old"" int);
+        command.CommandText = @"create schema s; create table s.""P"" (""Id"" int primary key);
+create table s.""T"" (""Id"" int primary key, ""State"" varchar(10), ""Sum"" int, ""Old"" int, ""P"" int constraint ""FK_P_T_P"" references s.""P"");
 insert into s.""T"" values (1, 'open', null, 0), (2, 'closed', 3, 0), (3, 'open', 4, 0);";
         command.ExecuteNonQuery();
-        command.CommandText = Script(dialect, @"<Databases><Database><Tables>
+        // As GenerateXml hands it over: straight from GetXml, with what ReadXml would not read back.
+        var model = new XmlDocument();
+        model.LoadXml(@"<Databases><Database><Tables>
   <Table Name='STATE' Schema='s'><Columns><Column Name='Id' Type='int' IsNullable='0' Identity='1'/><Column Name='Value' Type='string' Length='10' IsNullable='0'/></Columns><PrimaryKey Name='PK_STATE'><Column Name='Id'/></PrimaryKey></Table>
   <Table Name='T' Schema='s'>
     <AddColumns><Column Name='Qty' Type='int' IsNullable='0' DefaultValue='7'/><Column Name='Note' Type='string' IsNullable='1' CheckExisting='1'/></AddColumns>
     <AlterColumns><Column Name='Sum' Type='decimal' Precision='10' Scale='2' IsNullable='0' DefaultValue='0'/></AlterColumns>
     <ConvertsToRefTable><ConvertToRefTable Name='STATE'><Column Name='State' Type='int' IsNullable='0'/></ConvertToRefTable></ConvertsToRefTable>
     <DropColumns><Column Name='Old'/></DropColumns>
-    <ForeignKeys><ForeignKey Name='FK_STATE_T_State' Column='State' Table='STATE' TableSchema='s' TableColumn='Id'/></ForeignKeys>
+    <ForeignKeys><ForeignKey Name='FK_STATE_T_State' Column='State' Table='STATE' TableSchema='s' TableColumn='Id' CheckExisting='1'/></ForeignKeys>
+    <Indexes><Index Name='IX_T_Qty' Unique='0' CheckExisting='1'><Column Name='Qty'/><IncludingColumn Name='Note'/></Index></Indexes>
+    <DropForeignKeys><ForeignKey Name='FK_P_T_P'/><ForeignKey Name='FK_GONE' CheckExisting='1'/></DropForeignKeys>
   </Table>
 </Tables></Database></Databases>");
+        command.CommandText = dialect.DoModelTransform(model);
         command.ExecuteNonQuery();
         command.CommandText = @"select string_agg(concat_ws(' ', t.""Id"", st.""Value"", t.""Sum"", t.""Qty"", t.""Note""), ',' order by t.""Id"")
   || ' ' || (select count(*) from s.""STATE"") || ' ' || (select count(*) from information_schema.columns where column_name = 'Old')
+  || ' ' || (select string_agg(conname, ',') from pg_constraint where contype = 'f') || ' ' || (select indexdef from pg_indexes where indexname = 'IX_T_Qty')
   from s.""T"" t join s.""STATE"" st on st.""Id"" = t.""State""";
-        Assert.Equal("1 open 0.00 7,2 closed 3.00 7,3 open 4.00 7 2 0", command.ExecuteScalar());
+        Assert.Equal(@"1 open 0.00 7,2 closed 3.00 7,3 open 4.00 7 2 0 FK_STATE_T_State CREATE INDEX ""IX_T_Qty"" ON s.""T"" USING btree (""Qty"") INCLUDE (""Note"")", command.ExecuteScalar());
         command.CommandText = @"insert into s.""T"" (""Id"", ""State"", ""Sum"") values (4, 1, 1)";
         Assert.Throws<PostgresException>(() => command.ExecuteNonQuery());
       });
