@@ -56,7 +56,7 @@ namespace IXRARIX.UpdateServer
     class AppService : IHostedService
     {
         private readonly ILogger _logger;
-        private HttpService http;
+        private HttpService http = new HttpService();
 
         public AppService(ILogger<AppService> logger)
         {

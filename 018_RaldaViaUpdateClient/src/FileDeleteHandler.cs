@@ -10,7 +10,10 @@ namespace RaldaVia.Update.Client {
             GetFileNames(item, out source, out dest);
             string path = Path.Combine(appFolder, dest);
             string backupPath = Path.Combine(Path.Combine(tmpFolder, "BACKUP"), dest);
-            this.CopyFile(path, backupPath);
+            // An earlier version of the package may have backed the file up already: keep the oldest copy.
+            if (!File.Exists(backupPath)) {
+                this.CopyFile(path, backupPath);
+            }
             File.Delete(path);
         }
         public void RollbackItem(string appFolder, string tmpFolder, XmlElement item) {

@@ -11,7 +11,10 @@ namespace RaldaVia.Update.Client {
             string path = Path.Combine(appFolder, dest);
             string backupPath = Path.Combine(Path.Combine(tmpFolder, "BACKUP"), dest);
             string updatePath = Path.Combine(tmpFolder, source);
-            this.CopyFile(path, backupPath);
+            // An earlier version of the package may have backed the file up already: keep the oldest copy.
+            if (!File.Exists(backupPath)) {
+                this.CopyFile(path, backupPath);
+            }
             this.CopyFile(updatePath, path);
         }
         public void RollbackItem(string appFolder, string tmpFolder, XmlElement item) {
