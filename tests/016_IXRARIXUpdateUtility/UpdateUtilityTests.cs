@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -74,7 +75,7 @@ namespace Tests.Update
         {
             Directory.CreateDirectory(to);
             foreach (string file in Directory.GetFiles(from))
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
         }
 
         public static void EditConfig(string path, Action<XmlDocument> edit)
@@ -106,7 +107,7 @@ namespace Tests.Update
         }
 
         /// <summary>Starts 016 from app/updater under xvfb-run; returns its trace output once it ends or has logged an error.</summary>
-        private string RunUpdateUtility(bool http, string args)
+        private string RunUpdateUtility(bool http, string args, int retries = 3)
         {
             string folder = Path.Combine(app, "updater");
             UpdateServerProcess.Copy(UpdateServerProcess.BinFolder("016_IXRARIXUpdateUtility"), folder);
@@ -121,13 +122,15 @@ namespace Tests.Update
                 ((XmlElement)doc.SelectSingleNode("//add[@key='DownloadBlockSize']")).SetAttribute("value", "100");
             });
             var info = new ProcessStartInfo("setsid", "xvfb-run -a mono IXRARIX.UpdateUtility.exe " + args)
-            { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
+            { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             info.EnvironmentVariables["MONO_TRACE_LISTENER"] = "Console.Out";
             var output = new StringBuilder();
             using (var process = Process.Start(info))
             {
                 process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+                process.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
                 process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
                 // An error is shown in a message box that waits for the user: its log line ends the wait.
                 for (int i = 0; i < 120 && !process.WaitForExit(500); i++)
                 {
@@ -142,6 +145,9 @@ namespace Tests.Update
                 }
                 process.WaitForExit();
             }
+            // Another xvfb-run of this machine may have taken the same display: start again.
+            if (output.ToString().Contains("Xvfb failed to start") && retries > 0)
+                return RunUpdateUtility(http, args, retries - 1);
             return output.ToString();
         }
 
@@ -172,6 +178,20 @@ namespace Tests.Update
         [Fact]
         public void OverRemoting_DownloadsInBlocksAndUpdatesTheInstalledFolder()
         {
+            RunUpdateUtility(false, "/silent");
+
+            AssertUpdated();
+        }
+
+        [Fact]
+        public void OverRemoting_ResumesAPartlyDownloadedPackage()
+        {
+            byte[] package = new WebClient().DownloadData($"http://127.0.0.1:{server.HttpPort}/getupdatefrom?version=1.0&appname=IXRARIX");
+            string temp = Path.Combine(app, "updater", "UpdateTemp");
+            Directory.CreateDirectory(temp);
+            File.WriteAllBytes(Path.Combine(temp, "update.zip.part"), package.Take(150).ToArray());
+            File.WriteAllText(Path.Combine(temp, "download.status"), $"<status updateId=\"IXRARIX_1.0_1.1\" updateSize=\"{package.Length}\" />");
+
             RunUpdateUtility(false, "/silent");
 
             AssertUpdated();
