@@ -12,12 +12,14 @@ namespace RaldaVia.Update.Server.Logging {
 	/// </summary>
 	[ProviderAlias("Syslog")]
 	public class SyslogLoggerProvider : ILoggerProvider {
-		private readonly UdpClient client;
+		private readonly UdpClient client = new UdpClient();
+		private readonly string host;
+		private readonly int port;
 
 		public SyslogLoggerProvider(ILoggerProviderConfiguration<SyslogLoggerProvider> configuration) {
 			var settings = configuration.Configuration;
-			client = new UdpClient();
-			client.Connect(settings["ServerHost"] ?? "localhost", int.Parse(settings["ServerPort"] ?? "514"));
+			host = settings["ServerHost"] ?? "localhost";
+			port = int.Parse(settings["ServerPort"] ?? "514");
 		}
 
 		public ILogger CreateLogger(string categoryName) {
@@ -51,7 +53,7 @@ namespace RaldaVia.Update.Server.Logging {
 				string text = string.Format("<{0}>{1:MMM dd HH:mm:ss} {2} IXRARIX.UpdateServer: {3}: {4}", 8 + severities[(int)logLevel],
 					DateTime.Now, Environment.MachineName, category, formatter(state, exception));
 				byte[] data = Encoding.UTF8.GetBytes(text);
-				provider.client.Send(data, data.Length);
+				provider.client.Send(data, data.Length, provider.host, provider.port);
 			}
 		}
 	}
