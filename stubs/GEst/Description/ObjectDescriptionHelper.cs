@@ -20,6 +20,8 @@ namespace GEst.Description
 	public partial class DescriptionSet
 	{
 		private readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+		private readonly List<string> order = new List<string>();
+		private readonly Dictionary<IObjectDescription, List<IObjectDescription>> withDerived = new Dictionary<IObjectDescription, List<IObjectDescription>>();
 		private readonly Dictionary<string, ObjectDescription> descriptions = new Dictionary<string, ObjectDescription>();
 
 		/// <summary>Registers the class whose objects are made for the entity name.</summary>
@@ -27,8 +29,11 @@ namespace GEst.Description
 		{
 			lock (types)
 			{
+				if (!types.ContainsKey(entity))
+					order.Add(entity);
 				types[entity] = type;
 				descriptions.Remove(entity);
+				withDerived.Clear();
 			}
 		}
 
@@ -36,6 +41,22 @@ namespace GEst.Description
 		{
 			lock (types)
 				return types.ContainsKey(entity);
+		}
+
+		/// <summary>Index of an entity type: its order of registration, from 1 (0: unknown).</summary>
+		public int IndexOf(string entity)
+		{
+			lock (types)
+				return order.IndexOf(entity) + 1;
+		}
+
+		/// <summary>The description with the index.</summary>
+		public IObjectDescription GetObjectDescription(int index)
+		{
+			string name;
+			lock (types)
+				name = index > 0 && index <= order.Count ? order[index - 1] : null;
+			return GetObjectDescription(name);
 		}
 
 		public IEnumerable<string> Names
@@ -64,9 +85,11 @@ namespace GEst.Description
 					if (type == null)
 						return null;
 					types[entity] = type;
+					order.Add(entity);
 				}
 				od = new ObjectDescription(this, entity, type);
 				descriptions[entity] = od;
+				withDerived.Clear();
 				od.Build();
 				return od;
 			}
@@ -103,7 +126,14 @@ namespace GEst.Description
 		{
 			if (od == null)
 				return new IObjectDescription[0];
-			return new[] { od }.Concat(All.Where(d => d != od && d.IsSubclassOf(od)));
+			List<IObjectDescription> list;
+			lock (types)
+				if (withDerived.TryGetValue(od, out list))
+					return list;
+			list = new[] { od }.Concat(All.Where(d => d != od && d.IsSubclassOf(od))).ToList();
+			lock (types)
+				withDerived[od] = list;
+			return list;
 		}
 
 		public partial class DerivedDescriptionsIndex

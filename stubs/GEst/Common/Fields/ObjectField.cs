@@ -36,6 +36,9 @@ namespace GEst.Common.Fields
 		/// <summary>True when a value was set after the object was made or loaded.</summary>
 		public bool IsModified { get; set; }
 
+		/// <summary>The value was set after the object was made or read.</summary>
+		public bool WasEdited { get { return IsModified; } }
+
 		internal object RawValue { get { return value; } }
 
 		public object Value
@@ -74,6 +77,13 @@ namespace GEst.Common.Fields
 		protected virtual object Convert(object v)
 		{
 			return v;
+		}
+
+		/// <summary>Stores a value read from storage or a stream: no links are updated and the field is not modified.</summary>
+		public void LoadValue(object v)
+		{
+			value = v == null || v is DBNull ? null : Convert(v);
+			IsAssigned = true;
 		}
 
 		/// <summary>Converts a stored or given value to the field's type (numbers, Guid and DateTime from strings).</summary>
