@@ -47,7 +47,7 @@ namespace DBStructure
 			AttributsDictionary = new Dictionary<string,string>();
 		}
 
-		public Column(string columnName, string columnType, bool isNullable, string comment, bool isIdentity = false)
+		public Column(string columnName, string columnType, bool isNullable, string comment = null, bool isIdentity = false)
 		{
 			AttributsDictionary = new Dictionary<string, string>();
 			this.Name = columnName;
