@@ -8,7 +8,6 @@ using System.Xml;
 using GEst.Common;
 using GEst.Processes.LowLevel;
 using GEst.Server;
-using Microsoft.Data.SqlClient;
 using WELTELIN.Entities;
 using Xunit;
 using Process = RaldaVia.Common.Process;
@@ -24,6 +23,23 @@ namespace Tests.WeltelinServer
     {
         private static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "002_App", "Data");
         private static readonly Type Handler = typeof(WELTELIN.Server.XmlDataReader).Assembly.GetType("WELTELIN.Server.LoadWELTELINProcessHandler");
+        private static readonly MethodInfo AddColumnMappings = Handler.GetMethod("AddColumnMappings", BindingFlags.Static | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// The handler's SqlBulkCopy, as the load makes it (nothing connects before WriteToServer).
+        /// </summary>
+        private static dynamic NewBulkCopy()
+        {
+            return Activator.CreateInstance(AddColumnMappings.GetParameters()[1].ParameterType, Configuration.ConnectionString);
+        }
+
+        private static IEnumerable<int> SourceOrdinals(dynamic bulkCopy)
+        {
+            var ordinals = new List<int>();
+            foreach (dynamic mapping in bulkCopy.ColumnMappings)
+                ordinals.Add((int)mapping.SourceOrdinal);
+            return ordinals;
+        }
         private readonly ApplicationServer server = new ApplicationServer(new[] { "Weltelin.WeltelinPlugin, WELTELIN.Server" });
         private readonly string temp = Path.Combine(Path.GetTempPath(), "weltelin-" + Guid.NewGuid().ToString("N"));
 
@@ -99,17 +115,16 @@ namespace Tests.WeltelinServer
         {
             var keys = ((Dictionary<string, List<string>>)Handler.GetMethod("GetGarDictionary", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(Activator.CreateInstance(Handler, true), null)).Keys;
-            var addMappings = Handler.GetMethod("AddColumnMappings", BindingFlags.Static | BindingFlags.NonPublic);
             var rows = new Dictionary<string, int>();
             foreach (string file in Directory.GetFiles(Path.Combine(Data, "GAR"), "*.xml", SearchOption.AllDirectories))
             {
                 string key = keys.First(k => file.Contains(k));
                 Assert.StartsWith("AS" + key + "_2", Path.GetFileName(file));
                 using (var xml = new XmlTextReader(file))
-                using (var bulkCopy = new SqlBulkCopy(Configuration.ConnectionString))
+                using (var bulkCopy = NewBulkCopy())
                 {
-                    var reader = (System.Data.IDataReader)addMappings.Invoke(null, new object[] { key, bulkCopy, xml });
-                    rows[key] = ReadAll(reader, bulkCopy.ColumnMappings.Cast<SqlBulkCopyColumnMapping>().Select(m => m.SourceOrdinal));
+                    var reader = (System.Data.IDataReader)AddColumnMappings.Invoke(null, new object[] { key, bulkCopy, xml });
+                    rows[key] = ReadAll(reader, SourceOrdinals(bulkCopy));
                 }
             }
             Assert.Equal(new[] { 1, 2, 2, 2, 2, 1, 1, 2, 1, 1, 2, 1, 2 }, keys.Select(k => rows[k]));
@@ -130,11 +145,11 @@ namespace Tests.WeltelinServer
             {
                 string file = Directory.GetFiles(Path.Combine(Data, "FIAS"), "AS_" + kind.Key.ToUpper() + "_*").Single();
                 using (var xml = new XmlTextReader(file))
-                using (var bulkCopy = new SqlBulkCopy(Configuration.ConnectionString))
+                using (var bulkCopy = NewBulkCopy())
                 {
                     Handler.GetMethod("SqlBulkCopyAdd" + kind.Key, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(handler, new object[] { bulkCopy });
                     var reader = (System.Data.IDataReader)Activator.CreateInstance(kind.Value, xml);
-                    rows.Add(ReadAll(reader, bulkCopy.ColumnMappings.Cast<SqlBulkCopyColumnMapping>().Select(m => m.SourceOrdinal)));
+                    rows.Add(ReadAll(reader, SourceOrdinals(bulkCopy)));
                 }
             }
             Assert.Equal(new[] { 1, 1, 2, 1, 1 }, rows);
