@@ -173,6 +173,14 @@ namespace Tests.WeltelinServer
         }
 
         [Fact]
+        public void VersionsUpdateWithoutTheServiceAddressFails()
+        {
+            // The tests' settings have no GAR_URI: the handler's client was not made at start.
+            var ex = Assert.ThrowsAny<Exception>(() => new Process("WeltelinVersionsUpdate").Run());
+            Assert.StartsWith("LoadWELTELINProcessHandler - Не удалось создать подключение к сервису", ex.Message);
+        }
+
+        [Fact]
         public void LoadWeltelinFilesSkipsFilesAlreadyRecorded()
         {
             foreach (string file in Directory.GetFiles(Path.Combine(Data, "FIAS")))

@@ -101,6 +101,8 @@ namespace Tests.ServerApp
             Assert.InRange((DateTime)now, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
             // Any other key is the server's appSettings value.
             Assert.Equal("http://127.0.0.1:8087/GetAllDownloadFileInfo", Send(new RaldaVia.Common.Process("ServerConfigurationProcess", "GAR_URI")));
+            // A name no handler takes is answered with an error.
+            Assert.Equal("Не найден обработчик процесса NoSuchProcess", Assert.Single(app.Server.Run(new RaldaVia.Common.Process("NoSuchProcess")).Errors));
         }
 
         /// <summary>
