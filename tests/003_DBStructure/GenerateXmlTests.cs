@@ -49,6 +49,8 @@ namespace Tests.DBStructure
           + " on ccu.constraint_name = tc.constraint_name where tc.table_name = 'T_INTEGRATION_QUEUE' and tc.constraint_type = 'FOREIGN KEY'"));
         Assert.Equal("LoadSettingsID", Scalar(command, "select kcu.column_name from information_schema.table_constraints tc join information_schema.key_column_usage kcu"
           + " on kcu.constraint_name = tc.constraint_name where tc.table_name = 'T_LOAD_SETTINGS' and tc.constraint_type = 'PRIMARY KEY'"));
+        // a child list is one-to-many: its parent column gets no unique constraint
+        Assert.Equal(0L, Scalar(command, "select count(*) from information_schema.table_constraints where table_schema = 'ZENDATRA' and constraint_type = 'UNIQUE'"));
       });
     }
 

@@ -62,15 +62,15 @@
     <xsl:choose>
       <xsl:when test="$t = 'datetime'">timestamp</xsl:when>
       <xsl:when test="$t = 'int'">integer</xsl:when>
-      <xsl:when test="$t = 'byte' or $t = 'tinyint'">smallint</xsl:when>
+      <xsl:when test="$t = 'byte'">smallint</xsl:when>
       <xsl:when test="$t = 'decimal' and @Precision != ''">numeric(<xsl:value-of select="@Precision"/>,<xsl:value-of select="@Scale"/>)</xsl:when>
       <xsl:when test="$t = 'decimal'">numeric</xsl:when>
       <xsl:when test="$t = 'float'">double precision</xsl:when>
       <xsl:when test="$t = 'money'">numeric(19,4)</xsl:when>
-      <xsl:when test="$t = 'bool' or $t = 'bit'">boolean</xsl:when>
-      <xsl:when test="$t = 'binary' or $t = 'varbinary'">bytea</xsl:when>
+      <xsl:when test="$t = 'bool'">boolean</xsl:when>
+      <xsl:when test="$t = 'binary'">bytea</xsl:when>
       <xsl:when test="$t = 'variant'">text</xsl:when>
-      <xsl:when test="$t = 'guid' or $t = 'GUID' or $t = 'uniqueidentifier'">uuid</xsl:when>
+      <xsl:when test="$t = 'guid' or $t = 'GUID'">uuid</xsl:when>
       <xsl:when test="$t = 'char' and @Length != '' and @Length != '-1'">char(<xsl:value-of select="@Length"/>)</xsl:when>
       <xsl:when test="($t = 'varchar' or $t = 'string') and @Length != '' and @Length != '-1'">varchar(<xsl:value-of select="@Length"/>)</xsl:when>
       <xsl:when test="$t = 'string'">varchar</xsl:when>

@@ -32,10 +32,11 @@ namespace GEst.EntityDescription
 		public bool IsChoice { get { return FieldType == typeof(ChoiceField); } }
 		public virtual bool IsParent { get { return false; } }
 		public virtual bool IsLink { get { return false; } }
+		public virtual bool IsChild { get { return false; } }
 		public bool IsLexem { get; protected set; }
 		public bool IsSpread { get { return false; } }
 		public bool IsCalculating { get { return false; } }
-		public virtual bool IsMappedToDB { get { return !IsLink; } }
+		public virtual bool IsMappedToDB { get { return !IsChild; } }
 		public virtual string MetadataType { get { return null; } }
 
 		public override string ToString()
@@ -109,16 +110,16 @@ namespace GEst.EntityDescription
 			get
 			{
 				if (Type == typeof(string)) return "varchar";
-				if (Type == typeof(Guid)) return "uniqueidentifier";
+				if (Type == typeof(Guid)) return "guid";
 				if (Type == typeof(int)) return "int";
 				if (Type == typeof(long)) return "bigint";
 				if (Type == typeof(short)) return "smallint";
-				if (Type == typeof(byte)) return "tinyint";
-				if (Type == typeof(bool)) return "bit";
+				if (Type == typeof(byte)) return "byte";
+				if (Type == typeof(bool)) return "bool";
 				if (Type == typeof(DateTime)) return "datetime";
 				if (Type == typeof(decimal)) return "decimal";
 				if (Type == typeof(double)) return "float";
-				return "varbinary";
+				return "binary";
 			}
 		}
 	}
@@ -188,6 +189,6 @@ namespace GEst.EntityDescription
 			}
 		}
 
-		public override bool IsLink { get { return true; } }
+		public override bool IsChild { get { return true; } }
 	}
 }
