@@ -11,7 +11,6 @@ namespace RaldaVia.Common
         /// <summary>
         /// Runs every process.Run(): the application server on the server side, the client's runner on the client.
         /// </summary>
-        [NonSerialized]
         public static IApplicationServer Runner;
 
         private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
