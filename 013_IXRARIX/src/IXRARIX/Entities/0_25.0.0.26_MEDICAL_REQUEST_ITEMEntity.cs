@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
     /// errors, and computes the expert fee.
     /// </summary>
     [Serializable()]
-    public class MEDICAL_REQUEST_ITEM : IXRARIXDataObject
+    public class MEDICAL_REQUEST_ITEM : IESDataObject
     {
 
         public MEDICAL_REQUEST_ITEM()

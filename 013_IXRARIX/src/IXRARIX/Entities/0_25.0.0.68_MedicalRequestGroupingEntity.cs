@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
     /// lexems must be set for the object to validate.
     /// </summary>
     [Serializable()]
-    public class MEDICAL_REQUEST_GROUPING : IXRARIXDataObject
+    public class MEDICAL_REQUEST_GROUPING : IESDataObject
     {
 
         public MEDICAL_REQUEST_GROUPING()

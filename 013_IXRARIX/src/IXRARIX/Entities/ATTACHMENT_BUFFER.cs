@@ -6,7 +6,7 @@ namespace IXRARIX.Entities
 {
     /* Запись буфера прикреплений (Attachment buffer row) */
     [Serializable()]
-    public class ATTACHMENT_BUFFER : IXRARIXDataObject
+    public class ATTACHMENT_BUFFER : IESDataObject
     {
         /// <summary>
         /// The codes 0 to 3 are the stored values of the AttachmentStatus choice field, so changing

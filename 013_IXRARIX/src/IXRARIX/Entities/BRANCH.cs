@@ -15,7 +15,7 @@ namespace IXRARIX.Entities
 	///  Филиал или отделение банка
 	/// </remarks>
 	[Serializable()]
-	public class BRANCH : IXRARIXDataObject
+	public class BRANCH : IESDataObject
 	{
 		#region Атрибуты
 		/// <summary>

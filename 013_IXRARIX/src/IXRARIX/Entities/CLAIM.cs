@@ -22,7 +22,7 @@ namespace IXRARIX.Entities
 	/// Претензия. Сущность.
 	/// </summary>
 	[Serializable]
-	public class CLAIM : IXRARIXDataObject
+	public class CLAIM : IESDataObject
 	{
 		#region Класс
 

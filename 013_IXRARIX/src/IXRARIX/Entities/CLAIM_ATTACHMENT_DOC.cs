@@ -22,7 +22,7 @@ namespace IXRARIX.Entities
 	/// Прикрепленные документы. Сущность.
 	/// </summary>
 	[Serializable]
-	public class CLAIM_ATTACHMENT_DOC : IXRARIXDataObject
+	public class CLAIM_ATTACHMENT_DOC : IESDataObject
 	{
 		#region Класс
 

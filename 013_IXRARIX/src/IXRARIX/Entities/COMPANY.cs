@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
 	/// Компании
 	/// </summary>
 	[Serializable]
-	public class COMPANY : IXRARIXDataObject
+	public class COMPANY : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта COMPANY из словаря

@@ -15,7 +15,7 @@ namespace IXRARIX.Entities
 	/// Настройки обработки причин стоп-листов
 	/// </summary>
 	[Serializable]
-	public class COMPANY_STOP_LIST_SETTINGS : IXRARIXDataObject
+	public class COMPANY_STOP_LIST_SETTINGS : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта COMPANY_STOP_LIST_SETTINGS из словаря

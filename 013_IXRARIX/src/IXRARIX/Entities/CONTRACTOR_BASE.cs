@@ -15,7 +15,7 @@ namespace IXRARIX.Entities
 	/// the same as the one in CONTRACTOR.
 	/// </summary>
 	[Serializable]
-	public class CONTRACTOR_BASE : IXRARIXDataObject
+	public class CONTRACTOR_BASE : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта CONTRACTOR_BASE из словаря

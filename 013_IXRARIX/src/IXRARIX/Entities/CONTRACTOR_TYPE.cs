@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
 	/// Тип организации
 	/// </summary>
 	[Serializable]
-	public class CONTRACTOR_TYPE : IXRARIXDataObject
+	public class CONTRACTOR_TYPE : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта CONTRACTOR_TYPE из словаря

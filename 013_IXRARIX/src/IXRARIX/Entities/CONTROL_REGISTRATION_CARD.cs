@@ -22,7 +22,7 @@ namespace IXRARIX.Entities
     /// </summary>
     /// 
     [Serializable]
-    public class CONTROL_REGISTRATION_CARD : IXRARIXDataObject
+    public class CONTROL_REGISTRATION_CARD : IESDataObject
     {
         #region Списки аттрибутов
 

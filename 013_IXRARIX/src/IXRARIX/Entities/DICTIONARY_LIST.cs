@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
 	/// Список справочников  
 	/// </summary>
 	[Serializable]
-	public class DICTIONARY_LIST : IXRARIXDataObject
+	public class DICTIONARY_LIST : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта DICTIONARY_LIST из словаря

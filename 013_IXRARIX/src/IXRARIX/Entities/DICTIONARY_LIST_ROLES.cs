@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
 	/// Роли справочников
 	/// </summary>
 	[Serializable]
-	public class DICTIONARY_LIST_ROLES : IXRARIXDataObject
+	public class DICTIONARY_LIST_ROLES : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта DICTIONARY_LIST_ROLES из словаря

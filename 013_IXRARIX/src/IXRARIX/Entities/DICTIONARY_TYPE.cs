@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
     /// or the base class through the KernelGetObject overrides.
     /// </summary>
     [Serializable]
-    public class DICTIONARY_TYPE : IXRARIXDataObject
+    public class DICTIONARY_TYPE : IESDataObject
     {
         #region Имена полей
 

@@ -15,7 +15,7 @@ namespace IXRARIX.Entities
     /// must pass that same name so fields resolve against it.
     /// </summary>
     [Serializable]
-    public class DEPARTMENT : IXRARIXDataObject
+    public class DEPARTMENT : IESDataObject
     {
         /// <summary>
         /// These strings are the field keys used by the property getters and the StepString

@@ -19,7 +19,7 @@ namespace IXRARIX.Entities
     /// result to this class.
     /// </summary>
     [Serializable()]
-    public class EHR_TNM_TOPOGR_MAP : IXRARIXDataObject, IFederalDictionary
+    public class EHR_TNM_TOPOGR_MAP : IESDataObject, IFederalDictionary
     {
         /// <summary>Ключевая строковая константа для поля 'TNMTopogrID'.</summary>
         public const string aTNMTopogrID = "TNMTopogrID";

@@ -20,7 +20,7 @@ namespace IXRARIX.Entities
     /// class.
     /// </summary>
     [Serializable()]
-    public class EHR_TYPE_MEDICAL_DEVICES : IXRARIXDataObject
+    public class EHR_TYPE_MEDICAL_DEVICES : IESDataObject
     {
         /// <summary>Ключевая строковая константа для поля 'EhrTypeMedicalDevicesID'.</summary>
         public const string aEhrTypeMedicalDevicesID = "EhrTypeMedicalDevicesID";

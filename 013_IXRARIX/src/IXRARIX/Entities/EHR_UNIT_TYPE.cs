@@ -21,7 +21,7 @@ namespace IXRARIX.Entities
     /// separator matters when parsing.
     /// </summary>
     [Serializable()]
-    public class EHR_UNIT_TYPE : IXRARIXDataObject
+    public class EHR_UNIT_TYPE : IESDataObject
     {
         /// <summary>Ключевая строковая константа для поля 'EhrUnitTypeID'.</summary>
         public const string aEhrUnitTypeID = "EhrUnitTypeID";

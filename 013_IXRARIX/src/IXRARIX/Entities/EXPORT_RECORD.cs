@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class EXPORT_RECORD : IXRARIXDataObject
+	public class EXPORT_RECORD : IESDataObject
 	{
 		/// <summary>
 		/// Attribute names are the Fields keys; subclasses inherit them and add their own.

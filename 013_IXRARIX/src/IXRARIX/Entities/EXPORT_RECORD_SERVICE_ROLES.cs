@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class EXPORT_RECORD_SERVICE_ROLES : IXRARIXDataObject
+	public class EXPORT_RECORD_SERVICE_ROLES : IESDataObject
 	{
 		/// <summary>
 		/// Link entity between an export service and a role; one row per role granted access.

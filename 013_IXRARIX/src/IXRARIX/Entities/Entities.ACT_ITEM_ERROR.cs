@@ -27,7 +27,7 @@ namespace IXRARIX.Entities
 	/// ItemObject ACT_ITEM_ERROR  :  Ошибка
 	/// </summary>
 	[System.Serializable()]
-	public class ACT_ITEM_ERROR : IXRARIXDataObject
+	public class ACT_ITEM_ERROR : IESDataObject
 	{
 		#region Элементы объекта ACT_ITEM_ERROR
 		/// <summary>

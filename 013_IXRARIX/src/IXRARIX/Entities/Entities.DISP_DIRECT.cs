@@ -27,7 +27,7 @@ namespace IXRARIX.Entities
 	/// ItemObject DISP_DIRECT  :  Персональные данные (диспансерное наблюдение)
 	/// </summary>
 	[System.Serializable()]
-	public class DISP_DIRECT : IXRARIXDataObject
+	public class DISP_DIRECT : IESDataObject
 	{
 		#region Элементы объекта DISP_DIRECT
 		/// <summary>

@@ -27,7 +27,7 @@ namespace IXRARIX.Entities
 	/// ItemObject DISP_DIRECT_DN_FACT  :  Запись о факте диспансерного наблюдения
 	/// </summary>
 	[System.Serializable()]
-	public class DISP_DIRECT_DN_FACT : IXRARIXDataObject
+	public class DISP_DIRECT_DN_FACT : IESDataObject
 	{
 		#region Элементы объекта DISP_DIRECT_DN_FACT
 		/// <summary>

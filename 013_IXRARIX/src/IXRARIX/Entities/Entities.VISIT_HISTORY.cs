@@ -27,7 +27,7 @@ namespace IXRARIX.Entities
 	/// ItemObject VISIT_HISTORY  :  Обращение застрахованного лица - история изменений
 	/// </summary>
 	[System.Serializable()]
-	public class VISIT_HISTORY : IXRARIXDataObject
+	public class VISIT_HISTORY : IESDataObject
 	{
 		#region Элементы объекта VISIT_HISTORY
 		/// <summary>

@@ -9,7 +9,7 @@ using RaldaVia.Entities;
 namespace IXRARIX.Entities {
 	/// <summary>Единый реестр страховых медицинских организаций, осуществляющих деятельность в сфере обязательного медицинского страхования</summary>
 	[Serializable()]
-	public class F002_SMO : IXRARIXDataObject , IFederalDictionary {
+	public class F002_SMO : IESDataObject , IFederalDictionary {
 		
 		/// <summary>
 		/// The constants are named after the ORG choice field and hold the values 1 and 2. Compare

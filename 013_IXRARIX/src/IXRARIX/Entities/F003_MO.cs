@@ -10,7 +10,7 @@ namespace IXRARIX.Entities
     using System.Runtime.Serialization;
 
     [Serializable()]
-    public class F003_MO : IXRARIXDataObject, IFederalDictionary
+    public class F003_MO : IESDataObject, IFederalDictionary
     {
 
         #region 1. Элементы класса

@@ -22,7 +22,7 @@ namespace IXRARIX.Entities
     /// attribute name in the object description for "IXRARIX.F039_BANK_MO".
     /// </summary>
     [Serializable()]
-    public class F039_BANK_MO : IXRARIXDataObject, IFederalDictionary
+    public class F039_BANK_MO : IESDataObject, IFederalDictionary
     {
         #region [ Поля ]
 

@@ -22,7 +22,7 @@ namespace IXRARIX.Entities
     /// description.
     /// </summary>
     [Serializable()]
-    public class F041_EREKMP : IXRARIXDataObject, IFederalDictionary
+    public class F041_EREKMP : IESDataObject, IFederalDictionary
     {
         #region [ Поля ]
 

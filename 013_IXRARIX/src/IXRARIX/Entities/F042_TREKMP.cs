@@ -22,7 +22,7 @@ namespace IXRARIX.Entities
     /// by string name, so the constants must match the "IXRARIX.F042_TREKMP" description.
     /// </summary>
     [Serializable()]
-    public class F042_TREKMP : IXRARIXDataObject, IFederalDictionary
+    public class F042_TREKMP : IESDataObject, IFederalDictionary
     {
         #region [ Поля ]
 

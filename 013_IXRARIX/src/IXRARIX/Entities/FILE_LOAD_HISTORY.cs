@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class FILE_LOAD_HISTORY : IXRARIXDataObject
+	public class FILE_LOAD_HISTORY : IESDataObject
 	{
 		/// <summary>
 		/// Groups the request and response files of one load; FILE_REQUEST and FILE_RESPONSE point

@@ -8,7 +8,7 @@ using RaldaVia.Common;
 namespace IXRARIX.Entities
 {
     [Serializable]
-    public class FMO_DS : IXRARIXDataObject
+    public class FMO_DS : IESDataObject
     {
         public const string aFmoDsID = "FmoDsID";
         public const string aDS = "DS";

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
 	/// Link between a policy batch and a federal-format message batch.
 	/// </summary>
 	[Serializable]
-	public class FOMS_POLICY_PACK_LINK : IXRARIXDataObject
+	public class FOMS_POLICY_PACK_LINK : IESDataObject
 	{
 		#region Constants
 

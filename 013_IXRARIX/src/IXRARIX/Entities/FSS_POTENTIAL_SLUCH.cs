@@ -17,7 +17,7 @@ namespace IXRARIX.Entities
     /// Объект базы данных: Возможный случай ФСС
     /// </summary>
     [Serializable]
-    public class FSS_POTENTIAL_SLUCH : IXRARIXDataObject
+    public class FSS_POTENTIAL_SLUCH : IESDataObject
     {
         /// <summary>
         /// Название поля: FssPotentialSluchID

@@ -17,7 +17,7 @@ namespace IXRARIX.Entities
     /// Объект базы данных: Случай ФСС
     /// </summary>
     [Serializable]
-    public class FSS_SLUCH : IXRARIXDataObject
+    public class FSS_SLUCH : IESDataObject
     {
         /// <summary>
         /// Название поля: FssSluchID

@@ -17,7 +17,7 @@ namespace IXRARIX.Entities
     /// Объект базы данных: Запись ФСС
     /// </summary>
     [Serializable]
-    public class FSS_ZAP : IXRARIXDataObject
+    public class FSS_ZAP : IESDataObject
     {
         /// <summary>
         /// Название поля: FssZapID

@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class IMPORT_FILL : IXRARIXDataObject
+	public class IMPORT_FILL : IESDataObject
 	{
 		/// <summary>
 		/// Pre-fill rule for an import; Lexem and Xpath are stored as plain strings.

@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class IVF_MONITOR : IXRARIXDataObject
+	public class IVF_MONITOR : IESDataObject
 	{
 		/// <summary>
 		/// Attribute names are the keys into Fields; renaming a constant breaks the typed getters

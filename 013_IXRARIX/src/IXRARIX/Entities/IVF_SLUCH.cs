@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class IVF_SLUCH : IXRARIXDataObject
+	public class IVF_SLUCH : IESDataObject
 	{
 		/// <summary>
 		/// Attribute names are the keys into Fields; the prefix marks the kind: a plain attribute,

@@ -23,7 +23,7 @@ namespace IXRARIX.Entities
 	/// identical, or GetInstance returns an object that fails its cast.
 	/// </summary>
 	[Serializable]
-	public class EXECUTION_MEDICAL_INSURANCE_POLICY : IXRARIXDataObject
+	public class EXECUTION_MEDICAL_INSURANCE_POLICY : IESDataObject
 	{
 
 		#region Имена типов и полей

@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
 	/// Классификатор исходов заболевания
 	/// </summary>
 	[Serializable]
-	public class V012_OUTCOME : IXRARIXDataObject , IFederalDictionary
+	public class V012_OUTCOME : IESDataObject , IFederalDictionary
 	{
 		/// <summary>
 		/// Идентификатор исхода заболевания
@@ -246,7 +246,7 @@ namespace IXRARIX.Entities
 	/// Классификатор категорий застрахованного лица
 	/// </summary>
 	[Serializable]
-	public class V013_CATEGORY : IXRARIXDataObject , IFederalDictionary
+	public class V013_CATEGORY : IESDataObject , IFederalDictionary
 	{
 		/// <summary>
 		/// Идентификатор категории
@@ -435,7 +435,7 @@ namespace IXRARIX.Entities
 	/// Классификатор форм оказания медицинской помощи
 	/// </summary>
 	[Serializable]
-	public class V014_MEDICAL_FORM : IXRARIXDataObject , IFederalDictionary
+	public class V014_MEDICAL_FORM : IESDataObject , IFederalDictionary
 	{
 		/// <summary>
 		/// Идентификатор формы медицинской помощи
@@ -623,7 +623,7 @@ namespace IXRARIX.Entities
 	/// Классификатор медицинских специальностей (V015)
 	/// </summary>
 	[Serializable]
-	public class V015_MEDSPEC : IXRARIXDataObject , IFederalDictionary
+	public class V015_MEDSPEC : IESDataObject , IFederalDictionary
 	{
 		/// <summary>
 		/// Первичный ключ объекта таблицы "NSI_MED_SPEC"
@@ -988,7 +988,7 @@ namespace IXRARIX.Entities
 	/// Классификатор типов диспансеризации 
 	/// </summary>
 	[Serializable]
-	public class V016_DISPT : IXRARIXDataObject , IFederalDictionary
+	public class V016_DISPT : IESDataObject , IFederalDictionary
 	{
 		/// <summary>
 		/// Идентификатор типа диспансеризации
@@ -1237,7 +1237,7 @@ namespace IXRARIX.Entities
 	/// Классификатор результатов диспансеризации
 	/// </summary>
 	[Serializable]
-	public class V017_DISP_RESULT : IXRARIXDataObject , IFederalDictionary
+	public class V017_DISP_RESULT : IESDataObject , IFederalDictionary
 	{
 		/// <summary>
 		/// Идентификатор результата диспансеризации/профилактического медицинского осмотра
@@ -1464,7 +1464,7 @@ namespace IXRARIX.Entities
 	/// Классификатор видов высокотехнологичной медицинской помощи
 	/// </summary>
 	[Serializable]
-	public class V018_VMP_TYPE : IXRARIXDataObject , IFederalDictionary
+	public class V018_VMP_TYPE : IESDataObject , IFederalDictionary
 	{
 		/// <summary>
 		/// Идентификатор вида ВМП
@@ -1676,7 +1676,7 @@ namespace IXRARIX.Entities
 	/// История классификаторов ВМП
 	/// </summary>
 	[Serializable]
-	public class V018_VMP_TYPE_PREV : IXRARIXDataObject , IFederalDictionary
+	public class V018_VMP_TYPE_PREV : IESDataObject , IFederalDictionary
 	{
 		/// <summary>
 		/// Field name of the Guid identifier. It must equal the key string in siaV018VmpTypePrevID,

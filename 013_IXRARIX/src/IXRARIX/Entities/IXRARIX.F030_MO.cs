@@ -15,7 +15,7 @@ namespace IXRARIX.Entities
     /// and, through the podr_ fields, one of its subdivisions.
     /// </summary>
     [Serializable]
-    public class F030_MO : IXRARIXDataObject, IFederalDictionary
+    public class F030_MO : IESDataObject, IFederalDictionary
     {
         /// <summary>
         /// Field-name keys into Fields; each must match the name the entity description registers,

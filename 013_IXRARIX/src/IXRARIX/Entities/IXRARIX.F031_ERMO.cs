@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
     /// Record of the unified register of medical organizations dictionary.
     /// </summary>
     [Serializable]
-    public class F031_ERMO : IXRARIXDataObject, IFederalDictionary
+    public class F031_ERMO : IESDataObject, IFederalDictionary
     {
         /// <summary>
         /// Field-name keys; each must match the name registered in the entity description or the

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
   /// Классификатор противопоказаний и отказов
   /// </summary>
   [Serializable]
-  public class N001_PrOt:IXRARIXDataObject, IFederalDictionary
+  public class N001_PrOt:IESDataObject, IFederalDictionary
   {
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
   /// Классификатор стадий
   /// </summary>
   [Serializable]
-  public class N002_STADIUM:IXRARIXDataObject, IFederalDictionary
+  public class N002_STADIUM:IESDataObject, IFederalDictionary
   {
 
     /// <summary>

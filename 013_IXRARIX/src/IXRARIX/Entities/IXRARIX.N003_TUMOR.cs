@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
   /// Классификатор Tumor
   /// </summary>
   [Serializable]
-  public class N003_TUMOR:IXRARIXDataObject, IFederalDictionary
+  public class N003_TUMOR:IESDataObject, IFederalDictionary
   {
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
   /// Классификатор Nodus
   /// </summary>
   [Serializable]
-  public class N004_NODUS:IXRARIXDataObject, IFederalDictionary
+  public class N004_NODUS:IESDataObject, IFederalDictionary
   {
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
   /// Классификатор Metastasis
   /// </summary>
   [Serializable]
-  public class N005_METASTASIS:IXRARIXDataObject, IFederalDictionary
+  public class N005_METASTASIS:IESDataObject, IFederalDictionary
   {
 
     /// <summary>

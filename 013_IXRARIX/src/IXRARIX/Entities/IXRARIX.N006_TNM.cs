@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
   /// Справочник N006_TNM - Справочник соответствия стадий TNM
   /// </summary>
   [Serializable]
-  public class N006_TNM : IXRARIXDataObject, IFederalDictionary
+  public class N006_TNM : IESDataObject, IFederalDictionary
   {
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
   /// Классификатор гистологических признаков
   /// </summary>
   [Serializable]
-  public class N007_MRF:IXRARIXDataObject, IFederalDictionary
+  public class N007_MRF:IESDataObject, IFederalDictionary
   {
 
     /// <summary>

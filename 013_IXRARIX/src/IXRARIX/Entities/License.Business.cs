@@ -15,7 +15,7 @@ namespace IXRARIX.Entities
     /// _Entity.
     /// </summary>
     [Serializable]
-    public class LICENSE : IXRARIXDataObject
+    public class LICENSE : IESDataObject
     {
         public const string aLicenseID = "LicenseID";
         public const string aCode = "Code";

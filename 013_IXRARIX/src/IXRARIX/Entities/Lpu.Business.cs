@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
     /// Medical organisation entity; departments hang off it as a child list.
     /// </summary>
     [Serializable]
-    public class LPU : IXRARIXDataObject
+    public class LPU : IESDataObject
     {
         public const string aCode = "Code";
         public const string aName = "Name";

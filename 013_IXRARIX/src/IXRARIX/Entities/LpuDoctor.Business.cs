@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
     /// Doctor of a medical organisation, linked to an LPU and a V004 speciality.
     /// </summary>
     [Serializable]
-    public class LPU_DOCTOR : IXRARIXDataObject
+    public class LPU_DOCTOR : IESDataObject
     {
         public const string aLpuDoctorID = "LpuDoctorID";
         public const string aCode = "Code";

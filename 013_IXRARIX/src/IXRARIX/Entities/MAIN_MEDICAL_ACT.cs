@@ -9,7 +9,7 @@ using GEst.Common.Collections;
 namespace IXRARIX.Entities 
 {
 	[Serializable]
-	public class MAIN_MEDICAL_ACT : IXRARIXDataObject
+	public class MAIN_MEDICAL_ACT : IESDataObject
 	{
 		#region Constants
 

@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
     /// review, and links to the request, bill, worker and item lists.
     /// </summary>
     [System.Serializable()]
-	public class MEDICAL_ACT : IXRARIXDataObject
+	public class MEDICAL_ACT : IESDataObject
 	{
 
 		#region Constructors
@@ -620,7 +620,7 @@ namespace IXRARIX.Entities
 	/// Дополнительные суммы акта
 	/// </summary>
 	[System.Serializable()]
-	public class MEDICAL_ACT_SUM :IXRARIXDataObject
+	public class MEDICAL_ACT_SUM :IESDataObject
 	{
 
 		#region Constructors
@@ -722,7 +722,7 @@ namespace IXRARIX.Entities
 	/// Настройки группировки мед. актов
 	/// </summary>
 	[System.Serializable()]
-	public class MEDICAL_ACT_GROUPING :IXRARIXDataObject
+	public class MEDICAL_ACT_GROUPING :IESDataObject
 	{
 
 		#region Constructors

@@ -18,7 +18,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Статичные суммы, установленные РФ" </summary>
     [Serializable]
     public
-    class MIN_CBRF : IXRARIXDataObject
+    class MIN_CBRF : IESDataObject
     {
         /// <summary>
         /// Field names are the keys into Fields; the typed properties and the StepString paths

@@ -15,7 +15,7 @@ namespace IXRARIX.Entities
     /// and the two references.
     /// </summary>
     [Serializable]
-    public class MO_USER_MAPPING : IXRARIXDataObject
+    public class MO_USER_MAPPING : IESDataObject
     {
         public const string aMoUserMappingID = "MoUserMappingID";
         public const string pUsers = "Users";

@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
     /// Классификатор результатов гистологических исследований
     /// </summary>
     [Serializable]
-	public class N008_MRF_RT : IXRARIXDataObject, IFederalDictionary
+	public class N008_MRF_RT : IESDataObject, IFederalDictionary
     {
 		#region Поля
 		/// <summary>

@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
     /// Классификатор соответствия гистологических признаков диагнозам
     /// </summary>
     [Serializable]
-	public class N009_MRT_DS : IXRARIXDataObject, IFederalDictionary
+	public class N009_MRT_DS : IESDataObject, IFederalDictionary
     {
 		#region Поля
 		/// <summary>

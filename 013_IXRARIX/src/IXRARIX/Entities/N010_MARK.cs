@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
     /// Классификатор маркёров
     /// </summary>
     [Serializable]
-	public class N010_MARK : IXRARIXDataObject, IFederalDictionary
+	public class N010_MARK : IESDataObject, IFederalDictionary
     {
 		#region Поля
 		/// <summary>

@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
     /// Классификатор значений маркёров
     /// </summary>
     [Serializable]
-	public class N011_MARK_VALUE : IXRARIXDataObject, IFederalDictionary
+	public class N011_MARK_VALUE : IESDataObject, IFederalDictionary
     {
 		#region Поля
 		/// <summary>

@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
     /// Классификатор соответствия маркёров диагнозам
     /// </summary>
     [Serializable]
-	public class N012_MARK_DIAG : IXRARIXDataObject, IFederalDictionary
+	public class N012_MARK_DIAG : IESDataObject, IFederalDictionary
     {
 		#region Поля
 		/// <summary>

@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
     /// Классификатор типов лечения
     /// </summary>
     [Serializable]
-	public class N013_TREAT_TYPE : IXRARIXDataObject, IFederalDictionary
+	public class N013_TREAT_TYPE : IESDataObject, IFederalDictionary
     {
 		#region Поля
 		/// <summary>

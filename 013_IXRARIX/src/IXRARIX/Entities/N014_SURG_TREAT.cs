@@ -12,7 +12,7 @@ namespace IXRARIX.Entities
     /// Классификатор типов хирургического лечения
     /// </summary>
     [Serializable]
-	public class N014_SURG_TREAT : IXRARIXDataObject, IFederalDictionary
+	public class N014_SURG_TREAT : IESDataObject, IFederalDictionary
     {
 		#region Поля
 		/// <summary>

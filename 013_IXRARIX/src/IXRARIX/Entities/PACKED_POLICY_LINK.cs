@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
 	/// previous policies of that placement.
 	/// </summary>
 	[Serializable]
-	public class PACKED_POLICY_LINK : IXRARIXDataObject
+	public class PACKED_POLICY_LINK : IESDataObject
 	{
 		#region Constants
 

@@ -17,7 +17,7 @@ namespace IXRARIX.Entities
     /// Объект базы данных: Позиция на оплату
     /// </summary>
     [Serializable]
-    public class PAY_ITEM : IXRARIXDataObject
+    public class PAY_ITEM : IESDataObject
     {
         /// <summary>
         /// Название поля: PayItemID

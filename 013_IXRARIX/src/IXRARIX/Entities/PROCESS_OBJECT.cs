@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
     /// looked up by the attribute name constants below.
     /// </summary>
     [Serializable]
-    public class PROCESS_OBJECT : IXRARIXDataObject
+    public class PROCESS_OBJECT : IESDataObject
     {
         #region Constants
 

@@ -11,7 +11,7 @@ namespace IXRARIX.Entities {
 	///  Перечень технологических правил реализации ФЛК в ИС ведения персонифицированного учета сведений об оказанной медицинской помощи
 	/// </summary>
 	[Serializable()]
-	public class Q015_FLK_MP : IXRARIXDataObject, IFederalDictionary {
+	public class Q015_FLK_MP : IESDataObject, IFederalDictionary {
 
 		#region Fields
 		/// <summary>

@@ -11,7 +11,7 @@ namespace IXRARIX.Entities {
 	///  Перечень проверок автоматизированной поддержки МЭК в ИС ведения персонифицированного учета сведений об оказанной медицинской помощи
 	/// </summary>
 	[Serializable()]
-	public class Q016_MEK_MP : IXRARIXDataObject, IFederalDictionary {
+	public class Q016_MEK_MP : IESDataObject, IFederalDictionary {
 
 		#region Fields
 		/// <summary>

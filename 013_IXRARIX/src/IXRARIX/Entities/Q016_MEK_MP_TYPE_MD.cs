@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 /// Допустимые типы передаваемых данных Q016
 /// </summary>
 	[Serializable]
-	public class Q016_MEK_MP_TYPE_MD : IXRARIXDataObject
+	public class Q016_MEK_MP_TYPE_MD : IESDataObject
 	{
 /// <summary>
 /// Атрибут ключа

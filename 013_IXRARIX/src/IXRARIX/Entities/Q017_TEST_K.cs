@@ -11,7 +11,7 @@ namespace IXRARIX.Entities {
 	///  Перечень категорий проверок ФЛК и МЭК
 	/// </summary>
 	[Serializable()]
-	public class Q017_TEST_K : IXRARIXDataObject, IFederalDictionary {
+	public class Q017_TEST_K : IESDataObject, IFederalDictionary {
 
 		#region Fields
 		/// <summary>

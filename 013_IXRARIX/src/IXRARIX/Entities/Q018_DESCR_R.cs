@@ -11,7 +11,7 @@ namespace IXRARIX.Entities {
 	///  Описание правил заполнения элементов файлов информационного обмена при ведении персонифицированного учета сведений об оказанной медицинской помощи
 	/// </summary>
 	[Serializable()]
-	public class Q018_DESCR_R : IXRARIXDataObject, IFederalDictionary {
+	public class Q018_DESCR_R : IESDataObject, IFederalDictionary {
 
 		#region Fields
 		/// <summary>

@@ -11,7 +11,7 @@ namespace IXRARIX.Entities {
 	///  Классификатор типов передаваемых данных
 	/// </summary>
 	[Serializable()]
-	public class Q019_TYPE_DAT : IXRARIXDataObject, IFederalDictionary {
+	public class Q019_TYPE_DAT : IESDataObject, IFederalDictionary {
 
 		#region Fields
 		/// <summary>

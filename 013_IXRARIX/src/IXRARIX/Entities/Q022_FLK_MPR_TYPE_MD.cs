@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 /// Допустимые типы передаваемых данных Q022
 /// </summary>
 	[Serializable]
-	public class Q022_FLK_MPR_TYPE_MD : IXRARIXDataObject
+	public class Q022_FLK_MPR_TYPE_MD : IESDataObject
 	{
 /// <summary>
 /// Атрибут ключа

@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 /// Допустимые типы передаваемых данных Q023
 /// </summary>
 	[Serializable]
-	public class Q023_MEK_MPR_TYPE_MD : IXRARIXDataObject
+	public class Q023_MEK_MPR_TYPE_MD : IESDataObject
 	{
 /// <summary>
 /// Атрибут ключа

@@ -17,7 +17,7 @@ namespace IXRARIX.Entities
 	/// <para>Элемент пакетной выгрузки</para>
 	/// </summary>
 	[Serializable]
-	public class REPORT_UNLOAD_ITEM : IXRARIXDataObject
+	public class REPORT_UNLOAD_ITEM : IESDataObject
 	{
 		#region field names
 		//=====================Имена полей===================

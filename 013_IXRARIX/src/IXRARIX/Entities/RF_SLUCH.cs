@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
     /// for it.
     /// </summary>
     [Serializable]
-    public class RF_SLUCH : IXRARIXDataObject
+    public class RF_SLUCH : IESDataObject
     {
         public const String aRfSluchID = "RfSluchID";
 		public const String pRfSchetFile = "RfSchetFile";

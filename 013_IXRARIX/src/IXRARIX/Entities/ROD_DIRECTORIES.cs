@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
     /// list a row belongs to.
     /// </summary>
     [Serializable]
-    public class ROD_DIRECTORIES : IXRARIXDataObject
+    public class ROD_DIRECTORIES : IESDataObject
     {
         public const String aId = "Id";
 		public const String aNumber = "Number";

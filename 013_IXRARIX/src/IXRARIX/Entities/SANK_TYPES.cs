@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 /// Типы санкции
 /// </summary>
 	[Serializable]
-	public class SANK_TYPES : IXRARIXDataObject
+	public class SANK_TYPES : IESDataObject
 	{
 /// <summary>
 /// Атрибут ключа

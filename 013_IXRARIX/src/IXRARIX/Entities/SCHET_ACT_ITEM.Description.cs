@@ -23,7 +23,7 @@ namespace IXRARIX.Entities
 	/// Запись акта.
 	/// </summary> 
 	[SerializableAttribute]
-	public class SCHET_ACT_ITEM : IXRARIXDataObject 
+	public class SCHET_ACT_ITEM : IESDataObject 
 	{
 
 		#region Описание класса

@@ -20,7 +20,7 @@ namespace IXRARIX.Entities
 	/// Ссылка на связанную запись.
 	/// </summary> 
 	[SerializableAttribute]
-	public class SCHET_ITEM_LINK : IXRARIXDataObject 
+	public class SCHET_ITEM_LINK : IESDataObject 
 	{
 
 			

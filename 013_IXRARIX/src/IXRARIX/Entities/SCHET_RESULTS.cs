@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
   /// <para>Класс с полностью содержащимися описаниями данных</para>
   /// </summary>
   [Serializable]
-  public class SCHET_RESULTS : IXRARIXDataObject
+  public class SCHET_RESULTS : IESDataObject
   {
 
     #region Описания объектов и сущностей

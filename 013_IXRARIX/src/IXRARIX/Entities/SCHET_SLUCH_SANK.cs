@@ -18,7 +18,7 @@ namespace IXRARIX.Entities
 	/// code's DenyType bits to the review type and caps the amount at the billed sum.
 	/// </summary>
 	[Serializable]
-	public class SCHET_SLUCH_SANK : IXRARIXDataObject
+	public class SCHET_SLUCH_SANK : IESDataObject
 	{
 		public const string aSchetSluchSankID        = "SchetSluchSankID"       ; //Системный идентификатор
 		public const string aS_CODE                  = "S_CODE"                 ; //Код санкции
@@ -395,7 +395,7 @@ namespace IXRARIX.Entities
 	/// consistent with the case's sanctions.
 	/// </summary>
 	[Serializable]
-	public class SCHET_SLUCH_SUM : IXRARIXDataObject
+	public class SCHET_SLUCH_SUM : IESDataObject
 	{
 		public const string aSchetSluchSumID   = "SchetSluchSumID"  ; 
 		public const string aTARIF             = "TARIF"            ; //Тариф по случаю
@@ -521,7 +521,7 @@ namespace IXRARIX.Entities
 	/// Nothing here checks that the parts add up to the case total.
 	/// </summary>
 	[Serializable]
-	public class SCHET_SLUCH_SUMVPART : IXRARIXDataObject
+	public class SCHET_SLUCH_SUMVPART : IESDataObject
 	{
 		public const string aSchetSluchSumvpartID   = "SchetSluchSumvpartID"  ; 
 		public const string aSUM                    = "SUM"                   ; //Сумма выставленная
@@ -623,7 +623,7 @@ namespace IXRARIX.Entities
 	/// validation of its own.
 	/// </summary>
 	[Serializable]
-	public class SCHET_SUM : IXRARIXDataObject
+	public class SCHET_SUM : IESDataObject
 	{
 		
 		public const string aSchetSumID      = "SchetSumID"     ; //Системный идентификатор

@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 /// Тип составляющей суммы
 /// </summary>
 	[Serializable]
-	public class SCHET_SUMVPART_TYPE : IXRARIXDataObject
+	public class SCHET_SUMVPART_TYPE : IESDataObject
 	{
 /// <summary>
 /// Атрибут ключа

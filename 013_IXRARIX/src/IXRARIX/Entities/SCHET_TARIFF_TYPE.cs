@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 /// Тип расчета тарифа
 /// </summary>
 	[Serializable]
-	public class SCHET_TARIFF_TYPE : IXRARIXDataObject
+	public class SCHET_TARIFF_TYPE : IESDataObject
 	{
 /// <summary>
 /// Атрибут ключа

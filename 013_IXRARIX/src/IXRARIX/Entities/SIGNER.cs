@@ -9,7 +9,7 @@ using RaldaVia.Common;
 namespace IXRARIX.Entities
 {
     [Serializable]
-    public class SIGNER : IXRARIXDataObject
+    public class SIGNER : IESDataObject
     {
         /// <summary>
         /// Field names used as keys into Fields; each property below casts the entry stored under

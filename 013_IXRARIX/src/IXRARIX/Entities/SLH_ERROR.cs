@@ -8,7 +8,7 @@ using GEst.Common.Fields;
 namespace IXRARIX.Entities
 {
     [Serializable]
-    public class SLH_ERROR : IXRARIXDataObject
+    public class SLH_ERROR : IESDataObject
     {
         public const string aSlhErrorID = "SlhErrorID";
         /// <summary>

@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 /// Типы поступлений и переводов
 /// </summary>
 	[Serializable]
-	public class SLUCH_ENTRANCE_TYPE : IXRARIXDataObject
+	public class SLUCH_ENTRANCE_TYPE : IESDataObject
 	{
 /// <summary>
 /// Атрибут ключа

@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 /// Справочник дефектов СМО
 /// </summary>
 	[Serializable]
-	public class SMO_ERRORS : IXRARIXDataObject
+	public class SMO_ERRORS : IESDataObject
 	{
 /// <summary>
 /// Атрибут ключа

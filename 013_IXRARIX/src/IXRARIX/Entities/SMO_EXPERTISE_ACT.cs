@@ -26,7 +26,7 @@ namespace IXRARIX.Entities
 	/// Заголовок акта экспертизы. Сущность.
 	/// </summary>
 	[Serializable]
-	public class SMO_EXPERTISE_ACT : IXRARIXDataObject
+	public class SMO_EXPERTISE_ACT : IESDataObject
 	{
 		#region Класс
 

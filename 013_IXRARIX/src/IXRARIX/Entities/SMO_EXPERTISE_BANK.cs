@@ -24,7 +24,7 @@ namespace IXRARIX.Entities
 	/// Сведения об исполнении по банку результатов экспертиз. Сущность.
 	/// </summary>
 	[Serializable]
-	public class SMO_EXPERTISE_BANK : IXRARIXDataObject
+	public class SMO_EXPERTISE_BANK : IESDataObject
 	{
 		#region Класс
 

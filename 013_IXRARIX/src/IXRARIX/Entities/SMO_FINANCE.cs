@@ -18,7 +18,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Финансирование СМО на ведение дел" </summary>
     [Serializable]
     public
-    class SMO_FINANCE : IXRARIXDataObject
+    class SMO_FINANCE : IESDataObject
     {
         /// <summary>
         /// Names of stored fields; each must match the entity description, since Fields is indexed

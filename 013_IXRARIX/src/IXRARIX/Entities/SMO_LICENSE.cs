@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 /// Лицензии на осуществление страховой медицинской деятельности
 /// </summary>
 	[Serializable]
-	public class SMO_LICENSE : IXRARIXDataObject
+	public class SMO_LICENSE : IESDataObject
 	{
 /// <summary>
 /// Атрибут ключа

@@ -18,7 +18,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Размер годового подушевого финансирования" </summary>
     [Serializable]
     public
-    class SOUL_TARIFF : IXRARIXDataObject
+    class SOUL_TARIFF : IESDataObject
     {
         /// <summary>
         /// Stored field names; changing one also changes the StepString path built from it below.

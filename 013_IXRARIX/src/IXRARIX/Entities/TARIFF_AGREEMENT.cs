@@ -18,7 +18,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Тарифное соглашение" </summary>
     [Serializable]
     public
-    class TARIFF_AGREEMENT : IXRARIXDataObject
+    class TARIFF_AGREEMENT : IESDataObject
     {
         /// <summary>
         /// Stored field names; prefixes mark kind: a for plain attributes, ch for choice, p for

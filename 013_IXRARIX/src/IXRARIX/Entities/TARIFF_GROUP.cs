@@ -18,7 +18,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Группа тарифов" </summary>
     [Serializable]
     public
-    class TARIFF_GROUP : IXRARIXDataObject
+    class TARIFF_GROUP : IESDataObject
     {
         /// <summary>
         /// Stored field names; each must match the entity description.

@@ -26,7 +26,7 @@ namespace IXRARIX.Entities
     /// description, so it keeps what the parameter held when the entry was written.
     /// </summary>
     [System.Serializable]
-    public class TARIFF_PARAMETER_HISTORY : IXRARIXDataObject
+    public class TARIFF_PARAMETER_HISTORY : IESDataObject
     {
         /// <summary>
         /// Constants prefixed "a" name scalar attributes, "p" name links to other entities and "c"

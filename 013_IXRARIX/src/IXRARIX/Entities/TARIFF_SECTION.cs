@@ -26,7 +26,7 @@ namespace IXRARIX.Entities
     /// string.
     /// </summary>
     [System.Serializable]
-    public class TARIFF_SECTION : IXRARIXDataObject
+    public class TARIFF_SECTION : IESDataObject
     {
         public const string aTariffSectionID = "TariffSectionID";
         public const string aSectionName = "SectionName";

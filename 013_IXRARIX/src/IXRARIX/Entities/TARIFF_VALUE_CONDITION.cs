@@ -26,7 +26,7 @@ namespace IXRARIX.Entities
     /// entity.
     /// </summary>
     [System.Serializable]
-    public class TARIFF_VALUE_CONDITION : IXRARIXDataObject
+    public class TARIFF_VALUE_CONDITION : IESDataObject
     {
         public const string aTariffValueConditionID = "TariffValueConditionID";
         public const string aName = "Name";

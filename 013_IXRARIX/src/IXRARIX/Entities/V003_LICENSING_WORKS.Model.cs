@@ -17,7 +17,7 @@ namespace IXRARIX.Entities
 	/// map under the names listed below.
 	/// </summary>
 	[Serializable]
-	public class V003_LICENSING_WORKS:IXRARIXDataObject,IFederalDictionary {
+	public class V003_LICENSING_WORKS:IESDataObject,IFederalDictionary {
 		#region Local constants
 		/// <summary>
 		/// These names are keys into Fields. A renamed constant that no longer matches a defined

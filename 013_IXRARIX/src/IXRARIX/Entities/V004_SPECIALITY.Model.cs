@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
 	/// given by DATEBEG and DATEEND.
 	/// </summary>
 	[Serializable]
-	public class V004_SPECIALITY:IXRARIXDataObject,IFederalDictionary {
+	public class V004_SPECIALITY:IESDataObject,IFederalDictionary {
 		#region Local constants
 		public const string aIDMSP = "IDMSP";
 		public const string aMSPNAME = "MSPNAME";

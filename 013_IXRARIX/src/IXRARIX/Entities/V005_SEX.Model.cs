@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
 	/// dates.
 	/// </summary>
 	[Serializable]
-	public class V005_SEX:IXRARIXDataObject,IFederalDictionary {
+	public class V005_SEX:IESDataObject,IFederalDictionary {
 		#region Local constants
 		public const string aIDPOL = "IDPOL";
 		public const string aPOLNAME = "POLNAME";

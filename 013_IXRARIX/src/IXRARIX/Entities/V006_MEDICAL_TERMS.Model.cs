@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
 	/// OtherCode and a string RegionalCode.
 	/// </summary>
 	[Serializable]
-	public class V006_MEDICAL_TERMS:IXRARIXDataObject,IFederalDictionary {
+	public class V006_MEDICAL_TERMS:IESDataObject,IFederalDictionary {
 		#region Local constants
 		public const string aIDUMP = "IDUMP";
 		public const string aUMPNAME = "UMPNAME";

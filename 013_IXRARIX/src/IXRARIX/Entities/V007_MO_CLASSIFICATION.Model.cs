@@ -15,7 +15,7 @@ namespace IXRARIX.Entities
 	/// Entity for the medical organisation nomenclature: code, name and a validity range.
 	/// </summary>
 	[Serializable]
-	public class V007_MO_CLASSIFICATION:IXRARIXDataObject,IFederalDictionary {
+	public class V007_MO_CLASSIFICATION:IESDataObject,IFederalDictionary {
 		#region Local constants
 		public const string aIDNMO = "IDNMO";
 		public const string aNMONAME = "NMONAME";

@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
 	/// RegionalCode.
 	/// </summary>
 	[Serializable]
-	public class V008_MEDICAL_TYPE:IXRARIXDataObject,IFederalDictionary {
+	public class V008_MEDICAL_TYPE:IESDataObject,IFederalDictionary {
 		#region Local constants
 		public const string aIDVMP = "IDVMP";
 		public const string aVMPNAME = "VMPNAME";

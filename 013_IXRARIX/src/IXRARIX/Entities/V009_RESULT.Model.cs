@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
 	/// reference DL_USLOV to a V006_MEDICAL_TERMS row.
 	/// </summary>
 	[Serializable]
-	public class V009_RESULT:IXRARIXDataObject,IFederalDictionary {
+	public class V009_RESULT:IESDataObject,IFederalDictionary {
 		#region Local constants
 		public const string aIDRMP = "IDRMP";
 		public const string aRMPNAME = "RMPNAME";

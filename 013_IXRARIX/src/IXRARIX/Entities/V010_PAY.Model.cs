@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
 	/// V010PayID.
 	/// </summary>
 	[Serializable]
-	public class V010_PAY:IXRARIXDataObject,IFederalDictionary {
+	public class V010_PAY:IESDataObject,IFederalDictionary {
 		#region Local constants
 		public const string aIDSP = "IDSP";
 		public const string aSPNAME = "SPNAME";

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
     /// История классификатора методов ВМП
     /// </summary>
     [Serializable]
-    public class V019_VMP_METHOD_PREV : IXRARIXDataObject, IFederalDictionary
+    public class V019_VMP_METHOD_PREV : IESDataObject, IFederalDictionary
     {
 
         #region Names of Fields

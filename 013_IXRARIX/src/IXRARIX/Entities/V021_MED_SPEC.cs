@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
     /// Классификатор медицинских специальностей
     /// </summary>
     [Serializable]
-    public class V021_MED_SPEC : IXRARIXDataObject, IFederalDictionary
+    public class V021_MED_SPEC : IESDataObject, IFederalDictionary
     {
 
         #region Names of Fields

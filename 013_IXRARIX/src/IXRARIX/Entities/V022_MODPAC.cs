@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
     /// Классификатор моделей пациента при оказании высокотехнологичной медицинской помощи
     /// </summary>
     [Serializable]
-    public class V022_MODPAC : IXRARIXDataObject, IFederalDictionary
+    public class V022_MODPAC : IESDataObject, IFederalDictionary
     {
 
         #region Names of Fields

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
     /// Классификатор клинико-статистических групп
     /// </summary>
     [Serializable]
-    public class V023_KSG : IXRARIXDataObject, IFederalDictionary
+    public class V023_KSG : IESDataObject, IFederalDictionary
     {
 
         #region Names of Fields

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
     /// Классификатор классификационных критериев
     /// </summary>
     [Serializable]
-    public class V024_DOP_KR : IXRARIXDataObject, IFederalDictionary
+    public class V024_DOP_KR : IESDataObject, IFederalDictionary
     {
         #region Names of Fields
 

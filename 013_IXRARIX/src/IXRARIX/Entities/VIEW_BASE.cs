@@ -11,7 +11,7 @@ namespace IXRARIX.Entities
 
 {
 	[System.Serializable()]
-	public class VIEW_BASE : IXRARIXDataObject
+	public class VIEW_BASE : IESDataObject
 	{
 
 		/// <SUMMARY>

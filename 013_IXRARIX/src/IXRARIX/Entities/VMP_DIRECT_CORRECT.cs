@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
   /// <para>Класс с полностью содержащимися описаниями данных</para>
   /// </summary>
   [Serializable]
-  public class VMP_DIRECT_CORRECT : IXRARIXDataObject
+  public class VMP_DIRECT_CORRECT : IESDataObject
   {
 
     #region Описания объектов и сущностей
