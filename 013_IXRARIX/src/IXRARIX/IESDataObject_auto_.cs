@@ -4,8 +4,6 @@ using GEst.Description;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Expression;
-using RaldaVia.Common.Computing;
-using RaldaVia.Common.Computing.DataObjects;
 using RaldaVia.Entities;
 
 namespace IXRARIX

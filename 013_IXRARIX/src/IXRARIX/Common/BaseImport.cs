@@ -3,11 +3,9 @@ using System.Data;
 using System.Collections.Generic;
 
 using GEst.Common;
-using GEst.DataAccess;
 using GEst.Expression;
 
 using IO = System.IO;
-using MRG = GEst.Expression.Merge;
 using VCL = RaldaVia.Common;
 using ZENDATRA = ZENDATRA.Entities;
 

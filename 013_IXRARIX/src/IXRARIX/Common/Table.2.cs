@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 
-using GEst.Interfaces;
 using GEst.Expression;
-using GEst.Common.DataSources;
 
 using IXRARIX.Entities;
 

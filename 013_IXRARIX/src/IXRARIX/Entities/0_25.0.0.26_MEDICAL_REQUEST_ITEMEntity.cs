@@ -4,11 +4,8 @@ using System.Xml.Serialization;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Xml;
 using GEst.Expression;
 using GEst.Common.Collections;
-using GEst.Common.Descriptors;
-using GEst.Expression.Steps;
 namespace IXRARIX.Entities
 {
     /// <summary>

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Xml;
 using GEst.Expression;
 namespace IXRARIX.Entities
 {

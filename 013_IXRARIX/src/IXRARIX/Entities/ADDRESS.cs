@@ -3,17 +3,13 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Text;
 
-using RaldaVia.Expressions;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Storage;
 
-using GEst.Storage.Specific;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Entities
 {

@@ -4,14 +4,9 @@ using System.Runtime.Serialization;
 using GEst;
 using GEst.Common;
 using GEst.Common.Collections;
-using GEst.Common.Validation;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Description.Lists;
-using GEst.Description.Attributes;
-using GEst.Description.Relations;
 using GEst.Expression;
-using GEst.SqlMapping;
 using RaldaVia.Common;
 
 namespace IXRARIX.Entities

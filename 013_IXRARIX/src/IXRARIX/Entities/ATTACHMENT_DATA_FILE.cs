@@ -1,5 +1,4 @@
 using GEst.Common.Fields;
-using GEst.Common.Profile;
 using System;
 using System.IO;
 using System.Runtime.InteropServices;

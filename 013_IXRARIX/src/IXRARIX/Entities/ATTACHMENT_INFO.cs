@@ -1,6 +1,4 @@
 using GEst.Common.Fields;
-using GEst.Contracts;
-using IXRARIX.Entities.TFOMS;
 using System;
 
 

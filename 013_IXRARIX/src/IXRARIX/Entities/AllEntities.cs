@@ -3,13 +3,11 @@ using System.Runtime.Serialization;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
-using ZENDATRA.Tools;
 
 using GEst;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.Data;
 using GEst.Description;
 using GEst.Expression;
 

@@ -3,7 +3,6 @@ using GEst.Common;
 using GEst.Expression;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.DataAccess;
 using GEst.Description;
 
 namespace IXRARIX.Entities

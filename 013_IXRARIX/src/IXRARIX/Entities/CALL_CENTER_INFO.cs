@@ -5,15 +5,11 @@ using RaldaVia;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.Meta;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Locale;
-using GCrypt = GEst.Common.Cryptography;
 
 using System.Xml.Serialization;
 
-using GValidators = GEst.Common.Validators;
 namespace IXRARIX.Entities
 {
 	/// <summary> Объект  - Информация о звонках в Call-Center

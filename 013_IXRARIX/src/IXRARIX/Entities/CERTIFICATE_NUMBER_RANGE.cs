@@ -5,7 +5,6 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.Common.Rtm;
 using GEst.Description;
 using GEst.Expression;
 

@@ -7,14 +7,12 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.UserDesigner;
 using GEst.Description;
 using GEst.Expression;
 
 using RaldaVia.Entities;
 
 using IXRARIX.Entities;
-using GEst.Common.Permissions;
 
 namespace IXRARIX.Entities
 {

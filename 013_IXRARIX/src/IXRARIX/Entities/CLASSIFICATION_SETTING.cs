@@ -4,8 +4,6 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using RaldaVia.Expressions;
-using RaldaVia.Reporting;
 
 namespace IXRARIX.Entities
 {

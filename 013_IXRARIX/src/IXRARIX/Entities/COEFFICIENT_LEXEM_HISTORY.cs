@@ -4,7 +4,6 @@ using RaldaVia.Entities;
 using GEst.Expression;
 using GEst.Common.Fields;
 using GEst.Common;
-using GEst.Dal;
 using System.Runtime.Serialization;
 using GEst.Description;
 using static GEst.Expression.DataExpressionService;

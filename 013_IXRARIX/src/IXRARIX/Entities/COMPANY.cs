@@ -5,8 +5,6 @@ using GEst.Description;
 using GEst.Expression;
 using System;
 using System.Runtime.Serialization;
-using RaldaVia.Expressions;
-using WinApplication;
 
 namespace IXRARIX.Entities
 {

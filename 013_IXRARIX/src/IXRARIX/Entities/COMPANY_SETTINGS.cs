@@ -3,15 +3,10 @@ using System.Linq;
 using RaldaVia;
 using GEst;
 using GEst.Expression;
-using GEst.Expression.Binary;
-using GEst.Reporting;
-using GEst.Reporting.Publish;
-using GEst.Configuration;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
-using GEst.Storage;
 using IXRARIX.Processes;
 
 namespace IXRARIX.Entities

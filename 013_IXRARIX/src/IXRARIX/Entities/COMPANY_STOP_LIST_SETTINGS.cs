@@ -4,10 +4,7 @@ using GEst.Common;
 using GEst.Description;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.ResourceManager;
 using GEst.Expression;
-using RaldaVia.Expressions;
-using WinApplication;
 
 namespace IXRARIX.Entities
 {

@@ -7,14 +7,9 @@ using RaldaVia.Entities;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.DataProvider;
-using GEst.Common.DataProvider.ADONETProvider;
 using GEst.Description;
-using GEst.Server.Connection;
 using GEst.Expression;
 
-using Kernel.Common;
-using Kernel.Expressions;
 
 namespace IXRARIX.Entities
 {

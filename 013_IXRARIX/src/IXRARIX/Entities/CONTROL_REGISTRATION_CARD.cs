@@ -10,9 +10,6 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.BusinessDiagramModel;
-using GEst.Constants;
-using GEst.SQLRealization;
 
 namespace IXRARIX.Entities
 {

@@ -2,18 +2,13 @@ using System;
 using System.Runtime.Serialization;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Extensions.Lexem;
 
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Serialization;
-using GEst.Exceptions;
 using GEst.Entities;
-using GEst.ExecCommand;
-using GEst.DocConverters;
 using GEst;
 using IXRARIX.Entities;
 

@@ -6,13 +6,8 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Serialization;
-using GEst.Exceptions;
 using GEst.Entities;
-using GEst.ExecCommand;
-using GEst.DocConverters;
 using IXRARIX.Entities;
-using RaldaVia.Expressions;
 using RaldaVia.Entities;
 
 namespace IXRARIX.Entities

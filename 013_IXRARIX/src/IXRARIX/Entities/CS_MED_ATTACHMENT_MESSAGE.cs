@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 
 using GEst;
-using GEst.Data;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;

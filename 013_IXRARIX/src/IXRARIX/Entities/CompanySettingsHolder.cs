@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GEst.Common;
-using GEst.Common.Holders;
 using GEst.Expression;
 using RaldaVia.Common;
-using RaldaVia.Exceptions;
-using GEst.Common.UI;
-using RaldaVia.Reporting;
 using System.Threading;
 namespace IXRARIX.Entities
 {

@@ -1,13 +1,11 @@
 using System;
 using System.Runtime.Serialization;
 using GEst;
-using GEst.Collections;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Entities;
 using GEst.Expression;
-using GEst.System;
 
 namespace IXRARIX.Entities
 {

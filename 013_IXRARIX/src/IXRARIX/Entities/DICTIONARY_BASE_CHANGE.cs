@@ -6,7 +6,6 @@ namespace IXRARIX.Entities
 
   using GEst.Common;
   using GEst.Common.Fields;
-  using GEst.Common.Kernel;
 
   using GEst.Expression;
 

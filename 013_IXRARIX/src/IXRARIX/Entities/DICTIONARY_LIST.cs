@@ -5,8 +5,6 @@ using GEst.Description;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Expression;
-using GEst.Common.Enums;
-using RaldaVia.Expressions;
 
 namespace IXRARIX.Entities
 {

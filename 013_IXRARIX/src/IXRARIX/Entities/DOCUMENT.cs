@@ -9,7 +9,6 @@ using GEst.Description;
 using GEst.Entities;
 using GEst;
 using RaldaVia.Common;
-using RaldaVia.Core;
 namespace IXRARIX.Entities {
     [Serializable]
     public class DOCUMENT : IESDataObject {

@@ -1,4 +1,3 @@
-using RaldaVia.DataObject;
 using GEst;
 using GEst.Common;
 using GEst.Common.Collections;

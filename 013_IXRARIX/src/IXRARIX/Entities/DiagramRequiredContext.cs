@@ -1,8 +1,6 @@
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Exceptions;
 using GEst.Expression;
-using RaldaVia.Expressions;
 using System.Xml.Serialization;
 
 namespace IXRARIX.Entities

@@ -2,9 +2,7 @@ using System;
 
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Filters;
 using GEst.Description;
-using GEst.DataProvider;
 
 using GEst.Expression;
 

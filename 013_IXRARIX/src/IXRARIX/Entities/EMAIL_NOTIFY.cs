@@ -7,8 +7,6 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst;
 using GEst.Description;
-using GEst.DataAccess;
-using GEst.Attributes;
 
 namespace IXRARIX.Entities
 {

@@ -4,9 +4,7 @@ using GEst.Common;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Common.Fields;
-using GEst.Identifiers;
 using RaldaVia.Entities;
-using IES.Identifiers;
 
 namespace IXRARIX.Entities
 {

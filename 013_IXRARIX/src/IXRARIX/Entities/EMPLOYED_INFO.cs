@@ -7,7 +7,6 @@ using GEst.Description;
 using GEst.Entities;
 using GEst;
 using RaldaVia.Common;
-using RaldaVia.Core;
 namespace IXRARIX.Entities {
     /// <summary>
     /// Employment record of an insured person, tied to the insured, a message type and a PFR pack.

@@ -2,8 +2,6 @@ using GEst.Common;
 using GEst.Description;
 using GEst.Common.Fields;
 using GEst.Expression;
-using GEst.Currency;
-using GEst.Enumeration;
 using GEst.Common.Collections;
 namespace IXRARIX.Entities
 {

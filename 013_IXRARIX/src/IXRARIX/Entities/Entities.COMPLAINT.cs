@@ -5,15 +5,12 @@ namespace IXRARIX.Entities {
     using System.Security.Cryptography.X509Certificates;
     
     using RaldaVia.Common;
-    using RaldaVia.Expressions;
     using GEst;
     using GEst.Description;
     using GEst.Common;
     using GEst.Common.Fields;
     using GEst.Common.Collections;
-    using GEst.Let;
     using GEst.Expression;
-    using GEst.Security;
     
     // Составляющая жалобы за лечение.
     // В жалобу может входить несколько составляющих, каждая из которых имеет приоритет, дату начала и дату окончания лечения.

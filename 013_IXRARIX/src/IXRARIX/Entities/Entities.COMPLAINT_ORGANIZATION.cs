@@ -5,15 +5,12 @@ namespace IXRARIX.Entities {
     using System.Security.Cryptography.X509Certificates;
     
     using RaldaVia.Common;
-    using RaldaVia.Expressions;
     using GEst;
     using GEst.Description;
     using GEst.Common;
     using GEst.Common.Fields;
     using GEst.Common.Collections;
-    using GEst.Let;
     using GEst.Expression;
-    using GEst.Security;
     
     // Организация на которую подается жалоба
     // Может быть либо ТФОМС, либо СМО, либо МО

@@ -5,14 +5,11 @@ namespace IXRARIX.Entities {
     using System.Security.Cryptography.X509Certificates;
     
     using RaldaVia.Common;
-    using RaldaVia.Expressions;
     using GEst.Description;
     using GEst.Common;
     using GEst.Common.Fields;
     using GEst.Common.Collections;
-    using GEst.Let;
     using GEst.Expression;
-    using GEst.Security;
     
     // Классификатор причин жалоб
     [System.Serializable()]

@@ -4,24 +4,9 @@ namespace IXRARIX.Entities
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
-	using GEst.Common.Blocks;
-	using GEst.Common.Conditions;
 	using GEst.Description;
 	using GEst.Expression;
-	using SPapa;
-	using SPapa.BKernel;
-	using SPapa.AppServer;
-	using SPapa.BKernel.Kinds;
-	using SPapa.BKernel.Blocks;
-	using SPapa.BKernel.Organize;
-	using SPapa.BKernel.Eseq;
-	using SPapa.Records;
-	using SPapa.Paradigm.BusinessProcess;
-	using IXRARIX.Contracts.Framework;
-	using IXRARIX.Core;
 	using RaldaVia;
-	using SPapa.Paradigm.Applications;
-	using IXRARIX.Framework;
 	
 	/// <summary>
 	/// ItemObject DISP_DIRECT  :  Персональные данные (диспансерное наблюдение)

@@ -3,12 +3,10 @@ namespace IXRARIX.Entities
 	using System;
 	using System.Runtime.Serialization;
 	using GEst;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
 	using GEst.Expression;
-	using RaldaVia.Expressions;
 	/// <summary>
 	/// RabbitMQ-based integration queue. Members marked new hide those of the base queue with the
 	/// same names, so which one is used depends on the static type of the reference.
@@ -181,7 +179,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -262,7 +259,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -342,7 +338,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -420,7 +415,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -497,7 +491,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -577,7 +570,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -693,7 +685,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;

@@ -2,13 +2,9 @@ using System;
 using System.Data.Common;
 using GEst.Common;
 using GEst.Description;
-using GEst.Interfaces;
 using GEst.Common.Collections;
-using GEst.Common.Queries;
 using GEst.Common.Fields;
 using GEst.Expression;
-using GEst.XmlList;
-using GEst.Docs;
 
 namespace IXRARIX.Entities
 {

@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using RaldaVia.Common;
-using RaldaVia.Exceptions;
-using RaldaVia.Extensions;
-using RaldaVia.Extensions.BaseObject;
-using RaldaVia.SDProcessing;
 using GEst.Common;
-using GEst.Common.UI;
 using GEst.Expression;
 using IXRARIX.Entities.Holders;
-using RaldaVia.Extensions.T;
 
 namespace IXRARIX.Entities
 {

@@ -1,12 +1,10 @@
 using System;
 using System.Runtime.Serialization;
 using GEst;
-using GEst.Collections;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Expression.NodeExecutors;
 
 namespace IXRARIX.Entities
 {

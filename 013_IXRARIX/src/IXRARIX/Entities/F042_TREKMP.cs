@@ -3,11 +3,8 @@ using System;
 using GEst.Description;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Entity;
-using RaldaVia.Entity;
 using GEst.Expression;
 
-using ZENDATRA.Entity;
 using IXRARIX.Common;
 
 

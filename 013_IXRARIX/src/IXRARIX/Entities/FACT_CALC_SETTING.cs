@@ -5,9 +5,6 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using RaldaVia.Expressions;
-using RaldaVia.Extensions.Lexem;
-using RaldaVia.Reporting;
 
 namespace IXRARIX.Entities
 {

@@ -6,7 +6,6 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Parameters;
 
 namespace IXRARIX.Entities
 {

@@ -7,7 +7,6 @@ using GEst.Description;
 using GEst.Entities;
 using GEst;
 using RaldaVia.Common;
-using RaldaVia.Core;
 namespace IXRARIX.Entities {
     /// <summary>
     /// Identification of an insured person at the federal fund: name, birthday, document, policy

@@ -1,12 +1,9 @@
 using System;
 using System.Runtime.Serialization;
 using GEst.Expression;
-using GEst.Net.Common;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.Validation;
-using GEst.Common.SessionValues;
 using GEst.Description;
 namespace IXRARIX.Entities
 {

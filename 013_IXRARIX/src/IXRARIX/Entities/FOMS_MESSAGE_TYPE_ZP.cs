@@ -2,12 +2,9 @@ using System;
 using System.Runtime.Serialization;
 using GEst;
 using GEst.Expression;
-using GEst.Net.Common;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.Validation;
-using GEst.Common.SessionValues;
 using GEst.Description;
 namespace IXRARIX.Entities
 {

@@ -3,12 +3,10 @@ using System.Data.Common;
 using System.Runtime.Serialization;
 using GEst;
 using Hst = GEst.Expression;
-using GEst.Common.Filter;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
-using GEst.Security;
 
 namespace IXRARIX.Entities
 {

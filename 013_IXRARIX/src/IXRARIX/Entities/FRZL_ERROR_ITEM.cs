@@ -4,7 +4,6 @@ using GEst.Expression;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Data;
 using GEst.Description;
 using RaldaVia.Entities;
 namespace IXRARIX.Entities

@@ -1,14 +1,9 @@
-using BusinessDiagram;
 using ZENDATRA;
 using ZENDATRA.Entities;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.SQL;
 using GEst.Description;
 using GEst.Expression;
-using GEst.File;
-using GEst.Reports;
-using GEst.ServiceZENDATRA;
 using IXRARIX.Common;
 using Newtonsoft.Json;
 using System;

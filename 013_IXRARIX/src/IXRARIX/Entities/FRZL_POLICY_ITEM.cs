@@ -1,5 +1,4 @@
 using System;
-using GEst = GNCommon.Estimate;
 
 namespace IXRARIX.Entities
 {

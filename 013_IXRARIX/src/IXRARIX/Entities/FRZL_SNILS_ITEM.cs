@@ -6,8 +6,6 @@ namespace IXRARIX.Entities
     using RaldaVia;
     using RaldaVia.Common;
     using RaldaVia.Entities;
-	using RaldaVia.Expressions;
-    using RaldaVia.Reporting;
     using GEst.Common;
 
     /// <summary>

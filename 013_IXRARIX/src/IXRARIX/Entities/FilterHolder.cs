@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using RaldaVia.Common;
-using RaldaVia.SDProcessing;
 using GEst.Common;
 using GEst.Expression;
 using IXRARIX.Entities.Holders;
-using RaldaVia.Extensions.T;
 
 namespace IXRARIX.Entities
 {

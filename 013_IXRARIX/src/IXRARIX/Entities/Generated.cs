@@ -1,11 +1,9 @@
 namespace IXRARIX.Entities {
 	using System;
 	using GEst.Common;
-	using GEst.Main;
 	using GEst.Common.Fields;
 	using GEst.Description;
 	using GEst.Expression;
-	using GEst.Report;
 	using GEst.Entities;
 	using AST = GEst.Expression;
 	

@@ -1,8 +1,6 @@
 using RaldaVia.Entities;
 using GEst.Expression;
 using RaldaVia.Common;
-using RaldaVia.Exceptions;
-using IXRARIX.Entities.Expression;
 
 namespace IXRARIX.Entities
 {

@@ -2,13 +2,11 @@ using System;
 using RaldaVia.Common;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.CommonDlg;
 using GEst.Common.Collections;
 using GEst.Expression;
 using GEst.Description;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using GEst.Descriptions;
 using RaldaVia.Entities;
 
 namespace IXRARIX.Entities

@@ -4,11 +4,8 @@ using GEst.Common.Collections;
 using GEst.Common.Fields;
 
 using GEst;
-using GEst.Common.Exceptions;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Controls;
-using BusinessDiagramModel.Entities;
 
 namespace IXRARIX.Entities
 {

@@ -7,11 +7,8 @@ using GEst.Description;
 using GEst.Expression;
 
 
-using GEst.Reporting;
-using RaldaVia.Reporting.BandObjects;
 
 using RaldaVia.Entities;
-using RaldaVia.Expressions;
 
 
 namespace IXRARIX.Entities

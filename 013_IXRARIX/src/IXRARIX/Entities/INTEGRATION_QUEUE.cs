@@ -4,13 +4,11 @@ namespace IXRARIX.Entities
     using GEst;
     using GEst.Common;
     using GEst.Description;
-    using ZENDATRA.Entities.RequiredAttributeContexts;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
     using RaldaVia.Entities;
     using System.Runtime.Serialization;
 	using GEst.Expression;
-    using IXRARIX.Entities.RequiredAttributeContexts;
 
 	/// <summary>
 	/// Integration queue entity in the IES namespace. It extends the ZENDATRA queue with packing,

@@ -1,12 +1,10 @@
 using System;
-using RaldaVia.Expressions;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Storage;
 
 namespace IXRARIX.Entities
 {

@@ -3,11 +3,8 @@ using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.Utils;
 using GEst.Description;
 using GEst.Expression;
-using RaldaVia.Serialize;
-using GEst.Expression.Functional;
 using RaldaVia.Entities;
 using System.Security.Cryptography.X509Certificates; 
 namespace IXRARIX.Entities

@@ -3,16 +3,9 @@ using GEst.Common;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Common.Fields;
-using RaldaVia.Expressions;
 using GEst;
-using RaldaVia.Expressions;
-using RaldaVia.Messages;
-using RaldaVia.Services;
 using RaldaVia.Entities;
 using System.Runtime.Serialization;
-using RaldaVia.Messages.Requests;
-using RaldaVia.Messages.Responses;
-using RaldaVia.Services;
 using RaldaVia.Entities;
 
 namespace IXRARIX.Entities

@@ -3,7 +3,6 @@ namespace IXRARIX.Entities{
 	using GEst;
 	using GEst.Common;
 	using GEst.Common.Collections;
-	using GEst.Common.DB;
 	using GEst.Common.Fields;
 	using GEst.Description;
 	using GEst.Expression;

@@ -5,16 +5,10 @@ using System.Linq.Expressions;
 using GEst;
 using GEst.Common;
 using GEst.Common.Collections;
-using GEst.Common.DataPort;
-using GEst.Common.DataSource;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Entities;
 using GEst.Expression;
-using GEst.Platform;
-using GEst.Report;
-using GEst.Security;
-using GEst.Security.Filters;
 
 namespace IXRARIX.Entities
 {

@@ -1,12 +1,7 @@
 using GEst.Common;
 using GEst.Common.Collections;
-using GEst.Constraints;
-using GEst.DBObjects;
-using GEst.DBObjects.Xml;
-using GEst.Enums;
 using GEst.Expression;
 using System;
-using GEst.Enum;
 
 namespace IXRARIX.Entities
 {

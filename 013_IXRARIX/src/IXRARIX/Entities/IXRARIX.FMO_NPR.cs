@@ -1,9 +1,7 @@
-using GEst.Attributes;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
-using GEst.Language;
 using GEst.Expression;
 using System;
 using System.Data.Common;

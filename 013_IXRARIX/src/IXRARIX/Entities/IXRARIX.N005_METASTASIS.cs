@@ -1,7 +1,6 @@
 using System;
 
 using GEst.Common;
-using GEst.Software;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Common.Fields;

@@ -5,9 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using GEst;
 using GEst.Common;
 using GEst.Description;
-using GEst.Common.ObjectMethod;
 using GEst.Common.Fields;
-using GEst.Common.Filter;
 using GEst.Expression;
 using RaldaVia.Entities;
 

@@ -4,22 +4,12 @@ using System.Runtime.Serialization;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Commands;
 using GEst.Common.Collections;
-using GEst.Common.Filter;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Expression.Functions;
-using GEst.Expression.Reports;
-using GEst.Reporting;
-using GEst.Tasks;
-using GEst.Graph;
 using ZENDATRA.Entities;
 using RaldaVia.Entities;
-using RaldaVia.Reporting;
 using RaldaVia.Common;
-using RaldaVia.Common.Cloning;
-using RaldaVia.Common.VisualEditors;
 
 namespace IXRARIX.Entities
 {

@@ -4,10 +4,6 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Extensions;
-using GEst.Linq;
-using GEst.Reporting;
-using GEst.Web;
 using GEst.Expression;
 
 namespace IXRARIX.Entities

@@ -3,16 +3,12 @@ using RaldaVia.Entities;
 using RaldaVia.Common;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.CommonDlg;
 using GEst.Common.Collections;
 using GEst.Expression;
 using GEst.Description;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using GEst.Descriptions;
 using IXRARIX.Entities.Processes;
-using RaldaVia.Expressions.Operators;
-using RaldaVia.Reporting;
 
 namespace IXRARIX.Entities
 {

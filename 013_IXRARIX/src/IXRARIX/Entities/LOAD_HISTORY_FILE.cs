@@ -1,8 +1,6 @@
 using System;
 using RaldaVia.Common;
-using RaldaVia.Expressions;
 using RaldaVia.Entities;
-using RaldaVia.SDProcessing;
 using System.Data.SqlTypes;
 using System.Web.Script.Serialization;
 using IXRARIX.Common;

@@ -3,11 +3,9 @@ namespace IXRARIX.Entities
     using System;
     using GEst.Common;
     using GEst.Description;
-    using ZENDATRA.Entities.RequiredAttributeContexts;
 	using GEst.Common.Collections;
     using System.Runtime.Serialization;
 	using GEst.Expression;
-    using IXRARIX.Entities.RequiredAttributeContexts;
 
 	/// <summary>
 	/// IES load settings entity, extending the ZENDATRA one with a child list of the integration queues

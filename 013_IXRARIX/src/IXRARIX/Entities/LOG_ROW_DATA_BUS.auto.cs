@@ -3,16 +3,10 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 
 using GEst.Common;
-using GEst.Type;
 using GEst.Description;
-using GEst.Classification;
 using GEst.Expression;
-using GEst.Data;
-using GEst.Exceptions;
-using GEst.Session;
 
 using RaldaVia.Common;  
-using RaldaVia.Expressions;  
 using RaldaVia.Entities;
 
 namespace IXRARIX.Entities

@@ -3,15 +3,10 @@ using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Definition;
 using GEst.Expression;
 using GEst.Description;
-using GEst.ApplicationContext;
 using GEst;
-using RaldaVia.Extensions.Lexem;
-using RaldaVia.Extensions.Environment;
 using System.Reflection;
-using GEst.Exceptions;
 using RaldaVia.Common;
 
 namespace IXRARIX.Entities

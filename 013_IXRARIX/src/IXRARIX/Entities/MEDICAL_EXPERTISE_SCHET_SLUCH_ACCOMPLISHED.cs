@@ -1,14 +1,11 @@
 using System;
-using IXRARIX.Entities.Expression;
 using System.Data.Common;
 using RaldaVia.Entities;
-using RaldaVia.Entities.Expression;
 using RaldaVia.Common;
 using System.Xml.Serialization;
 using System.Data.Entity;
 using GEst.Expression;
 using System.Data.Entity.Core.Objects;
-using RaldaVia.Exceptions;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Data.Entity.Infrastructure;
 

@@ -8,7 +8,6 @@ namespace IXRARIX.Entities
     using GEst;
     using GEst.Common.Fields;
     using GEst.Common;
-    using GEst.Reporting;
     using GEst.Expression;
     using GEst.Common.Collections;
     using GEst.Description;

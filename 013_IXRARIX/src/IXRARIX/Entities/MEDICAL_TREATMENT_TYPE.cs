@@ -2,19 +2,15 @@ using System;
 using System.Runtime.Serialization;
 
 using RaldaVia.Common;
-using RaldaVia.Expressions;
 using RaldaVia.Entities;
 
 using ZENDATRA.Entities;
 
-using GEst.Client;
-using GEst.DataExpressions;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Meta;
 
 namespace IXRARIX.Entities
 {

@@ -2,8 +2,6 @@ using System;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.DbExpressions;
-using GEst.Common.DbRequest;
 using GEst.Description;
 using GEst.Expression;
 

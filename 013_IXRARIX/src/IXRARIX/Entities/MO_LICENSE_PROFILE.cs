@@ -5,8 +5,6 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
-using GEst.Report;
-using GEst.Report.Design;
 
 namespace IXRARIX.Entities
 {

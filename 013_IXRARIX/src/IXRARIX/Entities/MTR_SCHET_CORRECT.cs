@@ -5,7 +5,6 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Expression;
 using GEst.Description;
-using RaldaVia.Extensions.Lexem;
 
 namespace IXRARIX.Entities
 {

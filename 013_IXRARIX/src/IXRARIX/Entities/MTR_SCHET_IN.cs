@@ -5,9 +5,7 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Description.Fields;
 using GEst.Expression;
-using RaldaVia.Extensions.Lexem;
 
 namespace IXRARIX.Entities
 {

@@ -9,7 +9,6 @@ using GEst.Common.Fields;
 using GEst.Expression;
 using GEst.Description;
 using RaldaVia.Entities;
-using RaldaVia.Extensions.Lexem;
 
 namespace IXRARIX.Entities
 {

@@ -6,7 +6,6 @@ using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Expression;
 using GEst.Description;
-using RaldaVia.Extensions.Lexem;
 
 namespace IXRARIX.Entities
 {

@@ -4,7 +4,6 @@ using GEst.Description;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.Common.DataProviders;
 using GEst.Expression;
 
 namespace IXRARIX.Entities

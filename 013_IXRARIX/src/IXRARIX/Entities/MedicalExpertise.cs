@@ -3,17 +3,12 @@ using System.ComponentModel;
 using System.Data.SqlTypes;
 using System.Runtime.Serialization;
 
-using RaldaVia.Expressions;
 using GEst;
 using GEst.Expression;
 using GEst.Description;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Mathematics;
 using GEst.Common.Collections;
-using GEst.Common.CommandCore;
-using GEst.Common.Metadata;
-using RaldaVia.Reporting;
 
 using ZENDATRA.Entities;
 

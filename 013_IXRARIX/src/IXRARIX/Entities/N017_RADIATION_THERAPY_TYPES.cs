@@ -3,13 +3,8 @@ using System.Runtime.Serialization;
 
 using GEst;
 using GEst.Common;
-using GEst.Common.Errors;
-using GEst.Common.Expressions;
 using GEst.Common.Fields;
-using GEst.Common.Operands;
 using GEst.Description;
-using GEst.Interfaces;
-using GEst.Data.MSSQL;
 using GEst.Expression;
 
 namespace IXRARIX.Entities

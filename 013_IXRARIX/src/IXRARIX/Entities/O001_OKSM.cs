@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Expression;
-using GEst.SqlEngine;
 
 namespace IXRARIX.Entities
 {

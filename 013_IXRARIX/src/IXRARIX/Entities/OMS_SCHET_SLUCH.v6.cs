@@ -5,9 +5,7 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.CommonFields.Pseudo;
 using GEst.Description;
-using GEst.Entities.ZENDATRA;
 using GEst.Expression;
 
 namespace IXRARIX.Entities

@@ -2,9 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.CommonFields.Pseudo;
 using GEst.Description;
-using GEst.Entities.ZENDATRA;
 using GEst.Expression;
 
 namespace IXRARIX.Entities

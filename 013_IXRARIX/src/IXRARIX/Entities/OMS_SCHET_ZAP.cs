@@ -4,7 +4,6 @@ using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
 using System.Runtime.Serialization;
-using RaldaVia.Extensions.Lexem;
 
 namespace IXRARIX.Entities
 {

@@ -1,10 +1,6 @@
 using System;
 using System.ComponentModel;
 using RaldaVia.Entities;
-using RaldaVia.Expressions;
-using RaldaVia.Reporting;
-using RaldaVia.Entities.Fields;
-using static IXRARIX.Entities.Constants;
 
 namespace IXRARIX.Entities
 {

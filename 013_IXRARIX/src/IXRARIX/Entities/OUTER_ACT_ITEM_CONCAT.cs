@@ -8,7 +8,6 @@ using GEst.Common.Collections;
 using GEst.Expression;
 using static GEst.Expression.Functions;
 using static ZENDATRA.Entities.Constants;
-using static IXRARIX.Entities.Constants;
 
 namespace IXRARIX.Entities
 {

@@ -1,9 +1,5 @@
 using System;
 using RaldaVia.Entities;
-using RaldaVia.Entities.Fields;
-using RaldaVia.Expressions;
-using RaldaVia.Reporting;
-using static IXRARIX.Entities.Constants;
 
 namespace IXRARIX.Entities
 {

@@ -1,15 +1,12 @@
 using System;
 using System.Runtime.Serialization;
 using RaldaVia.Entities;
-using GEst.Attributes;
 using GEst.Expression;
 using GEst;
 using GEst.Common;
 using GEst.Description;
-using GEst.Common.Services;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.SystemInformation.Journal;
 
 namespace IXRARIX.Entities
 {

@@ -4,14 +4,8 @@ namespace IXRARIX.Entities
   using GEst.Common;
   using GEst.Common.Fields;
   using GEst.Common.Collections;
-  using GEst.RestrictedExpression;
-  using GEst.Data;
   using GEst.Description;
   using GEst.Expression;
-  using GEst.IntegrationData;
-  using GEst.ServiceAttribute;
-  using GEst.ValueRestriction;
-  using GEst.SecurityDescriptor;
   
   
   /// <summary>

@@ -6,10 +6,7 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Query;
 using GEst.Expression;
-using GEst.Security;
-using GEst.Serialization;
 
 namespace IXRARIX.Entities
 {

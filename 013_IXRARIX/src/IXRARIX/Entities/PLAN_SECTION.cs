@@ -7,10 +7,7 @@ using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Query;
 using GEst.Expression;
-using GEst.Security;
-using GEst.Serialization;
 using RaldaVia.Entities;
 
 namespace IXRARIX.Entities

@@ -5,11 +5,9 @@ using GEst.Common;
 using Newtonsoft.Json;
 using System;
 using GEst.Description;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Entities
 {
-    using GEst.Common.Attributes;
 
     /// <summary>
     /// Process entity whose company settings and JSON parameters are kept as fields; each field is

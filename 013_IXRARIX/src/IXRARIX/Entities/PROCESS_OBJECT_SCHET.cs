@@ -4,12 +4,9 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Expression;
 using RaldaVia.Entities;
-using RaldaVia.Common.Streams;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Entities
 {
-    using GEst.Common.CollectionWrappers;
     using System.Collections.Generic;
 
     /// <summary>

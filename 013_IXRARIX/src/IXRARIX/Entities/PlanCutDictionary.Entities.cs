@@ -5,12 +5,7 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Extensions;
-using GEst.Linq;
-using GEst.Reporting;
-using GEst.Web;
 using GEst.Expression;
-using IES.Extensions.PlanFact;
 
 namespace IXRARIX.Entities
 {

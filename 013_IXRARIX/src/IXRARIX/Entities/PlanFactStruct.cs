@@ -2,7 +2,6 @@ using GEst.Common;
 using System;
 using System.Collections.Generic;
 using RaldaVia.Common;
-using RaldaVia.Common.StoreEngine;
 using RaldaVia.Entities;
 
 namespace IXRARIX.Entities

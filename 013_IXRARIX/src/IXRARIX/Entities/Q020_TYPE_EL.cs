@@ -2,7 +2,6 @@ using System;
 using GEst.Common;
 using GEst.Description;
 using GEst.Common.Fields;
-using GEst.Reporting;
 using GEst.Expression;
 
 namespace IXRARIX.Entities 

@@ -4,8 +4,6 @@ using GEst.Common.Collections;
 using GEst.Expression;
 using RaldaVia.Entities;
 using GEst.Common.Fields;
-using GEst.Common.Parameters;
-using GEst.Reporting;
 
 namespace IXRARIX.Entities
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using RaldaVia.Common.Streams;
-using GEst.Common.CollectionWrappers;
 
 namespace IXRARIX.Entities
 {

@@ -5,8 +5,6 @@ using GEst.Entities;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Description.Attributes;
-using GEst.Criterion;
 using GEst.Expression;
 using IXRARIX.Entities;
 

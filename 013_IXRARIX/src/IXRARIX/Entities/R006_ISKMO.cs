@@ -9,10 +9,6 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
 using GEst.Description;
-using GEst.Commands;
-using ZalnoLin.Forms;
-using ZalnoLin.Forms.Commands;
-using IESConfigurator;
 // Файл создан автоматически: Дата 15.07.2024 8:37:39
 // Платформа - 5.1.7319.2703
 

@@ -9,10 +9,6 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
 using GEst.Description;
-using GEst.Commands;
-using ZalnoLin.Forms;
-using ZalnoLin.Forms.Commands;
-using IESConfigurator;
 
 // Файл создан автоматически: Дата 28.10.2024 13:31:55
 // Платформа - 5.1.7319.2412

@@ -2,11 +2,9 @@ namespace IXRARIX.Entities
 {
     using System;
     using GEst.Common;
-    using GEst.Common.BusinessObjectActions;
     using GEst.Common.Fields;
     using GEst.Description;
     using GEst.Expression;
-    using GEst.Security;
     using IXRARIX.Processes;
     
     

@@ -3,7 +3,6 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Xml;
 using GEst.Common.Collections;
 
 namespace IXRARIX.Entities

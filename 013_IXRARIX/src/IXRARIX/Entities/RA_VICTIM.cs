@@ -3,9 +3,7 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Xml;
 using GEst.Common.Collections;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Entities
 {

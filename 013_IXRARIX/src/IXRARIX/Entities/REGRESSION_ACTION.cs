@@ -2,12 +2,10 @@ namespace IXRARIX.Entities
 {
     using System;
     using GEst.Common;
-    using GEst.Common.BusinessObjectActions;
     using GEst.Common.Collections;
     using GEst.Common.Fields;
     using GEst.Description;
     using GEst.Expression;
-    using GEst.Security;
     using IXRARIX.Processes;
     
     

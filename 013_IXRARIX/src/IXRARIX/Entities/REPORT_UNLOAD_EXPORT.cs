@@ -2,7 +2,6 @@ using ZENDATRA.Entities;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Dictionaries;
 using GEst.Expression;
 using System;
 using System.Runtime.Serialization;

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.StandardCommands;
 using GEst.Expression;
 using RaldaVia.Common;
 using RaldaVia.Entities;

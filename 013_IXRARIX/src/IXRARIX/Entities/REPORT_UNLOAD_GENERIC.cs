@@ -1,6 +1,5 @@
 using GEst;
 using GEst.Common;
-using GEst.Common.StandardCommands;
 using GEst.Expression;
 using System.Runtime.Serialization;
 using RaldaVia.Entities;

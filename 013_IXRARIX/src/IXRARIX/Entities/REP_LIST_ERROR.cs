@@ -10,10 +10,6 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
 using GEst.Description;
-using GEst.Commands;
-using ZalnoLin.Forms;
-using ZalnoLin.Forms.Commands;
-using IESConfigurator;
 // Файл создан автоматически: Дата 17.06.2020 17:25:21
 // Платформа - 5.1.7319.2412
 

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using GEst;
-using GEst.Common.Data;
 using GEst.Common.Fields;
 using GEst.Common;
 using GEst.Common.Collections;

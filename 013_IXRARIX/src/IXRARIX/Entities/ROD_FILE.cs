@@ -1,11 +1,9 @@
 using System;
 using System.Xml.Serialization;
 using exp = GEst.Expression;
-using ses = GEst.SessionConnect;
 using com = GEst.Common;
 using RaldaVia;
 using RaldaVia.Common;
-using senc = RaldaVia.SmartEnc;
 
 namespace IXRARIX.Entities
 {

@@ -6,8 +6,6 @@ using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using GEst.ExpressionTable;
-using GEst.Reporting;
 
 namespace IXRARIX.Entities
 {

@@ -5,10 +5,6 @@ using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using GEst.ExpressionTable;
-using GEst.Reporting;
-using GEst.XmlSchema;
-using GEst.XmlSql.Schema;
 using IXRARIX.Processes;
 
 namespace IXRARIX.Entities

@@ -5,14 +5,8 @@ using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Description;
-using GEst.Exceptions;
 using GEst.Expression;
-using GEst.Types;
-using GEst.Print;
 using RaldaVia.Entities;
-using RaldaVia.Expressions;
-using RaldaVia.Tasks;
-using RaldaVia.Exchange;
 namespace IXRARIX.Entities
 {
 	/// <summary>

@@ -10,13 +10,7 @@ using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Exceptions;
 using GEst.Expression;
-using GEst.Types;
-using GEst.Print;
-using RaldaVia.Expressions;
-using RaldaVia.Tasks;
-using RaldaVia.Exchange;
 namespace IXRARIX.Entities
 {
 	/// <summary>

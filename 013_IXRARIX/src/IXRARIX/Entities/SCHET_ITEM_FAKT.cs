@@ -8,10 +8,7 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Query;
 using GEst.Expression;
-using GEst.Security;
-using GEst.Serialization;
 using RaldaVia.Entities;
 
 using IXRARIX.Entities.PlanFact;

@@ -9,7 +9,6 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 
 using IXRARIX.Entities.PlanFact;
-using RaldaVia.Exceptions;
 
 namespace IXRARIX.Entities
 {

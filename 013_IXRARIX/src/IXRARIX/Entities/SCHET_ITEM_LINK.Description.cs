@@ -6,14 +6,8 @@ using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Exceptions;
 using GEst.Expression;
-using GEst.Types;
-using GEst.Print;
 using RaldaVia.Entities;
-using RaldaVia.Expressions;
-using RaldaVia.Tasks;
-using RaldaVia.Exchange;
 namespace IXRARIX.Entities
 {
 	/// <summary>

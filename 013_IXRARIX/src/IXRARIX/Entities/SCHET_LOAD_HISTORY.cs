@@ -1,11 +1,11 @@
 using System;
 using System.Runtime.Serialization;
+using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
 using GEst.Description;
-using GEst.Utility;
 using RaldaVia.Entities;
 
 namespace IXRARIX.Entities   {

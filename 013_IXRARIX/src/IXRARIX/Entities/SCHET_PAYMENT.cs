@@ -5,7 +5,6 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
 using GEst.Description;
-using GEst.Utility;
 
 namespace IXRARIX.Entities   {
   /// <summary>

@@ -5,10 +5,7 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
 using GEst.Description;
-using GEst.Utility;
 using RaldaVia.Entities;
-using RaldaVia.Expressions;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Entities   {
   /// <summary>

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 
 using GEst.Common;
 using GEst.Expression;
-using GEst.Const;
 using GEst.Description;
 using GEst.Common.Fields;
 

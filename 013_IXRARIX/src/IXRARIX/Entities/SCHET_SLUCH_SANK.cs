@@ -4,10 +4,7 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.DataManagement;
 using GEst.Description;
-using GEst.Rights;
-using GEst.Filter;
 using GEst.Expression;
 
 namespace IXRARIX.Entities

@@ -1,14 +1,11 @@
 using GEst;
 using GEst.Common;
 using GEst.Common.Collections;
-using GEst.Common.Config;
 using GEst.Common.Fields;
 using GEst.Description;
 using System;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
-using GEst.Common.Reporting;
-using GEst.Commands;
 using GEst.Expression;
 
 namespace IXRARIX.Entities

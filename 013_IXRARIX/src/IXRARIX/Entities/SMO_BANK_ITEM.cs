@@ -5,7 +5,6 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
-using GEst.Syntax.ExpressionSyntax;
 
 namespace IXRARIX.Entities
 {

@@ -1,11 +1,11 @@
 using System;
 using System.Runtime.Serialization;
 using System.ComponentModel;
+using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
-using GEst.Syntax.ExpressionSyntax;
 
 namespace IXRARIX.Entities
 {

@@ -6,17 +6,13 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.UserDesigner;
 using GEst.Description;
 using GEst.Expression;
 
 using RaldaVia.Entities;
 
 using IXRARIX.Entities;
-using GEst.Common.Permissions;
-using GEst.Expression.Lexems;
 using Newtonsoft.Json;
-using RaldaVia.Common.Json;
 
 namespace IXRARIX.Entities
 {

@@ -6,15 +6,12 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.UserDesigner;
 using GEst.Description;
 using GEst.Expression;
 
 using RaldaVia.Entities;
 
 using IXRARIX.Entities;
-using GEst.Common.Permissions;
-using GEst.Expression.Lexems;
 
 namespace IXRARIX.Entities
 {

@@ -6,9 +6,6 @@ using System.Runtime.Serialization;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Reflection;
-using GEst.Common.Entities;
-using GEst.Security;
 using RaldaVia.Entities;
 
 

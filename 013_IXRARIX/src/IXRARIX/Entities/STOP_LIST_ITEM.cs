@@ -6,10 +6,6 @@ using GEst.Expression;
 using System.Runtime.Serialization;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.Common.Rtm;
-using GEst.Reflection;
-using GEst.Security;
-using IXRARIX.Entities.Fncs;
 
 
 namespace IXRARIX.Entities

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using RaldaVia.Common;
-using RaldaVia.Log;
-using RaldaVia.SDProcessing;
 using GEst.Common;
-using GEst.Common.UI;
-using GEst.Data;
 using GEst.Description;
 using GEst.Expression;
 using IXRARIX.Entities.Holders;

@@ -1,18 +1,14 @@
-using GEst.Commands;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using IESConfigurator;
 using System;
 using System.Data.SqlClient;
 using System.Reflection.Emit;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using ZalnoLin.Forms;
-using ZalnoLin.Forms.Commands;
 // Файл создан автоматически: Дата 17.06.2020 17:25:21
 // Платформа - 5.1.7319.2412
 

@@ -10,7 +10,6 @@ using G = GEst.Common;
 using GEst.Expression;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using RaldaVia.Reporting.DataObjects;
 
 namespace IXRARIX.Entities
 {

@@ -5,19 +5,11 @@ using System.Xml.Serialization;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.Data;
 using GEst.Expression;
 using GEst.Description;
-using GEst.Web;
-using GEst.Session;
-using GEst.Reporting;
 using RaldaVia.Common;
-using MapField = GEst.Common.Fields.MapField;
-using StepGuid = GEst.Expression.StepGuid;
-using StepInt = GEst.Expression.StepInt;
 using StepString = GEst.Expression.StepString;
 using GEst;
-using GEst.Html;
 using RaldaVia.Entities;
 namespace IXRARIX.Entities
 {

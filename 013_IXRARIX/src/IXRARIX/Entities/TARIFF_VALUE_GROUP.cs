@@ -1,13 +1,8 @@
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.DataProvider;
-using GEst.Common.DataProvider.ADONETProvider;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Server.Connection;
-using Kernel.Common;
-using Kernel.Expressions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -7,8 +7,6 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Interface;
-using RaldaVia.Schemes;
 using RaldaVia.Entities;
 using ZENDATRA.Entities;
 #pragma warning disable CS1591

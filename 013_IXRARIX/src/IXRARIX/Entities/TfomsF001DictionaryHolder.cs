@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using GEst.Common.Holders;
 using GEst.Common;
 using GEst.Expression;
 using RaldaVia.Common;
-using RaldaVia.Extensions;
-using RaldaVia.Extensions.Lexem;
 
 namespace IXRARIX.Entities
 {

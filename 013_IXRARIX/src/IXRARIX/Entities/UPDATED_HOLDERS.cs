@@ -6,9 +6,7 @@ using GEst.Common;
 using GEst.Description;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Data;
 using GEst.Expression;
-using forFix = GEst.DependancyInjector.RaldaVia_Entities_IES_Entities;
 
 namespace IXRARIX.Entities
 {

@@ -6,22 +6,12 @@ namespace IXRARIX.Entities
    using GEst.Common.Collections;
    using GEst.Common.Fields;
    using GEst.Description;
-   using GEst.FR;
    using System.Runtime.Serialization;
 
    using RaldaVia.Common;
-   using RaldaVia.Common.DataTypes;
-   using RaldaVia.Common.Imp;
-   using RaldaVia.DataCache;
-   using RaldaVia.Entity;
-   using RaldaVia.Entity.Collections;
-   using RaldaVia.Entity.Fields;
-   using RaldaVia.Entity.Util;
-   using RaldaVia.SMS;
   
    using ZENDATRA.Entities;
   
-   using RaldaVia.Entity.Attributes;
    /// <summary>
    /// Entity for the high-tech care method dictionary. Each property casts the field stored under
    /// its key constant, so the key's text and the property's field type must stay matched or the

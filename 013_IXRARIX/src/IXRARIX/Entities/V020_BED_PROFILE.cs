@@ -6,22 +6,12 @@ namespace IXRARIX.Entities
    using GEst.Common.Collections;
    using GEst.Common.Fields;
    using GEst.Description;
-   using GEst.FR;
    using System.Runtime.Serialization;
 
    using RaldaVia.Common;
-   using RaldaVia.Common.DataTypes;
-   using RaldaVia.Common.Imp;
-   using RaldaVia.DataCache;
-   using RaldaVia.Entity;
-   using RaldaVia.Entity.Collections;
-   using RaldaVia.Entity.Fields;
-   using RaldaVia.Entity.Util;
-   using RaldaVia.SMS;
   
    using ZENDATRA.Entities;
   
-   using RaldaVia.Entity.Attributes;
    /// <summary>
    /// Entity for the hospital bed profile dictionary. It follows the same field-key pattern as
    /// V019_VMP_METHOD but overrides no Initialize, so no field gets a default here.

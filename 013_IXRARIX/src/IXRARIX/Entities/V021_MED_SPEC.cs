@@ -1,11 +1,8 @@
 using System;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Expression.Oper;
-using GEst.Expression.Func;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Interfaces;
 
 namespace IXRARIX.Entities
 {

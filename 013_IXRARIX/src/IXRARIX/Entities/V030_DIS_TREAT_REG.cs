@@ -2,9 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 using GEst.Common;
-using GEst.Common.Objects;
 using GEst.Description;
-using GEst.Description.Fields;
 using GEst.Common.Fields;
 using GEst.Expression ;
 

@@ -2,14 +2,10 @@ using System;
 using System.Xml.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Filters;
 using GEst.Description;
-using GEst.Common.Other.Attributes;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
-using GEst.Description.DefaultValues;
 using GEst.Expression;
-using IInclude = GEst.Description.IInclude;
 
 namespace IXRARIX.Entities
 {

@@ -1,8 +1,6 @@
 using System;
 using RaldaVia.Common;
-using RaldaVia.Expressions;
 using RaldaVia.Entities;
-using RaldaVia.SDProcessing;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Data.SqlTypes;

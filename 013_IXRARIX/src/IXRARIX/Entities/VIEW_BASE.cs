@@ -4,7 +4,6 @@ using System;
 using System.Runtime.Serialization;
 using Expression = GEst.Expression;
 using Entities = GEst.Common;
-using ExpressionValues = GEst.Expression.IXRARIXExpressionValues;
 
 
 namespace IXRARIX.Entities

@@ -1,22 +1,11 @@
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using GEst.Attributes;
-using GEst.ConfigFile;
 using GEst.Description;
-using GEst.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.DB;
-using GEst.Exceptions;
 using GEst.Expression;
-using GEst.Filter;
-using GEst.Selection.Cursor;
-using GEst.Module;
-using GEst.Selection;
-using GEst.Common.Expression;
 using static GEst.Expression.LogicOperator;
-using RaldaVia.Expressions;
 using RaldaVia.Entities;
 
 namespace IXRARIX.Entities

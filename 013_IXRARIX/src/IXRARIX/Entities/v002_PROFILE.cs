@@ -3,7 +3,6 @@ using GEst.Common;
 using GEst.Expression;
 using GEst.Description;
 using GEst.Common.Fields;
-using GEst.Common.Query;
 
 namespace IXRARIX.Entities
 {

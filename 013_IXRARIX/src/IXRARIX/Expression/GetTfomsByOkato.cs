@@ -1,7 +1,6 @@
 using System;
 
 using RaldaVia.Common;
-using RaldaVia.Expressions;
 
 namespace IXRARIX.Expression
 {

@@ -2,10 +2,8 @@ using System;
 using System.Xml.Serialization;
 
 using RaldaVia.Common;
-using RaldaVia.Expressions;
 
 using IXRARIX;
-using IES.Reference;
 
 namespace IXRARIX.Expression
 {

@@ -1,11 +1,8 @@
 using System.Linq;
 using GEst;
 using GEst.Common;
-using GEst.Common.Holders;
-using GEst.Common.UI;
 using GEst.Expression;
 using RaldaVia.Common;
-using RaldaVia.Extensions.BaseObject;
 using RaldaVia.Entities;
 
 namespace IXRARIX.Entities.Holders

@@ -1,11 +1,9 @@
 using GEst.Common;
-using GEst.Common.Holders;
 using GEst.Expression;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using RaldaVia.Common;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Entities.Holders
 {

@@ -1,10 +1,6 @@
 using GEst.Common;
-using GEst.Common.Holders;
-using GEst.Common.UI;
 using GEst.Expression;
 using RaldaVia.Common;
-using RaldaVia.Exceptions;
-using RaldaVia.Extensions.BaseObject;
 using RaldaVia.Entities;
 using System;
 using System.Collections.Generic;

@@ -4,8 +4,6 @@ using System.Linq;
 using GEst.Common;
 using GEst.Description;
 using GEst.Expression;
-using RaldaVia.SDProcessing;
-using RaldaVia.Extensions;
 
 namespace IXRARIX.Entities.ViewModels
 {

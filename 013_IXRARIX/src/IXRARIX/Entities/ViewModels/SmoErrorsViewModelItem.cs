@@ -1,5 +1,4 @@
 using System;
-using PropertyChanged;
 using IXRARIX.Entities;
 
 namespace IXRARIX.Entities.ViewModels

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using IXRARIX.Processes;
-using Prism.Commands;
-using Prism.Mvvm;
 
 namespace IXRARIX.Entities.ViewModels
 {

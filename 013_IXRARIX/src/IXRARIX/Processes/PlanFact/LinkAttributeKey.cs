@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using Window = System.Windows.Window;
 
 namespace IXRARIX.Processes.PlanFact
 {

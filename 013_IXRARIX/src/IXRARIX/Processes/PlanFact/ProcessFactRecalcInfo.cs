@@ -3,8 +3,6 @@ using IXRARIX.Entities;
 using IXRARIX.Expression;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Expressions;
-using RaldaVia.SDProcessing;
 
 namespace IXRARIX.Processes.PlanFact
 {

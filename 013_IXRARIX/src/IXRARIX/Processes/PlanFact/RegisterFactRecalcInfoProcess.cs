@@ -1,7 +1,6 @@
 using GEst.Common;
 using IXRARIX.Entities;
 using RaldaVia.Common;
-using RaldaVia.SDProcessing;
 
 namespace IXRARIX.Processes.PlanFact
 {

@@ -1,4 +1,3 @@
-using IES.BusinessProcesses.Visits.Common.NumberComparator;
 using IXRARIX.Entities.ViewModels;
 
 namespace IXRARIX.Entities.ViewModels.Comparators

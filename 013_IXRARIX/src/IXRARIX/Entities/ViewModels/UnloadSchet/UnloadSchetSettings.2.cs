@@ -5,8 +5,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using IXRARIX.Entities.ViewModels.UnloadSchet;
 using RaldaVia.Entities;
-using RaldaVia.Expressions;
-using RaldaVia.SDProcessing;
 
 namespace IXRARIX.Entities.ViewModels.UnloadSchet
 {

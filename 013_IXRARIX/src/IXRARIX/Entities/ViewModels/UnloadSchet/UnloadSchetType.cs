@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using RaldaVia.Expressions;
 using System.IO;
 using RaldaVia.Entities;
-using RaldaVia.SDProcessing;
 
 namespace IXRARIX.Entities.ViewModels.UnloadSchet
 {

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace IXRARIX.Entities
+{
+	/// <summary>
+	/// Направление обработки причин стоп-листа (COMPANY_STOP_LIST_SETTINGS.ActionType).
+	/// </summary>
+	public enum StopListDirectionEnum
+	{
+		FromRspToCompany = COMPANY_STOP_LIST_SETTINGS._ActionType._0,
+		FromCompanyToRsp = COMPANY_STOP_LIST_SETTINGS._ActionType._1
+	}
+
+	/// <summary>
+	/// Настройки рабочего места: the signed-in user and what follows from him (worker, branch,
+	/// company, company settings).
+	/// </summary>
+	public static class LocalConfiguration
+	{
+		/// <summary>
+		/// Пользователь, под которым выполнен вход; the sign-in of the session sets it.
+		/// </summary>
+		public static USERS CurrentUser { get; set; }
+
+		public static WORKER CurrentWorker => CurrentUser?.Worker;
+
+		public static BRANCH CurrentBrunch => CurrentUser?.Branch;
+
+		public static F002_SMO CurrentSmo => CurrentBrunch?.Company?.Smo;
+
+		public static Guid? CompanySettingsId => CurrentBrunch?.Company?.CompanySettings?.CompanySettingsID.Value;
+
+		/// <summary>
+		/// Текущие дата и время.
+		/// </summary>
+		public static DateTime GetDateTime()
+		{
+			return DateTime.Now;
+		}
+
+		/// <summary>
+		/// Причины стоп-листа (номер причины) и причины изменения полиса, настроенные в настройках
+		/// компании для направления.
+		/// </summary>
+		public static Dictionary<int, R001_CHANGE_REASON> GetCompanyStopListSettings(StopListDirectionEnum direction = StopListDirectionEnum.FromRspToCompany)
+		{
+			var result = new Dictionary<int, R001_CHANGE_REASON>();
+			COMPANY_SETTINGS settings = CurrentBrunch?.Company?.CompanySettings;
+			if (settings == null)
+			{
+				return result;
+			}
+			foreach (COMPANY_STOP_LIST_SETTINGS item in settings.CompanyStopListSettings.OfType<COMPANY_STOP_LIST_SETTINGS>())
+			{
+				if (!item.REASON.IsNull && item.ActionType.Value == (int)direction)
+				{
+					result[item.REASON.Value] = item.R001ChangeReason;
+				}
+			}
+			return result;
+		}
+	}
+}
