@@ -32,7 +32,7 @@ namespace GEst.Description
 		ITable Table { get; }
 		ITable RefTable { get; }
 		bool IsFunction { get; }
-		string CharacterSet { get; }
+		RaldaVia.Expressions.Enums.CharacterSet? CharacterSet { get; }
 	}
 
 	public partial interface IObjectDescription

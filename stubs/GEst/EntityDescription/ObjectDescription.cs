@@ -42,6 +42,18 @@ namespace GEst.EntityDescription
 		public AttributeDescriptionCollection Attributes { get { return attributes; } }
 		public IObjectMappingInfo MappingInfo { get; private set; }
 		public bool IsMappedToDB { get { return true; } }
+		public int Index { get { return set.IndexOf(Name); } }
+
+		public IObjectDescription RootDescription
+		{
+			get
+			{
+				IObjectDescription root = this;
+				while (root.BaseDescription != null)
+					root = root.BaseDescription;
+				return root;
+			}
+		}
 		internal DescriptionSet Set { get { return set; } }
 
 		public bool IsSubclassOf(IObjectDescription od)
@@ -170,6 +182,6 @@ namespace GEst.EntityDescription
 		public ITable Table { get; set; }
 		public ITable RefTable { get; set; }
 		public bool IsFunction { get; set; }
-		public string CharacterSet { get; set; }
+		public RaldaVia.Expressions.Enums.CharacterSet? CharacterSet { get; set; }
 	}
 }
