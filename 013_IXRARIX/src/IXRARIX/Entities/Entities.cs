@@ -3,6 +3,7 @@ namespace IXRARIX.Entities
 	using System;
 	using System.Runtime.Serialization;
 	using GEst;
+	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;

@@ -7,6 +7,7 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst;
 using GEst.Description;
+using GEst.Attributes;
 
 namespace IXRARIX.Entities
 {

@@ -1,3 +1,4 @@
+using GEst.Attributes;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using RaldaVia.Entities;
+using GEst.Attributes;
 using GEst.Expression;
 using GEst;
 using GEst.Common;

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
+using GEst.Attributes;
 using GEst.Description;
 using GEst.Common;
 using GEst.Common.Fields;

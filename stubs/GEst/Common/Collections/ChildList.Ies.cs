@@ -1,0 +1,28 @@
+// Stand-in for the framework's GEst.Common.Collections.ChildList, members the IES entities (013)
+// call: sorting the list in place by the values its objects hold at the given paths.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GEst.Expression;
+
+namespace GEst.Common.Collections
+{
+	public partial class ChildList
+	{
+		/// <summary>Orders the list by the first path's value, then by the next, ascending.</summary>
+		public void Sort(LexemList keys)
+		{
+			lock (items)
+				items.Sort((a, b) =>
+				{
+					foreach (ILexem key in keys)
+					{
+						int result = Comparer<object>.Default.Compare(a.GetAttribute(key), b.GetAttribute(key));
+						if (result != 0)
+							return result;
+					}
+					return 0;
+				});
+		}
+	}
+}
