@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GEst.Common;
+using GEst.Common.Holders;
 using GEst.Expression;
 using RaldaVia.Common;
 using System.Threading;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using RaldaVia.Common;
 using GEst.Common;
+using GEst.Common.Holders;
 using GEst.Expression;
 using IXRARIX.Entities.Holders;
 

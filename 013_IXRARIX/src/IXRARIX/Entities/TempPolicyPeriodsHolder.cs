@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GEst.Common;
 using GEst.Expression;
+using GEst.Common.Holders;
 
 namespace IXRARIX.Entities
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GEst.Common.Holders;
 using GEst.Common;
 using GEst.Expression;
 using RaldaVia.Common;

@@ -1,6 +1,7 @@
 using System.Linq;
 using GEst;
 using GEst.Common;
+using GEst.Common.Holders;
 using GEst.Expression;
 using RaldaVia.Common;
 using RaldaVia.Entities;

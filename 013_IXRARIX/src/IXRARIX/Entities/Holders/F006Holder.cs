@@ -1,4 +1,5 @@
 using GEst.Common;
+using GEst.Common.Holders;
 using GEst.Expression;
 using System;
 using System.Collections.Generic;
