@@ -4,8 +4,6 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Expression;
-using static GEst.Expression.Functions;
-using static ZENDATRA.Entities.Constants;
 
 namespace IXRARIX.Entities
 { 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GEst.Description;
 using GEst.Expression;
 
 namespace GEst.Common.Collections
@@ -23,6 +24,21 @@ namespace GEst.Common.Collections
 					}
 					return 0;
 				});
+		}
+	}
+}
+
+namespace GEst.Common.Collections
+{
+	public partial class ChildList
+	{
+		/// <summary>Makes a new object of the children's entity in the owner's apartment and adds it.</summary>
+		public BaseObject AddNewChild()
+		{
+			IObjectDescription child = (Description as GEst.Description.IChildAttributeDescription)?.RelatedObjectDescription;
+			BaseObject bo = (Owner.Apartment ?? Apartment.Root).GetInstance(child.Name, true);
+			Add(bo);
+			return bo;
 		}
 	}
 }

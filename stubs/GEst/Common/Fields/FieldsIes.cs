@@ -16,3 +16,30 @@ namespace GEst.Common.Fields
 		}
 	}
 }
+
+namespace GEst.Common.Fields
+{
+	public abstract partial class ObjectField<T>
+	{
+		public bool HasValue
+		{
+			get { return !IsNull; }
+		}
+	}
+
+	public abstract partial class ObjectField
+	{
+		/// <summary>The value was read (from storage or set), not left unassigned.</summary>
+		public bool WasReaded
+		{
+			get { return IsAssigned; }
+		}
+	}
+
+	public partial class DateTimeField
+	{
+		public int Month { get { return Value.Month; } }
+
+		public int Year { get { return Value.Year; } }
+	}
+}

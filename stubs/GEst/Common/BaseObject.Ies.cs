@@ -1,0 +1,73 @@
+// Stand-in for the framework's GEst.Common.BaseObject, members the IES entities (013) call: the same
+// object found again by key (GetTheSame), attributes to fetch (all values are in memory here, so
+// Fetch has nothing to load), an attribute as text and a field reset.
+using System;
+using System.Linq;
+using GEst.Description;
+using GEst.Expression;
+
+namespace GEst.Common
+{
+	public abstract partial class BaseObject
+	{
+		/// <summary>Attributes the next Fetch reads.</summary>
+		public PathsCollection FetchAttributes { get; set; }
+
+		/// <summary>Reads FetchAttributes; the values are already held by the object.</summary>
+		public void Fetch()
+		{
+		}
+
+		/// <summary>The object of the same entity and key kept by the apartment (the object itself if it keeps none).</summary>
+		public BaseObject GetTheSameObject(Apartment apartment = null)
+		{
+			var ap = apartment ?? Apartment ?? Apartment.Root;
+			return ap.GetObjects(DataName).FirstOrDefault(o => o.PrimaryKey != null && o.PrimaryKey.Equals(PrimaryKey)) ?? this;
+		}
+
+		public string GetAttributeAsString(ILexem path)
+		{
+			return Convert.ToString(GetAttribute(path));
+		}
+
+		/// <summary>Clears the attribute's value.</summary>
+		public void ResetField(IAttributeDescription ad)
+		{
+			Fields[ad.Name].Value = null;
+		}
+	}
+
+	public static partial class BaseObjectExtensions
+	{
+		public static T GetTheSame<T>(this T bo) where T : BaseObject
+		{
+			return (T)bo.GetTheSameObject();
+		}
+
+		public static T GetTheSame<T>(this T bo, Apartment apartment) where T : BaseObject
+		{
+			return (T)bo.GetTheSameObject(apartment);
+		}
+
+		public static T GetTheSame<T>(this T bo, PathsCollection attributes) where T : BaseObject
+		{
+			return (T)bo.GetTheSameObject();
+		}
+	}
+}
+
+namespace GEst.Common
+{
+	public abstract partial class BaseObject
+	{
+		/// <summary>Writes the object's own state beyond its attribute values when it is packed.</summary>
+		protected virtual void CustomDataPack(System.IO.BinaryWriter writer)
+		{
+		}
+
+		/// <summary>Reads back what CustomDataPack wrote.</summary>
+		protected virtual void CustomDataUnpack(System.IO.BinaryReader reader)
+		{
+		}
+	}
+}

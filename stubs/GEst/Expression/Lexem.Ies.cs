@@ -1,0 +1,72 @@
+// Stand-in for the framework's expression evaluation (GEst.Expression), members the IES entities (013)
+// call: a path evaluates to the value the object holds along it, a constant to itself; steps here
+// carry no call parameters.
+using System;
+using GEst.Common;
+
+namespace GEst.Expression
+{
+	public abstract partial class Lexem
+	{
+		public virtual object Evaluate(object mainObj)
+		{
+			throw new NotSupportedException("Выражение " + GetType().Name + " не вычисляется");
+		}
+	}
+
+	public partial class Step
+	{
+		public int ParametersCount
+		{
+			get { return 0; }
+		}
+
+		public Lexem GetParameter(int index)
+		{
+			throw new ArgumentOutOfRangeException("index");
+		}
+
+		public override object Evaluate(object mainObj)
+		{
+			return (mainObj as BaseObject)?.GetAttribute(this);
+		}
+	}
+
+	public partial class Path
+	{
+		public override object Evaluate(object mainObj)
+		{
+			return (mainObj as BaseObject)?.GetAttribute(this);
+		}
+	}
+
+	public partial class ConstOperand
+	{
+		public override object Evaluate(object mainObj)
+		{
+			return Value;
+		}
+	}
+}
+
+namespace GEst.Expression
+{
+	public partial class LexemList
+	{
+		public LexemList(params ILexem[] items) : this((System.Collections.Generic.IEnumerable<ILexem>)items)
+		{
+		}
+	}
+
+	/// <summary>
+	/// Stand-in for the framework's human-readable XML form of expressions: the expression language
+	/// is not rebuilt, so stored expression text cannot be read back.
+	/// </summary>
+	public static partial class XmlHRSerializer
+	{
+		public static object ReadString(string text)
+		{
+			throw new NotSupportedException("Чтение выражений из XML не поддерживается");
+		}
+	}
+}
