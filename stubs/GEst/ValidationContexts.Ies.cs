@@ -14,3 +14,13 @@ namespace RaldaVia.Common
 	{
 	}
 }
+
+namespace GEst
+{
+	/// <summary>Attributes an object's styles (GetStyle) read.</summary>
+	public partial class StyleContext : RequiredAttributeContext
+	{
+		/// <summary>The style asked for (e.g. "COLOR_TYPE").</summary>
+		public string StyleType { get; set; }
+	}
+}

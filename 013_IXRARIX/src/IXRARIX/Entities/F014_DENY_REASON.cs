@@ -10,6 +10,7 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
+using Path = GEst.Expression.Path;
 
 using RaldaVia.Common;
 

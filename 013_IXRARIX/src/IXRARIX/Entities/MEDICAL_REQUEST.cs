@@ -9,6 +9,7 @@ namespace IXRARIX.Entities
     using GEst.Common.Fields;
     using GEst.Common;
     using GEst.Expression;
+    using Path = GEst.Expression.Path;
     using GEst.Common.Collections;
     using GEst.Description;
 

@@ -13,14 +13,21 @@ namespace GEst.Common.Collections
 		/// <summary>Orders the list by the first path's value, then by the next, ascending.</summary>
 		public void Sort(LexemList keys)
 		{
+			Sort(keys, new bool[0]);
+		}
+
+		/// <summary>As Sort(keys); a key whose flag is set orders descending.</summary>
+		public void Sort(LexemList keys, bool[] descending)
+		{
+			List<ILexem> list = keys.ToList();
 			lock (items)
 				items.Sort((a, b) =>
 				{
-					foreach (ILexem key in keys)
+					for (int i = 0; i < list.Count; i++)
 					{
-						int result = Comparer<object>.Default.Compare(a.GetAttribute(key), b.GetAttribute(key));
+						int result = Comparer<object>.Default.Compare(a.GetAttribute(list[i]), b.GetAttribute(list[i]));
 						if (result != 0)
-							return result;
+							return i < descending.Length && descending[i] ? -result : result;
 					}
 					return 0;
 				});
