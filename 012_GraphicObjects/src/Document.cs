@@ -22,7 +22,7 @@ namespace GraphicObjects
     {
         /// <summary>
         /// Target page size that the print handler scales each printed page to. Both stay zero
-        /// until loaded from saved settings or set in the settings dialog.
+        /// (no scaling) until loaded from saved settings or set in the settings dialog.
         /// </summary>
         private float m_scaledWidth;
         private float m_scaledHeight;
@@ -39,6 +39,51 @@ namespace GraphicObjects
 
         [XmlAttribute()]
         public string DocumentName;
+
+        public System.Drawing.Rectangle SurfaceBounds
+        {
+            get { return m_SurfaceBounds; }
+            set { m_SurfaceBounds = value; }
+        }
+
+        public System.Drawing.Rectangle SurfaceMargins
+        {
+            get { return m_SurfaceMargins; }
+            set { m_SurfaceMargins = value; }
+        }
+
+        /// <summary>
+        /// Reads a .tpx file: this document as XML.
+        /// </summary>
+        public static Document Load(string fileName)
+        {
+            XmlSerializer xser = new XmlSerializer(typeof(Document));
+            using (System.IO.FileStream fs = System.IO.File.OpenRead(fileName))
+                return (Document)xser.Deserialize(fs);
+        }
+
+        /// <summary>
+        /// Prints with the page settings saved for DocumentName: on printerName without a dialog,
+        /// or, when printerName is null, on the printer and pages chosen in the print dialog.
+        /// </summary>
+        public void Print(PrintDocument printDocument, string printerName)
+        {
+            printDocument.PrintPage -= new PrintPageEventHandler(designSurfacePrintDocument_PrintPage);
+            printDocument.PrintPage += new PrintPageEventHandler(designSurfacePrintDocument_PrintPage);
+            LoadPrinterSettings(printDocument);
+            if (printerName != null)
+                printDocument.PrinterSettings.PrinterName = printerName;
+            else
+            {
+                PrintDialog dlgPrint = new PrintDialog();
+                dlgPrint.Document = printDocument;
+                dlgPrint.AllowSomePages = true;
+                if (dlgPrint.ShowDialog() != DialogResult.OK)
+                    return;
+            }
+            printDocument.DocumentName = DocumentName;
+            printDocument.Print();
+        }
 
         /// <summary>
         /// Wires a preview dialog to this document: print handler, saved page settings for
@@ -297,8 +342,10 @@ namespace GraphicObjects
         private void designSurfacePrintDocument_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
             // Applied on every page because each page gets its own Graphics. Example: scaled width
-            // 700 on a page 850 wide draws at 700/850 ≈ 0.82.
-            e.Graphics.ScaleTransform(m_scaledWidth / e.PageBounds.Width, m_scaledHeight / e.PageBounds.Height);
+            // 700 on a page 850 wide draws at 700/850 ≈ 0.82. With no scale stored the page
+            // prints at its own size rather than at zero size.
+            if (m_scaledWidth != 0 && m_scaledHeight != 0)
+                e.Graphics.ScaleTransform(m_scaledWidth / e.PageBounds.Width, m_scaledHeight / e.PageBounds.Height);
 
             // The first page event of a run fixes the page range. The flag is set again after the
             // last page so the next print or preview starts over.

@@ -82,7 +82,7 @@ namespace GraphicObjects
         #region Тупые методы
         public override GraphicObject Clone()
         {
-            return null;
+            return new EmbeddedImageGraphic(X, Y, Width, Height, this.Rotation, Image);
         }
         #endregion
 

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Xml.Serialization;
 
 namespace GraphicObjects
 {
@@ -43,6 +44,7 @@ namespace GraphicObjects
 			}
 		}
 
+		[XmlIgnore]
 		public override Color FillColor
 		{
 			get
@@ -56,6 +58,7 @@ namespace GraphicObjects
 			}
 		}
 
+		[XmlIgnore]
 		public virtual Color LineColor
 		{
 			get
@@ -89,6 +92,31 @@ namespace GraphicObjects
 					m_lineWidth = value;
 				}
 			}
+		}
+
+		/// <summary>
+		/// LineColor and FillColor as saved in the XML, since Color itself saves no channels.
+		/// </summary>
+		public rgbColor lineColor
+		{
+			get { return ToRgb(m_lineColor); }
+			set { m_lineColor = Color.FromArgb(value.alpha, value.red, value.green, value.blue); }
+		}
+
+		public rgbColor fillColor
+		{
+			get { return ToRgb(m_fillColor); }
+			set { m_fillColor = Color.FromArgb(value.alpha, value.red, value.green, value.blue); }
+		}
+
+		private static rgbColor ToRgb(Color color)
+		{
+			rgbColor rgb = new rgbColor();
+			rgb.alpha = color.A;
+			rgb.red = color.R;
+			rgb.green = color.G;
+			rgb.blue = color.B;
+			return rgb;
 		}
 
 		#endregion
