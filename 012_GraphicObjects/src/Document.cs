@@ -115,9 +115,32 @@ namespace GraphicObjects
 
            //Add a tool button to the print preview toolbar
            //that brings up a print settings dialog box.
-           ToolStrip tsTools = (ToolStrip)ppdPreview.Controls["toolStrip1"];
+           ToolStrip tsTools = ppdPreview.Controls["toolStrip1"] as ToolStrip;
+           if (tsTools != null)
+           {
            tsTools.Items.Insert(0, new ToolStripSeparator());
            tsTools.Items.Insert(0,new ToolStripButton("Настройки", null, delegate { ConfigureDocumentSettings(designSurfacePrintDocument); }));
+           }
+           else
+           {
+               // Mono's preview dialog has a ToolBar of ToolBarButtons in place of "toolStrip1".
+               ToolBar tbTools = (ToolBar)ppdPreview.Controls[0];
+               ToolBarButton tbbSettings = new ToolBarButton("Настройки");
+               ToolBarButton tbbSeparator = new ToolBarButton();
+               tbbSeparator.Style = ToolBarButtonStyle.Separator;
+               // Insert does not lay the bar out again there, AddRange does; the Close button,
+               // placed by hand, moves past the last button.
+               ToolBarButton[] tbbOld = new ToolBarButton[tbTools.Buttons.Count];
+               ((System.Collections.ICollection)tbTools.Buttons).CopyTo(tbbOld, 0);
+               tbTools.Buttons.Clear();
+               tbTools.TextAlign = ToolBarTextAlign.Right;
+               tbTools.Buttons.AddRange(new ToolBarButton[] { tbbSettings, tbbSeparator });
+               tbTools.Buttons.AddRange(tbbOld);
+               foreach (Control ctlTool in tbTools.Controls)
+                   if (ctlTool.Dock == DockStyle.None)
+                       ctlTool.Left = tbbOld[tbbOld.Length - 1].Rectangle.Right + 4;
+               tbTools.ButtonClick += delegate(object sender, ToolBarButtonClickEventArgs e) { if (e.Button == tbbSettings) ConfigureDocumentSettings(designSurfacePrintDocument); };
+           }
 
             return ppdPreview;
         }

@@ -104,7 +104,12 @@ namespace GraphicObjects
 		#region Overrides
         public override GraphicObject Clone()
         {
-            return null;
+            EllipseGraphic copy = new EllipseGraphic(GetPosition(), GetSize(), Rotation);
+            copy.LineWidth = LineWidth;
+            copy.LineColor = LineColor;
+            copy.Fill = Fill;
+            copy.FillColor = FillColor;
+            return copy;
         }
 
 		public override void Draw(Graphics g)

@@ -48,11 +48,12 @@ namespace GraphicObjects
             AddRow("Поля: слева, справа", 70, SetValue(nudLeft, margins.Left, 0, 1000), SetValue(nudRight, margins.Right, 0, 1000));
             AddRow("сверху, снизу", 100, SetValue(nudTop, margins.Top, 0, 1000), SetValue(nudBottom, margins.Bottom, 0, 1000));
 
-            Rectangle bounds = document.DefaultPageSettings.Bounds;
-            AddRow("Масштаб, %", 130, SetValue(nudScale, (scaledWidth != 0 && bounds.Width != 0) ? (decimal)Math.Round(scaledWidth * 100 / bounds.Width) : 100, 10, 400));
+            Size sheet = SheetSize();
+            AddRow("Масштаб, %", 130, SetValue(nudScale, (scaledWidth != 0 && sheet.Width != 0) ? (decimal)Math.Round(scaledWidth * 100 / sheet.Width) : 100, 10, 400));
 
             rbAll.Text = "Все";
             rbPages.Text = "С, по";
+            rbAll.Width = rbPages.Width = 60;
             rbAll.Checked = document.PrinterSettings.PrintRange != PrintRange.SomePages;
             rbPages.Checked = !rbAll.Checked;
             AddRow("Страницы", 160, rbAll);
@@ -77,6 +78,15 @@ namespace GraphicObjects
             }
             else
                 StartPosition = FormStartPosition.CenterScreen;
+        }
+
+        /// <summary>
+        /// The whole sheet, turned with the orientation: what the print handler scales against.
+        /// </summary>
+        private Size SheetSize()
+        {
+            System.Drawing.Printing.PageSettings page = m_document.DefaultPageSettings;
+            return page.Landscape ? new Size(page.PaperSize.Height, page.PaperSize.Width) : new Size(page.PaperSize.Width, page.PaperSize.Height);
         }
 
         private static NumericUpDown SetValue(NumericUpDown nud, decimal value, decimal min, decimal max)
@@ -113,9 +123,9 @@ namespace GraphicObjects
                     m_document.PrinterSettings.PrinterName = (string)cbPrinter.SelectedItem;
                 m_document.DefaultPageSettings.Landscape = chkLandscape.Checked;
                 m_document.DefaultPageSettings.Margins = new Margins((int)nudLeft.Value, (int)nudRight.Value, (int)nudTop.Value, (int)nudBottom.Value);
-                Rectangle bounds = m_document.DefaultPageSettings.Bounds;
-                scaledWidth = bounds.Width * (float)nudScale.Value / 100;
-                scaledHeight = bounds.Height * (float)nudScale.Value / 100;
+                Size sheet = SheetSize();
+                scaledWidth = sheet.Width * (float)nudScale.Value / 100;
+                scaledHeight = sheet.Height * (float)nudScale.Value / 100;
                 m_document.PrinterSettings.PrintRange = rbAll.Checked ? PrintRange.AllPages : PrintRange.SomePages;
                 m_document.PrinterSettings.FromPage = (int)nudFrom.Value;
                 m_document.PrinterSettings.ToPage = (int)nudTo.Value;

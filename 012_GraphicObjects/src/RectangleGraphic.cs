@@ -105,7 +105,12 @@ namespace GraphicObjects
 		#region Overrides
         public override GraphicObject Clone()
         {
-            return null;
+            RectangleGraphic copy = new RectangleGraphic(GetPosition(), GetSize(), Rotation);
+            copy.LineWidth = LineWidth;
+            copy.LineColor = LineColor;
+            copy.Fill = Fill;
+            copy.FillColor = FillColor;
+            return copy;
         }
 
 		public override void Draw(Graphics g)
