@@ -1,6 +1,6 @@
 // Stand-in for the framework's GEst.Common.BaseObject, members the IES entities (013) call: the same
-// object found again by key (GetTheSame), attributes to fetch (all values are in memory here, so
-// Fetch has nothing to load), an attribute as text and a field reset.
+// object found again by key (GetTheSame), Fetch without arguments, an attribute as text, a field
+// reset and the hooks for an object's own packed state.
 using System;
 using System.Linq;
 using GEst.Description;
@@ -10,12 +10,10 @@ namespace GEst.Common
 {
 	public abstract partial class BaseObject
 	{
-		/// <summary>Attributes the next Fetch reads.</summary>
-		public PathsCollection FetchAttributes { get; set; }
-
-		/// <summary>Reads FetchAttributes; the values are already held by the object.</summary>
+		/// <summary>Reads FetchAttributes over the values the object does not hold yet.</summary>
 		public void Fetch()
 		{
+			Fetch(false);
 		}
 
 		/// <summary>The object of the same entity and key kept by the apartment (the object itself if it keeps none).</summary>
