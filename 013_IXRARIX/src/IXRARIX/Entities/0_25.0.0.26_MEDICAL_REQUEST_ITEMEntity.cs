@@ -679,7 +679,7 @@ namespace IXRARIX.Entities
                     }
                     else
                     {
-                        of.IsNull = true;
+                        of.Value = null;
                     }
                     break;
                 // An item counts as processed exactly when a worker is assigned.

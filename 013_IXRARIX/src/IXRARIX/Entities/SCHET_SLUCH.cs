@@ -928,7 +928,7 @@ namespace IXRARIX.Entities
                         if (SchetSluchSums.Count > 0)
                             of.Value = SchetSluchSums[0];
                         else
-                            of.IsNull = true;
+                            of.Value = null;
                         break;
                     // Whole days between DATE_1 and DATE_2, taken from TimeSpan.Days, which drops
                     // any part of a day. For example, 1 March to 5 March gives 4, and a case that
