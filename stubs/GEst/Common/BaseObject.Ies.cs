@@ -69,3 +69,15 @@ namespace GEst.Common
 		}
 	}
 }
+
+namespace GEst.Common
+{
+	public abstract partial class BaseObject
+	{
+		/// <summary>Same entity and same key (a null other is never equal).</summary>
+		public bool EqualsTo(BaseObject other)
+		{
+			return other != null && other.DataName == DataName && Equals(other.PrimaryKey, PrimaryKey);
+		}
+	}
+}
