@@ -24,3 +24,17 @@ namespace GEst
 		public string StyleType { get; set; }
 	}
 }
+
+namespace GEst
+{
+	public partial class RequiredAttributeContext
+	{
+		/// <summary>Name of the form or job asking (e.g. "web_create"); null when none.</summary>
+		public string Context { get; set; }
+	}
+
+	/// <summary>Attributes an object takes when it is transferred to another system.</summary>
+	public partial class TransferContext : RequiredAttributeContext
+	{
+	}
+}

@@ -70,3 +70,15 @@ namespace GEst.Expression
 		}
 	}
 }
+
+namespace GEst.Expression
+{
+	/// <summary>Step to every attribute of the object reached (as Step.All).</summary>
+	[Serializable]
+	public partial class StepAll : Step
+	{
+		public StepAll() : base(All.Name)
+		{
+		}
+	}
+}

@@ -43,3 +43,15 @@ namespace GEst.Common.Fields
 		public int Year { get { return Value.Year; } }
 	}
 }
+
+namespace GEst.Common.Fields
+{
+	public abstract partial class ObjectField : IFormattable
+	{
+		/// <summary>The value as text in the format given (empty when null).</summary>
+		public string ToString(string format, IFormatProvider formatProvider)
+		{
+			return Value is IFormattable f ? f.ToString(format, formatProvider) : System.Convert.ToString(Value, formatProvider);
+		}
+	}
+}
