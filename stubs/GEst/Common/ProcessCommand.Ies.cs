@@ -20,5 +20,19 @@ namespace GEst.Common
 		{
 			return new ProcessCommand(name, process.Name) { ForEntity = true, process = process };
 		}
+
+		/// <summary>The object's default command starting the prepared process.</summary>
+		public static ProcessCommand CreateForObjectDefault(string name, Process process, ProcessCommandPurpose purpose)
+		{
+			return new ProcessCommand(name, process.Name) { Default = true, process = process, Purpose = purpose };
+		}
+
+		public ProcessCommandPurpose Purpose { get; set; }
+	}
+
+	/// <summary>What a process command is for.</summary>
+	public enum ProcessCommandPurpose
+	{
+		Simple
 	}
 }

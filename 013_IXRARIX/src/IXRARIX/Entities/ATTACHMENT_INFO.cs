@@ -1,4 +1,6 @@
+using GEst.Common;
 using GEst.Common.Fields;
+using IXRARIX.Entities.TFOMS;
 using System;
 
 
