@@ -17,4 +17,13 @@ namespace IXRARIX.Entities.TFOMS
 	{
 		Wish = ATTACHMENT_INFO._Cause._2
 	}
+
+	/// <summary>
+	/// Тип МО прикрепления (ATTACHMENT_INFO._MoType); Base is 0, the default that
+	/// CANCEL_ATTACHMENT_INFO sets too.
+	/// </summary>
+	public enum MoTypeType
+	{
+		Base = ATTACHMENT_INFO._MoType._0
+	}
 }
