@@ -2,6 +2,7 @@
 // call: a path evaluates to the value the object holds along it, a constant to itself; steps here
 // carry no call parameters.
 using System;
+using System.Linq;
 using GEst.Common;
 
 namespace GEst.Expression
@@ -26,6 +27,12 @@ namespace GEst.Expression
 			throw new ArgumentOutOfRangeException("index");
 		}
 
+		/// <summary>The path of the two steps.</summary>
+		public static Path operator +(Step left, Step right)
+		{
+			return new Path(left, right);
+		}
+
 		public override object Evaluate(object mainObj)
 		{
 			return (mainObj as BaseObject)?.GetAttribute(this);
@@ -37,6 +44,12 @@ namespace GEst.Expression
 		public override object Evaluate(object mainObj)
 		{
 			return (mainObj as BaseObject)?.GetAttribute(this);
+		}
+
+		/// <summary>The path continued by the step.</summary>
+		public static Path operator +(Path left, Step right)
+		{
+			return new Path(left.Concat(new ILexem[] { right }));
 		}
 	}
 

@@ -1,3 +1,4 @@
+using GEst.Common;
 using GEst.Common.Fields;
 using System;
 using System.IO;

@@ -10,7 +10,8 @@ namespace IXRARIX.Entities
 {
 	/// <summary>
 	/// Обновление справочника: the dictionary, the procedure that loads it and the file settings
-	/// (joined from the other version's NsiUpdates/NsiUpdate.cs).
+	/// (joined from the other version's NsiUpdates/NsiUpdate.cs, with the
+	/// load settings its kinds and the loader read).
 	/// </summary>
 	[Serializable]
 	public class NSI_UPDATE : IESDataObject
@@ -23,6 +24,14 @@ namespace IXRARIX.Entities
 		public const string aXsdPath = "XsdPath";
 		public const string aXmlBulkPath = "XmlBulkPath";
 		public const string cNsiUpdateParameters = "NsiUpdateParameters";
+		public const string aIsBulkLoad = "IsBulkLoad";
+		public const string aSkipRowCount = "SkipRowCount";
+		public const string aSQLDbName = "SQLDbName";
+		public const string aSQLSchemaName = "SQLSchemaName";
+		public const string aDestinationTable = "DestinationTable";
+		public const string aFileNameColumn = "FileNameColumn";
+		public const string aDropExistingTables = "DropExistingTables";
+		public const string pEntities = "Entities";
 
 		public const string ObjectDescription = @"Обновление справочников";
 		public const string _Entity = "IES.NSI_UPDATE";
@@ -42,6 +51,14 @@ namespace IXRARIX.Entities
 		public StringField XsdPath => (StringField)Fields[aXsdPath];
 		public StringField XmlBulkPath => (StringField)Fields[aXmlBulkPath];
 		public ChildList NsiUpdateParameters => (ChildList)Fields[cNsiUpdateParameters];
+		public BoolField IsBulkLoad => (BoolField)Fields[aIsBulkLoad];
+		public IntField SkipRowCount => (IntField)Fields[aSkipRowCount];
+		public StringField SQLDbName => (StringField)Fields[aSQLDbName];
+		public StringField SQLSchemaName => (StringField)Fields[aSQLSchemaName];
+		public StringField DestinationTable => (StringField)Fields[aDestinationTable];
+		public StringField FileNameColumn => (StringField)Fields[aFileNameColumn];
+		public BoolField DropExistingTables => (BoolField)Fields[aDropExistingTables];
+		public RaldaVia.Entities.ENTITIES Entities { get { return (RaldaVia.Entities.ENTITIES)Fields[pEntities].Value; } set { Fields[pEntities].Value = value; } }
 
 		public static readonly StepString siaNsiUpdateID = new StepString(aNsiUpdateID);
 		public static readonly StepString siaDictionaryName = new StepString(aDictionaryName);
@@ -51,6 +68,14 @@ namespace IXRARIX.Entities
 		public static readonly StepString siaXsdPath = new StepString(aXsdPath);
 		public static readonly StepString siaXmlBulkPath = new StepString(aXmlBulkPath);
 		public static readonly StepString sicNsiUpdateParameters = new StepString(cNsiUpdateParameters);
+		public static readonly StepString siaIsBulkLoad = new StepString(aIsBulkLoad);
+		public static readonly StepString siaSkipRowCount = new StepString(aSkipRowCount);
+		public static readonly StepString siaSQLDbName = new StepString(aSQLDbName);
+		public static readonly StepString siaSQLSchemaName = new StepString(aSQLSchemaName);
+		public static readonly StepString siaDestinationTable = new StepString(aDestinationTable);
+		public static readonly StepString siaFileNameColumn = new StepString(aFileNameColumn);
+		public static readonly StepString siaDropExistingTables = new StepString(aDropExistingTables);
+		public static readonly StepString sipEntities = new StepString(pEntities);
 
 		public static NSI_UPDATE GetInstance(bool isNew = true, Apartment apartment = null)
 		{
