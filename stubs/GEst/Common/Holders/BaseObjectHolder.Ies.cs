@@ -1,9 +1,20 @@
 // Stand-in for the framework's GEst.Common.Holders.BaseObjectHolder, members the IES holders and
-// entities (013) call: a kept object taken again through GetTheSame.
+// entities (013) call: a kept object taken again through GetTheSame, and when the holder refreshes.
 namespace GEst.Common.Holders
 {
+	/// <summary>When a holder reloads its objects.</summary>
+	public enum RefreshMode
+	{
+		Batch,
+		Interval,
+		BySchedule
+	}
+
 	public abstract partial class BaseObjectHolder<TKey, T>
 	{
+		/// <summary>When the holder reloads its objects (none of the modes is timed here: Load reloads).</summary>
+		protected RefreshMode refreshMode;
+
 		/// <summary>The object kept under the key (null when none); theSame: the same object found again by key.</summary>
 		public T GetValue(TKey key, bool theSame)
 		{
