@@ -1,12 +1,50 @@
-// Stand-in for the framework's GEst.Common.CachedDataHolder, members the IES entities (013) call: the
-// value kept under a key by indexer.
+// Stand-in for the framework's GEst.Common.CachedDataHolder, members the IES holders and entities (013)
+// call: the value kept under a key by indexer, Contains, and the holder's component record (CI),
+// whose Refresh reloads the holder.
+using System.Linq;
+
 namespace GEst.Common
 {
-	public abstract partial class CachedDataHolder<TKey, TValue>
+	internal interface IReloadableHolder
+	{
+		void Load();
+	}
+
+	public abstract partial class CachedDataHolder<TKey, TValue> : IReloadableHolder
 	{
 		public TValue this[TKey key]
 		{
 			get { return GetValue(key); }
+		}
+
+		public bool Contains(TKey key)
+		{
+			return ContainsKey(key);
+		}
+
+		/// <summary>The starter's record of this holder (a record of its own when the starter made none).</summary>
+		protected ComponentInfo CI
+		{
+			get
+			{
+				return Starter.CurrentStarter?.Components.FirstOrDefault(c => c.Instance == this)
+					?? new ComponentInfo(null, GetType()) { Instance = this };
+			}
+		}
+	}
+
+	public partial class ComponentInfo
+	{
+		/// <summary>Reloads the holder the component is.</summary>
+		public void Refresh()
+		{
+			(Instance as IReloadableHolder)?.Load();
+		}
+
+		/// <summary>The starter that made the component.</summary>
+		public Starter Provider
+		{
+			get { return Starter.CurrentStarter; }
 		}
 	}
 }
