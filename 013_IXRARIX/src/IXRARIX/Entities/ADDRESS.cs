@@ -3,17 +3,13 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Text;
 
-using RaldaVia.Expressions;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Storage;
 
-using GEst.Storage.Specific;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Entities
 {
@@ -409,7 +405,7 @@ namespace IXRARIX.Entities
                     // When neither reference supplies a code, the attribute is set to null, not to
                     // an empty string.
                     if (ocato == null)
-                        of.IsNull = true;
+                        of.Value = null;
                     else
                         of.Value = ocato;
                     break;

@@ -3,7 +3,6 @@ using GEst.Common;
 using GEst.Expression;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.DataAccess;
 using GEst.Description;
 
 namespace IXRARIX.Entities
@@ -15,7 +14,7 @@ namespace IXRARIX.Entities
 	///  Филиал или отделение банка
 	/// </remarks>
 	[Serializable()]
-	public class BRANCH : IXRARIXDataObject
+	public class BRANCH : IESDataObject
 	{
 		#region Атрибуты
 		/// <summary>

@@ -5,8 +5,6 @@ using GEst.Description;
 using GEst.Expression;
 using System;
 using System.Runtime.Serialization;
-using RaldaVia.Expressions;
-using WinApplication;
 
 namespace IXRARIX.Entities
 {
@@ -14,7 +12,7 @@ namespace IXRARIX.Entities
 	/// Компании
 	/// </summary>
 	[Serializable]
-	public class COMPANY : IXRARIXDataObject
+	public class COMPANY : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта COMPANY из словаря

@@ -4,10 +4,7 @@ using GEst.Common;
 using GEst.Description;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.ResourceManager;
 using GEst.Expression;
-using RaldaVia.Expressions;
-using WinApplication;
 
 namespace IXRARIX.Entities
 {
@@ -15,7 +12,7 @@ namespace IXRARIX.Entities
 	/// Настройки обработки причин стоп-листов
 	/// </summary>
 	[Serializable]
-	public class COMPANY_STOP_LIST_SETTINGS : IXRARIXDataObject
+	public class COMPANY_STOP_LIST_SETTINGS : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта COMPANY_STOP_LIST_SETTINGS из словаря

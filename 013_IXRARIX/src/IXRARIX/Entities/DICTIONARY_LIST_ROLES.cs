@@ -5,8 +5,6 @@ using GEst.Description;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Expression;
-using GEst.Common.Enums;
-using RaldaVia.Expressions;
 
 namespace IXRARIX.Entities
 {
@@ -14,7 +12,7 @@ namespace IXRARIX.Entities
 	/// Роли справочников
 	/// </summary>
 	[Serializable]
-	public class DICTIONARY_LIST_ROLES : IXRARIXDataObject
+	public class DICTIONARY_LIST_ROLES : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта DICTIONARY_LIST_ROLES из словаря

@@ -6,13 +6,12 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Parameters;
 
 namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class FILE_LOAD_HISTORY : IXRARIXDataObject
+	public class FILE_LOAD_HISTORY : IESDataObject
 	{
 		/// <summary>
 		/// Groups the request and response files of one load; FILE_REQUEST and FILE_RESPONSE point

@@ -6,10 +6,8 @@ using GEst.Expression;
 using GEst;
 using GEst.Common;
 using GEst.Description;
-using GEst.Common.Services;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.SystemInformation.Journal;
 
 namespace IXRARIX.Entities
 {
@@ -17,7 +15,7 @@ namespace IXRARIX.Entities
     /// Объект базы данных: Запись ФСС
     /// </summary>
     [Serializable]
-    public class FSS_ZAP : IXRARIXDataObject
+    public class FSS_ZAP : IESDataObject
     {
         /// <summary>
         /// Название поля: FssZapID

@@ -6,13 +6,12 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Parameters;
 
 namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class IMPORT_FILL : IXRARIXDataObject
+	public class IMPORT_FILL : IESDataObject
 	{
 		/// <summary>
 		/// Pre-fill rule for an import; Lexem and Xpath are stored as plain strings.

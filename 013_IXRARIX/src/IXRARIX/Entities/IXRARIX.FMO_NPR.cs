@@ -3,7 +3,6 @@ using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
-using GEst.Language;
 using GEst.Expression;
 using System;
 using System.Data.Common;

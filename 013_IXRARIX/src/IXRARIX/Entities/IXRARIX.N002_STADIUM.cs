@@ -1,7 +1,6 @@
 using System;
 
 using GEst.Common;
-using GEst.Software;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Common.Fields;
@@ -13,7 +12,7 @@ namespace IXRARIX.Entities
   /// Классификатор стадий
   /// </summary>
   [Serializable]
-  public class N002_STADIUM:IXRARIXDataObject, IFederalDictionary
+  public class N002_STADIUM:IESDataObject, IFederalDictionary
   {
 
     /// <summary>

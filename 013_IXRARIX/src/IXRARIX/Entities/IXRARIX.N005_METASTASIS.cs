@@ -1,7 +1,6 @@
 using System;
 
 using GEst.Common;
-using GEst.Software;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Common.Fields;
@@ -13,7 +12,7 @@ namespace IXRARIX.Entities
   /// Классификатор Metastasis
   /// </summary>
   [Serializable]
-  public class N005_METASTASIS:IXRARIXDataObject, IFederalDictionary
+  public class N005_METASTASIS:IESDataObject, IFederalDictionary
   {
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using GEst.Common;
-using GEst.Software;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Common.Fields;
@@ -12,7 +11,7 @@ namespace IXRARIX.Entities
   /// Справочник N006_TNM - Справочник соответствия стадий TNM
   /// </summary>
   [Serializable]
-  public class N006_TNM : IXRARIXDataObject, IFederalDictionary
+  public class N006_TNM : IESDataObject, IFederalDictionary
   {
 
     /// <summary>

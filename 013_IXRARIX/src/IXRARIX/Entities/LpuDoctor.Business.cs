@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Filters;
 using GEst.Common.Collections;
 using GEst.Expression;
 using RaldaVia.Entities;
@@ -14,7 +13,7 @@ namespace IXRARIX.Entities
     /// Doctor of a medical organisation, linked to an LPU and a V004 speciality.
     /// </summary>
     [Serializable]
-    public class LPU_DOCTOR : IXRARIXDataObject
+    public class LPU_DOCTOR : IESDataObject
     {
         public const string aLpuDoctorID = "LpuDoctorID";
         public const string aCode = "Code";

@@ -6,10 +6,8 @@ using GEst.Expression;
 using GEst;
 using GEst.Common;
 using GEst.Description;
-using GEst.Common.Services;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.SystemInformation.Journal;
 
 namespace IXRARIX.Entities
 {
@@ -17,7 +15,7 @@ namespace IXRARIX.Entities
     /// Объект базы данных: Позиция на оплату
     /// </summary>
     [Serializable]
-    public class PAY_ITEM : IXRARIXDataObject
+    public class PAY_ITEM : IESDataObject
     {
         /// <summary>
         /// Название поля: PayItemID

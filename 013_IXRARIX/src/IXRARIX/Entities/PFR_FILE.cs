@@ -6,10 +6,8 @@ using GEst.Expression;
 using GEst;
 using GEst.Common;
 using GEst.Description;
-using GEst.Common.Services;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.SystemInformation.Journal;
 
 namespace IXRARIX.Entities
 {

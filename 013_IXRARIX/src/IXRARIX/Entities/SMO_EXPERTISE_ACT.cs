@@ -6,19 +6,16 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.UserDesigner;
 using GEst.Description;
 using GEst.Expression;
+using Path = GEst.Expression.Path;
 
 using RaldaVia.Entities;
 
 using IXRARIX.Entities;
-using GEst.Common.Permissions;
-using GEst.Expression.Lexems;
 using System.IO;
 
 using Newtonsoft.Json;
-using RaldaVia.Common.Json;
 
 namespace IXRARIX.Entities
 {
@@ -26,7 +23,7 @@ namespace IXRARIX.Entities
 	/// Заголовок акта экспертизы. Сущность.
 	/// </summary>
 	[Serializable]
-	public class SMO_EXPERTISE_ACT : IXRARIXDataObject
+	public class SMO_EXPERTISE_ACT : IESDataObject
 	{
 		#region Класс
 

@@ -3,8 +3,6 @@ using GEst.Common.Holders;
 using GEst.Common;
 using GEst.Expression;
 using RaldaVia.Common;
-using RaldaVia.Extensions;
-using RaldaVia.Extensions.Lexem;
 
 namespace IXRARIX.Entities
 {

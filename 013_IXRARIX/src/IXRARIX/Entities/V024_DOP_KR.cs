@@ -1,11 +1,8 @@
 using System;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Expression.Oper;
-using GEst.Expression.Func;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Interfaces;
 
 namespace IXRARIX.Entities
 {
@@ -13,7 +10,7 @@ namespace IXRARIX.Entities
     /// Классификатор классификационных критериев
     /// </summary>
     [Serializable]
-    public class V024_DOP_KR : IXRARIXDataObject, IFederalDictionary
+    public class V024_DOP_KR : IESDataObject, IFederalDictionary
     {
         #region Names of Fields
 
