@@ -62,6 +62,14 @@ namespace WELTELIN.Client.Properties
             }
         }
 
+        public static global::System.Drawing.Bitmap AboutBackground
+        {
+            get
+            {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("AboutBackground", resourceCulture)));
+            }
+        }
+
         public static global::System.Drawing.Bitmap about
         {
             get

@@ -1,0 +1,81 @@
+// Stand-in for the framework's client process pipeline (GEst.Client.ClientModules.ClientModulesProcessor):
+// keeps the loaded client modules by key, runs a process through the modules that take part in it,
+// sends it to the server app unless a module kept it on the client, then runs the processes it added.
+using System.Collections.Generic;
+using RaldaVia.Client;
+using RaldaVia.Common;
+
+namespace GEst.Client.ClientModules
+{
+    public static partial class ClientModulesProcessor
+    {
+        /// <summary>The client's Process.Runner: runs each process through ClientModulesProcessor.Run.</summary>
+        public static readonly IApplicationServer Runner = new ClientRunner();
+
+        sealed class ClientRunner : IApplicationServer
+        {
+            public ProcessOutput Run(Process process)
+            {
+                return ClientModulesProcessor.Run(process);
+            }
+        }
+
+        static readonly List<ClientModuleBase> modules = new List<ClientModuleBase>();
+
+        public static IList<ClientModuleBase> Modules { get { return modules; } }
+
+        public static void Load(ClientModuleBase module)
+        {
+            modules.Add(module);
+        }
+
+        public static void UnloadAll()
+        {
+            modules.Clear();
+        }
+
+        public static bool IsModuleLoaded(object key)
+        {
+            return modules.Exists(m => Equals(m.Key, key));
+        }
+
+        /// <summary>The entity a process is for: an entity name, a data object's type name, or null.</summary>
+        public static string EntityOf(Process process)
+        {
+            if (process.Object is DatabaseObjectInfo)
+                return ((DatabaseObjectInfo)process.Object).method().ToString();
+            if (process.Object is BaseObject)
+                return ((BaseObject)process.Object).DataName;
+            return null;
+        }
+
+        public static ProcessOutput Run(Process process)
+        {
+            var output = new ProcessOutput();
+            string entity = EntityOf(process);
+            foreach (var module in modules.ToArray())
+                if (module.GetClientDataMessagesToReceive().Exists(d => d.Matches(process)))
+                    module.HandleClientUIRPCCommandStage(RemoteCommandExecutionStage.Before, process, output);
+            foreach (var module in modules.ToArray())
+                if (module.GetProcessKeys().Exists(k => k.Name == process.Name && (k.Entity == null || k.Entity == entity)))
+                    module.Prepare(process, output);
+            foreach (var module in modules.ToArray())
+                if (module.GetClientUpdateMessagesToReceive().Exists(d => d.Matches(process)))
+                    module.HandleClientUIRPCCommand(process, output);
+
+            GEst.UI.UserInterface.ClientCommandUIHandler.CommandUIHandler.HandleProcess(process, output);
+            if (process.SendOnServer)
+                output.Merge(RemoteServer.Execute(process));
+
+            foreach (var module in modules.ToArray())
+                if (module.GetClientDataMessagesToReceive().Exists(d => d.Matches(process)))
+                    module.HandleClientUIRPCCommandStage(RemoteCommandExecutionStage.After, process, output);
+            if (!process.SendOnServer)
+                foreach (var child in new List<Process>(process.Processes))
+                    output.Merge(Run(child));
+            if (process.NextProcess != null)
+                Run(process.NextProcess);
+            return output;
+        }
+    }
+}

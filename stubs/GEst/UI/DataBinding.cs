@@ -1,0 +1,83 @@
+// Stand-in for the framework's binding of controls to data (GEst.UI): a control's data path names the
+// object's properties step by step ("Link.Field"); a field property is read and written through its Value.
+using System;
+using System.ComponentModel;
+using System.Reflection;
+
+namespace GEst.UI
+{
+    public enum FetchMode
+    {
+        Default,
+        Manual,
+        OnceForTimeIfNotExists
+    }
+
+    public enum ComboBoxAttributeMode
+    {
+        Key,
+        Value
+    }
+
+    /// <summary>A control connected to a data form.</summary>
+    public partial interface IDbcControl
+    {
+        string DataPath { get; }
+
+        /// <summary>Fills the control from the object at its path.</summary>
+        void Bind(object data);
+
+        void SetReadOnly();
+
+        event EventHandler Changed;
+    }
+
+    public static partial class DataBinding
+    {
+        /// <summary>The value at a path: a field gives its Value, anything else itself.</summary>
+        public static object GetValue(object data, string path)
+        {
+            object target = Resolve(data, path);
+            PropertyInfo value = ValueProperty(target);
+            return value == null ? target : value.GetValue(target, null);
+        }
+
+        /// <summary>Writes a field's Value, converting the text or value to the field's type.</summary>
+        public static void SetValue(object data, string path, object newValue)
+        {
+            object target = Resolve(data, path);
+            PropertyInfo value = ValueProperty(target);
+            if (value == null || !value.CanWrite)
+                return;
+            Type type = Nullable.GetUnderlyingType(value.PropertyType) ?? value.PropertyType;
+            if (newValue is string && (string)newValue == "" && type != typeof(string))
+                newValue = null;
+            else if (newValue != null && type != typeof(object) && !type.IsInstanceOfType(newValue))
+                newValue = TypeDescriptor.GetConverter(type).ConvertFrom(null, System.Globalization.CultureInfo.CurrentCulture, newValue.ToString());
+            value.SetValue(target, newValue, null);
+        }
+
+        /// <summary>The property value at the end of a dotted path, or null where a step is missing.</summary>
+        public static object Resolve(object data, string path)
+        {
+            object current = data;
+            foreach (string step in path.Split('.'))
+            {
+                if (current == null)
+                    return null;
+                PropertyInfo property = current.GetType().GetProperty(step, BindingFlags.Public | BindingFlags.Instance);
+                if (property == null)
+                    return null;
+                current = property.GetValue(current, null);
+            }
+            return current;
+        }
+
+        static PropertyInfo ValueProperty(object field)
+        {
+            if (field == null || field is string || field.GetType().IsPrimitive)
+                return null;
+            return field.GetType().GetProperty("Value", BindingFlags.Public | BindingFlags.Instance);
+        }
+    }
+}

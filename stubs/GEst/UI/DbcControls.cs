@@ -1,0 +1,190 @@
+// Stand-in for the framework's data-bound controls (GEst.UI.DbcTextBox, DbcNumBox, DbcCheckBox,
+// DbcComboBoxTbl, DbcLinkBox): each shows the field at its data path and writes the user's edits back.
+using System;
+using System.Windows.Forms;
+
+namespace GEst.UI
+{
+    public partial class DbcTextBox : TextBox, IDbcControl
+    {
+        object data;
+        bool filling;
+
+        public string DataPath { get; private set; }
+
+        public event EventHandler Changed;
+
+        public void SetDataPath(object path)
+        {
+            DataPath = path.ToString();
+        }
+
+        public void Bind(object data)
+        {
+            this.data = data;
+            RefreshData();
+        }
+
+        /// <summary>Shows the field's current value again.</summary>
+        public void RefreshData()
+        {
+            filling = true;
+            object value = DataBinding.GetValue(data, DataPath);
+            Text = value == null ? "" : value.ToString();
+            filling = false;
+        }
+
+        public void SetReadOnly()
+        {
+            ReadOnly = true;
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (filling || data == null || ReadOnly)
+                return;
+            try
+            {
+                DataBinding.SetValue(data, DataPath, Text);
+                Changed?.Invoke(this, EventArgs.Empty);
+            }
+            catch (Exception)
+            {
+                // text not (yet) convertible to the field's type; kept in the box only
+            }
+        }
+    }
+
+    public partial class DbcNumBox : DbcTextBox
+    {
+        public decimal MaxValue { get; set; }
+
+        public decimal MinValue { get; set; }
+    }
+
+    public partial class DbcCheckBox : CheckBox, IDbcControl
+    {
+        object data;
+        bool filling;
+
+        public string DataPath { get; private set; }
+
+        public event EventHandler Changed;
+
+        public void SetDataPath(object path)
+        {
+            DataPath = path.ToString();
+        }
+
+        public void Bind(object data)
+        {
+            this.data = data;
+            filling = true;
+            object value = DataBinding.GetValue(data, DataPath);
+            Checked = value is bool && (bool)value;
+            filling = false;
+        }
+
+        public void SetReadOnly()
+        {
+            AutoCheck = false;
+        }
+
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            base.OnCheckedChanged(e);
+            if (filling || data == null)
+                return;
+            DataBinding.SetValue(data, DataPath, Checked);
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    /// <summary>Shows a choice or reference field's value; the choices are the values met so far.</summary>
+    public partial class DbcComboBoxTbl : ComboBox, IDbcControl
+    {
+        object data;
+
+        public string DataPath { get; private set; }
+
+        public ComboBoxAttributeMode AttributeMode { get; set; }
+
+        public event EventHandler Changed;
+
+        public void SetDataPath(object path)
+        {
+            DataPath = path.ToString();
+        }
+
+        public void Bind(object data)
+        {
+            this.data = data;
+            object value = DataBinding.GetValue(data, DataPath);
+            if (value != null && !Items.Contains(value))
+                Items.Add(value);
+            SelectedItem = value;
+        }
+
+        public void SetReadOnly()
+        {
+            Enabled = false;
+        }
+
+        protected override void OnSelectionChangeCommitted(EventArgs e)
+        {
+            base.OnSelectionChangeCommitted(e);
+            if (data == null)
+                return;
+            DataBinding.SetValue(data, DataPath, SelectedItem);
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    /// <summary>Shows the object a link field points to; a double click opens that object's form.</summary>
+    public partial class DbcLinkBox : TextBox, IDbcControl
+    {
+        object data;
+
+        public string DataPath { get; private set; }
+
+        public string EnteredText { get; set; }
+
+        public event EventHandler Changed;
+
+        public DbcLinkBox()
+        {
+            ReadOnly = true;
+        }
+
+        public void SetDataPath(object path)
+        {
+            DataPath = path.ToString();
+        }
+
+        public void Bind(object data)
+        {
+            this.data = data;
+            RefreshData();
+        }
+
+        public void RefreshData()
+        {
+            object value = DataBinding.GetValue(data, DataPath);
+            Text = value == null ? "" : value.ToString();
+        }
+
+        public void SetReadOnly()
+        {
+            Enabled = false;
+        }
+
+        protected override void OnDoubleClick(EventArgs e)
+        {
+            base.OnDoubleClick(e);
+            object linked = DataBinding.GetValue(data, DataPath);
+            if (linked != null)
+                new RaldaVia.Common.Process("COMMAND_OPEN_FORM", linked).Run();
+        }
+    }
+}

@@ -1,0 +1,122 @@
+// Stand-in for the framework's data-bound object lists (GEst.UI.DbcListView2, VCListViewTT): shows the
+// objects of a collection field; its add and delete buttons raise OnAdd or remove the selected object.
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace GEst.UI
+{
+    public partial class DbcListViewCancelEventArgs : CancelEventArgs
+    {
+    }
+
+    public delegate void DbcListViewCancelEventHandler(object sender, DbcListViewCancelEventArgs e);
+
+    public partial class DbcListView2 : ListView, IDbcControl
+    {
+        object data;
+
+        public string DataPath { get; private set; }
+
+        public bool ForceReadOnly { get; set; }
+
+        public object SelectedObject { get; set; }
+
+        public object StyleType { get; set; }
+
+        public event EventHandler Changed;
+
+        public event DbcListViewCancelEventHandler OnAdd;
+
+        public DbcListView2()
+        {
+            View = View.Details;
+            Columns.Add("", 400);
+        }
+
+        public void SetDataPath(object path)
+        {
+            DataPath = path.ToString();
+        }
+
+        public void Bind(object data)
+        {
+            this.data = data;
+            RefreshData();
+        }
+
+        public void SetReadOnly()
+        {
+            ForceReadOnly = true;
+        }
+
+        /// <summary>The collection at the data path.</summary>
+        public IEnumerable Collection
+        {
+            get { return DataBinding.Resolve(data, DataPath) as IEnumerable; }
+        }
+
+        /// <summary>Marks the list as to be read again at the next RefreshData.</summary>
+        public void NeedMoreData()
+        {
+        }
+
+        public void RefreshData()
+        {
+            Items.Clear();
+            if (Collection != null)
+                foreach (object item in Collection)
+                    Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
+        }
+
+        public void SetAddButton(Control button)
+        {
+            button.Click += delegate { Add(); };
+        }
+
+        public void SetDelButton(Control button)
+        {
+            button.Click += delegate { Delete(); };
+        }
+
+        public void Add()
+        {
+            if (ForceReadOnly || OnAdd == null)
+                return;
+            var e = new DbcListViewCancelEventArgs();
+            OnAdd(this, e);
+            if (!e.Cancel)
+                Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Delete()
+        {
+            IList list = Collection as IList;
+            if (ForceReadOnly || list == null || SelectedItems.Count == 0)
+                return;
+            list.Remove(SelectedItems[0].Tag);
+            RefreshData();
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            SelectedObject = SelectedItems.Count == 0 ? null : SelectedItems[0].Tag;
+        }
+    }
+
+    /// <summary>An object list with its own title and buttons.</summary>
+    public partial class VCListViewTT : DbcListView2
+    {
+        public Color BackTitleColor { get; set; }
+        public string Description { get; set; }
+        public bool ExternalButtonsEnable { get; set; }
+        public bool PrintButtonEnable { get; set; }
+        public Color ToolTipBackColor { get; set; }
+        public string ToolTipText { get; set; }
+        public object ViewFilter { get; set; }
+    }
+}

@@ -1,0 +1,70 @@
+// Stand-in for the framework's object list window (GEst.UI.StandardListForm): lists the objects of an
+// entity that the client holds; "Создать" makes a new one; "Выбрать" answers the chosen object.
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using GEst.Common.UI;
+using GEst.UI.Common;
+
+namespace GEst.UI
+{
+    public partial class StandardListForm : Form, IForm
+    {
+        readonly ListView list = new ListView { Dock = DockStyle.Fill, View = View.List, MultiSelect = false };
+
+        public StandardListFormParameters Parameters { get; set; }
+
+        /// <summary>The list as a program's handler describes it.</summary>
+        public FormDescriptor ListParams
+        {
+            set { Parameters = value.ToParameters(); }
+        }
+
+        public object Data { get; set; }
+
+        public object SchemaComponent { get; set; }
+
+        /// <summary>The chosen object, answered by a modal list.</summary>
+        public object SelectedObject { get; private set; }
+
+        public StandardListForm()
+        {
+            Size = new System.Drawing.Size(400, 300);
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32 };
+            var create = new Button { Text = "Создать", Name = "Create" };
+            var choose = new Button { Text = "Выбрать", Name = "Choose" };
+            create.Click += delegate { Create(); };
+            choose.Click += delegate { Choose(); };
+            buttons.Controls.Add(create);
+            buttons.Controls.Add(choose);
+            Controls.Add(list);
+            Controls.Add(buttons);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            Text = Parameters == null ? "" : Parameters.Title ?? Parameters.Entity;
+            if (Parameters != null)
+                foreach (object item in ObjectsOf(Parameters.Entity))
+                    list.Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
+        }
+
+        /// <summary>Makes a new object of the entity and adds it to the list.</summary>
+        public void Create()
+        {
+            object created = NewObject(Parameters.Entity);
+            var item = new ListViewItem(Convert.ToString(created)) { Tag = created };
+            list.Items.Add(item);
+            item.Selected = true;
+            if (Parameters.AutoSelectNewObject)
+                Choose();
+        }
+
+        public void Choose()
+        {
+            SelectedObject = list.SelectedItems.Count == 0 ? null : list.SelectedItems[0].Tag;
+            DialogResult = System.Windows.Forms.DialogResult.OK;
+        }
+    }
+}

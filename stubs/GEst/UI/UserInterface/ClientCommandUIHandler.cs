@@ -1,0 +1,36 @@
+// Stand-in for the framework's handler of the client's window commands (GEst.UI.UserInterface.
+// ClientCommandUIHandler): COMMAND_OPEN_FORM shows the form it carries, COMMAND_OPEN_LIST shows the
+// list its parameters name; a program may install its own handler in CommandUIHandler.
+using System.Collections;
+using GEst.UI.Common;
+using RaldaVia.Client;
+using RaldaVia.Client.UserInterface;
+using RaldaVia.Common;
+
+namespace GEst.UI.UserInterface
+{
+    public partial class ClientCommandUIHandler
+    {
+        /// <summary>List window types by list name, used instead of the standard list.</summary>
+        public static Hashtable TreeListControls = new Hashtable();
+
+        /// <summary>The handler the client's processes go through.</summary>
+        public static ClientCommandUIHandler CommandUIHandler = new ClientCommandUIHandler();
+
+        public virtual void HandleProcess(Process process, ProcessOutput o)
+        {
+            if (process.Name == "COMMAND_OPEN_FORM" && process.Object is IForm)
+            {
+                process.SendOnServer = false;
+                o.SendOutput(process, Utility.ShowForm(MainForm.Form, (IForm)process.Object, process.Context["Owner"] as IForm, process.Context["ForceModal"] is bool && (bool)process.Context["ForceModal"]));
+            }
+            else if (process.Name == "COMMAND_OPEN_LIST" && process.Inputs["ListParams"] is FormDescriptor)
+            {
+                process.SendOnServer = false;
+                var param = (FormDescriptor)process.Inputs["ListParams"];
+                var list = new StandardListForm { ListParams = param };
+                o.SendOutput(process, Utility.ShowForm(MainForm.Form, list, process.Context["Owner"] as IForm, param.OpenInModalMode));
+            }
+        }
+    }
+}

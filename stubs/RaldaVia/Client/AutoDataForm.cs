@@ -1,0 +1,51 @@
+// Stand-in for the framework's generated data form (RaldaVia.Client.AutoDataForm): builds a labelled
+// box for each field of the shown object, or, for an entity reference, a list with a column per field.
+using System.Reflection;
+using System.Windows.Forms;
+using GEst.UI;
+
+namespace RaldaVia.Client
+{
+    public partial class AutoDataForm : RaldaViaDataForm
+    {
+        public AutoDataForm()
+        {
+            Size = new System.Drawing.Size(600, 400);
+            AutoScroll = true;
+        }
+
+        protected override void CustomInitControls()
+        {
+            object sample = DataObjectAtPath is DatabaseObjectInfo ? NewObject(((DatabaseObjectInfo)DataObjectAtPath).method().ToString()) : DataObjectAtPath;
+            if (DataObjectAtPath is DatabaseObjectInfo)
+            {
+                var list = new ListView { Dock = DockStyle.Fill, View = View.Details, Name = "List" };
+                foreach (string field in FieldsOf(sample))
+                    list.Columns.Add(field, 120);
+                Controls.Add(list);
+                return;
+            }
+            int top = 8;
+            foreach (string field in FieldsOf(sample))
+            {
+                Controls.Add(new Label { Text = field, Left = 8, Top = top + 3, Width = 150 });
+                var box = new DbcTextBox { Name = field, Left = 160, Top = top, Width = 400 };
+                box.SetDataPath(field);
+                Controls.Add(box);
+                Connect(box);
+                top += 26;
+            }
+        }
+
+        /// <summary>The names of the object's field properties (those with a Value).</summary>
+        static System.Collections.Generic.List<string> FieldsOf(object data)
+        {
+            var names = new System.Collections.Generic.List<string>();
+            if (data != null)
+                foreach (PropertyInfo property in data.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                    if (property.GetIndexParameters().Length == 0 && property.PropertyType.GetProperty("Value") != null && property.PropertyType != typeof(string))
+                        names.Add(property.Name);
+            return names;
+        }
+    }
+}
