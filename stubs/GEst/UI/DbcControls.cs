@@ -14,6 +14,13 @@ namespace GEst.UI
 
         public event EventHandler Changed;
 
+        /// <summary>Shows the field without letting it be edited.</summary>
+        public bool ForceReadOnly
+        {
+            get { return ReadOnly; }
+            set { ReadOnly = value; }
+        }
+
         public void SetDataPath(object path)
         {
             DataPath = path.ToString();

@@ -2,9 +2,11 @@
 // objects of a collection field; its add and delete buttons raise OnAdd or remove the selected object.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using GEst.Common;
 
 namespace GEst.UI
 {
@@ -93,10 +95,10 @@ namespace GEst.UI
 
         public void Delete()
         {
-            IList list = Collection as IList;
+            var list = Collection as ICollection<BaseObject>;
             if (ForceReadOnly || list == null || SelectedItems.Count == 0)
                 return;
-            list.Remove(SelectedItems[0].Tag);
+            list.Remove((BaseObject)SelectedItems[0].Tag);
             RefreshData();
             Changed?.Invoke(this, EventArgs.Empty);
         }

@@ -46,14 +46,14 @@ namespace GEst.UI
             base.OnLoad(e);
             Text = Parameters == null ? "" : Parameters.Title ?? Parameters.Entity;
             if (Parameters != null)
-                foreach (object item in ObjectsOf(Parameters.Entity))
+                foreach (object item in GEst.Common.Apartment.Root.GetObjects(Parameters.Entity))
                     list.Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
         }
 
         /// <summary>Makes a new object of the entity and adds it to the list.</summary>
         public void Create()
         {
-            object created = NewObject(Parameters.Entity);
+            object created = GEst.Common.BaseObject.GetInstance(Parameters.Entity, true);
             var item = new ListViewItem(Convert.ToString(created)) { Tag = created };
             list.Items.Add(item);
             item.Selected = true;

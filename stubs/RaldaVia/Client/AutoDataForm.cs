@@ -16,7 +16,7 @@ namespace RaldaVia.Client
 
         protected override void CustomInitControls()
         {
-            object sample = DataObjectAtPath is DatabaseObjectInfo ? NewObject(((DatabaseObjectInfo)DataObjectAtPath).method().ToString()) : DataObjectAtPath;
+            object sample = DataObjectAtPath is DatabaseObjectInfo ? GEst.Common.BaseObject.GetInstance(((DatabaseObjectInfo)DataObjectAtPath).method().ToString(), true) : DataObjectAtPath;
             if (DataObjectAtPath is DatabaseObjectInfo)
             {
                 var list = new ListView { Dock = DockStyle.Fill, View = View.Details, Name = "List" };

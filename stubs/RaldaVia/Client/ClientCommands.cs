@@ -47,12 +47,12 @@ namespace RaldaVia.Client
         public NewObjectFormCommand(string entity)
         {
             Entity = entity;
-            Text = EntityCaption(entity);
+            Text = GEst.Common.BaseObject.GetObjectDescription(entity).Caption ?? entity;
         }
 
         public override void Execute()
         {
-            new Process("COMMAND_OPEN_FORM", NewObject(Entity)).Run();
+            new Process("COMMAND_OPEN_FORM", GEst.Common.BaseObject.GetInstance(Entity, true)).Run();
         }
     }
 }

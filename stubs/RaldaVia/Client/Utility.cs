@@ -1,6 +1,8 @@
 // Stand-in for the framework's client utilities (RaldaVia.Client.Utility): showing a form in the main
 // window and the server app's version, asked of the server by a process.
 using System.Windows.Forms;
+using GEst;
+using GEst.Common;
 using GEst.UI.Common;
 using RaldaVia.Common;
 
@@ -20,6 +22,7 @@ namespace RaldaVia.Client
                 panel.Dock = DockStyle.Fill;
                 host.Controls.Add(panel);
             }
+            AddCommands(host, form.Data as BaseObject);
             if (modal)
             {
                 host.ShowDialog((IWin32Window)(owner as Control) ?? main);
@@ -31,6 +34,24 @@ namespace RaldaVia.Client
             return host;
         }
 
+        /// <summary>A toolbar with the object's own commands (open, new and delete belong to lists).</summary>
+        static void AddCommands(Form host, BaseObject data)
+        {
+            if (data == null)
+                return;
+            var bar = new ToolStrip { Dock = DockStyle.Top, Name = "Commands" };
+            foreach (Command command in data.GetCommands(null, CommandsRequestType.Toolbar))
+            {
+                var processCommand = command as ProcessCommand;
+                if (processCommand == null || processCommand.ProcessName == BaseObject.OpenFormCommandName
+                    || processCommand.ProcessName == BaseObject.NewObjectCommandName || processCommand.ProcessName == BaseObject.DeleteObjectCommandName)
+                    continue;
+                bar.Items.Add(command.Caption, null, delegate { new Process(processCommand.ProcessName, data).Run(); });
+            }
+            if (bar.Items.Count > 0)
+                host.Controls.Add(bar);
+        }
+
         static string TitleOf(IForm form)
         {
             object data = form.Data;
@@ -39,20 +60,24 @@ namespace RaldaVia.Client
             return data == null ? form.GetType().Name : data.GetType().Name + " " + data;
         }
 
+        static string serverSystem = "";
+
         /// <summary>The server app's version, answered by its GetServerVersion process.</summary>
         public static string ServerVersion
         {
             get
             {
                 var process = new Process("GetServerVersion");
-                return System.Convert.ToString(process.Run()[process]);
+                ProcessOutput output = process.Run();
+                serverSystem = System.Convert.ToString(output["System"]);
+                return System.Convert.ToString(output[process]);
             }
         }
 
-        /// <summary>The server machine's system, answered (as "System") by its GetServerVersion process.</summary>
+        /// <summary>The server machine's system, as the last GetServerVersion answered ("System").</summary>
         public static string ServerSystemVersion
         {
-            get { return System.Convert.ToString(new Process("GetServerVersion").Run()["System"]); }
+            get { return serverSystem; }
         }
     }
 }

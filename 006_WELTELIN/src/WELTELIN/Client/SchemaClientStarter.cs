@@ -1,7 +1,6 @@
 using WELTELIN.Entities;
 using RaldaVia.Common;
 using GEst.UI.Common;
-using GEst.UI.Control.Controls.ObjTree;
 using System.Windows.Forms;
 using RaldaVia.Expressions;
 using RaldaVia.Entities;

@@ -3,21 +3,17 @@ using System.Windows.Forms;
 
 using GEst;
 using GEst.Common;
-using GEst.Core.UI;
 
 using GEst.Processes.UI;
 using GEst.Expression;
 using GEst.UI;
 using GEst.UI.Common;
 
-using GEst.Controls.ObjectList;
-using GEst.Controls.Containers;
 
 
 
 
 using ZENDATRA.Entities;	
-using ZENDATRA.Processes.UI;
 
 
 
@@ -117,7 +113,7 @@ namespace ZENDATRA.Client
 			
 
 			ZENDATRA.Entities.VERIFICATION_PATTERN obj = (ZENDATRA.Entities.VERIFICATION_PATTERN)GEst.Processes.UI.OpenListProcess.OpenListModal(p);
-			DataObject new_obj = LoadSettings.LoadSettingsPatternss.AddNewChild();
+			var new_obj = LoadSettings.LoadSettingsPatternss.AddNewChild();
 
 			((ZENDATRA.Entities.LOAD_SETTINGS_PATTERNS)new_obj).VerificationPattern = (ZENDATRA.Entities.VERIFICATION_PATTERN)obj;
 			// The row was added to the data object rather than through the list, so the list

@@ -3,21 +3,17 @@ using System.Windows.Forms;
 
 using GEst;
 using GEst.Common;
-using GEst.Core.UI;
 
 using GEst.Processes.UI;
 using GEst.Expression;
 using GEst.UI;
 using GEst.UI.Common;
 
-using GEst.Controls.ObjectList;
-using GEst.Controls.Containers;
 
 
 
 
 using ZENDATRA.Entities;	
-using ZENDATRA.Processes.UI;
 
 
 

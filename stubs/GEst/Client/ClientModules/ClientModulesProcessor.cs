@@ -2,6 +2,7 @@
 // keeps the loaded client modules by key, runs a process through the modules that take part in it,
 // sends it to the server app unless a module kept it on the client, then runs the processes it added.
 using System.Collections.Generic;
+using GEst.Common;
 using RaldaVia.Client;
 using RaldaVia.Common;
 

@@ -1,7 +1,12 @@
 // Stand-in for the framework's handler of the client's window commands (GEst.UI.UserInterface.
-// ClientCommandUIHandler): COMMAND_OPEN_FORM shows the form it carries, COMMAND_OPEN_LIST shows the
-// list its parameters name; a program may install its own handler in CommandUIHandler.
+// ClientCommandUIHandler): COMMAND_OPEN_FORM shows the form it carries (or, for an object no module
+// made a form for, a generated form), COMMAND_OPEN_LIST shows the list its parameters name, and a
+// history record's commands show its changes or open the form of the object it records; a program
+// may install its own handler in CommandUIHandler.
 using System.Collections;
+using System.Linq;
+using GEst.Common;
+using GEst.Processes.UI;
 using GEst.UI.Common;
 using RaldaVia.Client;
 using RaldaVia.Client.UserInterface;
@@ -23,6 +28,25 @@ namespace GEst.UI.UserInterface
             {
                 process.SendOnServer = false;
                 o.SendOutput(process, Utility.ShowForm(MainForm.Form, (IForm)process.Object, process.Context["Owner"] as IForm, process.Context["ForceModal"] is bool && (bool)process.Context["ForceModal"]));
+            }
+            else if (process.Name == "COMMAND_OPEN_FORM" && process.Object is BaseObject && !process.Processes.Any(p => p.Object is IForm))
+            {
+                process.SendOnServer = false;
+                process.Add(OpenFormProcess.Create(new AutoDataForm { Data = process.Object }));
+            }
+            else if (process.Name == "ShowChangesetDetails" && process.Object is BaseObject)
+            {
+                process.SendOnServer = false;
+                process.Add(OpenFormProcess.Create(new AutoDataForm { ForceReadOnly = true, Data = process.Object }));
+            }
+            else if (process.Name == "ShowHistoryForm" && process.Object is BaseObject)
+            {
+                // the record keeps the recorded object's type (EntityType) and its key under the key's name
+                process.SendOnServer = false;
+                var record = (BaseObject)process.Object;
+                string entity = (string)((BaseObject)record.GetAttribute("EntityType")).GetAttribute("EntName");
+                object key = record.GetAttribute(BaseObject.GetObjectDescription(entity).PrimaryKey.Name);
+                process.Add(new Process("COMMAND_OPEN_FORM", BaseObject.GetInstance(entity, key)));
             }
             else if (process.Name == "COMMAND_OPEN_LIST" && process.Inputs["ListParams"] is FormDescriptor)
             {

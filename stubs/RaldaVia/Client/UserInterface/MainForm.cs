@@ -28,6 +28,7 @@ namespace RaldaVia.Client.UserInterface
         {
             IsMdiContainer = true;
             Text = ApplicationName = "RaldaVia";
+            Size = new System.Drawing.Size(1000, 700);
             WindowState = FormWindowState.Maximized;
             MainMenu = new MenuStrip();
             MainMenuStrip = MainMenu;

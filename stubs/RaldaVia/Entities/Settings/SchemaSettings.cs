@@ -33,6 +33,12 @@ namespace RaldaVia.Entities.Settings
             this.schema = schema;
         }
 
+        /// <summary>The entity's name as the user sees it (its caption).</summary>
+        public string Get_UserObjectName(string entity)
+        {
+            return GEst.Common.BaseObject.GetObjectDescription(entity).Caption ?? entity;
+        }
+
         /// <summary>The schema's settings folder for a work machine.</summary>
         public string SettingsFolder(Guid workMachine)
         {
