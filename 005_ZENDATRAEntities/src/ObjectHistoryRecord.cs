@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using GEst.Entities;
 using GEst.Common;
-using GEst.Events;
 using GEst.Description;
 using GEst.Common.Fields;
 using GEst;
@@ -12,6 +11,7 @@ namespace ZENDATRA.Entities
 	/// <summary>
 	/// Класс представления записи истории объекта
 	/// </summary>
+	[System.Serializable]
 	public class ObjectHistoryRecord : GEst.Entities.ObjectHistoryRecord
 	{
 		#region Имена наборов функций
