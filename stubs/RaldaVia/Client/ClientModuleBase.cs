@@ -45,9 +45,6 @@ namespace RaldaVia.Client
         /// <summary>The key the schema starter registered this module under.</summary>
         public object Key { get; internal set; }
 
-        /// <summary>The schema's name (its top menu for the forms the module opens).</summary>
-        public string SchemaName { get; internal set; }
-
         public virtual void InitializeModule(CommandCollection commands, Hashtable features)
         {
         }

@@ -21,8 +21,6 @@ namespace RaldaVia.Client
             public static Func<ClientStarter> NewInstance;
         }
 
-        readonly List<SchemaStarter> schemas = new List<SchemaStarter>();
-
         /// <summary>True when started without the server app (processes are not sent).</summary>
         public bool Local { get; private set; }
 
@@ -33,7 +31,7 @@ namespace RaldaVia.Client
 
         public void AddClientModule(SchemaStarter schemaStarter)
         {
-            schemas.Add(schemaStarter);
+            AddSchema(schemaStarter);
         }
 
         public void Start()
@@ -41,27 +39,18 @@ namespace RaldaVia.Client
             if (!Local)
                 ConfigureRemoting();
             Process.Runner = ClientModulesProcessor.Runner;
-            foreach (SchemaStarter schema in schemas)
-                schema.BeforeStart();
-            foreach (SchemaStarter schema in schemas)
-            {
-                schema.Start();
-                LoadModules(schema);
-            }
-            foreach (SchemaStarter schema in schemas)
-                schema.AfterStart();
+            StartSchemas();
         }
 
-        /// <summary>Makes each client module that the schema registered, and adds its menu.</summary>
-        void LoadModules(SchemaStarter schema)
+        /// <summary>Loads each client module that a schema registered, and adds its menu.</summary>
+        protected override void OnComponentsCreated()
         {
-            foreach (KeyValuePair<object, Type> component in ComponentsOf(schema))
+            foreach (ComponentInfo component in Components)
             {
-                if (!typeof(ClientModuleBase).IsAssignableFrom(component.Value) || ClientModulesProcessor.IsModuleLoaded(component.Key))
+                var module = component.Instance as ClientModuleBase;
+                if (module == null || ClientModulesProcessor.IsModuleLoaded(component.Key))
                     continue;
-                var module = (ClientModuleBase)Activator.CreateInstance(component.Value, true);
                 module.Key = component.Key;
-                module.SchemaName = schema.Name;
                 ClientModulesProcessor.Load(module);
 
                 var commands = new RaldaVia.Commands.Commands("");
@@ -70,8 +59,8 @@ namespace RaldaVia.Client
                 module.FeatureSettingsInitialization(commands, features);
                 RaldaVia.Commands.Commands forms = null;
                 foreach (ProcessKey key in module.GetProcessKeys())
-                    if (key.Name == "COMMAND_OPEN_FORM" && key.Entity != null)
-                        (forms = forms ?? commands.AddCommand(schema.Name)).Add(new NewObjectFormCommand(key.Entity));
+                    if (key.ProcessName == "COMMAND_OPEN_FORM" && key.EntityName != null)
+                        (forms = forms ?? commands.AddCommand(key.EntityName.Split('.')[0])).Add(new NewObjectFormCommand(key.EntityName));
                 if (MainForm.Form != null)
                     MainForm.Form.AddCommands(commands);
             }
@@ -79,9 +68,9 @@ namespace RaldaVia.Client
 
         public void Stop(bool force)
         {
-            foreach (SchemaStarter schema in schemas)
+            foreach (SchemaStarter schema in Schemas)
                 schema.BeforeStop();
-            foreach (SchemaStarter schema in schemas)
+            foreach (SchemaStarter schema in Schemas)
                 schema.Stop();
             ClientModulesProcessor.UnloadAll();
         }

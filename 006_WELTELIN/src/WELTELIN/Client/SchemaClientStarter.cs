@@ -4,7 +4,6 @@ using GEst.UI.Common;
 using System.Windows.Forms;
 using RaldaVia.Expressions;
 using RaldaVia.Entities;
-using RaldaVia.Common.Data;
 
 namespace WELTELIN.Client
 {
