@@ -1,0 +1,78 @@
+// Stand-in for the framework's client starter (RaldaVia.Client.ClientStarter): starts the schemas'
+// client starters, loads the client modules they register, builds the main window's menus from them
+// and sends processes through ClientModulesProcessor.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using GEst;
+using GEst.Client.ClientModules;
+using GEst.Client.Configuration;
+using GEst.Common;
+using RaldaVia.Client.UserInterface;
+using RaldaVia.Common;
+
+namespace RaldaVia.Client
+{
+    public partial class ClientStarter : GESClientConfigurationSectionStarter
+    {
+        /// <summary>Where the client's code finds the running starter.</summary>
+        public static class LocalClientStarter
+        {
+            public static Func<ClientStarter> NewInstance;
+        }
+
+        /// <summary>True when started without the server app (processes are not sent).</summary>
+        public bool Local { get; private set; }
+
+        public ClientStarter(bool local)
+        {
+            Local = local;
+        }
+
+        public void AddClientModule(SchemaStarter schemaStarter)
+        {
+            AddSchema(schemaStarter);
+        }
+
+        public void Start()
+        {
+            if (!Local)
+                ConfigureRemoting();
+            Process.Runner = ClientModulesProcessor.Runner;
+            StartSchemas();
+        }
+
+        /// <summary>Loads each client module that a schema registered, and adds its menu.</summary>
+        protected override void OnComponentsCreated()
+        {
+            foreach (ComponentInfo component in Components)
+            {
+                var module = component.Instance as ClientModuleBase;
+                if (module == null || ClientModulesProcessor.IsModuleLoaded(component.Key))
+                    continue;
+                module.Key = component.Key;
+                ClientModulesProcessor.Load(module);
+
+                var commands = new RaldaVia.Commands.Commands("");
+                var features = new Hashtable();
+                module.InitializeModule(new CommandCollection(), features);
+                module.FeatureSettingsInitialization(commands, features);
+                RaldaVia.Commands.Commands forms = null;
+                foreach (ProcessKey key in module.GetProcessKeys())
+                    if (key.ProcessName == "COMMAND_OPEN_FORM" && key.EntityName != null)
+                        (forms = forms ?? commands.AddCommand(key.EntityName.Split('.')[0])).Add(new NewObjectFormCommand(key.EntityName));
+                if (MainForm.Form != null)
+                    MainForm.Form.AddCommands(commands);
+            }
+        }
+
+        public void Stop(bool force)
+        {
+            foreach (SchemaStarter schema in Schemas)
+                schema.BeforeStop();
+            foreach (SchemaStarter schema in Schemas)
+                schema.Stop();
+            ClientModulesProcessor.UnloadAll();
+        }
+    }
+}
