@@ -35,3 +35,17 @@ namespace GEst.Common.Collections
 	}
 }
 
+namespace GEst.Common.Collections
+{
+	public partial class ChildList
+	{
+		/// <summary>Makes a new object of the children's entity in the owner's apartment and adds it.</summary>
+		public BaseObject AddNewChild()
+		{
+			IObjectDescription child = (Description as GEst.Description.IChildAttributeDescription)?.RelatedObjectDescription;
+			BaseObject bo = (Owner.Apartment ?? Apartment.Root).GetInstance(child.Name, true);
+			Add(bo);
+			return bo;
+		}
+	}
+}
