@@ -5,6 +5,7 @@ using GEst.Common;
 using GEst.Common.Holders;
 using GEst.Expression;
 using RaldaVia.Common;
+using RaldaVia.Exceptions;
 using System.Threading;
 namespace IXRARIX.Entities
 {

@@ -1,5 +1,6 @@
 using RaldaVia.Common;
 using RaldaVia.Entities;
+using RaldaVia.Exceptions;
 using GEst.Expression;
 using System.Xml.Serialization;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using RaldaVia.Common;
+using RaldaVia.Exceptions;
 using GEst.Common;
 using GEst.Expression;
 using IXRARIX.Entities.Holders;

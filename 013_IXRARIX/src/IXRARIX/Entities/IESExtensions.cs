@@ -1,6 +1,7 @@
 using RaldaVia.Entities;
 using GEst.Expression;
 using RaldaVia.Common;
+using RaldaVia.Exceptions;
 
 namespace IXRARIX.Entities
 {

@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using System.Data.Entity;
 using GEst.Expression;
 using System.Data.Entity.Core.Objects;
+using RaldaVia.Exceptions;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Data.Entity.Infrastructure;
 

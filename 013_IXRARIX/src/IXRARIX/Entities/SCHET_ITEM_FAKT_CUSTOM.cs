@@ -9,6 +9,7 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 
 using IXRARIX.Entities.PlanFact;
+using RaldaVia.Exceptions;
 
 namespace IXRARIX.Entities
 {

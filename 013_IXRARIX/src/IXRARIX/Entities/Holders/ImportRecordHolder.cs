@@ -2,6 +2,7 @@ using GEst.Common;
 using GEst.Common.Holders;
 using GEst.Expression;
 using RaldaVia.Common;
+using RaldaVia.Exceptions;
 using RaldaVia.Entities;
 using System;
 using System.Collections.Generic;
