@@ -10,9 +10,7 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.BusinessDiagramModel;
-using GEst.Constants;
-using GEst.SQLRealization;
+using Path = GEst.Expression.Path;
 
 namespace IXRARIX.Entities
 {
@@ -22,7 +20,7 @@ namespace IXRARIX.Entities
     /// </summary>
     /// 
     [Serializable]
-    public class CONTROL_REGISTRATION_CARD : IXRARIXDataObject
+    public class CONTROL_REGISTRATION_CARD : IESDataObject
     {
         #region Списки аттрибутов
 

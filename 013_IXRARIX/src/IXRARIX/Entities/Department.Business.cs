@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Filters;
 using GEst.Common.Collections;
 using GEst.Expression;
 using RaldaVia.Entities;
@@ -15,7 +14,7 @@ namespace IXRARIX.Entities
     /// must pass that same name so fields resolve against it.
     /// </summary>
     [Serializable]
-    public class DEPARTMENT : IXRARIXDataObject
+    public class DEPARTMENT : IESDataObject
     {
         /// <summary>
         /// These strings are the field keys used by the property getters and the StepString

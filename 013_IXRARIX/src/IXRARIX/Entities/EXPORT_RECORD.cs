@@ -6,13 +6,12 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Parameters;
 
 namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class EXPORT_RECORD : IXRARIXDataObject
+	public class EXPORT_RECORD : IESDataObject
 	{
 		/// <summary>
 		/// Attribute names are the Fields keys; subclasses inherit them and add their own.

@@ -6,13 +6,12 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Parameters;
 
 namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class EXPORT_RECORD_SERVICE_ROLES : IXRARIXDataObject
+	public class EXPORT_RECORD_SERVICE_ROLES : IESDataObject
 	{
 		/// <summary>
 		/// Link entity between an export service and a role; one row per role granted access.

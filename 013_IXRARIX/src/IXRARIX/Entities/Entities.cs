@@ -8,7 +8,6 @@ namespace IXRARIX.Entities
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
 	using GEst.Expression;
-	using RaldaVia.Expressions;
 	/// <summary>
 	/// RabbitMQ-based integration queue. Members marked new hide those of the base queue with the
 	/// same names, so which one is used depends on the static type of the reference.
@@ -181,7 +180,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -262,7 +260,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -342,7 +339,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -420,7 +416,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -497,7 +492,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -577,7 +571,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;
@@ -693,7 +686,6 @@ namespace IXRARIX.Entities
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GEst.Attributes;
 	using GEst.Common;
 	using GEst.Common.Fields;
 	using GEst.Common.Collections;

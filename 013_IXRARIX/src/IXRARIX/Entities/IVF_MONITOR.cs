@@ -6,13 +6,12 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Parameters;
 
 namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class IVF_MONITOR : IXRARIXDataObject
+	public class IVF_MONITOR : IESDataObject
 	{
 		/// <summary>
 		/// Attribute names are the keys into Fields; renaming a constant breaks the typed getters

@@ -1,7 +1,6 @@
 using System;
 
 using GEst.Common;
-using GEst.Software;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Common.Fields;
@@ -13,7 +12,7 @@ namespace IXRARIX.Entities
   /// Классификатор Nodus
   /// </summary>
   [Serializable]
-  public class N004_NODUS:IXRARIXDataObject, IFederalDictionary
+  public class N004_NODUS:IESDataObject, IFederalDictionary
   {
 
     /// <summary>

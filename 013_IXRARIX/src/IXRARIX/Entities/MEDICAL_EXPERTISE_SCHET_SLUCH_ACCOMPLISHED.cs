@@ -1,8 +1,6 @@
 using System;
-using IXRARIX.Entities.Expression;
 using System.Data.Common;
 using RaldaVia.Entities;
-using RaldaVia.Entities.Expression;
 using RaldaVia.Common;
 using System.Xml.Serialization;
 using System.Data.Entity;

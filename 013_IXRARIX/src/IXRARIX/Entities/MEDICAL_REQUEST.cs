@@ -8,8 +8,8 @@ namespace IXRARIX.Entities
     using GEst;
     using GEst.Common.Fields;
     using GEst.Common;
-    using GEst.Reporting;
     using GEst.Expression;
+    using Path = GEst.Expression.Path;
     using GEst.Common.Collections;
     using GEst.Description;
 

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Filters;
 using GEst.Common.Collections;
 using GEst.Expression;
 using RaldaVia.Entities;
@@ -15,7 +14,7 @@ namespace IXRARIX.Entities
     /// and the two references.
     /// </summary>
     [Serializable]
-    public class MO_USER_MAPPING : IXRARIXDataObject
+    public class MO_USER_MAPPING : IESDataObject
     {
         public const string aMoUserMappingID = "MoUserMappingID";
         public const string pUsers = "Users";

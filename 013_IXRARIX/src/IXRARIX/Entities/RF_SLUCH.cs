@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using GEst;
-using GEst.Common.Data;
 using GEst.Common.Fields;
 using GEst.Common;
 using GEst.Common.Collections;
@@ -14,7 +13,7 @@ namespace IXRARIX.Entities
     /// for it.
     /// </summary>
     [Serializable]
-    public class RF_SLUCH : IXRARIXDataObject
+    public class RF_SLUCH : IESDataObject
     {
         public const String aRfSluchID = "RfSluchID";
 		public const String pRfSchetFile = "RfSchetFile";

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using GEst;
-using GEst.Common.Data;
 using GEst.Common.Fields;
 using GEst.Common;
 using GEst.Common.Collections;
@@ -14,7 +13,7 @@ namespace IXRARIX.Entities
     /// list a row belongs to.
     /// </summary>
     [Serializable]
-    public class ROD_DIRECTORIES : IXRARIXDataObject
+    public class ROD_DIRECTORIES : IESDataObject
     {
         public const String aId = "Id";
 		public const String aNumber = "Number";

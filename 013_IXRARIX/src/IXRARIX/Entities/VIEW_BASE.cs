@@ -4,14 +4,13 @@ using System;
 using System.Runtime.Serialization;
 using Expression = GEst.Expression;
 using Entities = GEst.Common;
-using ExpressionValues = GEst.Expression.IXRARIXExpressionValues;
 
 
 namespace IXRARIX.Entities
 
 {
 	[System.Serializable()]
-	public class VIEW_BASE : IXRARIXDataObject
+	public class VIEW_BASE : IESDataObject
 	{
 
 		/// <SUMMARY>
