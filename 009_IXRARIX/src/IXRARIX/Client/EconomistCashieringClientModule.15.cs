@@ -19,8 +19,8 @@ namespace IXRARIX.Client
         public override List<ProcessName> GetProcessList()
         {
             List<ProcessName> list = base.GetProcessList();
-            list.Add(new ProcessName(EconomistCashiering, "IXRARIX.OMS_SCHET"));
-            list.Add(new ProcessName(CasheringBySMO, "IXRARIX.OMS_SCHET"));
+            list.Add(new ProcessName(EconomistCashiering, "IES.OMS_SCHET"));
+            list.Add(new ProcessName(CasheringBySMO, "IES.OMS_SCHET"));
             return list;
         }
         public override void ProcessClientAction(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
@@ -36,7 +36,7 @@ namespace IXRARIX.Client
         {
             // Commands are offered only for OMS_SCHET objects requested in the "operator" context.
             // Every other case adds nothing.
-            if (bo.BizObjectName.Equals("IXRARIX.OMS_SCHET") && context == "operator")
+            if (bo.BizObjectName.Equals("IES.OMS_SCHET") && context == "operator")
             {
                 VPTable vptable = (VPTable)bo;
                 // An OMS admin who is not an equipment operator always gets CasheringBySMO, in

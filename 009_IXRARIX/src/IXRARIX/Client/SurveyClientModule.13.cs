@@ -17,13 +17,13 @@ namespace IXRARIX.Client
         public static bool IsLoaded()
         {
             return PriteTra.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(
-                new RaldaVia.Client.ClientModuleBase.ModuleDescriptor("IXRARIX", "SurveyClientModule"));
+                new RaldaVia.Client.ClientModuleBase.ModuleDescriptor("IES", "SurveyClientModule"));
         }
 
         public override void InitializeModule(PriteTra.Client.ContextCommandCollection commands, System.Collections.Hashtable features)
         {
             var report2 = commands.AddContextCommand("Анкетирование");
-            IXRARIX.Vspo.VspoReport rep = IXRARIX.Vspo.VspoReport.FindOneByReportName("IXRARIX.SURVEY");
+            IXRARIX.Vspo.VspoReport rep = IXRARIX.Vspo.VspoReport.FindOneByReportName("IES.SURVEY");
             // The report list query runs once here for the emptiness check and again in the loop
             // below. When nothing is linked to the survey report, no survey submenu entries are
             // created.
@@ -45,7 +45,7 @@ namespace IXRARIX.Client
             List<ProcessName> list = base.GetProcessList();
             // Registering COMMAND_OPEN_FORM for IXRARIX.SURVEY routes that request to
             // ProcessClientAction in this module.
-            list.Add(new ProcessName("COMMAND_OPEN_FORM", "IXRARIX.SURVEY"));
+            list.Add(new ProcessName("COMMAND_OPEN_FORM", "IES.SURVEY"));
             return list;
         }
         public override void ProcessClientAction(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
