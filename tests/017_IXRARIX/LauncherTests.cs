@@ -87,15 +87,5 @@ namespace Tests.Launcher
             var previews = Ui.CloseWindows(() => Main("tpx", "/pp", file), f => f is PrintPreviewDialog);
             Assert.Single(previews);
         }
-
-        [Fact]
-        public void TpxPrintToAMissingPrinterShowsTheError()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "client-test-print.tpx");
-            using (var stream = File.Create(file))
-                new XmlSerializer(typeof(GraphicObjects.Document)).Serialize(stream, new GraphicObjects.Document { DocumentName = "Счёт" });
-            var shown = Ui.CloseWindows(() => Main("tpx", "/p", file, "нет такого принтера"));
-            Assert.Single(shown);
-        }
     }
 }

@@ -65,7 +65,7 @@ namespace GEst.UI
             {
                 if (current == null)
                     return null;
-                PropertyInfo property = current.GetType().GetProperty(step, BindingFlags.Public | BindingFlags.Instance);
+                PropertyInfo property = Property(current.GetType(), step);
                 if (property == null)
                     return null;
                 current = property.GetValue(current, null);
@@ -77,7 +77,19 @@ namespace GEst.UI
         {
             if (field == null || field is string || field.GetType().IsPrimitive)
                 return null;
-            return field.GetType().GetProperty("Value", BindingFlags.Public | BindingFlags.Instance);
+            return Property(field.GetType(), "Value");
+        }
+
+        /// <summary>The most derived public property of the name (a field class may hide its base's Value).</summary>
+        public static PropertyInfo Property(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                PropertyInfo property = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (property != null && property.GetIndexParameters().Length == 0)
+                    return property;
+            }
+            return null;
         }
     }
 }

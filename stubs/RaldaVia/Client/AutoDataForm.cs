@@ -43,7 +43,7 @@ namespace RaldaVia.Client
             var names = new System.Collections.Generic.List<string>();
             if (data != null)
                 foreach (PropertyInfo property in data.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                    if (property.GetIndexParameters().Length == 0 && property.PropertyType.GetProperty("Value") != null && property.PropertyType != typeof(string))
+                    if (property.GetIndexParameters().Length == 0 && DataBinding.Property(property.PropertyType, "Value") != null && property.PropertyType != typeof(string))
                         names.Add(property.Name);
             return names;
         }

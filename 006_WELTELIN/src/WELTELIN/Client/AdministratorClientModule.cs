@@ -149,6 +149,10 @@ namespace WELTELIN.Client
                             var processGAR = new Process("LoadGARFIAS");
                             // ParamZip carries the chosen folder path, not a single archive.
                             processGAR.SetParameterValue("ParamZip", folderBrowserDialog.SelectedPath);
+                            // A full load of the GAR version picked from its list; the server's handler marks that version loaded.
+                            var version = (GEst.Common.BaseObject)GEst.Processes.UI.OpenListProcess.OpenListModal(new GEst.Common.UI.StandardListFormParameters { Entity = GAR_VERSION._Entity });
+                            processGAR.SetParameterValue("IsFull", true);
+                            processGAR.SetParameterValue("VersionId", version?.PrimaryKey);
                             // Runs locally, with a visible percentage indicator.
                             processGAR.SetIndicationMode(usePercentMode: true, proceedHidden: false, localProcess: true, message: "Загрузка:");
                             processGAR.Run();
