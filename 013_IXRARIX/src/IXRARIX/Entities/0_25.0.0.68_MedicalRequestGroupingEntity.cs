@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Xml;
 using GEst.Expression;
 namespace IXRARIX.Entities
 {
@@ -13,7 +12,7 @@ namespace IXRARIX.Entities
     /// lexems must be set for the object to validate.
     /// </summary>
     [Serializable()]
-    public class MEDICAL_REQUEST_GROUPING : IXRARIXDataObject
+    public class MEDICAL_REQUEST_GROUPING : IESDataObject
     {
 
         public MEDICAL_REQUEST_GROUPING()

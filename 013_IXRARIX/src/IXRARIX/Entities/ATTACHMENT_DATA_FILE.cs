@@ -1,5 +1,5 @@
+using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Profile;
 using System;
 using System.IO;
 using System.Runtime.InteropServices;

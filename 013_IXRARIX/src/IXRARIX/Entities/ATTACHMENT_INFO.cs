@@ -1,5 +1,5 @@
+using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Contracts;
 using IXRARIX.Entities.TFOMS;
 using System;
 

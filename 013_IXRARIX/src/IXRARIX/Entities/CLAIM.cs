@@ -7,14 +7,12 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.UserDesigner;
 using GEst.Description;
 using GEst.Expression;
 
 using RaldaVia.Entities;
 
 using IXRARIX.Entities;
-using GEst.Common.Permissions;
 
 namespace IXRARIX.Entities
 {
@@ -22,7 +20,7 @@ namespace IXRARIX.Entities
 	/// Претензия. Сущность.
 	/// </summary>
 	[Serializable]
-	public class CLAIM : IXRARIXDataObject
+	public class CLAIM : IESDataObject
 	{
 		#region Класс
 

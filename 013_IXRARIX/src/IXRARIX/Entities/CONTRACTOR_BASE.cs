@@ -5,8 +5,6 @@ using GEst.Description;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Expression;
-using GEst.Common.Enums;
-using RaldaVia.Expressions;
 
 namespace IXRARIX.Entities
 {
@@ -15,7 +13,7 @@ namespace IXRARIX.Entities
 	/// the same as the one in CONTRACTOR.
 	/// </summary>
 	[Serializable]
-	public class CONTRACTOR_BASE : IXRARIXDataObject
+	public class CONTRACTOR_BASE : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта CONTRACTOR_BASE из словаря

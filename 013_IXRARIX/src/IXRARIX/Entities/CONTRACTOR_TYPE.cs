@@ -5,8 +5,6 @@ using GEst.Description;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Expression;
-using GEst.Common.Enums;
-using RaldaVia.Expressions;
 
 namespace IXRARIX.Entities
 {
@@ -14,7 +12,7 @@ namespace IXRARIX.Entities
 	/// Тип организации
 	/// </summary>
 	[Serializable]
-	public class CONTRACTOR_TYPE : IXRARIXDataObject
+	public class CONTRACTOR_TYPE : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта CONTRACTOR_TYPE из словаря

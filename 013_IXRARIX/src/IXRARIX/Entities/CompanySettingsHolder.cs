@@ -6,8 +6,6 @@ using GEst.Common.Holders;
 using GEst.Expression;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
-using GEst.Common.UI;
-using RaldaVia.Reporting;
 using System.Threading;
 namespace IXRARIX.Entities
 {

@@ -3,11 +3,8 @@ using System;
 using GEst.Description;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Entity;
-using RaldaVia.Entity;
 using GEst.Expression;
 
-using ZENDATRA.Entity;
 using IXRARIX.Common;
 
 
@@ -22,7 +19,7 @@ namespace IXRARIX.Entities
     /// attribute name in the object description for "IXRARIX.F039_BANK_MO".
     /// </summary>
     [Serializable()]
-    public class F039_BANK_MO : IXRARIXDataObject, IFederalDictionary
+    public class F039_BANK_MO : IESDataObject, IFederalDictionary
     {
         #region [ Поля ]
 

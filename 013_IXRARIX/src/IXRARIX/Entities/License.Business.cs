@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Filters;
 using GEst.Common.Collections;
 using GEst.Expression;
 using RaldaVia.Entities;
@@ -15,7 +14,7 @@ namespace IXRARIX.Entities
     /// _Entity.
     /// </summary>
     [Serializable]
-    public class LICENSE : IXRARIXDataObject
+    public class LICENSE : IESDataObject
     {
         public const string aLicenseID = "LicenseID";
         public const string aCode = "Code";

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.Filters;
 using GEst.Common.Collections;
 using GEst.Expression;
 using RaldaVia.Entities;
@@ -14,7 +13,7 @@ namespace IXRARIX.Entities
     /// Medical organisation entity; departments hang off it as a child list.
     /// </summary>
     [Serializable]
-    public class LPU : IXRARIXDataObject
+    public class LPU : IESDataObject
     {
         public const string aCode = "Code";
         public const string aName = "Name";

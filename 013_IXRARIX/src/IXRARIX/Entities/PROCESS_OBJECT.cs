@@ -5,18 +5,16 @@ using GEst.Common;
 using Newtonsoft.Json;
 using System;
 using GEst.Description;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Entities
 {
-    using GEst.Common.Attributes;
 
     /// <summary>
     /// Process entity whose company settings and JSON parameters are kept as fields; each field is
     /// looked up by the attribute name constants below.
     /// </summary>
     [Serializable]
-    public class PROCESS_OBJECT : IXRARIXDataObject
+    public class PROCESS_OBJECT : IESDataObject
     {
         #region Constants
 

@@ -3,9 +3,7 @@ using System.Xml.Serialization;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Common.ObjectDescription;
 using GEst.Description;
-using GEst.Security;
 using GEst.Expression;
 using System.Runtime.Serialization;
 using RaldaVia.Entities;
@@ -17,7 +15,7 @@ namespace IXRARIX.Entities
 	/// <para>Элемент пакетной выгрузки</para>
 	/// </summary>
 	[Serializable]
-	public class REPORT_UNLOAD_ITEM : IXRARIXDataObject
+	public class REPORT_UNLOAD_ITEM : IESDataObject
 	{
 		#region field names
 		//=====================Имена полей===================

@@ -10,20 +10,14 @@ using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Exceptions;
 using GEst.Expression;
-using GEst.Types;
-using GEst.Print;
-using RaldaVia.Expressions;
-using RaldaVia.Tasks;
-using RaldaVia.Exchange;
 namespace IXRARIX.Entities
 {
 	/// <summary>
 	/// Запись акта.
 	/// </summary> 
 	[SerializableAttribute]
-	public class SCHET_ACT_ITEM : IXRARIXDataObject 
+	public class SCHET_ACT_ITEM : IESDataObject 
 	{
 
 		#region Описание класса

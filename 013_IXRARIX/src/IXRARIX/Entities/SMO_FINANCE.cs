@@ -10,7 +10,6 @@ using G = GEst.Common;
 using GEst.Expression;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using RaldaVia.Reporting.DataObjects;
 
 namespace IXRARIX.Entities
 {
@@ -18,7 +17,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Финансирование СМО на ведение дел" </summary>
     [Serializable]
     public
-    class SMO_FINANCE : IXRARIXDataObject
+    class SMO_FINANCE : IESDataObject
     {
         /// <summary>
         /// Names of stored fields; each must match the entity description, since Fields is indexed

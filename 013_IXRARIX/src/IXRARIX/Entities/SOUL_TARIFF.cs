@@ -10,7 +10,6 @@ using G = GEst.Common;
 using GEst.Expression;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using RaldaVia.Reporting.DataObjects;
 
 namespace IXRARIX.Entities
 {
@@ -18,7 +17,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Размер годового подушевого финансирования" </summary>
     [Serializable]
     public
-    class SOUL_TARIFF : IXRARIXDataObject
+    class SOUL_TARIFF : IESDataObject
     {
         /// <summary>
         /// Stored field names; changing one also changes the StepString path built from it below.

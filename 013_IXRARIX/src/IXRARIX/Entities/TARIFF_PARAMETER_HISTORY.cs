@@ -5,19 +5,11 @@ using System.Xml.Serialization;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
-using GEst.Data;
 using GEst.Expression;
 using GEst.Description;
-using GEst.Web;
-using GEst.Session;
-using GEst.Reporting;
 using RaldaVia.Common;
-using MapField = GEst.Common.Fields.MapField;
-using StepGuid = GEst.Expression.StepGuid;
-using StepInt = GEst.Expression.StepInt;
 using StepString = GEst.Expression.StepString;
 using GEst;
-using GEst.Html;
 using RaldaVia.Entities;
 namespace IXRARIX.Entities
 {
@@ -26,7 +18,7 @@ namespace IXRARIX.Entities
     /// description, so it keeps what the parameter held when the entry was written.
     /// </summary>
     [System.Serializable]
-    public class TARIFF_PARAMETER_HISTORY : IXRARIXDataObject
+    public class TARIFF_PARAMETER_HISTORY : IESDataObject
     {
         /// <summary>
         /// Constants prefixed "a" name scalar attributes, "p" name links to other entities and "c"

@@ -1,11 +1,8 @@
 using System;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Expression.Oper;
-using GEst.Expression.Func;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Interfaces;
 
 namespace IXRARIX.Entities
 {
@@ -13,7 +10,7 @@ namespace IXRARIX.Entities
     /// Классификатор моделей пациента при оказании высокотехнологичной медицинской помощи
     /// </summary>
     [Serializable]
-    public class V022_MODPAC : IXRARIXDataObject, IFederalDictionary
+    public class V022_MODPAC : IESDataObject, IFederalDictionary
     {
 
         #region Names of Fields
