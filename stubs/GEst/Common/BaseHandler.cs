@@ -1,13 +1,16 @@
 // Stands in for the framework's server handler (GEst.Common.BaseHandler, ProcessKey, NotifyStage): a handler
 // names the processes it takes by ProcessKey (process name, optionally the entity of the process's object);
-// the process manager calls Notify(Before), Prepare, Execute, Notify(After) for a process it matches.
+// the process manager calls Notify(Before), Prepare, Notify(BeforeExecute), Execute, Notify(AfterExecute),
+// Notify(After), Notify(Notify) and, after the child processes, Notify(End) for a process it matches.
 using System;
 using System.Collections.Generic;
 using RaldaVia.Common;
 
 namespace GEst.Common
 {
-    public enum NotifyStage { Before, After }
+    /// <summary>Before: ahead of Prepare; BeforeExecute/AfterExecute: around Execute, in the transaction;
+    /// After: once committed; Notify: after After; End: once the process and its child processes ran.</summary>
+    public enum NotifyStage { Before, After, BeforeExecute, AfterExecute, Notify, End }
 
     [Serializable]
     public partial class ProcessKey
@@ -48,7 +51,7 @@ namespace GEst.Common
         /// <summary>
         /// Saves and deletes this handler wants to hear of (a holder's stored entity).
         /// </summary>
-        protected virtual List<ProcessKey> GetNotifyKeys() { return new List<ProcessKey>(); }
+        public virtual List<ProcessKey> GetNotifyKeys() { return new List<ProcessKey>(); }
 
         /// <summary>
         /// Called once when the server starts (after every handler is registered) and when it stops.

@@ -128,9 +128,10 @@ namespace GEst.Common
 			holder.Fields[((GEst.Expression.Step)p[p.Count - 1]).Name].Value = value;
 		}
 
-		public object GetAttribute(string name)
+		/// <summary>The value at the end of the path (the better target of GetAttribute(new(...))).</summary>
+		public object GetAttribute(Path path)
 		{
-			return Fields[name].Value;
+			return GetAttribute((ILexem)path);
 		}
 
 		/// <summary>The value at the end of a path (the first one, where the path goes through child lists).</summary>
@@ -194,6 +195,12 @@ namespace GEst.Common
 			IObjectDescription od = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entityIndex);
 			IObjectDescription baseOd = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntityIndex);
 			return od != null && baseOd != null && (od == baseOd || od.IsSubclassOf(baseOd));
+		}
+
+		/// <summary>Whether the entity is the other one or derived from it.</summary>
+		public static bool IsInheritedFrom(string entity, string baseEntity)
+		{
+			return IsInheritedFrom(entity, baseEntity, true);
 		}
 
 		/// <summary>Whether the entity is derived from the other one (or is it, when includeSelf).</summary>
@@ -377,6 +384,15 @@ namespace GEst.Common
 		public override string ToString()
 		{
 			return DataName + ":" + PrimaryKeyAsString;
+		}
+	}
+
+	public static partial class BaseObjectExtensions
+	{
+		/// <summary>The value of the attribute named (an extension, so that GetAttribute(new(...)) means the path overload).</summary>
+		public static object GetAttribute(this BaseObject bo, string name)
+		{
+			return bo.Fields[name].Value;
 		}
 	}
 }

@@ -95,3 +95,39 @@ namespace GEst.Expression
 		}
 	}
 }
+
+namespace GEst.Expression
+{
+	public abstract partial class Lexem
+	{
+		/// <summary>The expression as the user reads it: the captions of a path's attributes, joined by dots.</summary>
+		public static string ToHRString(ILexem lexem, GEst.Description.IObjectDescription od)
+		{
+			if (!(lexem is Path) && !(lexem is StepString))
+				return lexem?.ToString();
+			var names = new System.Collections.Generic.List<string>();
+			foreach (ILexem step in lexem as Path ?? new Path(lexem))
+			{
+				GEst.Description.IAttributeDescription ad = step is StepString s && od != null ? od.Attributes[s.Name] : null;
+				names.Add(string.IsNullOrEmpty(ad?.Caption) ? step.ToString() : ad.Caption);
+				od = (ad as GEst.Description.IParentAttributeDescription)?.RelatedObjectDescription
+					?? (ad as GEst.Description.IChildAttributeDescription)?.RelatedObjectDescription;
+			}
+			return string.Join(".", names);
+		}
+
+		public string ToHRString(GEst.Description.IObjectDescription od)
+		{
+			return ToHRString(this, od);
+		}
+	}
+
+	public static partial class EvaluateExtensions
+	{
+		/// <summary>The plain value of an evaluation: a field's value, else the result itself.</summary>
+		public static object AsValue(this object result)
+		{
+			return result is GEst.Common.IObjectField f ? f.Value : result;
+		}
+	}
+}

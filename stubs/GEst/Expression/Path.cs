@@ -118,7 +118,7 @@ namespace GEst.Expression
 		/// <summary>A copy of another collection's paths.</summary>
 		public PathsCollection(PathsCollection other) : this()
 		{
-			Add(other);
+			this.Add(other);
 		}
 
 		/// <summary>A collection holding one path made of the steps.</summary>
@@ -136,6 +136,12 @@ namespace GEst.Expression
 
 		public int Count { get { return Below().Count(); } }
 
+		/// <summary>Adds the path of the steps (a path's type is the better target, so Add(new(...)) means Add(Path)).</summary>
+		public void Add(ILexem step, params ILexem[] more)
+		{
+			Add(new Path(new[] { step }.Concat(more)));
+		}
+
 		public void Add(Path path)
 		{
 			Path full = new Path(prefix.Concat(path));
@@ -143,17 +149,7 @@ namespace GEst.Expression
 				paths.Add(full);
 		}
 
-		public void Add(params ILexem[] steps)
-		{
-			Add(new Path(steps));
-		}
 
-		public void Add(PathsCollection other)
-		{
-			if (other != null)
-				foreach (Path path in other)
-					Add(path);
-		}
 
 		/// <summary>The paths that begin with the step, as a collection adding below it.</summary>
 		public PathsCollection GetCollection(params ILexem[] steps)
@@ -174,5 +170,16 @@ namespace GEst.Expression
 
 		public IEnumerator<Path> GetEnumerator() { return Below().ToList().GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+	}
+
+	public static partial class PathsCollectionExtensions
+	{
+		/// <summary>Adds another collection's paths (an extension, so that Add(new(...)) means Add(Path)).</summary>
+		public static void Add(this PathsCollection paths, PathsCollection other)
+		{
+			if (other != null)
+				foreach (Path path in other)
+					paths.Add(path);
+		}
 	}
 }

@@ -238,7 +238,9 @@ namespace GEst.Expression
 		public string EntityName { get; set; }
 		public ILexem Condition { get; set; }
 		/// <summary>Attributes to load; objects here are whole, so it only records the request.</summary>
-		public PathsCollection ReturnAttributes { get; set; }
+		public PathsCollection ReturnAttributes { get; set; } = new PathsCollection();
+		/// <summary>Operands the objects are sorted by, ascending, the first one first.</summary>
+		public LexemList OrderBy { get; set; }
 		/// <summary>At most this many objects (0: all).</summary>
 		public int Top { get; set; }
 		public bool TempTableMode { get; set; }
@@ -247,6 +249,17 @@ namespace GEst.Expression
 		public QueryResult Run()
 		{
 			IEnumerable<BaseObject> found = Apartment.Root.GetObjects(EntityName).Where(bo => Operand.Matches(Condition, bo));
+			if (OrderBy != null && OrderBy.Count > 0)
+			{
+				IComparer<object> comparer = Comparer<object>.Create(Operand.Compare);
+				IOrderedEnumerable<BaseObject> sorted = null;
+				foreach (ILexem lexem in OrderBy)
+				{
+					Func<BaseObject, object> key = bo => Operand.Values(bo, lexem).FirstOrDefault();
+					sorted = sorted == null ? found.OrderBy(key, comparer) : sorted.ThenBy(key, comparer);
+				}
+				found = sorted;
+			}
 			if (Top > 0)
 				found = found.Take(Top);
 			return new QueryResult(found);

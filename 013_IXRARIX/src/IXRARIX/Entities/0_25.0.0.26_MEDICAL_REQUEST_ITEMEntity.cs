@@ -679,7 +679,7 @@ namespace IXRARIX.Entities
                     }
                     else
                     {
-                        of.Value = null;
+                        of.IsNull = true;
                     }
                     break;
                 // An item counts as processed exactly when a worker is assigned.

@@ -405,7 +405,7 @@ namespace IXRARIX.Entities
                     // When neither reference supplies a code, the attribute is set to null, not to
                     // an empty string.
                     if (ocato == null)
-                        of.Value = null;
+                        of.IsNull = true;
                     else
                         of.Value = ocato;
                     break;

@@ -513,7 +513,7 @@ namespace IXRARIX.Entities
                 case cMedicalErrors:
             {
                 var ce = (ChildList)of.Value;
-                var list = ce.GetRealList();
+                IChildFieldRealList list = ce.GetRealList();
 
                     // Collects into the real list of the computed child field only the errors
                     // whose SanctionType equals this act's MedicalActType, scanning all three item
@@ -557,7 +557,7 @@ namespace IXRARIX.Entities
                 case cMedicalRequestItems:
             {
                 var ce = (ChildList)of.Value;
-                var list = ce.GetRealList();
+                IChildFieldRealList list = ce.GetRealList();
                     // Picks exactly one item list by MedicalActType: 1 takes
                     // MedicalRequestItemsMEE, 2 takes MedicalRequestItemsEKMP, 0 takes
                     // MedicalRequestItemsMEK. Any other value, including an unset type, adds

@@ -809,7 +809,7 @@ namespace IXRARIX.Entities
             // Every context except plain validation needs the IsAddToAct flag of the linked act
             // item, which GetStyle uses for COLOR_TYPE.
             if (context is not GEst.ValidationContext)
-                result.Add(new GEst.Expression.Path(silSchetActItem, SCHET_ACT_ITEM.siaIsAddToAct));
+                result.Add(new(silSchetActItem, SCHET_ACT_ITEM.siaIsAddToAct));
 
             if (context is GEst.StyleContext)
             {
@@ -818,22 +818,22 @@ namespace IXRARIX.Entities
                 // reasons and the outer and regular act items.
                 if (((GEst.StyleContext)context).StyleType == "COLOR_TYPE2")
                 {
-                    result.Add(new GEst.Expression.Path(sicMedicalExpertiseErrors, MEDICAL_EXPERTISE_ERROR.sipSchetSluch));
-                    result.Add(new GEst.Expression.Path(sicMedicalExpertiseErrors, MEDICAL_EXPERTISE_ERROR.siaIsTaking));
-                    result.Add(new GEst.Expression.Path(sipSchetSluchAccomplished,
+                    result.Add(new(sicMedicalExpertiseErrors, MEDICAL_EXPERTISE_ERROR.sipSchetSluch));
+                    result.Add(new(sicMedicalExpertiseErrors, MEDICAL_EXPERTISE_ERROR.siaIsTaking));
+                    result.Add(new(sipSchetSluchAccomplished,
                         SCHET_SLUCH_ACCOMPLISHED.sicMedicalExpertiseItems, MEDICAL_EXPERTISE_ITEM.sipMedicalExpertiseSchet));
                 }
                 else
                 {
-                    result.Add(new GEst.Expression.Path(sicRefreasons));
-                    result.Add(new GEst.Expression.Path(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicOuterActItems));
-                    result.Add(new GEst.Expression.Path(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetActItems, SCHET_ACT_ITEM.siaIsAddToAct));
+                    result.Add(new(sicRefreasons));
+                    result.Add(new(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicOuterActItems));
+                    result.Add(new(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetActItems, SCHET_ACT_ITEM.siaIsAddToAct));
                 }
             }
             else if (context is GEst.CommandValidationContext)
             {
-                result.Add(new GEst.Expression.Path(sipSchetSluchMain));
-                result.Add(new GEst.Expression.Path(sipSchetZap, SCHET_ZAP.sipSchet, SCHET.sichStatus));
+                result.Add(new(sipSchetSluchMain));
+                result.Add(new(sipSchetZap, SCHET_ZAP.sipSchet, SCHET.sichStatus));
             }
 
             return result;
@@ -928,7 +928,7 @@ namespace IXRARIX.Entities
                         if (SchetSluchSums.Count > 0)
                             of.Value = SchetSluchSums[0];
                         else
-                            of.Value = null;
+                            of.IsNull = true;
                         break;
                     // Whole days between DATE_1 and DATE_2, taken from TimeSpan.Days, which drops
                     // any part of a day. For example, 1 March to 5 March gives 4, and a case that
@@ -1038,32 +1038,32 @@ namespace IXRARIX.Entities
 
         public V006_MEDICAL_TERMS USL_OK
         {
-            get { return (V006_MEDICAL_TERMS)GetAttribute(new GEst.Expression.Path(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipUSL_OK)); }
+            get { return (V006_MEDICAL_TERMS)GetAttribute(new(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipUSL_OK)); }
         }
 
         public V008_MEDICAL_TYPE VIDPOM
         {
-            get { return (V008_MEDICAL_TYPE)GetAttribute(new GEst.Expression.Path(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipVIDPOM)); }
+            get { return (V008_MEDICAL_TYPE)GetAttribute(new(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipVIDPOM)); }
         }
 
         public V009_RESULT RSLT
         {
-            get { return (V009_RESULT)GetAttribute(new GEst.Expression.Path(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipRSLT)); }
+            get { return (V009_RESULT)GetAttribute(new(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipRSLT)); }
         }
 
         public V012_OUTCOME ISHOD
         {
-            get { return (V012_OUTCOME)GetAttribute(new GEst.Expression.Path(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipISHOD)); }
+            get { return (V012_OUTCOME)GetAttribute(new(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipISHOD)); }
         }
 
         public V010_PAY IDSP
         {
-            get { return (V010_PAY)GetAttribute(new GEst.Expression.Path(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipIDSP)); }
+            get { return (V010_PAY)GetAttribute(new(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipIDSP)); }
         }
 
         public V014_MEDICAL_FORM FOR_POM
         {
-            get { return (V014_MEDICAL_FORM)GetAttribute(new GEst.Expression.Path(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipFOR_POM)); }
+            get { return (V014_MEDICAL_FORM)GetAttribute(new(sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipFOR_POM)); }
         }
 
         #endregion

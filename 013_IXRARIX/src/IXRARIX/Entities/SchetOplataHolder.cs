@@ -34,7 +34,7 @@ namespace IXRARIX.Entities
 		{
 			base.OnLoad(data);
 			var ht = GetInnerHashtable(data);
-			var q = new Query(SCHET_OPLATA.EntityName);
+			var q = new Query(SCHET_OPLATA._Entity);
 			q.ReturnAttributes = _pc;
 			q.TempTableMode = true;
 			QueryResult qr = q.Run();

@@ -9,10 +9,15 @@ using GEst.Description;
 
 namespace GEst.Common.Collections
 {
+	/// <summary>The objects of a child field, changed without touching the children's parent attribute.</summary>
+	public partial interface IChildFieldRealList : IList
+	{
+	}
+
 	[Serializable]
 	public partial class ChildList : ObjectField, IList<BaseObject>
 	{
-		private readonly List<BaseObject> items = new List<BaseObject>();
+		private readonly RealList items = new RealList();
 
 		public ChildList()
 		{
@@ -37,9 +42,14 @@ namespace GEst.Common.Collections
 		}
 
 		/// <summary>The underlying list, changed without touching the children's parent attribute.</summary>
-		public IList GetRealList()
+		public IChildFieldRealList GetRealList()
 		{
 			return items;
+		}
+
+		[Serializable]
+		private class RealList : List<BaseObject>, IChildFieldRealList
+		{
 		}
 
 		private string ParentAttribute

@@ -14,7 +14,7 @@ namespace GEst.Common
 		IAttributeDescription Description { get; }
 		BaseObject Owner { get; }
 		object Value { get; set; }
-		bool IsNull { get; }
+		bool IsNull { get; set; }
 	}
 }
 
@@ -52,9 +52,11 @@ namespace GEst.Common.Fields
 			set { SetValue(value); }
 		}
 
+		/// <summary>True when the field holds no value; setting true clears it.</summary>
 		public bool IsNull
 		{
 			get { return Value == null; }
+			set { if (value) SetNull(); }
 		}
 
 		public void SetNull()

@@ -132,8 +132,12 @@ namespace RaldaVia.Server.BL
                         handler.Prepare(process, output);
                 if (process.IsAborted)
                     return;
+                foreach (var handler in listeners)
+                    handler.Notify(NotifyStage.BeforeExecute, process, output);
                 foreach (var handler in found)
                     handler.Execute(process, output);
+                foreach (var handler in listeners)
+                    handler.Notify(NotifyStage.AfterExecute, process, output);
                 foreach (var builder in builders)
                 {
                     builder.OnStart(process, output);
@@ -144,8 +148,12 @@ namespace RaldaVia.Server.BL
             }
             foreach (var handler in listeners)
                 handler.Notify(NotifyStage.After, process, output);
+            foreach (var handler in listeners)
+                handler.Notify(NotifyStage.Notify, process, output);
             foreach (var child in process.Processes.ToList())
                 Run(child, output);
+            foreach (var handler in listeners)
+                handler.Notify(NotifyStage.End, process, output);
         }
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GEst.Common;
 
 namespace IXRARIX.Entities.Holders
 {
