@@ -58,6 +58,73 @@ namespace Tests.IesEntities
 			Assert.NotSame(open, holder.GetInstanceByIDVID(51));
 		}
 
+		[Fact]
+		public void CompanySettingsHolderFindsTheCompanyOfARoutingKey()
+		{
+			var apartment = new Apartment();
+			COMPANY_SETTINGS smo = NewSettings(apartment, COMPANY._CompanyType._0);
+			smo.Company.Smo = F002_SMO.GetInstance(true, apartment);
+			smo.Company.Smo.SMOCOD.Value = "45001";
+			COMPANY_SETTINGS tfoms = NewSettings(apartment, COMPANY._CompanyType._1);
+			tfoms.Company.Tfoms = F001_TFOMS.GetInstance(true, apartment);
+			tfoms.Company.Tfoms.TF_KOD.Value = "45";
+			apartment.Commit();
+
+			var holder = new CompanySettingsHolder();
+			holder.Load();
+
+			Assert.Same(smo, holder.GetCSByRoutingKey("45001"));
+			Assert.Same(tfoms, holder.GetCSByRoutingKey("4599"));
+			Assert.Null(holder.GetCSByRoutingKey("4601"));
+		}
+
+		[Fact]
+		public void PricesAreReadInDateOrderByKind()
+		{
+			var apartment = new Apartment();
+			CBRF_TYPE mrot = CBRF_TYPE.GetInstance(true, apartment);
+			mrot.Code.Value = "1";
+			NewPrice(apartment, mrot, new DateTime(2021, 1, 1), 200);
+			NewPrice(apartment, mrot, new DateTime(2020, 1, 1), 100);
+			NewSettings(apartment, COMPANY._CompanyType._0);
+			apartment.Commit();
+
+			var holder = new CompanySettingsHolder();
+			holder.Load();
+
+			Assert.Equal(new decimal[] { 100, 200 }, holder.PricesStorage.Mrot.Select(p => p.Price));
+			Assert.Empty(holder.PricesStorage.CorrectCoef);
+		}
+
+		[Fact]
+		public void MkbFullCodeIsComputedFromItsCodes()
+		{
+			MKB mkb = MKB.GetInstance(true, new Apartment());
+			mkb.MCBCode.Value = "A00";
+			Assert.Equal("A00", mkb.Fields[MKB.aFullCode].Value);
+
+			mkb = MKB.GetInstance(true, new Apartment());
+			mkb.MCBCode.Value = "A00";
+			mkb.EndCode.Value = "A09";
+			Assert.Equal("A00-A09", mkb.Fields[MKB.aFullCode].Value);
+		}
+
+		private static COMPANY_SETTINGS NewSettings(Apartment apartment, int companyType)
+		{
+			COMPANY_SETTINGS settings = COMPANY_SETTINGS.GetInstance(true, apartment);
+			settings.Company = COMPANY.GetInstance(true, apartment);
+			settings.Company.CompanyType.Value = companyType;
+			return settings;
+		}
+
+		private static void NewPrice(Apartment apartment, CBRF_TYPE kind, DateTime begin, decimal price)
+		{
+			MIN_CBRF minCbrf = MIN_CBRF.GetInstance(true, apartment);
+			minCbrf.CbrfType = kind;
+			minCbrf.DateBegin.Value = begin;
+			minCbrf.Price.Value = price;
+		}
+
 		private static F006_CONTROL_TYPE NewControlType(Apartment apartment, int idvid, DateTime begin, DateTime? end)
 		{
 			F006_CONTROL_TYPE controlType = F006_CONTROL_TYPE.GetInstance(true, apartment);

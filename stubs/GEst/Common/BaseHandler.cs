@@ -30,7 +30,8 @@ namespace GEst.Common
 
         public bool Matches(Process process)
         {
-            return ProcessName == process.Name && (EntityName == null || EntityName == EntityNameOf(process.Object));
+            return ProcessName == process.Name && (EntityName == null || EntityName == EntityNameOf(process.Object)
+                || process.Object is BaseObject bo && bo.Description != null && bo.Description == BaseObject.GetObjectDescription(EntityName));
         }
 
         private static string EntityNameOf(object obj)

@@ -43,20 +43,25 @@ namespace GEst.Common
 			IsNew = info.GetBoolean("IsNew");
 			pendingNames = (string[])info.GetValue("Names", typeof(string[]));
 			pendingValues = (object[])info.GetValue("Values", typeof(object[]));
+			pendingCustom = (byte[])info.GetValue("Custom", typeof(byte[]));
 		}
 
 		[NonSerialized] private string[] pendingNames;
 		[NonSerialized] private object[] pendingValues;
+		[NonSerialized] private byte[] pendingCustom;
 
-		/// <summary>Stores the values read by the serialization constructor once the whole graph is read.</summary>
+		/// <summary>Stores the values read by the serialization constructor once the whole graph is read, then the object's own data (CustomDataUnpack).</summary>
 		void IDeserializationCallback.OnDeserialization(object sender)
 		{
 			if (pendingNames == null)
 				return;
 			for (int i = 0; i < pendingNames.Length; i++)
 				Fields[pendingNames[i]].LoadValue(pendingValues[i]);
+			using (var reader = new System.IO.BinaryReader(new System.IO.MemoryStream(pendingCustom)))
+				CustomDataUnpack(reader);
 			pendingNames = null;
 			pendingValues = null;
+			pendingCustom = null;
 		}
 
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -73,6 +78,12 @@ namespace GEst.Common
 			info.AddValue("IsNew", IsNew);
 			info.AddValue("Names", names.ToArray());
 			info.AddValue("Values", values.ToArray());
+			using (var stream = new System.IO.MemoryStream())
+			{
+				using (var writer = new System.IO.BinaryWriter(stream))
+					CustomDataPack(writer);
+				info.AddValue("Custom", stream.ToArray());
+			}
 		}
 
 		/// <summary>Entity name, e.g. "ZENDATRA.LOAD_SETTINGS".</summary>
@@ -297,6 +308,8 @@ namespace GEst.Common
 				calculating = new HashSet<string>();
 			if (!calculating.Add(field.Name))
 				return;
+			// an attribute read while this one is calculated has its own flag
+			bool outerReachedBase = calculationReachedBase;
 			try
 			{
 				calculationReachedBase = false;
@@ -305,6 +318,7 @@ namespace GEst.Common
 			}
 			finally
 			{
+				calculationReachedBase = outerReachedBase;
 				calculating.Remove(field.Name);
 			}
 		}

@@ -23,12 +23,22 @@ namespace GEst.Description
 		private readonly List<string> order = new List<string>();
 		private readonly Dictionary<IObjectDescription, List<IObjectDescription>> withDerived = new Dictionary<IObjectDescription, List<IObjectDescription>>();
 		private readonly Dictionary<string, ObjectDescription> descriptions = new Dictionary<string, ObjectDescription>();
+		/// <summary>Second names of an entity: the class registered again under another schema prefix.</summary>
+		private readonly Dictionary<string, string> aliases = new Dictionary<string, string>();
 
 		/// <summary>Registers the class whose objects are made for the entity name.</summary>
 		public void RegisterObjectType(string entity, Type type)
 		{
 			lock (types)
 			{
+				string first = types.ContainsKey(entity) ? null
+					: types.Where(p => p.Value == type && Tail(p.Key) == Tail(entity)).Select(p => p.Key).FirstOrDefault();
+				if (first != null)
+				{
+					// the same entity under another schema's name: both names give one description
+					aliases[entity] = first;
+					return;
+				}
 				if (!types.ContainsKey(entity))
 					order.Add(entity);
 				types[entity] = type;
@@ -40,14 +50,26 @@ namespace GEst.Description
 		public bool IsRegistered(string entity)
 		{
 			lock (types)
-				return types.ContainsKey(entity);
+				return types.ContainsKey(entity) || aliases.ContainsKey(entity);
+		}
+
+		private static string Tail(string entity)
+		{
+			return entity.Substring(entity.IndexOf('.') + 1);
+		}
+
+		/// <summary>The name the entity was first registered under.</summary>
+		private string Resolve(string entity)
+		{
+			string first;
+			return entity != null && aliases.TryGetValue(entity, out first) ? first : entity;
 		}
 
 		/// <summary>Index of an entity type: its order of registration, from 1 (0: unknown).</summary>
 		public int IndexOf(string entity)
 		{
 			lock (types)
-				return order.IndexOf(entity) + 1;
+				return order.IndexOf(Resolve(entity)) + 1;
 		}
 
 		/// <summary>The description with the index.</summary>
@@ -71,6 +93,7 @@ namespace GEst.Description
 				return null;
 			lock (types)
 			{
+				entity = Resolve(entity);
 				ObjectDescription od;
 				if (descriptions.TryGetValue(entity, out od))
 					return od;
