@@ -22,6 +22,13 @@ namespace GEst.Common
 			return ContainsKey(key);
 		}
 
+		/// <summary>A setting of this holder's component (null when not set).</summary>
+		protected string GetParameterValue(string name)
+		{
+			string value;
+			return CI.Parameters.TryGetValue(name, out value) ? value : null;
+		}
+
 		/// <summary>The starter's record of this holder (a record of its own when the starter made none).</summary>
 		protected ComponentInfo CI
 		{
@@ -35,6 +42,9 @@ namespace GEst.Common
 
 	public partial class ComponentInfo
 	{
+		/// <summary>The component's settings by name.</summary>
+		public System.Collections.Generic.Dictionary<string, string> Parameters { get; } = new System.Collections.Generic.Dictionary<string, string>();
+
 		/// <summary>Reloads the holder the component is.</summary>
 		public void Refresh()
 		{

@@ -48,6 +48,8 @@ namespace GEst.Description
 		IObjectMappingInfo MappingInfo { get; }
 		bool IsMappedToDB { get; }
 		bool IsSubclassOf(IObjectDescription od);
+		/// <summary>The description of the attribute a path ends at (null when the path leaves the entities).</summary>
+		IAttributeDescription GetAttributeDescription(GEst.Expression.ILexem path);
 	}
 
 	public partial interface IAttributeDescription : IAttribute

@@ -84,6 +84,7 @@ namespace GEst.Expression
 			yield return lexem;
 			IEnumerable<ILexem> inner = lexem is Criterion c ? new[] { c.Left, c.Right }
 				: lexem is CriterionExists e ? new[] { e.Condition }
+				: lexem is CriterionChildExists ce ? new[] { ce.Path, ce.Condition }
 				: lexem as IEnumerable<ILexem> ?? Enumerable.Empty<ILexem>();
 			foreach (ILexem part in inner)
 				foreach (ILexem p in Parts(part))

@@ -174,8 +174,8 @@ namespace GEst.Expression
 
 	public static partial class PathsCollectionExtensions
 	{
-		/// <summary>Adds another collection's paths (an extension, so that Add(new(...)) means Add(Path)).</summary>
-		public static void Add(this PathsCollection paths, PathsCollection other)
+		/// <summary>Adds another collection's (or list's) paths (an extension, so that Add(new(...)) means Add(Path)).</summary>
+		public static void Add(this PathsCollection paths, IEnumerable<Path> other)
 		{
 			if (other != null)
 				foreach (Path path in other)

@@ -11,16 +11,16 @@ namespace GEst.Expression
         public string EntityName { get; set; }
 
         /// <summary>
-        /// The paths whose values make a row.
+        /// The path, or list of paths, whose values make a row.
         /// </summary>
-        public LexemList Value { get; set; }
+        public ILexem Value { get; set; }
 
         public ILexem Condition { get; set; }
 
         public List<object[]> Run()
         {
             var query = new Query(EntityName) { Condition = Condition };
-            return query.Run().Select(bo => Value.Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()).ToList();
+            return query.Run().Select(bo => (Value as LexemList ?? new LexemList(Value)).Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()).ToList();
         }
     }
 }

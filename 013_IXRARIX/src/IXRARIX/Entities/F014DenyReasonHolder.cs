@@ -5,6 +5,8 @@ using System.Text;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
 using GEst.Common;
+using GEst.Common.UI;
+using GEst.Common.Holders;
 using GEst.Expression;
 using IXRARIX.Entities.Holders;
 

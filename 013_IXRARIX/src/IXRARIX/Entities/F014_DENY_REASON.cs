@@ -193,6 +193,7 @@ namespace IXRARIX.Entities
 
 		public const string ObjectDescription = "Классификатор причин отказа в оплате медицинской помощи";
 		public const string _Entity = "IES.F014_DENY_REASON";
+		public const string EntityName = _Entity;
 
 		/// <summary>
 		/// With no apartment the instance comes from the global BaseObject factory; otherwise it is

@@ -81,6 +81,7 @@ namespace IXRARIX.Entities
 
 		public const string ObjectDescription = "Удержание по условию";
 		public const string _Entity = "IES.F014_DENY_TYPE";
+		public const string EntityName = _Entity;
 
 		/// <summary>
 		/// With no apartment the global BaseObject factory is used; otherwise the instance belongs

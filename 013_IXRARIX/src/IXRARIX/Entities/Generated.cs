@@ -458,6 +458,7 @@ namespace IXRARIX.Entities {
 		public const string chLexemType = "LexemType";
 		public const string ObjectDescription = "Условие применения удержания";
 		public const string _Entity = "IES.F014_DENY_LEXEM";
+		public const string EntityName = _Entity;
 		
 		public F014_DENY_LEXEM() : base("IES.F014_DENY_LEXEM") {}
 

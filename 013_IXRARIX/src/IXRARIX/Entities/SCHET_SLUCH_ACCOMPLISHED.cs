@@ -74,6 +74,7 @@ namespace IXRARIX.Entities
         public const string ObjectDescription = "Законченный случай";
 
         public const string _Entity = "IES.SCHET_SLUCH_ACCOMPLISHED";
+        public const string EntityName = _Entity;
 
         /// <summary>
         /// Guards CalculateAttribute only. Each instance has its own lock.

@@ -7,7 +7,15 @@ namespace GEst.Common.Holders
 	{
 		Batch,
 		Interval,
-		BySchedule
+		BySchedule,
+		/// <summary>Reloaded objects stay the same objects (GetTheSame).</summary>
+		TheSameState
+	}
+
+	/// <summary>The refresh modes under the name the holders of another generation use.</summary>
+	public static partial class BaseObjectHolderRefreshMode
+	{
+		public const RefreshMode TheSameState = RefreshMode.TheSameState;
 	}
 
 	public abstract partial class BaseObjectHolder<TKey, T>
