@@ -152,7 +152,7 @@ namespace IXRARIX.Entities
 		/// The string must match aViewBaseID, since expressions and the Fields lookup refer to the
 		/// same column by name.
 		/// </summary>
-		public static readonly Expression.StepString siaViewBaseID = new Expression.StepString("ViewBaseID");
+		public static readonly GEst.Expression.StepString siaViewBaseID = new GEst.Expression.StepString("ViewBaseID");
 		
 	
 		#endregion //Step creators 
