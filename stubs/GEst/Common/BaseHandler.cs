@@ -1,13 +1,28 @@
 // Stands in for the framework's server handler (GEst.Common.BaseHandler, ProcessKey, NotifyStage): a handler
 // names the processes it takes by ProcessKey (process name, optionally the entity of the process's object);
-// the process manager calls Notify(Before), Prepare, Execute, Notify(After) for a process it matches.
+// the process manager calls Notify(Before), Prepare, Execute, Notify(Commit), Notify(After) for a process it matches.
 using System;
 using System.Collections.Generic;
 using RaldaVia.Common;
 
 namespace GEst.Common
 {
-    public enum NotifyStage { Before, After }
+    /// <summary>
+    /// Before: before Prepare; Commit: after Execute and the builders, in the process's transaction;
+    /// After: once the transaction is done. The other names are the same stages under the names the handlers use.
+    /// </summary>
+    public enum NotifyStage
+    {
+        Before, After,
+        Commit,
+        before = Before, BeforeExecute = Before, BeforeProcess = Before, BeforeRun = Before, BeforeStage = Before,
+        BeforePrepare = Before, BeforeOrigin = Before, BeforeEvent = Before, Start = Before, PreTransaction = Before,
+        ParametersChecking = Before, Prepare = Before, Object = Before, BeginExec = Before, ExecutionStated = Before,
+        BeforeCommit = Commit, VotePhase = Commit, CommitPhase = Commit, AfterExec = Commit, MainEvent = Commit,
+        IntegritySuccess = Commit, AfterRun = Commit, Notify = Commit, FinishCurrentProccess = Commit,
+        AfterCommit = After, AfterCommitPhase = After, AfterExecute = After, AfterEvent = After, Complete = After,
+        Done = After, End = After, PostTransaction = After, Processed = After, FinishAll = After, AfterChange = After,
+    }
 
     [Serializable]
     public partial class ProcessKey
@@ -48,7 +63,7 @@ namespace GEst.Common
         /// <summary>
         /// Saves and deletes this handler wants to hear of (a holder's stored entity).
         /// </summary>
-        protected virtual List<ProcessKey> GetNotifyKeys() { return new List<ProcessKey>(); }
+        public virtual List<ProcessKey> GetNotifyKeys() { return new List<ProcessKey>(); }
 
         /// <summary>
         /// Called once when the server starts (after every handler is registered) and when it stops.

@@ -64,6 +64,8 @@ namespace GEst.Common
                 schema.Start();
             foreach (var info in Components.Where(i => i.Instance == null))
                 info.Instance = Activator.CreateInstance(info.ComponentType, true);
+            foreach (var info in Components)
+                (info.Instance as BaseHandler)?.Initialize(info);
             OnComponentsCreated();
             foreach (var schema in schemas)
             {

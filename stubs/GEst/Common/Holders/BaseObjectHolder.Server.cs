@@ -8,7 +8,7 @@ namespace GEst.Common.Holders
 {
     public abstract partial class BaseObjectHolder<TKey, T>
     {
-        protected override List<ProcessKey> GetNotifyKeys()
+        public override List<ProcessKey> GetNotifyKeys()
         {
             var keys = base.GetNotifyKeys();
             foreach (string name in new[] { BaseObject.SaveProcessName, BaseObject.DeleteProcessName, KernelInsertProcess.Name, KernelUpdateProcess.Name, KernelDeleteProcess.Name })

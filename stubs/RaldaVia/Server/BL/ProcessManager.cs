@@ -1,7 +1,7 @@
 // Stands in for the framework's server process dispatch (RaldaVia.Server.BL: ProcessManager, ProcessBuilder,
 // TypeRuleManager, ProcessHandler): handlers registered from an assembly or as components, found for a process
 // by ProcessKey (and by type rules on its object), builders (ProcessBase) found by process name, and the run
-// of one process: Notify(Before), Prepare, Execute (in a transaction when asked), builders, Notify(After),
+// of one process: Notify(Before), Prepare, Execute (in a transaction when asked), builders, Notify(Commit), Notify(After),
 // then its child processes.
 using System;
 using System.Collections.Generic;
@@ -122,7 +122,7 @@ namespace RaldaVia.Server.BL
             if (found.Count == 0 && builders.Count == 0 && process.Processes.Count == 0)
                 process.AddError("Не найден обработчик процесса " + process.Name);
 
-            var listeners = Listeners.Concat(found).Distinct().ToList();
+            var listeners = Listeners.Concat(found).Concat(Handlers.Where(h => h.GetNotifyKeys().Any(k => k.Matches(process)))).Distinct().ToList();
             foreach (var handler in listeners)
                 handler.Notify(NotifyStage.Before, process, output);
             using (var scope = new ServerProcessor())
@@ -140,6 +140,8 @@ namespace RaldaVia.Server.BL
                     if (process.IsHandled)
                         builder.OnCall(process, output);
                 }
+                foreach (var handler in listeners)
+                    handler.Notify(NotifyStage.Commit, process, output);
                 scope.Complete();
             }
             foreach (var handler in listeners)
