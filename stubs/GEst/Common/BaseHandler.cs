@@ -1,16 +1,30 @@
 // Stands in for the framework's server handler (GEst.Common.BaseHandler, ProcessKey, NotifyStage): a handler
 // names the processes it takes by ProcessKey (process name, optionally the entity of the process's object);
 // the process manager calls Notify(Before), Prepare, Notify(BeforeExecute), Execute, Notify(AfterExecute),
-// Notify(After), Notify(Notify) and, after the child processes, Notify(End) for a process it matches.
+// builders, Notify(Commit), Notify(After), Notify(Notify) and, after the child processes, Notify(End).
 using System;
 using System.Collections.Generic;
 using RaldaVia.Common;
 
 namespace GEst.Common
 {
-    /// <summary>Before: ahead of Prepare; BeforeExecute/AfterExecute: around Execute, in the transaction;
-    /// After: once committed; Notify: after After; End: once the process and its child processes ran.</summary>
-    public enum NotifyStage { Before, After, BeforeExecute, AfterExecute, Notify, End }
+    /// <summary>
+    /// Before: ahead of Prepare; BeforeExecute/AfterExecute: around Execute, in the transaction; Commit: after
+    /// the builders, in the transaction; After: once committed; Notify: after After; End: once the process and its
+    /// child processes ran. The other names are the same stages under the names the handlers use.
+    /// </summary>
+    public enum NotifyStage
+    {
+        Before, After, BeforeExecute, AfterExecute, Notify, End,
+        Commit,
+        before = Before, BeforeProcess = Before, BeforeRun = Before, BeforeStage = Before,
+        BeforePrepare = Before, BeforeOrigin = Before, BeforeEvent = Before, Start = Before, PreTransaction = Before,
+        ParametersChecking = Before, Prepare = Before, Object = Before, BeginExec = BeforeExecute, ExecutionStated = BeforeExecute,
+        BeforeCommit = Commit, VotePhase = Commit, CommitPhase = Commit, AfterExec = AfterExecute, MainEvent = Commit,
+        IntegritySuccess = Commit, AfterRun = AfterExecute, FinishCurrentProccess = Commit,
+        AfterCommit = After, AfterCommitPhase = After, AfterEvent = After, Complete = After,
+        Done = After, PostTransaction = After, Processed = After, FinishAll = End, AfterChange = After,
+    }
 
     [Serializable]
     public partial class ProcessKey
