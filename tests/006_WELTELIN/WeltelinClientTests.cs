@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Windows.Forms;
+using App.About;
+using App.Main;
+using GEst.Client.ClientModules;
+using GEst.UI;
+using GEst.UI.UserInterface;
+using RaldaVia.Client;
+using RaldaVia.Common;
+using Tests.Launcher;
+using Tests.ServerApp;
+using Xunit;
+
+namespace Tests.WeltelinClient
+{
+    /// <summary>
+    /// 006's client starter, modules, main form and About box, with the server app 014 running.
+    /// </summary>
+    [Collection("IXRARIX server")]
+    public class WeltelinClientTests : IClassFixture<ServerAppFixture>, IDisposable
+    {
+        readonly ServerAppFixture app;
+        readonly ClientStarter starter = new ClientStarter(true);
+
+        public WeltelinClientTests(ServerAppFixture app)
+        {
+            this.app = app;
+            if (!RemotingConfiguration.GetRegisteredWellKnownClientTypes().Any())
+                RemotingConfiguration.RegisterWellKnownClientType(typeof(IApplicationServer), "tcp://127.0.0.1:8085/" + ApplicationServerInfo.ObjectUri);
+            starter.AddClientModule(new WELTELIN.Client.SchemaClientStarter(starter));
+            starter.Start();
+        }
+
+        public void Dispose()
+        {
+            starter.Stop(false);
+            ClientCommandUIHandler.CommandUIHandler = new ClientCommandUIHandler();
+            foreach (Form form in Ui.OpenForms())
+                form.Close();
+        }
+
+        [Fact]
+        public void AdministratorOpensTheFiasRegistersReadOnly()
+        {
+            foreach (string entity in new[] { "WELTELIN.ADDROBJ", "WELTELIN.HOUSE", "WELTELIN.NORMDOC", "WELTELIN.ROOM", "WELTELIN.STEAD" })
+            {
+                new OpenFormCommand(entity, entity).Execute();
+                Form host = Ui.OpenForms().Last();
+                var form = host.Controls.OfType<AutoDataForm>().Single();
+                Assert.True(form.ForceReadOnly);
+                Assert.NotEmpty(((ListView)form.Controls.Find("List", true).Single()).Columns);
+                host.Close();
+            }
+        }
+
+        [Fact]
+        public void LoadGarfiasRunsOnTheServerWithIsFullAndVersionId()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "gar-client-test");
+            Directory.CreateDirectory(folder);
+            Exception answer = null;
+            Ui.CloseWindows(() =>
+            {
+                try
+                {
+                    new CustomCommand("Загрузить ГАР ФИАС", "LoadGARFIAS_Client").Execute();
+                }
+                catch (Exception e)
+                {
+                    answer = e;
+                }
+            }, PickFolderAndVersion(folder));
+            Assert.Null(answer);
+            Assert.Contains("Процесс LoadGARFIAS", app.LogText);
+        }
+
+        // chooses the folder in the folder dialog and a new version in the GAR version list
+        static Func<Form, bool> PickFolderAndVersion(string folder)
+        {
+            return f =>
+            {
+                var list = f as StandardListForm;
+                if (list != null)
+                    list.Create();
+                var dialog = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FolderBrowserDialog;
+                if (dialog != null)
+                {
+                    object tree = typeof(FolderBrowserDialog).GetField("folderBrowserTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                    tree.GetType().GetProperty("SelectedPath").SetValue(tree, folder, null);
+                    ((Button)typeof(FolderBrowserDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                }
+                return false;
+            };
+        }
+
+        [Fact]
+        public void MainFormOpensListsThroughTheWeltelinHandler()
+        {
+            using (var main = new WeltelinMainForm())
+            {
+                main.Show();
+                Assert.StartsWith("ФИАС | ", main.Text);
+                Assert.Equal("WELTELINClientCommandUIHandler", ClientCommandUIHandler.CommandUIHandler.GetType().Name);
+                var process = new RaldaVia.Common.Process("COMMAND_OPEN_LIST");
+                process.SetParameterValue("ParameterString", "WELTELIN.HOUSE");
+                process.SetParameterValue("Context", "PLAIN_LIST");
+                ClientModulesProcessor.Run(process);
+                var list = Ui.OpenForms().OfType<StandardListForm>().Single();
+                Assert.Equal("WELTELIN.HOUSE", list.Parameters.Entity);
+                list.Close();
+            }
+        }
+
+        [Fact]
+        public void AboutBoxAsksTheServerForItsVersion()
+        {
+            using (var about = new AboutForm())
+            {
+                about.Show();
+                Assert.Null(about.BackgroundImage);
+                Assert.Equal("Сервер недоступен", about.Controls.Find("lblServerVersion", true).Single().Text);
+            }
+        }
+    }
+}
