@@ -49,11 +49,10 @@ namespace Tests.WeltelinClient
             foreach (string entity in new[] { "WELTELIN.ADDROBJ", "WELTELIN.HOUSE", "WELTELIN.NORMDOC", "WELTELIN.ROOM", "WELTELIN.STEAD" })
             {
                 new OpenFormCommand(entity, entity).Execute();
-                Form host = Ui.OpenForms().Last();
-                var form = host.Controls.OfType<AutoDataForm>().Single();
+                var form = Ui.OpenForms().SelectMany(f => f.Controls.OfType<AutoDataForm>()).Single();
                 Assert.True(form.ForceReadOnly);
                 Assert.NotEmpty(((ListView)form.Controls.Find("List", true).Single()).Columns);
-                host.Close();
+                form.FindForm().Close();
             }
         }
 

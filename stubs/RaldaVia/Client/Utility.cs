@@ -69,6 +69,8 @@ namespace RaldaVia.Client
             {
                 var process = new Process("GetServerVersion");
                 ProcessOutput output = process.Run();
+                if (output.Errors.Count > 0)
+                    throw new System.InvalidOperationException(output.Errors[0]);
                 serverSystem = System.Convert.ToString(output["System"]);
                 return System.Convert.ToString(output[process]);
             }

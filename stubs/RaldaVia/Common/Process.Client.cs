@@ -26,9 +26,9 @@ namespace RaldaVia.Common
         }
 
         /// <summary>The parameters; a missing one reads as null.</summary>
-        public Hashtable Inputs
+        public ProcessParameters Inputs
         {
-            get { return new Hashtable((IDictionary)InputParams); }
+            get { return InputParams; }
         }
 
         /// <summary>Shows the run's progress (percent or not) on the client; a local process runs on the client.</summary>

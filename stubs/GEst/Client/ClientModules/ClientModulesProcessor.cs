@@ -65,6 +65,8 @@ namespace GEst.Client.ClientModules
                     module.HandleClientUIRPCCommand(process, output);
 
             GEst.UI.UserInterface.ClientCommandUIHandler.CommandUIHandler.HandleProcess(process, output);
+            if (process.Name == "COMMAND_OPEN_LIST")
+                process.SendOnServer = false;   // a list window is the client's own
             if (process.SendOnServer)
                 output.Merge(RemoteServer.Execute(process));
 
