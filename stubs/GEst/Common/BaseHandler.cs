@@ -1,13 +1,30 @@
 // Stands in for the framework's server handler (GEst.Common.BaseHandler, ProcessKey, NotifyStage): a handler
 // names the processes it takes by ProcessKey (process name, optionally the entity of the process's object);
-// the process manager calls Notify(Before), Prepare, Execute, Notify(After) for a process it matches.
+// the process manager calls Notify(Before), Prepare, Notify(BeforeExecute), Execute, Notify(AfterExecute),
+// builders, Notify(Commit), Notify(After), Notify(Notify) and, after the child processes, Notify(End).
 using System;
 using System.Collections.Generic;
 using RaldaVia.Common;
 
 namespace GEst.Common
 {
-    public enum NotifyStage { Before, After }
+    /// <summary>
+    /// Before: ahead of Prepare; BeforeExecute/AfterExecute: around Execute, in the transaction; Commit: after
+    /// the builders, in the transaction; After: once committed; Notify: after After; End: once the process and its
+    /// child processes ran. The other names are the same stages under the names the handlers use.
+    /// </summary>
+    public enum NotifyStage
+    {
+        Before, After, BeforeExecute, AfterExecute, Notify, End,
+        Commit,
+        before = Before, BeforeProcess = Before, BeforeRun = Before, BeforeStage = Before,
+        BeforePrepare = Before, BeforeOrigin = Before, BeforeEvent = Before, Start = Before, PreTransaction = Before,
+        ParametersChecking = Before, Prepare = Before, Object = Before, BeginExec = BeforeExecute, ExecutionStated = BeforeExecute,
+        BeforeCommit = Commit, VotePhase = Commit, CommitPhase = Commit, AfterExec = AfterExecute, MainEvent = Commit,
+        IntegritySuccess = Commit, AfterRun = AfterExecute, FinishCurrentProccess = Commit,
+        AfterCommit = After, AfterCommitPhase = After, AfterEvent = After, Complete = After,
+        Done = After, PostTransaction = After, Processed = After, FinishAll = End, AfterChange = After,
+    }
 
     [Serializable]
     public partial class ProcessKey
@@ -27,7 +44,8 @@ namespace GEst.Common
 
         public bool Matches(Process process)
         {
-            return ProcessName == process.Name && (EntityName == null || EntityName == EntityNameOf(process.Object));
+            return ProcessName == process.Name && (EntityName == null || EntityName == EntityNameOf(process.Object)
+                || process.Object is BaseObject bo && bo.Description != null && bo.Description == BaseObject.GetObjectDescription(EntityName));
         }
 
         private static string EntityNameOf(object obj)
@@ -48,7 +66,7 @@ namespace GEst.Common
         /// <summary>
         /// Saves and deletes this handler wants to hear of (a holder's stored entity).
         /// </summary>
-        protected virtual List<ProcessKey> GetNotifyKeys() { return new List<ProcessKey>(); }
+        public virtual List<ProcessKey> GetNotifyKeys() { return new List<ProcessKey>(); }
 
         /// <summary>
         /// Called once when the server starts (after every handler is registered) and when it stops.

@@ -4,11 +4,8 @@ using System.Xml.Serialization;
 using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Xml;
 using GEst.Expression;
 using GEst.Common.Collections;
-using GEst.Common.Descriptors;
-using GEst.Expression.Steps;
 namespace IXRARIX.Entities
 {
     /// <summary>
@@ -16,7 +13,7 @@ namespace IXRARIX.Entities
     /// errors, and computes the expert fee.
     /// </summary>
     [Serializable()]
-    public class MEDICAL_REQUEST_ITEM : IXRARIXDataObject
+    public class MEDICAL_REQUEST_ITEM : IESDataObject
     {
 
         public MEDICAL_REQUEST_ITEM()

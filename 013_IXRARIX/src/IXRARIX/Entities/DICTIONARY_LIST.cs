@@ -5,8 +5,6 @@ using GEst.Description;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
 using GEst.Expression;
-using GEst.Common.Enums;
-using RaldaVia.Expressions;
 
 namespace IXRARIX.Entities
 {
@@ -14,7 +12,7 @@ namespace IXRARIX.Entities
 	/// Список справочников  
 	/// </summary>
 	[Serializable]
-	public class DICTIONARY_LIST : IXRARIXDataObject
+	public class DICTIONARY_LIST : IESDataObject
 	{
 
 		// Свойства скомпилированного объекта DICTIONARY_LIST из словаря

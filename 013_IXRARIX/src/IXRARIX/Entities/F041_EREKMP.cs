@@ -3,11 +3,8 @@ using System;
 using GEst.Description;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Entity;
-using RaldaVia.Entity;
 using GEst.Expression;
 
-using ZENDATRA.Entity;
 using IXRARIX.Common;
 
 
@@ -22,7 +19,7 @@ namespace IXRARIX.Entities
     /// description.
     /// </summary>
     [Serializable()]
-    public class F041_EREKMP : IXRARIXDataObject, IFederalDictionary
+    public class F041_EREKMP : IESDataObject, IFederalDictionary
     {
         #region [ Поля ]
 

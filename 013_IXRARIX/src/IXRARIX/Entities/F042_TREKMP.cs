@@ -3,11 +3,8 @@ using System;
 using GEst.Description;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Entity;
-using RaldaVia.Entity;
 using GEst.Expression;
 
-using ZENDATRA.Entity;
 using IXRARIX.Common;
 
 
@@ -22,7 +19,7 @@ namespace IXRARIX.Entities
     /// by string name, so the constants must match the "IXRARIX.F042_TREKMP" description.
     /// </summary>
     [Serializable()]
-    public class F042_TREKMP : IXRARIXDataObject, IFederalDictionary
+    public class F042_TREKMP : IESDataObject, IFederalDictionary
     {
         #region [ Поля ]
 

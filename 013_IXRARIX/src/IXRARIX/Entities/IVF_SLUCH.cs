@@ -6,13 +6,12 @@ using GEst.Common.Fields;
 using GEst.Common.Collections;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Parameters;
 
 namespace IXRARIX.Entities
 {
 	// БАЗОВЫЙ КЛАСС
 	[Serializable]
-	public class IVF_SLUCH : IXRARIXDataObject
+	public class IVF_SLUCH : IESDataObject
 	{
 		/// <summary>
 		/// Attribute names are the keys into Fields; the prefix marks the kind: a plain attribute,

@@ -10,7 +10,6 @@ using G = GEst.Common;
 using GEst.Expression;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using RaldaVia.Reporting.DataObjects;
 
 namespace IXRARIX.Entities
 {
@@ -18,7 +17,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Статичные суммы, установленные РФ" </summary>
     [Serializable]
     public
-    class MIN_CBRF : IXRARIXDataObject
+    class MIN_CBRF : IESDataObject
     {
         /// <summary>
         /// Field names are the keys into Fields; the typed properties and the StepString paths

@@ -6,17 +6,13 @@ using GEst;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using GEst.Common.UserDesigner;
 using GEst.Description;
 using GEst.Expression;
 
 using RaldaVia.Entities;
 
 using IXRARIX.Entities;
-using GEst.Common.Permissions;
-using GEst.Expression.Lexems;
 using Newtonsoft.Json;
-using RaldaVia.Common.Json;
 
 namespace IXRARIX.Entities
 {
@@ -24,7 +20,7 @@ namespace IXRARIX.Entities
 	/// Сведения об исполнении по банку результатов экспертиз. Сущность.
 	/// </summary>
 	[Serializable]
-	public class SMO_EXPERTISE_BANK : IXRARIXDataObject
+	public class SMO_EXPERTISE_BANK : IESDataObject
 	{
 		#region Класс
 

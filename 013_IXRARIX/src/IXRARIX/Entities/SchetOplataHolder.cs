@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using RaldaVia.Common;
-using RaldaVia.Log;
-using RaldaVia.SDProcessing;
 using GEst.Common;
-using GEst.Common.UI;
-using GEst.Data;
 using GEst.Description;
 using GEst.Expression;
 using IXRARIX.Entities.Holders;
@@ -38,7 +34,7 @@ namespace IXRARIX.Entities
 		{
 			base.OnLoad(data);
 			var ht = GetInnerHashtable(data);
-			var q = new Query(SCHET_OPLATA.EntityName);
+			var q = new Query(SCHET_OPLATA._Entity);
 			q.ReturnAttributes = _pc;
 			q.TempTableMode = true;
 			QueryResult qr = q.Run();

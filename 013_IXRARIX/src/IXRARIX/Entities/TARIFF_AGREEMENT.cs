@@ -10,7 +10,6 @@ using G = GEst.Common;
 using GEst.Expression;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using RaldaVia.Reporting.DataObjects;
 
 namespace IXRARIX.Entities
 {
@@ -18,7 +17,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Тарифное соглашение" </summary>
     [Serializable]
     public
-    class TARIFF_AGREEMENT : IXRARIXDataObject
+    class TARIFF_AGREEMENT : IESDataObject
     {
         /// <summary>
         /// Stored field names; prefixes mark kind: a for plain attributes, ch for choice, p for

@@ -10,7 +10,6 @@ using G = GEst.Common;
 using GEst.Expression;
 using GEst.Common.Fields;
 using GEst.Common.Collections;
-using RaldaVia.Reporting.DataObjects;
 
 namespace IXRARIX.Entities
 {
@@ -18,7 +17,7 @@ namespace IXRARIX.Entities
     ///  Данные объекта "Группа тарифов" </summary>
     [Serializable]
     public
-    class TARIFF_GROUP : IXRARIXDataObject
+    class TARIFF_GROUP : IESDataObject
     {
         /// <summary>
         /// Stored field names; each must match the entity description.

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RaldaVia.Common;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Entities.Holders
 {

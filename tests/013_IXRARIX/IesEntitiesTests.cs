@@ -1,0 +1,138 @@
+using System;
+using System.Linq;
+using GEst;
+using GEst.Common;
+using IXRARIX.Entities;
+using IXRARIX.Entities.Holders;
+using Xunit;
+
+namespace Tests.IesEntities
+{
+	public class IesEntitiesTests
+	{
+		static IesEntitiesTests()
+		{
+			SchemaEntities.RegisterObjectTypes(new Starter());
+		}
+
+		[Fact]
+		public void NewDenyTypeGetsItsDefaults()
+		{
+			F014_DENY_TYPE denyType = F014_DENY_TYPE.GetInstance(true, new Apartment());
+
+			Assert.True(denyType.IsNew);
+			Assert.Equal(F014_DENY_TYPE._DenyForm._0, denyType.DenyForm.Value);
+			Assert.Equal(F014_DENY_TYPE._DenyType._0, denyType.DenyType.Value);
+		}
+
+		[Fact]
+		public void DenyByExpressionIsRefusedWithoutItsExpression()
+		{
+			var apartment = new Apartment();
+			F014_DENY_TYPE denyType = F014_DENY_TYPE.GetInstance(true, apartment);
+			denyType.DenyForm.Value = F014_DENY_TYPE._DenyForm._4;
+
+			ValidateErrorsCollection errors = denyType.Validate(new ValidationContext());
+			Assert.Equal("Должна быть указана вычислимая сумма", errors[denyType, F014_DENY_TYPE.sipCalcSumLexem]);
+
+			denyType.CalcSumLexem = F014_DENY_LEXEM.GetInstance(true, apartment);
+			Assert.Null(denyType.Validate(new ValidationContext())[denyType, F014_DENY_TYPE.sipCalcSumLexem]);
+		}
+
+		[Fact]
+		public void ControlTypeHolderAnswersTheLatestClosedRecordOfAKind()
+		{
+			var apartment = new Apartment();
+			F006_CONTROL_TYPE open = NewControlType(apartment, 51, new DateTime(2020, 1, 1), null);
+			NewControlType(apartment, 51, new DateTime(2019, 1, 1), new DateTime(2021, 1, 1));
+			F006_CONTROL_TYPE latest = NewControlType(apartment, 51, new DateTime(2022, 1, 1), new DateTime(2023, 1, 1));
+			F006_CONTROL_TYPE other = NewControlType(apartment, 52, new DateTime(2018, 1, 1), null);
+			apartment.Commit();
+
+			var holder = new F006Holder();
+			holder.Load();
+
+			Assert.Same(latest, holder.GetInstanceByIDVID(51));
+			Assert.Same(other, holder.GetInstanceByIDVID(52));
+			Assert.Null(holder.GetInstanceByIDVID(53));
+			Assert.NotSame(open, holder.GetInstanceByIDVID(51));
+		}
+
+		[Fact]
+		public void CompanySettingsHolderFindsTheCompanyOfARoutingKey()
+		{
+			var apartment = new Apartment();
+			COMPANY_SETTINGS smo = NewSettings(apartment, COMPANY._CompanyType._0);
+			smo.Company.Smo = F002_SMO.GetInstance(true, apartment);
+			smo.Company.Smo.SMOCOD.Value = "45001";
+			COMPANY_SETTINGS tfoms = NewSettings(apartment, COMPANY._CompanyType._1);
+			tfoms.Company.Tfoms = F001_TFOMS.GetInstance(true, apartment);
+			tfoms.Company.Tfoms.TF_KOD.Value = "45";
+			apartment.Commit();
+
+			var holder = new CompanySettingsHolder();
+			holder.Load();
+
+			Assert.Same(smo, holder.GetCSByRoutingKey("45001"));
+			Assert.Same(tfoms, holder.GetCSByRoutingKey("4599"));
+			Assert.Null(holder.GetCSByRoutingKey("4601"));
+		}
+
+		[Fact]
+		public void PricesAreReadInDateOrderByKind()
+		{
+			var apartment = new Apartment();
+			CBRF_TYPE mrot = CBRF_TYPE.GetInstance(true, apartment);
+			mrot.Code.Value = "1";
+			NewPrice(apartment, mrot, new DateTime(2021, 1, 1), 200);
+			NewPrice(apartment, mrot, new DateTime(2020, 1, 1), 100);
+			NewSettings(apartment, COMPANY._CompanyType._0);
+			apartment.Commit();
+
+			var holder = new CompanySettingsHolder();
+			holder.Load();
+
+			Assert.Equal(new decimal[] { 100, 200 }, holder.PricesStorage.Mrot.Select(p => p.Price));
+			Assert.Empty(holder.PricesStorage.CorrectCoef);
+		}
+
+		[Fact]
+		public void MkbFullCodeIsComputedFromItsCodes()
+		{
+			MKB mkb = MKB.GetInstance(true, new Apartment());
+			mkb.MCBCode.Value = "A00";
+			Assert.Equal("A00", mkb.Fields[MKB.aFullCode].Value);
+
+			mkb = MKB.GetInstance(true, new Apartment());
+			mkb.MCBCode.Value = "A00";
+			mkb.EndCode.Value = "A09";
+			Assert.Equal("A00-A09", mkb.Fields[MKB.aFullCode].Value);
+		}
+
+		private static COMPANY_SETTINGS NewSettings(Apartment apartment, int companyType)
+		{
+			COMPANY_SETTINGS settings = COMPANY_SETTINGS.GetInstance(true, apartment);
+			settings.Company = COMPANY.GetInstance(true, apartment);
+			settings.Company.CompanyType.Value = companyType;
+			return settings;
+		}
+
+		private static void NewPrice(Apartment apartment, CBRF_TYPE kind, DateTime begin, decimal price)
+		{
+			MIN_CBRF minCbrf = MIN_CBRF.GetInstance(true, apartment);
+			minCbrf.CbrfType = kind;
+			minCbrf.DateBegin.Value = begin;
+			minCbrf.Price.Value = price;
+		}
+
+		private static F006_CONTROL_TYPE NewControlType(Apartment apartment, int idvid, DateTime begin, DateTime? end)
+		{
+			F006_CONTROL_TYPE controlType = F006_CONTROL_TYPE.GetInstance(true, apartment);
+			controlType.IDVID.Value = idvid;
+			controlType.DATEBEG.Value = begin;
+			if (end.HasValue)
+				controlType.DATEEND.Value = end.Value;
+			return controlType;
+		}
+	}
+}
