@@ -12,7 +12,12 @@ namespace RaldaVia.Exceptions
 		{
 		}
 
-		public ClientInformationException(string message, string caption, MessageBoxIcon icon, object owner, object details) : base(message)
+		public ClientInformationException(string message, string caption) : base(message)
+		{
+			Caption = caption;
+		}
+
+		public ClientInformationException(string message, string caption, MessageBoxIcon icon, object owner = null, object details = null) : base(message)
 		{
 			Caption = caption;
 			Icon = icon;

@@ -80,6 +80,8 @@ namespace RaldaVia.Server.BL
                     TraceWrapper.WriteLine("On Start: " + ex, handler.GetType().Name, RaldaVia.Common.Logging.LogLevel.Error);
                 }
             }
+            foreach (var holder in Handlers.OfType<HolderBase>().ToList())
+                holder.AfterStart();
         }
 
         public static void Stop()
