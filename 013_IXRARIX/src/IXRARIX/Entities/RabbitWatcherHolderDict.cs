@@ -9,6 +9,8 @@ namespace IXRARIX.Entities
 {
     public partial class RabbitWatcherHolderDict : ServiceBase
     {
+        private Dictionary<string, int> _value;
+
         public Dictionary<string, int> Value
         {
             get { return _value; }
