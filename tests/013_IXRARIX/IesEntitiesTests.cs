@@ -16,6 +16,29 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void QueueResultsTravelInABinaryStream()
+		{
+			RaldaVia.Common.BinarySerializer.RegisterType<QueueResult>("QueueResult");
+			RaldaVia.Common.BinarySerializer.RegisterType<QueueResultList>("QueueResultList");
+			var denyType = F014_DENY_TYPE.GetInstance(true, new Apartment());
+			denyType.DenyForm.Value = F014_DENY_TYPE._DenyForm._4;
+			var result = new QueueResult((KernelId)null) { Success = true, ZipName = "a.zip", obj = denyType, ArchiveUploadType = 2 };
+			result.Files.Add("a.xml", new SingleResult(new byte[] { 1, 2 }, SingleResult.SRType.XML));
+			var stream = new System.IO.MemoryStream();
+			System.IO.BinaryObjectExtensions.WriteObject(new System.IO.BinaryWriter(stream), new QueueResultList(new System.Collections.Generic.List<QueueResult> { result }));
+			stream.Position = 0;
+
+			var read = ((QueueResultList)System.IO.BinaryObjectExtensions.ReadObject(new System.IO.BinaryReader(stream))).Single();
+
+			Assert.True(read.Success);
+			Assert.Equal("a.zip", read.ZipName);
+			Assert.Equal(2, read.ArchiveUploadType);
+			Assert.Equal(SingleResult.SRType.XML, read.Files["a.xml"].Type);
+			Assert.Equal(new byte[] { 1, 2 }, read.Files["a.xml"].File);
+			Assert.Equal(F014_DENY_TYPE._DenyForm._4, ((F014_DENY_TYPE)read.obj).DenyForm.Value);
+		}
+
+		[Fact]
 		public void NewDenyTypeGetsItsDefaults()
 		{
 			F014_DENY_TYPE denyType = F014_DENY_TYPE.GetInstance(true, new Apartment());
