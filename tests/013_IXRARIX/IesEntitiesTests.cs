@@ -39,6 +39,23 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void NsiUpdateParametersMayNotShareANameInAnyCase()
+		{
+			var apartment = new Apartment();
+			NSI_UPDATE update = NSI_UPDATE.GetInstance(true, apartment);
+			NSI_UPDATE_PARAMETERS code = NSI_UPDATE_PARAMETERS.GetInstance(true, apartment);
+			code.ParamName.Value = "Code";
+			code.NsiUpdate = update;
+			NSI_UPDATE_PARAMETERS other = NSI_UPDATE_PARAMETERS.GetInstance(true, apartment);
+			other.ParamName.Value = "Name";
+			other.NsiUpdate = update;
+
+			Assert.Null(code.Validate(new ValidationContext())[code, NSI_UPDATE_PARAMETERS.pNsiUpdate]);
+			other.ParamName.Value = "CODE";
+			Assert.Equal("Нельзя добавить параметры с одинаковыми наименованиями", other.Validate(new ValidationContext())[other, NSI_UPDATE_PARAMETERS.pNsiUpdate]);
+		}
+
+		[Fact]
 		public void NewDenyTypeGetsItsDefaults()
 		{
 			F014_DENY_TYPE denyType = F014_DENY_TYPE.GetInstance(true, new Apartment());
