@@ -70,7 +70,7 @@ namespace IXRARIX.Entities
         /// <summary>
         /// Owning company settings, stored as the field Value and cast to COMPANY_SETTINGS on read.
         /// </summary>
-        public RaldaVia.Entities.COMPANY_SETTINGS CompanySettings { get { return (RaldaVia.Entities.COMPANY_SETTINGS)this.Fields[pCompanySettings].Value; } set { this.Fields[pCompanySettings].Value = value; } }
+        public COMPANY_SETTINGS CompanySettings { get { return (COMPANY_SETTINGS)this.Fields[pCompanySettings].Value; } set { this.Fields[pCompanySettings].Value = value; } }
         #endregion
 
         #region GetInstance
