@@ -39,6 +39,26 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void PlanFactStructSortsColumnsAndReadsNullsAsZero()
+		{
+			var items = new System.Collections.Generic.List<PlanFactStruct.QueryItem>
+			{
+				new PlanFactStruct.QueryItem { QueryType = PlanFactStruct.QueryItem.Type.Section, Name = "Отделение" },
+				new PlanFactStruct.QueryItem { QueryType = PlanFactStruct.QueryItem.Type.PlanValue, Name = "План" },
+				new PlanFactStruct.QueryItem { QueryType = PlanFactStruct.QueryItem.Type.FactValue, Name = "Факт" },
+			};
+			var stream = new System.IO.MemoryStream();
+			new PlanFactStruct(items, new object[] { 12, 5.5m, DBNull.Value }).Serialize(new System.IO.BinaryWriter(stream));
+			stream.Position = 0;
+
+			var read = new PlanFactStruct(new System.IO.BinaryReader(stream));
+
+			Assert.Equal("12", read.Sections["Отделение"]);
+			Assert.Equal(5.5m, read.PlanValues["План"]);
+			Assert.Equal(0m, read.FactValues["Факт"]);
+		}
+
+		[Fact]
 		public void NsiUpdateParametersMayNotShareANameInAnyCase()
 		{
 			var apartment = new Apartment();
