@@ -16,6 +16,66 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void QueueResultsTravelInABinaryStream()
+		{
+			RaldaVia.Common.BinarySerializer.RegisterType<QueueResult>("QueueResult");
+			RaldaVia.Common.BinarySerializer.RegisterType<QueueResultList>("QueueResultList");
+			var denyType = F014_DENY_TYPE.GetInstance(true, new Apartment());
+			denyType.DenyForm.Value = F014_DENY_TYPE._DenyForm._4;
+			var result = new QueueResult((KernelId)null) { Success = true, ZipName = "a.zip", obj = denyType, ArchiveUploadType = 2 };
+			result.Files.Add("a.xml", new SingleResult(new byte[] { 1, 2 }, SingleResult.SRType.XML));
+			var stream = new System.IO.MemoryStream();
+			System.IO.BinaryObjectExtensions.WriteObject(new System.IO.BinaryWriter(stream), new QueueResultList(new System.Collections.Generic.List<QueueResult> { result }));
+			stream.Position = 0;
+
+			var read = ((QueueResultList)System.IO.BinaryObjectExtensions.ReadObject(new System.IO.BinaryReader(stream))).Single();
+
+			Assert.True(read.Success);
+			Assert.Equal("a.zip", read.ZipName);
+			Assert.Equal(2, read.ArchiveUploadType);
+			Assert.Equal(SingleResult.SRType.XML, read.Files["a.xml"].Type);
+			Assert.Equal(new byte[] { 1, 2 }, read.Files["a.xml"].File);
+			Assert.Equal(F014_DENY_TYPE._DenyForm._4, ((F014_DENY_TYPE)read.obj).DenyForm.Value);
+		}
+
+		[Fact]
+		public void PlanFactStructSortsColumnsAndReadsNullsAsZero()
+		{
+			var items = new System.Collections.Generic.List<PlanFactStruct.QueryItem>
+			{
+				new PlanFactStruct.QueryItem { QueryType = PlanFactStruct.QueryItem.Type.Section, Name = "Отделение" },
+				new PlanFactStruct.QueryItem { QueryType = PlanFactStruct.QueryItem.Type.PlanValue, Name = "План" },
+				new PlanFactStruct.QueryItem { QueryType = PlanFactStruct.QueryItem.Type.FactValue, Name = "Факт" },
+			};
+			var stream = new System.IO.MemoryStream();
+			new PlanFactStruct(items, new object[] { 12, 5.5m, DBNull.Value }).Serialize(new System.IO.BinaryWriter(stream));
+			stream.Position = 0;
+
+			var read = new PlanFactStruct(new System.IO.BinaryReader(stream));
+
+			Assert.Equal("12", read.Sections["Отделение"]);
+			Assert.Equal(5.5m, read.PlanValues["План"]);
+			Assert.Equal(0m, read.FactValues["Факт"]);
+		}
+
+		[Fact]
+		public void NsiUpdateParametersMayNotShareANameInAnyCase()
+		{
+			var apartment = new Apartment();
+			NSI_UPDATE update = NSI_UPDATE.GetInstance(true, apartment);
+			NSI_UPDATE_PARAMETERS code = NSI_UPDATE_PARAMETERS.GetInstance(true, apartment);
+			code.ParamName.Value = "Code";
+			code.NsiUpdate = update;
+			NSI_UPDATE_PARAMETERS other = NSI_UPDATE_PARAMETERS.GetInstance(true, apartment);
+			other.ParamName.Value = "Name";
+			other.NsiUpdate = update;
+
+			Assert.Null(code.Validate(new ValidationContext())[code, NSI_UPDATE_PARAMETERS.pNsiUpdate]);
+			other.ParamName.Value = "CODE";
+			Assert.Equal("Нельзя добавить параметры с одинаковыми наименованиями", other.Validate(new ValidationContext())[other, NSI_UPDATE_PARAMETERS.pNsiUpdate]);
+		}
+
+		[Fact]
 		public void NewDenyTypeGetsItsDefaults()
 		{
 			F014_DENY_TYPE denyType = F014_DENY_TYPE.GetInstance(true, new Apartment());
