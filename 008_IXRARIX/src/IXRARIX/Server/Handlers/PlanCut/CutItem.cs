@@ -1,5 +1,4 @@
 using GEst.Common;
-using GEst.Common.Util;
 using GEst.Expression;
 using IXRARIX.Entities;
 using RaldaVia.Common;
