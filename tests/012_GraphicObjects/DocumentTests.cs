@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -172,30 +171,9 @@ namespace Tests.Graphic
             Assert.Empty((SerializableDictionary<string, GraphicObjects.PageSettings>)xser.Deserialize(new StringReader("<SerializableDictionaryOfStringPageSettings/>")));
         }
 
-        // Windows Forms need an X display: the one given, or an Xvfb of our own that ends with
-        // this process's connection.
-        static readonly object displayLock = new object();
-        static void EnsureDisplay()
-        {
-            lock (displayLock)
-            {
-                if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
-                    return;
-                int n = 90;
-                while (File.Exists("/tmp/.X" + n + "-lock") || File.Exists("/tmp/.X11-unix/X" + n))
-                    n++;
-                try { Process.Start("Xvfb", ":" + n + " -nolisten tcp -terminate -screen 0 1024x768x24"); }
-                catch (Exception e) { throw new InvalidOperationException("No DISPLAY and Xvfb does not start (apt-get install xvfb): " + e.Message); }
-                for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++)
-                    Thread.Sleep(100);
-                Environment.SetEnvironmentVariable("DISPLAY", ":" + n);
-            }
-        }
-
         // Runs forms on a thread of their own; fails rather than hangs.
         static void RunUi(Action action)
         {
-            EnsureDisplay();
             Exception error = null;
             Thread ui = new Thread(() => { try { action(); } catch (Exception e) { error = e; } });
             ui.SetApartmentState(ApartmentState.STA);
