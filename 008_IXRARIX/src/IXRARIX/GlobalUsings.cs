@@ -2,3 +2,4 @@ global using System;
 global using System.Collections.Generic;
 global using System.Linq;
 global using GEst.Common;
+global using TraceWrapper = RaldaVia.Common.TraceWrapper;

@@ -1,5 +1,4 @@
-using IES.Serializers;
-using IES.XmlSerializers;
+using IXRARIX.XmlSerializers;
 using System.Collections.Generic;
 
 namespace IXRARIX.Server
