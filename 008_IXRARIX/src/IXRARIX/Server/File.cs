@@ -1,6 +1,5 @@
-using IES.Serializers;
 using IXRARIX.Server.AMPQ.Extensions;
-using IES.XmlSerializers;
+using IXRARIX.XmlSerializers;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -4,8 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using ZENDATRA.Entities;
-using ZENDATRA.Server;
 using GEst;
 using GEst.Common;
 using GEst.Threading;
@@ -19,7 +17,6 @@ using RabbitMQ.Client.Events;
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
 using RaldaVia.Diagnostics.Configuration;
-using RaldaVia.WebApi;
 
 namespace IXRARIX.Server
 {

@@ -6,7 +6,7 @@ using System.Text.Json;
 using GEst.Common;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Holders;
-using IES.XmlSerializers;
+using IXRARIX.XmlSerializers;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RabbitMQ.Client;

@@ -1,5 +1,3 @@
-using IXRARIX.Model;
-using IXRARIX.XmlSerializers.Common;
 using IXRARIX.XmlSerializers;
 using System;
 using System.Xml.Serialization;

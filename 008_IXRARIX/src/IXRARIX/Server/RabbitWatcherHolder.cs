@@ -1,6 +1,3 @@
-using WELTELIN.Server;
-using ZENDATRA.Entities;
-using Tools = GEst.Common.Tools;
 using GEst.Common;
 using GEst.Common.Holders;
 using GEst.Expression;
@@ -9,8 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using ZENDATRA.Server;
-using Pc.Shared.Barcode.Mvas;
 using RaldaVia.Common;
 using RaldaVia.Entities;
 using RaldaVia.Tools;

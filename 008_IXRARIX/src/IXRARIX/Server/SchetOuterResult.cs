@@ -1,7 +1,5 @@
-using IXRARIX.Model;
 using IXRARIX.Server.AMPQ.Extensions;
 using IXRARIX.XmlSerializers;
-using IXRARIX.XmlSerializers.Common;
 using System;
 using System.Collections.Generic;
 
