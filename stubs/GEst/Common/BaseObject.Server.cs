@@ -1,6 +1,6 @@
 // Stands in for the framework's object persistence calls (GEst.Common.BaseObject: Save, Delete, Fetch,
 // FetchAttributes): Save and Delete run the processes "Save" and "Delete" on the object (on the server,
-// in place; on the client, sent to it); Fetch reads the object's attributes from the server's store.
+// in place; on the client, sent to it); Fetch reads the object's attributes (and the child lists it names) from the server's store.
 using System.Linq;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
@@ -40,6 +40,9 @@ namespace GEst.Common
                 return;
             foreach (ObjectField field in stored.Fields)
             {
+                if (field is ChildList children && fetchAttributes != null && fetchAttributes.Any(p => p.ToString() == field.Name))
+                    foreach (BaseObject child in children)
+                        ((ChildList)Fields[field.Name]).AddQuiet(child);
                 if (field is ChildList || !field.IsAssigned)
                     continue;
                 if (fetchAttributes != null && !fetchAttributes.Any(p => p.ToString() == field.Name || p.ToString() == Step.All.Name))

@@ -31,7 +31,7 @@ namespace GEst.Server
         {
             ProcessManager.Clear();
             // The framework's own handlers.
-            ProcessManager.AddHandler(new RaldaVia.SDProcessing.ExecStoredProcedureHandler());
+            ProcessManager.AddHandler(new GEst.Processes.ExecStoredProcedureHandler());
             ProcessManager.AddHandler(new GEst.Processes.KernelProcessHandler());
             Starter = new ModuleStarter();
             foreach (string plugin in plugins)

@@ -54,6 +54,13 @@ namespace GEst.Processes
         {
             var bo = (BaseObject)process.Object;
             var stored = Apartment.Root.GetObjects(bo.DataName).FirstOrDefault(o => Equals(o.PrimaryKey, bo.PrimaryKey));
+            // Children taken out of the object's lists (ChildList.RemoveAll) go from the store with it.
+            foreach (ChildList children in bo.Fields.OfType<ChildList>())
+            {
+                foreach (BaseObject child in children.RemovedItems)
+                    Apartment.Root.Remove(child);
+                children.RemovedItems.Clear();
+            }
             if (process.Name == KernelDeleteProcess.Name || process.Name == BaseObject.DeleteProcessName)
             {
                 if (stored != null)

@@ -14,7 +14,7 @@ namespace IXRARIX.Server.Handlers
         public override List<ProcessKey> GetNotifyKeys()
         {
             List<ProcessKey> result = new List<ProcessKey>();
-            result.Add(new ProcessKey("Delete", MEDICAL_REQUEST_EXPERT.DataName));
+            result.Add(new ProcessKey("Delete", MEDICAL_REQUEST_EXPERT._Entity));
             return result;
         }
 

@@ -4,7 +4,6 @@ using IXRARIX.Entities;
 using GEst.Processes;
 using RaldaVia.Common;
 using GEst.Common;
-using RaldaVia.CoreBusiness;
 using GEst.Expression;
 
 namespace IXRARIX.Server.Handlers
@@ -16,7 +15,7 @@ namespace IXRARIX.Server.Handlers
         public override List<ProcessKey> GetNotifyKeys()
         {
             List<ProcessKey> result = new List<ProcessKey>();
-            result.Add(new ProcessKey("Delete", MTR_SCHET_OUT_LINK.DataName));
+            result.Add(new ProcessKey("Delete", MTR_SCHET_OUT_LINK._Entity));
             return result;
         }
 
@@ -32,7 +31,7 @@ namespace IXRARIX.Server.Handlers
             {
                 switch (entity.DataName)
                 {
-                    case MTR_SCHET_OUT_LINK.DataName:
+                    case MTR_SCHET_OUT_LINK._Entity:
                         // Deletion happens only when the parameter is a bool set to true; a
                         // missing or non-bool value leaves the invoice in place.
                         bool deleteOutSchet = (process.GetParameter("DeleteOutSchet") as bool?) ?? false;

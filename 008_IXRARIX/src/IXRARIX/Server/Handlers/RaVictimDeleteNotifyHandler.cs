@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using GEst.Common;
 using Npgsql;
 using RaldaVia.Common;
-using RaldaVia.Logic;
 using RaldaVia.Tools;
 using IXRARIX.Entities;
-using RaldaVia.Entities.CoreObjects;
 
 
 namespace IXRARIX.Server.Handlers
