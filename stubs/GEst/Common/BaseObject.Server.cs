@@ -15,14 +15,14 @@ namespace GEst.Common
         public const string DeleteProcessName = "Delete";
 
         /// <summary>
-        /// Attributes Fetch reads (all when null).
+        /// Attributes Fetch reads (all when none is named).
         /// </summary>
         [System.NonSerialized]
         private PathsCollection fetchAttributes;
 
         public PathsCollection FetchAttributes
         {
-            get { return fetchAttributes; }
+            get { return fetchAttributes ?? (fetchAttributes = new PathsCollection()); }
             set { fetchAttributes = value; }
         }
 
@@ -40,12 +40,12 @@ namespace GEst.Common
                 return;
             foreach (ObjectField field in stored.Fields)
             {
-                if (field is ChildList children && fetchAttributes != null && fetchAttributes.Any(p => p.ToString() == field.Name))
+                if (field is ChildList children && FetchAttributes.Any(p => p.ToString() == field.Name))
                     foreach (BaseObject child in children)
                         ((ChildList)Fields[field.Name]).AddQuiet(child);
                 if (field is ChildList || !field.IsAssigned)
                     continue;
-                if (fetchAttributes != null && !fetchAttributes.Any(p => p.ToString() == field.Name || p.ToString() == Step.All.Name))
+                if (FetchAttributes.Count > 0 && !FetchAttributes.Any(p => p.ToString() == field.Name || p.ToString() == Step.All.Name))
                     continue;
                 if (refresh || !Fields[field.Name].IsAssigned)
                     Fields[field.Name].Value = field.Value;
