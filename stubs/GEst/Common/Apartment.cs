@@ -60,6 +60,8 @@ namespace GEst.Common
 				if (bo.PrimaryKey != null)
 					Add(bo);
 			}
+			else
+				bo.RunLoad();
 			return bo;
 		}
 
@@ -75,7 +77,10 @@ namespace GEst.Common
 				return bo;
 			bo = Parent?.Find(od, primaryKey);
 			if (bo == null)
+			{
 				bo = Prototype(entity).CreateObject(od, this, primaryKey);
+				bo.RunLoad();
+			}
 			Add(bo);
 			return bo;
 		}
