@@ -1,5 +1,5 @@
 using GEst.Common;
-using IES.UserArm;
+using IXRARIX.UserArm;
 using System;
 using System.Collections;
 using System.Collections.Generic;
