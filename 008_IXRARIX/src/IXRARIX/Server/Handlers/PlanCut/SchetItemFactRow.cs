@@ -7,7 +7,6 @@ using JetBrains.Annotations;
 using System.Linq;
 using GEst.Expression;
 using GEst.Common;
-using GEst.SS;
 using GEst.Description;
 using System.Collections.Immutable;
 using System.Collections.Generic;
