@@ -1,6 +1,5 @@
 using GEst.Expression;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Interfaces;
 using System.Linq;
 using RaldaVia.Exceptions;
 

@@ -94,7 +94,7 @@ namespace IXRARIX.Server
                 Result = string.Empty;
             if (obj.ContainsKey("File"))
             {
-                File = new IXRARIX.Model.FileZip();
+                File = new FileZip();
                 File.FillFromJsonNode(obj["File"]);
             }
             else if (File != null)

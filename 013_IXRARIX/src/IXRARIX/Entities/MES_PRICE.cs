@@ -75,6 +75,7 @@ namespace IXRARIX.Entities
         /// Имя описания базового объекта IES.MES_PRICE
         /// </summary>
         public const string _Entity = "IES.MES_PRICE";
+        public const string ObjectName = _Entity;
 
         /// <summary>
         /// Конструктор объекта 
