@@ -27,11 +27,11 @@ namespace IXRARIX.Entities {
         public static readonly StepString siaComplaintOrganizationID = new StepString(aComplaintOrganizationID);
         
         // СМО
-        [FieldSource(SMO.siaF002)]
+        [FieldSource(F002_SMO._Entity)]
         public static readonly StepString sipF002Smo = new StepString(pF002Smo);
         
         // МО
-        [FieldSource(MO.siaF003)]
+        [FieldSource("IXRARIX.F003_MO")]
         public static readonly StepString sipF003Mo = new StepString(pF003Mo);
         
         /// <summary>
@@ -44,7 +44,7 @@ namespace IXRARIX.Entities {
         [Determination("Value", "$context(Scheme.RootVegaScheme=ies)", "Visible", true)]
         // Филиал ТФОМС
         [Determination("Value", "$context(Scheme.RootVegaScheme=tfoms)", "Visible", true)]
-        [FieldSource(TFOMS.siaF001)]
+        [FieldSource(F001_TFOMS._Entity)]
         public static readonly StepString sipF001Tfoms = new StepString(pF001Tfoms);
         
         /// <summary>
