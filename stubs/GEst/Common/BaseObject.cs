@@ -340,6 +340,8 @@ namespace GEst.Common
 		{
 			var collection = new CommandCollection();
 			DefineCommands(collection, this, context, requestType);
+			foreach (var module in GEst.Client.ClientModules.ClientModulesProcessor.Modules)
+				(module as RaldaVia.Client.IContextCommandProvider)?.DefineCommands(collection, this, context, requestType);
 			return collection;
 		}
 

@@ -45,6 +45,9 @@ namespace RaldaVia.Client
         /// <summary>Loads each client module that a schema registered, and adds its menu.</summary>
         protected override void OnComponentsCreated()
         {
+            var main = GetComponent(MainForm.Key) as MainForm;
+            if (main != null)
+                MainForm.Form = main;   // a schema's own main window
             foreach (ComponentInfo component in Components)
             {
                 var module = component.Instance as ClientModuleBase;
@@ -56,6 +59,7 @@ namespace RaldaVia.Client
                 var commands = new RaldaVia.Commands.Commands("");
                 var features = new Hashtable();
                 module.InitializeModule(new CommandCollection(), features);
+                module.InitializeModule(commands, features);
                 module.FeatureSettingsInitialization(commands, features);
                 RaldaVia.Commands.Commands forms = null;
                 foreach (ProcessKey key in module.GetProcessKeys())

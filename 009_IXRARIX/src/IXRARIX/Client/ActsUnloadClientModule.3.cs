@@ -1,23 +1,13 @@
 using GEst.Client.ClientModules;
-using GEst.Common.Commands;
-using GEst.Entities.Filters;
-using IXRARIX.Common.Entities;
-using IXRARIX.Common.Helpers;
-using IXRARIX.Entities.Filters;
-using IXRARIX.Entities.Objects;
-using IXRARIX.Entities.Objects.Reference;
-using IES.WinForms.Controls.ReportFilter;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using RaldaVia.Common;
-using RaldaVia.WinForms;
-using RaldaVia.WinForms.Controls.Reporting;
 
 namespace IXRARIX.Client
 {
-    internal partial class ActsUnloadClientModule : RaldaVia.Client.ClientModuleBase, IContextCommandsInitializer
+    internal partial class ActsUnloadClientModule : RaldaVia.Client.ClientModuleBase, IContextCommandProvider
     {
         /// <summary>
         /// Reports whether this module is loaded, looked up by its own name.
@@ -29,7 +19,7 @@ namespace IXRARIX.Client
                 return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ClientModuleInfo("IES", "ActsUnloadClientModule"));
             }
         }
-        public override void InitializeModule(CommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // Each feature switch is on whenever its key is present, whatever value it holds.
             UnloadActsPeriod = features["UnloadActsPeriod"] != null ? true : false;
@@ -53,13 +43,13 @@ namespace IXRARIX.Client
         /// The names registered here have to match the case labels in Execute_ProcessAfterOutputs,
         /// or the process never reaches its branch.
         /// </summary>
-        public override List<ClientModuleProcess> GetInitClientModuleProcesses()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ClientModuleProcess> cProcs = base.GetInitClientModuleProcesses();
-            cProcs.Add(new ClientModuleProcess("UnloadActsPeriod"));
-            cProcs.Add(new ClientModuleProcess("UnloadActProc"));
-            cProcs.Add(new ClientModuleProcess("UnloadActsReportPeriod"));
-            cProcs.Add(new ClientModuleProcess("UnloadSMOActsRB"));
+            List<ProcessKey> cProcs = base.GetProcessKeys();
+            cProcs.Add(new ProcessKey("UnloadActsPeriod"));
+            cProcs.Add(new ProcessKey("UnloadActProc"));
+            cProcs.Add(new ProcessKey("UnloadActsReportPeriod"));
+            cProcs.Add(new ProcessKey("UnloadSMOActsRB"));
             return cProcs;
         }
 
@@ -67,7 +57,7 @@ namespace IXRARIX.Client
         /// Every branch sets SendOnServer to false, so all unloads run on the client and only the
         /// update process added in UnloadActProc carries changes further.
         /// </summary>
-        public override void Execute_ProcessAfterOutputs(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             var context = process.GetParameter("Context");
 
@@ -380,7 +370,7 @@ namespace IXRARIX.Client
         /// Adds "Выгрузить акт" to act menus, but only while the selected billing operation's
         /// execution state is 0.
         /// </summary>
-        public void InitializeContextCommands(CommandCollection collection, INotifiableObject bo, string context, RaldaVia.Common.Entities.RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is InvoiceMedAct)
             {

@@ -5,38 +5,31 @@ namespace IXRARIX.Client
   using GEst.UI.Common;
   using IXRARIX;
   using IXRARIX.Common;
-  using IES.CommonDialogs;
   using IXRARIX.Entities;
-  using IES.Expressions;
-  using IES.NSI_Update;
-  using IES.UniteObjectsClient;
   using System;
   using System.Collections;
   using System.Collections.Generic;
   using RaldaVia.Client;
   using RaldaVia.Common;
-  using RaldaVia.Common.RegistrySchema;
   using RaldaVia.Entities;
   using RaldaVia.Expressions;
-  using RaldaVia.WinForms.Controls;
-  using RaldaVia.WinForms.Controls.Commands;
 
   /// <summary>
   /// Клиентский модуль Администратора.
   /// </summary>
-  internal class AdministrationClientModule : ClientModuleBase, IProcessCommandsProvider
+  internal class AdministrationClientModule : ClientModuleBase, IContextCommandProvider
   {
     /// <summary>
     /// Builds the admin menus. It also stores this instance in Current, so static handlers can
     /// reach the loaded module.
     /// </summary>
-    public override void InitializeModule(CommandBand commands, Hashtable features)
+    public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
     {
       // Сохранияем себе ссылку в статической переменной
       AdministrationClientModule.Current = this;
 
       // Конструируем общее меню
-      CommandBand bandAdmin = commands.AddNewBand("Модуль Администратора/Сервис");
+      RaldaVia.Commands.Commands bandAdmin = commands.AddNewBand("Модуль Администратора/Сервис");
       bandAdmin.AddItem(new Barc("Обновление регистра в памяти", "PolicyHolderRefresh"));
       bandAdmin.AddItem(new Barc("Состояние очередей загрузки", "GetLoadQueueStatus"));
       bandAdmin.AddItem(new Barc("Серверные файлы", "GetFiles", true));
@@ -49,7 +42,7 @@ namespace IXRARIX.Client
       bandAdmin.AddItem(new Barc("Настройки организации", "CompanySettings"));
 
       // Конструируем "блюдо"
-      CommandBand band = commands.AddBand("Модуль Администратора/Администрирование");
+      RaldaVia.Commands.Commands band = commands.AddBand("Модуль Администратора/Администрирование");
       // Типы оказания медицинской помощи
       BarcInfo barc = new BarcInfo();
       barc.Name = "Настройка использования фильтров";
@@ -151,7 +144,7 @@ namespace IXRARIX.Client
       barc.Entity = "IES.DICTIONARY_LIST";
       band.AddItem(Barc.FromInfo(barc));
 
-      CommandBand subBand;
+      RaldaVia.Commands.Commands subBand;
       // The "Разъединение" sub-band opens insured persons in the unite context, which is where the
       // split command becomes available.
       subBand = commands.AddNewBand("Модуль Администратора/Администрирование/Разъединение");
@@ -203,58 +196,58 @@ namespace IXRARIX.Client
     /// whose command is missing here is not routed to this module. Entities that are opened through
     /// COMMAND_OPEN_FORM must be listed as well.
     /// </summary>
-    public override List<CustomerButton> GetCustomerButtons()
+    public override List<ProcessKey> GetProcessKeys()
     {
-      List<CustomerButton> commands = base.GetCustomerButtons();
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.ACTION_SCHEDULER"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.COMPANY_SETTINGS"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.MEDICAL_TREATMENT_TYPE"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.WORKER"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.BRANCH"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.USERS"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.COMPANY"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.SCHET_LOAD_HISTORY"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.FLK_DOCUMENT"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.VALIDATE_ATTACHMENT_LEXEM"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.INTEGRATION_QUEUE"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.RABBIT_REDIRECT"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.QUEUE_RESPONSE"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.QUEUE_SIGNATURE"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.SP_REPLACE"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.SERVICE_LINK"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.NAMESAKE_INSURED"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.HIDDEN_FILTER"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.COMPANY_SETTINGS_PARAMETER"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.REPORT_NAME"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.LISTS_ENTITY"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.PERS_FIELDS"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.NSI_UPDATE"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.DICTIONARY_UPDATE_LEXEM"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.QUALITY_QUESTION_GROUP"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.QUALITY_QUESTION"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.REMOTE_SERVERS"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.REPORT_ON_ACTION"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.DELETE_SCHET_OPTION"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.EXPORT_XML_DATA"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.EXPORT_XML_DATA_PARAMS"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.DICTIONARY_LIST"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.DICTIONARY_LIST_ROLES"));
-      commands.Add(new CustomerButton("COMMAND_OPEN_FORM", "IES.DICTIONARY_TYPE"));
+      List<ProcessKey> commands = base.GetProcessKeys();
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ACTION_SCHEDULER"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.COMPANY_SETTINGS"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MEDICAL_TREATMENT_TYPE"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.WORKER"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.BRANCH"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.USERS"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.COMPANY"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_LOAD_HISTORY"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FLK_DOCUMENT"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.VALIDATE_ATTACHMENT_LEXEM"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.INTEGRATION_QUEUE"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RABBIT_REDIRECT"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.QUEUE_RESPONSE"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.QUEUE_SIGNATURE"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SP_REPLACE"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SERVICE_LINK"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.NAMESAKE_INSURED"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.HIDDEN_FILTER"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.COMPANY_SETTINGS_PARAMETER"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REPORT_NAME"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.LISTS_ENTITY"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PERS_FIELDS"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.NSI_UPDATE"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.DICTIONARY_UPDATE_LEXEM"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.QUALITY_QUESTION_GROUP"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.QUALITY_QUESTION"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REMOTE_SERVERS"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REPORT_ON_ACTION"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.DELETE_SCHET_OPTION"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPORT_XML_DATA"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPORT_XML_DATA_PARAMS"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.DICTIONARY_LIST"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.DICTIONARY_LIST_ROLES"));
+      commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.DICTIONARY_TYPE"));
 
-      commands.Add(new CustomerButton("GetDatabaseInfo", null));
-      commands.Add(new CustomerButton(FomsUnloading, null));
+      commands.Add(new ProcessKey("GetDatabaseInfo", null));
+      commands.Add(new ProcessKey(FomsUnloading, null));
       // ReSend, genZA7, PolicyExpertise and DiagTest are tied to a specific entity. The other
       // service commands are given a null entity.
-      commands.Add(new CustomerButton("ReSend", "IES.MTR_SCHET_LPU"));
-      commands.Add(new CustomerButton("GetLoadQueueStatus", null));
-      commands.Add(new CustomerButton("GetFiles", null));
-      commands.Add(new CustomerButton("CompanySettings", null));
-      commands.Add(new CustomerButton("OpenSendMessageClientForm", null));
-      commands.Add(new CustomerButton("genZA7", "IES.POLICY_PACK"));
-      commands.Add(new CustomerButton("PolicyExpertise", "IES.POLICY_PACK"));
-      commands.Add(new CustomerButton("NSIUpdateProcess", null));
-      commands.Add(new CustomerButton("NamesakeInsuredSplitProcess", null));
-      commands.Add(new CustomerButton("DiagTest", "IES.SCHET"));
+      commands.Add(new ProcessKey("ReSend", "IES.MTR_SCHET_LPU"));
+      commands.Add(new ProcessKey("GetLoadQueueStatus", null));
+      commands.Add(new ProcessKey("GetFiles", null));
+      commands.Add(new ProcessKey("CompanySettings", null));
+      commands.Add(new ProcessKey("OpenSendMessageClientForm", null));
+      commands.Add(new ProcessKey("genZA7", "IES.POLICY_PACK"));
+      commands.Add(new ProcessKey("PolicyExpertise", "IES.POLICY_PACK"));
+      commands.Add(new ProcessKey("NSIUpdateProcess", null));
+      commands.Add(new ProcessKey("NamesakeInsuredSplitProcess", null));
+      commands.Add(new ProcessKey("DiagTest", "IES.SCHET"));
       return commands;
     }
 
@@ -265,8 +258,7 @@ namespace IXRARIX.Client
     /// <param name="bo"></param>
     /// <param name="context"></param>
     /// <param name="requestType"></param>
-    public void FillProcessCommands(CommandBand collection, BaseObject bo, string context,
-      RaldaVia.Common.Entities.Search.RequestType requestType)
+    public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
     {
       // Only the first matching type adds a command, because the checks form an else-if chain. A
       // PolicyPack object never gets the NSI update button, even if it also matches Everything.

@@ -10,9 +10,6 @@ namespace IXRARIX.Client
     using GEst.UI.Common;
     using global::IXRARIX.Entities;
     using RaldaVia.Common;
-    using RaldaVia.Common.ClientFeatures;
-    using RaldaVia.Entities.Collections;
-    using IES.OMS;
 
     [Loader(Activation = LoaderActivation.OnServer, Level = LoaderLevel.High, Context = "COMMAND_OPEN_FORM", Type = "IES.ATTACHMENT_DATA_FILE")]
     [Loader(Activation = LoaderActivation.OnServer, Level = LoaderLevel.High, Context = "COMMAND_OPEN_FORM", Type = "IES.ATTACHMENT_INFO_FILE")]
@@ -33,18 +30,18 @@ namespace IXRARIX.Client
             }
         }
 
-        public override void InitializeModule(ICommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // A feature counts as enabled when its key is present in the table, whatever value is
             // stored under it.
             AttachmentPacketUnload = features["AttachmentPacketUnload"] != null;
             InsuredAttachmentOpenForm = features["InsuredAttachmentOpenForm"] != null;
 
-            ICommandCollection mainCommands = commands.GetCollection("Модуль Администратора/Сервис");
+            RaldaVia.Commands.Commands mainCommands = commands.GetCollection("Модуль Администратора/Сервис");
             mainCommands.Add(new CommandItem("Журнал прикреплений", new RaldaVia.Common.Process(OpenAttachmentJournalProcessClient)));
             if (InsuredAttachmentOpenForm)
             {
-                ICommandCollection tabbedCommands = commands.GetCollection("Журналы");
+                RaldaVia.Commands.Commands tabbedCommands = commands.GetCollection("Журналы");
                 SingeltonFormInfo attachedInsuredForm = new SingeltonFormInfo();
                 attachedInsuredForm.Caption = "Застрахованные(прикрепления)";
                 attachedInsuredForm.EntitySetName = "IES.INSURED";
@@ -62,18 +59,18 @@ namespace IXRARIX.Client
         /// These entries mirror the Loader attributes on the class, so a process added to one list
         /// must also be added to the other.
         /// </summary>
-        public override List<KnownProcess> GetKnownProcess()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<KnownProcess> l = base.GetKnownProcess();
-            l.Add(new KnownProcess(UnloadAttachment));
-            l.Add(new KnownProcess(OpenAttachmentJournalProcessClient));
-            l.Add(new KnownProcess("COMMAND_OPEN_FORM", "IES.ATTACHMENT_DATA_FILE"));
-            l.Add(new KnownProcess("COMMAND_OPEN_FORM", "IES.ATTACHMENT_INFO_FILE"));
-            l.Add(new KnownProcess("COMMAND_OPEN_FORM", "IES.INSURED"));
+            List<ProcessKey> l = base.GetProcessKeys();
+            l.Add(new ProcessKey(UnloadAttachment));
+            l.Add(new ProcessKey(OpenAttachmentJournalProcessClient));
+            l.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ATTACHMENT_DATA_FILE"));
+            l.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ATTACHMENT_INFO_FILE"));
+            l.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.INSURED"));
             return l;
         }
 
-        public override void ProcessClient(RaldaVia.Common.Process process, ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, ProcessOutput processOutput)
         {
             // bo stays null for any object that is not an entity. In that case none of the form
             // branches below match.
@@ -200,7 +197,7 @@ namespace IXRARIX.Client
 
         #region IAttachmentProvider implementation
 
-        public void EnableContextCommands(ICommandCollection collection, EntityBaseObject bo, String context, IRequestTypeFilter requestType)
+        public void EnableContextCommands(RaldaVia.Commands.Commands collection, EntityBaseObject bo, String context, IRequestTypeFilter requestType)
         {
             if (bo is AttInfoFile)
             {

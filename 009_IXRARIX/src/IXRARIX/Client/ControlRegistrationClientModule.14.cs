@@ -1,8 +1,6 @@
 #region
 using System.Collections;
 using System.Collections.Generic;
-using IXRARIX.Client.Security;
-using IES.DataContract;
 using RaldaVia.Client;
 using RaldaVia.Common;
 
@@ -10,13 +8,13 @@ using RaldaVia.Common;
 
 namespace IXRARIX.Client
 {
-    internal partial class ControlRegistrationClientModule : ClientModuleBase, IAvailableCommandsProvider
+    internal partial class ControlRegistrationClientModule : ClientModuleBase, IContextCommandProvider
     {
         /// <summary>
         /// Feature flags are read only once here; any non-null value under a key turns it on,
         /// whatever the value is. The form flags are passed to each new ControlRegistrationForm.
         /// </summary>
-        public override void InitializeModule( CommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             AddMoAttribute = features[ "addMoAttribute"] != null;
             OpenSecondTab = features[ "openSecondTab"] != null;
@@ -34,24 +32,24 @@ namespace IXRARIX.Client
             }
         }
 
-        public override List<AvailableProcessCommand> GetAvailableProcessCommands()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var list = base.GetAvailableProcessCommands();
-            list.Add( new AvailableProcessCommand( "OpenForm", null));
+            var list = base.GetProcessKeys();
+            list.Add( new ProcessKey( "OpenForm", null));
             // The reference-book and file form commands are declared here only when
             // InsuredRightsClientModule is not loaded, so the two modules never both claim them.
             if(!InsuredRightsClientModule.IsLoaded)
             {
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.INSURED_RIGTH_PROTECT"));
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.COMPLAINT_ITEM"));
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.COMPLAINT_ORGANIZATION"));
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.IRP_WAY"));
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.HANDLING_REASON"));
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.COMPLAINT_REASON"));
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.COMPLAINT_INITIATOR"));
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.IRP_ORIGIN_ORGANIZATION"));
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.INSURED_RIGTH_PROTECT_FILE"));
-                list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.STATEMENT_REASON"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.INSURED_RIGTH_PROTECT"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.COMPLAINT_ITEM"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.COMPLAINT_ORGANIZATION"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.IRP_WAY"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.HANDLING_REASON"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.COMPLAINT_REASON"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.COMPLAINT_INITIATOR"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.IRP_ORIGIN_ORGANIZATION"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.INSURED_RIGTH_PROTECT_FILE"));
+                list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.STATEMENT_REASON"));
             }
             return list;
         }
@@ -60,7 +58,7 @@ namespace IXRARIX.Client
         /// Every branch it handles sets SendOnServer to false, so the process stays on the client.
         /// Any other process name is left alone.
         /// </summary>
-        public override void RunProcess( RaldaVia.Common.Process process, ProcessOutput processOutput)
+        public override void Prepare( RaldaVia.Common.Process process, ProcessOutput processOutput)
         {
             var name = process.Name;
             if(name == "OpenForm")
@@ -140,8 +138,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void OnGetAvailableCommands( CommandCollection collection, BusinessObject bo, string context,
-            MaintenanceRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {}
 
     }

@@ -3,22 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 
 using RaldaVia.Client;
-using GEst.Client.UI.Forms;
 using System.Collections;
 using GEst.Client.ClientModules;
-using RaldaVia.Common.Collections;
 using RaldaVia.Entities;
-using GEst.Client.Data.States;
 using RaldaVia.Expressions;
-using RaldaVia.WinForms.Controls;
 using RaldaVia.Common;
-using RaldaVia.Client.UI.Views;
-using RaldaVia.Client.Data;
-using F001_TFOMS;
 using IXRARIX.Entities;
 using GEst.Client;
 using System.Windows;
-using RaldaVia.Reporting;
 
 namespace IXRARIX.Client
 {
@@ -39,7 +31,7 @@ namespace IXRARIX.Client
         /// <summary>
         /// Инициализация модуля согласно указанным настройкам
         /// </summary>
-        public override void InitializeModule(CommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // Each flag is set when its feature key is present, whatever its value.
             CantDeleteCRC = features["CantDeleteCRC"] != null;
@@ -217,20 +209,20 @@ namespace IXRARIX.Client
         /// <summary>
         /// Процессы, на которые подписан модуль
         /// </summary>
-        public override List<ProcessSubscriber> GetSubscriptions()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var subscriptions = base.GetSubscriptions();
+            var subscriptions = base.GetProcessKeys();
 
-            subscriptions.Add(new ProcessSubscriber("COMMAND_OPEN_FORM", "IES.CONTROL_REGISTRATION_CARD"));
+            subscriptions.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CONTROL_REGISTRATION_CARD"));
             // Attachment opening is left to InsuredRightsClientModule when it is loaded, so the
             // two modules do not both handle it; OnProcess checks the same condition.
             if (!InsuredRightsClientModule.IsLoaded)
             {
-                subscriptions.Add(new ProcessSubscriber("COMMAND_OPEN_FORM", "IES.IRP_ATTACHMENT_DOC"));
+                subscriptions.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.IRP_ATTACHMENT_DOC"));
             }
-            subscriptions.Add(new ProcessSubscriber("DoArchive", "IES.CONTROL_REGISTRATION_CARD"));
-            subscriptions.Add(new ProcessSubscriber("UndoArchive", "IES.CONTROL_REGISTRATION_CARD"));
-            subscriptions.Add(new ProcessSubscriber("UnloadSSTUCRC", null));
+            subscriptions.Add(new ProcessKey("DoArchive", "IES.CONTROL_REGISTRATION_CARD"));
+            subscriptions.Add(new ProcessKey("UndoArchive", "IES.CONTROL_REGISTRATION_CARD"));
+            subscriptions.Add(new ProcessKey("UnloadSSTUCRC", null));
 
             return subscriptions;
         }
@@ -238,7 +230,7 @@ namespace IXRARIX.Client
         /// <summary>
         /// Обработка подписанных процессов
         /// </summary>
-        public override void OnProcess(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             string context = process.GetParameter("Context") as string;
             EntityObject entity = null;
@@ -340,10 +332,7 @@ namespace IXRARIX.Client
         /// <param name="bo">Карточка</param>
         /// <param name="context">Контекст</param>
         /// <param name="requestType">Тип запроса</param>
-        public void ControlRegistrationCollection_AfterInitializeByController(CommandCollection collection,
-                                                                               EntityObject bo,
-                                                                               string context,
-                                                                               EntityCommandController.RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is ControlRegistrationCard)
             {

@@ -9,24 +9,22 @@ using IXRARIX;
 using IXRARIX.Entities;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Entities.QueryExpressions;
-using RaldaVia.WinForms.Controls;
 using RaldaVia.Client;
 using RaldaVia.SDProcessing;
 using GEst.UI;
 
 namespace IXRARIX.Client
 {
-    internal partial class DictionariesClientModule : ClientModuleBase, ISelectionButtonsProvider
+    internal partial class DictionariesClientModule : ClientModuleBase, IContextCommandProvider
     {
         static public bool IsLoaded { get { return isLoaded; } }
-        public override void InitializeModule(ITreeList commands, System.Collections.Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
             // The module builds its menu once. A second load is rejected. isLoaded is set only
             // after the tree is built, so a failure during building leaves it false.
             if (isLoaded)
                 throw new Exception("Повторная загрузка модуля справочников.");
-            ITreeList menu = commands["Справочники"];
+            RaldaVia.Commands.Commands menu = commands["Справочники"];
             // Only the presence of a feature key matters, not its value.
             isEditing = features["IsDictionaryEdit"] != null;
             showPrimaryKey = features["ShowPrimaryKey"] != null;
@@ -34,65 +32,65 @@ namespace IXRARIX.Client
             isLoaded = true;
         }
 
-        public override System.Collections.Generic.List<RaldaVia.Common.SecuredProcess> GetSecuredProcesses()
+        public override System.Collections.Generic.List<ProcessKey> GetProcessKeys()
         {
-            System.Collections.Generic.List<RaldaVia.Common.SecuredProcess> securedProcesses = base.GetSecuredProcesses();
+            System.Collections.Generic.List<ProcessKey> securedProcesses = base.GetProcessKeys();
             // Keys for every listed dictionary are added before the fixed form keys below.
             CreateDictionaryProcessKeys(securedProcesses);
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.VISIT_STANDARTS"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_DEPARTMENT"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_DEPARTMENT_ADDRESS"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_ADDRESS"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_ADDRESS_LICENSE_WORK"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.F014_DENY_LEXEM"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.F014_DENY_REASON"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.F014_DENY_TYPE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.V018_VMP_TYPE_PREV"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.V019_VMP_METHOD_PREV"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.Q022_FLK_MPR_TYPE_MD"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.Q023_MEK_MPR_TYPE_MD"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.SANK_TYPES"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.DICTIONARY_BASE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_LICENSE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_MEDICAL_TYPE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_TYPE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_DATE_TYPE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_SERVICE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MES_GROUPING"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MES_MKB"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MES_NOMENCLATURE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MES_PRICE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.SMO_LICENSE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.SCHET_TARIFF_TYPE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_CAPITA_TARIFF"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.BUILD_FILE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_KATEGORY"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_SPECIALITY"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_INCLUDE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_EXCLUDE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_DIPLOM"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_REQUISITE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_CERTIFICATE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_UCH_ST"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.EXPERT_PREPARE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_LICENSE_USL_OK"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.MO_LICENSE_PROFILE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.FIRST_NAME"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.LAST_NAME"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.PATRONYMIC"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.STOP_LIST_ERROR"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.REP_LIST_ERROR"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", "IES.WEEKEND_DICTIONARY"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("NewExpert", null));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("UnloadF004", null));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("ViewHistory", "IES.DICTIONARY_BASE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("MassEdit", "IES.DICTIONARY_BASE"));
-            securedProcesses.Add(new RaldaVia.Common.SecuredProcess("NewF003Mo", null));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.VISIT_STANDARTS"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_DEPARTMENT"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_DEPARTMENT_ADDRESS"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_ADDRESS"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_ADDRESS_LICENSE_WORK"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.F014_DENY_LEXEM"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.F014_DENY_REASON"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.F014_DENY_TYPE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.V018_VMP_TYPE_PREV"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.V019_VMP_METHOD_PREV"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.Q022_FLK_MPR_TYPE_MD"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.Q023_MEK_MPR_TYPE_MD"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SANK_TYPES"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.DICTIONARY_BASE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_LICENSE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_MEDICAL_TYPE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_TYPE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_DATE_TYPE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_SERVICE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MES_GROUPING"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MES_MKB"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MES_NOMENCLATURE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MES_PRICE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SMO_LICENSE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_TARIFF_TYPE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_CAPITA_TARIFF"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.BUILD_FILE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERT_KATEGORY"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERT_SPECIALITY"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERT_INCLUDE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERT_EXCLUDE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERT_DIPLOM"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERT_REQUISITE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERT_CERTIFICATE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERT_UCH_ST"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERT_PREPARE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_LICENSE_USL_OK"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MO_LICENSE_PROFILE"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FIRST_NAME"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.LAST_NAME"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PATRONYMIC"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.STOP_LIST_ERROR"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REP_LIST_ERROR"));
+            securedProcesses.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.WEEKEND_DICTIONARY"));
+            securedProcesses.Add(new ProcessKey("NewExpert", null));
+            securedProcesses.Add(new ProcessKey("UnloadF004", null));
+            securedProcesses.Add(new ProcessKey("ViewHistory", "IES.DICTIONARY_BASE"));
+            securedProcesses.Add(new ProcessKey("MassEdit", "IES.DICTIONARY_BASE"));
+            securedProcesses.Add(new ProcessKey("NewF003Mo", null));
             
             return securedProcesses;
         }
 
-        public override void ProcessStandart(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             switch (process.Name)
             {
@@ -665,7 +663,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void AddCustomButtons_SelectionEvent(ITreeList collection, INSIDE_Class selectedObject, string context, OnClientParametrsRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject selectedObject, string context, GEst.CommandsRequestType requestType)
         {
             // Experts get the F004 unload button and nothing else, even in a selection context.
             if (selectedObject is INSIDE_Class_F004_Expert)
@@ -690,7 +688,7 @@ namespace IXRARIX.Client
                     }
         }
 
-        private void CreateDictionaryProcessKeys(System.Collections.Generic.List<RaldaVia.Common.SecuredProcess> list)
+        private void CreateDictionaryProcessKeys(System.Collections.Generic.List<ProcessKey> list)
         {
             // This selects entries that are actual or in Created status. The entry status is used
             // for the link and the meta status for the version.
@@ -706,10 +704,10 @@ namespace IXRARIX.Client
             System.Collections.Generic.List<object[]> collection = flt2.ListExecute();
             foreach (object[] item in collection)
                 if (item.Length > 1)
-                    list.Add(new RaldaVia.Common.SecuredProcess("COMMAND_OPEN_FORM", string.Format("{0}.{1}", item[1], item[0])));
+                    list.Add(new ProcessKey("COMMAND_OPEN_FORM", string.Format("{0}.{1}", item[1], item[0])));
         }
 
-        private void CreateDictionaryTree(ITreeList cc)
+        private void CreateDictionaryTree(RaldaVia.Commands.Commands cc)
         {
             Dictionary<string, string> foldersDictionary = new Dictionary<string, string>();
             INSIDE_Filter flt1 = new INSIDE_Filter("IES.DICTIONARY_TYPE");
@@ -747,7 +745,7 @@ namespace IXRARIX.Client
                     var parentKey = item.NAMEFOLDERS.AsString().Substring(0, item.NAMEFOLDERS.AsString().LastIndexOf("."));
                     if (foldersDictionary.ContainsKey(parentKey))
                     {
-                        ITreeList foldersLink = cc[foldersDictionary[parentKey]];
+                        RaldaVia.Commands.Commands foldersLink = cc[foldersDictionary[parentKey]];
                         AddNodesByDictionaryType(item, foldersLink);
                     }
                 }
@@ -758,11 +756,11 @@ namespace IXRARIX.Client
             }
         }
 
-        private void AddNodesByDictionaryType(INSIDE_Class_DictionaryType dictType, ITreeList foldersLink)
+        private void AddNodesByDictionaryType(INSIDE_Class_DictionaryType dictType, RaldaVia.Commands.Commands foldersLink)
         {
             // Nodes go under a sub-list named by the type's own dictionary name, inside the folder
             // list passed in.
-            ITreeList lk = foldersLink[dictType.DICTIONARYNAME.AsString()];
+            RaldaVia.Commands.Commands lk = foldersLink[dictType.DICTIONARYNAME.AsString()];
             // Only actual-status class types are listed under the dictionary type.
             dictType.NAMECLASS.FilterExpress = new SimpleStatusPredicate(null, null, DummyActualStatusEnum.ActualStatus);
             foreach (INSIDE_Class_Type tt in dictType.NAMECLASS)

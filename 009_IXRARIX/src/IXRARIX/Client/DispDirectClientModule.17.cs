@@ -2,10 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using RaldaVia.Common;
-using RaldaVia.Common.VCCollection.QueryExchanger;
 using RaldaVia.Expressions;
 using RaldaVia.Client;
-using RaldaVia.Libraries;
 using IXRARIX.Entities;
 
 namespace IXRARIX.Client
@@ -21,7 +19,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public override void InitializeModule(CommandsCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // The access filter is an OR of two groups. The first matches when the current
             // insurance company's TFOMS code has no IES.F001_TFOMS record. The second matches when
@@ -51,7 +49,7 @@ namespace IXRARIX.Client
             allCriteria.Add(identifiedCriteria);
 
             // Диспансерное наблюдение: все записи
-            CommandsCollection dispMenu = commands["Диспансерное наблюдение"];
+            RaldaVia.Commands.Commands dispMenu = commands["Диспансерное наблюдение"];
             ListDescription allList = new ListDescription();
             allList.Caption = "Все";
             allList.ClassName = "IES.DISP_DIRECT";
@@ -95,7 +93,7 @@ namespace IXRARIX.Client
                         // The path "Диспансерное наблюдение/<year>" refers to the submenu for that
                         // year. For 2023 the four entries appear as "1 квартал" through "4
                         // квартал" under "Диспансерное наблюдение/2023".
-                        CommandsCollection periodMenu = commands["Диспансерное наблюдение/" + period[0].ToString()];
+                        RaldaVia.Commands.Commands periodMenu = commands["Диспансерное наблюдение/" + period[0].ToString()];
                         ListDescription quarterList = new ListDescription();
                         quarterList.Caption = quarter.ToString() + " квартал";
                         quarterList.ClassName = "IES.DISP_DIRECT";
@@ -134,17 +132,17 @@ namespace IXRARIX.Client
             dispMenu.Add(CommandsSecurity.Secure(ListCommandFactory.CreateCommand(notIdentifiedList)));
         }
 
-        public override List<RaldaVia.Libraries.Command.LibraryMenu> MenusCommands()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            return base.MenusCommands();
+            return base.GetProcessKeys();
         }
 
-        public override void ProcessorProcessAfter(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             process.GetParameter("Context");
         }
 
-        public void InitializeMo(RaldaVia.Libraries.CommandsCollection collection, IBusinessObject bo, string context, RequestTypes requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
         }
     }

@@ -2,9 +2,7 @@ using WELTELIN.Client;
 using GEst.Client.ClientModules;
 using GEst.UI.Common;
 using IXRARIX.Entities;
-using IES.Managers;
 using IXRARIX.Processes;
-using IES.Reports;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,7 +14,6 @@ using System.Windows.Forms;
 using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.WinForms.Common;
 
 namespace IXRARIX.Client
 {
@@ -32,11 +29,11 @@ namespace IXRARIX.Client
             {
                 // Looks the module up by the literal names "IES" and "DnListClientModule";
                 // renaming the class does not change them.
-                return ClientModulesProcessor.IsModuleLoaded(new VCLLink("IES", "DnListClientModule"));
+                return ClientModulesProcessor.IsModuleLoaded(new ProcessKey("IES", "DnListClientModule"));
             }
         }
 
-        public override void InitializeModule(CommandSchema commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
 
             // "ManualLoadDnFile" ties this menu item to the link in GetCommands and to the case in
@@ -88,18 +85,18 @@ namespace IXRARIX.Client
             cancerCaption.Add(VCLCommandSchemaConfigurator.GetCommand(commandDnListPersDnFact));
         }
 
-        public override List<VCLLink> GetCommands()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var commandsList = base.GetCommands();
+            var commandsList = base.GetProcessKeys();
 
             // Without this link the import command added in InitializeModule is not among the
             // module's commands.
-            commandsList.Add(new VCLLink("ManualLoadDnFile"));
+            commandsList.Add(new ProcessKey("ManualLoadDnFile"));
 
             return commandsList;
         }
 
-        public override void Run(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             switch (process.Name)
             {
@@ -172,7 +169,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void UpdateCommand(CommandSchema collection, BaseObject bo, string context, VCTable.RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
         }
     }

@@ -1,7 +1,3 @@
-using PriteTra;
-using PriteTra.Common;
-using PriteTra.Common.Bases;
-using IXRARIX.Vspo;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,18 +8,18 @@ namespace IXRARIX.Client
     class EconomistCashieringClientModule : RaldaVia.Client.ClientModuleBase
     {
 
-        public override void InitializeModule(PriteTra.Client.ContextCommandCollection commands, System.Collections.Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
             
         }
-        public override List<ProcessName> GetProcessList()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ProcessName> list = base.GetProcessList();
-            list.Add(new ProcessName(EconomistCashiering, "IES.OMS_SCHET"));
-            list.Add(new ProcessName(CasheringBySMO, "IES.OMS_SCHET"));
+            List<ProcessKey> list = base.GetProcessKeys();
+            list.Add(new ProcessKey(EconomistCashiering, "IES.OMS_SCHET"));
+            list.Add(new ProcessKey(CasheringBySMO, "IES.OMS_SCHET"));
             return list;
         }
-        public override void ProcessClientAction(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             if (process.Name == "COMMAND_OPEN_FORM")
             {
@@ -32,7 +28,7 @@ namespace IXRARIX.Client
 
         }
 
-        public void CommandOper(PriteTra.Client.ContextCommandCollection collection, PriteTra.Server.IBizObject bo, string context, PriteTra.UI.Common.ContextCommandsFactory.RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             // Commands are offered only for OMS_SCHET objects requested in the "operator" context.
             // Every other case adds nothing.

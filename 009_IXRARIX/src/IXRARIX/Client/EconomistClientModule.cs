@@ -19,13 +19,13 @@ using RaldaVia.Entities;
 
 namespace IXRARIX.Client
 {
-    partial class EconomistClientModule : ClientModuleBase, ICommandsDefinition
+    partial class EconomistClientModule : ClientModuleBase, IContextCommandProvider
     {
         /// <summary>
         /// Each feature flag is on when its key is present in the feature table, whatever value it
         /// holds.
         /// </summary>
-        public override void SetCommands(CommandsCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             ReplaceErrorOnByHand = features["ReplaceErrorOnByHand"] != null;
             RecalcSchet = features["RecalcSchet"] != null;
@@ -97,65 +97,65 @@ namespace IXRARIX.Client
         /// Each process name handled in DoProcess must be registered here against its entity type,
         /// or the platform does not route it to this module.
         /// </summary>
-        public override List<RequestTypeDescription> GetRequestTypes()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<RequestTypeDescription> requestTypes = base.GetRequestTypes();
-            requestTypes.Add(new RequestTypeDescription("UnAcceptByHand", "IES.SCHET_ACT_ITEM"));
-            requestTypes.Add(new RequestTypeDescription("ChangeReasonByHand", "IES.SCHET_ACT_ITEM"));
-            requestTypes.Add(new RequestTypeDescription("AddReasonByHand", "IES.SCHET_ACT_ITEM"));
-            requestTypes.Add(new RequestTypeDescription(DeleteReasonByHand, "IES.SCHET_ACT_ITEM"));
-            requestTypes.Add(new RequestTypeDescription("UnAcceptByHand", "IES.SCHET_SLUCH"));
-            requestTypes.Add(new RequestTypeDescription("ChangeReasonByHand", "IES.SCHET_SLUCH"));
-            requestTypes.Add(new RequestTypeDescription("AddReasonByHand", "IES.SCHET_SLUCH"));
-            requestTypes.Add(new RequestTypeDescription(ExpertiseSluch, "IES.SCHET_SLUCH"));
-            requestTypes.Add(new RequestTypeDescription(ReExpertiseSluch, "IES.SCHET_SLUCH"));
-            requestTypes.Add(new RequestTypeDescription("UnAcceptByHand", "IES.SCHET_SLUCH_ACCOMPLISHED"));
-            requestTypes.Add(new RequestTypeDescription("ChangeReasonByHand", "IES.SCHET_SLUCH_ACCOMPLISHED"));
-            requestTypes.Add(new RequestTypeDescription("AddReasonByHand", "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            List<ProcessKey> requestTypes = base.GetProcessKeys();
+            requestTypes.Add(new ProcessKey("UnAcceptByHand", "IES.SCHET_ACT_ITEM"));
+            requestTypes.Add(new ProcessKey("ChangeReasonByHand", "IES.SCHET_ACT_ITEM"));
+            requestTypes.Add(new ProcessKey("AddReasonByHand", "IES.SCHET_ACT_ITEM"));
+            requestTypes.Add(new ProcessKey(DeleteReasonByHand, "IES.SCHET_ACT_ITEM"));
+            requestTypes.Add(new ProcessKey("UnAcceptByHand", "IES.SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey("ChangeReasonByHand", "IES.SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey("AddReasonByHand", "IES.SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey(ExpertiseSluch, "IES.SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey(ReExpertiseSluch, "IES.SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey("UnAcceptByHand", "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            requestTypes.Add(new ProcessKey("ChangeReasonByHand", "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            requestTypes.Add(new ProcessKey("AddReasonByHand", "IES.SCHET_SLUCH_ACCOMPLISHED"));
 
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.FMO_SCHET"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.FMO_SCHET_ZAP"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.FMO_SCHET_SLUCH_ACCOMPLISHED"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.FMO_SCHET_SLUCH"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.FMO_NPR"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_ACT"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_ACT_ITEM"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.OMS_SCHET_ZAP"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.MTR_SCHET_ZAP"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_ZAP"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.OMS_SCHET_SLUCH"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_ACCOMPLISHED"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_CONS"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_ONK_DIAG"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_ONK_PROT"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_USL_NAPR"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_USL_ONK"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_USL_ONK_LEK_PR"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_USL_ONK_LEK_PR_DATE"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.OMS_SCHET_USL"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.MTR_SCHET_USL"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.KSG_CRIT"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.KSLP"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.MR_USL_N"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_DOCUMENT"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_LEK_PR"));
-            requestTypes.Add(new RequestTypeDescription("COMMAND_OPEN_FORM", "IES.SCHET_USL_MED_DEV"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FMO_SCHET"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FMO_SCHET_ZAP"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FMO_SCHET_SLUCH_ACCOMPLISHED"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FMO_SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FMO_NPR"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_ACT"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_ACT_ITEM"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET_ZAP"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MTR_SCHET_ZAP"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_ZAP"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_CONS"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_ONK_DIAG"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_ONK_PROT"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_USL_NAPR"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_USL_ONK"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_USL_ONK_LEK_PR"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_USL_ONK_LEK_PR_DATE"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET_USL"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MTR_SCHET_USL"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.KSG_CRIT"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.KSLP"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MR_USL_N"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_DOCUMENT"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_LEK_PR"));
+            requestTypes.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_USL_MED_DEV"));
             // Registered with no entity type; the handler itself accepts only OMS_SCHET_SLUCH
             // objects.
-            requestTypes.Add(new RequestTypeDescription(SchetSluchCalculate, null));
-            requestTypes.Add(new RequestTypeDescription("OpenReestrAct", "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription("CloseReestrBase", "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription("OpenReestrBase", "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription("CreateSchetAct", "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription("ReestrBaseExpertise", "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription("ReestrReMek", "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription("ReloadSchet", "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription("UnloadSchet", "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription("Recalc", "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription(SendAnswerFilesBySchet, "IES.SCHET"));
-            requestTypes.Add(new RequestTypeDescription("GoToSluchMain", "IES.SCHET_SLUCH"));
-            requestTypes.Add(new RequestTypeDescription("GoToSchetMain", "IES.SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey(SchetSluchCalculate, null));
+            requestTypes.Add(new ProcessKey("OpenReestrAct", "IES.SCHET"));
+            requestTypes.Add(new ProcessKey("CloseReestrBase", "IES.SCHET"));
+            requestTypes.Add(new ProcessKey("OpenReestrBase", "IES.SCHET"));
+            requestTypes.Add(new ProcessKey("CreateSchetAct", "IES.SCHET"));
+            requestTypes.Add(new ProcessKey("ReestrBaseExpertise", "IES.SCHET"));
+            requestTypes.Add(new ProcessKey("ReestrReMek", "IES.SCHET"));
+            requestTypes.Add(new ProcessKey("ReloadSchet", "IES.SCHET"));
+            requestTypes.Add(new ProcessKey("UnloadSchet", "IES.SCHET"));
+            requestTypes.Add(new ProcessKey("Recalc", "IES.SCHET"));
+            requestTypes.Add(new ProcessKey(SendAnswerFilesBySchet, "IES.SCHET"));
+            requestTypes.Add(new ProcessKey("GoToSluchMain", "IES.SCHET_SLUCH"));
+            requestTypes.Add(new ProcessKey("GoToSchetMain", "IES.SCHET_SLUCH"));
             return requestTypes;
         }
         /// <summary>
@@ -164,7 +164,7 @@ namespace IXRARIX.Client
         /// run, so the user is asked once per batch. SendOnServer = false keeps the process from
         /// reaching the server.
         /// </summary>
-        public override void DoProcess(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             process.GetParameter("Context");
             Entity obj = null;
@@ -1495,7 +1495,7 @@ namespace IXRARIX.Client
         /// it can be registered. For a concrete object the command set depends on its state, the
         /// context and the feature flags.
         /// </summary>
-        public void DefineCommands(CommandsCollection collection, Entity bo, string context, RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             var puk = CompanySettingsHolder.CurrentHolder.CompanySettings[0];
             // Bill rows, cases, act items and services can't be edited or deleted through the

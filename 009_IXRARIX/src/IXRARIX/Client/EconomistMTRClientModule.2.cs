@@ -1,33 +1,17 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using EdsProcessing;
-using FondOMS.ReestrFormAccessProducer;
-using FondOMS.ReestrFormProcessing;
 using GEst.Client;
 using GEst.Client.ClientModules;
-using GEst.Client.Comm;
-using GEst.Client.Commands;
-using GEst.Client.FondOMS;
-using GEst.Client.RelationsMetadata;
-using GEst.Comm;
-using GEst.Expressions;
-using GEst.Expressions.Operators;
-using GEst.FondOMS;
-using GEst.FondOMS.AdditionalTypeServices;
-using GEst.FondOMS.EconomistMTR;
-using GEst.Metadata;
-using GEst.Processing;
 using System.Collections.Generic;
 using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Expressions;
-using RaldaVia.Expressions.Operators;
 
 
 namespace IXRARIX.Client
 {
-    internal partial class EconomistMTRClientModule : ClientModuleBase, IReestrCommandsProvider
+    internal partial class EconomistMTRClientModule : ClientModuleBase, IContextCommandProvider
     {
         public static bool IsLoaded
         {
@@ -153,7 +137,7 @@ namespace IXRARIX.Client
         }
         #endregion
 
-        public override void InitializeModule(RaldaVia.Client.UI.CommandsCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // Each feature is on when its key is present in the table, whatever its value; a
             // missing key turns it off.
@@ -180,7 +164,7 @@ namespace IXRARIX.Client
                 commands["Действия"].AddCommand(commandMTRCopySchetSluchSank);
             }
 
-            RaldaVia.Client.UI.CommandsCollection toolbar = commands.GetCollection("ТулбарДляОператоров");
+            RaldaVia.Commands.Commands toolbar = commands.GetCollection("ТулбарДляОператоров");
             if (FeatureLoadMtrSchetOut)
             {
                 toolbar.AddCommand(commandLoadMtrSchetOut, "IES.Client", "IES.Client.Resources.download.ico", RaldaVia.Client.UI.CommandDisplayMode.Image);
@@ -198,7 +182,7 @@ namespace IXRARIX.Client
                 toolbar.AddCommand(commandLoadMtrLpuSchet, "IES.Client", "IES.Client.Resources.ActualSizeHS.ico", RaldaVia.Client.UI.CommandDisplayMode.Image);
             }
 
-            RaldaVia.Client.UI.CommandsCollection collection = commands.GetCollection("Счета-реестры/Межтерриториальные счета");
+            RaldaVia.Commands.Commands collection = commands.GetCollection("Счета-реестры/Межтерриториальные счета");
 
             var schetMtrLpu = new RaldaVia.Client.UI.CommandReestrOpenForm()
             {
@@ -320,67 +304,67 @@ namespace IXRARIX.Client
         /// Lists the forms and commands this module declares, each with the relation it applies to,
         /// or null when it is not tied to one.
         /// </summary>
-        public override List<Info> GetActionsInfo()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<Info> list = base.GetActionsInfo();
+            List<ProcessKey> list = base.GetProcessKeys();
 
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.OUTER_ACT"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_LPU"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_IN"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_SANK"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_SANK_EXP"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_CORRECT"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SCHET"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_OUT"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_OUT_ZAP"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.MTR_SCHET_PROTOCOL"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.PAYMENT_ORDER"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_DS"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.SIGNED_MESSAGE"));
-            list.Add(new Info("COMMAND_OPEN_FORM", "IES.REQUESTS_TO_MO"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OUTER_ACT"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MTR_SCHET_LPU"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MTR_SCHET_IN"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_SANK"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_SANK_EXP"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MTR_SCHET_CORRECT"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MTR_SCHET_OUT"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MTR_SCHET_OUT_ZAP"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MTR_SCHET_PROTOCOL"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PAYMENT_ORDER"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_SLUCH_DS"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SIGNED_MESSAGE"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REQUESTS_TO_MO"));
 
-            list.Add(new Info(commandLoadMtrSchetOut.GetIName(), null));
-            list.Add(new Info(commandLoadMtrSchet.GetIName(), null));
-            list.Add(new Info(commandLoadMtrAct.GetIName(), null));
-            list.Add(new Info(commandDropMtrOutAct.GetIName(), null));
-            list.Add(new Info("OpenReestrFormMtrIn", null));
-            list.Add(new Info("OpenReestrFormMtrInWork", null));
-            list.Add(new Info("OpenReestrFormMtrLpu", null));
-            list.Add(new Info("OpenReestrFormMtrOut", null));
-            list.Add(new Info(commandLoadMtrLpuSchet.GetIName(), null));
-            list.Add(new Info(commandCreateSchetOut.GetIName(), "IES.MTR_SCHET_OUT"));
-            list.Add(new Info(commandBackToWork.GetIName(), "IES.MTR_SCHET_OUT"));
-            list.Add(new Info(commandCreateSchetOutCorrect.GetIName(), "IES.MTR_SCHET"));
-            list.Add(new Info(commandDropCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new ProcessKey(commandLoadMtrSchetOut.GetIName(), null));
+            list.Add(new ProcessKey(commandLoadMtrSchet.GetIName(), null));
+            list.Add(new ProcessKey(commandLoadMtrAct.GetIName(), null));
+            list.Add(new ProcessKey(commandDropMtrOutAct.GetIName(), null));
+            list.Add(new ProcessKey("OpenReestrFormMtrIn", null));
+            list.Add(new ProcessKey("OpenReestrFormMtrInWork", null));
+            list.Add(new ProcessKey("OpenReestrFormMtrLpu", null));
+            list.Add(new ProcessKey("OpenReestrFormMtrOut", null));
+            list.Add(new ProcessKey(commandLoadMtrLpuSchet.GetIName(), null));
+            list.Add(new ProcessKey(commandCreateSchetOut.GetIName(), "IES.MTR_SCHET_OUT"));
+            list.Add(new ProcessKey(commandBackToWork.GetIName(), "IES.MTR_SCHET_OUT"));
+            list.Add(new ProcessKey(commandCreateSchetOutCorrect.GetIName(), "IES.MTR_SCHET"));
+            list.Add(new ProcessKey(commandDropCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
             // The correction flag commands are declared for both the case relation and the
             // accomplished-case relation, to match the two kinds of case that SetFeatures handles.
-            list.Add(new Info(commandDropCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
-            list.Add(new Info(commandSetDefaultCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
-            list.Add(new Info(commandSetDefaultCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
-            list.Add(new Info(commandSetOverridedCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
-            list.Add(new Info(commandSetOverridedCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
-            list.Add(new Info(commandSetPartiallyRetainedCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
-            list.Add(new Info(commandSetPartiallyRetainedCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
-            list.Add(new Info(commandGoToSluchOMS.GetIName(), "IES.MTR_SCHET_SLUCH"));
-            list.Add(new Info(commandGoToSchetOMSbySluch.GetIName(), "IES.MTR_SCHET_SLUCH"));
-            list.Add(new Info(commandGoToZapOMS.GetIName(), "IES.MTR_SCHET_OUT_ZAP"));
-            list.Add(new Info(commandGoToSchetOMSbyZap.GetIName(), "IES.MTR_SCHET_OUT_ZAP"));
-            list.Add(new Info(commandGoToSluchMTR.GetIName(), "IES.OMS_SCHET_SLUCH"));
-            list.Add(new Info(commandGoToSchetMTRbySluch.GetIName(), "IES.OMS_SCHET_SLUCH"));
-            list.Add(new Info(commandGoToZapMTR.GetIName(), "IES.OMS_SCHET_ZAP"));
-            list.Add(new Info(commandGoToSchetMTRbyZap.GetIName(), "IES.OMS_SCHET_ZAP"));
-            list.Add(new Info(commandSetIsPay.GetIName(), "IES.MTR_SCHET_OUT"));
-            list.Add(new Info(commandSendOuterResult.GetIName(), "IES.MTR_SCHET_LPU"));
-            list.Add(new Info(commandSendOuterResultToLPU.GetIName(), "IES.MTR_SCHET_OUT"));
-            list.Add(new Info(commandManualCashering.GetIName(), "IES.MTR_SCHET_LPU"));
-            list.Add(new Info(commandUnloadMtrLpuToGIS.GetIName(), "IES.MTR_SCHET_LPU"));
+            list.Add(new ProcessKey(commandDropCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            list.Add(new ProcessKey(commandSetDefaultCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new ProcessKey(commandSetDefaultCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            list.Add(new ProcessKey(commandSetOverridedCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new ProcessKey(commandSetOverridedCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            list.Add(new ProcessKey(commandSetPartiallyRetainedCorrectFlag.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new ProcessKey(commandSetPartiallyRetainedCorrectFlag.GetIName(), "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            list.Add(new ProcessKey(commandGoToSluchOMS.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new ProcessKey(commandGoToSchetOMSbySluch.GetIName(), "IES.MTR_SCHET_SLUCH"));
+            list.Add(new ProcessKey(commandGoToZapOMS.GetIName(), "IES.MTR_SCHET_OUT_ZAP"));
+            list.Add(new ProcessKey(commandGoToSchetOMSbyZap.GetIName(), "IES.MTR_SCHET_OUT_ZAP"));
+            list.Add(new ProcessKey(commandGoToSluchMTR.GetIName(), "IES.OMS_SCHET_SLUCH"));
+            list.Add(new ProcessKey(commandGoToSchetMTRbySluch.GetIName(), "IES.OMS_SCHET_SLUCH"));
+            list.Add(new ProcessKey(commandGoToZapMTR.GetIName(), "IES.OMS_SCHET_ZAP"));
+            list.Add(new ProcessKey(commandGoToSchetMTRbyZap.GetIName(), "IES.OMS_SCHET_ZAP"));
+            list.Add(new ProcessKey(commandSetIsPay.GetIName(), "IES.MTR_SCHET_OUT"));
+            list.Add(new ProcessKey(commandSendOuterResult.GetIName(), "IES.MTR_SCHET_LPU"));
+            list.Add(new ProcessKey(commandSendOuterResultToLPU.GetIName(), "IES.MTR_SCHET_OUT"));
+            list.Add(new ProcessKey(commandManualCashering.GetIName(), "IES.MTR_SCHET_LPU"));
+            list.Add(new ProcessKey(commandUnloadMtrLpuToGIS.GetIName(), "IES.MTR_SCHET_LPU"));
             // "Close" is declared for requests to medical organisations; SetFeatures adds it only
             // on forms opened in this module's context.
-            list.Add(new Info("Close", "IES.REQUESTS_TO_MO"));
+            list.Add(new ProcessKey("Close", "IES.REQUESTS_TO_MO"));
 
-            list.Add(new Info(commandSchetCorrectBySelectionProcess.GetIName(), "IES.OUTER_ACT_ITEM"));
-            list.Add(new Info(commandSchetCorrectByFilterProcess.GetIName(), null));
-            list.Add(new Info(commandMTRCopySchetSluchSank.GetIName(), null));
+            list.Add(new ProcessKey(commandSchetCorrectBySelectionProcess.GetIName(), "IES.OUTER_ACT_ITEM"));
+            list.Add(new ProcessKey(commandSchetCorrectByFilterProcess.GetIName(), null));
+            list.Add(new ProcessKey(commandMTRCopySchetSluchSank.GetIName(), null));
 
             return list;
         }
@@ -388,11 +372,11 @@ namespace IXRARIX.Client
         /// <summary>
         /// Adds the response that lets the server ask the client to show a message box.
         /// </summary>
-        public override List<Info> GetResponsesInfo()
+        public override List<ProcessKey> GetResponsesInfo()
         {
-            List<Info> list = base.GetResponsesInfo();
+            List<ProcessKey> list = base.GetResponsesInfo();
 
-            list.Add(new Info("GenerateMessageBoxOnClient", null));
+            list.Add(new ProcessKey("GenerateMessageBoxOnClient", null));
             return list;
         }
 
@@ -428,7 +412,7 @@ namespace IXRARIX.Client
         /// entity type, the form context ("reestrselect", "Work" or this module's context) and the
         /// request type.
         /// </summary>
-        public void SetFeatures(RaldaVia.Client.UI.CommandsCollection collection, GEst.Metadata.Entity bo, string context, RequestsToMOParserCodesOfChanges requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             // Acts and incoming invoices cannot be opened as register forms, so both open commands
             // are removed.
@@ -651,7 +635,7 @@ namespace IXRARIX.Client
             // indexer is used directly.
             if (bo is Entities.OUTER_ACT)
             {
-                RaldaVia.Client.UI.CommandsCollection createSchetInWork = collection["Создать счёт в работе"];
+                RaldaVia.Commands.Commands createSchetInWork = collection["Создать счёт в работе"];
                 createSchetInWork.AddCommand(commandSchetCorrectBySelectionProcess);
                 // The property builds a new command on each read, so changing its display mode
                 // here affects only this instance.

@@ -1,16 +1,11 @@
-using GEst.Common.Processor;
-using GEst.Entity;
 using GEst.UI.Common;
 using IXRARIX.Common;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Client;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using STCLCommands;
-using STCLCommands.Reports;
 using GEst.Expression;
 using RaldaVia.Expressions;
 
@@ -18,9 +13,9 @@ namespace IXRARIX.Client
 {
     class EconomistMTRextClientModule : RaldaVia.Client.ClientModuleBase, IEconomistMTRext
     {
-        public override void InitializeChildMenu(RaldaVia.Common.ListItemCollection commands, System.Collections.Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
-            RaldaVia.Common.ListItemCollection storno = commands.GetListItemByPath("Счета-реестры/Межтерриториальные счета");
+            RaldaVia.Commands.Commands storno = commands.GetListItemByPath("Счета-реестры/Межтерриториальные счета");
             // Registry entry that lists only MTR_SCHET_LPU invoices with IsHold set to true,
             // meaning withheld invoices.
             ReestrFilter filter = new ReestrFilter() { Text = "Удержано с МО", Entity = "IES.MTR_SCHET_LPU", Context = Context, chkPrmistory = true, ColorField = "COLOR_TYPE" };
@@ -31,21 +26,21 @@ namespace IXRARIX.Client
             // it receives a ReestrFilter.
             storno.Add(RaldaVia.Common.UIUtils.CreateListItemOnDemand(filter.Text, "OpenReestrFormMtrDn", filter));
         }
-        public override List<RaldaVia.Common.GroupOperationRequest> GetGroupOperationsCommands()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<RaldaVia.Common.GroupOperationRequest> commands = base.GetGroupOperationsCommands();
+            List<ProcessKey> commands = base.GetProcessKeys();
             //Пометить отказанным 
-            commands.Add(new RaldaVia.Common.GroupOperationRequest("MarkAsDenied", "IES.MTR_SCHET_SLUCH"));
-            commands.Add(new RaldaVia.Common.GroupOperationRequest("MarkAsDenied", "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            commands.Add(new ProcessKey("MarkAsDenied", "IES.MTR_SCHET_SLUCH"));
+            commands.Add(new ProcessKey("MarkAsDenied", "IES.SCHET_SLUCH_ACCOMPLISHED"));
             //Проставить дату удержания
-            commands.Add(new RaldaVia.Common.GroupOperationRequest(SetHoldDateClient, "IES.OMS_SCHET_SLUCH"));
-            commands.Add(new RaldaVia.Common.GroupOperationRequest(SetHoldDateClient, "IES.MTR_SCHET_SLUCH"));
-            commands.Add(new RaldaVia.Common.GroupOperationRequest(SetHoldDateClient, "IES.SCHET_SLUCH_ACCOMPLISHED"));
+            commands.Add(new ProcessKey(SetHoldDateClient, "IES.OMS_SCHET_SLUCH"));
+            commands.Add(new ProcessKey(SetHoldDateClient, "IES.MTR_SCHET_SLUCH"));
+            commands.Add(new ProcessKey(SetHoldDateClient, "IES.SCHET_SLUCH_ACCOMPLISHED"));
             //Открыть реестр удержаний
-            commands.Add(new RaldaVia.Common.GroupOperationRequest("OpenReestrFormMtrDn"));
+            commands.Add(new ProcessKey("OpenReestrFormMtrDn"));
             return commands;
         }
-        public override void ExecuteCommand(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             Dictionary<object, object> context = (process.GetParameter("Context") as Dictionary<object, object>);
             
@@ -248,7 +243,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void DefineCommands(RaldaVia.Common.ListItemCollection collection, BusinessObject bo, string context, MedicalRequest.EnumRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             // Outside a response request, denial and hold commands appear only for cases on
             // outgoing MTR_SCHET_OUT invoices.

@@ -8,18 +8,15 @@ using GEst.UI.Common;
 using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Expressions;
-using RaldaVia.Reporting;
-using RaldaVia.WinForms.Controls;
-using RaldaVia.WinForms.Controls.Tables;
 using IXRARIX.Entities;
 using IXRARIX.Processes;
 
 
 namespace IXRARIX.Client
 {
-    internal partial class EconomistOMSClientModule : ClientModuleBase, IDefineCommands
+    internal partial class EconomistOMSClientModule : ClientModuleBase, IContextCommandProvider
     {
-        public override void RegisterClientDataProcessings(ClientCommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // Each feature counts as on when its key is present in the table at all, whatever its
             // value. isLoaded is set before any menus are registered.
@@ -33,7 +30,7 @@ namespace IXRARIX.Client
             // The three bulk exports go under the administrator's service menu. Their channels are
             // declared in CreateCommunicationChannels so that ProcClientSideEventHandler receives
             // them.
-            ClientCommandCollection ms = commands.RegisterClientMenuSystem("Модуль Администратора/Сервис/Выгрузка");
+            RaldaVia.Commands.Commands ms = commands.RegisterClientMenuSystem("Модуль Администратора/Сервис/Выгрузка");
             Process unloadSchetProc = new Process(UnloadSchetsProcessClient);
             ms.Add(new ClientCommand("Выгрузка счетов-реестров", unloadSchetProc));
 
@@ -43,7 +40,7 @@ namespace IXRARIX.Client
             Process massReport = new Process(MassReport);
             ms.Add(new ClientCommand("Массовая выгрузка отчетов", massReport));
 
-            ClientCommandCollection collection = commands.FindCollection("Счета-реестры");
+            RaldaVia.Commands.Commands collection = commands.FindCollection("Счета-реестры");
             WorkingStatusList statusList = new WorkingStatusList();
             // Only the territorial list limits its statuses to one invoice type. The other lists
             // get no status condition.
@@ -124,7 +121,7 @@ namespace IXRARIX.Client
                 collection.Add(ClientCommandHelper.Wrap(ClientCommand.CreateCommand("Временные счета-реестры", "OpenReestrFormOms", data)));
             }
 
-            ClientCommandCollection toolBarCommands = commands.FindCollection("ТулбарДляОператоров");
+            RaldaVia.Commands.Commands toolBarCommands = commands.FindCollection("ТулбарДляОператоров");
             // The toolbar button appears only when the feature key matches the process name.
             // Clicking it creates a new IES.OMS_SCHET without a server call.
             if (features[DoNewRegistrMain] != null)
@@ -142,23 +139,23 @@ namespace IXRARIX.Client
         /// Every process name or form type handled by this module must have a channel here. A
         /// command without one is not routed to ProcClientSideEventHandler.
         /// </summary>
-        public override List<RequestChannelDescription> CreateCommunicationChannels()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var channels = base.CreateCommunicationChannels();
-            channels.Add(new RequestChannelDescription("COMMAND_OPEN_FORM", "IES.DISP_SCHET"));
-            channels.Add(new RequestChannelDescription("COMMAND_OPEN_FORM", "IES.COVID_SCHET"));
-            channels.Add(new RequestChannelDescription("COMMAND_OPEN_FORM", "IES.OMS_SCHET"));
-            channels.Add(new RequestChannelDescription("COMMAND_OPEN_FORM", "IES.TEMP_SCHET"));
-            channels.Add(new RequestChannelDescription(SchetUnloadToDataBus, "IES.OMS_SCHET"));
+            var channels = base.GetProcessKeys();
+            channels.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.DISP_SCHET"));
+            channels.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.COVID_SCHET"));
+            channels.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET"));
+            channels.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TEMP_SCHET"));
+            channels.Add(new ProcessKey(SchetUnloadToDataBus, "IES.OMS_SCHET"));
             // The resend command uses the feature name itself as its process name, and it is bound
             // only to IES.TEMP_SCHET.
-            channels.Add(new RequestChannelDescription("TempSchetZpSendEnabled", "IES.TEMP_SCHET"));
-            channels.Add(new RequestChannelDescription(DoNewRegistrMain, null));
-            channels.Add(new RequestChannelDescription(UnloadSchetsProcessClient, null));
-            channels.Add(new RequestChannelDescription(MassSchetActUnload, null));
-            channels.Add(new RequestChannelDescription(MassReport, null));
-            channels.Add(new RequestChannelDescription("OpenReestrFormOms", null));
-            channels.Add(new RequestChannelDescription("COMMAND_OPEN_FORM", "IES.SCHET_PERIOD"));
+            channels.Add(new ProcessKey("TempSchetZpSendEnabled", "IES.TEMP_SCHET"));
+            channels.Add(new ProcessKey(DoNewRegistrMain, null));
+            channels.Add(new ProcessKey(UnloadSchetsProcessClient, null));
+            channels.Add(new ProcessKey(MassSchetActUnload, null));
+            channels.Add(new ProcessKey(MassReport, null));
+            channels.Add(new ProcessKey("OpenReestrFormOms", null));
+            channels.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SCHET_PERIOD"));
             return channels;
         }
 
@@ -167,7 +164,7 @@ namespace IXRARIX.Client
         /// the client and sets SendOnServer to false, so none of these processes goes on to the
         /// server.
         /// </summary>
-        public override void ProcClientSideEventHandler(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             process.GetParameter("Context");
 
@@ -427,7 +424,7 @@ namespace IXRARIX.Client
         /// data-bus export only for OMS_SCHET, each behind its own feature flag. AddUnique keeps a
         /// command from being listed twice.
         /// </summary>
-        public void DefineCommands(ClientCommandCollection collection, DataObject bo, string context, RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is TEMP_SCHET && TempSchetZpSendEnabled)
             {

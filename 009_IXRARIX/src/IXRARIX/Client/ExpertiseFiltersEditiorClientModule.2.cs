@@ -2,8 +2,6 @@ namespace IXRARIX.Client
 {
     using System.Collections.Generic;
     using GEst.UI.Common;
-    using GEst.UI.Desktop.Controls;
-    using IXRARIX.Client.Process;
     using System;
     using System.Windows.Forms;
     using RaldaVia.Client;
@@ -16,7 +14,7 @@ namespace IXRARIX.Client
         /// Folder types must match the schemes registered in GetProcessTypes so that opening a
         /// record reaches Process.
         /// </summary>
-        public override void InitializeModule(Commands commands, System.Collections.Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
             var folder = commands.GetCommand("Фильтры экспертизы");
             folder.Add(new FolderCommand { Description = "Экспертиза", Type = "IES.CRITERIA_GROUP", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
@@ -27,29 +25,29 @@ namespace IXRARIX.Client
             folder.Add(new FolderCommand { Description = "Справочник ошибок экспертизы", Type = "IES.EXPERTISE_ERROR", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
         }
 
-        public override List<ProcessType> GetProcessTypes()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var list = base.GetProcessTypes();
+            var list = base.GetProcessKeys();
 
-            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.CRITERIA_GROUP"));
-            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.MEDICAL_EXPERTISE_FOLDER"));
-            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.MEDICAL_REQUEST_GROUPING"));
-            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.MEDICAL_ACT_GROUPING"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CRITERIA_GROUP"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MEDICAL_EXPERTISE_FOLDER"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MEDICAL_REQUEST_GROUPING"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MEDICAL_ACT_GROUPING"));
             // IES.CRITERIA_ITEM is registered here, but the form switch only handles the _LEXEM
             // and _CODE schemes. A scheme that matches no case leaves form null, and nothing
             // opens.
-            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.CRITERIA_ITEM"));
-            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.EXPERTISE_ERROR"));
-            list.Add(new ProcessType("COMMAND_OPEN_FORM", "IES.INSURED_CHECK_CRITERIA"));
-            list.Add(new ProcessType("SetCloseDate", "IES.CRITERIA_GROUP"));
-            list.Add(new ProcessType("OpenDate", "IES.CRITERIA_GROUP"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CRITERIA_ITEM"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERTISE_ERROR"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.INSURED_CHECK_CRITERIA"));
+            list.Add(new ProcessKey("SetCloseDate", "IES.CRITERIA_GROUP"));
+            list.Add(new ProcessKey("OpenDate", "IES.CRITERIA_GROUP"));
             // Registered with a null type, so it is not tied to any entity scheme. It is the only
             // process that builds a new entity instead of acting on the one passed in.
-            list.Add(new ProcessType("NewExpertiseError", (string)null));
+            list.Add(new ProcessKey("NewExpertiseError", (string)null));
             return list;
         }
 
-        public override void Process(RaldaVia.Common.Process process, ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, ProcessOutput processOutput)
         {
             // The cast runs before the switch, so every process here needs an IESObject, or null,
             // as its object. In the two close/open cases a null fails the type test and nothing is
@@ -215,7 +213,7 @@ namespace IXRARIX.Client
         /// The close and open commands appear only on criteria groups. Their names must match the
         /// process types registered in GetProcessTypes.
         /// </summary>
-        public void ExtendCreateMenu(Commands collection, IXRARIX.Entities.Server.IESObject bo, string context, IXRARIX.Client.Process.RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is IXRARIX.Entities.Server.CriteriaGroup)
             {

@@ -1,23 +1,14 @@
 using IES.FOMSPolicyPackets.Client.FomsMessageTypeZP;
-using StaffAccounting.Client.Reports;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using WELTELIN.Client;
 using GEst.Client.ClientModules;
-using GEst.SystemObjectService.Client;
-using GEst.SystemObjectService.Common;
 using GEst.UI.Common;
-using IES.Orders.UI;
-using Microsoft.Practices.Prism.Regions;
 using RaldaVia.Common;
-using RaldaVia.Common.Definitions;
-using RaldaVia.Common.Model;
-using RaldaVia.Common.Persistent;
 using RaldaVia.Client;
 using RaldaVia.Expressions;
-using STU.Client.Service;
 using DataTable = System.Data.DataTable;
 
 
@@ -26,12 +17,12 @@ namespace IXRARIX.Client
 	/// <summary>
 	/// Класс клиентского модуля
 	/// </summary>
-	public class FOMSPolicyPacketsClientModule : ClientModuleBase, ICommandFilter
+	public class FOMSPolicyPacketsClientModule : ClientModuleBase, IContextCommandProvider
 	{
-		public override void InitializeModule(GEst.UI.Common.DataCollection commands, Hashtable features)
+		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{
 			// Every command added below goes under this menu group, in the order it is added.
-			GEst.UI.Common.DataCollection ExportCommands = commands.RequareGroup("Журналы/Обмен с ЕРП");
+			RaldaVia.Commands.Commands ExportCommands = commands.RequareGroup("Журналы/Обмен с ЕРП");
 
 			Command cmd = new Command { Name = "ZA7-Заявка в Госзнак на выдачу полиса" };
 			cmd.MainTable = "IES.FOMS_MESSAGE";
@@ -117,12 +108,12 @@ namespace IXRARIX.Client
 			return ClientModulesProcessor.IsModuleLoaded(new ClientModuleId("IES", "FOMSPolicyPacketsClientModule"));
 		}
 
-		public override List<ServerCommand> GetEditCommands()
+		public override List<ProcessKey> GetProcessKeys()
 		{
-			List<ServerCommand> commands = base.GetEditCommands();
+			List<ProcessKey> commands = base.GetProcessKeys();
 			// Registers COMMAND_OPEN_FORM for IES.FOMS_MESSAGE, so the request is routed to
 			// ProcessCommand below.
-			commands.Add(new ServerCommand("COMMAND_OPEN_FORM", "IES.FOMS_MESSAGE"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FOMS_MESSAGE"));
 			return commands;
 		}
 
@@ -131,7 +122,7 @@ namespace IXRARIX.Client
 		/// </summary>
 		/// <param name="process">Процесс, содержащий данные об объекте и пользовательском контексте</param>
 		/// <param name="processOutput">Выходной процесс с результатом работы команды</param>
-		public override void ProcessCommand(Process process, ProcessOutput processOutput)
+		public override void Prepare(Process process, ProcessOutput processOutput)
 		{
 			process.GetParameter("Context");
 			
@@ -197,7 +188,7 @@ namespace IXRARIX.Client
 			}
 		}
 
-		public void FilterCommands(GEst.UI.Common.DataCollection collection, BusinessObject bo, string context, RequestType requestType)
+		public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
 		{
 			// Both contexts given to the menu commands remove the create and module entries, so
 			// those lists cannot start new messages.

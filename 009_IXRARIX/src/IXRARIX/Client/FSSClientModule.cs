@@ -3,11 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 
 using GEst.Client.ClientModules;
-using GEst.UI.Attributes;
 using GEst.UI.Common;
 using GEst.Client.Configuration;
 using GEst.Expression;
-using GEst.Entities.ExcelExport;
 using GEst.Processes.UI;
 using RaldaVia.Common;
 using RaldaVia.Client;
@@ -24,11 +22,11 @@ namespace IXRARIX.Client
     /// </summary>
     class FSSClientModule : RaldaVia.Client.ClientModuleBase, IClientModule
     {
-        public override void DefineCommands(SDCommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // The fund file command is placed under the "Импорт" group, not at the top level of
             // the command tree.
-            SDCommandCollection groupCommand = commands.CreateCommand(@"Импорт");
+            RaldaVia.Commands.Commands groupCommand = commands.CreateCommand(@"Импорт");
 
             DatabaseItem fssFile = new DatabaseItem();
             fssFile.Header = "Данные от ФСС";
@@ -45,18 +43,18 @@ namespace IXRARIX.Client
         /// Each process name handled in RunProcess must be registered here against its entity path,
         /// or the process is never routed to this module.
         /// </summary>
-        public override List<RaldaVia.Entities.ViewModuleItem> DefineViewModules()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ViewModuleItem> modules = base.DefineViewModules();
-            modules.Add(new RaldaVia.Entities.ViewModuleItem("COMMAND_OPEN_FORM", "IES.FSS_FILE"));
-            modules.Add(new RaldaVia.Entities.ViewModuleItem("COMMAND_OPEN_FORM", "IES.FSS_SLUCH"));
-            modules.Add(new RaldaVia.Entities.ViewModuleItem("OpenFss", "IES.FSS_FILE"));
-            modules.Add(new RaldaVia.Entities.ViewModuleItem("CloseFss", "IES.FSS_FILE"));
-            modules.Add(new RaldaVia.Entities.ViewModuleItem("SetFss", "IES.FSS_SLUCH"));
+            List<ProcessKey> modules = base.GetProcessKeys();
+            modules.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FSS_FILE"));
+            modules.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FSS_SLUCH"));
+            modules.Add(new ProcessKey("OpenFss", "IES.FSS_FILE"));
+            modules.Add(new ProcessKey("CloseFss", "IES.FSS_FILE"));
+            modules.Add(new ProcessKey("SetFss", "IES.FSS_SLUCH"));
             return modules;
         }
 
-        public override void RunProcess(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             // The return value is discarded; the call has no visible effect on this method.
             process.GetParameter("Context");
@@ -211,7 +209,7 @@ namespace IXRARIX.Client
         /// Adds per-object commands. In a card both open and close are offered; elsewhere only the
         /// one that flips the current status: 0 gives close, any other value gives open.
         /// </summary>
-        public void DefineCommands(SDCommandCollection collection, RaldaVia.Client.ObjectProxy bo, string context, RaldaVia.Client.EditRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is FSS_FILE)
             {

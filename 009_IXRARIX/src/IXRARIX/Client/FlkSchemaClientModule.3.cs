@@ -8,9 +8,9 @@ using RaldaVia.Common;
 using Common = GEst.UI.Common;
 namespace IXRARIX.Client
 {
-  internal class FlkSchemaClientModule : ClientModuleBase, IAvailableCommandsProvider
+  internal class FlkSchemaClientModule : ClientModuleBase, IContextCommandProvider
   {
-    public override void InitializeModule(CommandCollection commands, Hashtable features)
+    public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
     {
       var cmdGroup = commands["Модуль Администратора/Администрирование/Настройка принятия"];
       var command = new SimpleCommand()
@@ -34,22 +34,22 @@ namespace IXRARIX.Client
         cmdGroup.Add(SimpleCommand.CreatePath(command));
     }
 
-    public override List<AvailableProcessCommand> GetAvailableProcessCommands()
+    public override List<ProcessKey> GetProcessKeys()
     {
-      var list = base.GetAvailableProcessCommands();
+      var list = base.GetProcessKeys();
 
-      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SCHEMA"));
-      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SCHEMA_ITEM"));
-      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SCHEMA_TYPE"));
-      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SETTINGS"));
-      list.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FLK_SETTINGS_ITEM"));
-      list.Add( new AvailableProcessCommand( "RefreshFLK"));
-      list.Add( new AvailableProcessCommand( "LoadSchemaFile"));
+      list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.FLK_SCHEMA"));
+      list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.FLK_SCHEMA_ITEM"));
+      list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.FLK_SCHEMA_TYPE"));
+      list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.FLK_SETTINGS"));
+      list.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.FLK_SETTINGS_ITEM"));
+      list.Add( new ProcessKey( "RefreshFLK"));
+      list.Add( new ProcessKey( "LoadSchemaFile"));
 
       return list;
     }
 
-    public override void RunProcess( RaldaVia.Common.Process process, ProcessOutput processOutput)
+    public override void Prepare( RaldaVia.Common.Process process, ProcessOutput processOutput)
     {
         // The cast is made for every process name. RefreshFLK and LoadSchemaFile do not use bo,
         // but their object must still be null or a BusinessObject.
@@ -113,7 +113,7 @@ namespace IXRARIX.Client
         return ClientModulesProcessor.IsModuleLoaded(new QualifiedName( "IES", nameof(FlkSchemaClientModule)));
     }
 
-    public void OnGetAvailableCommands(CommandCollection collection, RaldaVia.Common.BusinessObject bo, string context, RaldaVia.Common.MaintenanceRequestType requestType)
+    public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
     {
         // The refresh and load commands are offered only on schemas, settings and setting items.
         // They are not offered on schema items or types.

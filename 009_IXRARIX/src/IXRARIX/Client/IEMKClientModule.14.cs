@@ -1,4 +1,3 @@
-using IXRARIX.Client.Resources;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,20 +19,20 @@ namespace IXRARIX.Client
         const string localeProcessName = "OpenFormITI-9";
         const string text_caption = "Просмотр документов из ЕИМК";
 
-        public override void InitializeModule(Commands commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
         }
 
-        public override List<ICommonProcess> GetProcesses()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ICommonProcess> processes = base.GetProcesses();
+            List<ProcessKey> processes = base.GetProcessKeys();
 
             processes.Add(new CommonProcess(localeProcessName, "IES.SCHET_SLUCH"));
 
             return processes;
         }
 
-        public override void ClientExecute(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             IContext context = process.GetParameter("Context");
 
@@ -149,7 +148,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void ShowIEMKMenu(Commands collection, BussinessObject bo, string context, CommandMenuItem_RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is SCHET_SLUCH)
             {

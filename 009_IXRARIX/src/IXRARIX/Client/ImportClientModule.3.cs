@@ -5,21 +5,18 @@ using System.Windows.Forms;
 using System.Xml;
 using IXRARIX.Common;
 using IXRARIX.Entities;
-using IXRARIX.Entities.V2;
 using RaldaVia.Client;
 using RaldaVia.Client.UserInterface;
 using RaldaVia.Common;
 using RaldaVia.Expressions;
-using RaldaVia.WinForms.Controls;
-using RaldaVia.WinForms.InforPanel;
 
 namespace IXRARIX.Client {
     internal partial class ImportClientModule : ClientModuleBase, IImportModuleService {
-        public override void InitializeModule(CommandsCollection commands, System.Collections.Hashtable features) {
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features) {
             // Set before the menu items are built, so IsLoaded reports true even if building them
             // throws.
             isLoaded = true;
-            CommandsCollection cmd = commands.GetCommand("Импорт");
+            RaldaVia.Commands.Commands cmd = commands.GetCommand("Импорт");
             ActionControlAttribute command_menuitem = new ActionControlAttribute();
             command_menuitem.Name = "Данные от ПФР";
             command_menuitem.MdName = "IES.PFR_PACK";
@@ -42,24 +39,24 @@ namespace IXRARIX.Client {
         public static bool IsLoaded() {
             return isLoaded;
         }
-        public override List<MethondBase> GetMethonds() {
+        public override List<ProcessKey> GetProcessKeys() {
             // Keeps the base list and appends the commands this module handles, each tied to the
             // metadata name it applies to.
-            List<MethondBase> methonds = base.GetMethonds();
-            methonds.Add(new MethondBase("COMMAND_OPEN_FORM", "IES.PFR_PACK"));
-            methonds.Add(new MethondBase("COMMAND_OPEN_FORM", "IES.ZAGS_PACK"));
-            methonds.Add(new MethondBase(SendMessage, "IES.PFR_PACK"));
-            methonds.Add(new MethondBase(LoadMessageAnswer, "IES.PFR_PACK"));
-            methonds.Add(new MethondBase(ProcessAndSend, "IES.PFR_PACK"));
-            methonds.Add(new MethondBase(SetInner, "IES.ZAGS_DEAD_INFO"));
-            methonds.Add(new MethondBase(SetOuter, "IES.ZAGS_DEAD_INFO"));
-            methonds.Add(new MethondBase(SetMB, "IES.ZAGS_DEAD_INFO"));
-            methonds.Add(new MethondBase(PackClose, "IES.ZAGS_PACK"));
-            methonds.Add(new MethondBase(PackOpen, "IES.ZAGS_PACK"));
-            methonds.Add(new MethondBase(PackProcessing, "IES.ZAGS_PACK"));
+            List<ProcessKey> methonds = base.GetProcessKeys();
+            methonds.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PFR_PACK"));
+            methonds.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ZAGS_PACK"));
+            methonds.Add(new ProcessKey(SendMessage, "IES.PFR_PACK"));
+            methonds.Add(new ProcessKey(LoadMessageAnswer, "IES.PFR_PACK"));
+            methonds.Add(new ProcessKey(ProcessAndSend, "IES.PFR_PACK"));
+            methonds.Add(new ProcessKey(SetInner, "IES.ZAGS_DEAD_INFO"));
+            methonds.Add(new ProcessKey(SetOuter, "IES.ZAGS_DEAD_INFO"));
+            methonds.Add(new ProcessKey(SetMB, "IES.ZAGS_DEAD_INFO"));
+            methonds.Add(new ProcessKey(PackClose, "IES.ZAGS_PACK"));
+            methonds.Add(new ProcessKey(PackOpen, "IES.ZAGS_PACK"));
+            methonds.Add(new ProcessKey(PackProcessing, "IES.ZAGS_PACK"));
             return methonds;
         }
-        public override void ExecuteProcess(Process process, ProcessOutput processOutput) {
+        public override void Prepare(Process process, ProcessOutput processOutput) {
             object context = process.GetParameter("Context");
             EntityBase data = null;
             if (process.Object is EntityBase) {
@@ -265,7 +262,7 @@ namespace IXRARIX.Client {
             MessageBox.Show($"Пакеты в ЦС успешно отправлены", "Информация", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
-        public void FillContextMenu(CommandsCollection collection, EntityBase bo, string context, DataSourceRequestType requestType) {
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType) {
             if (bo is PFRMessageRequest) {
                 switch (requestType) {
                     case DataSourceRequestType.Click:

@@ -25,7 +25,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public override void RegisterCommand(CommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // The flag depends only on the key being present; the stored value is ignored.
             ShowExpertiseResultsTab = features["ShowExpertiseResultsTab"] != null;
@@ -38,7 +38,7 @@ namespace IXRARIX.Client
 
             // Each document type appears three times: once in the working list, once under Archive
             // and once under СМО. A new type needs all three entries to match.
-            CommandCollection irp = commands.TryAddMenuElement("Защита прав застрахованных");
+            RaldaVia.Commands.Commands irp = commands.TryAddMenuElement("Защита прав застрахованных");
             {
                 MetaPreviewCapacity capacity = new MetaPreviewCapacity();
                 capacity.EntityName = "Жалобы";
@@ -97,7 +97,7 @@ namespace IXRARIX.Client
                 capacity.Condition = group;
                 irp.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
-            CommandCollection mnemo = irp.TryAddMenuElement("Архив");
+            RaldaVia.Commands.Commands mnemo = irp.TryAddMenuElement("Архив");
             {
                 MetaPreviewCapacity capacity = new MetaPreviewCapacity();
                 capacity.EntityName = "Жалобы";
@@ -140,7 +140,7 @@ namespace IXRARIX.Client
                 capacity.Condition = new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(true));
                 mnemo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
-            CommandCollection smo = irp.TryAddMenuElement("СМО");
+            RaldaVia.Commands.Commands smo = irp.TryAddMenuElement("СМО");
             {
                 MetaPreviewCapacity capacity = new MetaPreviewCapacity();
                 capacity.EntityName = "Жалобы";
@@ -187,30 +187,30 @@ namespace IXRARIX.Client
         /// Each process name a handler in OnProcessing accepts must be declared here with its
         /// entity type. ManualLoadIrp is not tied to an entity.
         /// </summary>
-        public override List<ProcessInfo> GetMetadata()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ProcessInfo> metadata = base.GetMetadata();
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.INSURED_RIGTH_PROTECT"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.COMPLAINT_ITEM"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.COMPLAINT_ORGANIZATION"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.IRP_WAY"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.STATEMENT_REASON"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.HANDLING_REASON"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.COMPLAINT_REASON"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.COMPLAINT_INITIATOR"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.IRP_ORIGIN_ORGANIZATION"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.IRP_ATTACHMENT_DOC"));
-            metadata.Add(new ProcessInfo("COMMAND_OPEN_FORM", "IES.TREATMENT_TYPE"));
-            metadata.Add(new ProcessInfo("DoArchive", "IES.INSURED_RIGTH_PROTECT"));
-            metadata.Add(new ProcessInfo("UndoArchive", "IES.INSURED_RIGTH_PROTECT"));
-            metadata.Add(new ProcessInfo("Open", "IES.INSURED_RIGTH_PROTECT"));
-            metadata.Add(new ProcessInfo("Close", "IES.INSURED_RIGTH_PROTECT"));
-            metadata.Add(new ProcessInfo("ManualLoadIrp", (string)null));
+            List<ProcessKey> metadata = base.GetProcessKeys();
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.COMPLAINT_ITEM"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.COMPLAINT_ORGANIZATION"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.IRP_WAY"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.STATEMENT_REASON"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.HANDLING_REASON"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.COMPLAINT_REASON"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.COMPLAINT_INITIATOR"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.IRP_ORIGIN_ORGANIZATION"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.IRP_ATTACHMENT_DOC"));
+            metadata.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TREATMENT_TYPE"));
+            metadata.Add(new ProcessKey("DoArchive", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessKey("UndoArchive", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessKey("Open", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessKey("Close", "IES.INSURED_RIGTH_PROTECT"));
+            metadata.Add(new ProcessKey("ManualLoadIrp", (string)null));
             return metadata;
         }
 
 
-        public override void OnProcessing(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             switch (process.Name)
             {
@@ -394,7 +394,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void FillMenu(CommandCollection collection, SimpleBase bo, string context, CommandRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is IXRARIX.Entities.INSURED_RIGTH_PROTECT)
             {

@@ -1,14 +1,8 @@
 using GEst.Client.ClientModules;
 using GEst.Client.Configuration;
-using GEst.Common.Commands;
-using IXRARIX.Common.Commands;
-using IXRARIX.Common.Entities;
-using IXRARIX.Entities.Filters;
-using IXRARIX.Entities.Objects;
 using System.Collections;
 using System.Collections.Generic;
 using RaldaVia.Common;
-using RaldaVia.Entities.Objects;
 
 namespace IXRARIX.Client
 {
@@ -16,7 +10,7 @@ namespace IXRARIX.Client
     /// Client module that adds a jobs command to the tree and opens a job's form when the
     /// "Execute_Job" process runs on the client.
     /// </summary>
-    internal class JobExecutorClientModule : RaldaVia.Client.ClientModuleBase, IContextCommandsInitializer
+    internal class JobExecutorClientModule : RaldaVia.Client.ClientModuleBase, IContextCommandProvider
     {
         public static bool IsLoaded
         {
@@ -27,7 +21,7 @@ namespace IXRARIX.Client
                 return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ClientModuleInfo("IES", "ContractClientModule"));
             }
         }
-        public override void InitializeModule(CommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             Conf.CommandPlacements.Add(new CommandPlacement("Задания", "SetTreeLinks", string.Empty));
             TCCommand tCCommand = new TCCommand();
@@ -40,11 +34,11 @@ namespace IXRARIX.Client
             commands.Add(new ContextCommandGEst(tCCommand));
         }
 
-        public override List<ClientModuleProcess> GetInitClientModuleProcesses()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ClientModuleProcess> cProcs = base.GetInitClientModuleProcesses();
-            cProcs.Add(new ClientModuleProcess("VMPLoad"));
-            cProcs.Add(new ClientModuleProcess("Execute_Job"));
+            List<ProcessKey> cProcs = base.GetProcessKeys();
+            cProcs.Add(new ProcessKey("VMPLoad"));
+            cProcs.Add(new ProcessKey("Execute_Job"));
             return cProcs;
         }
 
@@ -52,7 +46,7 @@ namespace IXRARIX.Client
         /// Handles "Execute_Job" entirely on the client. The process is never sent on, even when
         /// the object is not a Job.
         /// </summary>
-        public override void Execute_ProcessAfterOutputs(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             if (process.Name == "Execute_Job")
             {
@@ -64,7 +58,7 @@ namespace IXRARIX.Client
                 }
             }
         }
-        public void InitializeContextCommands(CommandCollection collection, INotifiableObject bo, string context, RaldaVia.Common.Entities.RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is Job)
             {

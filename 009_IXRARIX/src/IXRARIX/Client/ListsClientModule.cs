@@ -4,30 +4,26 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using RaldaVia.Common;
-using RaldaVia.Common.Expressions;
 using RaldaVia.Client;
 using GEst.Client.ClientModules;
-using RaldaVia.Common.Collections;
 using IXRARIX.Entities;
 using RaldaVia.Entities;
 using GEst.UI;
 using GEst.UI.Common;
-using RaldaVia.Common.Expressions.Lexemes;
-using RaldaVia.Common.Expressions.Lexemes.Internals;
 using IXRARIX.Common;
 
 namespace IXRARIX.Client
 {
     internal partial class ListsClientModule : ClientModuleBase, IListsClientModule
     {
-        public override void DefineMenu(RaldaVia.Common.MenuItemCollection commands, System.Collections.Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
             MenuItem menu2 = new MenuItem();
             // The admin settings menus are added only when the ShowSettings feature is present,
             // while the list menus below are built for every user.
             if (features["ShowSettings"] != null)
             {
-                RaldaVia.Common.MenuItemCollection menu1 = commands.FindMenuItem("Модуль Администратора/Администрирование");
+                RaldaVia.Commands.Commands menu1 = commands.FindMenuItem("Модуль Администратора/Администрирование");
 
                 menu2 = new MenuItem();
                 menu2.Name = "Настройки списков";
@@ -140,11 +136,11 @@ namespace IXRARIX.Client
         /// first pass, so each call handles only path[0]. Because path.Remove changes the caller's
         /// list, the list passed in is emptied by the walk.
         /// </summary>
-        private static RaldaVia.Common.MenuItemCollection FindCollectionsTree(RaldaVia.Common.MenuItemCollection commands, List<string> path)
+        private static RaldaVia.Commands.Commands FindCollectionsTree(RaldaVia.Commands.Commands commands, List<string> path)
         {
             foreach (string name in path)
             {
-                RaldaVia.Common.MenuItemCollection subCommand = commands.FindMenuItem(name);
+                RaldaVia.Commands.Commands subCommand = commands.FindMenuItem(name);
                 // Removing the element before recursing is what makes the next call see the
                 // following segment; the foreach never advances to a second item.
                 path.Remove(name);
@@ -158,17 +154,17 @@ namespace IXRARIX.Client
             return isLoaded;
         }
 
-        public override List<Permission> DefinePermissions()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<Permission> listPermitions = base.DefinePermissions();
-            listPermitions.Add(new Permission("COMMAND_OPEN_FORM", "IES.LISTS_ENTITY"));
-            listPermitions.Add(new Permission("COMMAND_OPEN_FORM", "IES.CUSTOM_FORM_BASE"));
-            listPermitions.Add(new Permission("COMMAND_OPEN_FORM", "IES.PROPERTY_CUSTOM_FORM_BASE"));
-            listPermitions.Add(new Permission("Print", "IES.CUSTOM_FORM_BASE"));
+            List<ProcessKey> listPermitions = base.GetProcessKeys();
+            listPermitions.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.LISTS_ENTITY"));
+            listPermitions.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CUSTOM_FORM_BASE"));
+            listPermitions.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PROPERTY_CUSTOM_FORM_BASE"));
+            listPermitions.Add(new ProcessKey("Print", "IES.CUSTOM_FORM_BASE"));
             return listPermitions;
         }
 
-        public override void ExecuteProcess(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             GestObject obj = (GestObject)process.Object;
             switch (process.Name)
@@ -302,7 +298,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void DefineCommands(RaldaVia.Common.MenuItemCollection collection, RaldaVia.Common.GestObject bo, string context, RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             CUSTOM_FORM_BASE customFormBase = bo as CUSTOM_FORM_BASE;
             if (customFormBase != null)

@@ -6,9 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GEst.Client.ClientModules;
 using GEst.Common;
-using GEst.Expressions;
 using GEst.UI.Common;
-using GEst.UI.Expressions;
 using IXRARIX.Entities;
 using RaldaVia.Client;
 using RaldaVia.Common;
@@ -16,13 +14,13 @@ using RaldaVia.SDProcessing;
 
 namespace IXRARIX.Client
 {
-	internal partial class LoadPaymentClientModule : ClientModuleBase, IContextMenuProvider
+	internal partial class LoadPaymentClientModule : ClientModuleBase, IContextCommandProvider
 	{
 		public static bool IsLoaded {
 			get { return ClientModulesProcessor.IsModuleLoaded(new ModuleInfo("IES", "ContractClientModule")); }
 		}
 
-		public override void InitializeModule(CommandTree commands, System.Collections.Hashtable features)
+		public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
 		{
 			ManualOrderAttachmentEnable = features["ManualOrderAttachmentEnable"] != null;
 
@@ -86,29 +84,29 @@ namespace IXRARIX.Client
 			}
 		}
 
-		public override List<ClientModuleCommandContext> GetClientModuleCommandContexts()
+		public override List<ProcessKey> GetProcessKeys()
 		{
-			var contexts = base.GetClientModuleCommandContexts();
-			contexts.Add(new ClientModuleCommandContext(LoadPayOrderBUH, null));
-			contexts.Add(new ClientModuleCommandContext(LoadFomsPaymentTFOMS, null));
-			contexts.Add(new ClientModuleCommandContext(UnloadPayOrderBUH, null));
-			contexts.Add(new ClientModuleCommandContext(ConvertToFomsPayment, null));
-			contexts.Add(new ClientModuleCommandContext(LoadPaymentTreasury, null));
-			contexts.Add(new ClientModuleCommandContext(UnloadPaymentPackFile, null));
-			contexts.Add(new ClientModuleCommandContext("COMMAND_OPEN_FORM", "IES.PAYMENT_DATA"));
-			contexts.Add(new ClientModuleCommandContext("COMMAND_OPEN_FORM", "IES.FOMS_PAYMENT"));
-			contexts.Add(new ClientModuleCommandContext(UnLoadFomsPayment, "IES.FOMS_PAYMENT"));
-			contexts.Add(new ClientModuleCommandContext(UnLoadSchetsFomsPayment, "IES.MTR_SCHET"));
+			var contexts = base.GetProcessKeys();
+			contexts.Add(new ProcessKey(LoadPayOrderBUH, null));
+			contexts.Add(new ProcessKey(LoadFomsPaymentTFOMS, null));
+			contexts.Add(new ProcessKey(UnloadPayOrderBUH, null));
+			contexts.Add(new ProcessKey(ConvertToFomsPayment, null));
+			contexts.Add(new ProcessKey(LoadPaymentTreasury, null));
+			contexts.Add(new ProcessKey(UnloadPaymentPackFile, null));
+			contexts.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PAYMENT_DATA"));
+			contexts.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FOMS_PAYMENT"));
+			contexts.Add(new ProcessKey(UnLoadFomsPayment, "IES.FOMS_PAYMENT"));
+			contexts.Add(new ProcessKey(UnLoadSchetsFomsPayment, "IES.MTR_SCHET"));
 			if (ManualOrderAttachmentEnable)
 			{
-				contexts.Add(new ClientModuleCommandContext(SetSchetToOrder, "IES.PAYMENT_ORDER"));
-				contexts.Add(new ClientModuleCommandContext(ClearSchetFromOrder, "IES.PAYMENT_ORDER"));
+				contexts.Add(new ProcessKey(SetSchetToOrder, "IES.PAYMENT_ORDER"));
+				contexts.Add(new ProcessKey(ClearSchetFromOrder, "IES.PAYMENT_ORDER"));
 			}
 			return contexts;
 		}
 
 
-		public override void ProcessRequest(Process process, ProcessOutput processOutput)
+		public override void Prepare(Process process, ProcessOutput processOutput)
 		{
 			switch (process.Name)
 			{
@@ -568,10 +566,7 @@ namespace IXRARIX.Client
 			}
 		}
 
-		public void AddContextMenuCommands(
-
-			CommandTree collection, EntityBase child, string context,
-			RequestType requestType)
+		public void DefineCommands(CommandCollection collection, BaseObject child, string context, GEst.CommandsRequestType requestType)
 		{
 			// Exporting the order for accounting is offered only on issued or received invoices
 			// and only in the operator context.

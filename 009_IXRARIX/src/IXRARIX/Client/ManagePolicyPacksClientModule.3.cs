@@ -9,8 +9,6 @@ using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Entities;
 using IXRARIX.Entities;
-using RaldaVia.Reporting;
-using RaldaVia.Client.WinForms.Forms;
 using GEst.UI.Common;
 
 namespace IXRARIX.Client
@@ -21,15 +19,15 @@ namespace IXRARIX.Client
     /// </summary>
     public class ManagePolicyPacksClientModule : ClientModuleBase, IContextCommandProvider
     {
-        public override void InitializeModule(CommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
-            CommandCollection policyPacks = commands.GetFolder("Регистр полисов/Пакеты полисов");
+            RaldaVia.Commands.Commands policyPacks = commands.GetFolder("Регистр полисов/Пакеты полисов");
 
             // The create and load actions are added only when the first session organization has
             // type code 0; with no organizations, GetValues()[0] throws.
             if (((KeyedDictionary<string, OrganizationInfo>)ClientSession.Organizations).GetValues()[0].GetOrganization().GetOrganizationType().GetCode() == 0)
             {
-                CommandCollection actionsExp = commands.GetGroup("Действия");
+                RaldaVia.Commands.Commands actionsExp = commands.GetGroup("Действия");
 
                 actionsExp.AddCommand(new ProcessCommand("Создать пакеты полисов на даты", "CreateAllPolicyPacks"));
 
@@ -58,19 +56,19 @@ namespace IXRARIX.Client
             policyPacks.Add(CommandDecorator.Decorate(ProcessCommand.FromListCommand(newExpression)));
         }
 
-        public override List<SupportedProcess> GetSupportedProcesses()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<SupportedProcess> dropDownList = base.GetSupportedProcesses();
-            dropDownList.Add(new SupportedProcess("COMMAND_OPEN_FORM", "IES.POLICY_PACK"));
-            dropDownList.Add(new SupportedProcess("CreateAllPolicyPacks"));
-            dropDownList.Add(new SupportedProcess("A08ByHand", "IES.POLICY_PACK"));
-            dropDownList.Add(new SupportedProcess("ZP1ByHand", "IES.POLICY_PACK"));
-            dropDownList.Add(new SupportedProcess("ReplistByHand", "IES.POLICY_PACK"));
-            dropDownList.Add(new SupportedProcess(LoadSMOPolicyPack));
+            List<ProcessKey> dropDownList = base.GetProcessKeys();
+            dropDownList.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.POLICY_PACK"));
+            dropDownList.Add(new ProcessKey("CreateAllPolicyPacks"));
+            dropDownList.Add(new ProcessKey("A08ByHand", "IES.POLICY_PACK"));
+            dropDownList.Add(new ProcessKey("ZP1ByHand", "IES.POLICY_PACK"));
+            dropDownList.Add(new ProcessKey("ReplistByHand", "IES.POLICY_PACK"));
+            dropDownList.Add(new ProcessKey(LoadSMOPolicyPack));
             return dropDownList;
         }
 
-        public override void ExecuteProcess(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             var contextString = process.GetParameter("Context");
             var bo = process.Object as BusinessObject;
@@ -253,7 +251,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void   FillContextCommands(CommandCollection collection, BusinessObject bo, String context, ContextRequestType requestType)
+        public void   FillContextCommands(RaldaVia.Commands.Commands collection, BusinessObject bo, String context, ContextRequestType requestType)
         {
             // The re-send commands appear only in the open-packs context; the protocol export is
             // offered in every context.

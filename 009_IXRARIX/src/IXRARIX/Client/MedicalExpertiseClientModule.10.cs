@@ -1,9 +1,7 @@
 using System.Collections;
 using GEst.Client.ClientModules;
 using IXRARIX.Entities;
-using MainOffice.Client;
 using RaldaVia.Client;
-using RaldaVia.Client.Modules;
 using RaldaVia.Common;
 using RaldaVia.Entities;
 using RaldaVia.Expressions;
@@ -12,7 +10,7 @@ namespace IXRARIX.Client
 {
 	internal partial class MedicalExpertiseClientModule : ClientModuleBase, ILoadableClientModule, IClientModule, IMedicalExpertiseSettings
 	{
-		public override void InitializeModule(CommandCollection commands, Hashtable features)
+		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{
 			// A feature counts as on whenever its key is present in the hashtable, whatever value
 			// it holds; an absent key leaves the flag false.
@@ -36,7 +34,7 @@ namespace IXRARIX.Client
 			CanReExpertise = features["CanReExpertise"] != null;
 			OnlyOneFactCheck = features["OnlyOneFactCheck"] != null;
 
-			CommandCollection expertiseCommands = commands.AddGroup("Медицинская экспертиза");
+			RaldaVia.Commands.Commands expertiseCommands = commands.AddGroup("Медицинская экспертиза");
 
 			ConditionGroup expertiseFilter = new ConditionGroup();
 			// IsArchive = false OR IsArchive IS NULL. Records whose archive flag was never set
@@ -195,7 +193,7 @@ namespace IXRARIX.Client
 
 			// The archive group is nested inside the expertise group. Its filters mirror the
 			// active ones but require IsArchive = true, so null-flagged records never appear here.
-			CommandCollection archiveCommands = expertiseCommands.AddGroup("Архив");
+			RaldaVia.Commands.Commands archiveCommands = expertiseCommands.AddGroup("Архив");
 			ConditionGroup archiveExpertiseFilter = new ConditionGroup();
 			ConditionGroup archiveExpertiseOrgFilter = new ConditionGroup();
 			archiveExpertiseFilter.Add(new CompareCondition(MedicalExpertiseFields.IsArchive, new DataConstant(true)));

@@ -7,25 +7,15 @@ using RaldaVia.Common;
 using RaldaVia.Processes;
 using RaldaVia.Entities;
 using System.Linq;
-using RaldaVia.Reporting;
 using IXRARIX.Entities;
 using GEst.Expression;
 using IXRARIX.Entities.ViewModels;
-using IXRARIX.Client.DataForms.Medical_Expertise_Forms.WPF;
-using RaldaVia.Common.Exceptions;
-using RaldaVia.WinForms.Controls;
-using System.Windows.Forms.Integration;
 using System.IO;
-using RaldaVia.Client.Tools;
-using IXRARIX.Client.DataForms;
 using IXRARIX.Client;
 using IXRARIX.Processes;
-using IES.Lib.Export;
 using System.Data;
 using GEst.Common;
-using RaldaVia.Common.Collections;
 using System.Configuration;
-using GEst.Common.Data;
 using System.Windows.Forms.VisualStyles;
 using RaldaVia.Expressions;
 
@@ -39,7 +29,7 @@ namespace IXRARIX.Client
         /// adds, so the server never sees the command. The delete-errors branch is the exception:
         /// it leaves the flag alone and replaces process.Object with the list of ids.
         /// </summary>
-        public override void ProcessClientSide(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             // mecb stays null when process.Object is not an Entity. Branches that cast or
             // dereference mecb therefore need an entity-bound process. The id-collecting delete

@@ -7,11 +7,10 @@ using IXRARIX.Entities;
 using RaldaVia.Entities;
 using System.Xml.Linq;
 using System.Windows.Forms;
-using RaldaVia.Expressions.Attributes;
 
 namespace IXRARIX.Client
 {
-    partial class MedicalExpertiseClientModule : ClientModuleBase, IBusinessObjectCollectionCommandDefinitionSubscriber, IObjectCommandDefinitionSubscriber, ICustomQueryCommandDefinitionReceiver
+    partial class MedicalExpertiseClientModule : ClientModuleBase, IContextCommandProvider, IObjectCommandDefinitionSubscriber, ICustomQueryCommandDefinitionReceiver
     {
         /// <summary>
         /// Builds the context menu for one record (or a group of records) from its entity type, the
@@ -21,7 +20,7 @@ namespace IXRARIX.Client
         /// NonGroup means a single record: it gets every command unconditionally. Otherwise the
         /// commands are filtered by the state of the record at hand.
         /// </summary>
-        public void DefineCommands(CommandDefinitionCollection collection, BusinessObject bo, string context, RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             var settings = CompanySettingsHolder.CurrentHolder.All()[0];
             // Without the delete right, the standard delete command is removed, but only for

@@ -1,25 +1,13 @@
 using WELTELIN.Client;
-using GEst.Bo.CdTable;
 using GEst.Client;
 using GEst.Client.ClientModules;
 using GEst.Common;
-using GEst.Data;
 using GEst.Expression;
-using GEst.Xml;
 using IXRARIX.Entities;
-using Plugin;
 using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Expressions;
-using RaldaVia.SDProcessing.Data;
-using RaldaVia.WinForms;
 using Process = IXRARIX.Entities.Process;
-using GEst.Bo.L2Nr;
-using GEst.Bo.NotificationNec;
-using GEst.Bo.Notification;
-using GEst.Client.UISystem.InfoPanels;
-using GEst.Client.UISystem;
-using GEst.Bo.FieldsRoleView;
 
 namespace IXRARIX.Client
 {

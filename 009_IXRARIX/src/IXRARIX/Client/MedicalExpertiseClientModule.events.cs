@@ -1,24 +1,14 @@
 using System.Windows.Forms;
 using System.Windows;
-using RaldaVia.Client.ClientModules;
 using RaldaVia.Common;
-using RaldaVia.Controls;
 using RaldaVia.Expressions;
-using RaldaVia.WinForms;
-using RaldaVia.WinForms.Controls;
-using RaldaVia.WPF.Hosting;
-using GEst.Bo.ReasonNotAccept;
 using GEst.Client;
 using IXRARIX.Entities;
-using IES.Expressions;
 using Draw = System.Drawing;
 using GEst.Expression;
 using System.Windows.Media;
-using RaldaVia.Client.EventHandlers;
 using RaldaVia.Client;
 using GEst.Client.ClientModules;
-using RaldaVia.SDProcessing.Data;
-using GEst.Bo.FieldsRoleView;
 
 namespace IXRARIX.Client
 {

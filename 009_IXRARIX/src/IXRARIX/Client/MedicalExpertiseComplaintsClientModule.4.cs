@@ -1,11 +1,6 @@
 using GEst.Client.ClientModules;
-using GEst.Criteria;
 using GEst.Entities;
-using GEst.Entities.Data;
-using GEst.Processing;
-using GEst.Queries;
 using GEst.UI.Common;
-using GEst.Validation;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,8 +8,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using RaldaVia.Client;
 using RaldaVia.Common;
-using RaldaVia.Common.Criteria;
-using RaldaVia.Entities.Expressions;
 using static IXRARIX.dbDataClassesDataContext;
 
 namespace IXRARIX.Client
@@ -23,7 +16,7 @@ namespace IXRARIX.Client
     /// Client module that registers menu commands for claims, complaints, claim requests and added
     /// invoices, opens their forms, and runs claim generation from inspection acts.
     /// </summary>
-    class MedicalExpertiseComplaintsClientModule : ClientModuleBase, IEntityCommandsInitializer
+    class MedicalExpertiseComplaintsClientModule : ClientModuleBase, IContextCommandProvider
 	{
 		/// <summary>
 		/// Подключён ли модуль.
@@ -38,10 +31,10 @@ namespace IXRARIX.Client
 		/// </summary>
 		/// <param name="commands">Коллекция команд.</param>
 		/// <param name="features">Возможности текущего процесса формирования контекста команд.</param>
-		public override void InitializeModule(CommandsCollection commands, Hashtable features)
+		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{
 			#region ПРЕТЕНЗИИ И ЖАЛОБЫ
-			CommandsCollection attachmentCommands = (CommandsCollection)commands["Медицинская экспертиза"];
+			RaldaVia.Commands.Commands attachmentCommands = (RaldaVia.Commands.Commands)commands["Медицинская экспертиза"];
 
 			CommandDataSource cds;
 
@@ -106,7 +99,7 @@ namespace IXRARIX.Client
 
 			// The "Архив" group must already exist under "Медицинская экспертиза"; the cast and
 			// the Add below assume it is present.
-			CommandsCollection documentCommands = (CommandsCollection)attachmentCommands["Архив"];
+			RaldaVia.Commands.Commands documentCommands = (RaldaVia.Commands.Commands)attachmentCommands["Архив"];
 
 			ReferenceExpression archiveContext = new ReferenceExpression();
 			ReferenceExpression archiveContextAdded = new ReferenceExpression();
@@ -144,7 +137,7 @@ namespace IXRARIX.Client
 			documentCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
 
 			// The "Счета-реестры" group is assumed to exist in the collection passed in.
-			CommandsCollection addedSchetCommands = (CommandsCollection)commands["Счета-реестры"];
+			RaldaVia.Commands.Commands addedSchetCommands = (RaldaVia.Commands.Commands)commands["Счета-реестры"];
 			cds = new CommandDataSource();
 			cds.Text = "Добавленные счета";
 			cds.FormType = "IES.ADDED_SCHET";
@@ -157,20 +150,20 @@ namespace IXRARIX.Client
 		/// <summary>
 		/// Создать команды - обработчики процессов для клиентского приложения.
 		/// </summary>
-		public override List<ClientProcessCommand> CreateCommands()
+		public override List<ProcessKey> GetProcessKeys()
 		{
 			// Every entity key handled in ProcessCommandOnClient has to be listed here with its
 			// process name, or that process is not routed to this module.
-			List<ClientProcessCommand> commands = base.CreateCommands();
-            commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.CLAIM_STATUS"));
-			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.CLAIM"));
-			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.CLAIM_ATTACHMENT_DOC"));
-			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.EXPERTISE_ATTACHMENT_DOC"));
-			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.EXPERTISE_COMPLAINT"));
-			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.EXPERTISE_COMPLAINT_DECLARANT"));
-			commands.Add(new ClientProcessCommand("COMMAND_OPEN_FORM", "IES.ADDED_SCHET"));
-            commands.Add(new ClientProcessCommand("CreateClaim", "IES.MAIN_SMO_ACT"));
-            commands.Add(new ClientProcessCommand("CreateClaim", "IES.SMO_ACT"));
+			List<ProcessKey> commands = base.GetProcessKeys();
+            commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CLAIM_STATUS"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CLAIM"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CLAIM_ATTACHMENT_DOC"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERTISE_ATTACHMENT_DOC"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERTISE_COMPLAINT"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.EXPERTISE_COMPLAINT_DECLARANT"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ADDED_SCHET"));
+            commands.Add(new ProcessKey("CreateClaim", "IES.MAIN_SMO_ACT"));
+            commands.Add(new ProcessKey("CreateClaim", "IES.SMO_ACT"));
 			return commands;
 		}
 
@@ -179,7 +172,7 @@ namespace IXRARIX.Client
 		/// </summary>
 		/// <param name="process">Процесс.</param>
 		/// <param name="processOutput">Выходные данные процесса.</param>
-		public override void ProcessCommandOnClient(RaldaVia.Common.Process process, ProcessOutput processOutput)
+		public override void Prepare(RaldaVia.Common.Process process, ProcessOutput processOutput)
 		{
 			// The cast assumes each process sent here carries a BaseObject; both branches below
 			// read it.
@@ -242,7 +235,7 @@ namespace IXRARIX.Client
 		/// <param name="bo">Сущность.</param>
 		/// <param name="context">Контекст команды.</param>
 		/// <param name="requestType">Тип запроса.</param>
-		public void InitializeEntityCommand(CommandsCollection collection, GEst.Processing.BaseObject bo, string context, RequestTypeEnum requestType)
+		public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
 		{
 			// The "Отобрать для претензии" command is offered only on inspection acts, the same
 			// two types that the "CreateClaim" branch handles.

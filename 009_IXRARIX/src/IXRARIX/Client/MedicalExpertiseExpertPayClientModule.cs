@@ -3,12 +3,10 @@ using RaldaVia.Common;
 using RaldaVia.Client;
 using System.Windows.Forms;
 using RaldaVia.Entities;
-using RaldaVia.Client.SelectEditor;
 using RaldaVia.Expressions;
 using RaldaVia.SDProcessing;
 using System.Security.Cryptography;
 using IXRARIX.Entities;
-using IXRARIX.Client.Reports.Services;
 
 namespace IXRARIX.Client
 {
@@ -18,21 +16,21 @@ namespace IXRARIX.Client
         /// Base initialization is not called, so nothing is registered from the commands or
         /// features.
         /// </summary>
-        public override void InitializeModule(Commands commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
         }
 
         /// <summary>
         /// Process output is ignored; the base handling does not run.
         /// </summary>
-        public override void ProcessResultProcessOutput(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
         }
 
         /// <summary>
         /// Adds no commands; all arguments are ignored.
         /// </summary>
-        public void DefineCommands(Commands collection, BusinesObject bo, string context, RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
         }
     }

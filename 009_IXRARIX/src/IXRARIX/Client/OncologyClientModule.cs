@@ -7,7 +7,7 @@ namespace IXRARIX.Client
         /// "IsOncologyMonitorUpdate" feature key is present, while the monitor form command is
         /// always added.
         /// </summary>
-        public override void DefineCommands(RaldaVia.Client.Commands.CommandCollection commands, System.Collections.Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
             // Only the presence of the key counts; its stored value is ignored, so a key mapped to
             // false still enables the command.
@@ -37,16 +37,16 @@ namespace IXRARIX.Client
         /// Claims form opening for the monitor and case entities, plus the two hard-coded commands,
         /// so ProcessCommand receives them instead of the default handlers.
         /// </summary>
-        public override System.Collections.Generic.List<RaldaVia.Client.Commands.OvertakenCommand> GetOvertakenCommands()
+        public override System.Collections.Generic.List<ProcessKey> GetProcessKeys()
         {
-            System.Collections.Generic.List<RaldaVia.Client.Commands.OvertakenCommand> cmds = base.GetOvertakenCommands();
-            cmds.Add(new RaldaVia.Client.Commands.OvertakenCommand("COMMAND_OPEN_FORM", "IES.ONCOLOGY_MONITOR"));
-            cmds.Add(new RaldaVia.Client.Commands.OvertakenCommand("COMMAND_OPEN_FORM", "IES.ONCOLOGY_SLUCH"));
-            cmds.Add(new RaldaVia.Client.Commands.OvertakenCommand(this.AddToExpertise, "IES.ONCOLOGY_SLUCH"));
-            cmds.Add(new RaldaVia.Client.Commands.OvertakenCommand(this.OncologyMonitorUpdate, (string)null));
+            System.Collections.Generic.List<ProcessKey> cmds = base.GetProcessKeys();
+            cmds.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ONCOLOGY_MONITOR"));
+            cmds.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ONCOLOGY_SLUCH"));
+            cmds.Add(new ProcessKey(this.AddToExpertise, "IES.ONCOLOGY_SLUCH"));
+            cmds.Add(new ProcessKey(this.OncologyMonitorUpdate, (string)null));
             return cmds;
         }
-        public override void ProcessCommand(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             // The return value is discarded, so this call has no effect on the code below.
             process.GetParameter("Context");
@@ -139,7 +139,7 @@ namespace IXRARIX.Client
         /// Save and undo are removed from both entity types, since edits to them go through the
         /// commands here.
         /// </summary>
-        public void DefineCommands(RaldaVia.Client.Commands.CommandCollection collection, RaldaVia.Entities.Entity bo, string context, RaldaVia.Client.Commands.CommandRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is IXRARIX.Entities.ONCOLOGY_MONITOR
                 || bo is IXRARIX.Entities.ONCOLOGY_SLUCH)

@@ -3,18 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
-using PriteTra.Client.ClientModules;
 using RaldaVia.Common;
-using RaldaVia.Common.UndefinedValues;
 using RaldaVia.Entities;
 using RaldaVia.Expressions;
-using RaldaVia.Expressions.Constants;
-using RaldaVia.Expressions.ValueFunctions;
 using RaldaVia.Client;
-using PriteTra.UI.Common;
-using RaldaVia.SDProcessing.Entities;
-using RaldaVia.SDProcessing.Common;
-using RaldaVia.SDProcessing.Common.Exceptions;
 
 namespace IXRARIX.Client
 {
@@ -27,7 +19,7 @@ namespace IXRARIX.Client
     {
 
 
-        public override void InitializeModule(RaldaVia.Common.CommandCollection<ClientCommand> commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // The feature only needs to be present as a key; its value is never read.
             IsPatientMonitorUpdate = features["IsPatientMonitorUpdate"] != null;
@@ -49,19 +41,19 @@ namespace IXRARIX.Client
         /// The null business type on the monitor-update filter lets that command reach
         /// ReceivedProcess, where it is matched by name only.
         /// </summary>
-        public override List<ProcessFilter> GetProcessFilters()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ProcessFilter> result = base.GetProcessFilters();
+            List<ProcessKey> result = base.GetProcessKeys();
 
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.PATIENT"));
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.PATIENT_SLUCH"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PATIENT"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PATIENT_SLUCH"));
 
-            result.Add(new ProcessFilter(PatientMonitorUpdate, (string)null));
+            result.Add(new ProcessKey(PatientMonitorUpdate, (string)null));
 
             return result;
         }
 
-        public override void ReceivedProcess(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             switch (process.Name)
             {
@@ -122,7 +114,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void PrepareUsingCustomTablePanels(Infolist<CustomTablePanel> collection, BusinessObject bo, string context, FormRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             // History back and forward panels are removed only for patients and their cases. Other
             // objects keep them.

@@ -14,18 +14,16 @@ using GEst.Client;
 using GEst.Client.ClientModules;
 using GEst.Common;
 using GEst.Expression;
-using RaldaVia.Reporting;
-using RaldaVia.WinForms.Controls;
 using RaldaVia.Processes;
 
 namespace IXRARIX.Client
 {
 	public class PolicyClientModule : ClientModuleBase, IClientModuleDynamic, IClientModuleAccess
 	{
-		public override void LoadCommandBars(CommandBarsCollection commands, Hashtable features)
+		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{		
 			// Команда "Регистр полисов"
-			CommandBarsCollection operatorToolbar = commands["ТулбарДляОператоров"];
+			RaldaVia.Commands.Commands operatorToolbar = commands["ТулбарДляОператоров"];
 
 			// A button is added only when its feature key is present in the features table, so a
 			// missing feature hides the command rather than disabling it.
@@ -39,7 +37,7 @@ namespace IXRARIX.Client
 					"IES.Client", "IES.Client.Resources.ActualSizeHS.ico", CommandBarButtonStyle.TextAndImage));
 
             // Команды "Фильтры для списка полисов"
-            CommandBarsCollection policySingleTable = commands["Регистр полисов"];
+            RaldaVia.Commands.Commands policySingleTable = commands["Регистр полисов"];
 
             DocumentProcessingFilter filterRReestr = new DocumentProcessingFilter();
             ((ProcessingFilter)filterRReestr).Text = "В обработке";
@@ -72,7 +70,7 @@ namespace IXRARIX.Client
             policySingleTable.Add(new Command(new CommandBarButton(filterRReestr)));
 
             // фильтры для "Сроки действия временного свидетельства"
-            CommandBarsCollection regions =
+            RaldaVia.Commands.Commands regions =
                 commands["Справочники"]["Региональные справочники"];
 
 
@@ -89,38 +87,38 @@ namespace IXRARIX.Client
             return ClientModulesProcessor.IsModuleLoaded(new ModuleID("IES", "PolicyClientModule"));
         }
 
-        public override List<TableCommand> GetTableCommands()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<TableCommand> tableCommands = base.GetTableCommands();
+            List<ProcessKey> tableCommands = base.GetProcessKeys();
             
             // Диалог "Регистр полисов"
             ((CommandData)RaldaVia.Client.Localizer.Instance.GetLocalization()).AddHint("SearchPolicyProcess", null, this);
 
             // Добавляем для всех форм редактирования (они работают из формы просмотра, например из регистра полисов)
-            tableCommands.Add(new TableCommand(LoadKFiles, null));
+            tableCommands.Add(new ProcessKey(LoadKFiles, null));
             // Every entity that can be opened from the viewer needs a command registered here; an
             // entity left out of this list never reaches the COMMAND_OPEN_FORM switch.
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.INSURED_POLICY"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.INSURED"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.INSURED_CONTACT"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.OLD_PERSON"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.POLICY_PERSONB"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.PERSONB_TYPE"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.DOCUMENT"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.ISSUE_TYPE"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.TEMP_POLICY_PERIOD"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.ATTACHMENT_INFO"));
-            tableCommands.Add(new TableCommand("COMMAND_OPEN_FORM", "IES.CONTACT_TYPE"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.INSURED_POLICY"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.INSURED"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.INSURED_CONTACT"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OLD_PERSON"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.POLICY_PERSONB"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PERSONB_TYPE"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.DOCUMENT"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ISSUE_TYPE"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TEMP_POLICY_PERIOD"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ATTACHMENT_INFO"));
+            tableCommands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CONTACT_TYPE"));
         
 			// Классы на печать
-            tableCommands.Add(new TableCommand("PrintPolicy", "IES.INSURED_POLICY"));
-            tableCommands.Add(new TableCommand("PrintDeclaration", "IES.INSURED_POLICY"));
-            tableCommands.Add(new TableCommand("PrintDeclarationLost", "IES.INSURED_POLICY"));
+            tableCommands.Add(new ProcessKey("PrintPolicy", "IES.INSURED_POLICY"));
+            tableCommands.Add(new ProcessKey("PrintDeclaration", "IES.INSURED_POLICY"));
+            tableCommands.Add(new ProcessKey("PrintDeclarationLost", "IES.INSURED_POLICY"));
 
             return tableCommands;
 		}
 
-		public override void ProcessCustomProcess(Process process, ProcessOutput processOutput)
+		public override void Prepare(Process process, ProcessOutput processOutput)
 		{
 			string context = process.GetParameter("Context") as string;
 			

@@ -7,16 +7,12 @@ namespace IXRARIX.Client
     using RaldaVia.Client;
     using RaldaVia.Expressions;
     using System.Windows.Forms;
-    using PriteTra.BOLib;
-    using PriteTra.BOLib.Objects.FomConsole;
-    using PriteTra.Client.ClientModules;
-    using RaldaVia.Client.ClientModules;
 
     class PolicyERZClientModule : ClientModuleBase, IClientModule
     {
-        public override void InitializeModule(DiscussionCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
-            DiscussionCollection col = commands.GetSubCollection("Регистр полисов/Запросы в ЕРП");
+            RaldaVia.Commands.Commands col = commands.GetSubCollection("Регистр полисов/Запросы в ЕРП");
 
             CommandInfo command6 = new CommandInfo();
             command6.Caption = $"Запросы списков лиц, работающих на других территориях";
@@ -66,9 +62,9 @@ namespace IXRARIX.Client
             return ClientModulesProcessor.IsModuleLoaded(moduleInfo);
         }
 
-        public override List<IClientProcessesInfo> GetLoadedProcessesInfo()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<IClientProcessesInfo> list = base.GetLoadedProcessesInfo();
+            List<ProcessKey> list = base.GetProcessKeys();
             // Each name must match a case label in ProcessLoc; the object class must match the
             // MessageType the commands use.
             list.Add(new ClientProcessesInfo("COMMAND_OPEN_FORM", "IES.FOMS_MESSAGE_TYPE_ZP"));
@@ -78,7 +74,7 @@ namespace IXRARIX.Client
             return list;
         }
 
-        public override void ProcessLoc(RaldaVia.Common.Process process, ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, ProcessOutput processOutput)
         {
             // The Context parameter carries one of the CreateZP*Context constants assigned as
             // CreateProcess in InitializeModule, which selects the request below.
@@ -232,11 +228,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void InitializeContextMenu(
-            DiscussionCollection collection,
-            IBusinessObject bo,
-            string context,
-            ContextMenuTypes requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             RaldaVia.Common.ICommand command;
 

@@ -14,7 +14,7 @@ namespace IXRARIX.Client
     /// </summary>
     class PolicyTaskManageClintModule : RaldaVia.Client.ClientModuleBase, GEst.Common.IClientModule
     {
-        public override void InitializeFormsMenuCommands(BaseActionCommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // The task command is added under the policy register menu, not the administrator
             // menu.
@@ -34,12 +34,12 @@ namespace IXRARIX.Client
         /// Возвращает список типов объектов, для которых в процессоре будут выполняться методы 
         /// Выполнение метода ProcessBusinessObject и CalculateOnClient, если обработчик GetProcessName присваивает процессу CalculateProcess имя '*'.
         /// </summary>
-        public override List<BOInfo> GetBOInfos()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var allBOInfo = base.GetBOInfos();
+            var allBOInfo = base.GetProcessKeys();
             // Only ExecuteTask on POLICY_TASK objects is routed here; the form for that type is
             // opened elsewhere.
-            allBOInfo.Add(new BOInfo("ExecuteTask", "IES.POLICY_TASK"));
+            allBOInfo.Add(new ProcessKey("ExecuteTask", "IES.POLICY_TASK"));
             return allBOInfo;
         }
 
@@ -47,7 +47,7 @@ namespace IXRARIX.Client
         /// Обрабатывает процессы для бизнес-объекта
         /// </summary>
         /// <param name="process">Процесс бизнес-объекта</param>
-        public override void ProcessBusinessObject(RaldaVia.Common.Process process, ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, ProcessOutput processOutput)
         {
             var context = process.GetParameter("Context");
             BaseBusinessObject bo = null;
@@ -103,7 +103,7 @@ namespace IXRARIX.Client
         /// <param name="bo">бизнес-объект</param>
         /// <param name="context">Контекст</param>
         /// <param name="requestType">Тип запрошенных данных</param>
-        public void DefineCommands(BaseActionCommandCollection collection, BaseBusinessObject bo, string context, MenuRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             var task = bo as POLICY_TASK;
             if (task != null)

@@ -1,7 +1,4 @@
-using TALDALIO.Client.Core.Processing;
-using IXRARIX.Client.Handlers;
 using RaldaVia.Entities;
-using WELTELIN.Client.IESHandlers;
 
 namespace IXRARIX.Client
 {

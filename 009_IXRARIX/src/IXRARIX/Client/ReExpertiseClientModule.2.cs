@@ -4,17 +4,10 @@ using System.Collections.ObjectModel;
 using System.Collections;
 
 using GEst.Client.ClientModules;
-using RaldaVia.Client.Commands;
-using RaldaVia.Client.ObjectsComponent;
 using RaldaVia.Entities;
 using RaldaVia.Client;
-using RaldaVia.Controls.DataGridColumns;
 using RaldaVia.Expressions;
-using RaldaVia.Client.Extending;
-using GEst.Entities.Kernel;
 using RaldaVia.SDProcessing;
-using IES.Controls;
-using GEst.Client.Commands;
 
 namespace IXRARIX.Client
 {
@@ -26,7 +19,7 @@ namespace IXRARIX.Client
             get { return RaldaVia.Client.ClientModuleBase.IsLoaded(typeof(ReExpertiseClientModule)); }
         }
 
-        public override void InitializeModule(RaldaVia.Client.Commands.CommandCollection commands, System.Collections.Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
             var toolBar = commands.Collection("ТулбарДляОператоров");
             var menuWork = commands.Collection("Модуль реэкспертизы/Сервис/Загрузка");
@@ -106,29 +99,29 @@ namespace IXRARIX.Client
         /// a null entity means the command is not tied to one. A key handled elsewhere in the
         /// module but missing from this list may not be offered.
         /// </summary>
-        public override List<ClientModuleFeature> GetModuleFeatures()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var result = base.GetModuleFeatures();
-            result.Add(new ClientModuleFeature("COMMAND_OPEN_FORM", "IES.MAIN_SMO_ACT"));
-            result.Add(new ClientModuleFeature("COMMAND_OPEN_FORM", "IES.SMO_ACT"));
-            result.Add(new ClientModuleFeature("COMMAND_OPEN_FORM", "IES.SMO_EXPERTISE_ACT"));
-            result.Add(new ClientModuleFeature("COMMAND_OPEN_FORM", "IES.SMO_ACT_ITEM"));
+            var result = base.GetProcessKeys();
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MAIN_SMO_ACT"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SMO_ACT"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SMO_EXPERTISE_ACT"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SMO_ACT_ITEM"));
 
-            result.Add(new ClientModuleFeature("DropReExpertise", "IES.MEDICAL_REQUEST"));
-            result.Add(new ClientModuleFeature("ManualLoadSmoAct", null));
-            result.Add(new ClientModuleFeature("ManualLoadBank", null));
-            result.Add(new ClientModuleFeature("loadReExpertise", null));
-            result.Add(new ClientModuleFeature("NewSelection", null));
-            result.Add(new ClientModuleFeature("NewSelectionMain", null));
-            result.Add(new ClientModuleFeature("NewSelectionFromSmoAct", null));
-            result.Add(new ClientModuleFeature("NewSelectionFromSchetSluch", null));
-            result.Add(new ClientModuleFeature("NewSelectionFromSchetSluchAccomplished", null));
+            result.Add(new ProcessKey("DropReExpertise", "IES.MEDICAL_REQUEST"));
+            result.Add(new ProcessKey("ManualLoadSmoAct", null));
+            result.Add(new ProcessKey("ManualLoadBank", null));
+            result.Add(new ProcessKey("loadReExpertise", null));
+            result.Add(new ProcessKey("NewSelection", null));
+            result.Add(new ProcessKey("NewSelectionMain", null));
+            result.Add(new ProcessKey("NewSelectionFromSmoAct", null));
+            result.Add(new ProcessKey("NewSelectionFromSchetSluch", null));
+            result.Add(new ProcessKey("NewSelectionFromSchetSluchAccomplished", null));
 
-            result.Add(new ClientModuleFeature("DoOpen", "IES.SMO_EXPERTISE_ACT"));
-            result.Add(new ClientModuleFeature("DoClose", "IES.SMO_EXPERTISE_ACT"));
-            result.Add(new ClientModuleFeature("SmoActSelectionProcess", null));
-            result.Add(new ClientModuleFeature("SchetSluchAccSelectionProcess", null));
-            result.Add(new ClientModuleFeature("SchetSluchSelectionProcess", null));
+            result.Add(new ProcessKey("DoOpen", "IES.SMO_EXPERTISE_ACT"));
+            result.Add(new ProcessKey("DoClose", "IES.SMO_EXPERTISE_ACT"));
+            result.Add(new ProcessKey("SmoActSelectionProcess", null));
+            result.Add(new ProcessKey("SchetSluchAccSelectionProcess", null));
+            result.Add(new ProcessKey("SchetSluchSelectionProcess", null));
 
             return result;
         }
@@ -137,7 +130,7 @@ namespace IXRARIX.Client
         /// Adjusts a context menu built by the host. Removals run before additions, so the module's
         /// own commands are never stripped out.
         /// </summary>
-        public void GetContextMenu(CommandsCollection<Commands.Performable> collection, BusinessObject bo, string context, GEst.Entities.Base.RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is IMedicalRequest || bo is ISchetSluchAccomplished)
             {

@@ -10,7 +10,6 @@ using RaldaVia.Expressions;
 using GEst.Client;
 using GEst.Client.Configuration;
 using GEst.Client.ClientModules;
-using GEst.Common.Commands;
 using GEst.UI.Common;
 
 using CommandDescription = GEst.Common.Commands.CommandDescription;
@@ -37,7 +36,7 @@ namespace IXRARIX.Client
         /// Инициализация модуля. В базовом классе данный метод пустой, в разработческих модулях
         /// тут могут определяться навигационная группа и её подразделы, наполняться дерево ссылок
         /// </summary>
-        public override void InitializeModule(NavigationGroups commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // Registers this module's placement under the same group title used below; the two
             // strings must stay identical or the placement and the group will not match.
@@ -177,36 +176,36 @@ namespace IXRARIX.Client
         /// Получить список обрабатываемых в этом модуле команд
         /// </summary>
         /// <returns>Список команд</returns>
-        public override List<CommandToken> GetExecCommands()
+        public override List<ProcessKey> GetProcessKeys()
         {
             // Every context handled by the COMMAND_OPEN_FORM switch in ProcessProcess, plus the
             // two archive commands, must appear in this list. A context left out here is not
             // routed to this module even if the switch has a case for it.
-            List<CommandToken> list = base.GetExecCommands();
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.REGRESSION_ACTION"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RA_VICTIM"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RA_SLUCH"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RA_OPLATA"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RA_REGACTION_SPEC_REGR_ISK"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RA_REGACTION_VID_DOC"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RA_REFEREE"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RA_DEFENDANT"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RA_EXECUTION"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_VID_LEG"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_PROC"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_VID_DOC"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_SUB_ISK"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_SUD"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_EXAM_REGR_ISK"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_RES_REGR_ISK"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_SPEC_REGR_ISK"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_STATUS"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_IST"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_PROSE_OFF"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_SERG_OFF"));
-            list.Add(new CommandToken("COMMAND_OPEN_FORM", "IES.RAD_LEG_NORM"));
-            list.Add(new CommandToken("DoArchive", "IES.REGRESSION_ACTION"));
-            list.Add(new CommandToken("UndoArchive", "IES.REGRESSION_ACTION"));
+            List<ProcessKey> list = base.GetProcessKeys();
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REGRESSION_ACTION"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RA_VICTIM"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RA_SLUCH"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RA_OPLATA"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RA_REGACTION_SPEC_REGR_ISK"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RA_REGACTION_VID_DOC"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RA_REFEREE"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RA_DEFENDANT"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RA_EXECUTION"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_VID_LEG"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_PROC"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_VID_DOC"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_SUB_ISK"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_SUD"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_EXAM_REGR_ISK"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_RES_REGR_ISK"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_SPEC_REGR_ISK"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_STATUS"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_IST"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_PROSE_OFF"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_SERG_OFF"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.RAD_LEG_NORM"));
+            list.Add(new ProcessKey("DoArchive", "IES.REGRESSION_ACTION"));
+            list.Add(new ProcessKey("UndoArchive", "IES.REGRESSION_ACTION"));
 
             return list;
         }
@@ -216,7 +215,7 @@ namespace IXRARIX.Client
         /// </summary>
         /// <param name="process">Технологический процесс</param>
         /// <param name="processOutput">Выходная информация обработки технологического процесса</param>
-        public override void ProcessProcess(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             DisplayedObject displayedObj = process.Object as DisplayedObject;
 
@@ -382,7 +381,7 @@ namespace IXRARIX.Client
         /// <param name="bo">Объект, связанный с командой</param>
         /// <param name="context">Контекст команды</param>
         /// <param name="requestType">Тип запроса данных для элемента дерева</param>
-        public void ModifyNavigationCommands(NavigationGroup collection, DisplayedObject bo, string context, AdapterRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is RegressionAction)
             {

@@ -10,11 +10,11 @@ namespace IXRARIX.Client {
         /// Инициализация модуля
         /// </summary>
         /// <param name="features">Аттрибуты типа "название аттрибута"="значение аттрибута"</param>
-        public override void InitializeModule(GEst.UI.Common.CommandCollection commands, System.Collections.Hashtable features) {
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features) {
             // The "generate and save" context command is offered only when the feature attribute
             // is present at all; its value is ignored.
             this.AddGenerateAndSaveButton = (features["addGenerateAndSaveButton"] != null);
-            GEst.UI.Common.CommandCollection collPack = commands.FindOrCreateCollection("Отчеты");
+            RaldaVia.Commands.Commands collPack = commands.FindOrCreateCollection("Отчеты");
             GEst.UI.Classes.ClientToolStripButton csb = new GEst.UI.Classes.ClientToolStripButton {
                 Text = "Выгрузка отчетов",
                 Action = "IES.REPORT_UNLOAD",
@@ -31,16 +31,16 @@ namespace IXRARIX.Client {
         /// <summary>
         /// Список команд, поступающих с сервера.
         /// </summary>
-        public override System.Collections.Generic.List<RaldaVia.Client.CommandHandler> GetCommandHandlers() {
-            System.Collections.Generic.List<RaldaVia.Client.CommandHandler> lstFileHandler = base.GetCommandHandlers();
-            lstFileHandler.Add(new RaldaVia.Client.CommandHandler("COMMAND_OPEN_FORM", "IES.REPORT_UNLOAD_SIMPLE"));
-            lstFileHandler.Add(new RaldaVia.Client.CommandHandler("COMMAND_OPEN_FORM", "IES.REPORT_UNLOAD_GENERIC"));
+        public override System.Collections.Generic.List<ProcessKey> GetProcessKeys() {
+            System.Collections.Generic.List<ProcessKey> lstFileHandler = base.GetProcessKeys();
+            lstFileHandler.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REPORT_UNLOAD_SIMPLE"));
+            lstFileHandler.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REPORT_UNLOAD_GENERIC"));
             // A null object kind registers the export command for any object; the type check
             // happens inside ProcessUserCommand.
-            lstFileHandler.Add(new RaldaVia.Client.CommandHandler(COMMAND_NAME_Handle, (string)null));
-            lstFileHandler.Add(new RaldaVia.Client.CommandHandler(OpenSavedReport, "IES.REPORT_SAVED_FILE"));
-            lstFileHandler.Add(new RaldaVia.Client.CommandHandler(GenerateAndSaveReport, "RaldaVia.BaseReport"));
-            lstFileHandler.Add(new RaldaVia.Client.CommandHandler(GenerateAndSaveReport, "RaldaVia.GENERIC_REPORT_FOR_USER"));
+            lstFileHandler.Add(new ProcessKey(COMMAND_NAME_Handle, (string)null));
+            lstFileHandler.Add(new ProcessKey(OpenSavedReport, "IES.REPORT_SAVED_FILE"));
+            lstFileHandler.Add(new ProcessKey(GenerateAndSaveReport, "RaldaVia.BaseReport"));
+            lstFileHandler.Add(new ProcessKey(GenerateAndSaveReport, "RaldaVia.GENERIC_REPORT_FOR_USER"));
             return lstFileHandler;
         }
 
@@ -49,7 +49,7 @@ namespace IXRARIX.Client {
         /// </summary>
         /// <param name="process"></param>
         /// <param name="processOutput"></param>
-        public override void ProcessUserCommand(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput) {
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput) {
             process.GetParameter("Context");
             RaldaVia.Entities.BaseServerLogic report = null;
             if (process.Object is RaldaVia.Entities.BaseServerLogic) {
@@ -348,7 +348,7 @@ namespace IXRARIX.Client {
         /// <param name="bo">Ссылка на объект бизнес-логики.</param>
         /// <param name="context">Ссылка на запись, по которой кликнули ПКМ.</param>
         /// <param name="requestType">Тип запроса к форме.</param>
-        public void AddContextMenu(GEst.UI.Common.CommandCollection collection, RaldaVia.Entities.BaseServerLogic bo, string context, RaldaVia.Client.UserInterface.RequestFormType requestType) {
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType) {
             // The generate-and-save item appears only when the module was initialised with the
             // corresponding feature attribute.
             if (AddGenerateAndSaveButton) {

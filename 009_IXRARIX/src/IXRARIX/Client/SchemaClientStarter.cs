@@ -6,7 +6,6 @@ using IXRARIX.Entities.Holders;
 using IXRARIX.Entities.PlanFact;
 using IXRARIX.Entities.ViewModels.UnloadSchet;
 using IXRARIX.Expression;
-using IES.UserArm;
 using RaldaVia.Client.UserInterface;
 using RaldaVia.Entities;
 using RaldaVia.Expressions;

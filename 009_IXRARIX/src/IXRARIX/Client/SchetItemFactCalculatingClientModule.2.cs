@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 using GEst.UI.Common;
-using IXRARIX.Client.Security;
-using IES.DataContract;
 using IXRARIX.Entities;
 using GEst.Client.ClientModules;
 using RaldaVia.Client;
@@ -19,9 +17,9 @@ namespace IXRARIX.Client
     /// Handles the fact-indicator recalculation for bills and bill items, and the forms for the
     /// calc settings and the volume-control dictionary.
     /// </summary>
-    internal class SchetItemFactCalculatingClientModule : ClientModuleBase, IAvailableCommandsProvider
+    internal class SchetItemFactCalculatingClientModule : ClientModuleBase, IContextCommandProvider
     {
-        public override void InitializeModule(CommandCollection commands,
+        public override void InitializeModule(RaldaVia.Commands.Commands commands,
             System.Collections.Hashtable features)
         {
             var cmdGroup = commands[ "Ценообразование/Планирование"];
@@ -51,16 +49,16 @@ namespace IXRARIX.Client
                 nameof(SchetItemFactCalculatingClientModule)));
         }
 
-        public override List<AvailableProcessCommand> GetAvailableProcessCommands()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            var result = base.GetAvailableProcessCommands();
-            result.Add( new AvailableProcessCommand( "SchetItemFactCalculating"));
-            result.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.FACT_CALC_SETTING"));
-            result.Add( new AvailableProcessCommand( "COMMAND_OPEN_FORM", "IES.PLAN_CUT_DICTIONARY"));
+            var result = base.GetProcessKeys();
+            result.Add( new ProcessKey( "SchetItemFactCalculating"));
+            result.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.FACT_CALC_SETTING"));
+            result.Add( new ProcessKey( "COMMAND_OPEN_FORM", "IES.PLAN_CUT_DICTIONARY"));
             return result;
         }
 
-        public override void RunProcess( RaldaVia.Common.Process process, ProcessOutput processOutput)
+        public override void Prepare( RaldaVia.Common.Process process, ProcessOutput processOutput)
         {
             BusinessObject bo = null;
             if(process.Object is BusinessObject)
@@ -153,8 +151,7 @@ namespace IXRARIX.Client
             process.SendOnServer = false;
         }
 
-        public void OnGetAvailableCommands( CommandCollection collection, BusinessObject bo, string context,
-            MaintenanceRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             // In the "SchetItemFactCut" context, cut rows cannot be deleted from the list.
             if(bo is SchetItemFactCut && context != null && context.Equals( "SchetItemFactCut"))

@@ -1,10 +1,7 @@
-using PriteTra.UI.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using RaldaVia.Common;
-using RaldaVia.MetaData;
-using RaldaVia.Reporting;
 
 namespace IXRARIX.Client
 {
@@ -20,7 +17,7 @@ namespace IXRARIX.Client
                 new RaldaVia.Client.ClientModuleBase.ModuleDescriptor("IES", "SurveyClientModule"));
         }
 
-        public override void InitializeModule(PriteTra.Client.ContextCommandCollection commands, System.Collections.Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
             var report2 = commands.AddContextCommand("Анкетирование");
             IXRARIX.Vspo.VspoReport rep = IXRARIX.Vspo.VspoReport.FindOneByReportName("IES.SURVEY");
@@ -40,15 +37,15 @@ namespace IXRARIX.Client
                 }
             }
         }
-        public override List<ProcessName> GetProcessList()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ProcessName> list = base.GetProcessList();
+            List<ProcessKey> list = base.GetProcessKeys();
             // Registering COMMAND_OPEN_FORM for IXRARIX.SURVEY routes that request to
             // ProcessClientAction in this module.
-            list.Add(new ProcessName("COMMAND_OPEN_FORM", "IES.SURVEY"));
+            list.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SURVEY"));
             return list;
         }
-        public override void ProcessClientAction(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             if (process.Name == "COMMAND_OPEN_FORM")
             {
@@ -66,7 +63,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void CommandSurvey(PriteTra.Client.ContextCommandCollection collection, IXRARIX.Vspo.VspoReport bo, string context, ContextCommandsFactory.RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
         }
     }

@@ -1,12 +1,8 @@
 using GEst.Client.ClientModules;
 using GEst.Common;
-using GEst.Common.Logging;
 using GEst.Entities;
-using GEst.UI.Client;
 using GEst.UI.Common;
 using IXRARIX.Entities;
-using IES.Helpers;
-using IES.WinForms;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,17 +10,15 @@ using System.IO;
 using System.Windows.Forms;
 using RaldaVia.Client;
 using RaldaVia.Common;
-using RaldaVia.Common.Serialization.SerializationComponents;
 using RaldaVia.Entities;
-using RaldaVia.WinForms.Forms;
 
 namespace IXRARIX.Client
 {
     public class TFomsImportClientModule : ClientModuleBase, IClientModule
     {
-        public override void InitializeModule(CommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
-            CommandCollection rpGroup = commands.AddCommandGroup("Загрузка данных из ФОМС");
+            RaldaVia.Commands.Commands rpGroup = commands.AddCommandGroup("Загрузка данных из ФОМС");
 
             CreateEntityListCommand command = new CreateEntityListCommand() { Caption = "Загрузка стоп-листов", EntityName = "IES.STOP_LIST", IsBeginGroup = true };
             rpGroup.Add(Command.CreateCommand(command));
@@ -33,9 +27,9 @@ namespace IXRARIX.Client
             rpGroup.Add(Command.CreateCommand(command));
         }
 
-        public override List<ProcessKey> ProcessKeys()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ProcessKey> keys = base.ProcessKeys();
+            List<ProcessKey> keys = base.GetProcessKeys();
 
             keys.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.STOP_LIST"));
             keys.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.REP_LIST"));
@@ -48,7 +42,7 @@ namespace IXRARIX.Client
             return keys;
         }
 
-        public override void ProcessServerEvent(RaldaVia.Common.Process process, ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, ProcessOutput processOutput)
         {
             // The returned value is discarded.
             process.GetParameter("Context");
@@ -171,8 +165,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void ProcessFormEvent(CommandCollection collection, IEntity entity,
-                             string context, RaldaVia.Client.FormRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject entity, string context, GEst.CommandsRequestType requestType)
         {
             if (entity is StopList)
             {

@@ -17,9 +17,9 @@ namespace IXRARIX.Client
 		/// <summary>
 		/// Метод вызывается для определения команд системы меню относящихся к модулю.
 		/// </summary>
-		public override void DefineSystemMenuCommands(CommandCollection commands, Hashtable features)
+		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{
-			CommandCollection pricing = commands.GetSubMenu("Ценообразование");
+			RaldaVia.Commands.Commands pricing = commands.GetSubMenu("Ценообразование");
 
 			ListFormParameters agreements = new ListFormParameters() { Caption = "Тарифные соглашения" };
 			agreements.EntityName = "IES.TARIFF_AGREEMENT";
@@ -49,30 +49,30 @@ namespace IXRARIX.Client
 
 		#region Команды открывающие формы
 
-		public override List<OpenFormCommand> DefineOpenFormCommands()
+		public override List<ProcessKey> GetProcessKeys()
 		{
-			List<OpenFormCommand> commands = base.DefineOpenFormCommands();
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.COEFFICIENT_LEXEM"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_AGREEMENT"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_SECTION"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.AGREEMENT_COEFFICIENT"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_GROUP"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.AGREEMENT_TARIFF"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.SOUL_TARIFF"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.SMO_FINANCE"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.MIN_CBRF"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.CBRF_TYPE"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_PARAMETER"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_VALUE_GROUP"));
-			commands.Add(new OpenFormCommand("COMMAND_OPEN_FORM", "IES.TARIFF_VALUE_CONDITION"));
-			commands.Add(new OpenFormCommand("CopyTariffAgreement", "IES.TARIFF_AGREEMENT"));
-			commands.Add(new OpenFormCommand("CopyCoefficientLexem", "IES.COEFFICIENT_LEXEM"));
-			commands.Add(new OpenFormCommand("CopyTariffGroup", "IES.TARIFF_GROUP"));
-			commands.Add(new OpenFormCommand("CopyCoefficient", "IES.AGREEMENT_COEFFICIENT"));
+			List<ProcessKey> commands = base.GetProcessKeys();
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.COEFFICIENT_LEXEM"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TARIFF_AGREEMENT"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TARIFF_SECTION"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.AGREEMENT_COEFFICIENT"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TARIFF_GROUP"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.AGREEMENT_TARIFF"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SOUL_TARIFF"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.SMO_FINANCE"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.MIN_CBRF"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CBRF_TYPE"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TARIFF_PARAMETER"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TARIFF_VALUE_GROUP"));
+			commands.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TARIFF_VALUE_CONDITION"));
+			commands.Add(new ProcessKey("CopyTariffAgreement", "IES.TARIFF_AGREEMENT"));
+			commands.Add(new ProcessKey("CopyCoefficientLexem", "IES.COEFFICIENT_LEXEM"));
+			commands.Add(new ProcessKey("CopyTariffGroup", "IES.TARIFF_GROUP"));
+			commands.Add(new ProcessKey("CopyCoefficient", "IES.AGREEMENT_COEFFICIENT"));
 			return commands;
 		}
 
-		public override void DefineOpenFormProcess(Process process, ProcessOutput processOutput)
+		public override void Prepare(Process process, ProcessOutput processOutput)
 		{
 			process.GetParameter("Context");
 
@@ -363,7 +363,7 @@ namespace IXRARIX.Client
 		/// coefficient formulas and coefficients; each command name matches a case in
 		/// DefineOpenFormProcess and a copy entry in DefineOpenFormCommands.
 		/// </summary>
-		public void DefineCommands(CommandCollection collection, BusinessObject bo, string context, CommandRequestType requestType)
+		public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
 		{
 			if (bo is IXRARIX.Entities.TARIFF_AGREEMENT)
 			{

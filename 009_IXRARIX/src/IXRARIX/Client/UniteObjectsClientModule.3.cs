@@ -1,21 +1,15 @@
 using GEst.Client.ClientModules;
 using GEst.Common;
 using GEst.Entities;
-using GEst.Expressions;
-using GEst.UI.Client;
 using GEst.UI.Common;
 using IXRARIX.Entities;
-using IES.WinForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using RaldaVia.Client;
 using RaldaVia.Common;
-using RaldaVia.Common.Utils;
 using RaldaVia.Entities;
-using RaldaVia.Queries;
-using RaldaVia.WinForms.Forms;
 
 namespace IXRARIX.Client
 {
@@ -24,21 +18,21 @@ namespace IXRARIX.Client
 
     public static bool IsLoaded { get { return ClientModulesProcessor.IsModuleLoaded(new BOKey("IES", "LocalAdminClientModule")); } }
 
-    public override void InitializeModule(CommandCollection commands, System.Collections.Hashtable features)
+    public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
     {
-      CommandCollection parentCommand = commands.FindByPath(@"Модуль Администратора/Администрирование/Объединение");
+      RaldaVia.Commands.Commands parentCommand = commands.FindByPath(@"Модуль Администратора/Администрирование/Объединение");
       CreateEntityListCommand command = new CreateEntityListCommand() { Caption = "Застрахованные", EntityName = "IES.INSURED", Context = UniteObjectsCtx, IsBeginGroup = true };
       parentCommand.Add(Command.CreateCommand(command));
     }
 
-    public override List<ProcessKey> ProcessKeys()
+    public override List<ProcessKey> GetProcessKeys()
     {
-      List<ProcessKey> pks = base.ProcessKeys();
+      List<ProcessKey> pks = base.GetProcessKeys();
       pks.Add(new ProcessKey(UniteObjectsProcess, null));
       return pks;
     }
 
-    public override void ProcessServerEvent(RaldaVia.Common.Process process, ProcessOutput processOutput)
+    public override void Prepare(RaldaVia.Common.Process process, ProcessOutput processOutput)
     {
       if (process.Name == UniteObjectsProcess)
       {
@@ -47,8 +41,7 @@ namespace IXRARIX.Client
       }
     }
 
-    public void ProcessFormEvent(CommandCollection collection, IEntity entity,
-                         string context, RaldaVia.Client.FormRequestType requestType)
+    public void DefineCommands(CommandCollection collection, BaseObject entity, string context, GEst.CommandsRequestType requestType)
     {
       if (context == UniteObjectsCtx)
       {

@@ -12,8 +12,6 @@ using RaldaVia.Common;
 using GEst.Client;
 using RaldaVia.Entities;
 using RaldaVia.Client;
-using RaldaVia.AppActions;
-using RaldaVia.Security;
 using GEst.Common;
 using IXRARIX.Client;
 
@@ -22,8 +20,6 @@ using GEst.Expression;
 using RaldaVia.SDProcessing;
 using RaldaVia.Expressions;
 using GEst.Client.ClientModules;
-using IXRARIX.Common.Classes;
-using RaldaVia.Reports;
 
 namespace IXRARIX.Client
 {
@@ -41,7 +37,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public override void FillCommands(GEst.Client.UserCommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
         }
 
@@ -49,9 +45,9 @@ namespace IXRARIX.Client
         /// Registers both processes with this module; the second maps to no object class since its
         /// object is a report key string.
         /// </summary>
-        public override List<KeyValuePair<string, string>> GetProcessParamInfos()
+        public override List<KeyValuePair<string, string>> GetProcessKeys()
         {
-            List<KeyValuePair<string, string>> infos = base.GetProcessParamInfos();
+            List<KeyValuePair<string, string>> infos = base.GetProcessKeys();
 
             infos.Add(new KeyValuePair<string, string>("GenerateGenericReportFromVCRS", "RaldaVia.GENERIC_REPORT_MAIN"));
             // A null class name means the process object is not a business object.
@@ -60,7 +56,7 @@ namespace IXRARIX.Client
             return infos;
         }
 
-        public override void ConfigureProcess(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             var name = process.Name;
             switch (name)
@@ -168,7 +164,7 @@ namespace IXRARIX.Client
         /// Adds the run-on-server command only for report main objects; other objects get no
         /// command from here.
         /// </summary>
-        public void UpdateCommands2(UserCommandCollection collection, BusinessObject bo, string context, RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is GENERIC_REPORT_MAIN)
                 collection.AddCommand(AppCommand.Create("Выполнить на ЦС", "GenerateGenericReportFromVCRS"), null, null);

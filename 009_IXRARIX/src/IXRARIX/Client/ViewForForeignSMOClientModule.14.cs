@@ -1,11 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using PriteTra.Client.ClientModules;
 using RaldaVia.Common;
 using RaldaVia.Client;
-using PriteTra.UI.Common;
-using RaldaVia.SDProcessing.Entities;
-using RaldaVia.SDProcessing.Common;
 
 
 namespace IXRARIX.Client
@@ -20,26 +16,26 @@ namespace IXRARIX.Client
         /// <summary>
         /// This module registers no commands.
         /// </summary>
-        public override void InitializeModule(RaldaVia.Common.CommandCollection<ClientCommand> commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
         }
 
         #region IClientModule Members
 
-        public override List<ProcessFilter> GetProcessFilters()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ProcessFilter> result = base.GetProcessFilters();
+            List<ProcessKey> result = base.GetProcessKeys();
 
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.OMS_SCHET_SLUCH"));
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.OMS_SCHET_ZAP"));
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.OMS_SCHET_USL"));
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.OMS_SCHET"));
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.TEMP_SCHET"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET_SLUCH"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET_ZAP"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET_USL"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TEMP_SCHET"));
 
             return result;
         }
 
-        public override void ReceivedProcess(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             Hashtable context = process.GetParameter("Context") as Hashtable;
             BusinessObject bo = null;
@@ -89,7 +85,7 @@ namespace IXRARIX.Client
         /// Unlike the patient module, this removes the history panels for every business object,
         /// not only its own types.
         /// </summary>
-        public void PrepareUsingCustomTablePanels(Infolist<CustomTablePanel> collection, BusinessObject bo, string context, FormRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             collection.Remove(TablePanels.HistoryForwardPanel);
             collection.Remove(TablePanels.HistoryBackPanel);

@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 namespace ZENDATRA.Client
 {
-    class LoadSettingsClientModule : ClientModuleBase
+    public class LoadSettingsClientModule : ClientModuleBase
     {
         /// <summary>
         /// The key is built from this class's name, so renaming the class changes which module is

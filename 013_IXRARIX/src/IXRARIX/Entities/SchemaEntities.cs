@@ -7,7 +7,7 @@ namespace IXRARIX.Entities
 	/// <summary>
 	/// Статический класс для регистрации схемы "IES" и объектов для пакета
 	/// </summary>
-	public static class SchemaEntities
+	public static partial class SchemaEntities
 	{
 		#region Поля
 		/// <summary>

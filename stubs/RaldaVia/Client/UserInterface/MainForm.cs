@@ -10,7 +10,7 @@ namespace RaldaVia.Client.UserInterface
     public partial class MainForm : Form
     {
         /// <summary>The running main window, made by CreateMain.</summary>
-        public static MainForm Form { get; private set; }
+        public static MainForm Form { get; internal set; }
 
         /// <summary>Makes the main window; its type is the "mainForm" of the GEst.Client section, else this one.</summary>
         public static void CreateMain()

@@ -1,16 +1,9 @@
-using TALDALIO.Client.Core.Processing;
-using TALDALIO.Client.Core.Networking;
 using System.Security.Cryptography.X509Certificates;
 using IXRARIX.Client;
-using GNSD;
-using RaldaVia.Forms;
 using System.Windows.Forms;
 using RaldaVia.Entities;
 using RaldaVia.SDProcessing;
-using TALDALIO.Commands;
-using ZENDATRA.Client.Methodology;
 using IXRARIX.Entities;
-using TALDALIO.Client.Core;
 
 namespace IXRARIX.Client.Handlers
 {

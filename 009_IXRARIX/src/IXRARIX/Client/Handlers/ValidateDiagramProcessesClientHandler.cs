@@ -1,5 +1,4 @@
 using GEst.Common;
-using IXRARIX.Entities.Handlers;
 using System.Collections.Generic;
 
 namespace IXRARIX.Client.Handlers

@@ -1,8 +1,6 @@
 using GEst.Common;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Validation;
 using IXRARIX.Entities.ViewModels;
-using Prism.Commands;
 using PropertyChanged;
 using System;
 using System.Collections.Generic;

@@ -2,8 +2,6 @@ using GEst.Common;
 using GEst.Processes;
 using GEst.Processes.UI;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Handlers.ImportResultDeployers;
-using IXRARIX.Entities.Processes.AsyncImportDataFinishProcess;
 using System;
 using System.Collections.Generic;
 using System.IO;
