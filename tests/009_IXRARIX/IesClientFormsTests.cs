@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GEst.Common;
+using GEst.UI;
+using IXRARIX.Client;
+using IXRARIX.Entities;
+using Tests.Launcher;
+using Xunit;
+
+namespace Tests.IesClient
+{
+    /// <summary>
+    /// 009's forms that no file held: a data form on an IES entity, the choice dialogs the modules read,
+    /// and the acts unload form the module opens modally.
+    /// </summary>
+    [Collection("client UI")]
+    public class IesClientFormsTests
+    {
+        static IesClientFormsTests()
+        {
+            SchemaEntities.RegisterObjectTypes(new Starter());
+        }
+
+        [Fact]
+        public void DataFormShowsAndWritesBackTheEntitysFields()
+        {
+            MKB mkb = MKB.GetInstance(true, new Apartment());
+            mkb.MCBCode.Value = "A00";
+            var form = new MKBForm { Data = mkb };
+            var code = (DbcTextBox)form.Controls.Find("MCBCode", true).Single();
+            Assert.Equal("A00", code.Text);
+            code.Text = "B01";
+            Assert.Equal("B01", mkb.MCBCode.Value);
+            Assert.True(form.IsDirty);
+        }
+
+        [Fact]
+        public void ButtonsFormAnswersThePlaceOfThePressedButton()
+        {
+            var form = new ButtonsForm("Формирование акта счёта", "Сформировать новый акт с новым именем",
+                new[] { "Сформировать новый акт со старым именем", "Сформировать старый акт" });
+            DialogResult result = DialogResult.None;
+            Ui.CloseWindows(() => result = form.ShowDialog(), f =>
+            {
+                f.Controls.OfType<Button>().Single(b => b.Text == "Сформировать старый акт").PerformClick();
+                return false;
+            });
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(2, form.ReturnValue);
+        }
+
+        [Fact]
+        public void TemplateChooserGivesTheTickedObjectsAsAnArrayOfTheListsType()
+        {
+            MKB first = MKB.GetInstance(true, new Apartment()), second = MKB.GetInstance(true, new Apartment());
+            var form = new GenericReportTemplateChooseForm(new List<MKB> { first, second });
+            form.Controls.OfType<CheckedListBox>().Single().SetItemChecked(0, false);
+            Assert.Same(second, ((MKB[])form.GetSelectedObjects).Single());
+        }
+
+        [Fact]
+        public void UnloadActsFormKeepsTheButtonItWasClosedWith()
+        {
+            var form = new UnloadActsForm();
+            var host = new Form();
+            host.Controls.Add(form);
+            host.Show();
+            Assert.Equal(DialogResult.Cancel, form.DialogResults);
+            form.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            Assert.Equal(DialogResult.OK, form.DialogResults);
+            Assert.False(host.Visible);
+        }
+    }
+}
