@@ -1,6 +1,6 @@
 // Stands in for the framework's data access holder (RaldaVia.Server.Holders.DataAccessEntryHolder): the
 // access rules (RaldaVia.DATA_ACCESS) by the index of the entity they apply to, each entity's rules by
-// name; BypassDataAccessSection lets the code inside it read past the rules on its thread.
+// name, loaded anew after a rule is saved; BypassDataAccessSection lets the code inside it read past the rules on its thread.
 using System;
 using System.Collections.Generic;
 using GEst.Common;
@@ -57,6 +57,21 @@ namespace RaldaVia.Server.Holders
 				disposed = true;
 				bypassDepth--;
 			}
+		}
+
+		/// <summary>Saves of the rules: the holder loads them anew after each.</summary>
+		public override List<ProcessKey> GetNotifyKeys()
+		{
+			var keys = base.GetNotifyKeys();
+			keys.Add(new ProcessKey(BaseObject.SaveProcessName, DATA_ACCESS._Entity));
+			return keys;
+		}
+
+		public override void Notify(NotifyStage stage, Process process, ProcessOutput processOutput)
+		{
+			base.Notify(stage, process, processOutput);
+			if (stage == NotifyStage.After && process.Object is DATA_ACCESS && IsLoaded)
+				Load();
 		}
 
 		protected override void OnLoad(Dictionary<string, object> data)
