@@ -57,6 +57,7 @@ namespace IXRARIX.Entities
 		/// Имя класса.
 		/// </summary>
 		public const string _Entity = "IES.PLAN_CUT_DICTIONARY";
+		public const string EntityName = _Entity;
 
 		/// <summary>
 		/// Конструктор по умолчанию.
