@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
 using System.Linq;
 using GEst.Common;
 using GEst.Processes;
@@ -7,7 +11,9 @@ using GEst.Server;
 using IXRARIX.Entities;
 using IXRARIX.Server.Handlers;
 using RaldaVia.Common;
+using RaldaVia.Server;
 using RaldaVia.Server.BL;
+using RaldaVia.Server.Holders;
 using Xunit;
 
 namespace Tests.IesServer
@@ -23,14 +29,21 @@ namespace Tests.IesServer
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}
 
-		/// <summary>A server with the framework's object handler and the named handlers of IES.Server.</summary>
+		/// <summary>A server with the framework's object handler and temp files, and the named handlers of
+		/// IES.Server added as components under their keys, as SchemaServerStarter adds them.</summary>
 		private static void StartServer(params string[] handlers)
 		{
 			Apartment.ResetRoot();
 			ProcessManager.Clear();
 			ProcessManager.AddHandler(new KernelProcessHandler());
+			var starter = new ModuleStarter();
+			starter.AddComponent(TempFileHolder.Key, typeof(TempFileHolder));
 			foreach (var name in handlers)
-				ProcessManager.AddHandler((BaseHandler)Activator.CreateInstance(typeof(MtrSchetOutDeleteNotify).Assembly.GetType("IXRARIX.Server.Handlers." + name, true), true));
+			{
+				var type = typeof(MtrSchetOutDeleteNotify).Assembly.GetType("IXRARIX.Server.Handlers." + name, true);
+				starter.AddComponent((ComponentKey)type.GetField("Key").GetValue(null), type);
+			}
+			starter.StartSchemas();
 			Process.Runner = new ApplicationServer(new string[0]);
 		}
 
@@ -92,6 +105,32 @@ namespace Tests.IesServer
 			Assert.True(Stored(kept));
 			Assert.False(Stored(droppedLink));
 			Assert.False(Stored(dropped));
+		}
+
+		[Fact]
+		public void UnZipWritesEachEntryToATempFolderAndReadsNamesInTheGivenCodePage()
+		{
+			StartServer("UnZipFilesProcessHandler");
+			var zip = new MemoryStream();
+			using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true, Encoding.GetEncoding(866)))
+			{
+				foreach (var name in new[] { "Счёт.xml", "протоколы/ответ.txt", "протоколы/" })
+					using (var writer = new StreamWriter(archive.CreateEntry(name).Open()))
+						writer.Write(name.Length);
+			}
+			var unzip = new Process("UnZip", zip.ToArray());
+			unzip.SetParameterValue("EncodingType", 866);
+
+			var files = (Dictionary<string, string>)unzip.Run()[unzip];
+
+			// The folder entry is skipped and the sub-folder's file lands beside the others.
+			Assert.Equal(new[] { "Счёт.xml", "ответ.txt" }, files.Keys);
+			Assert.Equal(Path.GetDirectoryName(files["Счёт.xml"]), Path.GetDirectoryName(files["ответ.txt"]));
+			Assert.Equal("8", File.ReadAllText(files["Счёт.xml"]));
+			Assert.Equal("19", File.ReadAllText(files["ответ.txt"]));
+
+			var notZip = new Process("UnZip", 42);
+			Assert.IsType<IXRARIX.Exceptions.UnZipException>(Record.Exception(() => notZip.Run()));
 		}
 	}
 }

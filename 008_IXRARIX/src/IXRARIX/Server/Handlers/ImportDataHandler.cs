@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using GEst.Parsing;
 using RaldaVia.Entities;
 using RaldaVia.Processes;
-using GEst.Marshalers;
 
 namespace IXRARIX.Server.Handlers
 {

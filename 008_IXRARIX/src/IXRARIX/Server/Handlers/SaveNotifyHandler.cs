@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using RaldaVia.Common;
-using RaldaVia.Common.Moq;
 using RaldaVia.Exceptions;
 using GEst.Common;
 using GEst.Common.Fields;
@@ -15,9 +14,6 @@ using RaldaVia.Extensions.BaseObject;
 using IXRARIX.Processes;
 using GEst.Processes.LowLevel;
 using RaldaVia.Extensions;
-using GEst.Analysis;
-using GEst.Expression.Queries;
-using RaldaVia.Crypto;
 
 namespace IXRARIX.Server.Handlers
 {

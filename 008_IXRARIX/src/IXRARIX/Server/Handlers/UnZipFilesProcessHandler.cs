@@ -1,6 +1,4 @@
 using GEst.Common;
-using GEst.Common.Language;
-using GEst.Net;
 using IXRARIX.Entities;
 using IXRARIX.Exceptions;
 using System;
@@ -57,7 +55,7 @@ namespace IXRARIX.Server.Handlers
 						// same text.
 						var dir = _tempFileHolder.Get<TempFileHolder>().GetDirectory();
 						string fullDir = Path.GetFullPath(dir);
-						if (!Path.EndsInDirectorySeparator(fullDir))
+						if (!fullDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
 							fullDir += Path.DirectorySeparatorChar;
 						Encoding encoding = null;
 						int encodingType;
@@ -93,7 +91,7 @@ namespace IXRARIX.Server.Handlers
 									{
 										// OpenWrite does not truncate, so a shorter entry written
 										// over an existing file leaves the old trailing bytes.
-										using (var fs = File.OpenWrite(filename))
+										using (var fs = System.IO.File.OpenWrite(filename))
 										{
 											entryStream.CopyTo(fs);
 											results.Add(entry.Name, filename);
@@ -123,7 +121,7 @@ namespace IXRARIX.Server.Handlers
 					return new MemoryStream(binary);
 
 				case string file:
-					return File.OpenRead(file);
+					return System.IO.File.OpenRead(file);
 
 				default:
 					// Any other content gives an empty stream, and ZipArchive rejects that as not
