@@ -6,7 +6,6 @@ using RaldaVia.Common;
 using IXRARIX.Entities;
 using System.Linq;
 using GEst.Expression;
-using GEst.Server.Extensions.Expression;
 using RaldaVia.Common.Logging;
 using RaldaVia.Extensions.Lexem;
 using RaldaVia.Server;
@@ -15,7 +14,6 @@ using System.Runtime.CompilerServices;
 using GEst.Common.Holders;
 using System.Collections.Concurrent;
 using GEst.Common;
-using GEst.Server.Extensions.Common;
 using IXRARIX.Entities.Holders;
 
 namespace IXRARIX.Server

@@ -5,7 +5,6 @@ using RaldaVia.Entities;
 using IXRARIX.Entities;
 using System.Linq;
 using GEst.Expression;
-using GEst.Server.Extensions.Expression;
 using RaldaVia.Common.Logging;
 using RaldaVia.Extensions.Lexem;
 using RaldaVia.Server;
@@ -14,11 +13,8 @@ using System.Runtime.CompilerServices;
 using GEst.Common.Holders;
 using System.Collections.Concurrent;
 using GEst.Common;
-using GEst.Server.Extensions.Common;
-using GEst.Server.Extensions;
-using static GEst.Server.Extensions.Expression.Lexem;
 
-namespace IXRARIX.Server
+namespace IXRARIX.Server.Holders
 {
 	/// <summary>
 	/// This holder keeps the users from the 'IES.USERS' table database entity, together with their worker, branch and company data.
