@@ -1,6 +1,6 @@
 // Stands in for the framework's stored-procedure process (GEst.Processes.ExecStoredProcedureProcess):
 // a process that runs a stored procedure with its parameters on the server, in the running process's
-// transaction, its result sets read by the caller's handlers; the framework's own handler for it is ExecStoredProcedureHandler.
+// transaction (its name in the parameter ParamSPName), its result sets read by the caller's handlers; the framework's own handler for it is ExecStoredProcedureHandler.
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -37,6 +37,7 @@ namespace GEst.Processes
         public static Process Create(string procedure, BaseObject obj, IDictionary parameters, params ResultHandler[] handlers)
         {
             var process = new Process(Name, procedure);
+            process.SetParameterValue("ParamSPName", procedure);
             process.SetParameterValue("Object", obj);
             process.SetParameterValue("Parameters", parameters);
             process.SetParameterValue("ResultHandlers", handlers);
@@ -65,7 +66,8 @@ namespace GEst.Processes
             using (var command = transaction.Connection.CreateCommand())
             {
                 command.Transaction = transaction;
-                command.CommandText = (string)process.Object;
+                // the name a listener (a schema's replace table) may have changed before the run
+                command.CommandText = (string)process.GetParameterValue("ParamSPName");
                 command.CommandType = CommandType.StoredProcedure;
                 var parameters = process.GetParameterValue("Parameters") as IDictionary;
                 if (parameters != null)

@@ -36,5 +36,10 @@ namespace IXRARIX.Entities
 
 		public static readonly StepString siaReportName = new StepString(aReportName);
 		public static readonly StepString siaLexem = new StepString(aLexem);
+
+		public static REPORT_NAME GetInstance(bool isNew = true, Apartment apartment = null)
+		{
+			return (REPORT_NAME)(apartment == null ? BaseObject.GetInstance(_Entity, isNew) : apartment.GetInstance(_Entity, isNew));
+		}
 	}
 }

@@ -36,5 +36,10 @@ namespace IXRARIX.Entities
 
 		public static readonly StepString siaOriginalSPName = new StepString(aOriginalSPName);
 		public static readonly StepString siaCurrentSPName = new StepString(aCurrentSPName);
+
+		public static SP_REPLACE GetInstance(bool isNew = true, Apartment apartment = null)
+		{
+			return (SP_REPLACE)(apartment == null ? BaseObject.GetInstance(_Entity, isNew) : apartment.GetInstance(_Entity, isNew));
+		}
 	}
 }
