@@ -3,3 +3,4 @@ global using System.Collections.Generic;
 global using System.Linq;
 global using GEst.Common;
 global using TraceWrapper = RaldaVia.Common.TraceWrapper;
+global using IES = IXRARIX;

@@ -77,7 +77,7 @@ namespace GEst.Expression
 	/// </summary>
 	public static partial class XmlHRSerializer
 	{
-		public static object ReadString(string text)
+		public static ILexem ReadString(string text)
 		{
 			throw new NotSupportedException("Чтение выражений из XML не поддерживается");
 		}

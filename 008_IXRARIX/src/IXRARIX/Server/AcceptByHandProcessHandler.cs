@@ -7,14 +7,9 @@ using GEst.Description;
 using GEst.Expression;
 using GEst.Processes;
 using GEst.Processes.LowLevel;
-using IXRARIX.Common.Handlers;
 using IXRARIX.Entities;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
-using RaldaVia.Extensions;
-using RaldaVia.Extensions.BaseObject;
-using RaldaVia.Extensions.Lexem;
-using RaldaVia.Tools.Logging;
 using Path = GEst.Expression.Path;
 using Step = GEst.Expression.Step;
 

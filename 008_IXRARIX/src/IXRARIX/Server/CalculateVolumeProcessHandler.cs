@@ -1,6 +1,5 @@
 using System.Data.Common;
 using GEst.Common;
-using GEst.Expression.Operators;
 using GEst.Processes;
 using GEst.Server.Processing;
 using IXRARIX.Entities;

@@ -12,7 +12,6 @@ using IXRARIX.Entities;
 using RaldaVia.Common;
 using IXRARIX.Server;
 using RaldaVia.Exceptions;
-using IES.Communication;
 using Newtonsoft.Json;
 using System.Net.WebSockets;
 

@@ -7,7 +7,6 @@ using GEst.Threading;
 
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
-using RaldaVia.Extensions.BaseObject;
 
 using IXRARIX.Entities;
 using IXRARIX.Processes;

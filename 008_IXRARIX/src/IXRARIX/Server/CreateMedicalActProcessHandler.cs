@@ -8,7 +8,6 @@ using System.Data;
 using System.Linq;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Server
 {

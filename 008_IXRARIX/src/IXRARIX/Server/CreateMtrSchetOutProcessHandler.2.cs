@@ -11,8 +11,6 @@ using IXRARIX.Entities;
 using IXRARIX.Entities.RequiredAttributeContexts;
 using IXRARIX.Processes;
 using RaldaVia.Common;
-using RaldaVia.Extensions.BaseObject;
-using RaldaVia.Processes;
 
 namespace IXRARIX.Server
 {

@@ -1,10 +1,7 @@
 using GEst.Common;
-using GEst.Data;
-using GEst.Data.Standards;
 using GEst.Entities;
 using GEst.Expression;
 using GEst.Processes;
-using GEst.Processes.Common;
 using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
 using System;
@@ -12,12 +9,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using RaldaVia;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Expressions;
-using RaldaVia.Extensions.BaseObject;
-using RaldaVia.Processes.Common;
 
 
 namespace IXRARIX.Server

@@ -1,12 +1,8 @@
-using WELTELIN.Server;
 using GEst.Common;
-using GEst.Common.Extensions;
 using GEst.Common.Fields;
-using GEst.Processes.Handlers;
 using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
 using RaldaVia.Common;
-using RaldaVia.Extensions.BaseObject;
 using RaldaVia.Tools;
 
 namespace IXRARIX.Server;

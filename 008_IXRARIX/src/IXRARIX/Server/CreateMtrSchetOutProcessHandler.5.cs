@@ -6,9 +6,7 @@ using GEst.Common.Fields;
 using GEst.Expression;
 using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Extensions;
 using IXRARIX.Entities.Holders;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Server
 {

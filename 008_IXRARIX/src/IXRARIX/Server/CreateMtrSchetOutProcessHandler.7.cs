@@ -1,6 +1,5 @@
 using IXRARIX.Entities;
 using RaldaVia.Common;
-using RaldaVia.Extensions.BaseObject;
 using GEst.Common;
 using GEst.Expression;
 using GEst.Processes.LowLevel;

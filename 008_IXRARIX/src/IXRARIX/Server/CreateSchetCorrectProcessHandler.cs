@@ -14,8 +14,6 @@ using IXRARIX.Entities;
 using IXRARIX.Processes;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
-using RaldaVia.Exceptions.Server;
-using RaldaVia.Extensions.BaseObject;
 using RaldaVia.Processes.UI;
 using RaldaVia.Tools;
 using BaseHandler = GEst.Common.BaseHandler;

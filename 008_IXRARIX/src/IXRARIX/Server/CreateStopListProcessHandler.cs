@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Xml;
 using GEst.Common;
-using GEst.LogFile;
 using GEst.Parsing;
 using GEst.Server;
 using RaldaVia.Common;
@@ -9,7 +8,6 @@ using IXRARIX.Entities;
 using System.Collections.Generic;
 using System.Text;
 using GEst.Expression;
-using RaldaVia.WebApi;
 using IXRARIX.Entities.Common_Classes;
 
 namespace IXRARIX.Server

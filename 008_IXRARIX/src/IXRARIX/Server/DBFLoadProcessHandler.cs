@@ -5,7 +5,6 @@ using Microsoft.Data.SqlClient;
 using GEst.Server;
 using GEst.Common;
 using System.Text;
-using RaldaVia.DBF;
 using RaldaVia.Common;
 using System.IO;
 using System.Data.Common;

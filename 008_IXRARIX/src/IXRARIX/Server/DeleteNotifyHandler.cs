@@ -4,15 +4,12 @@ namespace IXRARIX.Server {
     using System.Collections.Generic;
     using RaldaVia.Exceptions;
     using System.Linq;
-    using RaldaVia.Extensions.List;
     using IXRARIX.Entities;
     using GEst.Common;
     using GEst.Expression;
-    using GEst.Expression.Order;
     using GEst.Common.Fields;
     using RaldaVia.Common;
     using GEst.Processes;
-    using static IXRARIX.Processes.WellcomeActCreator;
     using GEst.Processes.LowLevel;
     using RaldaVia.Entities;
     using RaldaVia.Tools;
@@ -20,13 +17,6 @@ namespace IXRARIX.Server {
     using IXRARIX.Processes;
     using System.Net.WebSockets;
     using System.Net.Sockets;
-    using RaldaVia.Extensions.BaseObject;
-    using RaldaVia.Extensions.DateTimeExtent;
-    using RaldaVia.Extensions.Lexem;
-    using RaldaVia.Extensions;
-    using RaldaVia.Expressions;
-    using RaldaVia.Extensions.String;
-    using RaldaVia.SDProcessing.Client;
 
     /// <summary>
     /// Delete hook for the entity model. In the ParametersChecking stage it enforces per-type

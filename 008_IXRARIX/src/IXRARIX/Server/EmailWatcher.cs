@@ -7,7 +7,6 @@ using System.Threading;
 using OpenPop.Pop3;
 using GEst;
 using GEst.Common;
-using RaldaVia.Expressions;
 using System.Collections.Generic;
 using System.IO;
 using GEst.Threading;
@@ -17,7 +16,6 @@ using IXRARIX.Entities.Holders;
 using RaldaVia.Tools;
 using GEst.Expression;
 using OpenPop.Mime;
-using RaldaVia.Serialization.Xml;
 using Attachment = System.Net.Mail.Attachment;
 
 namespace IXRARIX.Server

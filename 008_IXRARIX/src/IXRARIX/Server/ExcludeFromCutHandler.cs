@@ -1,13 +1,10 @@
-using GEst.Authentication;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.UI;
-using GEst.Constants;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Processes;
 using IXRARIX.Entities;
-using IES.Handlers;
 using System;
 using System.Collections;
 using System.Collections.Generic;

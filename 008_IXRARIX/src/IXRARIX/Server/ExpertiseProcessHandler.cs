@@ -22,9 +22,6 @@ using IXRARIX.Server.Expertise;
 using IXRARIX.Server.Holders.Logging;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
-using RaldaVia.Extensions.BaseObject;
-using RaldaVia.Server.Processing;
-using static RaldaVia.Common.Utilities;
 using Path = GEst.Expression.Path;
 using Stopwatch = System.Diagnostics.Stopwatch;
 

@@ -20,8 +20,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Text.Json;
 using System.Xml.Xsl;
-using RaldaVia.CoreWCF;
-using GEst.Security;
 
 namespace IXRARIX.Server
 {

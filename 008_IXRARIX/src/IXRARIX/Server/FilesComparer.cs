@@ -5,7 +5,6 @@ using GEst.Common;
 using GEst.Expression;
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
-using RaldaVia.Expressions;
 using IXRARIX.Entities;
 using IXRARIX.Server;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
-using RaldaVia.Extensions.BaseObject;
 
 using GEst.Common;
 using GEst.Expression;

@@ -2,9 +2,7 @@ using System;
 using GEst.Common;
 using RaldaVia.Server.ProcessTaskExtensions;
 
-using RaldaVia.Extensions;
 using System.Threading.Tasks;
-using RaldaVia.Common.Processing;
 using System.Threading;
 using RaldaVia.Common;
 using System.Data;
