@@ -1,5 +1,5 @@
 // Stand-in for the framework's expression helpers the IES holders (013) call: PathsCollection.Expand
-// (paths checked against an entity), Utilities.CollectRequiredAttributes, LexemProcessor.ParseToPathsList,
+// (paths checked against an entity), LexemProcessor.ParseToPathsList,
 // CriterionChildExists (a child along a path satisfies a condition) and the description of a path's attribute.
 using System;
 using System.Collections.Generic;
@@ -28,15 +28,6 @@ namespace GEst.Expression
 				}
 			}
 			return paths;
-		}
-	}
-
-	public static partial class Utilities
-	{
-		/// <summary>Adds the paths the expression reads.</summary>
-		public static void CollectRequiredAttributes(ILexem lexem, PathsCollection attributes)
-		{
-			attributes.Add(LexemProcessor.GetRequiredAttributes(lexem));
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stands in for the framework's RaldaVia.Common.Utilities: the expression helpers under the name the server handlers call.
+// Stands in for the framework's RaldaVia.Common.Utilities: the paths an expression reads.
 using GEst.Expression;
 
 namespace RaldaVia.Common
@@ -8,7 +8,7 @@ namespace RaldaVia.Common
 		/// <summary>Adds the paths the expression reads.</summary>
 		public static void CollectRequiredAttributes(ILexem lexem, PathsCollection attributes)
 		{
-			GEst.Expression.Utilities.CollectRequiredAttributes(lexem, attributes);
+			attributes.Add(LexemProcessor.GetRequiredAttributes(lexem));
 		}
 	}
 }
