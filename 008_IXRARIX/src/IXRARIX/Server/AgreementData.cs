@@ -1,6 +1,5 @@
 using GEst.Common;
 using GEst.Expression;
-using RaldaVia.Common;
 using System;
 
 namespace IXRARIX.Server

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using GEst.Common;
+using GEst.Expression;
+using IXRARIX.Entities;
+using IXRARIX.Server;
+using Xunit;
+
+namespace Tests.IesServer
+{
+	/// <summary>
+	/// IES.Server's own rules among Server/A..I: coefficients, the expertise error codes by date, the error
+	/// packets of the queues.
+	/// </summary>
+	public class ServerTests_a
+	{
+		static ServerTests_a()
+		{
+			SchemaEntities.RegisterObjectTypes(new Starter());
+		}
+
+		[Fact]
+		public void ComputedCoefficientBecomesFixedOrIgnoredOne()
+		{
+			var computed = new CoefficentInfo(0, false, false, false, "КСЛП", true, 2, true, new ConstOperand(1.15m), "info", "group");
+
+			var fromString = computed.GetCoefficient(null);
+			Assert.Equal((1.15m, false, false, "КСЛП"), (fromString.Coefficent, fromString.IsCalcCoefficent, fromString.IsIgnore, fromString.Name));
+			Assert.Equal(1.5m, new CoefficentInfo(0, false, false, false, "K", false, 0, true, new ConstOperand(1.5d), null, null).GetCoefficient(null).Coefficent);
+
+			var unknown = new CoefficentInfo(0, false, false, false, "K", false, 0, true, new ConstOperand(null), null, null).GetCoefficient(null);
+			Assert.Equal((1m, true), (unknown.Coefficent, unknown.IsIgnore));
+
+			var fixedOne = new CoefficentInfo(1.2m, false, false, false, "K", false, 0, false, new ConstOperand(2m), null, null).GetCoefficient(null);
+			Assert.Equal((1.2m, false), (fixedOne.Coefficent, fixedOne.IsIgnore));
+		}
+
+		[Fact]
+		public void ExpertiseErrorIsTheOneInForceOnTheDate()
+		{
+			var apartment = new Apartment();
+			EXPERTISE_ERROR old = NewError(apartment, "5.1.1", new DateTime(2019, 1, 1), new DateTime(2020, 12, 31));
+			EXPERTISE_ERROR current = NewError(apartment, "5.1.1", new DateTime(2021, 1, 1), null);
+			NewError(apartment, "5.1.2", new DateTime(2022, 1, 1), null);
+			apartment.Commit();
+
+			var holderType = typeof(CoefficentInfo).Assembly.GetType("IXRARIX.Server.ExpertiseErrorsHolder", true);
+			dynamic holder = Activator.CreateInstance(holderType, true);
+			((CachedDataHolder<string, List<EXPERTISE_ERROR>>)holder).Load();
+			Func<string, DateTime?, EXPERTISE_ERROR> find = (code, date) =>
+				(EXPERTISE_ERROR)holderType.GetMethod("getExpertiseError").Invoke(holder, new object[] { code, date });
+
+			Assert.Equal(old.PrimaryKey, find("5.1.1", new DateTime(2020, 6, 1)).PrimaryKey);
+			Assert.Equal(current.PrimaryKey, find("5.1.1", new DateTime(2021, 1, 1)).PrimaryKey);
+			Assert.Equal(current.PrimaryKey, find("5.1.1", null).PrimaryKey);
+			Assert.Null(find("5.1.2", new DateTime(2021, 6, 1)));
+			Assert.Null(find("9.9", null));
+		}
+
+		[Fact]
+		public void ErrorPacketIsRoutedByTheProcessThatFailed()
+		{
+			Assert.Equal("SchetError", new ErrorPacket("MtrSchetInImport", false).TypeName);
+			Assert.Equal("AttachmentCancelError", new ErrorPacket("AttachmentInfo", true).TypeName);
+			Assert.Equal("AttachmentError", new ErrorPacket("AttachmentInfo", false).TypeName);
+			Assert.Equal("Error", new ErrorPacket("PolicyPack", false).TypeName);
+
+			var received = new ErrorPacket("OmsSchetImport", false);
+			received.FillFromJsonObject(new Dictionary<string, object> { { "ID", "42" }, { "Error", "нет файла" } });
+			Assert.Equal(("42", "нет файла", string.Empty), (received.ID, received.Error, received.Result));
+		}
+
+		private static EXPERTISE_ERROR NewError(Apartment apartment, string code, DateTime added, DateTime? removed)
+		{
+			EXPERTISE_ERROR error = EXPERTISE_ERROR.GetInstance(true, apartment);
+			error.Code.Value = code;
+			error.DateAdd.Value = added;
+			if (removed.HasValue)
+				error.DateRemove.Value = removed.Value;
+			return error;
+		}
+	}
+}
