@@ -7,7 +7,7 @@ using RaldaVia.Common;
 
 namespace IXRARIX.Client
 {
-    internal partial class ActsUnloadClientModule : RaldaVia.Client.ClientModuleBase, IContextCommandProvider
+    internal partial class ActsUnloadClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         /// <summary>
         /// Reports whether this module is loaded, looked up by its own name.

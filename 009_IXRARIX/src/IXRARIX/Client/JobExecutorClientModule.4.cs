@@ -10,7 +10,7 @@ namespace IXRARIX.Client
     /// Client module that adds a jobs command to the tree and opens a job's form when the
     /// "Execute_Job" process runs on the client.
     /// </summary>
-    internal class JobExecutorClientModule : RaldaVia.Client.ClientModuleBase, IContextCommandProvider
+    internal class JobExecutorClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         public static bool IsLoaded
         {
