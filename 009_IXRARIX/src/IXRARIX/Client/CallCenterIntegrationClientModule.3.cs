@@ -1,4 +1,5 @@
 using GEst.Common;
+using IXRARIX.UserArm;
 using System;
 using System.Collections;
 using System.Collections.Generic;
