@@ -13,25 +13,8 @@ namespace IXRARIX.Client
     public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
     {
       var cmdGroup = commands["Модуль Администратора/Администрирование/Настройка принятия"];
-      var command = new SimpleCommand()
-      {
-          Name = "Настройки загрузки",
-          TypeName = "IES.FLK_SETTINGS",
-          Context = "UniteObjectsCtx",
-          IsDefaultCommand = true,
-      };
-
-        cmdGroup.Add(SimpleCommand.CreatePath(command));
-
-        command = new SimpleCommand()
-        {
-            Name = "ФЛК Схема",
-            TypeName = "IES.FLK_SCHEMA",
-            Context = "UniteObjectsCtx",
-            IsDefaultCommand = true,
-        };
-
-        cmdGroup.Add(SimpleCommand.CreatePath(command));
+        cmdGroup.Add(new OpenListCommand("Настройки загрузки", "IES.FLK_SETTINGS"));
+        cmdGroup.Add(new OpenListCommand("ФЛК Схема", "IES.FLK_SCHEMA"));
     }
 
     public override List<ProcessKey> GetProcessKeys()
@@ -53,16 +36,16 @@ namespace IXRARIX.Client
     {
         // The cast is made for every process name. RefreshFLK and LoadSchemaFile do not use bo,
         // but their object must still be null or a BusinessObject.
-        var bo = (BusinessObject) process.Object;
+        var bo = (GEst.Common.BaseObject) process.Object;
         process.SendOnServer = false;
 
         switch (process.Name)
         {
             case "COMMAND_OPEN_FORM":
-                Common.IForm form = null;
+                GEst.UI.Common.IForm form = null;
                 // Each FLK entity type maps to its own editor. Other types return without opening
                 // anything.
-                switch (bo.GetBusinessObjectActualType().ToEntityName())
+                switch (bo.DataName)
                 {
                     case "IES.FLK_SCHEMA":
                         form = new SchemaMenuEditorForm();
@@ -110,19 +93,19 @@ namespace IXRARIX.Client
 
     public static bool IsLoaded()
     {
-        return ClientModulesProcessor.IsModuleLoaded(new QualifiedName( "IES", nameof(FlkSchemaClientModule)));
+        return ClientModulesProcessor.IsModuleLoaded(new ComponentKey( "IES", nameof(FlkSchemaClientModule)));
     }
 
     public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
     {
         // The refresh and load commands are offered only on schemas, settings and setting items.
         // They are not offered on schema items or types.
-        if(bo is BusinessObjects.FlkSchema ||
-            bo is BusinessObjects.FlkSchemaSetting ||
-            bo is BusinessObjects.FlkSchemaSettingItem)
+        if(bo is IXRARIX.Entities.FLK_SCHEMA ||
+            bo is IXRARIX.Entities.FLK_SETTINGS ||
+            bo is IXRARIX.Entities.FLK_SETTINGS_ITEM)
         {
-            collection.Add(SimpleCommand.Create("Обновить холдер ФЛК", "RefreshFLK"), null, null);
-            collection.Add(SimpleCommand.Create("Загрузить ФЛК схему","LoadSchemaFile"), null, null);
+            collection.AddToAll(ProcessCommand.CreateForObject("Обновить холдер ФЛК", "RefreshFLK"), null, null);
+            collection.AddToAll(ProcessCommand.CreateForObject("Загрузить ФЛК схему","LoadSchemaFile"), null, null);
         }
     }
   }

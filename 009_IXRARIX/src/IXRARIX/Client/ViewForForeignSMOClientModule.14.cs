@@ -10,7 +10,7 @@ namespace IXRARIX.Client
     /// Client module that opens forms for billing records received from other insurers: bills,
     /// temporary bills, records, cases and services.
     /// </summary>
-    class ViewForForeignSMOClientModule : ClientModuleBase, IClientModule
+    class ViewForForeignSMOClientModule : ClientModuleBase, IClientModule, IContextCommandProvider
     {
 
         /// <summary>
@@ -38,18 +38,18 @@ namespace IXRARIX.Client
         public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             Hashtable context = process.GetParameter("Context") as Hashtable;
-            BusinessObject bo = null;
+            GEst.Common.BaseObject bo = null;
             // Objects that are not business objects leave bo null, so no form is created. The
             // process is still kept on the client.
-            if(process.Object is BusinessObject)
-                bo = process.Object as BusinessObject;
+            if(process.Object is GEst.Common.BaseObject)
+                bo = process.Object as GEst.Common.BaseObject;
 
             if (process.Name == "COMMAND_OPEN_FORM")
             {
-                IForm form = null;
+                GEst.UI.Common.IForm form = null;
                 if (bo != null)
                 {
-                    switch (bo.BusinessType.Name)
+                    switch (bo.DataName)
                     {
                         case "IES.OMS_SCHET_ZAP":
                             form = new SchetZapForm();
@@ -87,8 +87,8 @@ namespace IXRARIX.Client
         /// </summary>
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
-            collection.Remove(TablePanels.HistoryForwardPanel);
-            collection.Remove(TablePanels.HistoryBackPanel);
+            collection.RemoveByName(TablePanels.HistoryForwardPanel);
+            collection.RemoveByName(TablePanels.HistoryBackPanel);
         }
 
         #endregion
