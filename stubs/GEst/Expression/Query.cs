@@ -33,7 +33,7 @@ namespace GEst.Expression
 		More = 4, GreaterThan = 4, greater = 4,
 		GreaterEqual = 5, GreaterOrEquals = 5, GE = 5, GET = 5,
 		Like = 6, LIKE = 6,
-		In = 7, IN = 7, Oneof = 7, EntryInCollection = 7, Include = 7,
+		In = 7, IN = 7, @in = 7, Oneof = 7, EntryInCollection = 7, Include = 7,
 		IsObjectType = 8
 	}
 
@@ -186,6 +186,8 @@ namespace GEst.Expression
 					return Follow(new object[] { bo }, path);
 				case Step step:
 					return Follow(new object[] { bo }, new Path(step));
+				case IsNull function:
+					return new[] { function.Evaluate(bo) };
 				default:
 					throw new NotSupportedException("Операнд не поддерживается: " + lexem.GetType().Name);
 			}

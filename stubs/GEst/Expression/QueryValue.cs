@@ -20,7 +20,7 @@ namespace GEst.Expression
         public List<object[]> Run()
         {
             var query = new Query(EntityName) { Condition = Condition };
-            return query.Run().Select(bo => (Value as LexemList ?? new LexemList(Value)).Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()).ToList();
+            return Ordered(query.Run()).Select(bo => (Value as LexemList ?? new LexemList(Value)).Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()).ToList();
         }
     }
 }

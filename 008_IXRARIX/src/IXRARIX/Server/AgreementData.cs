@@ -1,6 +1,7 @@
 using GEst.Common;
 using GEst.Expression;
 using System;
+using RaldaVia.Common;
 
 namespace IXRARIX.Server
 {

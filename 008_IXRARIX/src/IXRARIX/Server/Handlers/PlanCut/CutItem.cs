@@ -18,9 +18,9 @@ namespace IXRARIX.Server.Handlers.PlanCut
         public readonly RestFieldByLevel Field;
         public readonly int F014Id;
 
-        public CutItem(KernelId itemFactId, RestFieldByLevel field, bool isValueControl, int? f014Id, decimal value)
+        public CutItem(KernelId schetItemFactId, RestFieldByLevel field, bool isValueControl, int? f014Id, decimal value)
         {
-            SchetItemFactId = itemFactId;
+            SchetItemFactId = schetItemFactId;
             this.Field = field;
             IsValueControl = isValueControl;
             Value = value;
