@@ -62,7 +62,7 @@ namespace IXRARIX.Server
             }
         }
 
-        public IES.Entities.EXPERTISE_ERROR getExpertiseError(string code, DateTime? date)
+        public IES.Entities.EXPERTISE_ERROR getExpertiseError(string code, DateTime? date = null)
         {
             EXPERTISE_ERROR fundRes;
 
