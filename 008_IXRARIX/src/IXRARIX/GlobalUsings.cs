@@ -4,3 +4,4 @@ global using System.Linq;
 global using GEst.Common;
 global using TraceWrapper = RaldaVia.Common.TraceWrapper;
 global using IES = IXRARIX;
+global using Utilities = RaldaVia.Common.Utilities;
