@@ -43,6 +43,8 @@ namespace Tests.IesClient
             DialogResult result = DialogResult.None;
             Ui.CloseWindows(() => result = form.ShowDialog(), f =>
             {
+                if (f != form)
+                    return false;
                 f.Controls.OfType<Button>().Single(b => b.Text == "Сформировать старый акт").PerformClick();
                 return false;
             });
@@ -63,7 +65,7 @@ namespace Tests.IesClient
         public void UnloadActsFormKeepsTheButtonItWasClosedWith()
         {
             var form = new UnloadActsForm();
-            var host = new Form();
+            using var host = new Form();
             host.Controls.Add(form);
             host.Show();
             Assert.Equal(DialogResult.Cancel, form.DialogResults);
