@@ -132,5 +132,28 @@ namespace Tests.IesServer
 			var notZip = new Process("UnZip", 42);
 			Assert.IsType<IXRARIX.Exceptions.UnZipException>(Record.Exception(() => notZip.Run()));
 		}
+
+		[Fact]
+		public void SavingARequestTakesTheF042ExpertFromTheEditedF004Expert()
+		{
+			StartServer("F042toF004CompabilityHandler");
+			var trekmp = F042_TREKMP.GetInstance(true, new Apartment());
+			var linked = F004_EXPERT.GetInstance(true, new Apartment());
+			linked.SetAttribute(F004_EXPERT.sipF042Trekmp, trekmp);
+			var unlinked = F004_EXPERT.GetInstance(true, new Apartment());
+			var request = MEDICAL_REQUEST.GetInstance(true, new Apartment());
+
+			request.SetAttribute(MEDICAL_REQUEST.sipExpert, linked);
+			SaveProcess.Run(request);
+			Assert.Same(trekmp, request.F042Expert);
+
+			// An expert with no F042 link leaves the F042 expert as it was; no expert clears it.
+			request.SetAttribute(MEDICAL_REQUEST.sipExpert, unlinked);
+			SaveProcess.Run(request);
+			Assert.Same(trekmp, request.F042Expert);
+			request.SetAttribute(MEDICAL_REQUEST.sipExpert, null);
+			SaveProcess.Run(request);
+			Assert.Null(request.F042Expert);
+		}
 	}
 }

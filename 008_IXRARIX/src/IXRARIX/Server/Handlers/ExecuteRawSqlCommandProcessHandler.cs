@@ -1,5 +1,4 @@
 using GEst.Common;
-using GEst.DB;
 using GEst.LogFile;
 using GEst.Parsing;
 using GEst.Server.Processing;
