@@ -1,11 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using PriteTra.Client.ClientModules;
 using RaldaVia.Common;
 using RaldaVia.Client;
-using PriteTra.UI.Common;
-using RaldaVia.SDProcessing.Entities;
-using RaldaVia.SDProcessing.Common;
 
 
 namespace IXRARIX.Client
@@ -14,46 +10,46 @@ namespace IXRARIX.Client
     /// Client module that opens forms for billing records received from other insurers: bills,
     /// temporary bills, records, cases and services.
     /// </summary>
-    class ViewForForeignSMOClientModule : ClientModuleBase, IClientModule
+    class ViewForForeignSMOClientModule : ClientModuleBase, IClientModule, IContextCommandProvider
     {
 
         /// <summary>
         /// This module registers no commands.
         /// </summary>
-        public override void InitializeModule(RaldaVia.Common.CommandCollection<ClientCommand> commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
         }
 
         #region IClientModule Members
 
-        public override List<ProcessFilter> GetProcessFilters()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ProcessFilter> result = base.GetProcessFilters();
+            List<ProcessKey> result = base.GetProcessKeys();
 
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.OMS_SCHET_SLUCH"));
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.OMS_SCHET_ZAP"));
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.OMS_SCHET_USL"));
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.OMS_SCHET"));
-            result.Add(new ProcessFilter("COMMAND_OPEN_FORM", "IES.TEMP_SCHET"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET_SLUCH"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET_ZAP"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET_USL"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.OMS_SCHET"));
+            result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.TEMP_SCHET"));
 
             return result;
         }
 
-        public override void ReceivedProcess(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             Hashtable context = process.GetParameter("Context") as Hashtable;
-            BusinessObject bo = null;
+            GEst.Common.BaseObject bo = null;
             // Objects that are not business objects leave bo null, so no form is created. The
             // process is still kept on the client.
-            if(process.Object is BusinessObject)
-                bo = process.Object as BusinessObject;
+            if(process.Object is GEst.Common.BaseObject)
+                bo = process.Object as GEst.Common.BaseObject;
 
             if (process.Name == "COMMAND_OPEN_FORM")
             {
-                IForm form = null;
+                GEst.UI.Common.IForm form = null;
                 if (bo != null)
                 {
-                    switch (bo.BusinessType.Name)
+                    switch (bo.DataName)
                     {
                         case "IES.OMS_SCHET_ZAP":
                             form = new SchetZapForm();
@@ -89,10 +85,10 @@ namespace IXRARIX.Client
         /// Unlike the patient module, this removes the history panels for every business object,
         /// not only its own types.
         /// </summary>
-        public void PrepareUsingCustomTablePanels(Infolist<CustomTablePanel> collection, BusinessObject bo, string context, FormRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
-            collection.Remove(TablePanels.HistoryForwardPanel);
-            collection.Remove(TablePanels.HistoryBackPanel);
+            collection.RemoveByName(TablePanels.HistoryForwardPanel);
+            collection.RemoveByName(TablePanels.HistoryBackPanel);
         }
 
         #endregion
