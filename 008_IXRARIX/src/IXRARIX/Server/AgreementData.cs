@@ -1,5 +1,6 @@
 using GEst.Common;
 using GEst.Expression;
+using RaldaVia.Common;
 using System;
 
 namespace IXRARIX.Server
