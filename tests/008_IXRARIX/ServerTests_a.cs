@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GEst.Common;
 using GEst.Expression;
 using IXRARIX.Entities;
@@ -68,6 +69,39 @@ namespace Tests.IesServer
 			var received = new ErrorPacket("OmsSchetImport", false);
 			received.FillFromJsonObject(new Dictionary<string, object> { { "ID", "42" }, { "Error", "нет файла" } });
 			Assert.Equal(("42", "нет файла", string.Empty), (received.ID, received.Error, received.Result));
+		}
+
+		[Fact]
+		public void DbfFieldsBecomeTheColumnsOfTheLoadedTable()
+		{
+			var fields = new[] { ("NAME", 'C', 20, 0), ("SUMV", 'N', 10, 2), ("KOL", 'N', 5, 0), ("DATE_1", 'D', 8, 0), ("OK", 'L', 1, 0), ("ID", 'I', 4, 0) };
+			var dbf = new System.IO.MemoryStream();
+			var writer = new System.IO.BinaryWriter(dbf);
+			writer.Write(new byte[] { 3, 120, 1, 1 });
+			writer.Write(0);
+			writer.Write((short)(33 + 32 * fields.Length));
+			writer.Write((short)(1 + fields.Sum(f => f.Item3)));
+			writer.Write(new byte[20]);
+			foreach (var (name, type, length, decimals) in fields)
+			{
+				var descriptor = new byte[32];
+				System.Text.Encoding.ASCII.GetBytes(name).CopyTo(descriptor, 0);
+				descriptor[11] = (byte)type;
+				descriptor[16] = (byte)length;
+				descriptor[17] = (byte)decimals;
+				writer.Write(descriptor);
+			}
+			writer.Write((byte)0x0D);
+			dbf.Position = 0;
+
+			var reader = new RaldaVia.DBF.DBFReader(dbf, System.Text.Encoding.ASCII);
+			var handler = typeof(CoefficentInfo).Assembly.GetType("IXRARIX.Server.DBFLoadProcessHandler", true);
+			var command = (string)handler.GetMethod("getCreateTableCmd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+				.Invoke(null, new object[] { reader, "", "O'Neil]" });
+
+			Assert.Contains("N'dbo.[O''Neil]]]')", command);
+			string nl = Environment.NewLine;
+			Assert.EndsWith("Create table .dbo.[O'Neil]]](" + nl + "\t[NAME] varchar(20)\n\t, [SUMV] decimal(12,2)\n\t, [KOL] int\n\t, [DATE_1] datetime\n\t, [OK] bit\n\t, [ID] bigint)" + nl, command);
 		}
 
 		private static EXPERTISE_ERROR NewError(Apartment apartment, string code, DateTime added, DateTime? removed)

@@ -5,6 +5,7 @@ using Microsoft.Data.SqlClient;
 using GEst.Server;
 using GEst.Common;
 using System.Text;
+using RaldaVia.DBF;
 using RaldaVia.Common;
 using System.IO;
 using System.Data.Common;
