@@ -81,8 +81,11 @@ namespace GEst.Common
 
         public virtual void Execute(Process process, ProcessOutput processOutput) { }
 
-        internal void Start() { OnStart(); }
+        internal void Start() { OnStart(); IsStarted = true; }
 
-        internal void Stop() { OnStop(); }
+        internal void Stop() { OnStop(); IsStarted = false; }
+
+        /// <summary>Started by the server and not stopped since.</summary>
+        internal bool IsStarted { get; private set; }
     }
 }

@@ -48,7 +48,15 @@ namespace GEst.Common
 		/// <summary>Reloads the holder the component is.</summary>
 		public void Refresh()
 		{
-			(Instance as IReloadableHolder)?.Load();
+			refreshing = true;
+			try
+			{
+				(Instance as IReloadableHolder)?.Load();
+			}
+			finally
+			{
+				refreshing = false;
+			}
 		}
 
 		/// <summary>The starter that made the component.</summary>

@@ -1,10 +1,8 @@
 using GEst;
-using GEst.Common.Calculation;
 using GEst.Expression;
 using GEst.Processes.LowLevel;
 using IXRARIX.Common;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Processes.Expertise;
 using IXRARIX.Processes;
 using System;
 using System.Security.Cryptography.X509Certificates;
@@ -14,7 +12,6 @@ namespace IXRARIX.Server
     using GEst.Common;
 
     using RaldaVia.Common;
-    using RaldaVia.CoreWCF.Implementations.SMEV3;
     using RaldaVia.Diagnostics;
     using RaldaVia.Entities;
 
