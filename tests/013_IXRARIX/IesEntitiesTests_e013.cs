@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using GEst;
+using GEst.Common;
+using IXRARIX.Entities;
+using Xunit;
+
+namespace Tests.IesEntities
+{
+	public class IesEntitiesTestsE013
+	{
+		static IesEntitiesTestsE013()
+		{
+			SchemaEntities.RegisterObjectTypes(new Starter());
+		}
+
+		[Fact]
+		public void ProcessObjectGetsTheCompanySettingsAndKeepsIntegerParameters()
+		{
+			var apartment = new Apartment();
+			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
+			apartment.Commit();
+			var holder = new CompanySettingsHolder();
+			holder.Load();
+
+			PROCESS_OBJECT po = PROCESS_OBJECT.GetInstance(true, new Apartment());
+			po.SetParameters(new Dictionary<string, object> { { "Year", 2024 }, { "Name", "x" } });
+			var parameters = po.GetParameters<Dictionary<string, object>>();
+
+			Assert.Equal(holder.GetValues()[0].PrimaryKey, po.CompanySettings.PrimaryKey);
+			Assert.IsType<int>(parameters["Year"]);
+			Assert.Equal("x", parameters["Name"]);
+		}
+
+		[Fact]
+		public void ComplaintCodesJoinTheReasonsOfEveryItem()
+		{
+			var apartment = new Apartment();
+			var complaint = (COMPLAINT)apartment.GetInstance(COMPLAINT._Entity, true);
+			foreach (int code in new[] { 3, 7 })
+			{
+				COMPLAINT_ORGANIZATION organization = COMPLAINT_ORGANIZATION.GetInstance(true, apartment);
+				COMPLAINT_ITEM item = COMPLAINT_ITEM.GetInstance(true, apartment);
+				item.ComplaintReason = COMPLAINT_REASON.GetInstance(true, apartment);
+				item.ComplaintReason.Code.Value = code;
+				organization.ComplaintItems.Add(item);
+				complaint.ComplaintOrganizations.Add(organization);
+			}
+
+			Assert.Equal("3; 7", complaint.Fields[COMPLAINT.aCodesasString].Value);
+		}
+
+		[Fact]
+		public void PlanCutIsRefusedWithoutAFactCalculation()
+		{
+			PLAN_CUT_DICTIONARY cut = PLAN_CUT_DICTIONARY.GetInstance(true, new Apartment());
+
+			Assert.Equal("Не удалось найти расчёт факта для проведения контроля объемов",
+				cut.Validate(new ValidationContext())[cut, PLAN_CUT_DICTIONARY.sipFactCalcSetting]);
+		}
+	}
+}
