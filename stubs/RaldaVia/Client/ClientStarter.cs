@@ -53,6 +53,8 @@ namespace RaldaVia.Client
                 var module = component.Instance as ClientModuleBase;
                 if (module == null || ClientModulesProcessor.IsModuleLoaded(component.Key))
                     continue;
+                if (module is ILoadableClientModule && !((ILoadableClientModule)module).CanLoad())
+                    continue;   // the module's access check refused it
                 module.Key = component.Key;
                 ClientModulesProcessor.Load(module);
 

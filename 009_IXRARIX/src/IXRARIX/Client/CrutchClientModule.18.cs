@@ -8,7 +8,7 @@ namespace IXRARIX.Client
     /// <summary>
     /// Хвост ИЭС
     /// </summary>
-    class CrutchClientModule : RaldaVia.Client.ClientModuleBase, IClientModule
+    class CrutchClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         static bool isLoaded;
 

@@ -8,7 +8,7 @@ using IXRARIX.Entities;
 
 namespace IXRARIX.Client
 {
-    class DispDirectClientModule: RaldaVia.Client.ClientModuleBase,IClientModule
+    class DispDirectClientModule: RaldaVia.Client.ClientModuleBase,RaldaVia.Client.IContextCommandProvider
     {
 
         public static bool IsLoaded

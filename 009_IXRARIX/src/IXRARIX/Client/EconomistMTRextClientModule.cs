@@ -11,7 +11,7 @@ using RaldaVia.Expressions;
 
 namespace IXRARIX.Client
 {
-    class EconomistMTRextClientModule : RaldaVia.Client.ClientModuleBase, IEconomistMTRext
+    class EconomistMTRextClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {

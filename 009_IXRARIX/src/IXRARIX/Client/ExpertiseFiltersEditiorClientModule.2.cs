@@ -8,7 +8,7 @@ namespace IXRARIX.Client
     using RaldaVia.Common;
     using RaldaVia.Entities;
 
-    class ExpertiseFiltersEditiorClientModule : ClientModuleBase, IClientModule, IProcess
+    class ExpertiseFiltersEditiorClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         /// <summary>
         /// Folder types must match the schemes registered in GetProcessTypes so that opening a

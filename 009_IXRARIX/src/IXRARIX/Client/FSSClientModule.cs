@@ -20,7 +20,7 @@ namespace IXRARIX.Client
     /// Client module for social insurance fund files: adds the import command, registers the fund
     /// views and handles opening, closing and matching fund records to treatment cases.
     /// </summary>
-    class FSSClientModule : RaldaVia.Client.ClientModuleBase, IClientModule
+    class FSSClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {

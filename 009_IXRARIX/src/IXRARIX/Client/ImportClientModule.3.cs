@@ -11,7 +11,7 @@ using RaldaVia.Common;
 using RaldaVia.Expressions;
 
 namespace IXRARIX.Client {
-    internal partial class ImportClientModule : ClientModuleBase, IImportModuleService {
+    internal partial class ImportClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider {
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features) {
             // Set before the menu items are built, so IsLoaded reports true even if building them
             // throws.

@@ -15,7 +15,7 @@ using RaldaVia.Common;
 
 namespace IXRARIX.Client
 {
-    internal class InsuredRightsClientModule : ClientModuleBase, IInsuredRightsClientModule
+    internal class InsuredRightsClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         public static bool IsLoaded
         {

@@ -14,7 +14,7 @@ using IXRARIX.Common;
 
 namespace IXRARIX.Client
 {
-    internal partial class ListsClientModule : ClientModuleBase, IListsClientModule
+    internal partial class ListsClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {

@@ -8,7 +8,7 @@ using RaldaVia.Expressions;
 
 namespace IXRARIX.Client
 {
-	internal partial class MedicalExpertiseClientModule : ClientModuleBase, ILoadableClientModule, IClientModule, IMedicalExpertiseSettings
+	internal partial class MedicalExpertiseClientModule : ClientModuleBase, ILoadableClientModule, IClientModule
 	{
 		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{

@@ -16,7 +16,7 @@ namespace IXRARIX.Client
         /// <summary>
         /// Проверить доступ клиентского модуля "Экспертиза"
         /// </summary>
-        public bool CheckAccess()
+        public bool CanLoad()
         {
             // Access is decided entirely by Utils.TryClientModuleAccess; this method only returns
             // its result.

@@ -1,6 +1,6 @@
 namespace IXRARIX.Client
 {
-    public partial class OncologyClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.Commands.IKernelCommandsDefiner
+    public partial class OncologyClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         /// <summary>
         /// Registers the module's menu commands. The refresh command is added only when the

@@ -15,7 +15,7 @@ namespace IXRARIX.Client
     /// history navigation and, when the feature is on, adds an admin command that refreshes the
     /// insured-persons monitor.
     /// </summary>
-    class PatientClientModule : ClientModuleBase, IClientModule
+    class PatientClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
 
 

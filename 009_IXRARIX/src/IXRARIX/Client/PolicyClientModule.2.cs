@@ -18,7 +18,7 @@ using RaldaVia.Processes;
 
 namespace IXRARIX.Client
 {
-	public class PolicyClientModule : ClientModuleBase, IClientModuleDynamic, IClientModuleAccess
+	public class PolicyClientModule : ClientModuleBase, GEst.Client.ClientModules.ILoadableClientModule
 	{
 		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{		
@@ -341,7 +341,7 @@ namespace IXRARIX.Client
 
         #region IClientModuleDynamic Members
 
-        public bool Authenticated()
+        public bool CanLoad()
         {
             return Utils.TryClientModuleAccess();
         }

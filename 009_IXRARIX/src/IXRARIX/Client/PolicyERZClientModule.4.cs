@@ -8,7 +8,7 @@ namespace IXRARIX.Client
     using RaldaVia.Expressions;
     using System.Windows.Forms;
 
-    class PolicyERZClientModule : ClientModuleBase, IClientModule
+    class PolicyERZClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {

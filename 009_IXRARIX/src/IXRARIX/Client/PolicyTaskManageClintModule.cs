@@ -12,7 +12,7 @@ namespace IXRARIX.Client
     /// <summary>
     /// Клиентский модуль для работы с задачами регистрации полисов
     /// </summary>
-    class PolicyTaskManageClintModule : RaldaVia.Client.ClientModuleBase, GEst.Common.IClientModule
+    class PolicyTaskManageClintModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {

@@ -11,7 +11,7 @@ using RaldaVia.SDProcessing;
 
 namespace IXRARIX.Client
 {
-    partial class ReExpertiseClientModule: RaldaVia.Client.ClientModuleBase, GEst.Client.Commands.IGestCommandStrategy
+    partial class ReExpertiseClientModule: RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
 
         public new static bool IsLoaded

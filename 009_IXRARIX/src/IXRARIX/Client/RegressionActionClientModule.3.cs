@@ -20,7 +20,7 @@ namespace IXRARIX.Client
     /// <summary>
     /// Клиентский модуль журнала "Судебные иски"
     /// </summary>
-    class RegressionActionClientModule : ClientModuleBase, ILoadableClientModule, INavigationCommandsModifier
+    class RegressionActionClientModule : ClientModuleBase, ILoadableClientModule, RaldaVia.Client.IContextCommandProvider
     {
         /// <summary>
         /// Загружен ли модуль "medical expertise" 

@@ -4,7 +4,7 @@ namespace IXRARIX.Client {
     /// <summary>
     /// Модуль клиентской стороны для выгрузки отчетов
     /// </summary>
-    public partial class ReportUnloadClientModule : RaldaVia.Client.ClientModuleBase, IXRARIX.Client.DataModuleHost.IClientModuleDataHost {
+    public partial class ReportUnloadClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider {
         
         /// <summary>
         /// Инициализация модуля

@@ -14,7 +14,7 @@ using RaldaVia.Entities;
 
 namespace IXRARIX.Client
 {
-    public class TFomsImportClientModule : ClientModuleBase, IClientModule
+    public class TFomsImportClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {

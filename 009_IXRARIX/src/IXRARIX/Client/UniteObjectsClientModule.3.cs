@@ -13,7 +13,7 @@ using RaldaVia.Entities;
 
 namespace IXRARIX.Client
 {
-  internal class UniteObjectsClientModule : ClientModuleBase, IClientModule
+  internal class UniteObjectsClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
   {
 
     public static bool IsLoaded { get { return ClientModulesProcessor.IsModuleLoaded(new BOKey("IES", "LocalAdminClientModule")); } }
