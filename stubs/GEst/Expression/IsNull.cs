@@ -1,38 +1,54 @@
-// Stands in for the framework's expression function IsNull (GEst.Expression.IsNull): the first of its
-// operands whose value is not null (SQL's ISNULL/COALESCE).
-using System;
+// Stand-in for the framework's expression IsNull (GEst.Expression): the value of the first of its
+// expressions that is not null; user query operands: the value the user is asked for, by name and kind.
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using GEst.Description;
 
 namespace GEst.Expression
 {
-	[Serializable]
-	public partial class IsNull : Lexem
+	[System.Serializable]
+	public partial class IsNull : Lexem, IEnumerable<ILexem>
 	{
-		public IsNull(ILexem value, ILexem replacement) : this(new LexemList(value, replacement))
-		{
-		}
+		private readonly List<ILexem> items;
 
-		public IsNull(LexemList operands)
-		{
-			Operands = operands;
-		}
+		public IsNull(LexemList items) : this(items.ToArray()) { }
 
-		public LexemList Operands { get; }
+		public IsNull(params ILexem[] items)
+		{
+			this.items = items.ToList();
+		}
 
 		public override object Evaluate(object mainObj)
 		{
-			foreach (ILexem operand in Operands)
+			foreach (ILexem item in items)
 			{
-				object value = operand is Lexem lexem ? lexem.Evaluate(mainObj).AsValue() : null;
+				object value = (item as Lexem)?.Evaluate(mainObj).AsValue();
 				if (value != null)
 					return value;
 			}
 			return null;
 		}
 
-		public override string ToString()
+		public IEnumerator<ILexem> GetEnumerator() { return items.GetEnumerator(); }
+		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+	}
+
+	public partial class UserQueryOperand
+	{
+		public UserQueryOperand(DataType type)
 		{
-			return "IsNull(" + string.Join(", ", Operands.Select(o => o?.ToString())) + ")";
+			Type = type;
 		}
+
+		public UserQueryOperand(DataType type, string name) : this(type)
+		{
+			Name = name;
+		}
+
+		public DataType Type { get; private set; }
+		public string Name { get; set; }
+		/// <summary>The expression the operand stands for once given.</summary>
+		public Lexem Value { get; set; }
 	}
 }
