@@ -107,5 +107,43 @@ namespace Tests.IesServer
 			var lowest = Activator.CreateInstance(fieldType, 1, "Sum", RestKey(1, (smo, 1, "A")), new[] { 5, 4, 2, 1 });
 			Assert.Null(fieldType.GetMethod("GetNextLevelField").Invoke(lowest, null));
 		}
+
+		[Fact]
+		public void AnExpertiseErrorFromTheWebIsFiledUnderTheItemOfItsCase()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler((BaseHandler)Activator.CreateInstance(Server.GetType("IXRARIX.Server.Handlers.Web.MedicalExpertiseErrorInitializer", true), true));
+			var store = new Apartment();
+			var error426 = EXPERTISE_ERROR.GetInstance(true, store);
+			error426.Code.Value = "426";
+			error426.DateAdd.Value = new DateTime(2020, 1, 1);
+			// a new expertise takes its number from a stored procedure: this one is made with its key
+			var expertise = MEDICAL_EXPERTISE.GetInstance((object)Guid.NewGuid(), store);
+			expertise.IsReexpertise.Value = true;
+			var accomplished = SCHET_SLUCH_ACCOMPLISHED.GetInstance(true, store);
+			var sluch = SCHET_SLUCH.GetInstance(true, store);
+			sluch.SchetSluchAccomplished = accomplished;
+			store.Commit();
+			((CachedDataHolder<string, List<EXPERTISE_ERROR>>)Activator.CreateInstance(Server.GetType("IXRARIX.Server.ExpertiseErrorsHolder", true), true)).Load();
+
+			MEDICAL_EXPERTISE_ERROR Init(SCHET_SLUCH of)
+			{
+				var error = MEDICAL_EXPERTISE_ERROR.GetInstance(true, expertise.Apartment);
+				error.MedicalExpertise = expertise;
+				error.SchetSluch = of;
+				ProcessManager.Run(new Process("WebInitObjectProcess", error));
+				return error;
+			}
+			var first = Init(sluch);
+			Assert.Same(accomplished, first.MedicalExpertiseItem.SchetSluchAccomplished);
+			Assert.Contains(first.MedicalExpertiseItem, expertise.MedicalExpertiseItems);
+			// a re-expertise takes the case with the selection error 426
+			Assert.Equal(("426", true, "ReExpertise"), (first.ExpertiseError.Code.Value, first.IsTaking.Value, first.Descr.Value));
+			// a second error of the same case goes to the item made for the first
+			Assert.Same(first.MedicalExpertiseItem, Init(sluch).MedicalExpertiseItem);
+			Assert.Single(expertise.MedicalExpertiseItems);
+			Assert.Throws<RaldaVia.Exceptions.ClientInformationException>(() => Init(null));
+		}
 	}
 }
