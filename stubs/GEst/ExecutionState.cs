@@ -6,8 +6,9 @@ namespace GEst
 		NotStarted,
 		Loaded,
 		Started,
-		Run,
-		Running,
+		// one state, under the names the components' versions read
+		Run = Started,
+		Running = Started,
 		Active,
 		Executed,
 		Complete,

@@ -145,5 +145,48 @@ namespace Tests.IesServer
 			Assert.Single(expertise.MedicalExpertiseItems);
 			Assert.Throws<RaldaVia.Exceptions.ClientInformationException>(() => Init(null));
 		}
+
+		[Fact]
+		public void AnExpertiseLogsItsObjectsIntoTheFileOfItsCategory()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			var holderType = Server.GetType("IXRARIX.Server.Holders.Logging.ExpertiseLogHolder", true);
+			var holder = (BaseHandler)Activator.CreateInstance(holderType, true);
+			string category = "ExpertiseLog_" + Guid.NewGuid().ToString("N");
+			holderType.GetMethod("RegisterCategory").Invoke(holder, new object[] { new List<ProcessKey> { new ProcessKey("ExpertiseSchet", null) }, category });
+			ProcessManager.AddHandler(holder);
+			ProcessManager.Start();
+			var contextType = Server.GetType("IXRARIX.Server.Holders.Logging.MedicalExpertiseLogContext", true);
+			var logObjectType = Server.GetType("IXRARIX.Server.Holders.Logging.LogObject", true);
+			var getContext = holderType.GetMethod("GetContext").MakeGenericMethod(contextType);
+			IDisposable Context(Process process, string name)
+			{
+				return (IDisposable)getContext.Invoke(holder, new[] { process, Activator.CreateInstance(logObjectType, name, 7, null) });
+			}
+			void Log(IDisposable context, string level, string message)
+			{
+				contextType.GetMethod(level, new[] { typeof(string) }).Invoke(context, new object[] { message });
+			}
+			var expertise = new Process("ExpertiseSchet");
+			using (var context = Context(expertise, "Счёт"))
+			{
+				Log(context, "LogInformation", "начат");
+				// a context opened inside the process's own writes to the same log
+				using (var inner = Context(expertise, "Случай"))
+					Log(inner, "LogWarning", "ошибка 5.1.1");
+				Log(context, "LogDebug", "ниже уровня журнала");
+			}
+			using (var other = Context(new Process("OtherProcess"), "Счёт"))
+				Log(other, "LogError", "процесс без категории");
+			ProcessManager.Stop();
+
+			string folder = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Server.Location), category);
+			string[] lines = System.IO.File.ReadAllLines(System.IO.Directory.GetFiles(folder).Single());
+			System.IO.Directory.Delete(folder, true);
+			Assert.Equal(2, lines.Length);
+			Assert.EndsWith("Счёт (7) : начат", lines[0]);
+			Assert.EndsWith("Случай (7) : ошибка 5.1.1", lines[1]);
+		}
 	}
 }
