@@ -10,6 +10,8 @@ using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
+using RaldaVia.Extensions.BaseObject;
+using RaldaVia.Extensions.Lexem;
 using Path = GEst.Expression.Path;
 using Step = GEst.Expression.Step;
 

@@ -45,7 +45,7 @@ internal class CallCenterLoadAudioProcessHandler : BaseHandler
 
             var audios = audioFiles.Select(audioFile => new AudioFile(audioFile.Key, audioFile.Value)).ToList();
 
-            var query = new Query(CONTROL_REGISTRATION_CARD.TableName);
+            var query = new Query(CONTROL_REGISTRATION_CARD._Entity);
             if (criteria != null)
             {
                 query.Condition = criteria;

@@ -28,7 +28,7 @@ internal class CallCenterProcessHandler : BaseHandler
     public override List<ProcessKey> GetProcessKeys()
     {
         var processKeys = new List<ProcessKey>();
-        processKeys.Add(new ProcessKey("CallCenterProcess", CALL_CENTER_INFO.TableName));
+        processKeys.Add(new ProcessKey("CallCenterProcess", CALL_CENTER_INFO._Entity));
         return processKeys;
     }
 
@@ -97,7 +97,7 @@ internal class CallCenterProcessHandler : BaseHandler
                     {
                         // A failure on one connection is only traced and the remaining connections
                         // still load.
-                        GEst.Common.TraceWrapper.WriteLine("Нет файла для IDConnection = " + IDConnection + " IDSession = " + info.SessionID.Value);
+                        TraceWrapper.WriteLine("Нет файла для IDConnection = " + IDConnection + " IDSession = " + info.SessionID.Value);
                         continue;
                     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using RaldaVia.Extensions.BaseObject;
 
 using GEst.Common;
 using GEst.Expression;

@@ -8,6 +8,7 @@ using System.Data;
 using System.Linq;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
+using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Server
 {

@@ -11,6 +11,7 @@ using IXRARIX.Entities;
 using IXRARIX.Entities.RequiredAttributeContexts;
 using IXRARIX.Processes;
 using RaldaVia.Common;
+using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Server
 {

@@ -11,6 +11,8 @@ using System.IO;
 using System.Linq;
 using RaldaVia.Common;
 using RaldaVia.Entities;
+using RaldaVia.Expressions;
+using RaldaVia.Extensions.BaseObject;
 
 
 namespace IXRARIX.Server

@@ -3,6 +3,7 @@ using GEst.Common.Fields;
 using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
 using RaldaVia.Common;
+using RaldaVia.Extensions.BaseObject;
 using RaldaVia.Tools;
 
 namespace IXRARIX.Server;

@@ -7,6 +7,7 @@ using GEst.Expression;
 using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Holders;
+using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Server
 {

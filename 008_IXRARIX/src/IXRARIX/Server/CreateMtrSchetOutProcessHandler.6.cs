@@ -10,6 +10,7 @@ using GEst.Common.Fields;
 using RaldaVia.Entities;
 using RaldaVia.Tools;
 using System.Diagnostics.CodeAnalysis;
+using RaldaVia.Extensions.BaseObject;
 using System.Net.Sockets;
 
 namespace IXRARIX.Server

@@ -1,5 +1,6 @@
 using IXRARIX.Entities;
 using RaldaVia.Common;
+using RaldaVia.Extensions.BaseObject;
 using GEst.Common;
 using GEst.Expression;
 using GEst.Processes.LowLevel;

@@ -14,6 +14,7 @@ using IXRARIX.Entities;
 using IXRARIX.Processes;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
+using RaldaVia.Extensions.BaseObject;
 using RaldaVia.Processes.UI;
 using RaldaVia.Tools;
 using BaseHandler = GEst.Common.BaseHandler;

@@ -1,6 +1,7 @@
 using System.Threading;
 using System.Xml;
 using GEst.Common;
+using GEst.LogFile;
 using GEst.Parsing;
 using GEst.Server;
 using RaldaVia.Common;

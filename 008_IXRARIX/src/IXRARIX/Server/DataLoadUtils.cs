@@ -38,6 +38,7 @@ using NpgsqlTypes;
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
 using RaldaVia.Exceptions;
+using RaldaVia.Extensions.BaseObject;
 using RaldaVia.SDProcessing;
 using RaldaVia.Server.Holders;
 using RaldaVia.Tools;

@@ -17,6 +17,9 @@ namespace IXRARIX.Server {
     using IXRARIX.Processes;
     using System.Net.WebSockets;
     using System.Net.Sockets;
+    using RaldaVia.Extensions.BaseObject;
+    using RaldaVia.Extensions.Lexem;
+    using RaldaVia.Expressions;
 
     /// <summary>
     /// Delete hook for the entity model. In the ParametersChecking stage it enforces per-type

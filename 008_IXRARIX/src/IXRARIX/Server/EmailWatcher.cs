@@ -7,6 +7,7 @@ using System.Threading;
 using OpenPop.Pop3;
 using GEst;
 using GEst.Common;
+using RaldaVia.Expressions;
 using System.Collections.Generic;
 using System.IO;
 using GEst.Threading;

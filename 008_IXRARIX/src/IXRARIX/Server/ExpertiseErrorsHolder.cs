@@ -5,6 +5,7 @@ using GEst.Common;
 using GEst.Expression;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Holders;
+using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Server
 {

@@ -13,6 +13,7 @@ using IXRARIX.Entities;
 using GEst;
 using GEst.Common;
 using System.Reflection;
+using RaldaVia.Expressions;
 using RaldaVia.Diagnostics;
 using RaldaVia.Tools;
 using RaldaVia.Exceptions;

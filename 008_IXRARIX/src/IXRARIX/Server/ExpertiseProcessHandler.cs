@@ -22,6 +22,7 @@ using IXRARIX.Server.Expertise;
 using IXRARIX.Server.Holders.Logging;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
+using RaldaVia.Extensions.BaseObject;
 using Path = GEst.Expression.Path;
 using Stopwatch = System.Diagnostics.Stopwatch;
 

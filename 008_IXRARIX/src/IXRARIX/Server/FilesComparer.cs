@@ -5,6 +5,7 @@ using GEst.Common;
 using GEst.Expression;
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
+using RaldaVia.Expressions;
 using IXRARIX.Entities;
 using IXRARIX.Server;
 

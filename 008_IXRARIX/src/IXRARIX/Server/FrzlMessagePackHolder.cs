@@ -5,6 +5,7 @@ using IXRARIX.Entities;
 using GEst.Expression;
 using System;
 using GEst.Common;
+using RaldaVia.Extensions.BaseObject;
 using RaldaVia.Diagnostics;
 using RaldaVia.Common.Logging;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using RaldaVia.Extensions.BaseObject;
 
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
