@@ -30,7 +30,7 @@ namespace GEst.Common
 		}
 
 		/// <summary>The starter's record of this holder (a record of its own when the starter made none).</summary>
-		protected ComponentInfo CI
+		public ComponentInfo CI
 		{
 			get
 			{

@@ -186,7 +186,7 @@ namespace IXRARIX.Server
                 PIO.SetParameters(message.SchetInfo.GetDictionary());
                 switch (bgr.BasicProperties.Type)
                 {
-                    case nameof(Schet):
+                    case "Schet":
                     case nameof(RabbitMessageObject):
                         if (message.Result == "calculate")
                         {
@@ -205,7 +205,7 @@ namespace IXRARIX.Server
                             PIO.ImportRecord = ImportRecordHolder.CurrentHolder.GetImportRecordByProcessName(RabbitQueue.ImportRecordName.Value);
                         }
                         break;
-                    case nameof(SMOAct):
+                    case "SMOAct":
                         PIO.ImportRecord = ImportRecordHolder.CurrentHolder.GetImportRecordByProcessName("SmoExpertiseAct");
                         break;
                     // Incoming Error packets are only logged and acked. The log row is not saved
@@ -234,7 +234,7 @@ namespace IXRARIX.Server
                         break;
                 }
 
-                SchetResult sr = null;
+                QueueResult sr = null;
                 List<IMessageObject> res = new List<IMessageObject>();
                 bool needMain = true;
                 // A redirect forwards the original message unchanged instead of running the main

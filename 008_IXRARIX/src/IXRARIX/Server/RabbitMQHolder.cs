@@ -11,7 +11,6 @@ using RaldaVia.Common;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Holders;
 
-using ZENDATRA.Entities;
 
 namespace IXRARIX.Server
 {
