@@ -1,4 +1,5 @@
-// Stands in for the framework's RaldaVia.Common.Utilities: the paths an expression reads.
+// Stands in for the framework's RaldaVia.Common.Utilities: expression helpers
+// (the entities and server handlers import both GEst.Expression and RaldaVia.Common and call it unqualified).
 using GEst.Expression;
 
 namespace RaldaVia.Common
