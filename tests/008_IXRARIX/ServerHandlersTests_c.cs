@@ -155,5 +155,37 @@ namespace Tests.IesServer
 			SaveProcess.Run(request);
 			Assert.Null(request.F042Expert);
 		}
+
+		[Fact]
+		public void ExportRecordsOfTheAskedTypeAreWrittenAsXml()
+		{
+			StartServer("ExportExportRecordHandler");
+			var ids = new List<Guid>();
+			foreach (var name in new[] { "SchetUnload", "ActUnload" })
+			{
+				var answer = EXPORT_RECORD_ANSWER.GetInstance(true, new Apartment());
+				answer.ProcessName.Value = name;
+				answer.ImportRecordName.Value = name + "Answer";
+				ids.Add((Guid)Insert(answer).PrimaryKey);
+			}
+			var other = EXPORT_RECORD.GetInstance(true, new Apartment());
+			other.ProcessName.Value = "Other";
+			ids.Add((Guid)Insert(other).PrimaryKey);
+			ids.Add(Guid.NewGuid());
+
+			var export = new Process("ExportExportRecord", ids);
+			export.SetParameterValue("ExportRecordType", "IES.EXPORT_RECORD_ANSWER");
+			var xml = System.Xml.Linq.XDocument.Load(new MemoryStream((byte[])export.Run()[export]));
+
+			var records = xml.Root.Elements("IES.EXPORT_RECORD_ANSWER").ToList();
+			Assert.Equal("IES.EXPORT_RECORD_ANSWER_group", xml.Root.Name.LocalName);
+			Assert.Equal(new[] { "SchetUnload", "ActUnload" }, records.Select(r => (string)r.Element("ProcessName")).OrderByDescending(n => n));
+			Assert.Equal(new[] { "false", "false" }, records.Select(r => (string)r.Element("IsSystem")));
+			Assert.Contains(records, r => (string)r.Element("ImportRecordName") == "ActUnloadAnswer");
+
+			// Without a type nothing is written.
+			var untyped = new Process("ExportExportRecord", ids);
+			Assert.Null(untyped.Run()[untyped]);
+		}
 	}
 }

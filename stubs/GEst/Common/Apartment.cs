@@ -57,6 +57,7 @@ namespace GEst.Common
 			{
 				bo.IsNew = true;
 				bo.RunInitialize();
+				bo.AssignNewKey();
 				if (bo.PrimaryKey != null)
 					Add(bo);
 			}

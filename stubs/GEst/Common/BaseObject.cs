@@ -254,6 +254,12 @@ namespace GEst.Common
 		/// <summary>Sets a new object's default values; the key of a new object gets a new value.</summary>
 		protected virtual void Initialize()
 		{
+			AssignNewKey();
+		}
+
+		/// <summary>A new object's key, also for an entity whose Initialize does not call the base one.</summary>
+		internal void AssignNewKey()
+		{
 			IValueAttributeDescription pk = Description.PrimaryKey;
 			if (pk != null && Fields[pk.Name].IsNull)
 			{

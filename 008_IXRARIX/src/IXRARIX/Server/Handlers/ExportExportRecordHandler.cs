@@ -2,6 +2,7 @@ using GEst;
 using GEst.Common;
 using GEst.Expression;
 using GEst.Server;
+using System.IO;
 using System.Xml;
 using RaldaVia.Common;
 using RaldaVia.Extensions;
