@@ -2,6 +2,7 @@ using GEst.Common;
 using GEst.Expression;
 using RaldaVia.Common;
 using System;
+using RaldaVia.Common;
 
 namespace IXRARIX.Server
 {
