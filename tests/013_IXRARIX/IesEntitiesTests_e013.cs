@@ -57,5 +57,25 @@ namespace Tests.IesEntities
 			Assert.Equal("Не удалось найти расчёт факта для проведения контроля объемов",
 				cut.Validate(new ValidationContext())[cut, PLAN_CUT_DICTIONARY.sipFactCalcSetting]);
 		}
+	
+		[Fact]
+		public void TariffParameterNameIsALatinNameNoFunctionBears()
+		{
+			var apartment = new Apartment();
+			TARIFF_AGREEMENT agreement = TARIFF_AGREEMENT.GetInstance(true, apartment);
+			TARIFF_VALUE_GROUP function = TARIFF_VALUE_GROUP.GetInstance(true, apartment);
+			function.Name.Value = "Base";
+			function.TariffAgreement = agreement;
+			TARIFF_PARAMETER parameter = TARIFF_PARAMETER.GetInstance(true, apartment);
+			parameter.TariffAgreement = agreement;
+
+			parameter.Name.Value = "1Base";
+			Assert.Equal("Наименование параметра не должно начинаться с цифры и может состоять только из латинских букв и цифр",
+				parameter.Validate(new ValidationContext())[parameter, TARIFF_PARAMETER.siaName]);
+			parameter.Name.Value = "Base";
+			Assert.Equal("Обнаружено персечение с именем функции", parameter.Validate(new ValidationContext())[parameter, TARIFF_PARAMETER.siaName]);
+			parameter.Name.Value = "Koef_1";
+			Assert.Null(parameter.Validate(new ValidationContext())[parameter, TARIFF_PARAMETER.siaName]);
+		}
 	}
 }
