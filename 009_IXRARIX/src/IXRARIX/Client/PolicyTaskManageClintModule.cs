@@ -18,16 +18,8 @@ namespace IXRARIX.Client
         {
             // The task command is added under the policy register menu, not the administrator
             // menu.
-            var registerMenu = commands.GetMenuByPath("Регистр полисов");
-
-
-            RaldaVia.Common.BaseActionCommand policyTaskNew = new RaldaVia.Common.BaseActionCommand()
-            {
-                Text = "Задачи регистра полисов",
-                EditBOType = "IES.POLICY_TASK",
-                IsEnabled = true
-            };
-            registerMenu.Add(new GEst.Common.BaseActionMenuCommand(policyTaskNew));
+            var registerMenu = commands["Регистр полисов"];
+            registerMenu.Add(new RaldaVia.Client.OpenListCommand("Задачи регистра полисов", "IES.POLICY_TASK"));
         }
 
         /// <summary>
@@ -50,11 +42,11 @@ namespace IXRARIX.Client
         public override void Prepare(RaldaVia.Common.Process process, ProcessOutput processOutput)
         {
             var context = process.GetParameter("Context");
-            BaseBusinessObject bo = null;
+            BaseObject bo = null;
             // A non-business object leaves bo null, and the cast below then yields null, so
             // nothing runs.
-            if (process.Object is BaseBusinessObject)
-                bo = (BaseBusinessObject)process.Object;
+            if (process.Object is BaseObject)
+                bo = (BaseObject)process.Object;
 
             if (process.Name == "ExecuteTask")
             {
@@ -77,18 +69,18 @@ namespace IXRARIX.Client
                     // three selected tasks give three ids and a single run.
                     if(process.ParentProcess != null && process.ParentProcess.Name == "GROUP")
                     {
-                        foreach(var p in process.ParentProcess)
+                        foreach(var p in process.ParentProcess.Processes)
                         {
                             var pr = (RaldaVia.Common.Process)p;
                             var groupTask = pr.Object as IXRARIX.Entities.POLICY_TASK;
                             // Children that are not POLICY_TASK are skipped.
                             if (groupTask != null)
-                                lst.Add(groupTask.PolicyTaskID.GetValue());
+                                lst.Add(groupTask.PolicyTaskID.Value);
                         }
                     }
                     else
                     {
-                        lst.Add(task.PolicyTaskID.GetValue());
+                        lst.Add(task.PolicyTaskID.Value);
                     }
                     // All collected ids go to a single run.
                     Processes.PolicyTaskProcess.Run(lst.ToArray());
@@ -108,17 +100,14 @@ namespace IXRARIX.Client
             var task = bo as POLICY_TASK;
             if (task != null)
             {
-                collection.AddDefaultCommandsGroup();
-                collection.AddEdit();
-                collection.AddRefresh();
                 // In the context menu Execute is always offered; elsewhere only while DateExecute
                 // is null, so a task that has already run cannot be started from there.
-                if(requestType == MenuRequestType.ContextMenu)
+                if(requestType == GEst.CommandsRequestType.Menu)
                 {
-                        collection.Add(new GEst.Common.BaseActionMenuCommand(new BaseActionCommand("Выполнить", "ExecuteTask", "IES.Client", "IES.Client.Resources.next2.ico")));
+                        collection.AddToAll(ProcessCommand.CreateForObject("Выполнить", "ExecuteTask"), "IES.Client", "IES.Client.Resources.next2.ico");
                 }
                 else if(task.DateExecute.IsNull == true)
-                        collection.Add(new GEst.Common.BaseActionMenuCommand(new BaseActionCommand("Выполнить", "ExecuteTask", "IES.Client", "IES.Client.Resources.next2.ico")));
+                        collection.AddToAll(ProcessCommand.CreateForObject("Выполнить", "ExecuteTask"), "IES.Client", "IES.Client.Resources.next2.ico");
             }
         }
     }
