@@ -3,6 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using GEst.Common;
 using GEst.Expression;
+using GEst.Processes;
+using GEst.Processes.LowLevel;
+using GEst.Server;
+using RaldaVia.Common;
+using RaldaVia.Server;
+using RaldaVia.Server.BL;
 using IXRARIX.Entities;
 using IXRARIX.Server;
 using Xunit;
@@ -13,6 +19,7 @@ namespace Tests.IesServer
 	/// IES.Server's own rules among Server/A..I: coefficients, the expertise error codes by date, the error
 	/// packets of the queues.
 	/// </summary>
+	[Collection("IXRARIX server")]
 	public class ServerTests_a
 	{
 		static ServerTests_a()
@@ -102,6 +109,36 @@ namespace Tests.IesServer
 			Assert.Contains("N'dbo.[O''Neil]]]')", command);
 			string nl = Environment.NewLine;
 			Assert.EndsWith("Create table .dbo.[O'Neil]]](" + nl + "\t[NAME] varchar(20)\n\t, [SUMV] decimal(12,2)\n\t, [KOL] int\n\t, [DATE_1] datetime\n\t, [OK] bit\n\t, [ID] bigint)" + nl, command);
+		}
+
+		[Fact]
+		public void AudioFilesGoToTheCardOfTheirNumber()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			var starter = new ModuleStarter();
+			starter.AddComponent(new ComponentKey("IES", "CallCenterLoadAudioProcessHandler"), typeof(CoefficentInfo).Assembly.GetType("IXRARIX.Server.CallCenterLoadAudioProcessHandler", true));
+			starter.StartSchemas();
+			Process.Runner = new ApplicationServer(new string[0]);
+			// A new card takes its defaults from the signed-in branch: these are made with their keys.
+			var card = CONTROL_REGISTRATION_CARD.GetInstance((object)Guid.NewGuid(), new Apartment());
+			card.Number.Value = "123";
+			KernelInsertProcess.Create(card).Run();
+			var other = CONTROL_REGISTRATION_CARD.GetInstance((object)Guid.NewGuid(), new Apartment());
+			other.Number.Value = "7";
+			KernelInsertProcess.Create(other).Run();
+
+			var load = new Process("LoadAudioFromFolderProcess");
+			load.SetParameterValue("AudioFiles", new Dictionary<string, byte[]> {
+				{ "123_вх.mp3", new byte[] { 1 } }, { "123_исх 2.mp3", new byte[] { 2, 2 } }, { "55_вх.mp3", new byte[] { 3 } } });
+			var output = load.Run();
+
+			Assert.Empty(output.Errors);
+			var files = Apartment.Root.GetObjects(CALL_CENTER_AUDIO_FILE._Entity).Cast<CALL_CENTER_AUDIO_FILE>().OrderBy(f => f.MessageType.Value).ToList();
+			Assert.Equal(new[] { ("123_вх", 0, "AQ=="), ("123_исх 2", 1, "AgI=") }, files.Select(f => (f.IDConnection.Value, f.MessageType.Value, f.ContentBase64.Value)));
+			var message = (ClientMessageBoxInfo)((Process)output[load]).Object;
+			Assert.Equal("Загружено 2 аудиозаписей. Для 1 обращений аудиозаписи не найдены.", message.Text);
 		}
 
 		private static EXPERTISE_ERROR NewError(Apartment apartment, string code, DateTime added, DateTime? removed)
