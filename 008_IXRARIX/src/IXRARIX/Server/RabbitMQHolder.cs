@@ -572,7 +572,7 @@ namespace IXRARIX.Server
             {
                 processOutput[process] = false;
                 processOutput["error"] = exc.Message;
-                GEst.Common.TraceWrapper.WriteLine(String.Format("RabbitMQPrepare: {0}", exc.ToString()));
+                TraceWrapper.WriteLine(String.Format("RabbitMQPrepare: {0}", exc.ToString()));
             }
         }
 

@@ -217,10 +217,10 @@ namespace IXRARIX.Server
         {
 
             base.OnStart(data);
-            var query = new Query(RABBIT_QUEUE.scRABBIT_QUEUE);
+            var query = new Query(RABBIT_QUEUE._Entity);
             query.ReturnAttributes.Add(GetPathsCollection());
             Criteria cr = new Criteria(ConditionType.And);
-            cr.Add(new Criterion(IXRARIX.Entities.INTEGRATION_QUEUE.sicState, new ConstOperand(0))); //where состояние ожидание
+            cr.Add(new Criterion(IXRARIX.Entities.INTEGRATION_QUEUE.sichState, new ConstOperand(0))); //where состояние ожидание
 
             cr.Add(new Criterion(RABBIT_QUEUE.siaIsUsingHolder, new ConstOperand(true)));
 
