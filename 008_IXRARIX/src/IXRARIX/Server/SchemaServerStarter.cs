@@ -142,7 +142,7 @@ namespace IXRARIX.Server
             // Same pattern as above: override first, then fetch the info by the library key and
             // set ActualStartup to All. Keep the override ahead of the lookup so the lookup sees
             // the key after the replacement.
-            starter.OverrideComponent(GEst.Common.Holders.ParametersHolder.Key, typeof(Holders.ParametersHolder));
+            starter.OverrideComponent(GEst.Common.Holders.ParametersHolder.Key, typeof(ParametersHolder));
             starter.TryGetComponentInfo(GEst.Common.Holders.ParametersHolder.Key, out componentInfo);
             componentInfo.ActualStartup = GEst.StartupType.All;
             starter.OverrideComponent(RaldaVia.Server.Holders.ReportMenuHolder.Key, typeof(IXRARIX.Server.Holders.ReportMenuHolder));
@@ -255,7 +255,7 @@ namespace IXRARIX.Server
             starter.AddComponent(DiagrammProcessNotifyHandler.Key, typeof(Handlers.DiagrammProcessNotifyHandler));
             starter.AddComponent(new ComponentKey(Name, "F042toF004CompabilityHandler"), typeof(Handlers.F042toF004CompabilityHandler));
             starter.AddComponent(new ComponentKey(Name, "FrzlTemporaryProcessHandler"), typeof(FrzlTemporaryProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "ExpertiseErrorsHolder"), typeof(IXRARIX.Server.Holders.ExpertiseErrorsHolder));
+            starter.AddComponent(new ComponentKey(Name, "ExpertiseErrorsHolder"), typeof(ExpertiseErrorsHolder));
             // The plan and fact calculation components start only in Server mode.
             starter.AddComponent(PlanSectionHolder.Key, typeof(PlanSectionHolder), GEst.StartupType.Server);
             starter.AddComponent(PlanCutHandler.Key, typeof(PlanCutHandler), GEst.StartupType.Server);
