@@ -77,5 +77,15 @@ namespace Tests.IesEntities
 			parameter.Name.Value = "Koef_1";
 			Assert.Null(parameter.Validate(new ValidationContext())[parameter, TARIFF_PARAMETER.siaName]);
 		}
+	
+		[Fact]
+		public void TimestampsConvertToUnixTimeAndBack()
+		{
+			var timestamp = new IXRARIX.Expression.UnixTimeToTimestamp(new GEst.Expression.LexemList(new GEst.Expression.ConstOperand(0L))).Evaluate(null);
+			var unixTime = new IXRARIX.Expression.TimestampToUnixTime(new GEst.Expression.LexemList(new GEst.Expression.ConstOperand(timestamp))).Evaluate(null);
+
+			Assert.Equal(0L, unixTime);
+			Assert.Throws<System.ArgumentException>(() => new IXRARIX.Expression.TimestampToUnixTime(new GEst.Expression.LexemList(new GEst.Expression.ConstOperand(new byte[4]))).Evaluate(null));
+		}
 	}
 }

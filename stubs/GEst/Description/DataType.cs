@@ -1,13 +1,16 @@
-// Stands in for the framework's attribute data types (GEst.Description.DataType, IAttributeDescription.Type):
-// an attribute's value kind, and an expression's; the names of the kinds without a listed column type are SQL Server's.
-namespace GEst.Description
+// Stands in for the framework's data types (GEst.Common.DataType; IAttributeDescription.Type): an attribute's
+// value kind, and an expression's; the names of the kinds without a listed column type are SQL Server's.
+namespace GEst.Common
 {
     public enum DataType { STRING, INTEGER, LONG, SMALLINT, TINYINT, BOOL, UUID, DATETIME, DECIMAL, FLOAT, VARBINARY, OBJECT,
-        // the expression language's value kinds (plan/fact placeholders, user query operands)
-        Object, String, Text, Int, Xml }
+        // the expression language's value kinds (plan/fact placeholders, user query operands, functions)
+        Object, String, Text, Int, Xml, Int64, BinaryLarge }
+}
 
+namespace GEst.Description
+{
     public partial interface IAttributeDescription
     {
-        DataType Type { get; }
+        GEst.Common.DataType Type { get; }
     }
 }

@@ -3,6 +3,7 @@
 using System;
 using GEst.Common.Fields;
 using GEst.Description;
+using GEst.Common;
 
 namespace GEst.EntityDescription
 {

@@ -3,7 +3,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GEst.Description;
+using GEst.Common;
 
 namespace GEst.Expression
 {
