@@ -188,5 +188,43 @@ namespace Tests.IesServer
 			Assert.EndsWith("Счёт (7) : начат", lines[0]);
 			Assert.EndsWith("Случай (7) : ошибка 5.1.1", lines[1]);
 		}
+
+		[Fact]
+		public void InvoiceLoadsWaitTheirTurnHighPriorityFirst()
+		{
+			ProcessManager.Clear();
+			var queue = new IXRARIX.Server.SchetQueueHolder();
+			ProcessManager.AddHandler(queue);
+			ProcessManager.Start();
+			try
+			{
+				ProcessOutput Send(string name, object obj = null) => ProcessManager.Run(new Process(name, obj));
+				Send(IXRARIX.Server.SchetQueueHolder.ClearAll);
+				Send(IXRARIX.Server.SchetQueueHolder.LowLevelPriorityLoadQueue, "reestr1.xml");
+				Assert.Equal("reestr1.xml", Send(IXRARIX.Server.SchetQueueHolder.GetLoadQueueInfo)["current"]);
+
+				// while one load runs the next ones wait; a high priority load goes before a low one queued earlier
+				var low = System.Threading.Tasks.Task.Run(() => Send(IXRARIX.Server.SchetQueueHolder.LowLevelPriorityLoadQueue, "reestr2.xml"));
+				System.Threading.Thread.Sleep(300);
+				var high = System.Threading.Tasks.Task.Run(() => Send(IXRARIX.Server.SchetQueueHolder.HighLevelPriorityLoadQueue, "mtr.xml"));
+				System.Threading.Thread.Sleep(300);
+				var info = Send(IXRARIX.Server.SchetQueueHolder.GetLoadQueueInfo);
+				Assert.Equal(new[] { "reestr2.xml" }, (List<string>)info["LLPQ"]);
+				Assert.Equal(new[] { "mtr.xml" }, (List<string>)info["HLPQ"]);
+
+				Send(IXRARIX.Server.SchetQueueHolder.DropIsLoadingflag);
+				Assert.True(high.Wait(5000));
+				Assert.False(low.IsCompleted);
+				Assert.Equal("mtr.xml", Send(IXRARIX.Server.SchetQueueHolder.GetLoadQueueInfo)["current"]);
+				Send(IXRARIX.Server.SchetQueueHolder.DropIsLoadingflag);
+				Assert.True(low.Wait(5000));
+				Assert.Equal("reestr2.xml", Send(IXRARIX.Server.SchetQueueHolder.GetLoadQueueInfo)["current"]);
+			}
+			finally
+			{
+				ProcessManager.Run(new Process(IXRARIX.Server.SchetQueueHolder.ClearAll));
+				ProcessManager.Stop();
+			}
+		}
 	}
 }

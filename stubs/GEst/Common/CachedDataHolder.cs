@@ -27,6 +27,9 @@ namespace GEst.Common
 		public void Load()
 		{
 			var data = new Dictionary<string, object>();
+			// the holder's table so far, for a load that keeps it (SetInnerHashtable)
+			data[HD_innerTable] = innerHashtable;
+			loadData = data;
 			OnLoad(data);
 			AcquireWriterLock();
 			try
