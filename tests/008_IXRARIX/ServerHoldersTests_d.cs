@@ -226,5 +226,39 @@ namespace Tests.IesServer
 				ProcessManager.Stop();
 			}
 		}
+
+		[Fact]
+		public void PostponedDeletionTakesTheTriggersOfTheSettingsItDependsOn()
+		{
+			// the entities' metadata marks the flag column of each entity deleted later
+			BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Attributes[SCHET_SLUCH.aIsToExpertise].Custom["IsDeleteAttribute"] = bool.TrueString;
+			BaseObject.GetObjectDescription(SCHET_ZAP._Entity).Attributes[SCHET_ZAP.aN_ZAP].Custom["IsDeleteAttribute"] = bool.TrueString;
+			var settingType = Server.GetType("IXRARIX.Server.Holders.PostponedDelete.PostponedDeleteSetting", true);
+			var settings = Activator.CreateInstance(typeof(System.Collections.Concurrent.ConcurrentDictionary<,>).MakeGenericType(typeof(Guid), settingType));
+			object Setting(string entity, string triggers, string dependent = null)
+			{
+				var record = POSTPONED_DELETE_ENTITY.GetInstance(true, new Apartment());
+				record.PostponedDeleteEntityID.Value = Guid.NewGuid();
+				record.Name.Value = entity;
+				record.ParentTriggerPaths.Value = triggers;
+				record.DependentPaths.Value = dependent;
+				var setting = Activator.CreateInstance(settingType, record, settings);
+				settings.GetType().GetMethod("TryAdd").Invoke(settings, new[] { (object)record.PostponedDeleteEntityID.Value, setting });
+				return setting;
+			}
+			string[] ParentPaths(object setting, string owner) =>
+				((IEnumerable<Path>)settingType.GetMethod("GetParentPaths").Invoke(setting, new object[] { BaseObject.GetObjectDescription(owner) })).Select(p => p.ToString()).ToArray();
+
+			var sluch = Setting(SCHET_SLUCH._Entity, "SchetZap", SCHET_ZAP._Entity + ": SchetZap");
+			Setting(SCHET_ZAP._Entity, "Schet");
+			Assert.Equal(new[] { "SchetZap" }, ParentPaths(sluch, SCHET_ZAP._Entity));
+			// an invoice's deletion reaches its cases through the setting of its records
+			Assert.Contains("SchetZap.Schet", ParentPaths(sluch, SCHET._Entity));
+			var owners = (List<GEst.Description.IObjectDescription>)settingType.GetProperty("OwnerDescriptions").GetValue(sluch);
+			Assert.Equal(new[] { SCHET_ZAP._Entity, SCHET._Entity }, owners.Select(o => o.Name).OrderByDescending(n => n.Length).ToArray());
+
+			var error = Assert.Throws<System.Reflection.TargetInvocationException>(() => Setting(SCHET._Entity, "Schet"));
+			Assert.StartsWith("Некорректная настройка отложенного удаления", error.InnerException.Message);
+		}
 	}
 }
