@@ -75,7 +75,7 @@ namespace IXRARIX.Server
                                     {
                                         xdoc.WriteTo(writer);
                                     }
-                                    newFile.Files.Add(new File(fileName, IxrarixConst.Encoding.Windows1251.GetBytes(sb.ToString())));
+                                    newFile.Files.Add(new File(fileName, IesConst.Encoding.Windows1251.GetBytes(sb.ToString())));
                                 }
                             }
                         }

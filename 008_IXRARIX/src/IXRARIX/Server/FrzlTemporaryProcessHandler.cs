@@ -13,6 +13,7 @@ using IXRARIX.Entities.Processes;
 using GEst.Processes;
 using Npgsql;
 using System.IO;
+using Path = System.IO.Path;
 using RaldaVia.Tools;
 
 namespace IXRARIX.Server
