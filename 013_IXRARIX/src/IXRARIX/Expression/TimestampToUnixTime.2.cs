@@ -96,7 +96,7 @@ namespace IXRARIX.Expression
 			{
 				// The eight bytes are read as big-endian: reversing them before BitConverter makes
 				// the first byte the most significant on a little-endian machine.
-				long i = BitConverter.ToInt64(ts.Reverse<byte>().ToArray<byte>(), 0);
+				long i = BitConverter.ToInt64(Enumerable.Reverse(ts).ToArray<byte>(), 0);
 				// The raw count is scaled by 86.4 and offset by UnixTimeDx; the fraction is
 				// truncated toward zero by the cast, so a raw value of 10 gives UnixTimeDx + 864.
 				return (UnixTimeDx + (long)(i * 86.4));
@@ -229,7 +229,7 @@ namespace IXRARIX.Expression
 			dtOk = dtOk.AddMilliseconds(Un - UnixTimeDx);
 			// The OLE Automation date is shifted back by 2 days, scaled by one million, rounded
 			// and written big-endian, mirroring the byte order read by TimestampToUnixTime.
-			return BitConverter.GetBytes((Int64)Math.Round((dtOk.ToOADate() - 2.0) * 1000000)).Reverse<byte>().ToArray<byte>();
+			return Enumerable.Reverse(BitConverter.GetBytes((Int64)Math.Round((dtOk.ToOADate() - 2.0) * 1000000))).ToArray<byte>();
 		}
 
 		#endregion Evaluate
