@@ -18,7 +18,7 @@ namespace IXRARIX.Server
 	internal class TariffAgreementHolder : QueriedCachedDataHolder<Holders.TariffValueGroups.AgreementKey, Holders.TariffAgreements.LazyAgreement>
 	{
 		private string _startError;
-		private RaldaVia.Common.ComponentInfo _stateHolderState;
+		private ComponentInfo _stateHolderState;
 
 		public static TariffAgreementHolder CurrentHolder;
 		public TariffAgreementHolder()
@@ -28,7 +28,7 @@ namespace IXRARIX.Server
 			CurrentHolder = this;
 		}
 
-		public override void Initialize(RaldaVia.Common.ComponentInfo info)
+		public override void Initialize(ComponentInfo info)
 		{
 			base.Initialize(info);
 			_stateHolderState = info.Provider.GetComponentInfo(StateHolderState.Key);
