@@ -36,6 +36,7 @@ namespace Tests.IesServer
 			Apartment.ResetRoot();
 			ProcessManager.Clear();
 			ProcessManager.AddHandler(new KernelProcessHandler());
+			ProcessManager.AddHandler(new RaldaVia.Processes.EmailNotifySendHandler());
 			var starter = new ModuleStarter();
 			starter.AddComponent(TempFileHolder.Key, typeof(TempFileHolder));
 			foreach (var name in handlers)
@@ -186,6 +187,72 @@ namespace Tests.IesServer
 			// Without a type nothing is written.
 			var untyped = new Process("ExportExportRecord", ids);
 			Assert.Null(untyped.Run()[untyped]);
+		}
+
+		/// <summary>An SMTP server on loopback that takes the given number of mails, each on its own connection.</summary>
+		private static System.Threading.Tasks.Task<List<string>> ReceiveMails(System.Net.Sockets.TcpListener listener, int count)
+		{
+			return System.Threading.Tasks.Task.Run(() =>
+			{
+				var mails = new List<string>();
+				while (mails.Count < count)
+					using (var client = listener.AcceptTcpClient())
+					using (var reader = new StreamReader(client.GetStream()))
+					using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+					{
+						writer.WriteLine("220 localhost");
+						var mail = new StringBuilder();
+						for (string line; (line = reader.ReadLine()) != null && !line.StartsWith("QUIT");)
+						{
+							if (line.StartsWith("DATA"))
+							{
+								writer.WriteLine("354 go on");
+								for (string data; (data = reader.ReadLine()) != ".";)
+									mail.AppendLine(data);
+							}
+							else if (line.StartsWith("RCPT"))
+								mail.AppendLine(line);
+							writer.WriteLine("250 OK");
+						}
+						writer.WriteLine("221 bye");
+						mails.Add(mail.ToString());
+					}
+				return mails;
+			});
+		}
+
+		[Fact]
+		public void AnErrorIsMailedToEachAddressOfTheContactAndKept()
+		{
+			StartServer("ErrorMailForwardHandler");
+			var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			listener.Start();
+			RaldaVia.Processes.EmailNotifySendHandler.SmtpHost = "127.0.0.1";
+			RaldaVia.Processes.EmailNotifySendHandler.SmtpPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+			var received = ReceiveMails(listener, 2);
+			var contact = RaldaVia.Entities.CONTACT.GetInstance(true, new Apartment());
+			foreach (var address in new[] { "admin@tfoms.example", "duty@tfoms.example" })
+			{
+				var email = RaldaVia.Entities.EMAIL_ADDRESS.GetInstance(true, new Apartment());
+				email.EMail.Value = address;
+				email.Contact = contact;
+			}
+			var attachment = Path.GetTempFileName();
+			File.WriteAllText(attachment, "протокол");
+
+			var forward = new Process("MailForwardProcess", contact);
+			forward.SetDataValue("Exception", new InvalidOperationException("Загрузка счёта прервана"));
+			forward.SetDataValue("PathToContentEmailNotify", attachment);
+			forward.Run();
+
+			Assert.True(received.Wait(20000));
+			listener.Stop();
+			Assert.Contains(received.Result, m => m.Contains("<admin@tfoms.example>"));
+			Assert.Contains(received.Result, m => m.Contains("<duty@tfoms.example>"));
+			Assert.All(received.Result, m => Assert.Contains("content-disposition: attachment", m, StringComparison.OrdinalIgnoreCase));
+			var kept = Apartment.Root.GetObjects(EMAIL_NOTIFY._Entity).Cast<EMAIL_NOTIFY>().ToList();
+			Assert.Equal(new[] { "admin@tfoms.example", "duty@tfoms.example" }, kept.Select(n => n.EmailAddress.Value).OrderBy(a => a));
+			Assert.All(kept, n => Assert.Equal("Загрузка счёта прервана", n.Subject.Value));
 		}
 	}
 }

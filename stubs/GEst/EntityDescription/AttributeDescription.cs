@@ -183,7 +183,8 @@ namespace GEst.EntityDescription
 					related = candidates.Where(p => childName.StartsWith(norm(((ObjectDescription)p.Owner).EntityType.Name)))
 						.OrderByDescending(p => ((ObjectDescription)p.Owner).EntityType.Name.Length)
 						.FirstOrDefault();
-					resolved = true;
+					// a framework entity is known once first used: not found yet is asked again later
+					resolved = related != null;
 				}
 				return related;
 			}

@@ -33,6 +33,7 @@ namespace GEst.Server
             // The framework's own handlers.
             ProcessManager.AddHandler(new GEst.Processes.ExecStoredProcedureHandler());
             ProcessManager.AddHandler(new GEst.Processes.KernelProcessHandler());
+            ProcessManager.AddHandler(new RaldaVia.Processes.EmailNotifySendHandler());
             Starter = new ModuleStarter();
             foreach (string plugin in plugins)
             {
