@@ -87,5 +87,22 @@ namespace Tests.IesEntities
 			Assert.Equal(0L, unixTime);
 			Assert.Throws<System.ArgumentException>(() => new IXRARIX.Expression.TimestampToUnixTime(new GEst.Expression.LexemList(new GEst.Expression.ConstOperand(new byte[4]))).Evaluate(null));
 		}
+	
+		[Fact]
+		public void PenaltiesAreSortedByTheNumbersOfTheirCodes()
+		{
+			var apartment = new Apartment();
+			var items = new List<IXRARIX.Entities.ViewModels.SmoErrorsViewModelItem>();
+			foreach (string code in new[] { "5.10", "5.2", "4", "5.2.1" })
+			{
+				SMO_ERRORS error = SMO_ERRORS.GetInstance(true, apartment);
+				error.Code.Value = code;
+				items.Add(new IXRARIX.Entities.ViewModels.SmoErrorsViewModelItem(error));
+			}
+
+			items.Sort(new IXRARIX.Entities.ViewModels.Comparators.SmoErrorsComparer());
+
+			Assert.Equal(new[] { "4", "5.2", "5.2.1", "5.10" }, items.ConvertAll(i => i.Code));
+		}
 	}
 }

@@ -163,6 +163,8 @@ namespace GEst.Common
 				if (bo.Description == target || (bo.Description?.IsSubclassOf(target) ?? false))
 					yield return bo;
 			}
+			else if (step.Equals(Step.CurrentObject))
+				yield return bo;
 			else if (step is StepString s)
 			{
 				if (s.Name == SSObjectTypeID.Name)

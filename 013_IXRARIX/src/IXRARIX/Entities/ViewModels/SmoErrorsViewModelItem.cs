@@ -1,5 +1,6 @@
 using System;
 using IXRARIX.Entities;
+using PropertyChanged;
 
 namespace IXRARIX.Entities.ViewModels
 {
