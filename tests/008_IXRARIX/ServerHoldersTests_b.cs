@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.IesServer
 {
 	/// <summary>
-	/// The holders of Server/ (J..Z) filled from the server's store and reached by the server's process dispatch.
+	/// The holders of Server/ (J..Z), filled from the server's store and reached by its process dispatch, and its FLK errors.
 	/// </summary>
 	[Collection("IXRARIX server")]
 	public class ServerHoldersTests_b
@@ -49,6 +49,22 @@ namespace Tests.IesServer
 
 			Assert.Equal("p_schet_calc_v2", replaced.GetParameterValue("ParamSPName"));
 			Assert.Equal("p_other", kept.GetParameterValue("ParamSPName"));
+		}
+
+		[Fact]
+		public void AnFlkErrorKeepsTheRecordKeysOfTheElementsRead()
+		{
+			var error = new XmlErrorSchet();
+			IXmlError keys = error;
+			keys.SetAttribute("ZAP", "12");
+			keys.SetAttribute("NSCHET", "R-7");
+			keys.SetAttribute("IDSP", "31");
+			keys.SetAttribute("UNKNOWN", "x");
+
+			var copy = (XmlErrorSchet)((ICloneable)error).Clone();
+
+			Assert.Equal(("12", "12", "R-7", "31"), (error.N_ZAP, error.ID_PAC, error.NSCHET, error.ID_ACT));
+			Assert.Equal(("12", "R-7", "31"), (copy.ID_PAC, copy.NSCHET, copy.ID_ACT));
 		}
 	}
 }
