@@ -5,7 +5,6 @@ using GEst.Common;
 using GEst.Expression;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Holders;
-using RaldaVia.Extensions.BaseObject;
 
 namespace IXRARIX.Server
 {
@@ -63,7 +62,7 @@ namespace IXRARIX.Server
             }
         }
 
-        public IES.Entities.EXPERTISE_ERROR getExpertiseError(string code, DateTime? date)
+        public IES.Entities.EXPERTISE_ERROR getExpertiseError(string code, DateTime? date = null)
         {
             EXPERTISE_ERROR fundRes;
 
