@@ -43,7 +43,7 @@ namespace Tests.WeltelinClient
                 form.Close();
         }
 
-        [Fact(Skip = "fails on a clean clone after the other test classes (order-dependent); issue 8")]
+        [Fact]
         public void AdministratorOpensTheFiasRegistersReadOnly()
         {
             foreach (string entity in new[] { "WELTELIN.ADDROBJ", "WELTELIN.HOUSE", "WELTELIN.NORMDOC", "WELTELIN.ROOM", "WELTELIN.STEAD" })
@@ -56,7 +56,7 @@ namespace Tests.WeltelinClient
             }
         }
 
-        [Fact(Skip = "fails on a clean clone after the other test classes (order-dependent); issue 8")]
+        [Fact]
         public void LoadGarfiasRunsOnTheServerWithIsFullAndVersionId()
         {
             string folder = Path.Combine(Path.GetTempPath(), "gar-client-test");
@@ -84,7 +84,10 @@ namespace Tests.WeltelinClient
             {
                 var list = f as StandardListForm;
                 if (list != null)
+                {
                     list.Create();
+                    list.Choose();
+                }
                 var dialog = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FolderBrowserDialog;
                 if (dialog != null)
                 {
@@ -96,7 +99,7 @@ namespace Tests.WeltelinClient
             };
         }
 
-        [Fact(Skip = "fails on a clean clone after the other test classes (order-dependent); issue 8")]
+        [Fact]
         public void MainFormOpensListsThroughTheWeltelinHandler()
         {
             using (var main = new WeltelinMainForm())

@@ -38,6 +38,7 @@ namespace Tests.Launcher
             finally
             {
                 IXRARIX.Client._App.Stop();
+                main.Dispose();
             }
         }
 

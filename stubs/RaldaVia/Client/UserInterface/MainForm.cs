@@ -78,6 +78,14 @@ namespace RaldaVia.Client.UserInterface
         {
         }
 
+        /// <summary>A closed main window is no longer the running one.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (Form == this)
+                Form = null;
+            base.Dispose(disposing);
+        }
+
         protected virtual void ShowAbout()
         {
             MessageBox.Show(this, ApplicationName + "\r\n" + Utility.ServerVersion, "О программе");
