@@ -1,5 +1,3 @@
-using IXRARIX.Model;
-using IXRARIX.XmlSerializers.Common;
 using IXRARIX.XmlSerializers;
 using System;
 using System.Xml.Serialization;
@@ -96,7 +94,7 @@ namespace IXRARIX.Server
                 Result = string.Empty;
             if (obj.ContainsKey("File"))
             {
-                File = new IXRARIX.Model.FileZip();
+                File = new FileZip();
                 File.FillFromJsonNode(obj["File"]);
             }
             else if (File != null)
