@@ -124,7 +124,9 @@ namespace Tests.WeltelinClient
             {
                 about.Show();
                 Assert.Null(about.BackgroundImage);
-                Assert.Equal("Сервер недоступен", about.Controls.Find("lblServerVersion", true).Single().Text);
+                string server = AssemblyName.GetAssemblyName(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IXRARIX.ServerApp.exe")).Version.ToString();
+                Assert.Equal(server, about.Controls.Find("lblServerVersion", true).Single().Text);
+                Assert.Equal(Environment.OSVersion.ToString(), about.Controls.Find("lblSystem", true).Single().Text);
             }
         }
     }

@@ -1,6 +1,6 @@
 // Stands in for the framework's server module plug-in (RaldaVia.Server.ServerExtender, ModuleStarter): the
 // application server makes each extender with its ModuleStarter and calls InitializeResources,
-// RegisterHandlers, OnStart; OnStop and OnUnload at stop.
+// RegisterHandlers, OnStart; OnStop and OnUnload at stop. The starter holds the framework's own components.
 using System.Collections.Generic;
 using System.Reflection;
 using GEst.Common;
@@ -12,7 +12,10 @@ namespace RaldaVia.Server
     /// </summary>
     public partial class ModuleStarter : Starter
     {
-        public ModuleStarter() : base(true) { }
+        public ModuleStarter() : base(true)
+        {
+            AddComponent(GetServerVersionHandler.Key, typeof(GetServerVersionHandler));
+        }
 
         public IList<ServerExtender> Extenders { get; } = new List<ServerExtender>();
 
