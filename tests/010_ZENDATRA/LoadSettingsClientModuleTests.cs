@@ -55,7 +55,7 @@ namespace Tests.ZendatraClient
             Assert.IsType<LoadSettingsForm>(Open("COMMAND_OPEN_FORM", BaseObject.GetInstance(LOAD_SETTINGS._Entity, true)));
             Assert.IsType<LoadSettingsPatternsForm>(Open("COMMAND_OPEN_FORM", BaseObject.GetInstance(LOAD_SETTINGS_PATTERNS._Entity, true)));
             Assert.IsType<IntegrationQueueForm>(Open("COMMAND_OPEN_FORM", BaseObject.GetInstance(INTEGRATION_QUEUE._Entity, true)));
-            Assert.IsType<IntegrationQueueHistoryForm>(Open("COMMAND_OPEN_FORM", new INTEGRATION_QUEUE_HISTORY()));
+            Assert.IsType<IntegrationQueueHistoryForm>(Open("COMMAND_OPEN_FORM", BaseObject.GetInstance(INTEGRATION_QUEUE_HISTORY._Entity, true)));
         }
 
         [Fact]

@@ -64,6 +64,7 @@ namespace ZENDATRA.Client
                         case LOAD_SETTINGS _: form = new LoadSettingsForm(); break;
                         case VERIFICATION_PATTERN _: form = new VerificationPatternForm(); break;
                         case INTEGRATION_QUEUE _: form = new IntegrationQueueForm(); break;
+                        case ObjectHistoryRecord _: // the object SchemaEntities registers for INTEGRATION_QUEUE_HISTORY
                         case INTEGRATION_QUEUE_HISTORY _: form = new IntegrationQueueHistoryForm(); break;
                     }
 
