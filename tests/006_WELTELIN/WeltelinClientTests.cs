@@ -118,6 +118,17 @@ namespace Tests.WeltelinClient
         }
 
         [Fact]
+        public void ReportServicePreviewsEachDocumentTheServerMade()
+        {
+            var show = typeof(AboutForm).Assembly.GetType("App.Reports.ReportService").GetMethod("ShowReport", BindingFlags.NonPublic | BindingFlags.Static);
+            var version = GEst.Common.BaseObject.GetInstance("WELTELIN.GAR_VERSION", true);
+            show.Invoke(null, new object[] { version, "Версии ГАР" });
+            var preview = Ui.OpenForms().Single(f => f.Text == "Версии ГАР - print.preview.txt");
+            Assert.StartsWith("Версии ГАР", preview.Controls.Find("Content", true).Single().Text);
+            Assert.Contains("Процесс CREATE_DOCUMENT", app.LogText);
+        }
+
+        [Fact]
         public void AboutBoxAsksTheServerForItsVersion()
         {
             using (var about = new AboutForm())

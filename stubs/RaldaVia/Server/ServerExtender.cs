@@ -15,6 +15,7 @@ namespace RaldaVia.Server
         public ModuleStarter() : base(true)
         {
             AddComponent(GetServerVersionHandler.Key, typeof(GetServerVersionHandler));
+            AddComponent(Reports.CreateDocumentHandler.Key, typeof(Reports.CreateDocumentHandler));
         }
 
         public IList<ServerExtender> Extenders { get; } = new List<ServerExtender>();
