@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using System.Linq;
+using GEst.Common;
+using GEst.Processes;
+using GEst.Processes.LowLevel;
+using GEst.Server;
+using IXRARIX.Entities;
+using IXRARIX.Server.Handlers;
+using RaldaVia.Common;
+using RaldaVia.Server;
+using RaldaVia.Server.BL;
+using RaldaVia.Server.Holders;
+using Xunit;
+
+namespace Tests.IesServer
+{
+	/// <summary>
+	/// The handlers of Server/Handlers run by the server's process dispatch on objects kept in its store.
+	/// </summary>
+	[Collection("IXRARIX server")]
+	public class ServerHandlersTests_c
+	{
+		static ServerHandlersTests_c()
+		{
+			SchemaEntities.RegisterObjectTypes(new Starter());
+		}
+
+		/// <summary>A server with the framework's object handler and temp files, and the named handlers of
+		/// IES.Server added as components under their keys, as SchemaServerStarter adds them.</summary>
+		private static void StartServer(params string[] handlers)
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			var starter = new ModuleStarter();
+			starter.AddComponent(TempFileHolder.Key, typeof(TempFileHolder));
+			foreach (var name in handlers)
+			{
+				var type = typeof(MtrSchetOutDeleteNotify).Assembly.GetType("IXRARIX.Server.Handlers." + name, true);
+				starter.AddComponent((ComponentKey)type.GetField("Key").GetValue(null), type);
+			}
+			starter.StartSchemas();
+			Process.Runner = new ApplicationServer(new string[0]);
+		}
+
+		private static T Insert<T>(T bo) where T : BaseObject
+		{
+			KernelInsertProcess.Create(bo).Run();
+			return bo;
+		}
+
+		private static bool Stored(BaseObject bo)
+		{
+			return Apartment.Root.GetObjects(bo.DataName).Any(o => Equals(o.PrimaryKey, bo.PrimaryKey));
+		}
+
+		[Fact]
+		public void DeletingARegressionActionTakesItsVictimsAndDefendantsAlong()
+		{
+			StartServer("RegressionActionDeleteNotifyHandler");
+			// A new action takes its number from a stored procedure: this one is made with its key.
+			var action = Insert(REGRESSION_ACTION.GetInstance((object)Guid.NewGuid(), new Apartment()));
+			var victim = RA_VICTIM.GetInstance(true, new Apartment());
+			victim.RegressionAction = action;
+			Insert(victim);
+			var defendant = RA_DEFENDANT.GetInstance(true, new Apartment());
+			defendant.RegressionAction = action;
+			defendant.RaExecution = Insert(RA_EXECUTION.GetInstance(true, new Apartment()));
+			Insert(defendant);
+			var otherVictim = Insert(RA_VICTIM.GetInstance(true, new Apartment()));
+
+			// The client sends a copy of the action that holds none of its children.
+			var output = DeleteProcess.Run((REGRESSION_ACTION)BaseObject.GetInstance(REGRESSION_ACTION._Entity, action.PrimaryKey));
+
+			Assert.Empty(output.Errors);
+			Assert.False(Stored(action));
+			Assert.False(Stored(victim));
+			Assert.False(Stored(defendant));
+			Assert.True(Stored(otherVictim));
+		}
+
+		[Fact]
+		public void DeletingALinkDeletesItsOutgoingInvoiceOnlyWhenAsked()
+		{
+			StartServer("MtrSchetOutDeleteNotify");
+			var kept = Insert(MTR_SCHET_OUT.GetInstance(true, new Apartment()));
+			var keptLink = MTR_SCHET_OUT_LINK.GetInstance(true, new Apartment());
+			keptLink.MtrSchetOut = kept;
+			Insert(keptLink);
+			var dropped = Insert(MTR_SCHET_OUT.GetInstance(true, new Apartment()));
+			var droppedLink = MTR_SCHET_OUT_LINK.GetInstance(true, new Apartment());
+			droppedLink.MtrSchetOut = dropped;
+			Insert(droppedLink);
+
+			DeleteProcess.Run(keptLink);
+			var delete = DeleteProcess.Create(droppedLink);
+			delete.SetParameter("DeleteOutSchet", true);
+			delete.Run();
+
+			Assert.False(Stored(keptLink));
+			Assert.True(Stored(kept));
+			Assert.False(Stored(droppedLink));
+			Assert.False(Stored(dropped));
+		}
+
+		[Fact]
+		public void UnZipWritesEachEntryToATempFolderAndReadsNamesInTheGivenCodePage()
+		{
+			StartServer("UnZipFilesProcessHandler");
+			var zip = new MemoryStream();
+			using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true, Encoding.GetEncoding(866)))
+			{
+				foreach (var name in new[] { "Счёт.xml", "протоколы/ответ.txt", "протоколы/" })
+					using (var writer = new StreamWriter(archive.CreateEntry(name).Open()))
+						writer.Write(name.Length);
+			}
+			var unzip = new Process("UnZip", zip.ToArray());
+			unzip.SetParameterValue("EncodingType", 866);
+
+			var files = (Dictionary<string, string>)unzip.Run()[unzip];
+
+			// The folder entry is skipped and the sub-folder's file lands beside the others.
+			Assert.Equal(new[] { "Счёт.xml", "ответ.txt" }, files.Keys);
+			Assert.Equal(Path.GetDirectoryName(files["Счёт.xml"]), Path.GetDirectoryName(files["ответ.txt"]));
+			Assert.Equal("8", File.ReadAllText(files["Счёт.xml"]));
+			Assert.Equal("19", File.ReadAllText(files["ответ.txt"]));
+
+			var notZip = new Process("UnZip", 42);
+			Assert.IsType<IXRARIX.Exceptions.UnZipException>(Record.Exception(() => notZip.Run()));
+		}
+	}
+}
