@@ -12,7 +12,8 @@ namespace GEst
 	{
 		All,
 		Menu,
-		Toolbar
+		Toolbar,
+		ListContextMenu
 	}
 }
 

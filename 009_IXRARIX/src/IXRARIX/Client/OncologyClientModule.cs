@@ -2,6 +2,10 @@ namespace IXRARIX.Client
 {
     public partial class OncologyClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        const string OncologyMonitorUpdate = "OncologyMonitorUpdate";
+        const string AddToExpertise = "AddToExpertise";
+        bool IsOncologyMonitorUpdate;
+
         /// <summary>
         /// Registers the module's menu commands. The refresh command is added only when the
         /// "IsOncologyMonitorUpdate" feature key is present, while the monitor form command is
@@ -14,23 +18,16 @@ namespace IXRARIX.Client
             IsOncologyMonitorUpdate = features["IsOncologyMonitorUpdate"] != null;
             if (IsOncologyMonitorUpdate)
             {
-                commands.Find("Модуль Администратора/Сервис").AddChild(
-                    new RaldaVia.Client.Commands.HardCodedIntegratedCommand("Обновить монитор онкологии", OncologyMonitorUpdate));
+                commands["Модуль Администратора/Сервис"].Add(
+                    new RaldaVia.Client.CustomCommand("Обновить монитор онкологии", OncologyMonitorUpdate));
             }
             GEst.Client.Configuration.CommandPlacements.Add(new GEst.Client.ClientModules.CommandPlacement("Мониторинг онкологии", "SetTreeLinks", string.Empty));
 
-            RaldaVia.Client.Commands.OpenFormCommand oncologyMonitor = new RaldaVia.Client.Commands.OpenFormCommand();
-            oncologyMonitor.Caption = "Мониторинг онкологии";
-            oncologyMonitor.FormName = "IES.ONCOLOGY_MONITOR";
-            oncologyMonitor.Context = Context;
-            // Wrapping through CommandAccess routes the open-form command through access checks
-            // before it is added to the collection.
-            commands.Add((RaldaVia.Client.Commands.IntegratedCommand)RaldaVia.Client.Commands.CommandAccess.Wrap(
-                RaldaVia.Client.Commands.HardCodedIntegratedCommand.FromOpenForm(oncologyMonitor)));
+            commands.Add(new RaldaVia.Client.OpenListCommand("Мониторинг онкологии", "IES.ONCOLOGY_MONITOR"));
         }
         public static bool IsLoaded()
         {
-            return GEst.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(new GEst.Client.ClientModules.ModuleIdentifier(
+            return GEst.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ComponentKey(
                 "IES", typeof(OncologyClientModule).Name));
         }
         /// <summary>
@@ -42,18 +39,18 @@ namespace IXRARIX.Client
             System.Collections.Generic.List<ProcessKey> cmds = base.GetProcessKeys();
             cmds.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ONCOLOGY_MONITOR"));
             cmds.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ONCOLOGY_SLUCH"));
-            cmds.Add(new ProcessKey(this.AddToExpertise, "IES.ONCOLOGY_SLUCH"));
-            cmds.Add(new ProcessKey(this.OncologyMonitorUpdate, (string)null));
+            cmds.Add(new ProcessKey(AddToExpertise, "IES.ONCOLOGY_SLUCH"));
+            cmds.Add(new ProcessKey(OncologyMonitorUpdate, (string)null));
             return cmds;
         }
         public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             // The return value is discarded, so this call has no effect on the code below.
             process.GetParameter("Context");
-            RaldaVia.Entities.Entity _bo = null;
-            if (process.Object is RaldaVia.Entities.Entity)
+            GEst.Common.BaseObject _bo = null;
+            if (process.Object is GEst.Common.BaseObject)
             {
-                _bo = (RaldaVia.Entities.Entity)process.Object;
+                _bo = (GEst.Common.BaseObject)process.Object;
             }
             switch (process.Name)
             {
@@ -62,7 +59,7 @@ namespace IXRARIX.Client
                 // is queued.
                 case "COMMAND_OPEN_FORM":
                     {
-                        GEst.UI.Common.IForm form = null;
+                        RaldaVia.Client.RaldaViaDataForm form = null;
                         if (_bo != null)
                         {
                             if (_bo is IXRARIX.Entities.ONCOLOGY_MONITOR)
@@ -78,13 +75,11 @@ namespace IXRARIX.Client
                                 // Tracking and a full changing state are set before the claim path
                                 // is requested, so the linked record is loaded along with the case
                                 // before the form opens.
-                                sluch.SetTracking(new RaldaVia.Entities.EditTracking());
-                                sluch.GetState().SetChangingState(GEst.Expression.PathNode.All);
-                                sluch.GetState().AddStateByRequest(new GEst.Expression.Path((GEst.Expression.PathNode)IXRARIX.Entities.ONCOLOGY_SLUCH.sipSchetSluch));
-                                sluch.DropBypassWarningMessages();
+                                sluch.FetchAttributes.Add(new GEst.Expression.Path(IXRARIX.Entities.ONCOLOGY_SLUCH.sipSchetSluch));
+                                sluch.Fetch(true);
                                 // Passing false as the second argument opens the claim record with
                                 // this module's context.
-                                GEst.Processes.UI.OpenFormProcess.Run(sluch.SchetSluch, false, Context);
+                                process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", sluch.SchetSluch));
                             }
                         }
                         if (form != null)
@@ -100,7 +95,7 @@ namespace IXRARIX.Client
                 case OncologyMonitorUpdate:
                     {
                         RaldaVia.Common.Process procProgress = new RaldaVia.Common.Process("OncologyProcess");
-                        procProgress.SetIndicationMode(true, true, true, 100, "Обновление онкологического монитора...");
+                        procProgress.SetIndicationMode(true, true, true, "Обновление онкологического монитора...");
                         // Run blocks until the server step finishes, so the completion message
                         // only appears afterwards.
                         procProgress.Run();
@@ -113,20 +108,19 @@ namespace IXRARIX.Client
                         IXRARIX.Entities.ONCOLOGY_SLUCH sluch = _bo as IXRARIX.Entities.ONCOLOGY_SLUCH;
                         if (sluch != null)
                         {
-                            sluch.SetTracking(new RaldaVia.Entities.EditTracking());
-                            // Requests the claim and its expertise flag in one path, so both are
-                            // loaded before the checks below read them.
-                            sluch.GetState().AddStateByRequest(new GEst.Expression.Path(new GEst.Expression.PathMember[] { IXRARIX.Entities.ONCOLOGY_SLUCH.sipSchetSluch, IXRARIX.Entities.SCHET_SLUCH.siaIsToExpertise }));
-                            sluch.DropBypassWarningMessages();
+                            // Requests the claim and its expertise flag, so both are loaded before
+                            // the checks below read them.
+                            sluch.FetchAttributes.Add(new GEst.Expression.Path(IXRARIX.Entities.ONCOLOGY_SLUCH.sipSchetSluch));
+                            sluch.Fetch(true);
                             if (sluch.SchetSluch != null)
                             {
                                 // A null flag counts as not yet sent. The record is saved only
                                 // when the flag actually changes, so repeating the command on a
                                 // flagged claim does nothing.
-                                if (sluch.SchetSluch.IsToExpertise.IsNull() || !sluch.SchetSluch.IsToExpertise.GetValue())
+                                if (sluch.SchetSluch.IsToExpertise.IsNull || !sluch.SchetSluch.IsToExpertise.Value)
                                 {
-                                    sluch.SchetSluch.IsToExpertise.SetValue(true);
-                                    sluch.SchetSluch.SaveProcess();
+                                    sluch.SchetSluch.IsToExpertise.Value = true;
+                                    sluch.SchetSluch.Save();
                                 }
                             }
                         }
@@ -144,8 +138,8 @@ namespace IXRARIX.Client
             if (bo is IXRARIX.Entities.ONCOLOGY_MONITOR
                 || bo is IXRARIX.Entities.ONCOLOGY_SLUCH)
             {
-                collection.RemoveCommand(RaldaVia.Entities.Entity.COMMAND_SAVE);
-                collection.RemoveCommand(RaldaVia.Entities.Entity.COMMAND_UNDO);
+                collection.RemoveByName(GEst.Common.BaseObject.SaveProcessName);
+                collection.RemoveByName("Undo");
             }
             var sluch = bo as IXRARIX.Entities.ONCOLOGY_SLUCH;
             if(sluch != null)
@@ -153,9 +147,9 @@ namespace IXRARIX.Client
                 // List context menus always offer the command without checking the flag, because
                 // list rows may not have the claim loaded. A repeated call has no effect, because
                 // the handler checks the flag again.
-                if(requestType == RaldaVia.Client.Commands.CommandRequestType.ListContextMenu)
+                if(requestType == GEst.CommandsRequestType.ListContextMenu)
                 {
-                    collection.AddCommand(RaldaVia.Client.Commands.HardCodedIntegratedCommand.Create("Выставить на экспертизу", AddToExpertise), null, null);
+                    collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject("Выставить на экспертизу", AddToExpertise), null, null);
                 }
                 else
                 {
@@ -163,9 +157,9 @@ namespace IXRARIX.Client
                     // its flag is null or false.
                     if(sluch.SchetSluch != null)
                     {
-                        if(sluch.SchetSluch.IsToExpertise.IsNull() || !sluch.SchetSluch.IsToExpertise.GetValue())
+                        if(sluch.SchetSluch.IsToExpertise.IsNull || !sluch.SchetSluch.IsToExpertise.Value)
                         {
-                            collection.AddCommand(RaldaVia.Client.Commands.HardCodedIntegratedCommand.Create("Выставить на экспертизу", AddToExpertise), null, null);
+                            collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject("Выставить на экспертизу", AddToExpertise), null, null);
                         }
                     }
                 }
