@@ -48,7 +48,7 @@ namespace Tests.IesClient
 
         public ModulesTests_c()
         {
-            starter.AddClientModule(new ModulesStarter(starter, new[] { typeof(OncologyClientModule) }));
+            starter.AddClientModule(new ModulesStarter(starter, new[] { typeof(OncologyClientModule), typeof(TFomsImportClientModule) }));
             starter.Start();
         }
 
@@ -57,6 +57,16 @@ namespace Tests.IesClient
             starter.Stop(false);
             foreach (Form form in Ui.OpenForms())
                 form.Close();
+        }
+
+        /// <summary>Runs the process and answers the data form it opened, closing its window.</summary>
+        static RaldaViaDataForm Open(BaseObject bo)
+        {
+            ClientModulesProcessor.Run(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", bo));
+            Form host = Ui.OpenForms().Last();
+            var form = host.Controls.OfType<RaldaViaDataForm>().Single();
+            host.Close();
+            return form;
         }
 
         static string[] Captions(BaseObject bo, CommandsRequestType requestType)
@@ -68,10 +78,7 @@ namespace Tests.IesClient
         public void OncologyOpensTheMonitorReadOnlyAndOffersExpertiseOnlyForACaseNotYetSent()
         {
             Assert.True(OncologyClientModule.IsLoaded());
-            ClientModulesProcessor.Run(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", ONCOLOGY_MONITOR.GetInstance(true, new Apartment())));
-            Form host = Ui.OpenForms().Last();
-            var form = host.Controls.OfType<RaldaViaDataForm>().Single();
-            host.Close();
+            var form = Open(ONCOLOGY_MONITOR.GetInstance(true, new Apartment()));
             Assert.IsType<OncologyMonitorForm>(form);
             Assert.True(form.ForceReadOnly);
 
@@ -81,6 +88,19 @@ namespace Tests.IesClient
             sluch.SchetSluch.IsToExpertise.Value = true;
             Assert.DoesNotContain("Выставить на экспертизу", Captions(sluch, CommandsRequestType.Toolbar));
             Assert.Contains("Выставить на экспертизу", Captions(sluch, CommandsRequestType.ListContextMenu));
+        }
+
+        [Fact]
+        public void TFomsImportOpensAStoredStopListAndAsksForTheFileOfANewReport()
+        {
+            Assert.IsType<StopListForm>(Open(STOP_LIST.GetInstance(false, new Apartment())));
+            Assert.Contains("Выгрузить стоп-лист", Captions(STOP_LIST.GetInstance(false, new Apartment()), CommandsRequestType.Toolbar));
+
+            var process = new RaldaVia.Common.Process("COMMAND_OPEN_FORM", REP_LIST.GetInstance(true, new Apartment()));
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(process));
+            Assert.Single(shown);          // the file dialog, cancelled: nothing to import
+            Assert.Empty(process.Processes);
+            Assert.False(process.SendOnServer);
         }
     }
 }

@@ -16,15 +16,15 @@ namespace IXRARIX.Client
 {
     public class TFomsImportClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        const string StopListUnLoad = "StopListUnLoad";
+
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
-            RaldaVia.Commands.Commands rpGroup = commands.AddCommandGroup("Загрузка данных из ФОМС");
+            RaldaVia.Commands.Commands rpGroup = commands.AddCommand("Загрузка данных из ФОМС");
 
-            CreateEntityListCommand command = new CreateEntityListCommand() { Caption = "Загрузка стоп-листов", EntityName = "IES.STOP_LIST", IsBeginGroup = true };
-            rpGroup.Add(Command.CreateCommand(command));
+            rpGroup.Add(new OpenListCommand("Загрузка стоп-листов", "IES.STOP_LIST"));
 
-            command = new CreateEntityListCommand() { Caption = "Загрузка протоколов", EntityName = "IES.REP_LIST", IsBeginGroup = true };
-            rpGroup.Add(Command.CreateCommand(command));
+            rpGroup.Add(new OpenListCommand("Загрузка протоколов", "IES.REP_LIST"));
         }
 
         public override List<ProcessKey> GetProcessKeys()
@@ -46,9 +46,9 @@ namespace IXRARIX.Client
         {
             // The returned value is discarded.
             process.GetParameter("Context");
-            IEntity entity = null;
-            if (process.Object is IEntity)
-                entity = (IEntity)process.Object;
+            BaseObject entity = null;
+            if (process.Object is BaseObject)
+                entity = (BaseObject)process.Object;
 
             if (process.Name == "COMMAND_OPEN_FORM")
             {
@@ -58,10 +58,10 @@ namespace IXRARIX.Client
                     // A STOP_LIST or REP_LIST still in creating state is filled by importing a
                     // file rather than by opening a form. If the file dialog is cancelled, no
                     // import process is added.
-                    switch (entity.EntityManager.GetEntityName())
+                    switch (entity.DataName)
                     {
                         case "IES.STOP_LIST":
-                            if (entity.IsCreatingState())
+                            if (entity.IsNew)
                             {
                                 using (OpenFileDialog dlg = new OpenFileDialog())
                                 {
@@ -79,7 +79,7 @@ namespace IXRARIX.Client
                                 form = new StopListForm();
                             break;
                         case "IES.REP_LIST":
-                            if (entity.IsCreatingState())
+                            if (entity.IsNew)
                             {
                                 using (OpenFileDialog dlg = new OpenFileDialog())
                                 {
@@ -104,11 +104,11 @@ namespace IXRARIX.Client
                             form = new RepListItemForm();
                             break;
                         case "IES.PACKED_POLICY_LINK":
-                            PackedPolicyLink link = (PackedPolicyLink)entity;
-                            ((IEntity)link).BeginUpdating(new EntityListExpand(PackedPolicyLink.PATH));
-                            ((IEntity)link).EndUpdating();
-                            if (link.GetPath() != null)
-                                process.Add(ModalFormLauncher.CreateOpenFormProcess(link.GetPath(), true));
+                            PACKED_POLICY_LINK link = (PACKED_POLICY_LINK)entity;
+                            link.FetchAttributes.Add(new GEst.Expression.Path(PACKED_POLICY_LINK.sipInsuredPolicy));
+                            link.Fetch(true);
+                            if (link.InsuredPolicy != null)
+                                process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", link.InsuredPolicy));
                             break;
                     }
                 }
@@ -129,14 +129,14 @@ namespace IXRARIX.Client
                 int processCount;
                 // The first registry attachment pointing to IES.POLICY_PACK provides the export
                 // folder, stored on the head process so every stop list in the run shares it.
-                foreach (IAttachmentLink item in ((KeyedList<string, AttachmentLinkCollection>)DocumentsRegistry.Items).GetValues()[0].GetAll())
-                    if (item.GetAttachedObject() != null && item.GetAttachedObject().GetEntityType().GetValue() == "IES.POLICY_PACK")
+                foreach (INTEGRATION_QUEUE item in CompanySettingsHolder.CurrentHolder.GetValues()[0].IntegrationQueues)
+                    if (item.EntityType != null && item.EntityType.FullName == "IES.POLICY_PACK")
                     {
-                        process.GetHeadProcess().SetParameterValue("StopListUnLoadPath", item.GetPath().GetValue());
+                        process.GetHeadProcess().SetParameterValue("StopListUnLoadPath", item.Output.Value);
                         break;
                     }
 
-                StopList item2 = (StopList)entity;
+                STOP_LIST item2 = (STOP_LIST)entity;
                 // processCount is reported by Utils.GetPathParamFromProcess alongside the path.
                 // After subtracting one, zero means the last stop list of a batch and a single
                 // summary message is shown; minus one is taken as the single-export case. Any
@@ -167,9 +167,9 @@ namespace IXRARIX.Client
 
         public void DefineCommands(CommandCollection collection, BaseObject entity, string context, GEst.CommandsRequestType requestType)
         {
-            if (entity is StopList)
+            if (entity is STOP_LIST)
             {
-                collection.Add(Command.CreateCommand(new CommandClick("Выгрузить стоп-лист", StopListUnLoad)));
+                collection.AddToAll(ProcessCommand.CreateForObject("Выгрузить стоп-лист", StopListUnLoad), null, null);
             }
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for the framework's handler of the client's window commands (GEst.UI.UserInterface.
 // ClientCommandUIHandler): COMMAND_OPEN_FORM shows the form it carries (or, for an object no module
-// made a form for, a generated form), COMMAND_OPEN_LIST shows the list its parameters name, and a
+// kept on the client, a generated form), COMMAND_OPEN_LIST shows the list its parameters name, and a
 // history record's commands show its changes or open the form of the object it records; a program
 // may install its own handler in CommandUIHandler.
 using System.Collections;
@@ -29,7 +29,7 @@ namespace GEst.UI.UserInterface
                 process.SendOnServer = false;
                 o.SendOutput(process, Utility.ShowForm(MainForm.Form, (IForm)process.Object, process.Context["Owner"] as IForm, process.Context["ForceModal"] is bool && (bool)process.Context["ForceModal"]));
             }
-            else if (process.Name == "COMMAND_OPEN_FORM" && process.Object is BaseObject && !process.Processes.Any(p => p.Object is IForm))
+            else if (process.Name == "COMMAND_OPEN_FORM" && process.Object is BaseObject && process.SendOnServer && !process.Processes.Any(p => p.Object is IForm))
             {
                 process.SendOnServer = false;
                 process.Add(OpenFormProcess.Create(new AutoDataForm { Data = process.Object }));
