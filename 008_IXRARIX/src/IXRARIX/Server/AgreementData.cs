@@ -1,6 +1,8 @@
 using GEst.Common;
 using GEst.Expression;
+using RaldaVia.Common;
 using System;
+using RaldaVia.Common;
 
 namespace IXRARIX.Server
 {

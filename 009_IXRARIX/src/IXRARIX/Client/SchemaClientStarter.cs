@@ -6,7 +6,6 @@ using IXRARIX.Entities.Holders;
 using IXRARIX.Entities.PlanFact;
 using IXRARIX.Entities.ViewModels.UnloadSchet;
 using IXRARIX.Expression;
-using IXRARIX.UserArm;
 using RaldaVia.Client.UserInterface;
 using RaldaVia.Entities;
 using RaldaVia.Expressions;
@@ -174,7 +173,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IszlCommunicationClientModule"), typeof(IszlCommunicationClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "RegressionActionClientModule"), typeof(RegressionActionClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FoldersClientModule"), typeof(FoldersClientModule));
-            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadSettingsClientModule"), typeof(LoadSettingsClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadSettingsClientModule"), typeof(ZENDATRA.Client.LoadSettingsClientModule));
             #endregion
         }
 
