@@ -66,6 +66,8 @@ namespace GEst.Common
                 info.Instance = Activator.CreateInstance(info.ComponentType, true);
             foreach (var info in Components)
                 (info.Instance as BaseHandler)?.Initialize(info);
+            foreach (var info in Components)
+                (info.Instance as RaldaVia.Common.Holders.IComponentManager)?.Initialize(this);
             OnComponentsCreated();
             foreach (var schema in schemas)
             {

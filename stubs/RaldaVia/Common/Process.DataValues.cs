@@ -18,9 +18,11 @@ namespace RaldaVia.Common
             return value;
         }
 
-        public void SetDataValue(string key, object value)
+        /// <summary>Keeps the value under the key; the process itself, for building it in one expression.</summary>
+        public Process SetDataValue(string key, object value)
         {
             (dataValues ??= new Dictionary<string, object>())[key] = value;
+            return this;
         }
     }
 }
