@@ -260,5 +260,39 @@ namespace Tests.IesServer
 			var error = Assert.Throws<System.Reflection.TargetInvocationException>(() => Setting(SCHET._Entity, "Schet"));
 			Assert.StartsWith("Некорректная настройка отложенного удаления", error.InnerException.Message);
 		}
+
+		[Fact]
+		public void AnOutgoingInvoiceRecordIsCopiedByTheTemplateOfItsEntity()
+		{
+			Apartment.ResetRoot();
+			Starter.CurrentStarter.RegisterObjectType(OBJECT_COPY_TEMPLATE._Entity, typeof(OBJECT_COPY_TEMPLATE));
+			var store = new Apartment();
+			ENTITIES Entity(string name)
+			{
+				var entity = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(name).Index, store);
+				entity.EntName.Value = name;
+				return entity;
+			}
+			var template = (MTR_SCHET_OUT_COPY_TEMPLATE)store.GetInstance(MTR_SCHET_OUT_COPY_TEMPLATE._Entity, true);
+			template.ObjectCopyTemplateID.Value = Guid.NewGuid();
+			template.Entities = Entity(OMS_SCHET_ZAP._Entity);
+			template.ResultEntity = Entity(MTR_SCHET_OUT_ZAP._Entity);
+			template.CopyAttributes.Value = "NPOLIS, SPOLIS";
+			store.Commit();
+			var holder = new IXRARIX.Server.Holders.MtrSchetOutCopyHolder();
+			holder.Load();
+
+			var zap = (OMS_SCHET_ZAP)new Apartment().GetInstance(OMS_SCHET_ZAP._Entity, true);
+			zap.NPOLIS.Value = "7700000000000001";
+			zap.SPOLIS.Value = "ЕП";
+			var target = new Apartment();
+			Assert.True(holder.TryGetCopyObject(zap, OMS_SCHET_ZAP._Entity, out BaseObject copy, target));
+			var outZap = Assert.IsType<MTR_SCHET_OUT_ZAP>(copy);
+			Assert.Equal(("7700000000000001", "ЕП"), (outZap.NPOLIS.Value, outZap.SPOLIS.Value));
+			Assert.Same(target, copy.Apartment);
+			// an entity with no template is not copied
+			Assert.False(holder.TryGetCopyObject(zap, SCHET_ZAP._Entity, out copy, target));
+			Assert.Null(copy);
+		}
 	}
 }

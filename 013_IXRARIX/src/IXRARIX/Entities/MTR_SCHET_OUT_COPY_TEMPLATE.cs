@@ -60,6 +60,7 @@ namespace IXRARIX.Entities
         /// Имя сущности
         /// </summary>
         new public const string _Entity = "IXRARIX.MTR_SCHET_OUT_COPY_TEMPLATE";
+        public const string ClassGUID = _Entity;
 
         #endregion
 
