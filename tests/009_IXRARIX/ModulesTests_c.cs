@@ -48,7 +48,7 @@ namespace Tests.IesClient
 
         public ModulesTests_c()
         {
-            starter.AddClientModule(new ModulesStarter(starter, new[] { typeof(OncologyClientModule), typeof(TFomsImportClientModule) }));
+            starter.AddClientModule(new ModulesStarter(starter, new[] { typeof(OncologyClientModule), typeof(TFomsImportClientModule), typeof(OncologyClientModule).Assembly.GetType("IXRARIX.Client.UniteObjectsClientModule") }));
             starter.Start();
         }
 
@@ -101,6 +101,49 @@ namespace Tests.IesClient
             Assert.Single(shown);          // the file dialog, cancelled: nothing to import
             Assert.Empty(process.Processes);
             Assert.False(process.SendOnServer);
+        }
+
+        /// <summary>A group of "Объединить" commands, one per object, as a list runs it for its selection.</summary>
+        static RaldaVia.Common.Process UniteGroup(params BaseObject[] objects)
+        {
+            var group = new RaldaVia.Common.Process("GROUP");
+            foreach (BaseObject bo in objects)
+                group.Add(new RaldaVia.Common.Process("UniteObjectsProcess", bo));
+            return group;
+        }
+
+        [Fact]
+        public void UniteObjectsRefusesMixedEntitiesAndAsksForTheMainObjectWhenDuplicatesDiffer()
+        {
+            var mixed = UniteGroup(INSURED.GetInstance(true, new Apartment()), STOP_LIST.GetInstance(true, new Apartment()));
+            ClientModulesProcessor.Run(mixed.Processes[0]);
+            Assert.Equal("Попытка объединить объекты разных сущностей.", mixed.Processes[0].AbortMessage);
+
+            INSURED first = INSURED.GetInstance(true, new Apartment()), second = INSURED.GetInstance(true, new Apartment());
+            first.LastName.Value = "Иванов";
+            second.LastName.Value = "Иванова";
+            first.SNILS.Value = second.SNILS.Value = "112-233-445 95";
+            Apartment.Root.Add(first);
+            Apartment.Root.Add(second);
+            var group = UniteGroup(first, second);
+            string[] columns = null;
+            int rows = 0;
+            Ui.CloseWindows(() => ClientModulesProcessor.Run(group.Processes[0]), f =>
+            {
+                var list = f.Controls.Find("Duplicates", true).OfType<ListView>().SingleOrDefault();
+                if (list == null)
+                    return false;
+                columns = list.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToArray();
+                rows = list.Items.Count;
+                return true;       // closed: the merge is cancelled
+            });
+            Assert.Equal(2, rows);
+            var attributes = BaseObject.GetObjectDescription(INSURED._Entity).Attributes;
+            Assert.Contains(attributes["LastName"].Caption ?? "LastName", columns);
+            Assert.DoesNotContain(attributes["SNILS"].Caption ?? "SNILS", columns);
+            Assert.Null(group.Processes[1].AbortMessage);
+            Apartment.Root.Remove(first);
+            Apartment.Root.Remove(second);
         }
     }
 }

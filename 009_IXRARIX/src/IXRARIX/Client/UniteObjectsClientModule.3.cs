@@ -15,20 +15,21 @@ namespace IXRARIX.Client
 {
   internal class UniteObjectsClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
   {
+    const string UniteObjectsCtx = "UniteObjectsCtx";
+    const string UniteObjectsProcess = "UniteObjectsProcess";
 
-    public static bool IsLoaded { get { return ClientModulesProcessor.IsModuleLoaded(new BOKey("IES", "LocalAdminClientModule")); } }
+    public static bool IsLoaded { get { return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "LocalAdminClientModule")); } }
 
     public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
     {
-      RaldaVia.Commands.Commands parentCommand = commands.FindByPath(@"Модуль Администратора/Администрирование/Объединение");
-      CreateEntityListCommand command = new CreateEntityListCommand() { Caption = "Застрахованные", EntityName = "IES.INSURED", Context = UniteObjectsCtx, IsBeginGroup = true };
-      parentCommand.Add(Command.CreateCommand(command));
+      RaldaVia.Commands.Commands parentCommand = commands[@"Модуль Администратора/Администрирование/Объединение"];
+      parentCommand.Add(new OpenListCommand("Застрахованные", "IES.INSURED"));
     }
 
     public override List<ProcessKey> GetProcessKeys()
     {
       List<ProcessKey> pks = base.GetProcessKeys();
-      pks.Add(new ProcessKey(UniteObjectsProcess, null));
+      pks.Add(new ProcessKey(UniteObjectsProcess, (string)null));
       return pks;
     }
 
@@ -45,7 +46,7 @@ namespace IXRARIX.Client
     {
       if (context == UniteObjectsCtx)
       {
-        collection.AddCommand(Command.CreateCommand(new CommandClick("Объединить", UniteObjectsProcess)), null, null);
+        collection.AddToAll(ProcessCommand.CreateForObject("Объединить", UniteObjectsProcess), null, null);
       }
     }
 
@@ -54,7 +55,7 @@ namespace IXRARIX.Client
       process.SendOnServer = false;
       // The merge runs once per head process: the first group member to get here stores the
       // collected list under "Objects", and later calls see it and return at once.
-      IList<IEntity> objects = process.GetHeadProcess().GetParameterValue("Objects") as IList<IEntity>;
+      IList<BaseObject> objects = process.GetHeadProcess().GetParameterValue("Objects") as IList<BaseObject>;
       if (objects != null)
         return;
 
@@ -63,11 +64,11 @@ namespace IXRARIX.Client
       if (process.ParentProcess == null || process.ParentProcess.Name != "GROUP")
         return;
 
-      objects = new List<IEntity>();
+      objects = new List<BaseObject>();
       process.GetHeadProcess().SetParameterValue("Objects", objects);
-      foreach (RaldaVia.Common.Process p in process.ParentProcess)
+      foreach (RaldaVia.Common.Process p in process.ParentProcess.Processes)
       {
-        IEntity first = p.Object as IEntity;
+        BaseObject first = p.Object as BaseObject;
         if (first != null)
           objects.Add(first);
       }
@@ -80,58 +81,55 @@ namespace IXRARIX.Client
         return;
       }
 
-      int entityId = objects[0].GetEntityId();
+      string entityId = objects[0].DataName;
 
       //проверим идентичность типа выбранных объектов
       for (int i = 1; i < objects.Count; i++)
-        if (entityId != objects[i].GetEntityId())
+        if (entityId != objects[i].DataName)
         {
           process.Abort("Попытка объединить объекты разных сущностей.");
           return;
         }
 
       //Сформируем запрос для извлечения объектов для объединения
-      IEntityManager entityManager = objects[0].EntityManager;
+      GEst.Description.IObjectDescription entityManager = objects[0].Description;
       // The key set holds one internal id per selected object, and the In filter below fetches
       // exactly those records back from the session.
-      QueryEntityFilterParameterSet set = new QueryEntityFilterParameterSet(objects.Count);
-      foreach (IEntity entity in objects)
-        set.Add(new QueryPropertyConst(entity.GetInternalId()));
+      List<object> set = new List<object>(objects.Count);
+      foreach (BaseObject entity in objects)
+        set.Add(entity.PrimaryKey);
 
       //условия фильтрации объектов информации по коду
-      IQueryCondition qex1 = new QueryEntityFilter(new AttributePath(((EntityLinkAttribute)entityManager.GetKeyAttribute()).GetName()), set, QueryOperator.In);
+      GEst.Expression.ILexem qex1 = new GEst.Expression.Criterion(new GEst.Expression.StepString(entityManager.PrimaryKey.Name), new GEst.Expression.ConstOperand(set), GEst.Expression.CriterionOperator.In);
 
-      var query = new EntityObjectSet(objects[0].GetSession(), qex1);
+      var query = new GEst.Expression.Query(entityId) { Condition = qex1 };
 
-      // Documents and readable single compositions are expanded up front, so the comparison below
-      // reads their values without further loads.
-      query.SetExpand(new EntityListExpand(EntityPath.DOCUMENTS));
-      foreach (EntityAttribute attr in entityManager.GetMetadata().GetAttributes())
-        if (attr.GetAccess().IsReadable() && !attr.IsCollection() && !attr.IsReferenceLink() && attr.IsComposition())
-          query.GetExpand().Add(new AttributePath(((EntityLinkAttribute)attr).GetName()));
+      // All attributes are requested up front, so the comparison below reads their values
+      // without further loads.
+      query.ReturnAttributes.Add(new GEst.Expression.Path(GEst.Expression.Step.All));
 
-      EntityObjectList mainObjects = query.ExecuteObjects();
-      Dictionary<EntityAttribute, List<IEntity>> duplicates = new Dictionary<EntityAttribute, List<IEntity>>();
+      List<BaseObject> mainObjects = query.Run().ToList();
+      Dictionary<GEst.Description.IAttributeDescription, List<BaseObject>> duplicates = new Dictionary<GEst.Description.IAttributeDescription, List<BaseObject>>();
       // For each readable scalar, association or composition attribute, values collects the
       // distinct values and owners the first object holding each. Two empty values count as equal,
       // so only attributes with two or more distinct values go to the dialog.
-      foreach (EntityAttribute attr in mainObjects[0].EntityManager.GetMetadata().GetAttributes())
+      foreach (GEst.Description.IAttributeDescription attr in mainObjects[0].Description.Attributes)
       {
-        if (!attr.GetAccess().IsReadable() || attr.IsCollection() || attr.IsReferenceLink())
+        if (attr.IsCalculating || attr is GEst.Description.IChildAttributeDescription || attr.IsPrimaryKey)
                 continue;
 
-        if (attr.IsValueType() || attr.IsAssociation() || attr.IsComposition())
+        if (attr.IsValue || attr.IsParent)
         {
-            List<AttributeValue> values = new List<AttributeValue>();
-            List<IEntity> owners = new List<IEntity>();
-            values.Add(mainObjects[0].GetData().GetAttributeValue(((EntityLinkAttribute)attr).GetName()));
+            List<GEst.Common.Fields.ObjectField> values = new List<GEst.Common.Fields.ObjectField>();
+            List<BaseObject> owners = new List<BaseObject>();
+            values.Add(mainObjects[0].Fields[attr.Name]);
             owners.Add(mainObjects[0]);
             for (int i = 1; i < mainObjects.Count; i++)
             {
-              AttributeValue value = mainObjects[i].GetData().GetAttributeValue(((EntityLinkAttribute)attr).GetName());
+              GEst.Common.Fields.ObjectField value = mainObjects[i].Fields[attr.Name];
               bool found = false;
               for (int j = 0; j < values.Count; j++)
-                if (value.IsEmpty() && values[j].IsEmpty() || object.Equals(value.GetValue(), values[j].GetValue()))
+                if (value.IsNull && values[j].IsNull || object.Equals(value.Value, values[j].Value))
                 {
                   found = true;
                   break;
@@ -147,7 +145,7 @@ namespace IXRARIX.Client
         }
       }
 
-      IEntity mainObject = null;
+      BaseObject mainObject = null;
       DuplicateUniteForm dlg = null;
       RaldaVia.Common.Process headProcess = null;
       // With conflicts, the dialog picks the main object and can return a head process that
@@ -173,7 +171,7 @@ namespace IXRARIX.Client
       // The main object is taken out of the list so that everything left is a duplicate to be
       // drained and deleted.
       for (int i = mainObjects.Count - 1; i >= 0; i--)
-        if (EntityObject.EntityEquals(mainObjects[i], mainObject))
+        if (mainObjects[i].EqualsTo(mainObject))
         {
           mainObjects.RemoveAt(i);
           break;
@@ -186,19 +184,19 @@ namespace IXRARIX.Client
       {
         // The save of the main object goes first in the head process and the deletes after it, so
         // moved children are stored before their former owners are removed.
-        headProcess = EntityProcesses.CreateSaveProcess(mainObject);
+        headProcess = GEst.Processes.SaveProcess.Create(mainObject);
         headProcess.SetParameterValue(UniteObjectsCtx, UniteObjectsCtx);
       }
       else
       {
-        RaldaVia.Common.Process corp = EntityProcesses.CreateSaveProcess(mainObject);
+        RaldaVia.Common.Process corp = GEst.Processes.SaveProcess.Create(mainObject);
         corp.SetParameterValue(UniteObjectsCtx, UniteObjectsCtx);
         headProcess.Add(corp);
       }
 
-      foreach (IEntity obj in mainObjects)
+      foreach (BaseObject obj in mainObjects)
       {
-        RaldaVia.Common.Process deleteProcess = RaldaVia.Entities.EntityDataBinding.CreateDeleteProcess(obj);
+        RaldaVia.Common.Process deleteProcess = GEst.Processes.DeleteProcess.Create(obj);
         // NO_CONFIRM turns off the per-object confirmation, since the user already confirmed the
         // whole merge.
         deleteProcess.SetDataValue("NO_CONFIRM", true);
@@ -209,7 +207,7 @@ namespace IXRARIX.Client
 
       if (DialogResult.Yes == MessageBox.Show("Объекты-дубликаты объединены. Хотите открыть форму просмотра?", "Объединение объектов", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk))
       {
-        ModalFormLauncher.OpenForm(mainObject.GetUID(), false, UniteObjectsCtx, null);
+        new RaldaVia.Common.Process("COMMAND_OPEN_FORM", mainObject).Run();
       }
     }
 
@@ -217,35 +215,33 @@ namespace IXRARIX.Client
     /// Moves the members of every mergeable, non-collection attribute from each duplicate into the
     /// main object, skipping members already present.
     /// </summary>
-    private static void MergeChilds(IEntity mainObject, EntityObjectList objs)
+    private static void MergeChilds(BaseObject mainObject, List<BaseObject> objs)
     {
-      List<AttributePath> list = new List<AttributePath>();
-      foreach (EntityAttribute attr in mainObject.EntityManager.GetMetadata().GetAttributes())
-        if (!attr.IsCollection() && ((EntityLinkAttribute)attr).IsMergeable())
-          list.Add(new AttributePath(((EntityLinkAttribute)attr).GetName()));
+      List<string> list = new List<string>();
+      foreach (GEst.Description.IAttributeDescription attr in mainObject.Description.Attributes)
+        if (attr is GEst.Description.IChildAttributeDescription)
+          list.Add(attr.Name);
       if (list.Count > 0)
       {
         // BeginUpdating/EndUpdating with the mergeable paths loads those child lists on the main
         // object; each duplicate then loads the same paths copied from the main object.
-        mainObject.BeginUpdating(new EntityListExpand());
-        foreach (AttributePath attr in list)
-          mainObject.GetUpdatingExpand().Add(attr);
-        mainObject.EndUpdating();
+        foreach (string attr in list)
+          mainObject.FetchAttributes.Add(new GEst.Expression.Path(new GEst.Expression.StepString(attr)));
+        mainObject.Fetch(false);
         for (int i = 0; i < objs.Count; i++)
         {
-          IEntity obj = objs[i];
-          obj.BeginUpdating(new EntityListExpand());
-          obj.GetUpdatingExpand().CopyFrom(mainObject.GetUpdatingExpand());
-          obj.EndUpdating();
-          foreach (AttributePath attr in list)
+          BaseObject obj = objs[i];
+          obj.FetchAttributes = mainObject.FetchAttributes;
+          obj.Fetch(false);
+          foreach (string attr in list)
           {
-            IEntityCollection listObjMain = (IEntityCollection)mainObject.Get(new AttributePath(attr));
-            IEntityCollection listObjFrom = (IEntityCollection)obj.Get(new AttributePath(attr));
+            GEst.Common.Collections.ChildList listObjMain = (GEst.Common.Collections.ChildList)mainObject.Fields[attr];
+            GEst.Common.Collections.ChildList listObjFrom = (GEst.Common.Collections.ChildList)obj.Fields[attr];
             // The loop runs backwards because each item is removed from listObjFrom while
             // iterating.
             for (int j = listObjFrom.Count - 1; j >= 0; j--)
             {
-              IEntity objFrom = (IEntity)listObjFrom[j];
+              BaseObject objFrom = listObjFrom[j];
               listObjFrom.Remove(objFrom);
               if (!listObjMain.Contains(objFrom))
                 listObjMain.Add(objFrom);

@@ -20,6 +20,5 @@ namespace IXRARIX.Client
     public class StopListForm : AutoDataForm { }
     public class RepListForm : AutoDataForm { }
     public class RepListItemForm : AutoDataForm { }
-    public class DuplicateUniteForm : AutoDataForm { }
     public class FssFileForm : AutoDataForm { }
 }
