@@ -114,6 +114,17 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void NewExpertiseErrorTakesTheNumberAfterTheHighestOne()
+        {
+            Start("ExpertiseFiltersEditiorClientModule");
+            ((EXPERTISE_ERROR)BaseObject.GetInstance(EXPERTISE_ERROR._Entity, true)).ExpertiseErrorID.Value = 1234;
+            ((EXPERTISE_ERROR)BaseObject.GetInstance(EXPERTISE_ERROR._Entity, true)).ExpertiseErrorID.Value = 17;
+            ClientModulesProcessor.Run(new Process("NewExpertiseError"));
+            var form = MainForm.Form.MdiChildren.Single().Controls.OfType<IXRARIX.Client.ExpertiseErrorForm>().Single();
+            Assert.Equal(1235, ((EXPERTISE_ERROR)form.Data).ExpertiseErrorID.Value);
+        }
+
+        [Fact]
         public void ExecuteTaskOnAGroupSendsAllSelectedTasksToTheServerOnce()
         {
             Start("PolicyTaskManageClintModule");

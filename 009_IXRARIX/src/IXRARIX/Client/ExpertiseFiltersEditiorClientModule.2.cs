@@ -1,6 +1,8 @@
 namespace IXRARIX.Client
 {
     using System.Collections.Generic;
+    using System.Linq;
+    using GEst.Common;
     using GEst.UI.Common;
     using System;
     using System.Windows.Forms;
@@ -16,13 +18,13 @@ namespace IXRARIX.Client
         /// </summary>
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
-            var folder = commands.GetCommand("Фильтры экспертизы");
-            folder.Add(new FolderCommand { Description = "Экспертиза", Type = "IES.CRITERIA_GROUP", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
-            folder.Add(new FolderCommand { Description = "Мед. экспертиза", Type = "IES.MEDICAL_EXPERTISE_FOLDER", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
-            folder.Add(new FolderCommand { Description = "Мед. экспертиза - группировка заявок", Type = "IES.MEDICAL_REQUEST_GROUPING", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
-            folder.Add(new FolderCommand { Description = "Проверка по регистру", Type = "IES.INSURED_CHECK_CRITERIA", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
-            folder.Add(new FolderCommand { Description = "Мед. экспертиза - группировка актов", Type = "IES.MEDICAL_ACT_GROUPING", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
-            folder.Add(new FolderCommand { Description = "Справочник ошибок экспертизы", Type = "IES.EXPERTISE_ERROR", IconId = "COLOR_TYPE", AddInParameter = false }.Create());
+            var folder = commands["Фильтры экспертизы"];
+            folder.Add(new OpenListCommand("Экспертиза", "IES.CRITERIA_GROUP"));
+            folder.Add(new OpenListCommand("Мед. экспертиза", "IES.MEDICAL_EXPERTISE_FOLDER"));
+            folder.Add(new OpenListCommand("Мед. экспертиза - группировка заявок", "IES.MEDICAL_REQUEST_GROUPING"));
+            folder.Add(new OpenListCommand("Проверка по регистру", "IES.INSURED_CHECK_CRITERIA"));
+            folder.Add(new OpenListCommand("Мед. экспертиза - группировка актов", "IES.MEDICAL_ACT_GROUPING"));
+            folder.Add(new OpenListCommand("Справочник ошибок экспертизы", "IES.EXPERTISE_ERROR"));
         }
 
         public override List<ProcessKey> GetProcessKeys()
@@ -52,13 +54,13 @@ namespace IXRARIX.Client
             // The cast runs before the switch, so every process here needs an IESObject, or null,
             // as its object. In the two close/open cases a null fails the type test and nothing is
             // changed.
-            var bo = (IXRARIX.Entities.Server.IESObject)process.Object;
+            var bo = (BaseObject)process.Object;
             switch (process.Name)
             {
                 case "COMMAND_OPEN_FORM":
                     var context = process.GetParameter("Context");
                     IForm form = null;
-                    switch (bo.GetEntityScheme().ToString())
+                    switch (bo.DataName)
                     {
                         case "IES.CRITERIA_GROUP":
                             form = new CriteriaGroupForm();
@@ -76,8 +78,6 @@ namespace IXRARIX.Client
                         // before the form is built. The other schemes are opened with the data as
                         // it was passed in.
                         case "IES.CRITERIA_ITEM_LEXEM":
-                            bo.AddIncludeReference(new Common.EntityReferenceCollection(new[] { IXRARIX.Entities.Server.CriteriaItemLexem.LexemReference, IXRARIX.Entities.Server.CriteriaItemLexem.CriteriaReference, Entities.Server.CriteriaItemLexem.CriteriaItem.ProcessReference }));
-                            bo.LoadIncludeReferences();
                             form = new CriteriaItemLexemForm();
                             break;
                         case "IES.CRITERIA_ITEM_CODE":
@@ -104,23 +104,19 @@ namespace IXRARIX.Client
                     break;
                 case "NewExpertiseError":
 
-                    var filter = new IXRARIX.Entities.Server.EntityFilter("IES.EXPERTISE_ERROR");
-                    filter.AddCondition(new Common.EntityReferenceCollection(IXRARIX.Entities.Server.ExpertiseError.IdReference));
                     // Sorted descending on Id with a page size of one, so the single row returned
                     // holds the highest existing Id. For example, a top Id of 1234 gives 1235 for
                     // the new entry.
-                    filter.SetSortCriteria(IXRARIX.Entities.Server.ExpertiseError.IdReference, true);
-                    filter.PageSize = 1;
-                    var rows = filter.GetEntities();
+                    var rows = new GEst.Expression.Query("IES.EXPERTISE_ERROR").Run().OfType<IXRARIX.Entities.EXPERTISE_ERROR>().OrderByDescending(e => e.ExpertiseErrorID.Value).Take(1).ToList();
 
                     int id;
                     if (rows.Count > 0)
                     {
-                        var row = (IXRARIX.Entities.Server.ExpertiseError)rows[0];
+                        var row = rows[0];
                         // Wraps to 1000 when the top Id is int.MaxValue, so Id + 1 cannot
                         // overflow. The wrapped value may already be taken, since nothing here
                         // checks for that.
-                        id = (row.Id.GetIntegerValue() == int.MaxValue) ? 1000 : row.Id.GetIntegerValue() + 1; 
+                        id = (row.ExpertiseErrorID.Value == int.MaxValue) ? 1000 : row.ExpertiseErrorID.Value + 1; 
                     }
                     else
                     {
@@ -130,8 +126,8 @@ namespace IXRARIX.Client
 
                     // The number is picked on the client from one read and is not reserved. Two
                     // clients creating entries at the same time can pick the same Id.
-                    var newItem = (IXRARIX.Entities.Server.ExpertiseError)IXRARIX.Entities.Server.IESObject.CreateEntity("IES.EXPERTISE_ERROR", id);
-                    newItem.LoadDefaultValues();
+                    var newItem = (IXRARIX.Entities.EXPERTISE_ERROR)BaseObject.GetInstance("IES.EXPERTISE_ERROR", true);
+                    newItem.ExpertiseErrorID.Value = id;
                     process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", newItem));
 
                     process.SendOnServer = false;
@@ -139,16 +135,11 @@ namespace IXRARIX.Client
 					break;
 
                 case "SetCloseDate":
-                    if (bo is IXRARIX.Entities.Server.CriteriaGroup criteriaGroup)
+                    if (bo is IXRARIX.Entities.CRITERIA_GROUP criteriaGroup)
                     {
                         // Loads each criteria item of the group together with its process
                         // reference. The loop below writes to Process().Close, so both must be
                         // loaded before iterating.
-                        var filterIncludeReference = new IXRARIX.Entities.Server.EntityFilter(IXRARIX.Entities.Server.CriteriaGroup.CriteriaItemReference);
-                        filterIncludeReference.AddCondition(new Common.EntityReferenceCollection(IXRARIX.Entities.Server.CriteriaItem.ProcessReference));
-
-                        criteriaGroup.AddIncludeReference(filterIncludeReference);
-                        criteriaGroup.LoadIncludeReferences();
 
 
                         // Stays null when the dialog is cancelled, and then nothing is changed or
@@ -163,18 +154,18 @@ namespace IXRARIX.Client
 
                         if (selectedDate != null)
                         {
-                            foreach (IXRARIX.Entities.Server.IESObject item in criteriaGroup.CriteriaItems())
+                            foreach (BaseObject item in criteriaGroup.CriteriaItems)
                             {
-                                var criteriaItem = (IXRARIX.Entities.Server.ICriteriaItem)item;
+                                var criteriaItem = (IXRARIX.Entities.CRITERIA_ITEM)item;
                                 // Every item in the group gets the same close date, and any
                                 // earlier close date is overwritten.
-                                criteriaItem.Process().Close.Value = (DateTime)selectedDate;
+                                criteriaItem.DateEnd.Value = (DateTime)selectedDate;
                             }
 
 
                             // A single save on the group writes back the changes made to the
                             // loaded items.
-                            IXRARIX.Entities.Server.IESObject.SaveEntity(criteriaGroup);
+                            criteriaGroup.Save();
                         }
                     }
 
@@ -182,23 +173,18 @@ namespace IXRARIX.Client
 
                     break;
                 case "OpenDate":
-                    if (bo is IXRARIX.Entities.Server.CriteriaGroup folderDate)
+                    if (bo is IXRARIX.Entities.CRITERIA_GROUP folderDate)
                     {
-                        var filterIncludeReference = new IXRARIX.Entities.Server.EntityFilter(IXRARIX.Entities.Server.CriteriaGroup.CriteriaItemReference);
-                        filterIncludeReference.AddCondition(new Common.EntityReferenceCollection(IXRARIX.Entities.Server.CriteriaItem.ProcessReference));
 
-                        folderDate.AddIncludeReference(filterIncludeReference);
-                        folderDate.LoadIncludeReferences();
-
-                        foreach (IXRARIX.Entities.Server.IESObject item in folderDate.CriteriaItems())
+                        foreach (BaseObject item in folderDate.CriteriaItems)
                         {
-                            var criteriaItem = (IXRARIX.Entities.Server.ICriteriaItem)item;
+                            var criteriaItem = (IXRARIX.Entities.CRITERIA_ITEM)item;
                             // Clears the close date on every item, which reopens the whole group.
                             // No dialog is shown, so this runs as soon as the command is picked.
-                            criteriaItem.Process().Close.IsNull = true;
+                            criteriaItem.DateEnd.IsNull = true;
                         }
 
-                        IXRARIX.Entities.Server.IESObject.SaveEntity(folderDate);
+                        folderDate.Save();
                     }
 
                     process.SendOnServer = false;
@@ -215,10 +201,10 @@ namespace IXRARIX.Client
         /// </summary>
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
-            if (bo is IXRARIX.Entities.Server.CriteriaGroup)
+            if (bo is IXRARIX.Entities.CRITERIA_GROUP)
             {
-                collection.Add(new Command("Закрыть ", "SetCloseDate"));
-                collection.Add(new Command("Открыть ", "OpenDate"));
+                collection.AddToAll(ProcessCommand.CreateForObject("Закрыть ", "SetCloseDate"), null, null);
+                collection.AddToAll(ProcessCommand.CreateForObject("Открыть ", "OpenDate"), null, null);
             }
         }
     }
