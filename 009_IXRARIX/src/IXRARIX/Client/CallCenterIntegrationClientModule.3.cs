@@ -21,7 +21,7 @@ using RaldaVia.Expressions;
 
 namespace IXRARIX.Client
 {
-    internal sealed partial class CallCenterIntegrationClientModule : ClientModuleBase, IWorkspaceCommandProvider
+    internal sealed partial class CallCenterIntegrationClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
 
         public static bool IsLoaded()
@@ -29,7 +29,7 @@ namespace IXRARIX.Client
             return isLoaded;
         }
 
-        public override void InitializeModule(CommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             isLoaded = true;
 
@@ -41,7 +41,7 @@ namespace IXRARIX.Client
             pingThread.IsBackground = true;
             pingThread.Start();
 
-            CommandCollection tbOperators = commands.AddToolbar("ТулбарДляОператоров");
+            RaldaVia.Commands.Commands tbOperators = commands.AddToolbar("ТулбарДляОператоров");
 
             if (features["LoadAudioByDate"] != null)
             {
@@ -49,21 +49,21 @@ namespace IXRARIX.Client
             }
         }
 
-        public override List<CHandlerInfo> GetHandlers()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<CHandlerInfo> handlers = base.GetHandlers();
+            List<ProcessKey> handlers = base.GetProcessKeys();
 
-            handlers.Add(new CHandlerInfo("COMMAND_OPEN_FORM", "IES.CALL_CENTER_INFO"));
-            handlers.Add(new CHandlerInfo("LoadAudio", "IES.CONTROL_REGISTRATION_CARD"));
-            handlers.Add(new CHandlerInfo("LoadAudioByDate", null));
-            handlers.Add(new CHandlerInfo("UnLoadAudio", "IES.CALL_CENTER_AUDIO_FILE"));
+            handlers.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.CALL_CENTER_INFO"));
+            handlers.Add(new ProcessKey("LoadAudio", "IES.CONTROL_REGISTRATION_CARD"));
+            handlers.Add(new ProcessKey("LoadAudioByDate", null));
+            handlers.Add(new ProcessKey("UnLoadAudio", "IES.CALL_CENTER_AUDIO_FILE"));
 
-            handlers.Add(new CHandlerInfo("CallCenterMessageProcess", null));
+            handlers.Add(new ProcessKey("CallCenterMessageProcess", null));
 
             return handlers;
         }
 
-        public override void ProcessHandler(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             string sContext = process.GetParameter<string>("Context");
 
@@ -254,7 +254,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void ShowWorkspace(CommandCollection collection, BaseEntityObject obj, string context, RaldaVia.Entities.RequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject obj, string context, GEst.CommandsRequestType requestType)
         {
             if (obj is CallCenterInfo)
             {
