@@ -97,7 +97,7 @@ namespace IXRARIX.Client
 
                         if (entity.CallCenterInfo == null)
                             System.Windows.Forms.MessageBox.Show("У обращения отсутствует информация о звонках в Call-центр", "Error");
-                        else if (entity.CallCenterInfo.CallCenterLinks.IsNull() == false && entity.CallCenterInfo.CallCenterLinks.Count > 0)
+                        else if (entity.CallCenterInfo.CallCenterLinks.IsNull == false && entity.CallCenterInfo.CallCenterLinks.Count > 0)
                             System.Windows.Forms.MessageBox.Show("У обращения уже загружены аудио-файлы из Call-центра", "Error");
                         else
                         {

@@ -712,7 +712,7 @@ namespace IXRARIX.Client
                         // A configured name template overrides the generated file name, except for
                         // incoming and corrected MTR bills. The template's paths are loaded onto
                         // the bill before it is evaluated.
-                        if (!companySettings.MtrProtocolName.IsNull() && companySettings.MtrProtocolName.Value != string.Empty &&
+                        if (!companySettings.MtrProtocolName.IsNull && companySettings.MtrProtocolName.Value != string.Empty &&
                             schet.ComponentTypeName() != "IES.MTR_SCHET_IN" && schet.ComponentTypeName() != "IES.MTR_SCHET_CORRECT")
                         {
                             Lexem protocolNameLexem = (Lexem)Lexem.Parse(companySettings.MtrProtocolName.Value);
@@ -1536,7 +1536,7 @@ namespace IXRARIX.Client
                     // and a reason can be deleted only while more than one remains.
                     if (item.SchetAct.Schet.Status.Value == 0 || ReMEKSchet)
                     {
-                        if (item.IsAddToAct.IsNull() || item.IsAddToAct.NewValue == false)
+                        if (item.IsAddToAct.IsNull || item.IsAddToAct.NewValue == false)
                         {
                             collection.AddCommand("UnAcceptByHand", "Отказать в оплате");
                         }
@@ -1635,7 +1635,7 @@ namespace IXRARIX.Client
                             MTR_SCHET_LPU ml = bo as MTR_SCHET_LPU;
                             // An MTR_SCHET_LPU can be checked only when its ALRITO status is empty
                             // or 8. Other bill types have no such condition.
-                            if (ml == null || (ml.ALRITOCheckStatus.IsNull() || ml.ALRITOCheckStatus.Value == 8))
+                            if (ml == null || (ml.ALRITOCheckStatus.IsNull || ml.ALRITOCheckStatus.Value == 8))
                             {
                                 collection.AddCommandFile("ReestrBaseExpertise", "Провести экспертизу", "IES.Client",
                                     "IES.Client.Resources.next2.ico");

@@ -443,7 +443,7 @@ namespace IXRARIX.Client
                 var settings = MtrSettingsCache.Instance.GetValues()[0];
                 // Sending refusals is offered only when the setting is present and true, and only
                 // on this module's own forms, not in selection or work contexts.
-                if (!settings.GetSendOuterResult().IsNull() && settings.GetSendOuterResult().IsTrue() && context == this.Context)
+                if (!settings.GetSendOuterResult().IsNull && settings.GetSendOuterResult().IsTrue() && context == this.Context)
                 {
                     collection.AddCommand(commandSendOuterResult);
                 }//IF
@@ -463,9 +463,9 @@ namespace IXRARIX.Client
                         // Outside the table-based request type the invoice must have status 8, and
                         // either have LPU_OLD and a payment date under the payment-date feature,
                         // or have no LPU_OLD under the open-invoices feature.
-                        if (!schetLpu.GetSTATUS().IsNull() &&
+                        if (!schetLpu.GetSTATUS().IsNull &&
                             schetLpu.GetSTATUS().ExecuteIntOrNull() == 8 &&
-                            ((FeatureMtrSchetOutByHandByPaymentDate && schetLpu.GetLPU_OLD() != null && !schetLpu.GetPAYMENT_DATE().IsNull()) ||
+                            ((FeatureMtrSchetOutByHandByPaymentDate && schetLpu.GetLPU_OLD() != null && !schetLpu.GetPAYMENT_DATE().IsNull) ||
                             (FeatureMtrSchetOutByHandOnOpenSchets && schetLpu.GetLPU_OLD() == null)))
                         {
                             collection.AddCommand(commandManualCashering);
@@ -500,7 +500,7 @@ namespace IXRARIX.Client
                         }
                         collection.AddCommand(commandSetIsPay);
 
-                        if (!settings.GetSendOuterResult().IsNull() && settings.GetSendOuterResult().IsTrue())
+                        if (!settings.GetSendOuterResult().IsNull && settings.GetSendOuterResult().IsTrue())
                         {
                             collection.AddCommand(commandSendOuterResultToLPU);
                         }//IF
@@ -521,7 +521,7 @@ namespace IXRARIX.Client
                         {
                             collection.AddCommand(commandDropMtrOutAct, "IES.Client", "IES.Client.Resources.delete_16x.ico");
                         }//IF
-                        if (!settings.GetSendOuterResult().IsNull() && settings.GetSendOuterResult().IsTrue())
+                        if (!settings.GetSendOuterResult().IsNull && settings.GetSendOuterResult().IsTrue())
                         {
                             collection.AddCommand(commandSendOuterResultToLPU);
                         }//IF

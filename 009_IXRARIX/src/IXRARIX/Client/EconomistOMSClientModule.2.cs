@@ -360,7 +360,7 @@ namespace IXRARIX.Client
                                 if (schetPeriod.IsNew)
                                 {
                                     schetPeriod.User = (USERS)LocalConfiguration.CurrentUser.GetCurrentObject(null);
-                                    schetPeriod.DateCreate.Value = LocalConfiguration.GetDateTime();
+                                    schetPeriod.DateCreate.Value = LocalConfiguration.Value;
                                     schetPeriod.IsClosed.Set(true);
                                 }
                                 break;

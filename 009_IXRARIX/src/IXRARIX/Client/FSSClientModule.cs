@@ -166,14 +166,14 @@ namespace IXRARIX.Client
                     // here.
                     FSS_FILE fss = (FSS_FILE)proxy;
                     fss.Users = LocalConfiguration.CurrentUser.Clone();
-                    fss.CloseDate.Set(LocalConfiguration.GetDateTime().Date);
+                    fss.CloseDate.Set(LocalConfiguration.Value.Date);
                     fss.Status.Set(0);
                     fss.Save();
                     break;
                 case "CloseFss":
                     FSS_FILE fss2 = (FSS_FILE)proxy;
                     fss2.Users = LocalConfiguration.CurrentUser.Clone();
-                    fss2.CloseDate.Set(LocalConfiguration.GetDateTime().Date);
+                    fss2.CloseDate.Set(LocalConfiguration.Value.Date);
                     fss2.Status.Set(1);
                     fss2.Save();
                     process.SendOnServer = false;
@@ -191,7 +191,7 @@ namespace IXRARIX.Client
                     // Only cases from the last 30 days are offered; e.g. on the 31st the lower
                     // bound is the 1st. The meaning of operand 2 is set by DateOperandClass.
                     GenericFilter f2 = new GenericFilter(SCHET_SLUCH.siaDATE_2,
-                        new DateOperandClass(LocalConfiguration.GetDateTime().Date.AddDays(-30), 2));
+                        new DateOperandClass(LocalConfiguration.Value.Date.AddDays(-30), 2));
                     item2.Filter = f2;
 
                     SCHET_SLUCH result = (SCHET_SLUCH)GEst.Client.CommonClient.UIHelper.CreateObject(item2);

@@ -137,19 +137,19 @@ namespace IXRARIX.Client {
                             package.Reload();
                             // An empty or missing request XML after the reload is treated as a
                             // failed build. The user gets an error and no file dialog opens.
-                            if (!string.IsNullOrEmpty(package.GetRequestXml().GetString())) {
+                            if (!string.IsNullOrEmpty(package.GetRequestXml().Value)) {
                                 // Loads the stored XML into a document and writes it back out
                                 // indented. Malformed XML makes LoadXml throw here, before the
                                 // save dialog is shown.
                                 XmlDocument xmldoc = new XmlDocument();
-                                xmldoc.LoadXml(package.GetRequestXml().GetString());
+                                xmldoc.LoadXml(package.GetRequestXml().Value);
                                 StringBuilder sb = new StringBuilder();
                                 using (XmlWriter writer = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true })) {
                                     xmldoc.WriteTo(writer);
                                 }
                                 SaveFileDialog dialog = new SaveFileDialog();
                                 dialog.DefaultExt = ".xml";
-                                dialog.FileName = package.GetFileName().GetString() + ".xml";
+                                dialog.FileName = package.GetFileName().Value + ".xml";
                                 dialog.Filter = "XML файл (*.xml)|*.xml|Все файлы (*.*)|*.*";
                                 if (dialog.ShowDialog() == DialogResult.OK) {
                                     File.WriteAllText(dialog.FileName, sb.ToString());

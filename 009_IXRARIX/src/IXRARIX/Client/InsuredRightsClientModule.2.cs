@@ -434,11 +434,11 @@ namespace IXRARIX.Client
                     // "Open" is offered only for a closed record when LocalAdminClientModule is
                     // loaded. A closed record without that module gets neither Open nor Close, and
                     // an open record always gets Close.
-                    if (!irp.UserClosingDate.IsNull() && LocalAdminClientModule.IsLoaded)
+                    if (!irp.UserClosingDate.IsNull && LocalAdminClientModule.IsLoaded)
                     {
                         collection.AddCommand(CommandCaptionAction.Create("Открыть", "Open"), null, null);
                     }
-                    else if (irp.UserClosingDate.IsNull())
+                    else if (irp.UserClosingDate.IsNull)
                     {
                         collection.AddCommand(CommandCaptionAction.Create("Закрыть\u00A0", "Close"), null, null); // сделано с пробелом, чтобы были разные
                     }

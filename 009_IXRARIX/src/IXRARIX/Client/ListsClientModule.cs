@@ -85,7 +85,7 @@ namespace IXRARIX.Client
                             menu2.TypeName = listEntity.Entities.EntName.Value;
                             menu2.DefaultContext = listEntity.Context.Value;
                             menu2.AddInToolBar = listEntity.MultiSelect.Value;
-                            if (!listEntity.ColorStyle.IsNull())
+                            if (!listEntity.ColorStyle.IsNull)
                             {
                                 // A stored ColorStyle of 0 selects COLOR_TYPE and any other value
                                 // selects COLOR_TYPE2; a null value leaves the item's default
@@ -207,7 +207,7 @@ namespace IXRARIX.Client
                                         PROPERTY_CUSTOM_FORM_BASE propCustomFormBase = (PROPERTY_CUSTOM_FORM_BASE)queryResultsQueryResults[0];
                                         customFormBase.PropertyCustomFormBase = (PROPERTY_CUSTOM_FORM_BASE)queryResultsQueryResults[0];
 
-                                        if (!propCustomFormBase.Lexem.IsNull())
+                                        if (!propCustomFormBase.Lexem.IsNull)
                                         {
                                             ExpressionWrapper expressionWrapper = (ExpressionWrapper)propCustomFormBase.Lexem.Value.GetExpression();
                                             // The user members the access expression reads must be
@@ -236,7 +236,7 @@ namespace IXRARIX.Client
                                     customFormBase.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaPropertyName }));
                                     customFormBase.LoadMembers(false);
 
-                                    if (!customFormBase.PropertyCustomFormBase.Lexem.IsNull())
+                                    if (!customFormBase.PropertyCustomFormBase.Lexem.IsNull)
                                     {
                                         ExpressionWrapper expressionWrapper = (ExpressionWrapper)customFormBase.PropertyCustomFormBase.Lexem.Value.GetExpression();
                                         LocalConfiguration.CurrentUser.AddMembersToLoad(ExpressionAnalyzer.GetUsedMembers(expressionWrapper, null));

@@ -251,7 +251,7 @@ namespace IXRARIX.Client
             }
         }
 
-        public void   FillContextCommands(RaldaVia.Commands.Commands collection, BusinessObject bo, String context, ContextRequestType requestType)
+        public void   DefineCommands(CommandCollection collection, BaseObject bo, String context, GEst.CommandsRequestType requestType)
         {
             // The re-send commands appear only in the open-packs context; the protocol export is
             // offered in every context.

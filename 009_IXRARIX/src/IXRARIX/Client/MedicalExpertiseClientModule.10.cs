@@ -80,7 +80,7 @@ namespace IXRARIX.Client
 				// Expertise types marked for re-expertise get a menu entry only when
 				// CanReExpertise is on. A null re-expertise value counts the same as false, so
 				// such a type is always listed.
-				if (CanReExpertise || ((INullableValue)expertiseType.GetReExpertise()).IsNull() || !expertiseType.GetReExpertise().IsTrue())
+				if (CanReExpertise || ((INullableValue)expertiseType.GetReExpertise()).IsNull || !expertiseType.GetReExpertise().IsTrue())
 				{
 					command = new OpenFormCommand();
 					command.Caption = expertiseType.GetName().GetText();
@@ -137,7 +137,7 @@ namespace IXRARIX.Client
 			// The archive section below looks its setting up by the current head instead, so the
 			// two sections can disagree.
 			MainActSetting mainActSetting = MainActSettings.Items.GetValues()[0];
-			if (mainActSetting != null && !((INullableValue)mainActSetting.GetUseMainAct()).IsNull() && mainActSetting.GetUseMainAct().IsTrue())
+			if (mainActSetting != null && !((INullableValue)mainActSetting.GetUseMainAct()).IsNull && mainActSetting.GetUseMainAct().IsTrue())
 			{
 				command = new OpenFormCommand();
 				command.Caption = "Медицинские акты (сводные)";
@@ -267,7 +267,7 @@ namespace IXRARIX.Client
 			// The archive shows either consolidated acts or plain acts, never both. The choice
 			// follows the setting keyed by the current head organisation's head.
 			MainActSetting archiveActSetting = MainActSettings.Items.GetValueOrDefault(((EntityBase)FilterManager.GetCurrentHeadOrg().GetHead()).GetKey());
-			if (archiveActSetting != null && !((INullableValue)archiveActSetting.GetUseMainAct()).IsNull() && archiveActSetting.GetUseMainAct().IsTrue())
+			if (archiveActSetting != null && !((INullableValue)archiveActSetting.GetUseMainAct()).IsNull && archiveActSetting.GetUseMainAct().IsTrue())
 			{
 				command = new OpenFormCommand();
 				command.Caption = "Медицинские акты";

@@ -128,7 +128,7 @@ namespace IXRARIX.Client
                     {
                         // The setting is looked up by the company of the current branch, so the
                         // same command can act differently for users of different companies.
-                        if (!CompanySettingsHolder.CurrentHolder[LocalConfiguration.CurrentBrunch.Company.ID].IsIntegrationBus.GetBoolValue())
+                        if (!CompanySettingsHolder.CurrentHolder[LocalConfiguration.CurrentBrunch.Company.ID].IsIntegrationBus.Value)
                         {
                             // The path comes from the process parameters or a prompt. An empty
                             // string means no folder was chosen, so the command ends without
@@ -275,7 +275,7 @@ namespace IXRARIX.Client
                     if (schet != null)
                     {
                         COMPANY_SETTINGS com_set = CompanySettingsHolder.CurrentHolder[LocalConfiguration.CurrentBrunch.Company.ID];
-                        if (!com_set.IsIntegrationBus.GetBoolValue())
+                        if (!com_set.IsIntegrationBus.Value)
                         {
                             // An empty path means the user gave no folder, so nothing is exported.
                             string path = Utils.GetPathParamFromProcess(process, "unloadSchetActPath", out int result);
@@ -288,7 +288,7 @@ namespace IXRARIX.Client
                             // The content process is built from the account itself rather than
                             // from an act.
                             Process p = new Process("GetMedicalActXmlProcess", schet);
-                            if (!com_set.IsIntegrationBus.GetBoolValue())
+                            if (!com_set.IsIntegrationBus.Value)
                             {
                                 object contentResult = p.Run()[p];
                                 if (contentResult is byte[])
@@ -1188,7 +1188,7 @@ namespace IXRARIX.Client
                             subItem.UpdateView();
                             // A subitem marked explicitly as not main is refused, because the fact
                             // belongs to another case. An empty flag counts as main.
-                            if (!subItem.MainSubItem.IsEmpty() && !subItem.MainSubItem.GetBoolValue())
+                            if (!subItem.MainSubItem.IsEmpty() && !subItem.MainSubItem.Value)
                             {
                                 MessageBox.Show("Факт ЭКМП проставлен на другой случай лечения, добавляйте нарушение на случай по которому был проставлен факт.", "Ошибка");
                                 return;
@@ -1203,7 +1203,7 @@ namespace IXRARIX.Client
                             // picks one, filtered to this accomplished case.
                             schetSluch = requestItemMdeEkmpFact.MedicalReqestSubitems
                                 .Cast<MEDICAL_REQUEST_SUBITEM>()
-                                .Where((si) => { return !si.MainSubItem.IsEmpty() && si.MainSubItem.GetBoolValue(); })
+                                .Where((si) => { return !si.MainSubItem.IsEmpty() && si.MainSubItem.Value; })
                                 .Select(new Func<MEDICAL_REQUEST_SUBITEM, SCHET_SLUCH>((si) => { return si.SchetSluch; }))
                                 .FirstOrDefault();
 
@@ -1277,7 +1277,7 @@ namespace IXRARIX.Client
                                         if (medical_exp_fol.Context.To_String == cont)
                                         {
                                             medical_ekspertise.MedicalExpertiseFolder = medical_exp_fol;
-                                            medical_ekspertise.IsReexpertise.Set(medical_exp_fol.IsReexpertise.GetBoolValue());
+                                            medical_ekspertise.IsReexpertise.Set(medical_exp_fol.IsReexpertise.Value);
                                             break;
                                         }
                                     }
@@ -1508,7 +1508,7 @@ namespace IXRARIX.Client
                                     // or when money is already held under MEK or under the other
                                     // expertise kind. Each refusal ends the command before
                                     // anything is saved.
-                                    if (schetSluchSan.IS_SANK.GetBoolValue())
+                                    if (schetSluchSan.IS_SANK.Value)
                                     {
                                         MEDICAL_ERROR medical_error = mri.SchetSluchAccomplished.MedicalErrors.Cast<MEDICAL_ERROR>().FirstOrDefault((MEDICAL_ERROR i) => { return i.DenyReason.F014DenyReasonID.To_Int32() == f014_DENY_REASON.F014DenyReasonID.To_Int32() && i.MedicalRequest.Number.To_Int32() >= 300; });
                                         if (medical_error != null)
@@ -1543,7 +1543,7 @@ namespace IXRARIX.Client
                                                 mri, f014_DENY_REASON,
                                                 isMee ? ExpertiseHelper.ExpertiseType.MEE : ExpertiseHelper.ExpertiseType.EKMP,
                                                 schetSluch, false, null)
-                                            && schetSluchSan.IS_SANK.GetBoolValue())
+                                            && schetSluchSan.IS_SANK.Value)
                                         {
                                             foreach (MEDICAL_ERROR medical_error in mri.MedicalErrors)
                                             {
@@ -1646,7 +1646,7 @@ namespace IXRARIX.Client
                     if (mriMismatch.MedicalRequest.F006ControlType.ControlType.GetValue().Equals(1))
                     {
                         SCHET_SLUCH_SANK schetSluchSanOMC = mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>()
-                            .FirstOrDefault(s => { return s.IS_SANK.GetBoolValue() && (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')); });
+                            .FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')); });
                         // This date sets which deny reasons are valid on the date of this case.
                         DateTime dateCompleteSluch = CompanySettingsHolder.CurrentHolder.getDateForMedicalExpertiseItem(mriMismatch);
                         #region Заполнение F014_DENY_REASON
@@ -1699,7 +1699,7 @@ namespace IXRARIX.Client
                                 }
                                 else
                                 {
-                                    SCHET_SLUCH_SANK schetSluchSan = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.GetBoolValue() && (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')); });
+                                    SCHET_SLUCH_SANK schetSluchSan = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')); });
                                     if (schetSluchSan != null && schetSluchSan.SchetSluch != null)
                                     {
                                         schetSluch = schetSluchSan.SchetSluch;
@@ -1806,7 +1806,7 @@ namespace IXRARIX.Client
                         // EKMP uses sanction codes '3', '4', '7' and '8'. The case comes from a
                         // withholding sanction, then the insurer's EKMP act, then a
                         // non-withholding sanction, then the first case.
-                        SCHET_SLUCH_SANK schetSluchSanOMC = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return s.IS_SANK.GetBoolValue() && (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')); });
+                        SCHET_SLUCH_SANK schetSluchSanOMC = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')); });
                         SCHET_SLUCH schetSluch = null;
                         if (schetSluchSanOMC != null && schetSluchSanOMC.SchetSluch != null)
                         {
@@ -1821,7 +1821,7 @@ namespace IXRARIX.Client
                             }
                             else
                             {
-                                SCHET_SLUCH_SANK schetSluchSanFree = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.GetBoolValue() && (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')); });
+                                SCHET_SLUCH_SANK schetSluchSanFree = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')); });
                                 if (schetSluchSanFree != null && schetSluchSanFree.SchetSluch != null)
                                 {
                                     schetSluch = schetSluchSanFree.SchetSluch;
@@ -1848,7 +1848,7 @@ namespace IXRARIX.Client
 
                         // The outcome depends on whether a main error exists after the form
                         // closes.
-                        MEDICAL_ERROR medical_error = (MEDICAL_ERROR)mriMismatch.MedicalErrors.Cast<MEDICAL_ERROR>().FirstOrDefault(i => { return i.IsMainError.GetBoolValue().Equals(true); });
+                        MEDICAL_ERROR medical_error = (MEDICAL_ERROR)mriMismatch.MedicalErrors.Cast<MEDICAL_ERROR>().FirstOrDefault(i => { return i.IsMainError.Value.Equals(true); });
 
                         // With no earlier sanction, only an added main error counts: it records
                         // result 2. Without one, nothing is marked.

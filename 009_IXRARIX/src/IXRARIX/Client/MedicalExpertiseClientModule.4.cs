@@ -70,7 +70,7 @@ namespace IXRARIX.Client
                             // condition.
                             if (archiveAct != null)
                             {
-                                if (!archiveAct.IsConfirm.IsNull() && archiveAct.IsConfirm.ToBool())
+                                if (!archiveAct.IsConfirm.IsNull && archiveAct.IsConfirm.ToBool())
                                 {
                                     collection.Unique(new CommandDefinition("В архив", "DoArchive"));
                                 }
@@ -223,7 +223,7 @@ namespace IXRARIX.Client
                             // SMO error commands are offered only to users whose branch belongs to
                             // an insurance company. Each link in the chain is checked for null
                             // first.
-                            if (branch != null && branch.Company != null && !branch.Company.CompanyType.IsNull() && branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) // Страховая
+                            if (branch != null && branch.Company != null && !branch.Company.CompanyType.IsNull && branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) // Страховая
                             {
                                 collection.AddSeparator(new CommandDefinition("Указание ошибки СМО", "SelectSMOError"));
                                 collection.AddSeparator(new CommandDefinition("Удаление ошибки СМО", "DeleteSMOError"));
@@ -257,7 +257,7 @@ namespace IXRARIX.Client
                             // A request marked multi-EKMP while multi-EKMP is switched off gets
                             // none of the item commands below. The SMO, expert, description and
                             // open-card commands are skipped too.
-                            if (!MultiEKMP && !item.MedicalRequest.IsMultiEKMP.IsNull() && item.MedicalRequest.IsMultiEKMP.ToBool()) // EKMP не использовалось но создался ИД
+                            if (!MultiEKMP && !item.MedicalRequest.IsMultiEKMP.IsNull && item.MedicalRequest.IsMultiEKMP.ToBool()) // EKMP не использовалось но создался ИД
                                 return;
 
 
@@ -268,11 +268,11 @@ namespace IXRARIX.Client
                             // item's case is used.
                             var hideError = false;
                             var schetSluchesAccomplished = bo as IXRARIX.Entities.MEDICAL_REQUEST_ITEM;
-                            if (schetSluchesAccomplished != null && ((!schetSluchesAccomplished.SchetSluchAccomplished.SUMP.IsNull() && schetSluchesAccomplished.SchetSluchAccomplished.SUMP > 0) ))
+                            if (schetSluchesAccomplished != null && ((!schetSluchesAccomplished.SchetSluchAccomplished.SUMP.IsNull && schetSluchesAccomplished.SchetSluchAccomplished.SUMP > 0) ))
                                 hideError = true;
 
                             var mamSluchesAccomplished = bo as IXRARIX.Entities.MEDICAL_REQUEST_SUBITEM;
-                            if (mamSluchesAccomplished != null && ((!mamSluchesAccomplished.MedicalRequestItem.SchetSluchAccomplished.SUMP.IsNull() && mamSluchesAccomplished.MedicalRequestItem.SchetSluchAccomplished.SUMP > 0) ))
+                            if (mamSluchesAccomplished != null && ((!mamSluchesAccomplished.MedicalRequestItem.SchetSluchAccomplished.SUMP.IsNull && mamSluchesAccomplished.MedicalRequestItem.SchetSluchAccomplished.SUMP > 0) ))
                                 hideError = true;
 
                             // Once any act exists for the item, no marking, processing or deletion
@@ -288,7 +288,7 @@ namespace IXRARIX.Client
                                     {
                                         // Marking is offered only while the MEE act is missing or
                                         // not confirmed. A null IsConfirm counts as unconfirmed.
-                                        if (((item.MedicalActMEE == null || item.MedicalActMEE.IsConfirm.IsNull() || item.MedicalActMEE.IsConfirm.ToBool().Equals(false))))
+                                        if (((item.MedicalActMEE == null || item.MedicalActMEE.IsConfirm.IsNull || item.MedicalActMEE.IsConfirm.ToBool().Equals(false))))
                                         {
                                             if (!(item.MedicalRequest.IsMultiEKMP.ToBool())) //Показывать только если ЭКМП не проводилось
                                             {
@@ -327,7 +327,7 @@ namespace IXRARIX.Client
                                 {
                                     if (!isReexp)
                                     {
-                                        if (((item.MedicalActEKMP == null || item.MedicalActEKMP.IsConfirm.IsNull() ||
+                                        if (((item.MedicalActEKMP == null || item.MedicalActEKMP.IsConfirm.IsNull ||
                                               item.MedicalActEKMP.IsConfirm.ToBool().Equals(false))))
                                         {
                                             if (item.MedicalErrors.Count == 0 && !(item.MedicalRequest.IsMultiEKMP.ToBool()))
@@ -372,7 +372,7 @@ namespace IXRARIX.Client
                                     // Multi-EKMP MD facts stay editable while the EKMP act is
                                     // unconfirmed, even for re-expertise. This check sits outside
                                     // the !isReexp block.
-                                    if (((item.MedicalActEKMP == null || item.MedicalActEKMP.IsConfirm.IsNull() ||
+                                    if (((item.MedicalActEKMP == null || item.MedicalActEKMP.IsConfirm.IsNull ||
                                         item.MedicalActEKMP.IsConfirm.ToBool().Equals(false))))
                                     {
                                         //Факт проведения ЭКМП расширенного
@@ -392,7 +392,7 @@ namespace IXRARIX.Client
                                 {
                                     if (!isReexp)
                                     {
-                                        if (((item.MedicalActMEK == null || item.MedicalActMEK.IsConfirm.IsNull() ||
+                                        if (((item.MedicalActMEK == null || item.MedicalActMEK.IsConfirm.IsNull ||
                                               item.MedicalActMEK.IsConfirm.ToBool().Equals(false))) &&
                                             CanAddMEKfeature)
                                         {
@@ -467,12 +467,12 @@ namespace IXRARIX.Client
                             }
 
                             var branch = LocalConfiguration.CurrentBrunch;
-                            if (branch != null && branch.Company != null && !branch.Company.CompanyType.IsNull() && branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) // Страховая
+                            if (branch != null && branch.Company != null && !branch.Company.CompanyType.IsNull && branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) // Страховая
                             {
                                 collection.AddSeparator(new CommandDefinition("Указание ошибки СМО", "SelectSMOError"));
                                 // Deleting an SMO error is offered only when the item has one
                                 // recorded in SmoStrafOsn.
-                                if (!item.SmoStrafOsn.IsNull())
+                                if (!item.SmoStrafOsn.IsNull)
                                     collection.AddSeparator(new CommandDefinition("Удаление ошибки СМО", "DeleteSMOError"));
                             }
 
@@ -525,7 +525,7 @@ namespace IXRARIX.Client
                         // Only confirmed acts can be exported, given a pay date or flagged as
                         // sent. A Worker on the act means it is already flagged, so only removal
                         // of the flag is offered.
-                        if (!act.IsConfirm.IsNull() && act.IsConfirm.ToBool())
+                        if (!act.IsConfirm.IsNull && act.IsConfirm.ToBool())
                         {
                             if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) //8.2 Страховой акт
                             {
@@ -548,11 +548,11 @@ namespace IXRARIX.Client
                         {
                             // Reopening a confirmed act also requires the local admin module to be
                             // loaded. Closing is offered for any unconfirmed act.
-                            if (!act.IsConfirm.IsNull() && act.IsConfirm.ToBool() && LocalAdminClientModule.IsLoaded)
+                            if (!act.IsConfirm.IsNull && act.IsConfirm.ToBool() && LocalAdminClientModule.IsLoaded)
                             {
                                 collection.Unique(new CommandDefinition("Открыть", "openAct"), "IES.Client", "IES.Client.Resources.PageUp.ico");
                             }
-                            else if (act.IsConfirm.IsNull() || !act.IsConfirm.ToBool())
+                            else if (act.IsConfirm.IsNull || !act.IsConfirm.ToBool())
                             {
                                 collection.Unique(new CommandDefinition("Закрыть акт", "closeAct"), "IES.Client", "IES.Client.Resources.ProtectForm.ico");
                             }
@@ -591,7 +591,7 @@ namespace IXRARIX.Client
                     else
                     {
                         IXRARIX.Entities.MAIN_MEDICAL_ACT act = (IXRARIX.Entities.MAIN_MEDICAL_ACT)bo;
-                        if (!act.IsConfirm.IsNull() && act.IsConfirm.ToBool())
+                        if (!act.IsConfirm.IsNull && act.IsConfirm.ToBool())
                         {
                             if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) //8.2 Страховой акт
                             {
@@ -611,11 +611,11 @@ namespace IXRARIX.Client
                         // For main acts the open and close rules are the same as for ordinary
                         // acts, but they do not depend on WorkWithMainMedicalAct and delete is
                         // kept.
-                        if (!act.IsConfirm.IsNull() && act.IsConfirm.ToBool() && LocalAdminClientModule.IsLoaded)
+                        if (!act.IsConfirm.IsNull && act.IsConfirm.ToBool() && LocalAdminClientModule.IsLoaded)
                         {
                             collection.Unique(new CommandDefinition("Открыть", "openAct"), "IES.Client", "IES.Client.Resources.PageUp.ico");
                         }
-                        else if (act.IsConfirm.IsNull() || !act.IsConfirm.ToBool())
+                        else if (act.IsConfirm.IsNull || !act.IsConfirm.ToBool())
                         {
                             collection.Unique(new CommandDefinition("Закрыть акт", "closeAct"), "IES.Client", "IES.Client.Resources.ProtectForm.ico");
                         }

@@ -123,7 +123,7 @@ namespace IXRARIX.Client
                                 // A null flag counts as not yet sent. The record is saved only
                                 // when the flag actually changes, so repeating the command on a
                                 // flagged claim does nothing.
-                                if (sluch.SchetSluch.IsToExpertise.IsNull() || !sluch.SchetSluch.IsToExpertise.GetValue())
+                                if (sluch.SchetSluch.IsToExpertise.IsNull || !sluch.SchetSluch.IsToExpertise.GetValue())
                                 {
                                     sluch.SchetSluch.IsToExpertise.SetValue(true);
                                     sluch.SchetSluch.SaveProcess();
@@ -163,7 +163,7 @@ namespace IXRARIX.Client
                     // its flag is null or false.
                     if(sluch.SchetSluch != null)
                     {
-                        if(sluch.SchetSluch.IsToExpertise.IsNull() || !sluch.SchetSluch.IsToExpertise.GetValue())
+                        if(sluch.SchetSluch.IsToExpertise.IsNull || !sluch.SchetSluch.IsToExpertise.GetValue())
                         {
                             collection.AddCommand(RaldaVia.Client.Commands.HardCodedIntegratedCommand.Create("Выставить на экспертизу", AddToExpertise), null, null);
                         }

@@ -104,39 +104,39 @@ namespace IXRARIX.Client
 					var ta = (IXRARIX.Entities.TARIFF_AGREEMENT)BusinessObject.Create("IES.TARIFF_AGREEMENT", true);
 					// The code is kept as is, so the copy and its source share a code; the name
 					// gets the current time appended to tell them apart.
-					ta.Code.SetString(tariffAgreement.Code.GetString());
-					ta.Name.SetString(String.Format("{0} (Копия от {1})", tariffAgreement.Name.GetString(), DateTime.Now));
-					ta.DateBegin.SetDateTime(tariffAgreement.DateBegin.GetDateTime());
+					ta.Code.Value = tariffAgreement.Code.Value;
+					ta.Name.Value = String.Format("{0} (Копия от {1})", tariffAgreement.Name.Value, DateTime.Now);
+					ta.DateBegin.Value = tariffAgreement.DateBegin.Value;
 					// Related objects are passed through CreateOrCopy instead of being assigned
 					// directly, and every reference below does the same.
 					ta.TariffSection = EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_SECTION>(tariffAgreement.TariffSection, (ObjectModelData)null);
 					foreach (IXRARIX.Entities.AGREEMENT_COEFFICIENT a in tariffAgreement.AgreementCoefficients)
 					{
 						var coefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)ta.AgreementCoefficients.AddNew();
-						coefficient.Name.SetString(a.Name.GetString());
-						coefficient.Priority.SetInt(a.Priority.GetInt());
+						coefficient.Name.Value = a.Name.Value;
+						coefficient.Priority.Value = a.Priority.Value;
 						// Coefficient and CalcCoefficient are written only when the source has a
 						// value, so a null in the source leaves the new field at its default.
-						if (!a.Coefficient.IsNull())
-							coefficient.Coefficient.SetDecimal(a.Coefficient.GetDecimal());
-						if (!a.CalcCoefficient.IsNull())
-							coefficient.CalcCoefficient.SetString(a.CalcCoefficient.GetString());
-						coefficient.CustomCondition.SetString(a.CustomCondition.IsNull() ? null : a.CustomCondition.GetString());
+						if (!a.Coefficient.IsNull)
+							coefficient.Coefficient.Value = a.Coefficient.Value;
+						if (!a.CalcCoefficient.IsNull)
+							coefficient.CalcCoefficient.Value = a.CalcCoefficient.Value;
+						coefficient.CustomCondition.Value = a.CustomCondition.IsNull ? null : a.CustomCondition.Value;
 						// A null flag in the source becomes false in the copy, because of the
 						// short-circuit on IsNull.
-						coefficient.IsRdop.SetBool(!a.IsRdop.IsNull() && a.IsRdop.GetBool());
-						coefficient.IsRvreat.SetBool(!a.IsRvreat.IsNull() && a.IsRvreat.GetBool());
+						coefficient.IsRdop.Value = !a.IsRdop.IsNull && a.IsRdop.Value;
+						coefficient.IsRvreat.Value = !a.IsRvreat.IsNull && a.IsRvreat.Value;
 						coefficient.CoefficientLexem = a.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(a.CoefficientLexem, (ObjectModelData)null);
 						coefficient.Lpu = a.Lpu == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.F003_MO>(a.Lpu, (ObjectModelData)null);
-						coefficient.IsMTR.SetBool(!a.IsMTR.IsNull() && a.IsMTR.GetBool());
-						coefficient.IsKslp.SetBool(!a.IsKslp.IsNull() && a.IsKslp.GetBool());
-						coefficient.IsRound.SetBool(!a.IsRound.IsNull() && a.IsRound.GetBool());
-						coefficient.EntPath.SetString(a.EntPath.IsNull() ? null : a.EntPath.GetString());
+						coefficient.IsMTR.Value = !a.IsMTR.IsNull && a.IsMTR.Value;
+						coefficient.IsKslp.Value = !a.IsKslp.IsNull && a.IsKslp.Value;
+						coefficient.IsRound.Value = !a.IsRound.IsNull && a.IsRound.Value;
+						coefficient.EntPath.Value = a.EntPath.IsNull ? null : a.EntPath.Value;
 						// GroupName and SysDescription are checked against null as objects, not
 						// with IsNull, unlike the neighbouring fields.
-						coefficient.GroupName.SetString((object)a.GroupName == null ? null : a.GroupName.GetString());
-						coefficient.SysDescription.SetString((object)a.SysDescription == null ? null : a.SysDescription.GetString());
-						coefficient.IsCalculateAndNotMultiply.SetBool(!a.IsCalculateAndNotMultiply.IsNull() && a.IsCalculateAndNotMultiply.GetBool());
+						coefficient.GroupName.Value = (object)a.GroupName == null ? null : a.GroupName.Value;
+						coefficient.SysDescription.Value = (object)a.SysDescription == null ? null : a.SysDescription.Value;
+						coefficient.IsCalculateAndNotMultiply.Value = !a.IsCalculateAndNotMultiply.IsNull && a.IsCalculateAndNotMultiply.Value;
 						coefficient.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, (ObjectModelData)null);
 						// Decimals is carried through GetValue/SetValue by its descriptor, so
 						// whatever the source holds goes over unchanged.
@@ -145,28 +145,28 @@ namespace IXRARIX.Client
 					foreach (IXRARIX.Entities.TARIFF_GROUP a in tariffAgreement.TariffGroups)
 					{
 						var tariffGroup = (IXRARIX.Entities.TARIFF_GROUP)ta.TariffGroups.AddNew();
-						tariffGroup.Name.SetString(a.Name.GetString());
-						tariffGroup.Priority.SetInt(a.Priority.GetInt());
-						tariffGroup.Condition.SetString(a.Condition.IsNull() ? null : a.Condition.GetString());
-						tariffGroup.EntPath.SetString(a.EntPath.IsNull() ? null : a.EntPath.GetString());
+						tariffGroup.Name.Value = a.Name.Value;
+						tariffGroup.Priority.Value = a.Priority.Value;
+						tariffGroup.Condition.Value = a.Condition.IsNull ? null : a.Condition.Value;
+						tariffGroup.EntPath.Value = a.EntPath.IsNull ? null : a.EntPath.Value;
 						tariffGroup.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, (ObjectModelData)null);
 						foreach (IXRARIX.Entities.AGREEMENT_TARIFF t in a.AgreementTariffs)
 						{
 							var tariff = (IXRARIX.Entities.AGREEMENT_TARIFF)tariffGroup.AgreementTariffs.AddNew();
-							tariff.Name.SetString(t.Name.GetString());
-							tariff.Priority.SetInt(t.Priority.GetInt());
-							if (!t.Tariff.IsNull())
-								tariff.Tariff.SetDecimal(t.Tariff.GetDecimal());
-							if (!t.TariffLexem.IsNull())
-								tariff.TariffLexem.SetString(t.TariffLexem.GetString());
-							tariff.CustomLexem.SetString(t.CustomLexem.IsNull() ? null : t.CustomLexem.GetString());
-							tariff.IsDays.SetBool(!t.IsDays.IsNull() && t.IsDays.GetBool());
+							tariff.Name.Value = t.Name.Value;
+							tariff.Priority.Value = t.Priority.Value;
+							if (!t.Tariff.IsNull)
+								tariff.Tariff.Value = t.Tariff.Value;
+							if (!t.TariffLexem.IsNull)
+								tariff.TariffLexem.Value = t.TariffLexem.Value;
+							tariff.CustomLexem.Value = t.CustomLexem.IsNull ? null : t.CustomLexem.Value;
+							tariff.IsDays.Value = !t.IsDays.IsNull && t.IsDays.Value;
 							tariff.CoefficientLexem = t.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(t.CoefficientLexem, (ObjectModelData)null);
 							tariff.SchetTariffType = t.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(t.SchetTariffType, (ObjectModelData)null);
 							tariff.TariffType.SetEnum(t.TariffType.GetEnum());
 							// TariffType and IsNotCoefficients are read with no IsNull check,
 							// unlike the other tariff fields.
-							tariff.IsNotCoefficients.SetBool(t.IsNotCoefficients.GetBool());
+							tariff.IsNotCoefficients.Value = t.IsNotCoefficients.Value;
 						}
 					}
 					// Clearing SendOnServer keeps this process on the client; the work is finished
@@ -183,9 +183,9 @@ namespace IXRARIX.Client
 					lexem.FillComplexProps(new ExpandComplexPropExpression(Lexem.Parent));
 					lexem.Load();
 					var newLexem = (IXRARIX.Entities.COEFFICIENT_LEXEM)BusinessObject.Create("IES.COEFFICIENT_LEXEM", true);
-					if (!lexem.Condition.IsNull()) newLexem.Condition.SetString(lexem.Condition.GetString());
-					newLexem.Code.SetString(lexem.Code.GetString());
-					newLexem.Name.SetString(lexem.Name.GetString());
+					if (!lexem.Condition.IsNull) newLexem.Condition.Value = lexem.Condition.Value;
+					newLexem.Code.Value = lexem.Code.Value;
+					newLexem.Name.Value = lexem.Name.Value;
 					// Entities is assigned by reference here, unlike the CreateOrCopy used for
 					// Entities in the other copy branches.
 					newLexem.Entities = lexem.Entities;
@@ -211,29 +211,29 @@ namespace IXRARIX.Client
 					// The copy keeps the source name and priority, so the agreement ends up with
 					// two groups that share both.
 					var newTariffGroup = (IXRARIX.Entities.TARIFF_GROUP)tariffAgreement.TariffGroups.AddNew();
-					newTariffGroup.Name.SetString(tariffGroup.Name.GetString());
-					newTariffGroup.Priority.SetInt(tariffGroup.Priority.GetInt());
-					newTariffGroup.Condition.SetString(tariffGroup.Condition.IsNull() ? null : tariffGroup.Condition.GetString());
-					newTariffGroup.EntPath.SetString(tariffGroup.EntPath.IsNull() ? null : tariffGroup.EntPath.GetString());
+					newTariffGroup.Name.Value = tariffGroup.Name.Value;
+					newTariffGroup.Priority.Value = tariffGroup.Priority.Value;
+					newTariffGroup.Condition.Value = tariffGroup.Condition.IsNull ? null : tariffGroup.Condition.Value;
+					newTariffGroup.EntPath.Value = tariffGroup.EntPath.IsNull ? null : tariffGroup.EntPath.Value;
 					newTariffGroup.Entities = tariffGroup.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(tariffGroup.Entities, (ObjectModelData)null);
 
 					foreach (IXRARIX.Entities.AGREEMENT_TARIFF a in tariffGroup.AgreementTariffs)
 					{
 						var newTariff = (IXRARIX.Entities.AGREEMENT_TARIFF)newTariffGroup.AgreementTariffs.AddNew();
-						newTariff.Name.SetString(a.Name.GetString());
-						newTariff.Priority.SetInt(a.Priority.GetInt());
-						if (!a.Tariff.IsNull()) {
-							newTariff.Tariff.SetDecimal(a.Tariff.GetDecimal());
+						newTariff.Name.Value = a.Name.Value;
+						newTariff.Priority.Value = a.Priority.Value;
+						if (!a.Tariff.IsNull) {
+							newTariff.Tariff.Value = a.Tariff.Value;
 						}
-						if (!a.TariffLexem.IsNull()) {
-							newTariff.TariffLexem.SetString(a.TariffLexem.GetString());
+						if (!a.TariffLexem.IsNull) {
+							newTariff.TariffLexem.Value = a.TariffLexem.Value;
 						}
-						newTariff.CustomLexem.SetString(a.CustomLexem.IsNull() ? null : a.CustomLexem.GetString());
-						newTariff.IsDays.SetBool(!a.IsDays.IsNull() && a.IsDays.GetBool());
+						newTariff.CustomLexem.Value = a.CustomLexem.IsNull ? null : a.CustomLexem.Value;
+						newTariff.IsDays.Value = !a.IsDays.IsNull && a.IsDays.Value;
 						newTariff.CoefficientLexem = a.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(a.CoefficientLexem, (ObjectModelData)null);
 						newTariff.SchetTariffType = a.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(a.SchetTariffType, (ObjectModelData)null);
 						newTariff.TariffType.SetEnum(a.TariffType.GetEnum());
-						newTariff.IsNotCoefficients.SetBool(a.IsNotCoefficients.GetBool());
+						newTariff.IsNotCoefficients.Value = a.IsNotCoefficients.Value;
 					}
 					process.SendOnServer = false;
 					tariffAgreement.Save();
@@ -253,23 +253,23 @@ namespace IXRARIX.Client
 					coefficient.Refresh(true, true);
 					var tariffAgreement = coefficient.TariffAgreement;
 					var newCoefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)tariffAgreement.AgreementCoefficients.AddNew();
-					newCoefficient.Name.SetString(coefficient.Name.GetString());
-					newCoefficient.Priority.SetInt(coefficient.Priority.GetInt());
-					if (!coefficient.Coefficient.IsNull())
-						newCoefficient.Coefficient.SetDecimal(coefficient.Coefficient.GetDecimal());
-					if (!coefficient.CalcCoefficient.IsNull())
-						newCoefficient.CalcCoefficient.SetString(coefficient.CalcCoefficient.GetString());
-					newCoefficient.CustomCondition.SetString(coefficient.CustomCondition.IsNull() ? null : coefficient.CustomCondition.GetString());
-					newCoefficient.IsRdop.SetBool(!coefficient.IsRdop.IsNull() && coefficient.IsRdop.GetBool());
-					newCoefficient.IsRvreat.SetBool(!coefficient.IsRvreat.IsNull() && coefficient.IsRvreat.GetBool());
+					newCoefficient.Name.Value = coefficient.Name.Value;
+					newCoefficient.Priority.Value = coefficient.Priority.Value;
+					if (!coefficient.Coefficient.IsNull)
+						newCoefficient.Coefficient.Value = coefficient.Coefficient.Value;
+					if (!coefficient.CalcCoefficient.IsNull)
+						newCoefficient.CalcCoefficient.Value = coefficient.CalcCoefficient.Value;
+					newCoefficient.CustomCondition.Value = coefficient.CustomCondition.IsNull ? null : coefficient.CustomCondition.Value;
+					newCoefficient.IsRdop.Value = !coefficient.IsRdop.IsNull && coefficient.IsRdop.Value;
+					newCoefficient.IsRvreat.Value = !coefficient.IsRvreat.IsNull && coefficient.IsRvreat.Value;
 					newCoefficient.CoefficientLexem = coefficient.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(coefficient.CoefficientLexem, (ObjectModelData)null);
 					newCoefficient.Lpu = coefficient.Lpu == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.F003_MO>(coefficient.Lpu, (ObjectModelData)null);
-					newCoefficient.IsMTR.SetBool(!coefficient.IsMTR.IsNull() && coefficient.IsMTR.GetBool());
-					newCoefficient.IsKslp.SetBool(!coefficient.IsKslp.IsNull() && coefficient.IsKslp.GetBool());
-					newCoefficient.IsRound.SetBool(!coefficient.IsRound.IsNull() && coefficient.IsRound.GetBool());
-					newCoefficient.EntPath.SetString(coefficient.EntPath.IsNull() ? null : coefficient.EntPath.GetString());
-					newCoefficient.GroupName.SetString((object)coefficient.GroupName == null ? null : coefficient.GroupName.GetString());
-					newCoefficient.SysDescription.SetString((object)coefficient.SysDescription == null ? null : coefficient.SysDescription.GetString());
+					newCoefficient.IsMTR.Value = !coefficient.IsMTR.IsNull && coefficient.IsMTR.Value;
+					newCoefficient.IsKslp.Value = !coefficient.IsKslp.IsNull && coefficient.IsKslp.Value;
+					newCoefficient.IsRound.Value = !coefficient.IsRound.IsNull && coefficient.IsRound.Value;
+					newCoefficient.EntPath.Value = coefficient.EntPath.IsNull ? null : coefficient.EntPath.Value;
+					newCoefficient.GroupName.Value = (object)coefficient.GroupName == null ? null : coefficient.GroupName.Value;
+					newCoefficient.SysDescription.Value = (object)coefficient.SysDescription == null ? null : coefficient.SysDescription.Value;
 					newCoefficient.Entities = coefficient.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(coefficient.Entities, (ObjectModelData)null);
 					newCoefficient.SetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, coefficient.GetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
 					process.SendOnServer = false;

@@ -45,13 +45,13 @@ namespace IXRARIX.Client
         /// Registers both processes with this module; the second maps to no object class since its
         /// object is a report key string.
         /// </summary>
-        public override List<KeyValuePair<string, string>> GetProcessKeys()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<KeyValuePair<string, string>> infos = base.GetProcessKeys();
+            List<ProcessKey> infos = base.GetProcessKeys();
 
-            infos.Add(new KeyValuePair<string, string>("GenerateGenericReportFromVCRS", "RaldaVia.GENERIC_REPORT_MAIN"));
+            infos.Add(new ProcessKey("GenerateGenericReportFromVCRS", "RaldaVia.GENERIC_REPORT_MAIN"));
             // A null class name means the process object is not a business object.
-            infos.Add(new KeyValuePair<string, string>("ViewGenericReportFromVCRS", (string)null));
+            infos.Add(new ProcessKey("ViewGenericReportFromVCRS", (string)null));
 
             return infos;
         }
@@ -181,10 +181,10 @@ namespace IXRARIX.Client
 
             foreach (var mainItem in grm.GenericReportMainItems)
             {
-                if (!mainItem.Condition.IsNull())
+                if (!mainItem.Condition.IsNull)
                 {
                     // Получим лексемы для формирования запроса
-                    SDHelper.FExpressDCToListParams(new RaldaVia.Expressions.Expression(mainItem.Condition.GetString()), list);
+                    SDHelper.FExpressDCToListParams(new RaldaVia.Expressions.Expression(mainItem.Condition.Value), list);
 
                     // The list accumulates across main items, so each pass re-adds lexems from
                     // earlier items too; the dictionary keyed by name removes the duplicates.
@@ -194,14 +194,14 @@ namespace IXRARIX.Client
 
                 foreach (GENERATOR_PARAMS generatorParam in mainItem.GenericReport.GeneratorParams)
                 {
-                    if (!generatorParam.MakeUser.IsNull())
+                    if (!generatorParam.MakeUser.IsNull)
                     {
                         List<Expression> ucos = new List<Expression>(1);
-                        SDHelper.FExpressDCToListParams(new RaldaVia.Expressions.Expression(generatorParam.Value.GetString()), ucos);
+                        SDHelper.FExpressDCToListParams(new RaldaVia.Expressions.Expression(generatorParam.Value.Value), ucos);
                         // Only the first parsed lexem is kept, keyed by the generator parameter's
                         // own name rather than the lexem name; an empty parse result would throw
                         // here.
-                        dict[generatorParam.Name.GetString()] = ucos[0];
+                        dict[generatorParam.Name.Value] = ucos[0];
                     }
                 }
 
@@ -214,10 +214,10 @@ namespace IXRARIX.Client
                         {
                             // Both empty and null conditions are skipped, since there is nothing
                             // to parse for parameters.
-                            if (!staticGroups.Condition.IsEmpty() && !staticGroups.Condition.IsNull())
+                            if (!staticGroups.Condition.IsEmpty() && !staticGroups.Condition.IsNull)
                             {
                                 List<Expression> ucos = new List<Expression>();
-                                SDHelper.FExpressDCToListParams(new RaldaVia.Expressions.Expression(staticGroups.Condition.GetString()), ucos);
+                                SDHelper.FExpressDCToListParams(new RaldaVia.Expressions.Expression(staticGroups.Condition.Value), ucos);
                                 foreach (var u in ucos)
                                     dict[u.Name] = u;
                             }
@@ -228,7 +228,7 @@ namespace IXRARIX.Client
                             if (groupBy != null)
                             {
                                 List<Expression> ucos = new List<Expression>();
-                                SDHelper.FExpressDCToListParams(new RaldaVia.Expressions.Expression(groupBy.GroupByPaths.GetString()), ucos);
+                                SDHelper.FExpressDCToListParams(new RaldaVia.Expressions.Expression(groupBy.GroupByPaths.Value), ucos);
                                 foreach (var u in ucos)
                                     dict[u.Name] = u;
                             }
