@@ -19,6 +19,8 @@ namespace IXRARIX.Entities
 	[Serializable]
 	public class MEDICAL_EXPERTISE_SCHET_SLUCH_ACCOMPLISHED : IESDataObject
 	{
+		public MEDICAL_EXPERTISE_SCHET_SLUCH_ACCOMPLISHED() : base(_Entity) { }
+		protected MEDICAL_EXPERTISE_SCHET_SLUCH_ACCOMPLISHED(GEst.Description.IObjectDescription od, GEst.Common.Apartment apartment, object pkValue) : base(od, apartment, pkValue) { }
 
 		#region Attributes
 
