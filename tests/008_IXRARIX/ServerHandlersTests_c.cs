@@ -36,6 +36,7 @@ namespace Tests.IesServer
 			Apartment.ResetRoot();
 			ProcessManager.Clear();
 			ProcessManager.AddHandler(new KernelProcessHandler());
+			ProcessManager.AddHandler(new RaldaVia.Processes.EmailNotifySendHandler());
 			var starter = new ModuleStarter();
 			starter.AddComponent(TempFileHolder.Key, typeof(TempFileHolder));
 			foreach (var name in handlers)
@@ -131,6 +132,127 @@ namespace Tests.IesServer
 
 			var notZip = new Process("UnZip", 42);
 			Assert.IsType<IXRARIX.Exceptions.UnZipException>(Record.Exception(() => notZip.Run()));
+		}
+
+		[Fact]
+		public void SavingARequestTakesTheF042ExpertFromTheEditedF004Expert()
+		{
+			StartServer("F042toF004CompabilityHandler");
+			var trekmp = F042_TREKMP.GetInstance(true, new Apartment());
+			var linked = F004_EXPERT.GetInstance(true, new Apartment());
+			linked.SetAttribute(F004_EXPERT.sipF042Trekmp, trekmp);
+			var unlinked = F004_EXPERT.GetInstance(true, new Apartment());
+			var request = MEDICAL_REQUEST.GetInstance(true, new Apartment());
+
+			request.SetAttribute(MEDICAL_REQUEST.sipExpert, linked);
+			SaveProcess.Run(request);
+			Assert.Same(trekmp, request.F042Expert);
+
+			// An expert with no F042 link leaves the F042 expert as it was; no expert clears it.
+			request.SetAttribute(MEDICAL_REQUEST.sipExpert, unlinked);
+			SaveProcess.Run(request);
+			Assert.Same(trekmp, request.F042Expert);
+			request.SetAttribute(MEDICAL_REQUEST.sipExpert, null);
+			SaveProcess.Run(request);
+			Assert.Null(request.F042Expert);
+		}
+
+		[Fact]
+		public void ExportRecordsOfTheAskedTypeAreWrittenAsXml()
+		{
+			StartServer("ExportExportRecordHandler");
+			var ids = new List<Guid>();
+			foreach (var name in new[] { "SchetUnload", "ActUnload" })
+			{
+				var answer = EXPORT_RECORD_ANSWER.GetInstance(true, new Apartment());
+				answer.ProcessName.Value = name;
+				answer.ImportRecordName.Value = name + "Answer";
+				ids.Add((Guid)Insert(answer).PrimaryKey);
+			}
+			var other = EXPORT_RECORD.GetInstance(true, new Apartment());
+			other.ProcessName.Value = "Other";
+			ids.Add((Guid)Insert(other).PrimaryKey);
+			ids.Add(Guid.NewGuid());
+
+			var export = new Process("ExportExportRecord", ids);
+			export.SetParameterValue("ExportRecordType", "IES.EXPORT_RECORD_ANSWER");
+			var xml = System.Xml.Linq.XDocument.Load(new MemoryStream((byte[])export.Run()[export]));
+
+			var records = xml.Root.Elements("IES.EXPORT_RECORD_ANSWER").ToList();
+			Assert.Equal("IES.EXPORT_RECORD_ANSWER_group", xml.Root.Name.LocalName);
+			Assert.Equal(new[] { "SchetUnload", "ActUnload" }, records.Select(r => (string)r.Element("ProcessName")).OrderByDescending(n => n));
+			Assert.Equal(new[] { "false", "false" }, records.Select(r => (string)r.Element("IsSystem")));
+			Assert.Contains(records, r => (string)r.Element("ImportRecordName") == "ActUnloadAnswer");
+
+			// Without a type nothing is written.
+			var untyped = new Process("ExportExportRecord", ids);
+			Assert.Null(untyped.Run()[untyped]);
+		}
+
+		/// <summary>An SMTP server on loopback that takes the given number of mails, each on its own connection.</summary>
+		private static System.Threading.Tasks.Task<List<string>> ReceiveMails(System.Net.Sockets.TcpListener listener, int count)
+		{
+			return System.Threading.Tasks.Task.Run(() =>
+			{
+				var mails = new List<string>();
+				while (mails.Count < count)
+					using (var client = listener.AcceptTcpClient())
+					using (var reader = new StreamReader(client.GetStream()))
+					using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+					{
+						writer.WriteLine("220 localhost");
+						var mail = new StringBuilder();
+						for (string line; (line = reader.ReadLine()) != null && !line.StartsWith("QUIT");)
+						{
+							if (line.StartsWith("DATA"))
+							{
+								writer.WriteLine("354 go on");
+								for (string data; (data = reader.ReadLine()) != ".";)
+									mail.AppendLine(data);
+							}
+							else if (line.StartsWith("RCPT"))
+								mail.AppendLine(line);
+							writer.WriteLine("250 OK");
+						}
+						writer.WriteLine("221 bye");
+						mails.Add(mail.ToString());
+					}
+				return mails;
+			});
+		}
+
+		[Fact]
+		public void AnErrorIsMailedToEachAddressOfTheContactAndKept()
+		{
+			StartServer("ErrorMailForwardHandler");
+			var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			listener.Start();
+			RaldaVia.Processes.EmailNotifySendHandler.SmtpHost = "127.0.0.1";
+			RaldaVia.Processes.EmailNotifySendHandler.SmtpPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+			var received = ReceiveMails(listener, 2);
+			var contact = RaldaVia.Entities.CONTACT.GetInstance(true, new Apartment());
+			foreach (var address in new[] { "admin@tfoms.example", "duty@tfoms.example" })
+			{
+				var email = RaldaVia.Entities.EMAIL_ADDRESS.GetInstance(true, new Apartment());
+				email.EMail.Value = address;
+				email.Contact = contact;
+			}
+			var attachment = Path.GetTempFileName();
+			File.WriteAllText(attachment, "протокол");
+
+			var forward = new Process("MailForwardProcess", contact);
+			forward.SetDataValue("Exception", new InvalidOperationException("Загрузка счёта прервана"));
+			forward.SetDataValue("PathToContentEmailNotify", attachment);
+			forward.Run();
+
+			Assert.True(received.Wait(20000));
+			listener.Stop();
+			Assert.Contains(received.Result, m => m.Contains("<admin@tfoms.example>"));
+			Assert.Contains(received.Result, m => m.Contains("<duty@tfoms.example>"));
+			Assert.All(received.Result, m => Assert.Contains("content-disposition: attachment", m, StringComparison.OrdinalIgnoreCase));
+			var kept = Apartment.Root.GetObjects(EMAIL_NOTIFY._Entity).Cast<EMAIL_NOTIFY>().ToList();
+			Assert.Equal(new[] { "admin@tfoms.example", "duty@tfoms.example" }, kept.Select(n => n.EmailAddress.Value).OrderBy(a => a));
+			Assert.All(kept, n => Assert.Equal("Загрузка счёта прервана", n.Subject.Value));
 		}
 	}
 }

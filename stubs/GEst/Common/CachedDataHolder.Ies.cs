@@ -30,7 +30,7 @@ namespace GEst.Common
 		}
 
 		/// <summary>The starter's record of this holder (a record of its own when the starter made none).</summary>
-		protected ComponentInfo CI
+		public ComponentInfo CI
 		{
 			get
 			{
@@ -48,7 +48,15 @@ namespace GEst.Common
 		/// <summary>Reloads the holder the component is.</summary>
 		public void Refresh()
 		{
-			(Instance as IReloadableHolder)?.Load();
+			refreshing = true;
+			try
+			{
+				(Instance as IReloadableHolder)?.Load();
+			}
+			finally
+			{
+				refreshing = false;
+			}
 		}
 
 		/// <summary>The starter that made the component.</summary>

@@ -11,7 +11,6 @@ using RaldaVia.Common;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Holders;
 
-using ZENDATRA.Entities;
 
 namespace IXRARIX.Server
 {
@@ -573,7 +572,7 @@ namespace IXRARIX.Server
             {
                 processOutput[process] = false;
                 processOutput["error"] = exc.Message;
-                GEst.Common.TraceWrapper.WriteLine(String.Format("RabbitMQPrepare: {0}", exc.ToString()));
+                TraceWrapper.WriteLine(String.Format("RabbitMQPrepare: {0}", exc.ToString()));
             }
         }
 
