@@ -15,7 +15,7 @@ namespace IXRARIX.Server
     /// Процессор для получения из загруженного ХМЛ файла множества списков объектов классов Entity и ошибок валидации.
     /// По сути, реализация паттерна Эдаптера для объекта базового класса XmlReader
     /// </summary>
-    internal class XmlCustomValidatingReader : IDisposable
+    internal class XmlCustomValidatingReader<T> : IDisposable where T : class, IXmlError, ICloneable, new()
     {
         /// <summary>
         /// Конструктор-заглушка
@@ -39,11 +39,6 @@ namespace IXRARIX.Server
         /// Element names whose text is also copied into every open ancestor node.
         /// </summary>
         private HashSet<string> _globalAttributes;
-        /// <summary>
-        /// Maps an element name to the attribute steps its text fills; an unmapped element uses its
-        /// own name as a single step.
-        /// </summary>
-        private Dictionary<string, List<StepString>> _mappedAttributes;
         #endregion
 
         /// <summary>
@@ -51,11 +46,9 @@ namespace IXRARIX.Server
         /// </summary>
         /// <param name="stream"></param>
         /// <param name="xsd"></param>
-        /// <param name="mappedAttributes"></param>
         /// <param name="globalAttributes"></param>
-        public XmlCustomValidatingReader(Stream stream, string xsd, Dictionary<string, List<StepString>> mappedAttributes, HashSet<string> globalAttributes)
+        public XmlCustomValidatingReader(Stream stream, string xsd, HashSet<string> globalAttributes)
         {
-            _mappedAttributes = mappedAttributes;
             _globalAttributes = globalAttributes;
             var settings = ConfigureSettings(xsd);
             // Errors are gathered into ValidationErrors instead of thrown, so one pass collects
@@ -70,22 +63,21 @@ namespace IXRARIX.Server
         /// </summary>
         /// <param name="filePath">Свойство для обработки</param>
         /// <param name="xsd"></param>
-        /// <param name="mappedAttributes">  SIA_OMS_XML_ATTRIBUTE массив </param>
         /// <param name="globalAttributes"> SIA_OMS_XML_ATTRIBUTE_GLOBAL массив </param>
-        public XmlCustomValidatingReader(string filePath, string xsd, Dictionary<string, List<StepString>> mappedAttributes, HashSet<string> globalAttributes)
-            : this(new FileStream(filePath, FileMode.Open, FileAccess.Read), xsd, mappedAttributes, globalAttributes)
+        public XmlCustomValidatingReader(string filePath, string xsd, HashSet<string> globalAttributes)
+            : this(new FileStream(filePath, FileMode.Open, FileAccess.Read), xsd, globalAttributes)
         {
         }
 
         /// <summary>
         /// Коллекция, содержащая список ошибок загруженного XML файла
         /// </summary>
-        public List<XmlError> ValidationErrors = new List<XmlError>();
+        public List<T> ValidationErrors = new List<T>();
 
         /// <summary>
         /// Стек путей ХМЛ узлов соответствующих тэгов.
         /// </summary>
-        private Stack<XmlNodeInfo> _nodesStack = new Stack<XmlNodeInfo>();
+        private Stack<XmlNodeInfo<T>> _nodesStack = new Stack<XmlNodeInfo<T>>();
 
         /// <summary>
         /// Обертка к полю Depth ридера, плюс отслеживание внутрених переработок стека обработки объекта ридера.
@@ -108,20 +100,15 @@ namespace IXRARIX.Server
                 {
                     // Вложение нового контейнера
                     var parentNode = _nodesStack.Count > 0 ? _nodesStack.Peek() : null;
-                    _nodesStack.Push(new XmlNodeInfo(curName, parentNode));
+                    _nodesStack.Push(new XmlNodeInfo<T>(curName, parentNode));
                 }
 
                 // 0.2 Работа со структурой запроса для запоминания мапировок
                 if (_nodesStack.Count > 0)
                 {
                     var topNode = _nodesStack.Peek();
-                    List<StepString> stepMap;
-                    if (!_mappedAttributes.TryGetValue(topNode.Element, out stepMap))
-                    {
-                        // По правилу нумерации аттрибутов Q1-Q8 таблицы SIA_OMS_XML_ATTRIBUTE должны редставлять собой такой путь к элементу вниз от Root'a - без папки SCHET !!!!!!!!!!!!!!!
-                        stepMap = new List<StepString>() { new StepString(topNode.Element) };
-                    }
-                    ;
+                    // The error maps the element's name to the keys its text fills (IXmlError.SetAttribute).
+                    string stepMap = topNode.Element;
 
                     // Текущий Node - Чтение аттрибутов
                     if (topNode.ReadNodeToAttributes(_localReader, stepMap, true))
@@ -198,7 +185,7 @@ namespace IXRARIX.Server
             if (e.Severity != XmlSeverityType.Error) return;
 
             // 0. Основа значений - ссылка на установление
-            XmlError err;
+            T err;
             if (_nodesStack.Count > 0)
             {
                 // Errors keep the context of the innermost open element, including attributes
@@ -207,7 +194,7 @@ namespace IXRARIX.Server
             }
             else
             {
-                err = new XmlError();
+                err = new T();
             }
 
             // 1. Сбор кода ошибки и описания из аннотации схемы
@@ -253,9 +240,9 @@ namespace IXRARIX.Server
                 }
             }
 
-            err.ERROR_CODE = errorCode;
+            err.Code = errorCode;
             // Without documentation the parser message is kept.
-            err.COMMENT = comments ?? e.Message;
+            err.Message = comments ?? e.Message;
 
             ValidationErrors.Add(err);
         }
@@ -265,19 +252,19 @@ namespace IXRARIX.Server
         /// </summary>
         private void SchemaValidationFallBack(object sender, ValidationEventArgs e)
         {
-            XmlError err;
+            T err;
             if (_nodesStack.Count > 0)
             {
                 err = _nodesStack.Peek().GetError(_localReader, _nodesStack);
             }
             else
             {
-                err = new XmlError();
+                err = new T();
             }
             // Schema reading problems are stored as ordinary errors with a fixed code, so a broken
             // XSD shows up as a failed validation.
-            err.ERROR_CODE = "XSD_VALIDATION_ERROR";
-            err.COMMENT = e.Message;
+            err.Code = "XSD_VALIDATION_ERROR";
+            err.Message = e.Message;
             ValidationErrors.Add(err);
             // Sava xml exeption info to log
             TraceWrapper.WriteLine(e.Exception.ToString(), "Ошибка чтения XSD", RaldaVia.Common.Logging.LogLevel.Error);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -11,12 +12,12 @@ namespace IXRARIX.Server
     /// <summary>
     /// Helper для грани между родителем (Entity) и дочерним узлом (Parameter)
     /// </summary>
-    internal class XmlNodeInfo
+    internal class XmlNodeInfo<T> where T : class, IXmlError, ICloneable, new()
     {
         /// <summary>
         /// Ссылка на объект Entity. Значение присваивается без ленивости
         /// </summary>
-        private readonly XmlError _errorInfo;
+        private readonly T _errorInfo;
 
         /// <summary>
         /// Кеширит значение аттрибута.
@@ -46,7 +47,7 @@ namespace IXRARIX.Server
         /// <param name="reader"> Cursor-holder (с чтением Value). В том числе       Depth </param>
         /// <param name="path">Order for Parent </param>
         /// <returns></returns>
-        public XmlError GetError(XmlReader reader, Stack<XmlNodeInfo> path)
+        public T GetError(XmlReader reader, Stack<XmlNodeInfo<T>> path)
         {
             // If the error is on the element at the top of the stack, the base element becomes its
             // parent; with a single node it is null.
@@ -67,10 +68,10 @@ namespace IXRARIX.Server
             // The same XmlError instance is changed and returned each time, so callers keep a
             // reference to a shared object.
             _errorInfo.Depth = reader.Depth;
-            _errorInfo.IM_POL = reader.LocalName;
+            _errorInfo.LocalName = reader.LocalName;
 
-            _errorInfo.ZN_POL = this.Value;
-            _errorInfo.BAS_EL = elementTag;
+            _errorInfo.Value = this.Value;
+            _errorInfo.BaseElement = elementTag;
 
             return _errorInfo;
         }
@@ -85,23 +86,22 @@ namespace IXRARIX.Server
         /// </summary>
         private bool _isValueSet;
 
-        public XmlNodeInfo(string element, XmlNodeInfo parentNode)
+        public XmlNodeInfo(string element, XmlNodeInfo<T> parentNode)
         {
             Element = element;
             // декларируем ссылку на объект векторной модели
             if (parentNode != null)
-                _errorInfo = (XmlError)parentNode._errorInfo.Clone() ?? new XmlError();
+                _errorInfo = (T)parentNode._errorInfo.Clone() ?? new T();
             else
-                _errorInfo = new XmlError();
+                _errorInfo = new T();
         }
 
-        public bool ReadNodeToAttributes(XmlReader reader, List<StepString> map, bool currentNode)
+        public bool ReadNodeToAttributes(XmlReader reader, string element, bool currentNode)
         {
             // Only text nodes carry values; element and end nodes return false and assign nothing.
             if (!reader.IsEmptyElement && reader.NodeType == XmlNodeType.Text)
             {
-                foreach (var step in map)
-                    _errorInfo.AssignAttribute(step, reader.Value);
+                _errorInfo.SetAttribute(element, reader.Value);
                 if (currentNode)
                 {
                     Value = reader.Value;
