@@ -1,4 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
+using System.Xml.Schema;
 using GEst.Common;
 using GEst.Processes;
 using GEst.Processes.LowLevel;
@@ -65,6 +71,57 @@ namespace Tests.IesServer
 
 			Assert.Equal(("12", "12", "R-7", "31"), (error.N_ZAP, error.ID_PAC, error.NSCHET, error.ID_ACT));
 			Assert.Equal(("12", "R-7", "31"), (copy.ID_PAC, copy.NSCHET, copy.ID_ACT));
+		}
+
+		private static FLK_SCHEMA_ITEM SchemaItem(string name, int condition, int order, FLK_SCHEMA_ITEM parent, FLK_SCHEMA_TYPE type = null)
+		{
+			var item = FLK_SCHEMA_ITEM.GetInstance(true, new Apartment());
+			item.Name.Value = name;
+			item.Condition.Value = condition;
+			item.OrderNum.Value = order;
+			item.FlkSchemaItem = parent;
+			item.FlkSchemaType = type;
+			KernelInsertProcess.Create(item).Run();
+			return item;
+		}
+
+		[Fact]
+		public void FlkSettingsGiveTheSchemaTheFilesAreCheckedWith()
+		{
+			StartServer();
+			var sum = FLK_SCHEMA_TYPE.GetInstance(true, new Apartment());
+			sum.Name.Value = "T_SUM";
+			sum.Data_type.Value = 2;
+			sum.fractionDigits.Value = 2;
+			sum.maxInclusive.Value = "99999.99";
+			KernelInsertProcess.Create(sum).Run();
+			var root = SchemaItem("ZL_LIST", 1, 0, null);
+			var zap = SchemaItem("ZAP", 3, 2, root);
+			SchemaItem("NSCHET", 1, 1, root);
+			SchemaItem("SUMV", 1, 1, zap, sum);
+			var schema = FLK_SCHEMA.GetInstance(true, new Apartment());
+			schema.FlkSchemaItem = root;
+			KernelInsertProcess.Create(schema).Run();
+			var settings = FLK_SETTINGS.GetInstance(true, new Apartment());
+			KernelInsertProcess.Create(settings).Run();
+			var group = (FLK_SETTINGS_ITEM)BaseObject.GetInstance(FLK_SETTINGS_ITEM._Entity, true);
+			group.FlkSettings = settings;
+			group.FlkSchema = schema;
+			KernelInsertProcess.Create(group).Run();
+
+			var xsd = new SchemaSettings(settings).SchemaGroups.Values.Single();
+
+			var schemas = new XmlSchemaSet();
+			schemas.Add(null, XmlReader.Create(new StringReader(xsd)));
+			Func<string, List<string>> check = xml =>
+			{
+				var errors = new List<string>();
+				new XDocument(XDocument.Parse(xml)).Validate(schemas, (o, e) => errors.Add(e.Message));
+				return errors;
+			};
+			Assert.Empty(check("<ZL_LIST><NSCHET>7</NSCHET><ZAP><SUMV>10.50</SUMV></ZAP><ZAP><SUMV>1</SUMV></ZAP></ZL_LIST>"));
+			Assert.Single(check("<ZL_LIST><NSCHET>7</NSCHET><ZAP><SUMV>100000</SUMV></ZAP></ZL_LIST>"));
+			Assert.Single(check("<ZL_LIST><ZAP><SUMV>1</SUMV></ZAP><NSCHET>7</NSCHET></ZL_LIST>"));
 		}
 	}
 }
