@@ -32,6 +32,25 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void CallOfAComplaintClosedWithinADayIsGreenOnlyWhenEveryItemHasActions()
+		{
+			var apartment = new Apartment();
+			var complaint = (COMPLAINT)apartment.GetInstance(COMPLAINT._Entity, true);
+			complaint.CloseDate.Value = new System.DateTime(2024, 1, 1, 20, 0, 0);
+			COMPLAINT_ORGANIZATION organization = COMPLAINT_ORGANIZATION.GetInstance(true, apartment);
+			COMPLAINT_ITEM item = COMPLAINT_ITEM.GetInstance(true, apartment);
+			organization.ComplaintItems.Add(item);
+			complaint.ComplaintOrganizations.Add(organization);
+			CONTROL_REGISTRATION_CARD card = CONTROL_REGISTRATION_CARD.GetInstance(false, apartment);
+			card.DateCall.Value = new System.DateTime(2024, 1, 1, 10, 0, 0);
+			card.InsuredRigthProtect = complaint;
+
+			Assert.Equal("ORANGE", card.GetStyle("COLOR_TYPE2", null));
+			item.Actions.Value = "Разъяснено";
+			Assert.Equal("GREEN", card.GetStyle("COLOR_TYPE2", null));
+		}
+
+		[Fact]
 		public void ComplaintCodesJoinTheReasonsOfEveryItem()
 		{
 			var apartment = new Apartment();
