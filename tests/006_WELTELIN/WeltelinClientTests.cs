@@ -43,7 +43,7 @@ namespace Tests.WeltelinClient
                 form.Close();
         }
 
-        [Fact(Skip = "fails on a clean clone after the other test classes (order-dependent); issue 8")]
+        [Fact]
         public void AdministratorOpensTheFiasRegistersReadOnly()
         {
             foreach (string entity in new[] { "WELTELIN.ADDROBJ", "WELTELIN.HOUSE", "WELTELIN.NORMDOC", "WELTELIN.ROOM", "WELTELIN.STEAD" })
@@ -56,7 +56,7 @@ namespace Tests.WeltelinClient
             }
         }
 
-        [Fact(Skip = "fails on a clean clone after the other test classes (order-dependent); issue 8")]
+        [Fact]
         public void LoadGarfiasRunsOnTheServerWithIsFullAndVersionId()
         {
             string folder = Path.Combine(Path.GetTempPath(), "gar-client-test");
@@ -84,7 +84,10 @@ namespace Tests.WeltelinClient
             {
                 var list = f as StandardListForm;
                 if (list != null)
+                {
                     list.Create();
+                    list.Choose();
+                }
                 var dialog = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FolderBrowserDialog;
                 if (dialog != null)
                 {
@@ -96,7 +99,7 @@ namespace Tests.WeltelinClient
             };
         }
 
-        [Fact(Skip = "fails on a clean clone after the other test classes (order-dependent); issue 8")]
+        [Fact]
         public void MainFormOpensListsThroughTheWeltelinHandler()
         {
             using (var main = new WeltelinMainForm())
@@ -115,13 +118,26 @@ namespace Tests.WeltelinClient
         }
 
         [Fact]
+        public void ReportServicePreviewsEachDocumentTheServerMade()
+        {
+            var show = typeof(AboutForm).Assembly.GetType("App.Reports.ReportService").GetMethod("ShowReport", BindingFlags.NonPublic | BindingFlags.Static);
+            var version = GEst.Common.BaseObject.GetInstance("WELTELIN.GAR_VERSION", true);
+            show.Invoke(null, new object[] { version, "Версии ГАР" });
+            var preview = Ui.OpenForms().Single(f => f.Text == "Версии ГАР - print.preview.txt");
+            Assert.StartsWith("Версии ГАР", preview.Controls.Find("Content", true).Single().Text);
+            Assert.Contains("Процесс CREATE_DOCUMENT", app.LogText);
+        }
+
+        [Fact]
         public void AboutBoxAsksTheServerForItsVersion()
         {
             using (var about = new AboutForm())
             {
                 about.Show();
                 Assert.Null(about.BackgroundImage);
-                Assert.Equal("Сервер недоступен", about.Controls.Find("lblServerVersion", true).Single().Text);
+                string server = AssemblyName.GetAssemblyName(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IXRARIX.ServerApp.exe")).Version.ToString();
+                Assert.Equal(server, about.Controls.Find("lblServerVersion", true).Single().Text);
+                Assert.Equal(Environment.OSVersion.ToString(), about.Controls.Find("lblSystem", true).Single().Text);
             }
         }
     }

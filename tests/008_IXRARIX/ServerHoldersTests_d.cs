@@ -107,5 +107,158 @@ namespace Tests.IesServer
 			var lowest = Activator.CreateInstance(fieldType, 1, "Sum", RestKey(1, (smo, 1, "A")), new[] { 5, 4, 2, 1 });
 			Assert.Null(fieldType.GetMethod("GetNextLevelField").Invoke(lowest, null));
 		}
+
+		[Fact]
+		public void AnExpertiseErrorFromTheWebIsFiledUnderTheItemOfItsCase()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler((BaseHandler)Activator.CreateInstance(Server.GetType("IXRARIX.Server.Handlers.Web.MedicalExpertiseErrorInitializer", true), true));
+			var store = new Apartment();
+			var error426 = EXPERTISE_ERROR.GetInstance(true, store);
+			error426.Code.Value = "426";
+			error426.DateAdd.Value = new DateTime(2020, 1, 1);
+			// a new expertise takes its number from a stored procedure: this one is made with its key
+			var expertise = MEDICAL_EXPERTISE.GetInstance((object)Guid.NewGuid(), store);
+			expertise.IsReexpertise.Value = true;
+			var accomplished = SCHET_SLUCH_ACCOMPLISHED.GetInstance(true, store);
+			var sluch = SCHET_SLUCH.GetInstance(true, store);
+			sluch.SchetSluchAccomplished = accomplished;
+			store.Commit();
+			((CachedDataHolder<string, List<EXPERTISE_ERROR>>)Activator.CreateInstance(Server.GetType("IXRARIX.Server.ExpertiseErrorsHolder", true), true)).Load();
+
+			MEDICAL_EXPERTISE_ERROR Init(SCHET_SLUCH of)
+			{
+				var error = MEDICAL_EXPERTISE_ERROR.GetInstance(true, expertise.Apartment);
+				error.MedicalExpertise = expertise;
+				error.SchetSluch = of;
+				ProcessManager.Run(new Process("WebInitObjectProcess", error));
+				return error;
+			}
+			var first = Init(sluch);
+			Assert.Same(accomplished, first.MedicalExpertiseItem.SchetSluchAccomplished);
+			Assert.Contains(first.MedicalExpertiseItem, expertise.MedicalExpertiseItems);
+			// a re-expertise takes the case with the selection error 426
+			Assert.Equal(("426", true, "ReExpertise"), (first.ExpertiseError.Code.Value, first.IsTaking.Value, first.Descr.Value));
+			// a second error of the same case goes to the item made for the first
+			Assert.Same(first.MedicalExpertiseItem, Init(sluch).MedicalExpertiseItem);
+			Assert.Single(expertise.MedicalExpertiseItems);
+			Assert.Throws<RaldaVia.Exceptions.ClientInformationException>(() => Init(null));
+		}
+
+		[Fact]
+		public void AnExpertiseLogsItsObjectsIntoTheFileOfItsCategory()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			var holderType = Server.GetType("IXRARIX.Server.Holders.Logging.ExpertiseLogHolder", true);
+			var holder = (BaseHandler)Activator.CreateInstance(holderType, true);
+			string category = "ExpertiseLog_" + Guid.NewGuid().ToString("N");
+			holderType.GetMethod("RegisterCategory").Invoke(holder, new object[] { new List<ProcessKey> { new ProcessKey("ExpertiseSchet", null) }, category });
+			ProcessManager.AddHandler(holder);
+			ProcessManager.Start();
+			var contextType = Server.GetType("IXRARIX.Server.Holders.Logging.MedicalExpertiseLogContext", true);
+			var logObjectType = Server.GetType("IXRARIX.Server.Holders.Logging.LogObject", true);
+			var getContext = holderType.GetMethod("GetContext").MakeGenericMethod(contextType);
+			IDisposable Context(Process process, string name)
+			{
+				return (IDisposable)getContext.Invoke(holder, new[] { process, Activator.CreateInstance(logObjectType, name, 7, null) });
+			}
+			void Log(IDisposable context, string level, string message)
+			{
+				contextType.GetMethod(level, new[] { typeof(string) }).Invoke(context, new object[] { message });
+			}
+			var expertise = new Process("ExpertiseSchet");
+			using (var context = Context(expertise, "Счёт"))
+			{
+				Log(context, "LogInformation", "начат");
+				// a context opened inside the process's own writes to the same log
+				using (var inner = Context(expertise, "Случай"))
+					Log(inner, "LogWarning", "ошибка 5.1.1");
+				Log(context, "LogDebug", "ниже уровня журнала");
+			}
+			using (var other = Context(new Process("OtherProcess"), "Счёт"))
+				Log(other, "LogError", "процесс без категории");
+			ProcessManager.Stop();
+
+			string folder = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Server.Location), category);
+			string[] lines = System.IO.File.ReadAllLines(System.IO.Directory.GetFiles(folder).Single());
+			System.IO.Directory.Delete(folder, true);
+			Assert.Equal(2, lines.Length);
+			Assert.EndsWith("Счёт (7) : начат", lines[0]);
+			Assert.EndsWith("Случай (7) : ошибка 5.1.1", lines[1]);
+		}
+
+		[Fact]
+		public void InvoiceLoadsWaitTheirTurnHighPriorityFirst()
+		{
+			ProcessManager.Clear();
+			var queue = new IXRARIX.Server.SchetQueueHolder();
+			ProcessManager.AddHandler(queue);
+			ProcessManager.Start();
+			try
+			{
+				ProcessOutput Send(string name, object obj = null) => ProcessManager.Run(new Process(name, obj));
+				Send(IXRARIX.Server.SchetQueueHolder.ClearAll);
+				Send(IXRARIX.Server.SchetQueueHolder.LowLevelPriorityLoadQueue, "reestr1.xml");
+				Assert.Equal("reestr1.xml", Send(IXRARIX.Server.SchetQueueHolder.GetLoadQueueInfo)["current"]);
+
+				// while one load runs the next ones wait; a high priority load goes before a low one queued earlier
+				var low = System.Threading.Tasks.Task.Run(() => Send(IXRARIX.Server.SchetQueueHolder.LowLevelPriorityLoadQueue, "reestr2.xml"));
+				System.Threading.Thread.Sleep(300);
+				var high = System.Threading.Tasks.Task.Run(() => Send(IXRARIX.Server.SchetQueueHolder.HighLevelPriorityLoadQueue, "mtr.xml"));
+				System.Threading.Thread.Sleep(300);
+				var info = Send(IXRARIX.Server.SchetQueueHolder.GetLoadQueueInfo);
+				Assert.Equal(new[] { "reestr2.xml" }, (List<string>)info["LLPQ"]);
+				Assert.Equal(new[] { "mtr.xml" }, (List<string>)info["HLPQ"]);
+
+				Send(IXRARIX.Server.SchetQueueHolder.DropIsLoadingflag);
+				Assert.True(high.Wait(5000));
+				Assert.False(low.IsCompleted);
+				Assert.Equal("mtr.xml", Send(IXRARIX.Server.SchetQueueHolder.GetLoadQueueInfo)["current"]);
+				Send(IXRARIX.Server.SchetQueueHolder.DropIsLoadingflag);
+				Assert.True(low.Wait(5000));
+				Assert.Equal("reestr2.xml", Send(IXRARIX.Server.SchetQueueHolder.GetLoadQueueInfo)["current"]);
+			}
+			finally
+			{
+				ProcessManager.Run(new Process(IXRARIX.Server.SchetQueueHolder.ClearAll));
+				ProcessManager.Stop();
+			}
+		}
+
+		[Fact]
+		public void PostponedDeletionTakesTheTriggersOfTheSettingsItDependsOn()
+		{
+			// the entities' metadata marks the flag column of each entity deleted later
+			BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Attributes[SCHET_SLUCH.aIsToExpertise].Custom["IsDeleteAttribute"] = bool.TrueString;
+			BaseObject.GetObjectDescription(SCHET_ZAP._Entity).Attributes[SCHET_ZAP.aN_ZAP].Custom["IsDeleteAttribute"] = bool.TrueString;
+			var settingType = Server.GetType("IXRARIX.Server.Holders.PostponedDelete.PostponedDeleteSetting", true);
+			var settings = Activator.CreateInstance(typeof(System.Collections.Concurrent.ConcurrentDictionary<,>).MakeGenericType(typeof(Guid), settingType));
+			object Setting(string entity, string triggers, string dependent = null)
+			{
+				var record = POSTPONED_DELETE_ENTITY.GetInstance(true, new Apartment());
+				record.PostponedDeleteEntityID.Value = Guid.NewGuid();
+				record.Name.Value = entity;
+				record.ParentTriggerPaths.Value = triggers;
+				record.DependentPaths.Value = dependent;
+				var setting = Activator.CreateInstance(settingType, record, settings);
+				settings.GetType().GetMethod("TryAdd").Invoke(settings, new[] { (object)record.PostponedDeleteEntityID.Value, setting });
+				return setting;
+			}
+			string[] ParentPaths(object setting, string owner) =>
+				((IEnumerable<Path>)settingType.GetMethod("GetParentPaths").Invoke(setting, new object[] { BaseObject.GetObjectDescription(owner) })).Select(p => p.ToString()).ToArray();
+
+			var sluch = Setting(SCHET_SLUCH._Entity, "SchetZap", SCHET_ZAP._Entity + ": SchetZap");
+			Setting(SCHET_ZAP._Entity, "Schet");
+			Assert.Equal(new[] { "SchetZap" }, ParentPaths(sluch, SCHET_ZAP._Entity));
+			// an invoice's deletion reaches its cases through the setting of its records
+			Assert.Contains("SchetZap.Schet", ParentPaths(sluch, SCHET._Entity));
+			var owners = (List<GEst.Description.IObjectDescription>)settingType.GetProperty("OwnerDescriptions").GetValue(sluch);
+			Assert.Equal(new[] { SCHET_ZAP._Entity, SCHET._Entity }, owners.Select(o => o.Name).OrderByDescending(n => n.Length).ToArray());
+
+			var error = Assert.Throws<System.Reflection.TargetInvocationException>(() => Setting(SCHET._Entity, "Schet"));
+			Assert.StartsWith("Некорректная настройка отложенного удаления", error.InnerException.Message);
+		}
 	}
 }

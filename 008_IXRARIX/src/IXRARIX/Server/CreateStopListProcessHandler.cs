@@ -1,6 +1,7 @@
 using System.Threading;
 using System.Xml;
 using GEst.Common;
+using GEst.LogFile;
 using GEst.Parsing;
 using GEst.Server;
 using RaldaVia.Common;
@@ -74,7 +75,7 @@ namespace IXRARIX.Server
                                     {
                                         xdoc.WriteTo(writer);
                                     }
-                                    newFile.Files.Add(new File(fileName, IxrarixConst.Encoding.Windows1251.GetBytes(sb.ToString())));
+                                    newFile.Files.Add(new File(fileName, IesConst.Encoding.Windows1251.GetBytes(sb.ToString())));
                                 }
                             }
                         }
