@@ -1,7 +1,8 @@
 // Stand-in for the framework's report engine calls the IES report unloads (013) make: the user query operands
-// of a generator report and of a data export (gathered from the conditions their parts keep), a menu item's
-// report object, a simple report's filter (GEst.Report.ReportHelper).
+// of a generator report, of a data export and of a simple report's default file group (gathered from the conditions
+// and parameters their parts keep), a menu item's report object, a simple report's filter (GEst.Report.ReportHelper).
 using System.Collections.Generic;
+using System.Linq;
 using GEst.Expression;
 using RaldaVia.Common;
 
@@ -64,10 +65,17 @@ namespace GEst.Report
 {
 	public static partial class ReportHelper
 	{
-		/// <summary>The operands of the report's default parameter group: the report engine's parameter groups are not rebuilt, so none.</summary>
+		/// <summary>The operands of the parameters of the files of the report's default (first) file group.</summary>
 		public static List<UserQueryOperand> GetUserQueryOperandsFromDefaultGroup(RaldaVia.Entities.Report report, Process process)
 		{
-			return new List<UserQueryOperand>();
+			var operands = new List<UserQueryOperand>();
+			var group = report.FileGroups.OfType<RaldaVia.Entities.ReportFileGroup>().FirstOrDefault();
+			if (group != null)
+				foreach (RaldaVia.Entities.ReportFile file in group.Files.OfType<RaldaVia.Entities.ReportFile>())
+					foreach (RaldaVia.Entities.LEXEM_PARAMETER parameter in file.Parameters.OfType<RaldaVia.Entities.LEXEM_PARAMETER>())
+						if (!parameter.ParamValue.IsNull)
+							UserQueryOperand.CollectUserQueryOperands(LexemProcessor.ParseXml(parameter.ParamValue.Value), operands);
+			return operands;
 		}
 
 		/// <summary>The report's filter (null when it has none).</summary>
