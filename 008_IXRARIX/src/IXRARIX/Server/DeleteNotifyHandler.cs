@@ -247,7 +247,7 @@ namespace IXRARIX.Server {
                             // criterion appears to negate the null comparison, so it reads as "act
                             // is not null".
                             criteria1.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalRequest, MEDICAL_REQUEST.siaMedicalRequestID), new ConstOperand(bo.PrimaryKey)));
-                            Criteria criteria2 = new Criteria(ConditionType.OR);
+                            Criteria criteria2 = new Criteria(ConditionType.Or);
                             criteria2.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalActMEK), new ConstOperand(null), true));
                             criteria2.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalActMEE), new ConstOperand(null), true));
                             criteria2.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalActEKMP), new ConstOperand(null), true));
@@ -669,7 +669,7 @@ namespace IXRARIX.Server {
 
                             // The bill is blocked if it is part of any selection that either has
                             // no GeneratedBy set or already has medical requests.
-                            Criteria criteria = new Criteria(ConditionType.OR);
+                            Criteria criteria = new Criteria(ConditionType.Or);
                             criteria.Add(new Path(MEDICAL_EXPERTISE_SCHET.sipMedicalExpertise, MEDICAL_EXPERTISE.sichGeneratedBy).Equality(new ConstOperand(null)));
                             criteria.Add(new CriterionChildExists("IES.MEDICAL_REQUEST", new Path(MEDICAL_EXPERTISE_SCHET.sipMedicalExpertise, MEDICAL_EXPERTISE.sicMedicalRequests)));
                             Criteria criteria1 = new Criteria();

@@ -107,7 +107,7 @@ namespace IXRARIX.Server
                                 default:
                                     // Files with an unrecognised extension are copied to Garbage
                                     // before being deleted.
-                                    File.WriteAllBytes(Path.Combine(garbagePath, name), obj);
+                                    System.IO.File.WriteAllBytes(Path.Combine(garbagePath, name), obj);
                                     break;
                             }
                         }
@@ -115,7 +115,7 @@ namespace IXRARIX.Server
                         {
                             // One log per file name. A later failure for the same name overwrites
                             // the earlier log.
-                            File.WriteAllText(Path.Combine(logsPath, name + ".log"), e.ToString());
+                            System.IO.File.WriteAllText(Path.Combine(logsPath, name + ".log"), e.ToString());
                         }
                         finally
                         {
@@ -123,7 +123,7 @@ namespace IXRARIX.Server
                         }
                         // The file is removed whatever the outcome. If deletion throws, the outer
                         // catch swallows it and the next pass sees the file again.
-                        File.Delete(f);
+                        System.IO.File.Delete(f);
                     }
                     // Poll interval of one second between passes.
                     Thread.Sleep(1000);
@@ -146,7 +146,7 @@ namespace IXRARIX.Server
             {
                 try
                 {
-                    bytes = File.ReadAllBytes(path);
+                    bytes = System.IO.File.ReadAllBytes(path);
                     bFlag = false;
                 }
                 catch
@@ -186,7 +186,7 @@ namespace IXRARIX.Server
                         Thread th = new Thread(new ParameterizedThreadStart(ThreadMethod));
                         th.IsBackground = true;
                         th.Start(new object[] { e.Name, obj });
-                        File.Delete(e.FullPath);
+                        System.IO.File.Delete(e.FullPath);
                         bFlag = false;
                     }
                 }
