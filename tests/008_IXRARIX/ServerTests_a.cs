@@ -141,6 +141,55 @@ namespace Tests.IesServer
 			Assert.Equal("Загружено 2 аудиозаписей. Для 1 обращений аудиозаписи не найдены.", message.Text);
 		}
 
+		[Fact]
+		public void GosznakFilesGoToTheServerByTheirExtension()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			var received = new GosznakProbe();
+			ProcessManager.AddHandler(received);
+			Process.Runner = new ApplicationServer(new string[0]);
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gosznak" + Guid.NewGuid().ToString("N"));
+			var watcherType = typeof(CoefficentInfo).Assembly.GetType("IXRARIX.Server.GosznakMessageWatcher", true);
+			dynamic watcher = Activator.CreateInstance(watcherType, folder);
+			System.IO.File.WriteAllBytes(System.IO.Path.Combine(folder, "0001.POLMES"), new byte[] { 5 });
+			System.IO.File.WriteAllBytes(System.IO.Path.Combine(folder, "0002.txt"), new byte[] { 6 });
+			try
+			{
+				watcherType.GetMethod("Start").Invoke(watcher, null);
+				for (int i = 0; i < 100 && System.IO.Directory.GetFiles(folder).Length > 0; i++)
+					System.Threading.Thread.Sleep(100);
+			}
+			finally
+			{
+				watcherType.GetMethod("Stop").Invoke(watcher, null);
+			}
+
+			Assert.Empty(System.IO.Directory.GetFiles(folder));
+			var polmes = Assert.IsType<GOSZNAK_POLMES>(Assert.Single(received.Files));
+			Assert.Equal("0001.POLMES", polmes.Name.Value);
+			Assert.Equal(new byte[] { 5 }, polmes.GetContent());
+			Assert.Equal(new byte[] { 6 }, System.IO.File.ReadAllBytes(System.IO.Path.Combine(folder, "Garbage", "0002.txt")));
+			System.IO.Directory.Delete(folder, true);
+		}
+
+		/// <summary>The server's side of the Gosznak files: keeps the files handed to it.</summary>
+		private class GosznakProbe : BaseHandler
+		{
+			public readonly List<object> Files = new List<object>();
+
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				return new List<ProcessKey> { new ProcessKey("GosZnakMessagesProcess", null) };
+			}
+
+			public override void Prepare(Process process, ProcessOutput processOutput)
+			{
+				lock (Files)
+					Files.Add(process.Object);
+			}
+		}
+
 		private static EXPERTISE_ERROR NewError(Apartment apartment, string code, DateTime added, DateTime? removed)
 		{
 			EXPERTISE_ERROR error = EXPERTISE_ERROR.GetInstance(true, apartment);
