@@ -42,7 +42,7 @@ namespace Tests.IesServer
 			foreach (var name in handlers)
 			{
 				var type = typeof(MtrSchetOutDeleteNotify).Assembly.GetType("IXRARIX.Server.Handlers." + name, true);
-				starter.AddComponent((ComponentKey)type.GetField("Key").GetValue(null), type);
+				starter.AddComponent((ComponentKey)type.GetField("Key")?.GetValue(null) ?? new ComponentKey("IES", name), type);
 			}
 			starter.StartSchemas();
 			Process.Runner = new ApplicationServer(new string[0]);
@@ -253,6 +253,34 @@ namespace Tests.IesServer
 			var kept = Apartment.Root.GetObjects(EMAIL_NOTIFY._Entity).Cast<EMAIL_NOTIFY>().ToList();
 			Assert.Equal(new[] { "admin@tfoms.example", "duty@tfoms.example" }, kept.Select(n => n.EmailAddress.Value).OrderBy(a => a));
 			Assert.All(kept, n => Assert.Equal("Загрузка счёта прервана", n.Subject.Value));
+		}
+
+		private static T Child<T>(T bo, string parent, BaseObject value) where T : BaseObject
+		{
+			bo.SetAttribute(parent, value);
+			return Insert(bo);
+		}
+
+		[Fact]
+		public void EmptyCasesRecordsAndOutgoingInvoicesAreDeletedInTurn()
+		{
+			StartServer("DeleteEmptySluchAccomplishedOutProcessHandler");
+			var outgoing = Insert(MTR_SCHET_OUT.GetInstance(true, new Apartment()));
+			var zap = Child(SCHET_ZAP.GetInstance(true, new Apartment()), SCHET_ZAP.pSchet, outgoing);
+			var filled = Child(SCHET_SLUCH_ACCOMPLISHED.GetInstance(true, new Apartment()), SCHET_SLUCH_ACCOMPLISHED.pSchetZap, zap);
+			var sluch = Child(SCHET_SLUCH.GetInstance(true, new Apartment()), SCHET_SLUCH.pSchetZap, zap);
+			Child(sluch, SCHET_SLUCH.pSchetSluchAccomplished, filled);
+			var empty = Child(SCHET_SLUCH_ACCOMPLISHED.GetInstance(true, new Apartment()), SCHET_SLUCH_ACCOMPLISHED.pSchetZap, zap);
+			var emptyOutgoing = Insert(MTR_SCHET_OUT.GetInstance(true, new Apartment()));
+			var emptyZap = Child(SCHET_ZAP.GetInstance(true, new Apartment()), SCHET_ZAP.pSchet, emptyOutgoing);
+			var incoming = Insert(MTR_SCHET_IN.GetInstance(true, new Apartment()));
+			var incomingZap = Child(SCHET_ZAP.GetInstance(true, new Apartment()), SCHET_ZAP.pSchet, incoming);
+
+			var output = new Process("DeleteEmptySluchAccomplishedOut").Run();
+
+			Assert.Empty(output.Errors);
+			Assert.Equal((false, false, false), (Stored(empty), Stored(emptyZap), Stored(emptyOutgoing)));
+			Assert.True(new BaseObject[] { outgoing, zap, filled, sluch, incoming, incomingZap }.All(Stored));
 		}
 	}
 }

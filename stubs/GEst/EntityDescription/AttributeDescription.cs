@@ -182,6 +182,7 @@ namespace GEst.EntityDescription
 						.Where(p => p.RelatedType.IsAssignableFrom(((ObjectDescription)Owner).EntityType)).ToList();
 					related = candidates.Where(p => childName.StartsWith(norm(((ObjectDescription)p.Owner).EntityType.Name)))
 						.OrderByDescending(p => ((ObjectDescription)p.Owner).EntityType.Name.Length)
+						.ThenBy(p => p.RelatedType == typeof(BaseObject) ? 1 : 0) // a typed parent before an untyped one
 						.FirstOrDefault();
 					// a framework entity is known once first used: not found yet is asked again later
 					resolved = related != null;

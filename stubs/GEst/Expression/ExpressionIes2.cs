@@ -52,7 +52,7 @@ namespace GEst.Expression
 
 		public bool Matches(BaseObject bo)
 		{
-			return Operand.Values(bo, Path).OfType<BaseObject>().Any(child =>
+			return Not != Operand.Values(bo, Path).OfType<BaseObject>().Any(child =>
 				(EntityName == null || BaseObject.IsInheritedFrom(child.DataName, EntityName, true)) && Operand.Matches(Condition, child));
 		}
 	}

@@ -64,7 +64,12 @@ namespace GEst.Processes
             if (process.Name == KernelDeleteProcess.Name || process.Name == BaseObject.DeleteProcessName)
             {
                 if (stored != null)
+                {
                     Apartment.Root.Remove(stored);
+                    // A deleted object leaves its parents' child lists, as its row leaves the database.
+                    foreach (ParentField parent in stored.Fields.OfType<ParentField>().Where(f => f.Value != null).ToList())
+                        parent.Value = null;
+                }
             }
             else if (stored != null && stored != bo)
             {

@@ -26,16 +26,16 @@ namespace IXRARIX.Server.Handlers
                 CriterionChildExists accomplishedExists = new CriterionChildExists()
                 {
                     Not = true,
-                    EntityName = SCHET_SLUCH.DataName,
+                    EntityName = SCHET_SLUCH._Entity,
                     Path = new Path(SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchs)
                 };
                 criteria.Add(accomplishedExists);
                 // The invoice's object type is compared with MTR_SCHET_OUT, so incoming invoices
                 // are never touched.
-                criteria.Add(new Criterion(new Path(SCHET_SLUCH_ACCOMPLISHED.sipSchetZap, SCHET_ZAP.sipSchet, BaseObject.SSObjectTypeID), new ConstOperand(MTR_SCHET_OUT.DataName), CriterionOperator.Equal));
+                criteria.Add(new Criterion(new Path(SCHET_SLUCH_ACCOMPLISHED.sipSchetZap, SCHET_ZAP.sipSchet, BaseObject.SSObjectTypeID), new ConstOperand(MTR_SCHET_OUT._Entity), CriterionOperator.Equal));
                 QueryValue getAccomplished = new QueryValue
                 {
-                    EntityName = SCHET_SLUCH_ACCOMPLISHED.DataName,
+                    EntityName = SCHET_SLUCH_ACCOMPLISHED._Entity,
                     Condition = criteria,
                     Value = new Path(SCHET_SLUCH_ACCOMPLISHED.siaSchetSluchAccomplishedID),
                     IsolationLevel = IsolationLevel.Snapshot
@@ -44,7 +44,7 @@ namespace IXRARIX.Server.Handlers
                 QueryValueResult accomplishedResult = getAccomplished.Run();
                 if (accomplishedResult.Count > 0)
                 {
-                    DeleteEntities(accomplishedResult, SCHET_SLUCH_ACCOMPLISHED.DataName);
+                    DeleteEntities(accomplishedResult, SCHET_SLUCH_ACCOMPLISHED._Entity);
                 }
 
                 // Deleting accomplished cases first can leave invoice records without cases, which
@@ -53,15 +53,15 @@ namespace IXRARIX.Server.Handlers
                 CriterionChildExists szExists = new CriterionChildExists()
                 {
                     Not = true,
-                    EntityName = SCHET_SLUCH.DataName,
+                    EntityName = SCHET_SLUCH._Entity,
                     Path = new Path(SCHET_ZAP.sicSchetSluchs),
                     IsolationLevel = IsolationLevel.Snapshot
                 };
                 schetZapCriteria.Add(szExists);
-                schetZapCriteria.Add(new Criterion(new Path(SCHET_ZAP.sipSchet, BaseObject.SSObjectTypeID), new ConstOperand(MTR_SCHET_OUT.DataName), CriterionOperator.Equal));
+                schetZapCriteria.Add(new Criterion(new Path(SCHET_ZAP.sipSchet, BaseObject.SSObjectTypeID), new ConstOperand(MTR_SCHET_OUT._Entity), CriterionOperator.Equal));
                 QueryValue getSchetZap = new QueryValue
                 {
-                    EntityName = SCHET_ZAP.DataName,
+                    EntityName = SCHET_ZAP._Entity,
                     Condition = schetZapCriteria,
                     Value = new Path(SCHET_ZAP.siaSchetZapID)
                 };
@@ -69,7 +69,7 @@ namespace IXRARIX.Server.Handlers
                 QueryValueResult SchetZapResult = getSchetZap.Run();
                 if (SchetZapResult.Count > 0)
                 {
-                    DeleteEntities(SchetZapResult, SCHET_ZAP.DataName);
+                    DeleteEntities(SchetZapResult, SCHET_ZAP._Entity);
                 }
 
                 // Outgoing invoices left without invoice records are removed last. Reversing the
@@ -77,13 +77,13 @@ namespace IXRARIX.Server.Handlers
                 CriterionChildExists schetExists = new CriterionChildExists()
                 {
                     Not = true,
-                    EntityName = SCHET_ZAP.DataName,
+                    EntityName = SCHET_ZAP._Entity,
                     Path = new Path(SCHET.sicSchetZaps)
                 };
 
                 QueryValue getSchet = new QueryValue
                 {
-                    EntityName = MTR_SCHET_OUT.DataName,
+                    EntityName = MTR_SCHET_OUT._Entity,
                     Condition = schetExists,
                     Value = new Path(SCHET.siaSchetID),
                     IsolationLevel = IsolationLevel.Snapshot
@@ -92,7 +92,7 @@ namespace IXRARIX.Server.Handlers
                 QueryValueResult SchetResult = getSchet.Run();
                 if (SchetResult.Count > 0)
                 {
-                    DeleteEntities(SchetResult, MTR_SCHET_OUT.DataName);
+                    DeleteEntities(SchetResult, MTR_SCHET_OUT._Entity);
                 }
 
             }

@@ -1,7 +1,6 @@
 using GEst.Common;
 using GEst.Common.UI;
 using GEst.Expression;
-using GEst.Types;
 using IXRARIX.Entities;
 using IXRARIX.Entities.ViewModels;
 using IXRARIX.Exceptions;
