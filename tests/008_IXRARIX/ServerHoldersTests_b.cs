@@ -123,5 +123,21 @@ namespace Tests.IesServer
 			Assert.Single(check("<ZL_LIST><NSCHET>7</NSCHET><ZAP><SUMV>100000</SUMV></ZAP></ZL_LIST>"));
 			Assert.Single(check("<ZL_LIST><ZAP><SUMV>1</SUMV></ZAP><NSCHET>7</NSCHET></ZL_LIST>"));
 		}
+
+		[Fact]
+		public void AnExportAsksForTheUserQueriesOfItsParameters()
+		{
+			StartServer(new IXRARIX.Server.Scoped.Handlers.CollectExportParamsScopedHandler());
+			var export = new RaldaVia.Common.Process("ExportDataProcess", null);
+			var year = new GEst.Expression.UserQueryOperand(GEst.Common.DataType.Int, "Отчетный год");
+			var month = new GEst.Expression.UserQueryOperand(GEst.Common.DataType.Int, "Отчетный месяц");
+			var collect = new RaldaVia.Common.Process("CollectExportParamsProcess", export);
+			collect.SetParameterValue("RequiredParams", new GEst.Expression.LexemList(year,
+				new GEst.Expression.Criterion(SP_REPLACE.siaOriginalSPName, month), new GEst.Expression.ConstOperand(1)));
+
+			var output = ProcessManager.Run(collect);
+
+			Assert.Equal(new[] { year, month }, (List<GEst.Expression.UserQueryOperand>)output[export]);
+		}
 	}
 }

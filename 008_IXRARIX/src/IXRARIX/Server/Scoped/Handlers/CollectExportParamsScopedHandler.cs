@@ -10,9 +10,7 @@ using System.Collections.Generic;
 
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
-using RaldaVia.WebApi.Holders;
 using RaldaVia.WebApi.Scoped.Handlers;
-using RaldaVia.WebApi.Scoped.Stores;
 
 namespace IXRARIX.Server.Scoped.Handlers
 {
