@@ -1,5 +1,5 @@
-// Stands in for the framework's object helpers (RaldaVia.Extensions.BaseObject): extension methods on
-// entity objects that the program's handlers call.
+// Stands in for the framework's object helpers (RaldaVia.Extensions.BaseObject): the namespace the handlers import;
+// its extension methods are added here as the files that call them come into the build.
 namespace RaldaVia.Extensions.BaseObject
 {
 	public static partial class BaseObjectExtensions
