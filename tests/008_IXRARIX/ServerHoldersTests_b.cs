@@ -139,5 +139,24 @@ namespace Tests.IesServer
 
 			Assert.Equal(new[] { year, month }, (List<GEst.Expression.UserQueryOperand>)output[export]);
 		}
+
+		[Fact]
+		public void AVictimCreatedOnTheWebIsTakenFromItsInsuredPerson()
+		{
+			StartServer(new IXRARIX.Server.Scoped.Handlers.RaVictimInitializer());
+			var insured = INSURED.GetInstance(true, new Apartment());
+			insured.LastName.Value = "Иванов";
+			insured.ENP.Value = "4256789012345678";
+			KernelInsertProcess.Create(insured).Run();
+			var orphan = RA_VICTIM.GetInstance(true, new Apartment());
+			var victim = RA_VICTIM.GetInstance(true, new Apartment());
+			victim.Insured = (INSURED)BaseObject.GetInstance(INSURED._Entity, insured.PrimaryKey);
+
+			var refused = Assert.Throws<RaldaVia.Exceptions.ClientInformationException>(() => ProcessManager.Run(new RaldaVia.Common.Process("WebCreateObjectProcess", orphan)));
+			ProcessManager.Run(new RaldaVia.Common.Process("WebCreateObjectProcess", victim));
+
+			Assert.Contains("застрахованное лицо", refused.Message);
+			Assert.Equal(("Иванов", "4256789012345678"), (victim.FAM_POST.Value, victim.ENP.Value));
+		}
 	}
 }

@@ -34,6 +34,7 @@ namespace IXRARIX.Entities
 		/// Must equal the literal passed to base in the public constructor.
 		/// </summary>
 		public const string _Entity = "IES.RA_VICTIM";
+		public const string ClassGUID = _Entity;
 
 		#region Constructor
 

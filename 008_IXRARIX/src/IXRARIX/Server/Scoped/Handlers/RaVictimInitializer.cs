@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using IXRARIX.Entities;
 
 using RaldaVia.WebApi.Scoped.Handlers;
-using RaldaVia.Entities.Scoped.Handlers.Helpers;
-using RaldaVia.WebApi.Scoped.Stores;
 using RaldaVia.Common;
 using GEst;
 using GEst.Expression;
@@ -13,11 +11,9 @@ using GEst.Common;
 using GEst.Common.UI;
 
 using RaldaVia.Exceptions;
-using IXRARIX.Entities.Views;
 using System.Data.Common;
 using Newtonsoft.Json.Linq;
 using System.ComponentModel.Design.Serialization;
-using GEst.Xml.Parser;
 
 namespace IXRARIX.Server.Scoped.Handlers
 {
