@@ -282,5 +282,21 @@ namespace Tests.IesServer
 			Assert.Equal((false, false, false), (Stored(empty), Stored(emptyZap), Stored(emptyOutgoing)));
 			Assert.True(new BaseObject[] { outgoing, zap, filled, sluch, incoming, incomingZap }.All(Stored));
 		}
+
+		[Fact]
+		public void ARequestItemIsNotSavedWithTwoKindsOfExpertise()
+		{
+			StartServer("MedicalRequestItemSaveNotifyHandler");
+			var item = MEDICAL_REQUEST_ITEM.GetInstance(true, new Apartment());
+			item.IsMEE.Value = true;
+			Assert.Empty(SaveProcess.Run(item).Errors);
+
+			// The client's copy holds only the flag it changed; the stored MEE flag is read in.
+			var copy = MEDICAL_REQUEST_ITEM.GetInstance(false, new Apartment());
+			copy.SetAttribute(item.Description.PrimaryKey.Name, item.PrimaryKey);
+			copy.IsEKMP.Value = true;
+			Assert.Throws<RaldaVia.Exceptions.ClientInformationException>(() => SaveProcess.Run(copy));
+			Assert.False(item.IsEKMP.Value);
+		}
 	}
 }
