@@ -14,7 +14,6 @@ using System.Linq;
 using RaldaVia.Common;
 using RaldaVia.Entities;
 using RaldaVia.Extensions.BaseObject;
-using RaldaVia.SDProcessing.Processes.QueueProcessing;
 using Criteria = GEst.Expression.Criteria;
 using File = System.IO.File;
 using Path = GEst.Expression.Path;
