@@ -125,6 +125,24 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void NamesakeSplitOnAGroupTakesTheFirstTwoInsuredOnceAndOpensThePair()
+        {
+            Start("AdministrationClientModule");
+            Assert.NotNull(Menu(MainForm.Form.MainMenu.Items, "Модуль Администратора", "Администрирование", "Разъединение", "Застрахованные"));
+            var insured = Enumerable.Range(0, 3).Select(i => BaseObject.GetInstance(INSURED._Entity, true)).ToList();
+            var group = new Process("GROUP");
+            foreach (BaseObject person in insured)
+                group.Add(new Process("NamesakeInsuredSplitProcess", person));
+            foreach (Process split in group.Processes)
+                ClientModulesProcessor.Run(split);
+
+            Form host = Assert.Single(MainForm.Form.MdiChildren);
+            var pair = (NAMESAKE_INSURED)Assert.Single(host.Controls.OfType<RaldaViaDataForm>()).Data;
+            Assert.Same(insured[0], pair.Namesake1);
+            Assert.Same(insured[1], pair.Namesake2);
+        }
+
+        [Fact]
         public void ExecuteTaskOnAGroupSendsAllSelectedTasksToTheServerOnce()
         {
             Start("PolicyTaskManageClintModule");

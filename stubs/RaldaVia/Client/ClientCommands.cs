@@ -47,7 +47,7 @@ namespace RaldaVia.Client
         public NewObjectFormCommand(string entity)
         {
             Entity = entity;
-            Text = GEst.Common.BaseObject.GetObjectDescription(entity).Caption ?? entity;
+            Text = GEst.Common.BaseObject.GetObjectDescription(entity)?.Caption ?? entity;   // an entity no package registered keeps its name
         }
 
         public override void Execute()

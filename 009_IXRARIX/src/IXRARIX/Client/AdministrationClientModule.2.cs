@@ -19,6 +19,9 @@ namespace IXRARIX.Client
   /// </summary>
   internal class AdministrationClientModule : ClientModuleBase, IContextCommandProvider
   {
+    static AdministrationClientModule Current;
+    const string FomsUnloading = "FomsUnloading";
+
     /// <summary>
     /// Builds the admin menus. It also stores this instance in Current, so static handlers can
     /// reach the loaded module.
@@ -29,159 +32,80 @@ namespace IXRARIX.Client
       AdministrationClientModule.Current = this;
 
       // Конструируем общее меню
-      RaldaVia.Commands.Commands bandAdmin = commands.AddNewBand("Модуль Администратора/Сервис");
-      bandAdmin.AddItem(new Barc("Обновление регистра в памяти", "PolicyHolderRefresh"));
-      bandAdmin.AddItem(new Barc("Состояние очередей загрузки", "GetLoadQueueStatus"));
-      bandAdmin.AddItem(new Barc("Серверные файлы", "GetFiles", true));
-      bandAdmin.AddItem(new Barc("Описание структуры данных", "GetDatabaseInfo", true));
-      bandAdmin.AddItem(new Barc("Отправить сообщение пользователям", "OpenSendMessageClientForm"));
+      RaldaVia.Commands.Commands bandAdmin = commands["Модуль Администратора/Сервис"];
+      bandAdmin.Add(new CustomCommand("Обновление регистра в памяти", "PolicyHolderRefresh"));
+      bandAdmin.Add(new CustomCommand("Состояние очередей загрузки", "GetLoadQueueStatus"));
+      bandAdmin.Add(new CustomCommand("Серверные файлы", "GetFiles"));
+      bandAdmin.Add(new CustomCommand("Описание структуры данных", "GetDatabaseInfo"));
+      bandAdmin.Add(new CustomCommand("Отправить сообщение пользователям", "OpenSendMessageClientForm"));
 
-      // AddNewBand is used for the service and settings bands. The administration band below uses
-      // AddBand instead.
-      bandAdmin = commands.AddNewBand("Модуль Администратора/Настройки");
-      bandAdmin.AddItem(new Barc("Настройки организации", "CompanySettings"));
+      bandAdmin = commands["Модуль Администратора/Настройки"];
+      bandAdmin.Add(new CustomCommand("Настройки организации", "CompanySettings"));
 
       // Конструируем "блюдо"
-      RaldaVia.Commands.Commands band = commands.AddBand("Модуль Администратора/Администрирование");
+      RaldaVia.Commands.Commands band = commands["Модуль Администратора/Администрирование"];
       // Типы оказания медицинской помощи
-      BarcInfo barc = new BarcInfo();
-      barc.Name = "Настройка использования фильтров";
-      barc.Entity = "IES.MEDICAL_TREATMENT_TYPE";
-      barc.Context = AdministrationClientModule.Context;
-      barc.LaunchAsPartOf = false;
-      // Some items are wrapped in a Bar and added with Add, others go in through AddItem.
-      // LaunchAsPartOf is left unset on the last four items.
-      Bar bar = Bar.CreateFromBarc(Barc.FromInfo(barc));
-      band.Add(bar);
+      band.Add(new OpenListCommand("Настройка использования фильтров", "IES.MEDICAL_TREATMENT_TYPE"));
 
       // Сотрудники
-      barc = new BarcInfo();
-      barc.Name = "Сотрудники";
-      barc.Entity = "IES.WORKER";
-      barc.LaunchAsPartOf = true;
-      bar = Bar.CreateFromBarc(Barc.FromInfo(barc));
-      band.Add(bar);
+      band.Add(new OpenListCommand("Сотрудники", "IES.WORKER"));
 
-      barc = new BarcInfo();
-      barc.Name = "Валидация прикреплений";
-      barc.Entity = "IES.VALIDATE_ATTACHMENT_LEXEM";
-      barc.LaunchAsPartOf = false;
-      bar = Bar.CreateFromBarc(Barc.FromInfo(barc));
-      band.Add(bar);
+      band.Add(new OpenListCommand("Валидация прикреплений", "IES.VALIDATE_ATTACHMENT_LEXEM"));
 
-      barc = new BarcInfo();
-      barc.Name = "Настройка замены вызываемых процедур";
-      barc.Entity = "IES.SP_REPLACE";
-      barc.LaunchAsPartOf = false;
-      bar = Bar.CreateFromBarc(Barc.FromInfo(barc));
-      band.Add(bar);
+      band.Add(new OpenListCommand("Настройка замены вызываемых процедур", "IES.SP_REPLACE"));
 
-      barc = new BarcInfo();
-      barc.Name = "Настройка скрытых фильтров";
-      barc.Entity = "IES.HIDDEN_FILTER";
-      barc.LaunchAsPartOf = false;
-      bar = Bar.CreateFromBarc(Barc.FromInfo(barc));
-      band.Add(bar);
+      band.Add(new OpenListCommand("Настройка скрытых фильтров", "IES.HIDDEN_FILTER"));
 
-      barc = new BarcInfo();
-      barc.Name = "Настройки списков";
-      barc.Entity = "IES.LISTS_ENTITY";
-      // "UniteObjectsCtx" is the context that FillProcessCommands checks for. A registry opened
-      // with it shows the namesake split button.
-      barc.Context = "UniteObjectsCtx";
-      barc.LaunchAsPartOf = true;
-      bar = Bar.CreateFromBarc(Barc.FromInfo(barc));
-      band.Add(bar);
+      band.Add(new OpenListCommand("Настройки списков", "IES.LISTS_ENTITY"));
 
-      barc = new BarcInfo();
-      barc.Name = "Настраиваемые имена отчетов";
-      barc.Entity = "IES.REPORT_NAME";
-      barc.LaunchAsPartOf = false;
-      bar = Bar.CreateFromBarc(Barc.FromInfo(barc));
-      band.Add(bar);
+      band.Add(new OpenListCommand("Настраиваемые имена отчетов", "IES.REPORT_NAME"));
 
-      barc = new BarcInfo();
-      barc.Name = "Действие";
-      barc.Entity = "IES.ACTION_SCHEDULER";
-      barc.Context = "UniteObjectsCtx";
-      barc.LaunchAsPartOf = true;
-      band.AddItem(Barc.FromInfo(barc));
+      band.Add(new OpenListCommand("Действие", "IES.ACTION_SCHEDULER"));
 
-      barc = new BarcInfo();
-      barc.Name = "Настройка полей для идентификации";
-      barc.Entity = "IES.PERS_FIELDS";
-      barc.LaunchAsPartOf = true;
-      band.AddItem(Barc.FromInfo(barc));
+      band.Add(new OpenListCommand("Настройка полей для идентификации", "IES.PERS_FIELDS"));
 
-      barc = new BarcInfo();
-      barc.Name = "Настройка XML выгрузок";
-      barc.Entity = "IES.EXPORT_XML_DATA";
-      barc.LaunchAsPartOf = false;
-      bar = Bar.CreateFromBarc(Barc.FromInfo(barc));
-      band.Add(bar);
+      band.Add(new OpenListCommand("Настройка XML выгрузок", "IES.EXPORT_XML_DATA"));
 
-      barc = new BarcInfo();
-      barc.Name = "Обновление Федеральных справочников";
-      barc.Entity = "IES.NSI_UPDATE";
-      barc.LaunchAsPartOf = false;
-      bar = Bar.CreateFromBarc(Barc.FromInfo(barc));
-      band.Add(bar);
+      band.Add(new OpenListCommand("Обновление Федеральных справочников", "IES.NSI_UPDATE"));
 
-      barc = new BarcInfo();
-      barc.Name = "Настройка обновления справочников через файл";
-      barc.Entity = "IES.DICTIONARY_UPDATE_LEXEM";
-      band.AddItem(Barc.FromInfo(barc));
-      barc = new BarcInfo();
-      barc.Name = "Настройка опроса критериев качества экспертизы";
-      barc.Entity = "IES.QUALITY_QUESTION_GROUP";
-      band.AddItem(Barc.FromInfo(barc));
-      barc = new BarcInfo();
-      barc.Name = "Добавление отчетов к предустановленному действию";
-      barc.Entity = "IES.REPORT_ON_ACTION";
-      band.AddItem(Barc.FromInfo(barc));
-      barc = new BarcInfo();
-      barc.Name = "Настройка списка справочников";
-      barc.Entity = "IES.DICTIONARY_LIST";
-      band.AddItem(Barc.FromInfo(barc));
+      band.Add(new OpenListCommand("Настройка обновления справочников через файл", "IES.DICTIONARY_UPDATE_LEXEM"));
+      band.Add(new OpenListCommand("Настройка опроса критериев качества экспертизы", "IES.QUALITY_QUESTION_GROUP"));
+      band.Add(new OpenListCommand("Добавление отчетов к предустановленному действию", "IES.REPORT_ON_ACTION"));
+      band.Add(new OpenListCommand("Настройка списка справочников", "IES.DICTIONARY_LIST"));
 
       RaldaVia.Commands.Commands subBand;
       // The "Разъединение" sub-band opens insured persons in the unite context, which is where the
       // split command becomes available.
-      subBand = commands.AddNewBand("Модуль Администратора/Администрирование/Разъединение");
-      barc = new BarcInfo();
-      barc.Name = "Застрахованные";
-      barc.Entity = "IES.INSURED";
-      barc.Context = "UniteObjectsCtx";
-      barc.LaunchAsPartOf = true;
-      subBand.AddItem(Barc.FromInfo(barc));
+      subBand = commands["Модуль Администратора/Администрирование/Разъединение"];
+      subBand.Add(new OpenListCommand("Застрахованные", "IES.INSURED"));
     }
 
     /// <summary>
     /// Загружен ли модуль.
     /// </summary>
     /// <returns></returns>
-    public static new bool IsLoaded()
+    public static bool IsLoaded()
     {
       // Checks by module name. The "IES" namespace and "AdministrationClientModule" must match the
       // registered module name exactly.
-      return ClientModules.ClientModulesProcessor.IsModuleLoaded(
-        new ModuleName("IES", "AdministrationClientModule"));
+      return GEst.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(
+        new ComponentKey("IES", "AdministrationClientModule"));
     }
 
-    private string GetDBType(Scheme.Types.AttributeDescriptor ad)
+    private string GetDBType(GEst.Description.IAttributeDescription ad)
     {
-      return ad.GetAttributeType().ToString();
+      return ad.MetadataType;
     }
 
-    private string GetParentDescription(Scheme.Types.AttributeDescriptor ad)
+    private string GetParentDescription(GEst.Description.IAttributeDescription ad)
     {
       // Only attributes that have a parent are link attributes, so the cast below relies on this
       // check. Other attributes return null, not an empty string.
-      if (ad.HasParent())
+      if (ad.IsParent)
       {
         return string.Format(
           "Ссылка на таблицу '{0}'",
-          ((Scheme.Attributes.LinkAttributeDescriptor)ad).ParentEntity().GetLocalName());
+          ((GEst.Description.IParentAttributeDescription)ad).RelatedObjectDescription.Name);
       }
       else
       {
@@ -262,33 +186,33 @@ namespace IXRARIX.Client
     {
       // Only the first matching type adds a command, because the checks form an else-if chain. A
       // PolicyPack object never gets the NSI update button, even if it also matches Everything.
-      if (bo is MtrSchet)
+      if (bo is MTR_SCHET_LPU)
       {
-        if (requestType == RaldaVia.Common.Entities.Search.RequestType.Select)
+        if (requestType == CommandsRequestType.All)
         {
           // Both branches add the same ReSend button. The net rule is that it appears for MtrSchet
           // in every request type except in the "reestrselect" context.
           if (context != "reestrselect")  // Чтоб кнопка не отображалась в окне выбора
           {
-            collection.AddCommand(Barc.Create("Повторно отправить в ФФОМС", "ReSend"), null, null);
+            collection.AddToAll(ProcessCommand.CreateForObject("Повторно отправить в ФФОМС", "ReSend"), null, null);
           }
         }
         else if (context != "reestrselect") // Чтоб кнопка не отображалась в окне выбора
         {
-          collection.AddCommand(Barc.Create("Повторно отправить в ФФОМС", "ReSend"), null, null);
+          collection.AddToAll(ProcessCommand.CreateForObject("Повторно отправить в ФФОМС", "ReSend"), null, null);
         }
       }
-      else if (bo is PolicyPack)
+      else if (bo is POLICY_PACK)
       {
-        collection.AddCommand(Barc.Create("Экспертиза", "PolicyExpertise"), null, null);
+        collection.AddToAll(ProcessCommand.CreateForObject("Экспертиза", "PolicyExpertise"), null, null);
       }
-      else if (bo is InsuredPersonId && context == "UniteObjectsCtx")
+      else if (bo is INSURED && context == "UniteObjectsCtx")
       {
-        collection.AddCommand(Barc.Create("Разъединить однофамильцев", "NamesakeInsuredSplitProcess"), null, null);
+        collection.AddToAll(ProcessCommand.CreateForObject("Разъединить однофамильцев", "NamesakeInsuredSplitProcess"), null, null);
       }
-      else if (bo is Everything)
+      else if (bo is NSI_UPDATE)
       {
-        collection.AddCommand(Barc.Create("Обновить справочник", "NSIUpdateProcess"), null, null);
+        collection.AddToAll(ProcessCommand.CreateForObject("Обновить справочник", "NSIUpdateProcess"), null, null);
       }
     }
 
@@ -296,9 +220,11 @@ namespace IXRARIX.Client
     /// Intercepts COMMAND_OPEN_FORM at BeginInvoke. Once process.Object is a BaseObject, the
     /// process no longer goes to the server.
     /// </summary>
-    public override void CustomizeProcess(ProcessStage stage, Process process, ProcessOutput processOutput)
+    public override void Prepare(Process process, ProcessOutput processOutput)
     {
-      if (stage == ProcessStage.BeginInvoke && process.Name == "COMMAND_OPEN_FORM")
+      if (process.Name == "NamesakeInsuredSplitProcess")
+        NamesakeInsuredSplitProcess(process, processOutput);
+      if (process.Name == "COMMAND_OPEN_FORM")
       {
         process.GetParameter("Context");
         if (process.Object is BaseObject)
@@ -330,16 +256,16 @@ namespace IXRARIX.Client
         return;
       process.GetHeadProcess().SetParameterValue("firstRun", true);
 
-      NamesakeInsured namesakeInsured = null;
+      NAMESAKE_INSURED namesakeInsured = null;
       // A single call, or one without a GROUP parent, uses only its own object. A grouped call
       // walks the sibling processes instead.
       if (process.ParentProcess == null || (process.ParentProcess.Name != "GROUP"))
       {
-        InsuredPersonId insuredPersonId = process.Object as InsuredPersonId;
+        INSURED insuredPersonId = process.Object as INSURED;
         if (insuredPersonId != null)
         {
-          namesakeInsured = (NamesakeInsured)BaseObject.CreateObjectByEntity("IES.NAMESAKE_INSURED", true);
-          namesakeInsured.AddInsuredByInsuredId(insuredPersonId);
+          namesakeInsured = (NAMESAKE_INSURED)BaseObject.GetInstance("IES.NAMESAKE_INSURED", true);
+          namesakeInsured.Namesake1 = insuredPersonId;
         }
       }
       else
@@ -348,29 +274,29 @@ namespace IXRARIX.Client
         // the empty second slot. Any later ones are ignored, so at most two persons are taken. For
         // a selection of three rows A, B and C, A is the main one, B is the second, and C is
         // dropped.
-        foreach (Process cprocess in process.ParentProcess)
+        foreach (Process cprocess in process.ParentProcess.Processes)
         {
-          InsuredPersonId insuredPersonId = cprocess.Object as InsuredPersonId;
+          INSURED insuredPersonId = cprocess.Object as INSURED;
           if (insuredPersonId != null && namesakeInsured == null)
           {
-            namesakeInsured = (NamesakeInsured)BaseObject.CreateObjectByEntity("IES.NAMESAKE_INSURED", true);
+            namesakeInsured = (NAMESAKE_INSURED)BaseObject.GetInstance("IES.NAMESAKE_INSURED", true);
             // Grouped rows are resolved through GetActualObject before use. The single-object
             // branch passes process.Object as is.
-            namesakeInsured.AddInsuredByInsuredId((InsuredPersonId)((BaseObject)insuredPersonId).GetActualObject());
+            namesakeInsured.Namesake1 = insuredPersonId;
             continue;
           }
-          else if (insuredPersonId != null && namesakeInsured.GetSexyInsured() == null)
+          else if (insuredPersonId != null && namesakeInsured.Namesake2 == null)
           {
-            namesakeInsured.SetSexyInsured((InsuredPersonId)((BaseObject)insuredPersonId).GetActualObject());
+            namesakeInsured.Namesake2 = insuredPersonId;
             continue;
           }
         }
       }
       // The form opens only if a main insured was set. If no row held an InsuredPersonId, nothing
       // opens and the flag stays set for this head process.
-      if ((((namesakeInsured != null) && (((NamesakeInsured)namesakeInsured).GetInsured() != null))))
+      if ((((namesakeInsured != null) && (((NAMESAKE_INSURED)namesakeInsured).Namesake1 != null))))
       {
-        ObjectRegistry.Open(namesakeInsured, true);
+        process.Add(GEst.Processes.UI.OpenFormProcess.Create(new AutoDataForm { Data = namesakeInsured }));
       }
     }
     #endregion Overrides
