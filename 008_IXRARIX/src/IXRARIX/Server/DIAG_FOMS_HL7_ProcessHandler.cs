@@ -4,7 +4,6 @@ using System;
 using RaldaVia.Common;
 using IXRARIX.Entities;
 using GEst.Expression;
-using IXRARIX.Server.Handlers.SchetUnload;
 
 namespace IXRARIX.Server
 {
@@ -18,8 +17,8 @@ namespace IXRARIX.Server
         public override List<ProcessKey> GetProcessKeys()
         {
             List<ProcessKey> result = base.GetProcessKeys();
-            result.Add(new ProcessKey("CreateHL7Message", PROCESS_OBJECT_SCHET.kComponentName));
-            result.Add(new ProcessKey("SendHL7Message", PROCESS_OBJECT_SCHET.kComponentName));
+            result.Add(new ProcessKey("CreateHL7Message", PROCESS_OBJECT_SCHET._Entity));
+            result.Add(new ProcessKey("SendHL7Message", PROCESS_OBJECT_SCHET._Entity));
             return result;
         }
 
