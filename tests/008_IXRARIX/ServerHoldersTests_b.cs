@@ -158,5 +158,47 @@ namespace Tests.IesServer
 			Assert.Contains("застрахованное лицо", refused.Message);
 			Assert.Equal(("Иванов", "4256789012345678"), (victim.FAM_POST.Value, victim.ENP.Value));
 		}
+
+		private static T Stored<T>(T bo) where T : BaseObject
+		{
+			KernelInsertProcess.Create(bo).Run();
+			return bo;
+		}
+
+		[Fact]
+		public void PolicyTasksOfOneInsurerGoToOneStopList()
+		{
+			StartServer(new PolicyTaskProcessHandler(), new GEst.Processes.GenerateNumberHandler());
+			var smo = F002_SMO.GetInstance(true, new Apartment());
+			smo.SMOCOD.Value = "42001";
+			// A new policy takes its period from the temporary-policy holder: this one is made with its key.
+			var policy = (INSURED_POLICY)new Apartment().GetInstance(INSURED_POLICY._Entity, (object)Guid.NewGuid());
+			policy.SMO = smo;
+			Stored(policy);
+			var lost = R001_CHANGE_REASON.GetInstance(true, new Apartment());
+			lost.Kod.Value = "П022";
+			var other = R001_CHANGE_REASON.GetInstance(true, new Apartment());
+			other.Kod.Value = "П021";
+			Func<R001_CHANGE_REASON, int, POLICY_TASK> task = (reason, type) =>
+			{
+				var t = POLICY_TASK.GetInstance(true, new Apartment());
+				t.InsuredPolicy = policy;
+				t.R001ChangeReason = reason;
+				t.TaskType.Value = type;
+				return Stored(t);
+			};
+			var first = task(lost, 0);
+			var second = task(other, 0);
+			var skipped = task(lost, 1);
+
+			ProcessManager.Run(new RaldaVia.Common.Process("PolicyTaskProcess", new[] { first.PolicyTaskID.Value, second.PolicyTaskID.Value, skipped.PolicyTaskID.Value }));
+
+			Func<POLICY_TASK, POLICY_TASK> read = t => POLICY_TASK.GetInstance((object)t.PolicyTaskID.Value, new Apartment());
+			var stopList = read(first).StopList;
+			Assert.Equal("S420010" + DateTime.Now.ToString("MMyy") + "0001", stopList.FILENAME.Value);
+			Assert.Equal(stopList.PrimaryKey, read(second).StopList.PrimaryKey);
+			Assert.Equal(("2.4", "2.2"), (read(first).StopListReason.Value, read(second).StopListReason.Value));
+			Assert.Null(read(skipped).StopList);
+		}
 	}
 }

@@ -34,6 +34,7 @@ namespace GEst.Server
             ProcessManager.AddHandler(new GEst.Processes.ExecStoredProcedureHandler());
             ProcessManager.AddHandler(new GEst.Processes.KernelProcessHandler());
             ProcessManager.AddHandler(new RaldaVia.Processes.EmailNotifySendHandler());
+            ProcessManager.AddHandler(new GEst.Processes.GenerateNumberHandler());
             Starter = new ModuleStarter();
             foreach (string plugin in plugins)
             {
