@@ -1,6 +1,5 @@
 using GEst.Common.Fields;
 using GEst.Description;
-using GEst.Description.Metainfo;
 
 namespace IXRARIX.Server.Holders.PlanFactCalculation
 {
