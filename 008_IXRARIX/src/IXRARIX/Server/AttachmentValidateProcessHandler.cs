@@ -36,7 +36,7 @@ internal class AttachmentValidateProcessHandler : BaseHandler
     public override List<ProcessKey> GetProcessKeys()
     {
         var keys = base.GetProcessKeys();
-        keys.Add(new ProcessKey(ValidationProcessName, ATTACHMENT_INFO.TableName));
+        keys.Add(new ProcessKey(ValidationProcessName, ATTACHMENT_INFO._Entity));
         return keys;
     }
 
@@ -47,7 +47,7 @@ internal class AttachmentValidateProcessHandler : BaseHandler
             process.Object is ATTACHMENT_INFO OperationResults)
         {
             var resolvers = new List<Resolver>();
-            var clQuery = new Query(VALIDATE_ATTACHMENT_LEXEM.TableName);
+            var clQuery = new Query(VALIDATE_ATTACHMENT_LEXEM._Entity);
             // Only rules whose validate type equals 0 are loaded.
             clQuery.Condition = new Criterion(VALIDATE_ATTACHMENT_LEXEM.sichValidateType, new ConstOperand(0));
             var paths = new PathsCollection();
