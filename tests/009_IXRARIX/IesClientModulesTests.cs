@@ -142,6 +142,23 @@ namespace Tests.IesClient
             Assert.Same(insured[1], pair.Namesake2);
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void JobsRunOnTheClientAndAreDeletedOnlyWithTheAdministrationModule(bool administration)
+        {
+            Start(administration ? new[] { "JobExecutorClientModule", "AdministrationClientModule" } : new[] { "JobExecutorClientModule" });
+            BaseObject job = BaseObject.GetInstance(RaldaVia.Entities.JOB._Entity, true);
+            var commands = job.GetCommands(null, GEst.CommandsRequestType.Menu);
+            Assert.Contains(commands.OfType<ProcessCommand>(), c => c.ProcessName == "Execute_Job");
+            Assert.Equal(administration, commands.Contains(BaseObject.DeleteObjectCommandName));
+
+            var execute = new Process("Execute_Job", job);
+            ClientModulesProcessor.Run(execute);
+            Assert.False(execute.SendOnServer);
+            Assert.Same(job, Assert.Single(MainForm.Form.MdiChildren).Controls.OfType<RaldaViaDataForm>().Single().Data);
+        }
+
         [Fact]
         public void ExecuteTaskOnAGroupSendsAllSelectedTasksToTheServerOnce()
         {

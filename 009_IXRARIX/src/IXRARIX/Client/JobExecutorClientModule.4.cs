@@ -18,20 +18,14 @@ namespace IXRARIX.Client
             {
                 // This checks whether "ContractClientModule" is loaded, not this module, so the
                 // value follows that module's load state.
-                return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ClientModuleInfo("IES", "ContractClientModule"));
+                return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "ContractClientModule"));
             }
         }
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
-            Conf.CommandPlacements.Add(new CommandPlacement("Задания", "SetTreeLinks", string.Empty));
-            TCCommand tCCommand = new TCCommand();
-            tCCommand.Text = "Задания";
-            // The command is bound to the "RaldaVia.JOB" object type, and its check state is driven
-            // by the COLOR_TYPE attribute.
-            tCCommand.ObjectID = JobExecutor.GetObjectID("RaldaVia.JOB");
-            tCCommand.CheckState = true;
-            tCCommand.CheckAttribute = "COLOR_TYPE";
-            commands.Add(new ContextCommandGEst(tCCommand));
+            GEst.Client.Configuration.CommandPlacements.Add(new GEst.Client.ClientModules.CommandPlacement("Задания", "SetTreeLinks", string.Empty));
+            // The command lists the "RaldaVia.JOB" objects.
+            commands.Add(new RaldaVia.Client.OpenListCommand("Задания", "RaldaVia.JOB"));
         }
 
         public override List<ProcessKey> GetProcessKeys()
@@ -51,27 +45,27 @@ namespace IXRARIX.Client
             if (process.Name == "Execute_Job")
             {
                 process.SendOnServer = false;
-                Job capitation = process.Object as Job;
+                RaldaVia.Entities.JOB capitation = process.Object as RaldaVia.Entities.JOB;
                 if (capitation != null)
                 {
-                    UI.UIProcessor.ShowForm<RaldaVia.WinForms.DynamicFormForObject>(capitation);
+                    process.Add(GEst.Processes.UI.OpenFormProcess.Create(new RaldaVia.Client.AutoDataForm { Data = capitation }));
                 }
             }
         }
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
-            if (bo is Job)
+            if (bo is RaldaVia.Entities.JOB)
             {
                 // Delete, Copy and Paste are stripped from a job's menu unless the administration
                 // module is loaded.
                 if (!AdministrationClientModule.IsLoaded())
                 {
-                    collection.Remove(ClientCommandFactoryGEst.Delete);
-                    collection.Remove(ClientCommandFactoryGEst.Copy);
-                    collection.Remove(ClientCommandFactoryGEst.Paste);
+                    collection.RemoveByName(BaseObject.DeleteObjectCommandName);
+                    collection.RemoveByName("Copy");
+                    collection.RemoveByName("Paste");
                 }
 
-                collection.Add(new ContextCommandGEst("Выполнить", "Execute_Job", null,null));
+                collection.AddToAll(ProcessCommand.CreateForObject("Выполнить", "Execute_Job"), null, null);
             }
         }
     }
