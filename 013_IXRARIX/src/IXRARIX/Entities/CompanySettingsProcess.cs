@@ -7,6 +7,11 @@ namespace IXRARIX.Entities
 	/// </summary>
 	public static class CompanySettingsProcess
 	{
+		/// <summary>Кассировать счета МТР, отклонённые ФФОМС.</summary>
+		public const string IsCasheringRejectedMtr = "IsCasheringRejectedMtr";
+		/// <summary>Кассировать случаи счетов МТР от МО с результатами МЭЭ/ЭКМП.</summary>
+		public const string IsMtrLpuMeeEkmpCashering = "IsMtrLpuMeeEkmpCashering";
+
 		/// <summary>
 		/// Значение логического параметра по ключу; false when the parameter is missing or not a bool.
 		/// </summary>
