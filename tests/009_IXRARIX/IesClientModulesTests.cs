@@ -160,6 +160,22 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void AttachmentFilesOpenReadOnlyAndLoseTheirEditAndDeleteCommands()
+        {
+            Start("AttachmentClientModule");
+            BaseObject info = BaseObject.GetInstance(ATTACHMENT_INFO_FILE._Entity, true);
+            Assert.False(info.GetCommands(null, GEst.CommandsRequestType.Menu).Contains(BaseObject.DeleteObjectCommandName));
+            BaseObject insured = BaseObject.GetInstance(INSURED._Entity, true);
+            Assert.True(insured.GetCommands(null, GEst.CommandsRequestType.Menu).Contains(BaseObject.DeleteObjectCommandName));
+            Assert.False(insured.GetCommands("AttachmentClientModule", GEst.CommandsRequestType.Menu).Contains(BaseObject.DeleteObjectCommandName));
+
+            ClientModulesProcessor.Run(new Process("COMMAND_OPEN_FORM", info));
+            var form = Assert.Single(MainForm.Form.MdiChildren).Controls.OfType<IXRARIX.Client.AttachmentInfoFileForm>().Single();
+            Assert.Same(info, form.Data);
+            Assert.True(form.ForceReadOnly);
+        }
+
+        [Fact]
         public void ExecuteTaskOnAGroupSendsAllSelectedTasksToTheServerOnce()
         {
             Start("PolicyTaskManageClintModule");

@@ -6,6 +6,7 @@ namespace IXRARIX.Client
     using System.Diagnostics;
     using System.Windows.Forms;
     using GEst.Client.ClientModules;
+    using GEst.Common;
     using GEst.Entities;
     using GEst.UI.Common;
     using global::IXRARIX.Entities;
@@ -18,15 +19,20 @@ namespace IXRARIX.Client
     [Loader(Activation = LoaderActivation.OnServer, Level = LoaderLevel.High, Context = OpenAttachmentJournalProcessClient, CheckAccessRight = false)]
     [Feature("AttachmentPacketUnload", "Выгрузка пакета подачи прикреплений")]
     [Feature("InsuredAttachmentOpenForm", "Открытие формы прикрепленного ЗЛ")]
-    partial class AttachmentClientModule: RaldaVia.Client.ClientModuleBase, IAttachmentProvider
+    partial class AttachmentClientModule: RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        const string UnloadAttachment = "UnloadAttachment";
+        const string OpenAttachmentJournalProcessClient = "OpenAttachmentJournalProcessClient";
+        const string Context = "AttachmentClientModule";
+        static bool AttachmentPacketUnload, InsuredAttachmentOpenForm;
+
         public static bool IsLoaded
         {
             get
             {
                 // This checks whether the module is registered by its full name, so it stays valid
                 // even when no instance is at hand.
-                return ClientModulesProcessor.IsModuleLoaded(new FullName("IES", "AttachmentClientModule"));
+                return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "AttachmentClientModule"));
             }
         }
 
@@ -37,21 +43,16 @@ namespace IXRARIX.Client
             AttachmentPacketUnload = features["AttachmentPacketUnload"] != null;
             InsuredAttachmentOpenForm = features["InsuredAttachmentOpenForm"] != null;
 
-            RaldaVia.Commands.Commands mainCommands = commands.GetCollection("Модуль Администратора/Сервис");
-            mainCommands.Add(new CommandItem("Журнал прикреплений", new RaldaVia.Common.Process(OpenAttachmentJournalProcessClient)));
+            RaldaVia.Commands.Commands mainCommands = commands["Модуль Администратора/Сервис"];
+            mainCommands.Add(new RaldaVia.Client.CustomCommand("Журнал прикреплений", OpenAttachmentJournalProcessClient));
             if (InsuredAttachmentOpenForm)
             {
-                RaldaVia.Commands.Commands tabbedCommands = commands.GetCollection("Журналы");
-                SingeltonFormInfo attachedInsuredForm = new SingeltonFormInfo();
-                attachedInsuredForm.Caption = "Застрахованные(прикрепления)";
-                attachedInsuredForm.EntitySetName = "IES.INSURED";
-                attachedInsuredForm.Context = Context;
-
-                tabbedCommands.Add(CommandItem.Create(new CommandItem("Застрахованные(прикрепления)", new RaldaVia.Common.Process("COMMAND_OPEN_FORM", attachedInsuredForm))));
+                RaldaVia.Commands.Commands tabbedCommands = commands["Журналы"];
+                tabbedCommands.Add(new RaldaVia.Client.OpenListCommand("Застрахованные(прикрепления)", "IES.INSURED"));
             }
             if (AttachmentPacketUnload)
             {
-                commands.GetCollection("ТулбарДляОператоров").AddVisualItem(new CommandItem("Выгрузка прикреплений XML", new RaldaVia.Common.Process(UnloadAttachment)), "IES.Client", "IES.Client.Resources.ActualSizeHS.ico", 3);
+                commands["ТулбарДляОператоров"].Add(new RaldaVia.Client.CustomCommand("Выгрузка прикреплений XML", UnloadAttachment));
             }
         }
 
@@ -74,9 +75,9 @@ namespace IXRARIX.Client
         {
             // bo stays null for any object that is not an entity. In that case none of the form
             // branches below match.
-            EntityBaseObject bo = null;
-            if(process.Object is EntityBaseObject)
-                bo = (EntityBaseObject)process.Object;
+            BaseObject bo = null;
+            if(process.Object is BaseObject)
+                bo = (BaseObject)process.Object;
             switch (process.Name)
             {
                 case UnloadAttachment:
@@ -145,30 +146,28 @@ namespace IXRARIX.Client
                 case "COMMAND_OPEN_FORM":
                     {
                         string searchContext = process.GetParameter("Context") as string;
-                        if (bo is AttDataFile)
+                        if (bo is ATTACHMENT_DATA_FILE)
                         {
                             var attDataForm = new FindInsuredForm();
-                            ((AttDataFile)bo).AddRequestedObject(new WELTELINRequester(LoadType.Insured));
-                            ((AttDataFile)bo).ForceReCheck(false);
-                            // If the record has no LPU, no form opens at all.
-                            if (((AttDataFile)bo).LPU != null)
+                            // If the record has no insured person, no form opens at all.
+                            if (((ATTACHMENT_DATA_FILE)bo).Insured != null)
                             {
-                                attDataForm.Data = ((AttDataFile)bo).LPU;
-                                // This form is run at once through CommandsClient. The other
-                                // branches instead add their form to the current process.
-                                CommandsClient.Instance.Run(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", attDataForm));
+                                attDataForm.Data = ((ATTACHMENT_DATA_FILE)bo).Insured;
+                                // This form is run at once. The other branches instead add their
+                                // form to the current process.
+                                new RaldaVia.Common.Process("COMMAND_OPEN_FORM", attDataForm).Run();
                             }
                         }
-                        else if(bo as AttInfoFile != null)
+                        else if(bo as ATTACHMENT_INFO_FILE != null)
                         {
                             var attInfoForm = new AttachmentInfoFileForm();
                             // Attachment info files are shown read-only. This matches
                             // EnableContextCommands, which removes edit and delete for them.
                             attInfoForm.ForceReadOnly = true;
-                            attInfoForm.Data = bo as AttInfoFile;
+                            attInfoForm.Data = bo as ATTACHMENT_INFO_FILE;
                             process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", attInfoForm));
                         }
-                        else if(bo as Insured != null)
+                        else if(bo as INSURED != null)
                         {
                             // The Context parameter picks the form. Only a context equal to this
                             // module's Context, which the journal command sets at line 51, opens
@@ -178,14 +177,14 @@ namespace IXRARIX.Client
                             {
                                 var insuredForm = new FindInsuredForm();
                                 process.SetParameterValue("ForceModal", true);
-                                insuredForm.Data = bo as Insured;
+                                insuredForm.Data = bo as INSURED;
                                 process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", insuredForm));
                             }
                             else if (!String.IsNullOrEmpty(searchContext) && searchContext.Equals(Context))
                             {
                                 var insuredForm = new FindAttachmentsInsuredForm();
                                 process.SetParameterValue("ForceModal", true);
-                                insuredForm.Data = bo as Insured;
+                                insuredForm.Data = bo as INSURED;
                                 process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", insuredForm));
                             }
                         }
@@ -197,19 +196,19 @@ namespace IXRARIX.Client
 
         #region IAttachmentProvider implementation
 
-        public void EnableContextCommands(RaldaVia.Commands.Commands collection, EntityBaseObject bo, String context, IRequestTypeFilter requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, String context, GEst.CommandsRequestType requestType)
         {
-            if (bo is AttInfoFile)
+            if (bo is ATTACHMENT_INFO_FILE)
             {
-                collection.Remove(CommandsClient.DELETE);
-                collection.Remove(CommandsClient.EDIT);
+                collection.RemoveByName(BaseObject.DeleteObjectCommandName);
+                collection.RemoveByName(BaseObject.OpenFormCommandName);
             }
             // Edit and delete are hidden for an insured person only in this module's context. In
             // every other context they keep their normal commands.
-            if(bo is Insured && (!String.IsNullOrEmpty(context) && context.Equals(Context)) )
+            if(bo is INSURED && (!String.IsNullOrEmpty(context) && context.Equals(Context)) )
             {
-                collection.Remove(CommandsClient.DELETE);
-                collection.Remove(CommandsClient.EDIT);
+                collection.RemoveByName(BaseObject.DeleteObjectCommandName);
+                collection.RemoveByName(BaseObject.OpenFormCommandName);
             }
         }
         #endregion IAttachmentProvider implementation
