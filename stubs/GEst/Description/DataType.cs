@@ -4,7 +4,7 @@ namespace GEst.Common
 {
     public enum DataType { STRING, INTEGER, LONG, SMALLINT, TINYINT, BOOL, UUID, DATETIME, DECIMAL, FLOAT, VARBINARY, OBJECT,
         // the expression language's value kinds (plan/fact placeholders, user query operands, functions)
-        Object, String, Text, Int, Xml, Int64, BinaryLarge }
+        Object, String, Text, Int, Xml, Int64, BinaryLarge, Decimal }
 }
 
 namespace GEst.Description

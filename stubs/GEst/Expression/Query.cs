@@ -258,7 +258,8 @@ namespace GEst.Expression
 				foreach (ILexem lexem in OrderBy)
 				{
 					Func<BaseObject, object> key = bo => Operand.Values(bo, lexem).FirstOrDefault();
-					sorted = sorted == null ? found.OrderBy(key, comparer) : sorted.ThenBy(key, comparer);
+					sorted = IsDescending(lexem) ? (sorted == null ? found.OrderByDescending(key, comparer) : sorted.ThenByDescending(key, comparer))
+						: sorted == null ? found.OrderBy(key, comparer) : sorted.ThenBy(key, comparer);
 				}
 				found = sorted;
 			}

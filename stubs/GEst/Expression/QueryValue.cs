@@ -1,5 +1,5 @@
 // Stands in for the framework's value query (GEst.Expression.QueryValue): the values of some paths (Value)
-// for every object of an entity, one row (object[]) per object, answered from the entity layer's Query.
+// for every object of an entity, one row (object[]) per object (one row of aggregates' values), answered from the entity layer's Query.
 using System.Collections.Generic;
 using System.Linq;
 using GEst.Common;
@@ -17,10 +17,15 @@ namespace GEst.Expression
 
         public ILexem Condition { get; set; }
 
+        /// <summary>One row per object; one row of the aggregates' values when Value holds aggregates.</summary>
         public List<object[]> Run()
         {
             var query = new Query(EntityName) { Condition = Condition };
-            return Ordered(query.Run()).Select(bo => (Value as LexemList ?? new LexemList(Value)).Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()).ToList();
+            var items = Value as LexemList ?? new LexemList(Value);
+            var found = Ordered(query.Run()).ToList();
+            if (items.Any(l => l is Aggregate))
+                return new List<object[]> { items.Select(l => ((Aggregate)l).Compute(found.SelectMany(bo => Operand.Values(bo, ((Aggregate)l).Path)))).ToArray() };
+            return found.Select(bo => items.Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()).ToList();
         }
     }
 }

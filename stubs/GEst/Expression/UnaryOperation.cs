@@ -111,7 +111,7 @@ namespace GEst.Expression
 		}
 
 		/// <summary>The plain value of an evaluation: a field's value, else the result itself.</summary>
-		protected static object AsValue(object result)
+		public static object AsValue(object result)
 		{
 			return EvaluateExtensions.AsValue(result);
 		}

@@ -183,7 +183,7 @@ namespace IXRARIX.Server
 					if (c.Count > 0)
 					{
 						schet.FetchAttributes = c;
-						schet.Fetch(false, BaseExpertiseProcessHandler.ExpertiseIsolationLevel);
+						schet.Fetch(false, System.Data.IsolationLevel.Snapshot);
 					}
 				}
 

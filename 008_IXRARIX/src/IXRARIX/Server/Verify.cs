@@ -7,19 +7,9 @@ using System.Linq;
 using System.Threading;
 using System.Xml.Schema;
 using RaldaVia.Entities;
-using RaldaVia.Expression.Enums;
-using RaldaVia.Primitives;
 using RaldaVia.Tools;
-using static IXRARIX.Server.Handlers.Expertise.BaseExpertiseProcessHandler;
-using RaldaVia.Handlers;
 using GEst.Common;
-using RaldaVia.STTLogger;
-using RaldaVia.Configuration;
 using Npgsql.PostgresTypes;
-using RaldaVia.Server.Configuration;
-using RaldaVia.Expression.Core;
-using IXRARIX.Shared;
-using IXRARIX.Server.Processes;
 using BusinessDiagramModel;
 
 namespace IXRARIX.Server
@@ -48,7 +38,7 @@ namespace IXRARIX.Server
 			if (!reestr.IsNew)
 			{
 				QueryValue qv = new QueryValue();
-				qv.EntityName = "IXRARIX.SCHET_SLUCH";
+				qv.EntityName = "IES.SCHET_SLUCH";
 				list = new LexemList(2);
 				list.Add(new Minimum(itemDateBegin));
 				list.Add(new Maximum(itemDateEnd));
@@ -57,9 +47,9 @@ namespace IXRARIX.Server
 					new Criterion(
 						new Path(SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet),
 						new BaseObjectOperand(reestr, null));
-				qv.IsolationLevel = ExpertiseIsolationLevel;
+				qv.IsolationLevel = System.Data.IsolationLevel.Snapshot;
 
-				GEst.Common.QueryValueResult qvr = qv.Run();
+				QueryValueResult qvr = qv.Run();
 
 				// The query yields one row of the earliest begin date and the latest end date over
 				// all cases of the saved register. A null date becomes DateTime.MinValue.

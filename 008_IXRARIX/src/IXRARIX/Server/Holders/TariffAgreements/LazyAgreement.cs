@@ -1,11 +1,9 @@
 using GEst.Expression;
-using GEst.Expression.Query;
 using IXRARIX.Entities;
 using System;
 using System.Threading;
 using RaldaVia.Common;
 
-using static IXRARIX.Tools;
 
 namespace IXRARIX.Server.Holders.TariffAgreements
 {

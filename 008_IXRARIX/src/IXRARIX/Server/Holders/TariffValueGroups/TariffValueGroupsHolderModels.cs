@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using GEst.Description;
+using GEst.Expression;
 using RaldaVia.Expressions;
 using RaldaVia.Extensions.BaseObject;
 using RaldaVia.SDProcessing;
@@ -70,7 +72,7 @@ namespace IXRARIX.Server.Holders.TariffValueGroups
 				// groups.
 				agreement.Fetch(true, true, System.Data.IsolationLevel.Snapshot);
 
-				foreach (var valueGroupEntity in agreement.TariffValueGroups)
+				foreach (Entities.TARIFF_VALUE_GROUP valueGroupEntity in agreement.TariffValueGroups)
 				{
 					var objectDescription = GEst.Common.BaseObject.GetObjectDescription(valueGroupEntity.Entities.EntityID!.Value!);
 					var calculate = (GEst.Expression.Lexem)GEst.Expression.LexemProcessor.ParseXml(valueGroupEntity.CalcLexem.Value)!;
@@ -259,7 +261,7 @@ namespace IXRARIX.Server.Holders.TariffValueGroups
 			{
 				try
 				{
-					decRes = (decimal)U.ChangeType(result, GEst.Common.DataType.Decimal)!;
+					decRes = (decimal)GEst.Common.U.ChangeType(result, GEst.Common.DataType.Decimal)!;
 
 				}
 				catch (Exception ex)
