@@ -8,6 +8,7 @@ using GEst.Processes.LowLevel;
 using GEst.Server;
 using IXRARIX.Entities;
 using RaldaVia.Common;
+using RaldaVia.Entities;
 using RaldaVia.Server;
 using RaldaVia.Server.BL;
 using Xunit;
@@ -92,6 +93,81 @@ namespace Tests.IesServer
 			Assert.Contains("Нет СНИЛС врача. ", refusal);
 			Assert.Equal("Не указан ЕНП. Нет СНИЛС врача. ".Length, refusal.Length);
 			Assert.Null(Validate(good));
+		}
+
+		/// <summary>One agreement from 1 January: a bed-day tariff of 1000 for every case, a coefficient 1.115
+		/// rounded to kopecks.</summary>
+		private static void StoreAgreement()
+		{
+			var store = new Apartment();
+			var entity = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).RootDescription.Index, store);
+			var section = (TARIFF_SECTION)store.GetInstance(TARIFF_SECTION._Entity, true);
+			var agreement = (TARIFF_AGREEMENT)store.GetInstance(TARIFF_AGREEMENT._Entity, true);
+			agreement.Name.Value = "Тарифное соглашение 2026";
+			agreement.DateBegin.Value = new DateTime(2026, 1, 1);
+			agreement.IsActive.Value = true;
+			agreement.ConfigurationType.Value = 0;
+			agreement.TariffSection = section;
+			var group = (TARIFF_GROUP)store.GetInstance(TARIFF_GROUP._Entity, true);
+			group.TariffAgreement = agreement;
+			group.Priority.Value = 1;
+			group.Entities = entity;
+			var tariff = (AGREEMENT_TARIFF)store.GetInstance(AGREEMENT_TARIFF._Entity, true);
+			tariff.TariffGroup = group;
+			tariff.TariffType.Value = 0;
+			tariff.Priority.Value = 1;
+			tariff.Name.Value = "Койко-день";
+			tariff.Tariff.Value = 1000m;
+			tariff.IsDays.Value = true;
+			var coefficient = (AGREEMENT_COEFFICIENT)store.GetInstance(AGREEMENT_COEFFICIENT._Entity, true);
+			coefficient.TariffAgreement = agreement;
+			coefficient.Priority.Value = 1;
+			coefficient.Name.Value = "КУС";
+			coefficient.Coefficient.Value = 1.115m;
+			coefficient.IsRound.Value = true;
+			coefficient.Decimals.Value = 2;
+			coefficient.Entities = entity;
+			store.Commit();
+		}
+
+		[Fact]
+		public void TariffCheckRebuildsACasePriceFromTheAgreementAndRefusesAWrongSum()
+		{
+			Apartment.ResetRoot();
+			StoreAgreement();
+			var holderType = typeof(IXRARIX.Server.Expertise.IResolver).Assembly.GetType("IXRARIX.Server.TariffAgreementHolder", true);
+			holderType.GetMethod("Load").Invoke(Activator.CreateInstance(holderType, true), null);
+			var store = new Apartment();
+			var schet = (OMS_SCHET)store.GetInstance(OMS_SCHET._Entity, true);
+			var zap = (OMS_SCHET_ZAP)store.GetInstance(OMS_SCHET_ZAP._Entity, true);
+			zap.Schet = schet;
+			SCHET_SLUCH Case(decimal sumv)
+			{
+				var accomplished = (SCHET_SLUCH_ACCOMPLISHED)store.GetInstance(SCHET_SLUCH_ACCOMPLISHED._Entity, true);
+				accomplished.DATE_Z_1.Value = new DateTime(2026, 3, 1);
+				accomplished.DATE_Z_2.Value = new DateTime(2026, 3, 4);
+				var sluch = (SCHET_SLUCH)store.GetInstance(OMS_SCHET_SLUCH._Entity, true);
+				sluch.SchetZap = zap;
+				sluch.SchetSluchAccomplished = accomplished;
+				sluch.KD.Value = 3;
+				sluch.SUMV.Value = sumv;
+				return sluch;
+			}
+			var good = Case(3345.00m);
+			var bad = Case(3000.00m);
+			store.Commit();
+			// A rule compiled from CRITERIA_ITEM_CODE that keeps the base check.
+			var check = new IXRARIX.Server.Expertise.TariffCheckUslNorm80calc();
+			check.CollectRequiredAttributes(new PathsCollection(), schet);
+			var errors = new System.Collections.Generic.HashSet<Tuple<string, string>>();
+
+			// 1000 * 1.115 = 1115.00 a day, for 3 days
+			Assert.False(check.Evaluate(good, out string description, errors, null));
+			Assert.Equal(3345.00m, good.OurPrice.Value);
+			Assert.Empty(errors);
+			Assert.True(check.Evaluate(bad, out description, errors, null));
+			Assert.Equal(new Tuple<string, string>("101", "Не верно рассчитан тариф"), Assert.Single(errors));
+			Assert.Contains(check.innerListItem, i => i.Name == "КУС" && i.StepValue == "1115.00");
 		}
 	}
 }
