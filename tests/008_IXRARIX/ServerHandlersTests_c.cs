@@ -9,6 +9,7 @@ using GEst.Processes;
 using GEst.Processes.LowLevel;
 using GEst.Server;
 using IXRARIX.Entities;
+using IXRARIX.Entities.Processes.MtrSchetOut;
 using IXRARIX.Server.Handlers;
 using RaldaVia.Common;
 using RaldaVia.Server;
@@ -297,6 +298,24 @@ namespace Tests.IesServer
 			copy.IsEKMP.Value = true;
 			Assert.Throws<RaldaVia.Exceptions.ClientInformationException>(() => SaveProcess.Run(copy));
 			Assert.False(item.IsEKMP.Value);
+		}
+
+		[Fact]
+		public void SavingAnOutgoingInvoiceLinksItToEachSourceInvoiceOnce()
+		{
+			StartServer("SaveMtrSchetOutProcessHandler");
+			var outgoing = Insert(MTR_SCHET_OUT.GetInstance(true, new Apartment()));
+			var sources = new[] { Insert(MTR_SCHET_LPU.GetInstance(true, new Apartment())), Insert(MTR_SCHET_LPU.GetInstance(true, new Apartment())) };
+			var save = SaveMtrSchetOutProcess.Create(outgoing, false);
+			foreach (var source in sources.Concat(sources))
+				save.PushSourceSchet(source);
+
+			Assert.Empty(save.Run().Errors);
+
+			var links = Apartment.Root.GetObjects(MTR_SCHET_OUT_LINK._Entity).Cast<MTR_SCHET_OUT_LINK>().ToList();
+			Assert.Equal(2, links.Count);
+			Assert.All(links, l => Assert.Same(outgoing, l.MtrSchetOut));
+			Assert.Equal(sources.OrderBy(s => s.PrimaryKeyAsString), links.Select(l => l.MtrSchetLpu).OrderBy(s => s.PrimaryKeyAsString));
 		}
 	}
 }

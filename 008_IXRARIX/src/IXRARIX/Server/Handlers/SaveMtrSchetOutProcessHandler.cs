@@ -2,14 +2,10 @@ using RaldaVia.Common;
 using GEst.Entities;
 using GEst.Processes;
 using GEst.Processes.LowLevel;
-using GEst.Reports;
 using GEst.Common;
 using System.Collections.Generic;
 
 using IXRARIX.Entities.Holders;
-using RaldaVia.Entities.Holders;
-using IXRARIX.Entities.Descriptions.Volumes;
-using IXRARIX.Entities.Descriptions;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Processes.MtrSchetOut;
 using IXRARIX.Processes;
