@@ -127,7 +127,7 @@ namespace IXRARIX.Server
             // from a Key field. The strings must match the key the library component uses, or the
             // override will not land on it.
             starter.OverrideComponent(new ComponentKey("RaldaVia", "GetServerVersionHandler"), typeof(GetIESServerVersionHandler));
-            starter.OverrideComponent(new ComponentKey("RaldaVia", "DictionaryUpdateProcessHandler"), typeof(IXRARIX.Server.Handlers.DictionaryUpdateProcessHandler));
+            starter.OverrideComponent(new ComponentKey("RaldaVia", "DictionaryUpdateProcessHandler"), typeof(DictionaryUpdateProcessHandler));
             starter.OverrideComponent(RaldaVia.Server.Handlers.ServerConfigurationHandler.Key, typeof(IXRARIX.Server.Handlers.ServerConfigurationHandler));
             starter.OverrideComponent(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(IXRARIX.Server.Holders.TempFileHolder));
             starter.OverrideComponent(RaldaVia.Server.Holders.DataAccessEntryHolder.Key, typeof(IXRARIX.Server.Holders.DataAccessEntryHolder));
@@ -180,23 +180,23 @@ namespace IXRARIX.Server
             // match keys built from SchemaName.
             starter.AddComponent(new ComponentKey(Name, "JobSchedulerProcessHandler"), typeof(IXRARIX.Server.Handlers.JobSchedulerProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "BaseLoadFileHandler"), typeof(BaseLoadFileHandler));
-            starter.AddComponent(CallCenterProcessHandler.Key, typeof(Handlers.CallCenterProcessHandler));
-            starter.AddComponent(CallCenterLoadAudioProcessHandler.Key, typeof(Handlers.CallCenterLoadAudioProcessHandler));
-            starter.AddComponent(CreateSchetActXmlProcessHandler.Key, typeof(Handlers.CreateSchetActXmlProcessHandler));
+            starter.AddComponent(CallCenterProcessHandler.Key, typeof(CallCenterProcessHandler));
+            starter.AddComponent(CallCenterLoadAudioProcessHandler.Key, typeof(CallCenterLoadAudioProcessHandler));
+            starter.AddComponent(CreateSchetActXmlProcessHandler.Key, typeof(CreateSchetActXmlProcessHandler));
             starter.AddComponent(CreatePaymentOrderXmlProcessHandler.Key, typeof(Handlers.CreatePaymentOrderXmlProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "CreateSchetCorrectProcessHandler"), typeof(CreateSchetCorrectProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "UnloadSchetToGISProcessHandler"), typeof(IXRARIX.Server.Handlers.UnloadSchetToGISProcessHandler));
             starter.AddComponent(GetMedicalActXmlProcessHandler.Key, typeof(GetMedicalActXmlProcessHandler));
-            starter.AddComponent(CashieringProcessHandler.Key, typeof(Handlers.CashieringProcessHandler));
+            starter.AddComponent(CashieringProcessHandler.Key, typeof(CashieringProcessHandler));
             starter.AddComponent(GetPolicyHistoryHandler.Key, typeof(GetPolicyHistoryHandler));
             starter.AddComponent(SMEV3ProcessHandler.Key, typeof(Handlers.SMEV3ProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "DeleteEmptySluchAccomplishedOutProcessHandler"), typeof(DeleteEmptySluchAccomplishedOutProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "BulkLoadFilesToDbProcessHandler"), typeof(BulkLoadFilesToDbProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "SchetReestrProcessHandler"), typeof(Handlers.SchetReestrProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ProcessAttachmentProcessHandler"), typeof(ProcessAttachmentProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "DBFLoadProcessHandler"), typeof(IXRARIX.Server.Handlers.DBFLoadProcessHandler));
+            starter.AddComponent(new ComponentKey(Name, "DBFLoadProcessHandler"), typeof(DBFLoadProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ExportXmlProcessHandler"), typeof(ExportXmlProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "ImportTFOMSXmlFilesProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportTFOMSXmlFilesProcessHandler));
+            starter.AddComponent(new ComponentKey(Name, "ImportTFOMSXmlFilesProcessHandler"), typeof(ImportTFOMSXmlFilesProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ImportOuterInfoProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportOuterInfoProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "FileAccessProcessHandler"), typeof(Handlers.FileAccessProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "RepListProcessHandler"), typeof(RepListProcessHandler));
