@@ -27,5 +27,24 @@ namespace Tests.IesEntities
 			report.ExportData = (RaldaVia.Entities.EXPORT_DATA)apartment.GetInstance(RaldaVia.Entities.EXPORT_DATA._Entity, true);
 			Assert.Null(report.Validate(new ValidationContext())[report, REPORT_ON_ACTION.sichReportType]);
 		}
+	
+		[Fact]
+		public void CopyObjectGivesANewKeyAndCopiesChildrenOnlyByLevel()
+		{
+			var apartment = new Apartment();
+			var patient = PATIENT.GetInstance(true, apartment);
+			patient.LastName.Value = "Иванов";
+			var sluch = (PATIENT_SLUCH)patient.PatientSluchs.AddNewChild();
+
+			var flat = (PATIENT)Utils.CopyObject(patient, new GEst.Expression.PathsCollection(GEst.Expression.Step.All), apartment, 0, PATIENT._Entity, false);
+			var deep = (PATIENT)Utils.CopyObject(patient, new GEst.Expression.PathsCollection(GEst.Expression.Step.All), apartment, 1, PATIENT._Entity, false);
+
+			Assert.Equal("Иванов", flat.LastName.Value);
+			Assert.NotEqual(patient.PatientID.Value, flat.PatientID.Value);
+			Assert.Empty(flat.PatientSluchs);
+			var copied = (PATIENT_SLUCH)Assert.Single(deep.PatientSluchs);
+			Assert.NotSame(sluch, copied);
+			Assert.Same(deep, copied.Patient);
+		}
 	}
 }
