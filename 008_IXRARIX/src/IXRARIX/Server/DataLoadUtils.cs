@@ -17,6 +17,7 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using ZENDATRA.Entities;
 using GEst.Common;
+using GEst.Common.XmlImport;
 using GEst.Expression;
 using GEst.Parsing;
 using GEst.Processes;
@@ -29,7 +30,6 @@ using IXRARIX.Exceptions;
 using IXRARIX.Processes;
 using IXRARIX.Processes.Load;
 using IXRARIX.Server.Handlers;
-using IXRARIX.Server.Handlers.BulkLoad;
 using IXRARIX.Server.Handlers.SchetLoadXml;
 using Microsoft.Data.SqlClient;
 using Newtonsoft.Json;
@@ -43,7 +43,6 @@ using RaldaVia.SDProcessing;
 using RaldaVia.Server.Holders;
 using RaldaVia.Tools;
 using Configuration = IXRARIX.Entities.Configuration;
-using String = GEst.Expression.String;
 using Path = GEst.Expression.Path;
 
 namespace IXRARIX.Server

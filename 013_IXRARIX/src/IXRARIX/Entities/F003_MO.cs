@@ -212,7 +212,8 @@ namespace IXRARIX.Entities
         /// <summary> Имя описания типа объекта </summary>
         public const string
             ObjectDescription = "Единый реестр медицинских организаций ОМС",
-            _Entity = "IXRARIX.F003_MO";
+            _Entity = "IXRARIX.F003_MO",
+            ObjectName = _Entity;
 
         #endregion 1.4. Константы
 

@@ -7,7 +7,7 @@ namespace IXRARIX.Entities
 	/// (пусто - любая). Случаи, у которых ключ совпадает, кассируются в один открытый счёт (DataLoadUtils.GetOutSchet).
 	/// </summary>
 	[Serializable]
-	public class OutSchet : IEquatable<OutSchet>
+	public partial class OutSchet : IEquatable<OutSchet>
 	{
 		public string Okato { get; }
 		public int Year { get; }
