@@ -1,0 +1,24 @@
+using System;
+using RaldaVia.Common;
+
+namespace IXRARIX.Processes
+{
+    /// <summary>
+    /// Processes of an invoice register that SchetReestrProcessHandler runs on the server, the register's ID as
+    /// their object: SchetOuterRecalc recalculates an outgoing MTR invoice.
+    /// </summary>
+    public static class SchetReestrProcess
+    {
+        public const string SchetOuterRecalcName = "SchetOuterRecalc";
+
+        public static Process SchetOuterRecalcCreate(Guid schetID)
+        {
+            return new Process(SchetOuterRecalcName, schetID);
+        }
+
+        public static ProcessOutput SchetOuterRecalcRun(Guid schetID)
+        {
+            return SchetOuterRecalcCreate(schetID).Run();
+        }
+    }
+}
