@@ -1,4 +1,4 @@
-using ProcessDiagram;
+using GEst.Threading;
 using System.Security.Principal;
 using RaldaVia.Common.Logging;
 
@@ -7,7 +7,7 @@ namespace IXRARIX.Server.ProcessDiagram
 	/// <summary>
 	/// Базовый класс для создания бесконечных потоков с динамическим таймаутом от бесконечно плюс-минус до предела
 	/// </summary>
-	public class SafeLoopThreadWithUpdate : SafeLoopThread
+	public abstract class SafeLoopThreadWithUpdate : SafeLoopThread
 	{
 		#region [Поля]
 
