@@ -1,12 +1,7 @@
 using BusinessDiagramModel.Core;
-using FOMS_HL7.Parameters.TargetClasses;
 using GEst.Expression;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Attributes;
-using IXRARIX.Entities.Expressions;
-using IES.XmlSerializers;
 using System;
-using System.Tools.Logging;
 
 namespace IXRARIX.Server.ProcessDiagram
 {
