@@ -1,7 +1,7 @@
 // Stands in for the framework's expression members that IES.Server's tariff agreements and value groups call
 // (GEst.Expression): the aggregates of a value query (Minimum, Maximum), a sort direction, a path read against
 // an entity and joined to another, variables kept in an evaluation's parameter table, a string-valued
-// evaluation and the caption text of an expression.
+// evaluation and the caption text of an expression; a paths collection's XML form is not rebuilt (as Lexem.Xml).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -79,6 +79,12 @@ namespace GEst.Expression
 		public PathsList ToPathsList()
 		{
 			return new PathsList(this.Cast<ILexem>().ToArray());
+		}
+
+		/// <summary>The XML form, as Lexem.Xml (not rebuilt).</summary>
+		public string Xml
+		{
+			get { throw new NotSupportedException("Запись выражений в XML не поддерживается"); }
 		}
 	}
 

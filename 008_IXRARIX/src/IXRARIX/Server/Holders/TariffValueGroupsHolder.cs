@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using GEst.Expression;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
 using RaldaVia.Extensions.BaseObject;
@@ -79,7 +80,7 @@ namespace IXRARIX.Server.Holders
 
 			var agreements = query.Run();
 
-			foreach (var agreement in agreements)
+			foreach (Entities.TARIFF_AGREEMENT agreement in agreements)
 			{
 				// AgreementKey trims the time of day, so begin dates on the same day share a key.
 				var key = new TariffValueGroups.AgreementKey(agreement.DateBegin!.Value, agreement.TariffSection!.TariffSectionID!.Value);
@@ -246,7 +247,7 @@ namespace IXRARIX.Server.Holders
 			switch (process.Name)
 			{
 				case "RefreshTariffValueGroups":
-					_stateHolderState!.Get<RaldaVia.Server.Holders.StateHolderState>().AddHolderRefreshTask(this, TimeSpan.Zero);
+					_stateHolderState!.Get<GEst.Common.Holders.StateHolderState>().AddHolderRefreshTask(this, TimeSpan.Zero);
 					break;
 				case "CheckTariffValueHolder":
 					// "Refresh" is reported while the holder is aborting, before the other state
