@@ -200,5 +200,33 @@ namespace Tests.IesServer
 			Assert.Equal(("2.4", "2.2"), (read(first).StopListReason.Value, read(second).StopListReason.Value));
 			Assert.Null(read(skipped).StopList);
 		}
+
+		[Fact]
+		public void TheClientBrowsesUploadsAndDownloadsServerFiles()
+		{
+			StartServer(new IXRARIX.Server.Handlers.FileAccessProcessHandler());
+			var folder = Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "s008b-" + Guid.NewGuid()));
+			folder.CreateSubdirectory("acts");
+			var file = System.IO.Path.Combine(folder.FullName, "a.xml");
+			try
+			{
+				var upload = new RaldaVia.Common.Process("FileAccessProcessUpload", null);
+				upload.SetParameterValue("FileName", file);
+				upload.SetParameterValue("Content", new byte[] { 1, 2, 3 });
+				ProcessManager.Run(upload);
+				var get = new RaldaVia.Common.Process("FileAccessProcessGet", null);
+				get.SetParameterValue("Folder", new IXRARIX.Processes.FileAccessProcess.FolderRequest { Type = IXRARIX.Processes.FileAccessProcess.DefualtFolders.GetFs, Path = folder.FullName });
+				var listing = (IXRARIX.Processes.FileAccessProcess.FolderResponse)ProcessManager.Run(get)[get];
+				var download = new RaldaVia.Common.Process("FileAccessProcessDownload", null);
+				download.SetParameterValue("FileName", listing.Files.Single().FullName);
+
+				Assert.Equal("acts", listing.Folders.Single().Name);
+				Assert.Equal(new byte[] { 1, 2, 3 }, (byte[])ProcessManager.Run(download)[download]);
+			}
+			finally
+			{
+				folder.Delete(true);
+			}
+		}
 	}
 }

@@ -108,7 +108,7 @@ namespace IXRARIX.Server.Handlers
                 {
                     string fileName = (string)process.GetParameterValue("FileName");
                     Byte[] chunk = (Byte[])process.GetParameterValue("Content");
-                    File.WriteAllBytes(fileName, chunk);
+                    System.IO.File.WriteAllBytes(fileName, chunk);
                     processOutput.SetResult(process, true);
                 }
 
