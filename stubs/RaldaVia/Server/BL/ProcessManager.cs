@@ -1,7 +1,7 @@
 // Stands in for the framework's server process dispatch (RaldaVia.Server.BL: ProcessManager, ProcessBuilder,
 // TypeRuleManager, ProcessHandler): handlers registered from an assembly or as components, found for a process
 // by ProcessKey (and by type rules on its object), builders (ProcessBase) found by process name, and the run
-// of one process: Notify(Before), Prepare, Execute (in a transaction when asked), builders, Notify(Commit), Notify(After),
+// of one process: Notify(Before), Prepare, Execute (in a transaction when asked), PostExecute, builders, Notify(Commit), Notify(After),
 // then its child processes.
 using System;
 using System.Collections.Generic;
@@ -140,6 +140,8 @@ namespace RaldaVia.Server.BL
                     handler.Execute(process, output);
                 foreach (var handler in listeners)
                     handler.Notify(NotifyStage.AfterExecute, process, output);
+                foreach (var handler in found)
+                    handler.PostExecute(process, output);
                 foreach (var builder in builders)
                 {
                     builder.OnStart(process, output);
