@@ -17,6 +17,7 @@ namespace RaldaVia.Server
             AddComponent(GetServerVersionHandler.Key, typeof(GetServerVersionHandler));
             AddComponent(Reports.CreateDocumentHandler.Key, typeof(Reports.CreateDocumentHandler));
             AddComponent(GEst.Common.Holders.StateHolderState.Key, typeof(GEst.Common.Holders.StateHolderState));
+            AddComponent(UnclaimedResultsHandler.Key, typeof(UnclaimedResultsHandler));
         }
 
         public IList<ServerExtender> Extenders { get; } = new List<ServerExtender>();

@@ -8,9 +8,6 @@ using RaldaVia.Common.Collections;
 using RaldaVia.Exceptions;
 using RaldaVia.Processes;
 using RaldaVia.Server;
-using RaldaVia.Server.Handlers;
-using RaldaVia.Server.Threading;
-using TraceWrapper = GEst.Common.TraceWrapper;
 
 namespace IXRARIX.Server.Handlers.ExportServiceHandlers
 {

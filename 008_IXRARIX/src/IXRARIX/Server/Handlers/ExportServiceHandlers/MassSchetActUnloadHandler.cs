@@ -1,3 +1,10 @@
+using System.Collections;
+using GEst.Expression;
+using IXRARIX.Entities;
+using IXRARIX.Entities.Processes;
+using RaldaVia.Common;
+using RaldaVia.Common.Collections;
+using RaldaVia.Exceptions;
 namespace IXRARIX.Server.Handlers.ExportServiceHandlers;
 
 /// <summary>

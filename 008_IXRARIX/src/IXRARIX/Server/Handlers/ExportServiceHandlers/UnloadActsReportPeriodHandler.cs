@@ -1,3 +1,13 @@
+using System.Collections;
+using System.IO;
+using GEst.Common.UI;
+using GEst.Expression;
+using IXRARIX.Entities;
+using IXRARIX.Processes;
+using IXRARIX.Server.Holders;
+using RaldaVia.Common;
+using RaldaVia.Common.Collections;
+using RaldaVia.Exceptions;
 using System.Data;
 using System.Xml;
 
@@ -93,7 +103,7 @@ internal class UnloadActsReportPeriodHandler : BaseExportServiceHandler
                         using (StringReader textReader = new StringReader(xmlRowDocument))
                         {
                             doc.Load(textReader);
-                            using (XmlTextWriter writer = new XmlTextWriter(tempFileName, IES.Entities.Common_Classes.IesConst.Encoding.Windows1251))
+                            using (XmlTextWriter writer = new XmlTextWriter(tempFileName, IES.Entities.IesConst.Encoding.Windows1251))
                             {
                                 writer.Formatting = System.Xml.Formatting.Indented;
                                 doc.WriteTo(writer);
@@ -101,7 +111,7 @@ internal class UnloadActsReportPeriodHandler : BaseExportServiceHandler
                         }
 
                         FileZip fileZip = new FileZip() { Name = xmlRowData + ".ZIP" };
-                        RaldaVia.Tools.File xmlFile = new RaldaVia.Tools.File(xmlRowData + ".XML", System.IO.File.ReadAllBytes(tempFileName));
+                        IXRARIX.Server.File xmlFile = new IXRARIX.Server.File(xmlRowData + ".XML", System.IO.File.ReadAllBytes(tempFileName));
                         // The temp file is removed only after its bytes are read; an exception
                         // before this point leaves it behind.
                         System.IO.File.Delete(tempFileName);

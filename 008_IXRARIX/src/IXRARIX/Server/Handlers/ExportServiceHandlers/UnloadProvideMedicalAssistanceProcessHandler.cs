@@ -12,8 +12,8 @@ using IXRARIX.Entities.Common_Classes;
 using RaldaVia.Common;
 using RaldaVia.Common.Collections;
 using RaldaVia.Exceptions;
-using FileZip = IXRARIX.Entities.Export_classes.FileZip;
-using FIle = IXRARIX.Entities.Export_classes.File;
+using FileZip = IXRARIX.Server.FileZip;
+using FIle = IXRARIX.Server.File;
 namespace IXRARIX.Server.Handlers.ExportServiceHandlers;
 
 /// <summary>
@@ -110,7 +110,7 @@ internal class UnloadProvideMedicalAssistanceProcessHandler : BaseExportServiceH
                     if (string.IsNullOrEmpty(str3))
                         throw new ClientInformationException("Хранимая процедура " + str1 + " вернула строку с пустым xml-документом.", "Выгрузка сведений об оказанной медпомощи", MessageBoxIcon.Error);
                     XmlDocument xmlDocument = new XmlDocument();
-                    string path = Path.GetTempFileName();
+                    string path = System.IO.Path.GetTempFileName();
                     process.SetProcesStatus(60, "Выгрузка сведений об оказанной медпомощи...");
                     using (StringReader stringReader = new StringReader(str3))
                     {

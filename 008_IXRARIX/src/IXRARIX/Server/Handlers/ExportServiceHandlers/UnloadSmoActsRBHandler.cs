@@ -12,8 +12,8 @@ using IXRARIX.Entities.Common_Classes;
 using RaldaVia.Common;
 using RaldaVia.Common.Collections;
 using RaldaVia.Exceptions;
-using FileZip = IXRARIX.Entities.Export_classes.FileZip;
-using FIle = IXRARIX.Entities.Export_classes.File;
+using FileZip = IXRARIX.Server.FileZip;
+using FIle = IXRARIX.Server.File;
 namespace IXRARIX.Server.Handlers.ExportServiceHandlers;
 
 /// <summary>
@@ -106,7 +106,7 @@ internal class UnloadSmoActsRBHandler : BaseExportServiceHandler
                     if (string.IsNullOrEmpty(str3))
                         throw new ClientInformationException("Хранимая процедура " + str + " вернула строку с пустым xml-документом.", "Выгрузка актов МЭК, МЭЭ/ЭКМП", MessageBoxIcon.Error);
                     XmlDocument xmlDocument = new XmlDocument();
-                    string path = Path.GetTempFileName();
+                    string path = System.IO.Path.GetTempFileName();
                     using (StringReader stringReader = new StringReader(str3))
                     {
                         // Parsing before writing makes malformed XML fail the run; valid XML is

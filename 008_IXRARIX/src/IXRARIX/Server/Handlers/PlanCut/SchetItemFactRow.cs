@@ -1,6 +1,5 @@
 using System;
 using RaldaVia.Extensions.Lexem;
-using RaldaVia.Extensions.Collection;
 using IXRARIX.Entities;
 using IXRARIX.Entities.PlanFact;
 using JetBrains.Annotations;
@@ -10,7 +9,6 @@ using GEst.Common;
 using GEst.Description;
 using System.Collections.Immutable;
 using System.Collections.Generic;
-using RaldaVia.Extensions.Object;
 
 namespace IXRARIX.Server.Handlers.PlanCut
 {

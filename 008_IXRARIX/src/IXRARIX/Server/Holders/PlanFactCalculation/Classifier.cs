@@ -4,7 +4,6 @@ using GEst.Expression;
 using IXRARIX.Entities;
 using IXRARIX.Entities.PlanFact;
 using RaldaVia.Common;
-using GEst.Extensions.ObjectField_;
 using IXRARIX.Common;
 
 namespace IXRARIX.Server.Holders.PlanFactCalculation

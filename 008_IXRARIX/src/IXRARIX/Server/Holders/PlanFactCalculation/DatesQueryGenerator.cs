@@ -7,9 +7,6 @@ using GEst.Expression;
 using IXRARIX.Entities;
 using IXRARIX.Entities.PlanFact;
 using RaldaVia.Common;
-using GEst.Extensions.ObjectField_;
-using RaldaVia.Extensions.IProvider;
-using RaldaVia.Extensions.ISchemaComponent;
 
 namespace IXRARIX.Server.Holders.PlanFactCalculation
 {

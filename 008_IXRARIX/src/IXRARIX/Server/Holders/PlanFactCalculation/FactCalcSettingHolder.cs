@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using RaldaVia.Common;
 using RaldaVia.Processes;
-using GEst.Authentication;
 using GEst.Processes;
 using System.Threading;
 
