@@ -1,11 +1,11 @@
-// Stands in for the framework's GEst.Common.BaseHandler, its last step: PostExecute, run for the process's handlers after
-// its execution and the AfterExecute notifications (what they gathered meanwhile is at hand).
-using RaldaVia.Common;
-
+// Stand-in for the framework's BaseHandler: the step after a process's child processes have run.
 namespace GEst.Common
 {
     public abstract partial class BaseHandler
     {
-        public virtual void PostExecute(Process process, ProcessOutput processOutput) { }
+        /// <summary>
+        /// Called on the process's handlers once its child processes have run.
+        /// </summary>
+        public virtual void PostExecute(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput) { }
     }
 }

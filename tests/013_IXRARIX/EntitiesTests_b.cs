@@ -1,0 +1,50 @@
+using GEst;
+using GEst.Common;
+using IXRARIX.Entities;
+using Xunit;
+
+namespace Tests.IesEntities
+{
+	public class EntitiesTests_b
+	{
+		static EntitiesTests_b()
+		{
+			SchemaEntities.RegisterObjectTypes(new Starter());
+		}
+
+		[Fact]
+		public void ReportOnActionNeedsTheLinkOfItsReportType()
+		{
+			var apartment = new Apartment();
+			var report = REPORT_ON_ACTION.GetInstance(true, apartment);
+			report.ReportType.Value = ReportOnActionTypes.List;
+			Assert.Equal("Не заполнена ссылка на отчет", report.Validate(new ValidationContext())[report, REPORT_ON_ACTION.sichReportType]);
+			report.ConfigReportName.Value = "SchetAct";
+			Assert.Null(report.Validate(new ValidationContext())[report, REPORT_ON_ACTION.sichReportType]);
+
+			report.ReportType.Value = ReportOnActionTypes.ExportData;
+			Assert.Equal("Не заполнена ссылка на отчет", report.Validate(new ValidationContext())[report, REPORT_ON_ACTION.sichReportType]);
+			report.ExportData = (RaldaVia.Entities.EXPORT_DATA)apartment.GetInstance(RaldaVia.Entities.EXPORT_DATA._Entity, true);
+			Assert.Null(report.Validate(new ValidationContext())[report, REPORT_ON_ACTION.sichReportType]);
+		}
+	
+		[Fact]
+		public void CopyObjectGivesANewKeyAndCopiesChildrenOnlyByLevel()
+		{
+			var apartment = new Apartment();
+			var patient = PATIENT.GetInstance(true, apartment);
+			patient.LastName.Value = "Иванов";
+			var sluch = (PATIENT_SLUCH)patient.PatientSluchs.AddNewChild();
+
+			var flat = (PATIENT)Utils.CopyObject(patient, new GEst.Expression.PathsCollection(GEst.Expression.Step.All), apartment, 0, PATIENT._Entity, false);
+			var deep = (PATIENT)Utils.CopyObject(patient, new GEst.Expression.PathsCollection(GEst.Expression.Step.All), apartment, 1, PATIENT._Entity, false);
+
+			Assert.Equal("Иванов", flat.LastName.Value);
+			Assert.NotEqual(patient.PatientID.Value, flat.PatientID.Value);
+			Assert.Empty(flat.PatientSluchs);
+			var copied = (PATIENT_SLUCH)Assert.Single(deep.PatientSluchs);
+			Assert.NotSame(sluch, copied);
+			Assert.Same(deep, copied.Patient);
+		}
+	}
+}
