@@ -26,6 +26,9 @@ namespace IXRARIX.Entities
 
 		public static WORKER CurrentWorker => CurrentUser?.Worker;
 
+		/// <summary>The signed-in worker's expert (F004), whose key the requests' CURRENT_N_EXPERT parameter gives.</summary>
+		public static F004_EXPERT CurrentExpertCode => CurrentWorker?.F004Expert;
+
 		public static BRANCH CurrentBrunch => CurrentUser?.Branch;
 
 		public static F002_SMO CurrentSmo => CurrentBrunch?.Company?.Smo;

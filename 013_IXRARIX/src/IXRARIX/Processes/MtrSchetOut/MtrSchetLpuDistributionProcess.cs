@@ -16,7 +16,7 @@ namespace IXRARIX.Entities.Processes.MtrSchetOut
 
 		public static Process Create(IEnumerable<MTR_SCHET_LPU> schets, bool recalcNeeded = false)
 		{
-			Process process = new Process(Key, schets.Select(s => new KernelId(s.Description, s.PrimaryKey)).ToArray());
+			Process process = new Process(Key, schets.Select(s => s.KernelId).ToArray());
 			process.SetParameterValue(SaveMtrSchetOutProcess.pIsRecalcNeeded, recalcNeeded);
 			return process;
 		}
