@@ -132,7 +132,8 @@ namespace RaldaVia.Server.BL
                 foreach (var handler in found)
                     if (!process.IsAborted)
                         handler.Prepare(process, output);
-                if (process.IsAborted)
+                // aborted, or answered with another process for the client to run first (parameters to collect)
+                if (process.IsAborted || output[process] is Process)
                     return;
                 foreach (var handler in listeners)
                     handler.Notify(NotifyStage.BeforeExecute, process, output);
