@@ -6,7 +6,7 @@ namespace GEst.Common
         // the expression language's value kinds (plan/fact placeholders, user query operands, functions)
         Object, String, Text, Int, Xml, Int64, BinaryLarge,
         // the kinds of an export's parameters asked of the user
-        Integer, Date, DateTime, Boolean, Choice }
+        Integer, Date, DateTime, Boolean, Choice, Decimal }
 }
 
 namespace GEst.Description
