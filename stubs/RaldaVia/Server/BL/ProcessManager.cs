@@ -157,6 +157,8 @@ namespace RaldaVia.Server.BL
                 handler.Notify(NotifyStage.Notify, process, output);
             foreach (var child in process.Processes.ToList())
                 Run(child, output);
+            foreach (var handler in found)
+                handler.PostExecute(process, output);
             foreach (var handler in listeners)
                 handler.Notify(NotifyStage.End, process, output);
         }
