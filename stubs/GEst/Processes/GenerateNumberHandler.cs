@@ -12,7 +12,7 @@ namespace GEst.Processes
     {
         public const string Name = "GenerateNumberProcess";
 
-        private static readonly Dictionary<Tuple<object, string>, int> numbers = new Dictionary<Tuple<object, string>, int>();
+        private readonly Dictionary<Tuple<object, string>, int> numbers = new Dictionary<Tuple<object, string>, int>();
 
         public override List<ProcessKey> GetProcessKeys()
         {
