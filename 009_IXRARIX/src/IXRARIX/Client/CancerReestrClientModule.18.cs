@@ -6,10 +6,10 @@ using IXRARIX.Processes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
-using System.Windows;
 using System.Windows.Forms;
 using RaldaVia.Client;
 using RaldaVia.Common;
@@ -38,29 +38,13 @@ namespace IXRARIX.Client
 
             // "ManualLoadCancerFile" ties this menu item to the link in GetCommands and to the
             // case in Run; all three must stay equal.
-            commands.GetCommand("Модуль реэкспертизы/Сервис/Загрузка").Add(new VCCommand("Загрузить файл со сведениями о онкобольных", "ManualLoadCancerFile"));
+            commands["Модуль реэкспертизы/Сервис/Загрузка"].Add(new CustomCommand("Загрузить файл со сведениями о онкобольных", "ManualLoadCancerFile"));
 
-            var cancerCaption = commands.AddCaption("Онкобольные");
+            var cancerCaption = commands["Онкобольные"];
 
-            var commandRodFile = new BaseObjectsFormCommand()
-            {
-                Caption = "Загруженные файлы",
-                ObjectType = "IES.ROD_FILE",
-                Context = Context,
-                SendOnServer = true
-            };
+            cancerCaption.Add(new OpenListCommand("Загруженные файлы", "IES.ROD_FILE"));
 
-            cancerCaption.Add(VCLCommandSchemaConfigurator.GetCommand(commandRodFile));
-
-            var commandRodItem = new BaseObjectsFormCommand()
-            {
-                Caption = "Записи",
-                ObjectType = "IES.ROD_ITEM",
-                Context = Context,
-                SendOnServer = true
-            };
-
-            cancerCaption.Add(VCLCommandSchemaConfigurator.GetCommand(commandRodItem));
+            cancerCaption.Add(new OpenListCommand("Записи", "IES.ROD_ITEM"));
         }
 
         public override List<ProcessKey> GetProcessKeys()
@@ -98,10 +82,10 @@ namespace IXRARIX.Client
                             // An empty file is skipped with no message and no import.
                             if (bytes.Length > 0)
                             {
-                                var impProcessObject = (PROCESS_IMPORT_OBJECT)BaseObject.New("IES.PROCESS_IMPORT_OBJECT", true);
-                                impProcessObject.LoadFrom.Value = IObject.LoadFrom.LoadFromFile;
-                                impProcessObject.LoadType.Value = LoadType.Manual;
-                                impProcessObject.LoadMode.Value = LoadMode.LoadRodFile;
+                                var impProcessObject = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance("IES.PROCESS_IMPORT_OBJECT", true);
+                                impProcessObject.LoadFrom.Value = (int)ImportDataProcess.LoadFrom.FileSystem;
+                                impProcessObject.LoadType.Value = 0;
+                                impProcessObject.ImportRecord = (IMPORT_RECORD)new GEst.Expression.Query("IES.IMPORT_RECORD") { Condition = new GEst.Expression.Criterion(IMPORT_RECORD.siaProcessName, new GEst.Expression.ConstOperand("RodImport"), GEst.Expression.CriterionOperator.Equal) }.Run().FirstOrDefault();
                                 impProcessObject.LoadFile(bytes);
                                 impProcessObject.Filename.Value = Path.GetFileName(open_Dialog.FileName);
                                 var queueResult = ImportDataProcess.Run(impProcessObject);
@@ -126,7 +110,7 @@ namespace IXRARIX.Client
                                             // Each key becomes the file name, and an existing file
                                             // of that name is overwritten. Text goes out in code
                                             // page 1251 instead of WriteAllText's UTF-8 default.
-                                            File.WriteAllText(Path.Combine(filePath, fileName), queueResult.Files[fileName].File, Encoding.GetEncoding(1251));
+                                            File.WriteAllText(Path.Combine(filePath, fileName), (string)queueResult.Files[fileName].File, Encoding.GetEncoding(1251));
                                         }
                                     }
                                 }

@@ -6,10 +6,10 @@ using IXRARIX.Processes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
-using System.Windows;
 using System.Windows.Forms;
 using RaldaVia.Client;
 using RaldaVia.Common;
@@ -38,51 +38,19 @@ namespace IXRARIX.Client
 
             // "ManualLoadDnFile" ties this menu item to the link in GetCommands and to the case in
             // Run; all three must stay equal.
-            commands.GetCommand("Модуль реэкспертизы/Сервис/Загрузка").Add(new VCCommand("Загрузить файл сведений о диспансерном наблюдении", "ManualLoadDnFile"));
+            commands["Модуль реэкспертизы/Сервис/Загрузка"].Add(new CustomCommand("Загрузить файл сведений о диспансерном наблюдении", "ManualLoadDnFile"));
 
             // Group for the four form commands below. Each form lists objects of its ObjectType,
             // from the file down to single observation facts.
-            var cancerCaption = commands.AddCaption("Диспансерное наблюдение");
+            var cancerCaption = commands["Диспансерное наблюдение"];
 
-            var commandRodFile = new BaseObjectsFormCommand()
-            {
-                Caption = "Загруженные файлы",
-                ObjectType = "IES.DN_LIST_FILE",
-                Context = Context,
-                SendOnServer = true
-            };
+            cancerCaption.Add(new OpenListCommand("Загруженные файлы", "IES.DN_LIST_FILE"));
 
-            cancerCaption.Add(VCLCommandSchemaConfigurator.GetCommand(commandRodFile));
+            cancerCaption.Add(new OpenListCommand("Сведения о ДН", "IES.DN_LIST"));
 
-            var commandDnList = new BaseObjectsFormCommand()
-            {
-                Caption = "Сведения о ДН",
-                ObjectType = "IES.DN_LIST",
-                Context = Context,
-                SendOnServer = true
-            };
+            cancerCaption.Add(new OpenListCommand("Записи о застрахованном", "IES.DN_LIST_PERS"));
 
-            cancerCaption.Add(VCLCommandSchemaConfigurator.GetCommand(commandDnList));
-
-            var commandDnListPers = new BaseObjectsFormCommand()
-            {
-                Caption = "Записи о застрахованном",
-                ObjectType = "IES.DN_LIST_PERS",
-                Context = Context,
-                SendOnServer = true
-            };
-
-            cancerCaption.Add(VCLCommandSchemaConfigurator.GetCommand(commandDnListPers));
-
-            var commandDnListPersDnFact = new BaseObjectsFormCommand()
-            {
-                Caption = "Записи о фактах диспансерного наблюдения",
-                ObjectType = "IES.DN_LIST_PERS_DN_FACT",
-                Context = Context,
-                SendOnServer = true
-            };
-
-            cancerCaption.Add(VCLCommandSchemaConfigurator.GetCommand(commandDnListPersDnFact));
+            cancerCaption.Add(new OpenListCommand("Записи о фактах диспансерного наблюдения", "IES.DN_LIST_PERS_DN_FACT"));
         }
 
         public override List<ProcessKey> GetProcessKeys()
@@ -122,12 +90,12 @@ namespace IXRARIX.Client
                             // An empty file is skipped with no message and no import.
                             if (bytes.Length > 0)
                             {
-                                var impProcessObject = (PROCESS_IMPORT_OBJECT)BaseObject.New("IES.PROCESS_IMPORT_OBJECT", true);
-                                impProcessObject.LoadFrom.Value = IObject.LoadFrom.LoadFromFile;
-                                impProcessObject.LoadType.Value = LoadType.Manual;
+                                var impProcessObject = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance("IES.PROCESS_IMPORT_OBJECT", true);
+                                impProcessObject.LoadFrom.Value = (int)ImportDataProcess.LoadFrom.FileSystem;
+                                impProcessObject.LoadType.Value = 0;
                                 // LoadDnFile is the only setting that differs from the cancer file
                                 // import; it selects the dispensary observation load.
-                                impProcessObject.LoadMode.Value = LoadMode.LoadDnFile;
+                                impProcessObject.ImportRecord = (IMPORT_RECORD)new GEst.Expression.Query("IES.IMPORT_RECORD") { Condition = new GEst.Expression.Criterion(IMPORT_RECORD.siaProcessName, new GEst.Expression.ConstOperand("DnList"), GEst.Expression.CriterionOperator.Equal) }.Run().FirstOrDefault();
                                 impProcessObject.LoadFile(bytes);
                                 impProcessObject.Filename.Value = Path.GetFileName(open_Dialog.FileName);
                                 var queueResult = ImportDataProcess.Run(impProcessObject);
@@ -152,7 +120,7 @@ namespace IXRARIX.Client
                                             // Each key becomes the file name, and an existing file
                                             // of that name is overwritten. Text goes out in code
                                             // page 1251 instead of WriteAllText's UTF-8 default.
-                                            File.WriteAllText(Path.Combine(filePath, fileName), queueResult.Files[fileName].File, Encoding.GetEncoding(1251));
+                                            File.WriteAllText(Path.Combine(filePath, fileName), (string)queueResult.Files[fileName].File, Encoding.GetEncoding(1251));
                                         }
                                     }
                                 }
