@@ -76,5 +76,7 @@ namespace RaldaVia.Tools
 		public XLSConverterParam() { }
 
 		public XLSConverterParam(ConverterParam other) : base(other) { }
+
+		public bool IsFirstRowAsColumnNames { get; set; }
 	}
 }

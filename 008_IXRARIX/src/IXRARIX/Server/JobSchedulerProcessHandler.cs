@@ -15,7 +15,7 @@ using RaldaVia.Common.Logging;
 using RaldaVia.Entities;
 using RaldaVia.Tools;
 
-namespace IXRARIX.Server
+namespace IXRARIX.Server.Handlers
 {
     /// <summary>
     /// обработчик для выполнения стандартных процессов загрузки
@@ -94,7 +94,7 @@ namespace IXRARIX.Server
                                     {
                                         data = info.enc.GetBytes(sr.ReadToEnd());
                                     }
-                                    IXRARIX.Processes.DBFLoadProcess.Run(data, "VCIMPORT", info.Table, true, info.enc, info.FileName[i][j]);
+                                    IXRARIX.Processes.Load.DBFLoadProcess.Run(data, "VCIMPORT", info.Table, true, info.enc, info.FileName[i][j]);
                                     Hashtable parameters = new Hashtable();
                                     parameters.Add("TableName", info.Table);
                                     ExecStoredProcedureProcess.Run(info.script, parameters);

@@ -16,5 +16,19 @@ namespace IXRARIX.Processes.Load
         {
             return new Process(Name, parameters).SetDataValue("LoadFiles", files);
         }
+
+        /// <summary>
+        /// Loads one DBF file given as bytes into a table at once (DBFLoadProcessHandler's "DBFLoadProcess").
+        /// </summary>
+        public static ProcessOutput Run(byte[] dbf, string database, string tableName, bool dropExistingTables, System.Text.Encoding encoding, string fileName)
+        {
+            Process process = new Process("DBFLoadProcess", dbf);
+            process.SetParameterValue("database", database);
+            process.SetParameterValue("tableName", tableName);
+            process.SetParameterValue("DropExistingTables", dropExistingTables);
+            process.SetParameterValue("FileEncoding", encoding);
+            process.SetParameterValue("fileName", fileName);
+            return process.Run();
+        }
     }
 }
