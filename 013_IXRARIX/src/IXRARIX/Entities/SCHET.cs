@@ -1071,6 +1071,11 @@ namespace IXRARIX.Entities
 		}
 		#endregion
 
+		/// <summary>
+		/// Тип счета по SchetKind: 0 - основной (к нему исправленные, 1)
+		/// </summary>
+		public enum TSchetKind { Parent = 0 }
+
 		#region Структура категории _Status
 		/// <summary>
 		/// Статус счета реестра
