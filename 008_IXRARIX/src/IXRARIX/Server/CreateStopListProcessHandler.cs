@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Text;
 using GEst.Expression;
 using IXRARIX.Entities.Common_Classes;
+using Configuration = GEst.Server.Configuration;
 
 namespace IXRARIX.Server
 {
