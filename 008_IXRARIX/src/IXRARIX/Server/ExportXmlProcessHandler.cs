@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 
 using IXRARIX.Entities;
+using Configuration = GEst.Server.Configuration;
 using IXRARIX.Entities.Common_Classes;
 using System.Data;
 using RaldaVia.Exceptions;

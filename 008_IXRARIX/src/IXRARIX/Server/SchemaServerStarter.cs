@@ -22,6 +22,7 @@ using IXRARIX.Server.Holders.FormationReport;
 using IXRARIX.Server.Handlers.ImportDataHandlers;
 using RaldaVia.Server;
 using IXRARIX.Entities;
+using Configuration = GEst.Server.Configuration;
 using IXRARIX.Entities.PlanFact;
 using IXRARIX.Entities.ViewModels;
 using IXRARIX.Server.Handlers.MedicalAct;

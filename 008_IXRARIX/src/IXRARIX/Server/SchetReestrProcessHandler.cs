@@ -23,6 +23,7 @@ using System.Text.Json.Serialization;
 using GEst.Server;
 using GEst.Entities;
 using IXRARIX.Entities;
+using Configuration = GEst.Server.Configuration;
 using Npgsql;
 using ZENDATRA.Entities;
 

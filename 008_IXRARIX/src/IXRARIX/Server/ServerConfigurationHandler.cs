@@ -1,6 +1,7 @@
 using GEst.Server;
 using GEst.Parsing;
 using IXRARIX.Entities;
+using Configuration = GEst.Server.Configuration;
 using GEst;
 using RaldaVia.Common;
 using RaldaVia.Configuration;

@@ -6,6 +6,7 @@ using GEst.Description;
 using GEst.Expression;
 using GEst.Server;
 using IXRARIX.Entities;
+using Configuration = GEst.Server.Configuration;
 using IXRARIX.Entities.Processes.PostponedDelete;
 using IXRARIX.Server.Holders.PostponedDelete;
 using RaldaVia.Common;

@@ -9,6 +9,7 @@ using GEst.Parsing;
 using GEst.Processes;
 using GEst.Server;
 using IXRARIX.Entities;
+using Configuration = GEst.Server.Configuration;
 using IXRARIX.Entities.Holders;
 using IXRARIX.Entities.Processes;
 using IXRARIX.Server.Holders;

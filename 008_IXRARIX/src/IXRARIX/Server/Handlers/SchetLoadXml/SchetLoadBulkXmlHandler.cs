@@ -6,6 +6,7 @@ using GEst.Parsing;
 using GEst.Processes.LowLevel;
 using GEst.Server;
 using IXRARIX.Entities;
+using Configuration = IXRARIX.Entities.Configuration;
 using IXRARIX.Entities.Common_Classes;
 using IXRARIX.Entities.Holders;
 using IXRARIX.Processes;

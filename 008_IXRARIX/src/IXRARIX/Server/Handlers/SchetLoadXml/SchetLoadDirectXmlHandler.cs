@@ -6,6 +6,7 @@ using GEst.Parsing;
 using GEst.Processes.LowLevel;
 using GEst.Server;
 using IXRARIX.Entities;
+using Configuration = GEst.Server.Configuration;
 using IXRARIX.Entities.Common_Classes;
 using Npgsql;
 using NpgsqlTypes;

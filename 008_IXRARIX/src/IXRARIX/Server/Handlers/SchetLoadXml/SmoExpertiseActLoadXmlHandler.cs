@@ -5,6 +5,7 @@ using GEst.Expression;
 using GEst.Parsing;
 using GEst.Server;
 using IXRARIX.Entities;
+using Configuration = IXRARIX.Entities.Configuration;
 using RaldaVia.Common;
 using RaldaVia.Server.Holders;
 
