@@ -17,7 +17,7 @@ using IXRARIX.Entities.Holders;
 using RaldaVia.Tools;
 using GEst.Expression;
 using OpenPop.Mime;
-using Attachment = System.Net.Mail.Attachment;
+using MailAttachment = System.Net.Mail.Attachment;
 
 namespace IXRARIX.Server
 {
@@ -84,7 +84,7 @@ namespace IXRARIX.Server
 
                 for (var i = messageCount; i >= 1; i--)
                 {
-                    var attachments = new List<Attachment>();
+                    var attachments = new List<MailAttachment>();
                     var streams = new List<Stream>();
                     var from = String.Empty;
                     var subject = String.Empty;
@@ -138,7 +138,7 @@ namespace IXRARIX.Server
                                     else
                                     {
                                         var ms = new MemoryStream(file.Value.FileContent);
-                                        attachments.Add(new Attachment(ms, file.Key));
+                                        attachments.Add(new MailAttachment(ms, file.Key));
                                         streams.Add(ms);
                                     }
                                 }
@@ -146,7 +146,7 @@ namespace IXRARIX.Server
                                 if (EmailQueue.IsZipResponse.Value)
                                 {
                                     var ms = new MemoryStream(rabbitMessageObject.File.GetContent());
-                                    attachments.Add(new Attachment(ms, rabbitMessageObject.File.Name));
+                                    attachments.Add(new MailAttachment(ms, rabbitMessageObject.File.Name));
                                     streams.Add(ms);
                                 }
                             }
@@ -158,7 +158,7 @@ namespace IXRARIX.Server
                         var buffer = IesConst.Encoding.Windows1251.GetBytes(e.ToString());
                         var ms = new MemoryStream(buffer);
 
-                        attachments.Add(new Attachment(ms, "Error.log"));
+                        attachments.Add(new MailAttachment(ms, "Error.log"));
                         streams.Add(ms);
                     }
                     finally
