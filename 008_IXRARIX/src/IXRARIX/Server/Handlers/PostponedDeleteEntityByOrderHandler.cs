@@ -7,13 +7,10 @@ using GEst.Expression;
 using GEst.Server;
 using IXRARIX.Entities;
 using Configuration = GEst.Server.Configuration;
-using IXRARIX.Entities.Processes.PostponedDelete;
 using IXRARIX.Server.Holders.PostponedDelete;
 using RaldaVia.Common;
-using RaldaVia.Expressions.Description;
 using RaldaVia.Extensions;
 using RaldaVia.Expressions;
-using RaldaVia.FileManager;
 
 namespace IXRARIX.Server.Handlers
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GEst.Common;
-using GEst.Common.MetaObjects;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Processes;
@@ -16,11 +15,9 @@ using IXRARIX.Server.Holders.PostponedDelete;
 
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Entities.Holders;
 using RaldaVia.Server;
 using RaldaVia.Server.Holders;
 using RaldaVia.SDProcessing;
-using RaldaVia.Server.WcfLibrary;
 
 namespace IXRARIX.Server.Handlers
 {

@@ -1,8 +1,6 @@
 using System.Data;
 using GEst.Client;
 using GEst.Common;
-using GEst.Common.MetaObjects;
-using GEst.Common.UI.Remoting;
 using GEst.Description;
 using GEst.Expression;
 using GEst.Parsing;
@@ -14,17 +12,14 @@ using IXRARIX.Entities.Holders;
 using IXRARIX.Entities.Processes;
 using IXRARIX.Server.Holders;
 using IXRARIX.Server.Holders.PostponedDelete;
-using IXRARIX.Server.Processes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Entities.Holders;
 using RaldaVia.Server;
 using RaldaVia.Server.Holders;
 using RaldaVia.SDProcessing;
-using RaldaVia.Server.WcfLibrary;
 
 namespace IXRARIX.Server.Handlers
 {

@@ -13,7 +13,6 @@ using IXRARIX.Server.Holders.PostponedDelete;
 using RaldaVia.Server.Holders;
 using RaldaVia.SDProcessing;
 using RaldaVia.Common;
-using RaldaVia.Server.WcfLibrary;
 
 namespace IXRARIX.Server.Handlers
 {
