@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using GEst.LogFile;
 using GEst.Common;
 using GEst.Expression;
 using GEst.Parsing;
@@ -94,7 +95,7 @@ namespace IXRARIX.Server.Handlers
                         Criteria block = GetCriteria(path, baseObject, item, out parameters);
                         QueryValue query = new QueryValue(item.ObjectDescription.Name, block) { Value = idPath };
                         QueryValueProcessor queryValueProcessor;
-                        using (DataAccessEntryHolder.BypassDataAccessSection())
+                        using (RaldaVia.Server.Holders.DataAccessEntryHolder.BypassDataAccessSection())
                             queryValueProcessor = (QueryValueProcessor)Parser.PrepareLexemForExecute(query);
                         // Settings are sorted by Order, so statements for lower-order settings run
                         // earlier within each stage.

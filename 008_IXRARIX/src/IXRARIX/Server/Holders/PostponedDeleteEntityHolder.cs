@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using GEst.LogFile;
 using GEst.Common;
 using GEst.Description;
 using GEst.Expression;
