@@ -2,7 +2,6 @@ using GEst.Common;
 using GEst.Expression;
 using RaldaVia.Common;
 using System;
-using RaldaVia.Common;
 
 namespace IXRARIX.Server
 {
