@@ -1,12 +1,12 @@
 // Stand-in for the framework's client process RaldaVia.Processes.UI.OpenFormProcess: opening an
-// object's form, made as a process carrying the object, the flag and the command context.
+// object's form, made as the client's COMMAND_OPEN_FORM process carrying the object, the flag and the command context.
 using RaldaVia.Common;
 
 namespace RaldaVia.Processes.UI
 {
 	public static partial class OpenFormProcess
 	{
-		public const string Name = "OpenFormProcess";
+		public const string Name = "COMMAND_OPEN_FORM";
 		public const string pReadOnly = "ReadOnly";
 		public const string pContext = "Context";
 
