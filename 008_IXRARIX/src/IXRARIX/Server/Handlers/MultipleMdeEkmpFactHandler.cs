@@ -1,5 +1,4 @@
 using GEst.Common;
-using GEst.Common.KernelAccess;
 using GEst.Expression;
 using GEst.Processes;
 using IXRARIX.Entities;

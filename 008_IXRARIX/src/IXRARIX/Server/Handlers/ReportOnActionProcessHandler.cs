@@ -6,7 +6,6 @@ using GEst.Expression;
 
 using IXRARIX.Entities;
 using IXRARIX.Processes;
-using IES.Reports;
 
 using RaldaVia.Common;
 

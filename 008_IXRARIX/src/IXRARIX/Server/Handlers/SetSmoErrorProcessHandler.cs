@@ -1,7 +1,5 @@
 using GEst.Common;
-using GEst.Common.Language;
 using GEst.Expression;
-using GEst.Types;
 using IXRARIX.Entities;
 using IXRARIX.Entities.ViewModels;
 using IXRARIX.Exceptions;
