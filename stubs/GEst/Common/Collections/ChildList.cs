@@ -63,6 +63,7 @@ namespace GEst.Common.Collections
 			string parent = ParentAttribute;
 			if (parent != null && item.Fields.Contains(parent))
 				item.Fields[parent].Value = Owner;
+			removed?.Remove(item);
 			AddQuiet(item);
 		}
 

@@ -127,6 +127,8 @@ namespace RaldaVia.Server.BL
             var listeners = Listeners.Concat(found).Concat(Handlers.Where(h => h.GetNotifyKeys().Any(k => k.Matches(process)))).Distinct().ToList();
             foreach (var handler in listeners)
                 handler.Notify(NotifyStage.Before, process, output);
+            if (process.StopProcessing)
+                return;
             using (var scope = new ServerProcessor())
             {
                 foreach (var handler in found)

@@ -26,7 +26,7 @@ namespace IXRARIX.Server.Handlers
     {
       var result = base.GetNotifyKeys();
 
-      result.Add(new ProcessKey("ValidateObjectProcess", MEDICAL_EXPERTISE_SCHET.DescriptorFullName));
+      result.Add(new ProcessKey("ValidateObjectProcess", MEDICAL_EXPERTISE_SCHET._Entity));
 
       return result;
     }
@@ -60,7 +60,7 @@ namespace IXRARIX.Server.Handlers
                     var me = item.Key.GetTheSame();
                     var crit = new Criterion(SCHET.siaSchetID, new ConstOperand(item.Value), CriterionOperator.EntryInCollection);
 
-                    processes.Add(MedicalExpertiseProcess.CreateSchetSelection(me, crit, SCHET.DescriptorFullName, msg, lockTimeout));
+                    processes.Add(MedicalExpertiseProcess.CreateSchetSelection(me, crit, SCHET._Entity, msg, lockTimeout));
                   }
 
                   foreach (var me in dict.Keys)
