@@ -4,6 +4,6 @@ namespace GEst.Common
 {
 	public partial class ComponentInfo
 	{
-		public GEst.StartupType ActualStartup { get; set; }
+		public GEst.StartupType ActualStartup { get; set; } = GEst.StartupType.Automatic;
 	}
 }

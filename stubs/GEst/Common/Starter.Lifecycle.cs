@@ -20,11 +20,21 @@ namespace GEst.Common
 
         public void AddSchema(SchemaStarter schema) { schemas.Add(schema); }
 
+        /// <summary>
+        /// The server's mode: a component starts when its ActualStartup has this flag.
+        /// </summary>
+        public GEst.StartupType StartupMode { get; set; } = GEst.StartupType.Server;
+
         public void AddComponent(ComponentKey key, Type type)
+        {
+            AddComponent(key, type, GEst.StartupType.Automatic);
+        }
+
+        public void AddComponent(ComponentKey key, Type type, GEst.StartupType startup)
         {
             if (components.ContainsKey(key))
                 throw new ArgumentException("Компонент уже зарегистрирован: " + key);
-            components.Add(key, new ComponentInfo(key, type));
+            components.Add(key, new ComponentInfo(key, type) { ActualStartup = startup });
             componentOrder.Add(key);
         }
 
@@ -52,8 +62,9 @@ namespace GEst.Common
         }
 
         /// <summary>
-        /// Runs the schemas' rounds and makes the components. OnComponentsCreated lets a server starter
-        /// register them before AfterStart.
+        /// Runs the schemas' rounds and makes the components; component managers get the starter first, so that
+        /// they may change the start type of the components after them; a component whose start type leaves out
+        /// the server's mode is not kept. OnComponentsCreated lets a server starter register them before AfterStart.
         /// </summary>
         public virtual void StartSchemas()
         {
@@ -65,9 +76,14 @@ namespace GEst.Common
             foreach (var info in Components.Where(i => i.Instance == null))
                 info.Instance = Activator.CreateInstance(info.ComponentType, true);
             foreach (var info in Components)
-                (info.Instance as BaseHandler)?.Initialize(info);
-            foreach (var info in Components)
                 (info.Instance as RaldaVia.Common.Holders.IComponentManager)?.Initialize(this);
+            foreach (var info in Components)
+            {
+                if ((info.ActualStartup & StartupMode) == 0)
+                    info.Instance = null;
+                else
+                    (info.Instance as BaseHandler)?.Initialize(info);
+            }
             OnComponentsCreated();
             foreach (var schema in schemas)
             {

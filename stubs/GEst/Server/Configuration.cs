@@ -1,5 +1,6 @@
-// Stands in for the framework's server settings (GEst.Server.Configuration): the database connection
-// strings, read from the exe.config's connectionStrings ("Default" is the main one).
+// Stands in for the framework's server settings (GEst.Server.Configuration): the database connections by name,
+// each a connection string and its provider, read from the exe.config's connectionStrings ("Default" is the
+// main one, kept under the empty name).
 using System.Collections.Generic;
 using SystemConfiguration = System.Configuration;
 
@@ -7,18 +8,29 @@ namespace GEst.Server
 {
     public static partial class Configuration
     {
-        public static readonly Dictionary<string, string> ConnectionStrings = new Dictionary<string, string>();
+        public static readonly Dictionary<string, (string cs, string provider)> ConnectionStrings = ReadConnectionStrings();
+
+        private static Dictionary<string, (string cs, string provider)> ReadConnectionStrings()
+        {
+            var result = new Dictionary<string, (string cs, string provider)>();
+            foreach (SystemConfiguration.ConnectionStringSettings settings in SystemConfiguration.ConfigurationManager.ConnectionStrings)
+                result[settings.Name == "Default" ? string.Empty : settings.Name] = (settings.ConnectionString, settings.ProviderName);
+            return result;
+        }
 
         public static string ConnectionString
         {
             get
             {
-                string value;
-                if (ConnectionStrings.TryGetValue("Default", out value))
-                    return value;
-                return SystemConfiguration.ConfigurationManager.ConnectionStrings["Default"]?.ConnectionString;
+                (string cs, string provider) value;
+                return ConnectionStrings.TryGetValue(string.Empty, out value) ? value.cs : null;
             }
-            set { ConnectionStrings["Default"] = value; }
+            set
+            {
+                (string cs, string provider) old;
+                ConnectionStrings.TryGetValue(string.Empty, out old);
+                ConnectionStrings[string.Empty] = (value, old.provider);
+            }
         }
     }
 }

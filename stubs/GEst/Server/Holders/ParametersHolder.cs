@@ -19,7 +19,7 @@ namespace RaldaVia.Common
 
 namespace GEst.Server.Holders
 {
-	public partial class ParametersHolder : BaseHandler
+	public partial class ParametersHolder : GEst.Common.Holders.ParametersHolder
 	{
 		public static readonly StepString StepCurrentDate = new StepString("CURRENT_DATE");
 

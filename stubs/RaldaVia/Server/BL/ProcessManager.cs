@@ -65,12 +65,20 @@ namespace RaldaVia.Server.BL
         private static IEnumerable<BaseHandler> Listeners { get { return handlers.Where(h => h.Value.Count == 0).Select(h => h.Key); } }
 
         /// <summary>
-        /// Starts every handler; one that fails to start is logged and the others go on.
+        /// Starts every handler; one that fails to start is logged and the others go on. A handler whose start type
+        /// a component manager started before it has turned off for the server's mode is dropped instead.
         /// </summary>
         public static void Start()
         {
+            var starter = GEst.Common.Starter.CurrentStarter;
             foreach (var handler in Handlers.ToList())
             {
+                var info = starter?.Components.FirstOrDefault(c => c.Instance == handler);
+                if (info != null && (info.ActualStartup & starter.StartupMode) == 0)
+                {
+                    handlers.RemoveAll(h => h.Key == handler);
+                    continue;
+                }
                 try
                 {
                     handler.Start();
