@@ -3,7 +3,7 @@ using CoreWCF.Configuration;
 using RaldaVia.Common;
 using RaldaVia.CoreWCF.Configuration;
 using IXRARIX.Server.Holders;
-using IES.Communication;
+using IXRARIX.Communication;
 using IXRARIX.Server.Handlers;
 using IXRARIX.Server.Holders.SchetWatcherInterceptors;
 using RaldaVia.Server.Handlers;
@@ -11,24 +11,20 @@ using RaldaVia.Server.Holders;
 using RaldaVia.SDProcessing;
 using System.Configuration;
 using GEst.Common.Holders;
-using ZENDATRA.Server.Handlers;
 using RaldaVia.WebApi.Holders;
 using UsersHolder = GEst.Server.Holders.UsersHolder;
 using GEst.Server;
 using GEst;
 using GEst.Expression;
 using GEst.Parsing;
-using IXRARIX.Server.Holders.FormationReport;
 using IXRARIX.Server.Handlers.ImportDataHandlers;
 using RaldaVia.Server;
 using IXRARIX.Entities;
 using Configuration = GEst.Server.Configuration;
 using IXRARIX.Entities.PlanFact;
 using IXRARIX.Entities.ViewModels;
-using IXRARIX.Server.Handlers.MedicalAct;
 using IXRARIX.Server.Handlers.PlanCut;
 using IXRARIX.Server.Handlers.SchetLoadXml;
-using IXRARIX.Server.Handlers.SQL;
 using IXRARIX.Server.Holders.PlanFactCalculation;
 using IXRARIX.Server.ProcessDiagram;
 using GEst.Common;
@@ -136,7 +132,7 @@ namespace IXRARIX.Server
             // The info is fetched after OverrideComponent, so it is the registration held under
             // the DataAccessEntryHolder key at that point. Its ActualStartup is then widened to
             // All. The same variable is reused for ParametersHolder below.
-            RaldaVia.Common.ComponentInfo componentInfo;
+            ComponentInfo componentInfo;
             starter.TryGetComponentInfo(RaldaVia.Server.Holders.DataAccessEntryHolder.Key, out componentInfo);
             componentInfo.ActualStartup = GEst.StartupType.All;
 
