@@ -51,6 +51,11 @@ namespace GEst.Common
 		{
 			return (T)bo.GetTheSameObject();
 		}
+
+		public static T GetTheSame<T>(this T bo, PathsCollection attributes, Apartment apartment) where T : BaseObject
+		{
+			return (T)bo.GetTheSameObject(apartment);
+		}
 	}
 }
 

@@ -124,7 +124,7 @@ namespace GEst.EntityDescription
 		}
 	}
 
-	public partial class ParentAttributeDescription : AttributeDescription, IParentAttributeDescription, IChildLink
+	public partial class ParentAttributeDescription : GEst.Description.Realization.LinkAttributeDescription, IParentAttributeDescription, IChildLink
 	{
 		private readonly Type relatedType;
 
@@ -137,7 +137,7 @@ namespace GEst.EntityDescription
 
 		private IObjectDescription related;
 
-		public IObjectDescription RelatedObjectDescription
+		public override IObjectDescription RelatedObjectDescription
 		{
 			get { return related ?? (related = ((ObjectDescription)Owner).Set.GetObjectDescription(relatedType)); }
 		}

@@ -188,6 +188,8 @@ namespace GEst.Expression
 					return Follow(new object[] { bo }, new Path(step));
 				case IsNull function:
 					return new[] { function.Evaluate(bo) };
+				case ParamHolderParam parameter:
+					return new[] { parameter.Evaluate(bo) };
 				default:
 					throw new NotSupportedException("Операнд не поддерживается: " + lexem.GetType().Name);
 			}

@@ -5,9 +5,7 @@ using GEst.Common.Holders;
 using GEst.Description;
 using GEst.Description.Realization;
 using GEst.Expression;
-using GEst.Server.Jobs;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Processes.PlanFact;
 using IXRARIX.Processes.PlanFact;
 using System;
 using System.Collections.Concurrent;
@@ -295,7 +293,7 @@ namespace IXRARIX.Server
         /// </summary>
         public PLAN_SECTION[] GetPlanSections()
         {
-            var sections = GetValues();
+            var sections = GetValues().ToArray();
             if (sections.Length == 0)
                 throw new ClientInformationException("Отсутствуют настройки разделов планирования или холдер настроек остановлен", "Ошибка выполнения операции", GEst.Common.UI.MessageBoxIcon.Warning);
             return sections;

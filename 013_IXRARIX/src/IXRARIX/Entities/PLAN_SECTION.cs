@@ -57,6 +57,7 @@ namespace IXRARIX.Entities
 		/// Имя объекта модели
 		/// </summary>
 		public const string _Entity = @"IES.PLAN_SECTION";
+		public const string ObjectName = _Entity;
 		/// <summary>
 		/// Пользовательский
 		/// </summary>

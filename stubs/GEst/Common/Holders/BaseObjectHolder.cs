@@ -26,7 +26,14 @@ namespace GEst.Common.Holders
 		/// <summary>Condition on the objects held (all when null).</summary>
 		protected virtual ILexem GetCondition()
 		{
-			return null;
+			Criteria criteria = GetCriteria();
+			return criteria.Count == 0 ? null : criteria;
+		}
+
+		/// <summary>Criteria the objects held satisfy (none: all).</summary>
+		protected virtual Criteria GetCriteria()
+		{
+			return new Criteria();
 		}
 
 		protected abstract TKey GetHashKey(T bo);

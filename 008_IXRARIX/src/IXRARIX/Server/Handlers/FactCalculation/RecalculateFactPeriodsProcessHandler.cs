@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using CoreWCF;
-using CoreWCF.Channels;
 
 using RaldaVia.Common;
 
@@ -15,7 +13,6 @@ namespace IXRARIX.Server.Handlers.FactCalculation
     using RaldaVia;
     using GEst.Expression;
     using GEst.Common;
-    using RaldaVia.Common.ConfigurationExtension;
 
     /// <summary>
     /// Recalculates facts for the given settings, then regroups plan against fact once for the

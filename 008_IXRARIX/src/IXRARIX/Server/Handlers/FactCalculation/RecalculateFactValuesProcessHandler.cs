@@ -2,7 +2,6 @@ using GEst;
 using GEst.Common;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Expression.LinqExtension;
 using GEst.LogFile;
 using GEst.Parsing;
 using GEst.Processes;
@@ -19,10 +18,8 @@ using System.Data;
 using System.Linq;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Extensions.Enumerable;
 using RaldaVia.Extensions.Lexem;
 using RaldaVia.Server;
-using RaldaVia.Server.Handlers;
 
 namespace IXRARIX.Server.Handlers.FactCalculation
 {
