@@ -9,6 +9,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
+using TAbstractValueItem = IXRARIX.Entities.SCHET_ITEM_FAKT;
+using TItemPlan = IXRARIX.Entities.ITEM_PLAN;
+using TItemFact = IXRARIX.Entities.ITEM_FACT;
+using TItemPlanModification = IXRARIX.Entities.ITEM_PLAN_MODIFICATION;
+using SchetItemFaktOd = IXRARIX.Entities.SCHET_ITEM_FAKT;
+using BaseItemPlanModificationOd = IXRARIX.Entities.ITEM_PLAN_MODIFICATION;
+using PlanCutItemOd = IXRARIX.Entities.PLAN_CUT_ITEM;
 
 namespace IXRARIX.Server.Holders.PlanFactCalculation
 {
@@ -36,6 +43,7 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
         protected readonly bool _force;
 
         protected readonly List<ParameterInfo> _sqlParameterInfos;
+        protected const string REST_POSTFIX = "Rest";
 
         protected readonly IObjectDescription _schetItemFactOd = BaseObject.GetObjectDescription("IES.SCHET_ITEM_FAKT");
         protected readonly IObjectDescription _planModificationOd = BaseObject.GetObjectDescription("IES.ITEM_PLAN_MODIFICATION");
