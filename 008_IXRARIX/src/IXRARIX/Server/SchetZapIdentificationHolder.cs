@@ -1,4 +1,3 @@
-using WELTELIN.Entities;
 using GEst.Common;
 using GEst.Expression;
 using GEst.Processes.LowLevel;

@@ -10,11 +10,8 @@ using System.Threading;
 using System.Collections;
 using System.IO;
 using IXRARIX.Entities.Processes.Expertise;
-using IXRARIX.Processes.DataLoadHolders;
 using RaldaVia.Common;
-using RaldaVia.CoreWCF.Implementations.SMEV3;
 using IXRARIX.Common;
-using Oasis.Service;
 using IXRARIX.Processes;
 
 namespace IXRARIX.Server

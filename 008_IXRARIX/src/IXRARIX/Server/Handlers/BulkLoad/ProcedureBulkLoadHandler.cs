@@ -8,10 +8,8 @@ using GEst.Common.Fields;
 using GEst.LogFile;
 using GEst.Server.Processing;
 using RaldaVia.Common;
-using RaldaVia.Common.Processing;
 using RaldaVia.Diagnostics;
 using RaldaVia.Extensions;
-using RaldaVia.Extensions.String;
 
 namespace IXRARIX.Server.Handlers.BulkLoad
 {
