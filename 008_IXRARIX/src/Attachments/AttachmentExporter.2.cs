@@ -4,17 +4,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using Delivery;
-using FilterModel;
-using PriteTra.Expression;
 using IXRARIX.Entities;
 using IXRARIX.Server;
-using ProcessCore;
-using QueryModel;
-using ValueModel;
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
-using ZipModel;
 using Path = PriteTra.Expression.Path;
 
 namespace IXRARIX.Server

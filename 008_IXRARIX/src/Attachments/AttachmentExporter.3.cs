@@ -1,5 +1,3 @@
-using WELTELIN.Server;
-using FOMS_algorithms;
 using IXRARIX.Entities;
 using System;
 using System.Collections.Generic;
@@ -11,7 +9,6 @@ using System.ServiceModel;
 using System.ServiceModel.Configuration;
 using System.Threading;
 using RaldaVia.Common;
-using RaldaVia.Communication;
 using RaldaVia.SDProcessing;
 
 namespace IXRARIX.Server

@@ -1,19 +1,7 @@
 namespace IXRARIX.Server.Handlers
 {
-    using __n30d149901c42fb4f7d907eb4;
-    using __n941caabadd16db0ddcda5f70;
-    using __nc71d2f65224ae68d3ccae2a8;
-    using d969cd463b4c49708e6c61d3dceb7653;
-    using FilterModel;
-    using WELTELIN.Server;
-    using FOMS_commons;
     using GEst.Expression;
-    using IES.DataAccessLayer;
     using IXRARIX.Entities;
-    using ProcessCore;
-    using ProcessModel;
-    using QueryModel;
-    using SettingsRuntime;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -21,7 +9,6 @@ namespace IXRARIX.Server.Handlers
     using System.Text;
     using System.Xml;
     using RaldaVia.Common;
-    using ZipModel;
     using Path = GEst.Expression.Path;
 
     /// <summary>

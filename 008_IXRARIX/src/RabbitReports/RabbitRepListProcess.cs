@@ -8,7 +8,6 @@ using RabbitMQ.Client;
 using RaldaVia.Tools;
 using RaldaVia.Common;
 using IXRARIX.Entities;
-using IXRARIX.Server.Services;
 
 namespace IXRARIX.Server
 {

@@ -13,8 +13,6 @@ using System.Xml;
 using GEst;
 using System.Web.Script.Serialization;
 using RaldaVia.Entities;
-using IXRARIX.Common.Plugins;
-using StoredProcedures;
 
 namespace IXRARIX.Server
 {

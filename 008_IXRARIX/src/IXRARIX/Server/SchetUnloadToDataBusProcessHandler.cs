@@ -5,17 +5,12 @@ using GEst.Expression;
 using GEst.Processes;
 using GEst.Server;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Accounts;
 using IXRARIX.Entities.ViewModels.UnloadSchet;
-using IXRARIX.Reports.Entities;
-using IXRARIX.Server.Reports;
 using Npgsql;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Entities.Processing;
 using RaldaVia.Exceptions;
 using RaldaVia.Server.Reports;
-using RaldaVia.Server.Services;
 
 namespace IXRARIX.Server
 {

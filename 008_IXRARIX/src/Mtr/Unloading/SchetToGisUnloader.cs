@@ -1,6 +1,3 @@
-using Mtr.Unloading;
-using RaldaVia.Utilities;
-using RaldaVia.Utilities.Applied;
 
 namespace IXRARIX.Server.Handlers
 {
@@ -16,11 +13,7 @@ namespace IXRARIX.Server.Handlers
 	using RaldaVia.Common;
 	using RaldaVia.Entities;
 	using RaldaVia.Expressions;
-	using RaldaVia.SDProcessing.Common;
-	using RaldaVia.Expressions.Common;
 	using GEst.Expression;
-	using RaldaVia.Entities.Collections;
-	using RaldaVia.Utilities.DataBase;
 
 	/// <summary>Выгрузка счетов МТР от МО в ГИС</summary>
 	class UnloadSchetToGISProcessHandler : BaseHandler

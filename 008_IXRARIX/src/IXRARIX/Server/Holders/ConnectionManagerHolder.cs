@@ -1,21 +1,16 @@
-using GEst.Common.CachedResources;
 using GEst.Common;
 using System.Collections.Generic;
 using GEst;
 using RaldaVia.Common;
 using System.Net.Sockets;
 using RaldaVia.Server.Holders;
-using RaldaVia.Server.HCM.Security;
 using RaldaVia.Server;
 using RaldaVia.Tools;
 using RaldaVia.SDProcessing.Utilities;
 using RaldaVia.SDProcessing;
-using RaldaVia.Crypto;
 using System.ServiceModel;
 using IXRARIX.Entities;
 using RaldaVia.Exceptions;
-using RaldaVia.Entities.Tools;
-using RaldaVia.Server.HCM;
 
 namespace IXRARIX.Server.Holders
 {

@@ -8,7 +8,6 @@ using RaldaVia.Common;
 using RaldaVia.Entities;
 using RaldaVia.Processes;
 using RaldaVia.Server;
-using RaldaVia.Server.Handlers;
 
 namespace IXRARIX.Server.Holders
 {

@@ -1,6 +1,4 @@
-using GEst.Authentication;
 using GEst.Common;
-using GEst.Common.Util;
 using GEst.Expression;
 using IXRARIX.Entities;
 using IXRARIX.Server.Handlers.LexemProcessing;

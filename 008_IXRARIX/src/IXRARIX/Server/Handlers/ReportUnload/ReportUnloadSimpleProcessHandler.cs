@@ -1,4 +1,3 @@
-using GEst.Authentication;
 using GEst.Common;
 using GEst.Expression;
 using IXRARIX.Entities;

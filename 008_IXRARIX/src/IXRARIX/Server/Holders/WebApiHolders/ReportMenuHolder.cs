@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using RaldaVia.Common;
 using RaldaVia.WebApi.Scoped;
-using RaldaVia.WebApi.Scoped.Holders;
 using GEst.Expression;
 namespace IXRARIX.Server.Holders.WebApiHolders
 {
