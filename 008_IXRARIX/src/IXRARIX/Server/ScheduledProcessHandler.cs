@@ -5,7 +5,7 @@ using RaldaVia.Common;
 using RaldaVia.Common.Logging;
 using RaldaVia.Server;
 
-namespace IXRARIX.Server;
+namespace IXRARIX.Server.Handlers;
 
 internal class ScheduledProcessHandler : BaseHandler
 {
