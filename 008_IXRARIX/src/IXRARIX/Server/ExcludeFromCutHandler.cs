@@ -1,3 +1,4 @@
+using GEst.Authentication;
 using GEst.Common;
 using GEst.Common.Fields;
 using GEst.Common.UI;

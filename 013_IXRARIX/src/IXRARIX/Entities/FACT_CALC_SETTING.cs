@@ -29,6 +29,7 @@ namespace IXRARIX.Entities
 		public const string ObjectDescription = "Настройка расчёта факта";
 		public const string _Entity = "IES.FACT_CALC_SETTING";
 		public const string EntityName = _Entity;
+		public static IObjectDescription Od { get { return BaseObject.GetObjectDescription(_Entity); } }
 
 		/// <summary>
 		/// Validation context names: the first skips all checks, see InternalValidate.

@@ -39,6 +39,7 @@ namespace IXRARIX.Entities
 		/// Имя класса.
 		/// </summary>
 		public const string _Entity = "IES.ITEM_PLAN";
+		public const string FullName = _Entity;
 
 		/// <summary>
 		/// Конструктор по умолчанию.

@@ -58,6 +58,7 @@ namespace IXRARIX.Entities
 		/// </summary>
 		public const string _Entity = "IES.PLAN_CUT_DICTIONARY";
 		public const string EntityName = _Entity;
+		public static IObjectDescription Od { get { return BaseObject.GetObjectDescription(_Entity); } }
 
 		/// <summary>
 		/// Конструктор по умолчанию.

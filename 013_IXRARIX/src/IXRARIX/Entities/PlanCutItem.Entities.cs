@@ -64,6 +64,8 @@ namespace IXRARIX.Entities
 		/// Имя класса.
 		/// </summary>
 		public const string _Entity = "IES.PLAN_CUT_ITEM";
+		public const string EntityName = _Entity;
+		public const string FullName = _Entity;
 
 		/// <summary>
 		/// Конструктор по умолчанию.

@@ -134,6 +134,8 @@ namespace IXRARIX.Entities
 		/// Имя объекта модели
 		/// </summary>
 		public const string _Entity = @"IES.SCHET_ITEM_FAKT";
+		public const string EntityName = _Entity;
+		public const string FullName = _Entity;
 		
 		#endregion
 		

@@ -43,6 +43,7 @@ namespace IXRARIX.Entities
         #endregion
 
         public new const string _Entity = "IXRARIX.SCHET_ITEM_FAKT_SLUCH";
+        public new const string EntityName = _Entity;
 
         #endregion
 

@@ -767,6 +767,7 @@ namespace IXRARIX.Entities
 
         #region Entity
         public const string _Entity = "IES.SCHET_SLUCH";
+        public const string EntityName = _Entity;
 
         /// <summary>
         /// With no apartment the shared base factory is used, otherwise the given apartment. The

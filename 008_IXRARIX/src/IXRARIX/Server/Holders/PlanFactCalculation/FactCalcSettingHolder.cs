@@ -1,3 +1,4 @@
+using GEst.Authentication;
 using GEst.Common;
 using IXRARIX.Entities;
 using IXRARIX.Processes.PlanFact;
