@@ -34,7 +34,9 @@ namespace GEst.Expression
 		GreaterEqual = 5, GreaterOrEquals = 5, GE = 5, GET = 5,
 		Like = 6, LIKE = 6,
 		In = 7, IN = 7, @in = 7, Oneof = 7, EntryInCollection = 7, Include = 7,
-		IsObjectType = 8
+		IsObjectType = 8,
+		/// <summary>The left values and the right ones have one in common.</summary>
+		Overlap = 9
 	}
 
 	/// <summary>A constant value (an array or list of values for In).</summary>
@@ -98,6 +100,7 @@ namespace GEst.Expression
 			switch (Operator)
 			{
 				case CriterionOperator.In:
+				case CriterionOperator.Overlap:
 					result = left.Any(l => right.Any(r => Operand.Compare(l, r) == 0));
 					break;
 				case CriterionOperator.IsObjectType:

@@ -18,6 +18,7 @@ namespace RaldaVia.Server
             AddComponent(Reports.CreateDocumentHandler.Key, typeof(Reports.CreateDocumentHandler));
             AddComponent(GEst.Common.Holders.StateHolderState.Key, typeof(GEst.Common.Holders.StateHolderState));
             AddComponent(UnclaimedResultsHandler.Key, typeof(UnclaimedResultsHandler));
+            AddComponent(RaldaVia.Common.ProcessLockerHandler.Key, typeof(RaldaVia.Common.ProcessLockerHandler));
         }
 
         public IList<ServerExtender> Extenders { get; } = new List<ServerExtender>();

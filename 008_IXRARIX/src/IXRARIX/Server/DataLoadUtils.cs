@@ -30,6 +30,7 @@ using IXRARIX.Exceptions;
 using IXRARIX.Processes;
 using IXRARIX.Processes.Load;
 using IXRARIX.Server.Handlers;
+using IXRARIX.Server.Handlers.BulkLoad;
 using IXRARIX.Server.Handlers.SchetLoadXml;
 using Microsoft.Data.SqlClient;
 using Newtonsoft.Json;
@@ -69,7 +70,7 @@ namespace IXRARIX.Server
         public static Dictionary<OutSchet, MTR_SCHET_OUT> GetOpenedOutDict(int schetKind = 0)
         {
             var dict1 = new Dictionary<OutSchet, MTR_SCHET_OUT>();
-            var query1 = new Query(MTR_SCHET_OUT.FullName);
+            var query1 = new Query(MTR_SCHET_OUT._Entity);
             query1.ReturnAttributes = new PathsCollection(MTR_SCHET.siaOKATO_OMS);
             query1.ReturnAttributes.Add(SCHET.siaYEAR);
             query1.ReturnAttributes.Add(SCHET.sichMONTH);
@@ -109,7 +110,7 @@ namespace IXRARIX.Server
         public static Dictionary<OutSchet, MTR_SCHET_LPU> GetOpenedLpuDict()
         {
             var dict1 = new Dictionary<OutSchet, MTR_SCHET_LPU>();
-            var query1 = new Query(MTR_SCHET_LPU.FullName);
+            var query1 = new Query(MTR_SCHET_LPU._Entity);
             query1.ReturnAttributes.Add(SCHET.siaYEAR);
             query1.ReturnAttributes.Add(SCHET.sichMONTH);
             query1.ReturnAttributes.Add(OMS_SCHET.sipCODE_MO);
@@ -194,7 +195,7 @@ namespace IXRARIX.Server
                 mtrSchetOut.DSCHET.Value = mtrSchetOut.DATA.Value;
 
                 // One generated number is used as both NSCHET and CODE.
-                var phaseNumber = Processes.GenerateNumberProceses.Run(Configuration.MTR_SCHET_OUT, "SchetNumber").ToString();
+                var phaseNumber = GenerateNumberProceses.Run(Configuration.MTR_SCHET_OUT, "SchetNumber").ToString();
                 mtrSchetOut.NSCHET.Value = phaseNumber;
                 mtrSchetOut.CODE.Value = phaseNumber;
                 mtrSchetOut.SUMMAV.Value = decimal.Zero;
@@ -213,11 +214,11 @@ namespace IXRARIX.Server
                 }
                 if (outSchet._uslOk != 0)
                 {
-                    mtrSchetOut.V006MedicalTerms = (V006_MEDICAL_TERMS)BaseObject.GetInstance(V006_MEDICAL_TERMS.FullName, outSchet._uslOk);
+                    mtrSchetOut.V006MedicalTerms = (V006_MEDICAL_TERMS)BaseObject.GetInstance(V006_MEDICAL_TERMS._Entity, outSchet._uslOk);
                 }
                 if (!string.IsNullOrEmpty(outSchet._codeMO))
                 {
-                    mtrSchetOut.CODE_MO = (F003_MO)BaseObject.GetInstance(F003_MO.FullName, outSchet._codeMO);
+                    mtrSchetOut.CODE_MO = (F003_MO)BaseObject.GetInstance(F003_MO._Entity, outSchet._codeMO);
                 }
                 // The "true" return value means a new bill was created. It is false when an
                 // existing open bill was found.
@@ -287,7 +288,7 @@ namespace IXRARIX.Server
 
             OutSchet outSchet;
             //Если есть параметр кассировать счет по году и месяцу СЛУЧАЯ, то мы учиытваем его
-            if (Processes.CompanySettingsProcess.GetBoolParamValue(CompanySettingsConst.IsByDateMTRCashering))
+            if (CompanySettingsProcess.GetBoolParamValue(CompanySettingsConst.IsByDateMTRCashering))
             {
                 if (zap.SchetSluchAccomplished != null)
                 {
@@ -355,13 +356,13 @@ namespace IXRARIX.Server
                             if (iq.SignatureType.Value == 2)
                             {
                                 SignedCms sigTmp;
-                                GetContentWithoutSigned(File.ReadAllBytes(current.Value), out sigTmp, iq);
+                                GetContentWithoutSigned(System.IO.File.ReadAllBytes(current.Value), out sigTmp, iq);
                                 sigs.Add(sigTmp);
                             }
                             else
                             {
                                 byte[] signed = null;
-                                var sg = File.ReadAllText(current.Value);
+                                var sg = System.IO.File.ReadAllText(current.Value);
                                 if (sg.Contains("-----BEGIN CMS-----"))
                                 {
                                     // PEM-style armour is removed so that the body can be decoded
@@ -394,7 +395,7 @@ namespace IXRARIX.Server
                                     throw new Exception("Отсутствует основной файл у подписи в архиве!");
                                 }
                                 SignedCms sig;
-                                var unSigned = GetContentWithoutSigned(File.ReadAllBytes(fileToSearch), out sig, iq, signed);
+                                var unSigned = GetContentWithoutSigned(System.IO.File.ReadAllBytes(fileToSearch), out sig, iq, signed);
                                 sigs.Add(sig);
                             }
                         }
@@ -510,11 +511,11 @@ namespace IXRARIX.Server
                     // corrected bill, and any other name as an incoming bill.
                     if (pio.Filename.Value.ToUpper()[0] == 'D')
                     {
-                        return MTR_SCHET_CORRECT.FullName;
+                        return MTR_SCHET_CORRECT._Entity;
                     }
                     else
                     {
-                        return MTR_SCHET_IN.FullName;
+                        return MTR_SCHET_IN._Entity;
                     }
                 default:
                     return pio.ImportRecord.Entities.FullName;
@@ -699,7 +700,7 @@ namespace IXRARIX.Server
             {
                 Criteria criteria1 = new Criteria();
                 CriterionChildExists criterion1 = new CriterionChildExists();
-                criterion1.EntityName = MTR_SCHET_OUT_LINK.FullName;
+                criterion1.EntityName = MTR_SCHET_OUT_LINK._Entity;
                 criterion1.Path = new Path(MTR_SCHET_OUT.sicMtrSchetOutLinks);
                 criterion1.Condition = new Criterion(new Path(MTR_SCHET_OUT_LINK.sipMtrSchetLpu), new BaseObjectOperand(schet, null));
                 criteria1.Add(criterion1);
@@ -1463,7 +1464,7 @@ namespace IXRARIX.Server
                     // Protocols are written in Windows-1251 unless another encoding is given,
                     // which matches the declaration they carry.
                     var content = (flkFileEncoding ?? IesConst.Encoding.Windows1251).GetBytes(text.Value);
-                    File.WriteAllBytes(System.IO.Path.Combine(destinationFolder, text.Key), content);
+                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(destinationFolder, text.Key), content);
                     queueResult.Files.Add(text.Key, new SingleResult(content, SingleResult.SRType.FLK));
                 }
             }
@@ -1732,7 +1733,7 @@ namespace IXRARIX.Server
                                 FILE_PATTERN fileScheme = (FILE_PATTERN)fileBo;
                                 if (string.Equals(pi.Extension, ".DBF", StringComparison.InvariantCultureIgnoreCase))
                                 {
-                                    var res = DBFLoadProcess.Run(File.ReadAllBytes(pi.Path), tempDb, fileScheme.LoadBulkSchema.Value, true, Encoding.GetEncoding(Int32.Parse(fileScheme.LoadBulkSchema.Value)), System.IO.Path.GetFileNameWithoutExtension(pi.Name).ToUpper());
+                                    var res = DBFLoadProcess.Run(System.IO.File.ReadAllBytes(pi.Path), tempDb, fileScheme.LoadBulkSchema.Value, true, Encoding.GetEncoding(Int32.Parse(fileScheme.LoadBulkSchema.Value)), System.IO.Path.GetFileNameWithoutExtension(pi.Name).ToUpper());
                                     // A DBF file only sets the procedure and version when nothing
                                     // was read yet, because DBF files carry no header values.
                                     if (schet_data.Count == 0)
@@ -1813,7 +1814,7 @@ namespace IXRARIX.Server
                                     workFLScheme = true;
                                     if (string.Equals(pi.Extension, ".DBF", StringComparison.InvariantCultureIgnoreCase))
                                     {
-                                        var res = DBFLoadProcess.Run(File.ReadAllBytes(pi.Path), tempDb, ((DBFFileLoadScheme)fileScheme).TableName, true, Encoding.GetEncoding(Int32.Parse(((DBFFileLoadScheme)fileScheme).Encoding)), System.IO.Path.GetFileNameWithoutExtension(pi.Name).ToUpper());
+                                        var res = DBFLoadProcess.Run(System.IO.File.ReadAllBytes(pi.Path), tempDb, ((DBFFileLoadScheme)fileScheme).TableName, true, Encoding.GetEncoding(Int32.Parse(((DBFFileLoadScheme)fileScheme).Encoding)), System.IO.Path.GetFileNameWithoutExtension(pi.Name).ToUpper());
                                         if (schet_data.Count == 0)
                                         {
                                             schet_data["PROCEDURE"] = ls.StoredProcedure;

@@ -25,6 +25,7 @@ namespace IXRARIX.Server
     {
         public static readonly ComponentKey Key = new ComponentKey("IES", "SPReplaceHolder");
         public static SPReplaceHolder CurrentHolder;
+        public const string SP_GetSchetOmsXml = "sp_GetSchetOmsXml";
         public SPReplaceHolder()
             : base()
         {

@@ -112,7 +112,7 @@ internal class SchetReestrProcessHandler : BaseHandler
                     var sluchAcc = process.Object as SCHET_SLUCH_ACCOMPLISHED;
                     if (sluchAcc != null)
                     {
-                        foreach (var i in sluchAcc.SchetSluchs)
+                        foreach (SCHET_SLUCH i in sluchAcc.SchetSluchs)
                         {
                             i.HoldDate.Value = holddate;
                             i.Save();
@@ -459,7 +459,7 @@ internal class SchetReestrProcessHandler : BaseHandler
         {
             // The container name must be at least one character long. An empty container name here
             // makes the range [1..] return "", giving just the prefix plus ".xml".
-            fileName = $"{securityFileName}{filesContainerName[1..]}.xml";
+            fileName = $"{securityFileName}{filesContainerName.Substring(1)}.xml";
         }
         else
         {
@@ -481,13 +481,13 @@ internal class SchetReestrProcessHandler : BaseHandler
         // here. The output is indented and declared as Windows-1251.
         xmlDocument.LoadXml(securityXml);
         StringBuilder sb = new StringBuilder();
-        using (XmlWriter xmlWriter = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true, Encoding = Entities.Common_Classes.IesConst.Encoding.Windows1251 }))
+        using (XmlWriter xmlWriter = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true, Encoding = IesConst.Encoding.Windows1251 }))
         {
             xmlDocument.WriteTo(xmlWriter);
         }
         // The bytes are encoded with Windows-1251 to match the declared encoding. Characters
         // outside that code page are substituted by the encoder.
-        return new(fileName, Entities.Common_Classes.IesConst.Encoding.Windows1251.GetBytes(sb.ToString()));
+        return new(fileName, IesConst.Encoding.Windows1251.GetBytes(sb.ToString()));
     }
 
     /// <summary>
@@ -547,12 +547,12 @@ internal class SchetReestrProcessHandler : BaseHandler
                                 using (XmlWriter xmlWriter = XmlWriter.Create(sb, new XmlWriterSettings()
                                 {
                                     Indent = true,
-                                    Encoding = Entities.Common_Classes.IesConst.Encoding.Windows1251
+                                    Encoding = IesConst.Encoding.Windows1251
                                 }))
                                 {
                                     xmlDocument.WriteTo(xmlWriter);
                                 }
-                                retVal = new(schetActFilename, Entities.Common_Classes.IesConst.Encoding.Windows1251.GetBytes(sb.ToString()));
+                                retVal = new(schetActFilename, IesConst.Encoding.Windows1251.GetBytes(sb.ToString()));
                             }
                             break;
                         default:
@@ -572,12 +572,12 @@ internal class SchetReestrProcessHandler : BaseHandler
                                 using (XmlWriter xmlWriter = XmlWriter.Create(sb, new XmlWriterSettings()
                                 {
                                     Indent = true,
-                                    Encoding = Entities.Common_Classes.IesConst.Encoding.Windows1251
+                                    Encoding = IesConst.Encoding.Windows1251
                                 }))
                                 {
                                     xmlDocument.WriteTo(xmlWriter);
                                 }
-                                retVal = new(schetActFilename, Entities.Common_Classes.IesConst.Encoding.Windows1251.GetBytes(sb.ToString()));
+                                retVal = new(schetActFilename, IesConst.Encoding.Windows1251.GetBytes(sb.ToString()));
                             }
                             else
                             {

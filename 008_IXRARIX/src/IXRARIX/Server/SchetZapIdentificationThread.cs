@@ -365,7 +365,7 @@ namespace IXRARIX.Server
             }
 
             // A temp invoice is deleted only after its responses have been written.
-            if (schet is TEMP_SCHET && IXRARIX.Processes.CompanySettingsProcess.GetBoolParamValue("IsDeleteTempSchets"))
+            if (schet is TEMP_SCHET && CompanySettingsProcess.GetBoolParamValue("IsDeleteTempSchets"))
             {
                 schet.Delete();
             }

@@ -36,6 +36,24 @@ namespace IXRARIX.Entities
 		public static Guid? CompanySettingsId => CurrentBrunch?.Company?.CompanySettings?.CompanySettingsID.Value;
 
 		/// <summary>
+		/// Регион фонда: the REGION whose Code appSettings DefaultRegion gives (null when none is set or found).
+		/// </summary>
+		public static REGION DefaultRegion
+		{
+			get
+			{
+				string code = System.Configuration.ConfigurationManager.AppSettings["DefaultRegion"];
+				if (string.IsNullOrEmpty(code))
+					return null;
+				var query = new GEst.Expression.Query(REGION._Entity);
+				query.Condition = new GEst.Expression.Criterion(new GEst.Expression.Path(REGION.siaCode), new GEst.Expression.ConstOperand(code));
+				query.Top = 1;
+				var result = query.Run();
+				return result.Count == 0 ? null : (REGION)result[0];
+			}
+		}
+
+		/// <summary>
 		/// Текущие дата и время.
 		/// </summary>
 		public static DateTime GetDateTime()

@@ -15,6 +15,14 @@ namespace IXRARIX.Entities
     [Serializable]
     public class MTR_SCHET_OUT : MTR_SCHET
     {
+        /// <summary>
+        /// Статусы счета (SCHET.Status).
+        /// </summary>
+        public enum Statuses
+        {
+            Closed = SCHET._Status._1
+        }
+
         #region Member
 
         #region Attribute
