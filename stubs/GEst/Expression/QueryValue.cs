@@ -23,6 +23,8 @@ namespace GEst.Expression
             var query = new Query(EntityName) { Condition = Condition };
             var items = Value as LexemList ?? new LexemList(Value);
             var found = Ordered(query.Run()).ToList();
+            if (GroupBy != null)
+                return Grouped(found, items);
             if (items.Any(l => l is Aggregate))
                 return new List<object[]> { items.Select(l => ((Aggregate)l).Compute(found.SelectMany(bo => Operand.Values(bo, ((Aggregate)l).Path)))).ToArray() };
             return found.Select(bo => items.Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()).ToList();

@@ -30,6 +30,9 @@ namespace IXRARIX.Entities
             public const int _0 = 0; // Сохранить в таблицу результатов
             public const int _1 = 1; // Сохранить файл в каталог с указанными параметрами
             public const int _2 = 2; // Отправить по почте
+            public const int OnServer = _1; // the report unloads save the file in the folder on the server
+            public const int InApi = 3; // to the web API's caller (or to the folder when a save path is given outside the API)
+            public const int FromApiOnServer = 4; // to the caller, from the web API run on the server
         }
 
         #endregion

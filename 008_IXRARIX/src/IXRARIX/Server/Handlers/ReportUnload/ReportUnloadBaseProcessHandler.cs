@@ -1,3 +1,4 @@
+using GEst.Authentication;
 using GEst.Common;
 using GEst.Expression;
 using IXRARIX.Entities;
@@ -129,12 +130,12 @@ namespace IXRARIX.Server.Handlers.ReportUnload
                 {
                     // Resolves inside the folder and rejects names that escape it.
                     var path = GetFilePathInFolder(folder, result.FileName);
-                    var directory = Path.GetDirectoryName(path);
+                    var directory = System.IO.Path.GetDirectoryName(path);
                     if (!Directory.Exists(directory))
                     {
                         Directory.CreateDirectory(directory);
                     }
-                    File.WriteAllBytes(path, result.Content);
+                    System.IO.File.WriteAllBytes(path, result.Content);
                 }
             }
             else
@@ -159,7 +160,7 @@ namespace IXRARIX.Server.Handlers.ReportUnload
             string fullPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(baseFolder, fileName ?? string.Empty));
             // The separator is appended so that a sibling such as "out2" does not pass the prefix
             // check for "out".
-            string prefix = System.IO.Path.EndsInDirectorySeparator(baseFolder)
+            string prefix = baseFolder.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString())
                 ? baseFolder
                 : baseFolder + System.IO.Path.DirectorySeparatorChar;
             if (!fullPath.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))

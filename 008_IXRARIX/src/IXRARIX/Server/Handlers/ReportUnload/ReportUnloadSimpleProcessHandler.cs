@@ -1,3 +1,4 @@
+using GEst.Authentication;
 using GEst.Common;
 using GEst.Expression;
 using IXRARIX.Entities;
