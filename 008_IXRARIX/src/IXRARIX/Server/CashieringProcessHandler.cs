@@ -375,7 +375,7 @@ namespace IXRARIX.Server
 
 			if (copyErrors)
 			{
-				foreach(var ssai in sz.SchetSluchAccomplished.SchetActItems)
+				foreach(SCHET_ACT_ITEM ssai in sz.SchetSluchAccomplished.SchetActItems)
 				{
 					ssai.SchetAct = schet.SchetAct.GetTheSame();
 					process.Add(KernelUpdateProcess.Create(ssai));

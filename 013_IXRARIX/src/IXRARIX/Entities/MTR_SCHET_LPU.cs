@@ -76,6 +76,16 @@ namespace IXRARIX.Entities
             public const int _8 = 8;
         }
         /// <summary>
+        /// Названия значений ALRITOCheckStatus, по которым к ним обращается сервер
+        /// </summary>
+        public static class ALRITOCheckStatusEnum
+        {
+            /// <summary>
+            /// Счет распределен в ФОМС (2)
+            /// </summary>
+            public const int TFOMS = _ALRITOCheckStatus._2;
+        }
+        /// <summary>
 		/// Ответ ФФОМС по конкретному счету
 		/// </summary>
         public const string chALRITOCheckStatus = "ALRITOCheckStatus";
