@@ -239,6 +239,9 @@ namespace IXRARIX.Entities
 		}
 		#endregion
 
+		/// <summary>Where the import keeps the source file, by name (ImportDataHandler).</summary>
+		public enum SaveFileLocationS { NoFile, BothNoOMS, OMSonly }
+
 		#region Константы выбора по полю SaveFileLocation
 		public static class _SaveFileLocation
 		{

@@ -579,6 +579,9 @@ namespace IXRARIX.Entities
 			public const int _0 = 0;
 			public const int _1 = 1;
 		}
+		/// <summary>The load result by name, as the importers set it.</summary>
+		public enum FileLoadResultS { NoErrors = _FileLoadResult._0, Error = _FileLoadResult._1 }
+
 		
 		/// <summary>
         /// Допустимые значения для свойства Источник загрузки файла

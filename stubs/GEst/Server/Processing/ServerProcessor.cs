@@ -50,7 +50,7 @@ namespace GEst.Server.Processing
             if (!transactions.TryGetValue(factory, out transaction))
             {
                 var connection = factory.CreateConnection();
-                connection.ConnectionString = Configuration.ConnectionString;
+                connection.ConnectionString = connectionString ?? Configuration.ConnectionString;
                 connection.Open();
                 transaction = connection.BeginTransaction();
                 transactions.Add(factory, transaction);

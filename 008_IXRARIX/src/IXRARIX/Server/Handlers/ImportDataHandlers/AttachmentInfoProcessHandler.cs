@@ -76,7 +76,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 			// DBF text is read as CP866.
 			cp.DefaultEncoding = IesConst.Encoding.CP866;
 			FileToSQLItem two = new FileToSQLItem(null, tableName, null);
-			importDbf.Add(DBFLoadProcess.Create(new DBFConverterParam(cp), (two, File.ReadAllBytes(pio.FilePath.Value))));
+			importDbf.Add(DBFLoadProcess.Create(new DBFConverterParam(cp), new[] { (two, System.IO.File.ReadAllBytes(pio.FilePath.Value)) }));
 			Hashtable ht = new Hashtable();
 			ht.Add("filename", pio.Filename.Value);
 			// Added after the DBF load in the same process, so it sees the freshly loaded table.

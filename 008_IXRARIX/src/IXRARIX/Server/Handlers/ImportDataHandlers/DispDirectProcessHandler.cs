@@ -14,14 +14,11 @@ using System.Linq;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using RaldaVia.Common;
-using RaldaVia.Common.Accessory;
 using RaldaVia.Common.Logging;
-using RaldaVia.CoreWCF.Configuration.Attributes;
 using RaldaVia.Entities;
 using RaldaVia.Expressions;
 using RaldaVia.Tools;
 using FileEntity = RaldaVia.Entities.FILE;
-using ProcessAttribute = RaldaVia.Common.ProcessAttribute;
 
 namespace IXRARIX.Server.Handlers.ImportDataHandlers
 {

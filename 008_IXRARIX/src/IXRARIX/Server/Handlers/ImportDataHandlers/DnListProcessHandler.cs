@@ -10,7 +10,6 @@ using System;
 using System.IO;
 using System.Text;
 using GEst.Processes;
-using RaldaVia.Entities.Common_Classes;
 using Path = GEst.Expression.Path;
 using FILE = RaldaVia.Entities.FILE;
 using RaldaVia.Server.Holders;

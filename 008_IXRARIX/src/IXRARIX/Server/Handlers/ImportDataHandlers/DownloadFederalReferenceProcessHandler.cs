@@ -13,8 +13,6 @@ using System.Data;
 using System;
 using System.IO;
 using System.Text;
-using RaldaVia.Entities.Common_Classes;
-using RaldaVia.Entities.Processes;
 using RaldaVia.Tools;
 using File = System.IO.File;
 using Path = System.IO.Path;
@@ -153,7 +151,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 foreach (var x in ufr)
                 {
                     // Add throws on a duplicate entry name inside the archive.
-                    archiv.Add(x.Key, File.ReadAllBytes(x.Value));
+                    archiv.Add(x.Key, System.IO.File.ReadAllBytes(x.Value));
                 }
             }
             else
@@ -327,25 +325,25 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                                 pr.Add(
                                     DBFLoadProcess.Create(
                                         new DBFConverterParam(cp),
-                                        (fts, file.Value)));
+                                        new[] { (fts, file.Value) }));
                                 break;
                             case ".CSV":
                                 pr.Add(
                                     CSVLoadProcess.Create(
                                         new CSVConverterParam(cp),
-                                        (fts, file.Value)));
+                                        new[] { (fts, file.Value) }));
                                 break;
                             case ".XLS":
                                 pr.Add(
                                     XLSLoadProcess.Create(
                                         new XLSConverterParam(cp),
-                                        (fts, file.Value)));
+                                        new[] { (fts, file.Value) }));
                                 break;
                             case ".XLSX":
                                 pr.Add(
                                     XLSXLoadProcess.Create(
                                         new XLSConverterParam(cp),
-                                        (fts, file.Value)));
+                                        new[] { (fts, file.Value) }));
                                 break;
                         }
                         pr.Add(

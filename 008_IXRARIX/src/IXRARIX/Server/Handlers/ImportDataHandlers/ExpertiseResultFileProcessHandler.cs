@@ -10,10 +10,7 @@ using System;
 using System.IO;
 using System.Text;
 using GEst.Processes;
-using RaldaVia.Entities.Common_Classes;
-using RaldaVia.Entities.Processes;
 using RaldaVia.Tools;
-using RaldaVia.Tools.Common;
 using Path = System.IO.Path;
 using RaldaVia.Server.Holders;
 using IXRARIX.Entities.RequiredAttributeContexts;
@@ -72,7 +69,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 {
                     foreach (KeyValuePair<string, string> item in result)
                     {
-                        var file_content = File.ReadAllBytes(item.Value);
+                        var file_content = System.IO.File.ReadAllBytes(item.Value);
                         EXPERT_REQUEST_FILE erf = (EXPERT_REQUEST_FILE)er.ExpertRequestFiles.AddNewChild();
                         erf.Name.Value = item.Key;
                         erf.SetContent(file_content, null);
@@ -110,10 +107,10 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 switch (file_ext)
                 {
                     case ".XLS":
-                        pr.Add(XLSLoadProcess.Create(new XLSConverterParam(cp), (fts, item.Value)));
+                        pr.Add(XLSLoadProcess.Create(new XLSConverterParam(cp), new[] { (fts, item.Value) }));
                         break;
                     case ".XLSX":
-                        pr.Add(XLSXLoadProcess.Create(new XLSConverterParam(cp), (fts, item.Value)));
+                        pr.Add(XLSXLoadProcess.Create(new XLSConverterParam(cp), new[] { (fts, item.Value) }));
                         break;
                 }
             }

@@ -42,7 +42,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 var payments = (FOMS_PAYMENT)FOMS_PAYMENT.GetInstance("IES.FOMS_PAYMENT", true);
                 var paymentFile = (PAYMENT_FILE)payments.Apartment.GetInstance("IES.PAYMENT_FILE", true);
                 paymentFile.Name.Value = pio.Filename.Value;
-                paymentFile.SetContent(pio.GetContent(), (GEst.Expression.LexemList)null);
+                paymentFile.SetContent(pio.GetContent(), null);
                 foreach (var item in files)
                 {
                     // Only entries ending in .XML are loaded, whatever the case; other entries in

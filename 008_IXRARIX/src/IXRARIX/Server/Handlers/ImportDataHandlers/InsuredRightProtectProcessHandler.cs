@@ -12,6 +12,7 @@ using RaldaVia.Entities;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Processes;
 using IXRARIX.Processes;
+using IXRARIX.Processes.Load;
 using System.Text;
 using System.Data;
 using RaldaVia.Extensions;
@@ -102,7 +103,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
             if (ext.Equals(".DBF", StringComparison.InvariantCulture))
             {
-                DBFLoadProcess.Run(File.ReadAllBytes(pio.FilePath.Value), "VCIMPORT", "IRP_TBL", true, IesConst.Encoding.CP866, pio.Filename.Value);
+                DBFLoadProcess.Run(System.IO.File.ReadAllBytes(pio.FilePath.Value), "VCIMPORT", "IRP_TBL", true, IesConst.Encoding.CP866, pio.Filename.Value);
 
 
                 // Looks up an earlier file with the same name, so a reload replaces it rather than
@@ -216,7 +217,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                     // Worker is passed when a current worker exists, otherwise as a DB null Guid.
                     if (LocalConfiguration.CurrentWorker != null)
                     {
-                        prms.Add(Parser.Current.CreateParameter(((GEst.Common.Fields.ObjectField_)LocalConfiguration.CurrentWorker.WorkerID).Description, "Worker", LocalConfiguration.CurrentWorker.WorkerID.Value));
+                        prms.Add(Parser.Current.CreateParameter(((GEst.Common.Fields.ObjectField)LocalConfiguration.CurrentWorker.WorkerID).Description, "Worker", LocalConfiguration.CurrentWorker.WorkerID.Value));
                     }
                     else
                     {
@@ -273,7 +274,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                             // nothing is attached.
                             attachmentDoc.InsuredRigthProtect = (INSURED_RIGTH_PROTECT)infsic.InsuredRigthProtects[0].GetTheSame();
 
-                            string base64 = Convert.ToBase64String(File.ReadAllBytes(attach_file.Value));
+                            string base64 = Convert.ToBase64String(System.IO.File.ReadAllBytes(attach_file.Value));
                             attachmentDoc.ContentB64.Value = base64;
                             attachmentDoc.Name.Value = attach_file.Key;
                             attach_proc.Add(SaveProcess.Create(attachmentDoc));

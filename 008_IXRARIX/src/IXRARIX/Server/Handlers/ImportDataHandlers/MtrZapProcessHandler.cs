@@ -41,7 +41,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             if (string.Equals(ext, ".ZIP", StringComparison.InvariantCultureIgnoreCase) || string.Equals(ext, ".OMS", StringComparison.InvariantCultureIgnoreCase))
             {
                 var attach_files = UnZipFilesProcess.Run(content, Encoding.UTF8.CodePage);
-                content = File.ReadAllBytes(attach_files.Values.First());
+                content = System.IO.File.ReadAllBytes(attach_files.Values.First());
             }
 
 

@@ -3,20 +3,16 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
-using GEst.Common.Apartments;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Common_Classes;
 using IXRARIX.Entities.Processes;
 using RaldaVia.Common.Collections;
-using GEst.Common.Extensions;
 using GEst.Common.XmlImport;
-using GEst.Factories;
 using RaldaVia.Common;
 using GEst.Common;
 using GEst.Common.Fields;
-using RaldaVia.Common.Fields;
 using RaldaVia.Entities;
-using RaldaVia.Entities.BindingObjects;
+using RaldaVia.Diagnostics.Configuration;
 using Process = RaldaVia.Common.Process;
 
 namespace IXRARIX.Server.Handlers.ImportDataHandlers;
@@ -90,7 +86,7 @@ internal class RequestCertificateCostProcessHandler : ImportDataHandler
             // the prefix and is silently not written.
             if (logFilePath.StartsWith(logDirFullPath, StringComparison.Ordinal))
             {
-                File.WriteAllBytes(logFilePath, pio.GetContent(false));
+                System.IO.File.WriteAllBytes(logFilePath, pio.GetContent(false));
             }
         }
 

@@ -7,11 +7,8 @@ using GEst.Expression;
 using GEst.Parsing;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Common_Classes;
-using GEst.Common.Apartments;
-using GEst.Common.Extensions;
 using GEst.Common;
 using GEst.Common.Fields;
-using GEst.Factories;
 using RaldaVia.Common;
 using RaldaVia.Entities;
 

@@ -5,16 +5,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using GEst.Common.Extensions;
 using GEst.Parsing;
 using GEst.Processes;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Common_Classes;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using GEst.Common.Apartments;
 using GEst.Common.Fields;
-using GEst.Factories;
 
 namespace IXRARIX.Server.Handlers.ImportDataHandlers;
 

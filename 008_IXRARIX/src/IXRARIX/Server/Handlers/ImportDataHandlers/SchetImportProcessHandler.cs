@@ -1,9 +1,6 @@
 using System;
-using GEst.Common.Apartments;
-using GEst.Common.Extensions;
 using GEst.Expression;
 using GEst.Parsing;
-using GEst.Factories;
 using GEst.Processes;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Common_Classes;

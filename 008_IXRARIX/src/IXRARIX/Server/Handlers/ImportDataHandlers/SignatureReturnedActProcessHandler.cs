@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
-using GEst.Common.Extensions;
 using GEst.Expression;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Processes;

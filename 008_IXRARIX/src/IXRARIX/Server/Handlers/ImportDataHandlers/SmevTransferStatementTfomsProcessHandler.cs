@@ -4,22 +4,19 @@ using System.Data;
 using System.Resources;
 using System.Text;
 using System.Xml;
-using WELTELIN.Server;
-using PriteTra.Common;
-using PriteTra.Entities;
-using PriteTra.Expression;
-using PriteTra.Options;
-using PriteTra.Parsing;
-using PriteTra.Processes;
+using GEst.Common;
+using GEst.Entities;
+using GEst.Expression;
+using GEst.Parsing;
+using GEst.Processes;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Common_Classes;
 using IXRARIX.Processes;
 using RaldaVia.Common;
-using RaldaVia.Crypto;
 using RaldaVia.Diagnostics.Configuration;
 using RaldaVia.Entities;
 using RaldaVia.Tools;
-using BaseObject = PriteTra.Common.BaseObject;
+using BaseObject = GEst.Common.BaseObject;
 using Type = System.Type;
 
 namespace IXRARIX.Server.Handlers.ImportDataHandlers
@@ -33,7 +30,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
         public override List<ProcessKey> GetProcessKeys()
         {
             var result = base.GetProcessKeys();
-            result.Add(new ProcessKey("SmevTransferStatementTfoms", IXRARIX.Entities.PROCESS_IMPORT_OBJECT.en));
+            result.Add(new ProcessKey("SmevTransferStatementTfoms", IXRARIX.Entities.PROCESS_IMPORT_OBJECT._Entity));
             return result;
         }
     
@@ -101,7 +98,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             // procedure finishes.
             outFileName = oParam.Value.ToString();
 
-            var q = new Query(EXECUTION_MEDICAL_INSURANCE_POLICY.en);
+            var q = new Query(EXECUTION_MEDICAL_INSURANCE_POLICY._Entity);
             var c = new Criteria
                 {
                     new Criterion(EXECUTION_MEDICAL_INSURANCE_POLICY.siaExecutionMedicalInsurancePolicyID, new ConstOperand(id))

@@ -2,19 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;
-using WELTELIN.Server;
-using PriteTra.Common;
-using PriteTra.Entities;
-using PriteTra.Expression;
-using PriteTra.Options;
-using PriteTra.Processes;
+using GEst.Common;
+using GEst.Entities;
+using GEst.Expression;
+using GEst.Processes;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Common_Classes;
 using IXRARIX.Processes;
 using RaldaVia.Common;
 using RaldaVia.Diagnostics.Configuration;
 using RaldaVia.Entities;
-using BaseObject = PriteTra.Common.BaseObject;
+using BaseObject = GEst.Common.BaseObject;
 
 namespace IXRARIX.Server.Handlers.ImportDataHandlers
 {
@@ -28,7 +26,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
         public override List<ProcessKey> GetProcessKeys()
         {
             var result = base.GetProcessKeys();
-            result.Add(new ProcessKey("SmoExpertiseAct", IXRARIX.Entities.PROCESS_IMPORT_OBJECT.en));
+            result.Add(new ProcessKey("SmoExpertiseAct", IXRARIX.Entities.PROCESS_IMPORT_OBJECT._Entity));
             return result;
         }
     
@@ -39,7 +37,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             process.SetProcesStatus(0, "Загрузка акта экспертизы...");
 
             //Формируем архивный файл акта экспертизы и файл ответа.
-            var smoExpertiseActFile = (SMO_EXPERTISE_ACT_FILE)BaseObject.GetInstance(SMO_EXPERTISE_ACT_FILE.en, true);
+            var smoExpertiseActFile = (SMO_EXPERTISE_ACT_FILE)BaseObject.GetInstance(SMO_EXPERTISE_ACT_FILE._Entity, true);
 
             // Reads the raw data for format checking, while the archived file below stores the
             // original content through pio.GetContent().
@@ -48,7 +46,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             smoExpertiseActFile.Name.Value = pio.Filename.Value;
             smoExpertiseActFile.SetContent(pio.GetContent(), null);
 
-            var sact = (SMO_EXPERTISE_ACT)smoExpertiseActFile.Apartment.GetInstance(SMO_EXPERTISE_ACT.en, true);
+            var sact = (SMO_EXPERTISE_ACT)smoExpertiseActFile.Apartment.GetInstance(SMO_EXPERTISE_ACT._Entity, true);
             // The act is attached to the file object as an existing record, not a new one; saving
             // happens later through the file.
             sact.DropIsNewFlag();
@@ -65,7 +63,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             // Fills fileList and cells from the file; the cell values read below (VERSION,
             // YEAR_EK, NSCHET, etc.) come only from here.
             var flcReturn = DataLoadUtils.LoadFiles(pio.Filename.Value, data, fileList, cells,
-                SMO_EXPERTISE_ACT.entityName, pio);
+                SMO_EXPERTISE_ACT._Entity, pio);
 
             var encoding = (process.GetParameter("FlkFileOutputEncodingParam") as Encoding) ??
                            IesConst.Encoding.Windows1251;
@@ -96,7 +94,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             // it; when disabled, queryResult stays null and nothing is deleted later.
             if (!CompanySettingsProcess.GetBoolParamValue("DisableReportPeriodCheck"))
             {
-                var q = new Query(SMO_EXPERTISE_ACT.en);
+                var q = new Query(SMO_EXPERTISE_ACT._Entity);
                 var c = new Criteria();
 
                 // Version 1.0 acts are matched by year/month from YEAR_EK/MONTH_EK, the medical
@@ -120,7 +118,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                     {
                         var aSmoExpertiseActCmp = new CriterionChildExists();
                         aSmoExpertiseActCmp.Path = new Path(SMO_EXPERTISE_ACT.sicSmoActs);
-                        aSmoExpertiseActCmp.EntityName = SMO_ACT.entityName;
+                        aSmoExpertiseActCmp.EntityName = SMO_ACT._Entity;
                         aSmoExpertiseActCmp.Condition = new Criterion(new Path(SMO_ACT.sipCODE_MO),
                             new ConstOperand(cells["CODE_MO"]));
                         c.Add(aSmoExpertiseActCmp);
@@ -128,7 +126,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
                     var aSmoExpertiseActCmp2 = new CriterionChildExists();
                     aSmoExpertiseActCmp2.Path = new Path(SMO_EXPERTISE_ACT.sicSmoActs);
-                    aSmoExpertiseActCmp2.EntityName = SMO_ACT.entityName;
+                    aSmoExpertiseActCmp2.EntityName = SMO_ACT._Entity;
                     // The NSCHET condition is always added for 1.0, so such files must contain
                     // that cell.
                     aSmoExpertiseActCmp2.Condition = new Criterion(new Path(SMO_ACT.sipOmsSchet, SCHET.siaNSCHET),
@@ -160,7 +158,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 // defines an ACT_RESULT attribute.
                 if (cells.ContainsKey("ACT_N"))
                 {
-                    var aDesc = BaseObject.GetObjectDescription(SMO_EXPERTISE_ACT.entityName);
+                    var aDesc = BaseObject.GetObjectDescription(SMO_EXPERTISE_ACT._Entity);
                     foreach (var attrDesc in aDesc.Attributes)
                     {
                         if (attrDesc.Name.Equals("ACT_RESULT"))
@@ -175,7 +173,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
                     var aSmoExpertiseActCmp = new CriterionChildExists();
                     aSmoExpertiseActCmp.Path = new Path(SMO_EXPERTISE_ACT.sicSmoActs);
-                    aSmoExpertiseActCmp.EntityName = SMO_ACT.entityName;
+                    aSmoExpertiseActCmp.EntityName = SMO_ACT._Entity;
                     aSmoExpertiseActCmp.Condition = new Criterion(new Path(SMO_ACT.siaNumber),
                         new ConstOperand(cells["ACT_N"]));
                     c.Add(aSmoExpertiseActCmp);
@@ -188,7 +186,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                     {
                         var aSmoActsCmp = new CriterionChildExists();
                         aSmoActsCmp.Path = new Path(SMO_EXPERTISE_ACT.sicSmoActs);
-                        aSmoActsCmp.EntityName = SMO_ACT.entityName;
+                        aSmoActsCmp.EntityName = SMO_ACT._Entity;
                         aSmoActsCmp.Condition = new Criteria()
                         {
                             new Criterion(new Path(SMO_ACT.siaNumber),
@@ -288,16 +286,16 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             //Проверяем и расчитываем все счета, попавшие под повторную загрузку
             var schetCmp = new CriterionChildExists();
             schetCmp.Path = new Path(IXRARIX.Entities.SCHET.sicSchetZaps);
-            schetCmp.EntityName = SCHET_ZAP.entityName;
+            schetCmp.EntityName = SCHET_ZAP._Entity;
             var schetSluchCmp = new CriterionChildExists();
             schetSluchCmp.Path = new Path(SCHET_ZAP.silSchetSluchAccomplished,
                 SCHET_SLUCH_ACCOMPLISHED.sicSmoActItems);
-            schetSluchCmp.EntityName = SMO_ACT_ITEM.entityName;
+            schetSluchCmp.EntityName = SMO_ACT_ITEM._Entity;
             schetSluchCmp.Condition = new Criterion(new Path(SMO_ACT_ITEM.sipSmoAct, SMO_ACT.sipSmoExpertiseAct),
                 new BaseObjectOperand(sact));
             schetCmp.Condition = schetSluchCmp;
 
-            var query = new Query(IXRARIX.Entities.SCHET.entityName, schetCmp);
+            var query = new Query(IXRARIX.Entities.SCHET._Entity, schetCmp);
             // Read committed, so the drop that was just committed is already reflected.
             query.IsolationLevel = IsolationLevel.ReadCommitted;
             var queryResult = query.Run();

@@ -3,18 +3,15 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using WELTELIN.Server;
-using PriteTra.Common;
-using PriteTra.Entities;
-using PriteTra.Expression;
-using PriteTra.Options;
-using PriteTra.Parsing;
-using PriteTra.Processes;
-using PriteTra.Tools;
+using GEst.Common;
+using GEst.Entities;
+using GEst.Expression;
+using GEst.Parsing;
+using GEst.Processes;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Common_Classes;
 using RaldaVia.Common;
-using BaseObject = PriteTra.Common.BaseObject;
+using BaseObject = GEst.Common.BaseObject;
 
 namespace IXRARIX.Server.Handlers.ImportDataHandlers
 {
@@ -27,7 +24,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
         public override List<ProcessKey> GetProcessKeys()
         {
             var result = base.GetProcessKeys();
-            result.Add(new ProcessKey("SmoExpertiseBank", IXRARIX.Entities.PROCESS_IMPORT_OBJECT.en));
+            result.Add(new ProcessKey("SmoExpertiseBank", IXRARIX.Entities.PROCESS_IMPORT_OBJECT._Entity));
             return result;
         }
     
@@ -40,12 +37,12 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             process.SetProcesStatus(0, "Загрузка сведений об исполнении по банку результатов экспертиз.");
 
             //Формируем архивный файл акта экспертизы и файл ответа.
-            var smoExpertiseBankFile = (SMO_EXPERTISE_BANK_FILE)BaseObject.GetInstance(SMO_EXPERTISE_BANK_FILE.en, true);
+            var smoExpertiseBankFile = (SMO_EXPERTISE_BANK_FILE)BaseObject.GetInstance(SMO_EXPERTISE_BANK_FILE._Entity, true);
 
             smoExpertiseBankFile.Name.Value = pio.Filename.Value;
             smoExpertiseBankFile.SetContent(pio.GetContent(), null);
 
-            var seb = (SMO_EXPERTISE_BANK)smoExpertiseBankFile.Apartment.GetInstance(SMO_EXPERTISE_BANK.en, true);
+            var seb = (SMO_EXPERTISE_BANK)smoExpertiseBankFile.Apartment.GetInstance(SMO_EXPERTISE_BANK._Entity, true);
             seb.DropIsNewFlag();
 
             smoExpertiseBankFile.SmoExpertiseBank = seb;
@@ -94,7 +91,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             var statusSender = GetStatusSender(process);
 
             //Если в списке загрузок в списке есть запись с более старой загрузкой то - сперва чистим
-            var q = new Query(SMO_EXPERTISE_BANK_FILE.en);
+            var q = new Query(SMO_EXPERTISE_BANK_FILE._Entity);
 
             // An earlier load is found by file name alone, so reloading a file with the same name
             // replaces it.
@@ -117,7 +114,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 p3.DisableMoving = true;
 
                 var f = (SMO_EXPERTISE_BANK_FILE) fileResult[0];
-                q = new Query(SMO_EXPERTISE_BANK.en);
+                q = new Query(SMO_EXPERTISE_BANK._Entity);
                 c = new Criteria
                 {
                     new Criterion(new Path(SMO_EXPERTISE_BANK.silSmoExpertiseBankFile, RaldaVia.Entities.FILE.siaFileID),
@@ -133,7 +130,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
                 foreach (SMO_EXPERTISE_BANK seb2 in fileResult)
                 {
-                    q = new Query(SMO_BANK_ITEM.entityName);
+                    q = new Query(SMO_BANK_ITEM._Entity);
                     c = new Criteria
                     {
                         new Criterion(new Path(SMO_BANK_ITEM.sipSmoExpertiseBank),
@@ -144,7 +141,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
                     foreach (SMO_BANK_ITEM bitem in bitems)
                     {
-                        q = new Query(SMO_BANK_SCHET_SLUCH.entityName);
+                        q = new Query(SMO_BANK_SCHET_SLUCH._Entity);
                         c = new Criteria
                         {
                             new Criterion(new Path(SMO_BANK_SCHET_SLUCH.sipSmoBankItem),

@@ -22,7 +22,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 		public override List<ProcessKey> GetProcessKeys()
 		{
 			List<ProcessKey> result = base.GetProcessKeys();
-			result.Add(new ProcessKey(IXRARIX.Entities.ImportProcesses.TreasuryPayments.Name, PROCESS_IMPORT_OBJECT.DataName));
+			result.Add(new ProcessKey(IXRARIX.Entities.ImportProcesses.TreasuryPayments.Name, PROCESS_IMPORT_OBJECT._Entity));
 			return result;
 		}
 
@@ -94,7 +94,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                     payment.DatePayment.Value = DateTime.Parse(rowDatePaymants[i].ToString());
                     payment.NumberTreasure.Value = rowNumberTreasures[i].ToString();
                     payment.DateTreasure.Value = DateTime.Parse(rowDateTreasures[i].ToString());
-                    payment.PaymentTreasureFile = file.GetTheSame<PAYMENT_TREASURE_FILE>(null);
+                    payment.PaymentTreasureFile = file.GetTheSame<PAYMENT_TREASURE_FILE>((GEst.Expression.PathsCollection)null);
                     process.Add(SaveProcess.Create(payment));
                 }
                 else

@@ -24,7 +24,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers {
     class ViolationsFromIszlProcessHandler : ImportDataHandler {
         public override List<ProcessKey> GetProcessKeys() {
             List<ProcessKey> result = base.GetProcessKeys();
-            result.Add(new ProcessKey(IXRARIX.Entities.ImportProcesses.ViolationsFromIszl.Name, PROCESS_IMPORT_OBJECT.DataName));
+            result.Add(new ProcessKey(IXRARIX.Entities.ImportProcesses.ViolationsFromIszl.Name, PROCESS_IMPORT_OBJECT._Entity));
             return result;
         }
 
@@ -64,7 +64,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers {
                         Parameters = parameters.ToDictionary(p => p.ParameterName, p => p),
                         LoadErrors = LoadErrors,
                         FileName = pio.Filename.Value,
-                        DataName = PAYMENT_ORDER_PACK_FILE.DataName,
+                        DataName = PAYMENT_ORDER_PACK_FILE._Entity,
                         Pio = pio,
                         StatusSender = sendStatus
                     });

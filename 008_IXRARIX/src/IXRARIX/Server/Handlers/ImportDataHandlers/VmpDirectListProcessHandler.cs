@@ -13,6 +13,7 @@ using Microsoft.Data.SqlClient;
 using IXRARIX.Entities.Common_Classes;
 using GEst.Processes;
 using RaldaVia.Entities;
+using IXRARIX.Entities.Processes;
 
 namespace IXRARIX.Server.Handlers.ImportDataHandlers
 {
@@ -25,7 +26,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
         public override List<ProcessKey> GetProcessKeys()
         {
             List<ProcessKey> result = base.GetProcessKeys();
-            result.Add(new ProcessKey(IXRARIX.Entities.ImportProcesses.VmpDirectList.Name, PROCESS_IMPORT_OBJECT.DataName));
+            result.Add(new ProcessKey(IXRARIX.Entities.ImportProcesses.VmpDirectList.Name, PROCESS_IMPORT_OBJECT._Entity));
             return result;
         }
 

@@ -36,7 +36,7 @@ internal abstract class WebImportCommon : BaseHandler
 	/// </summary>
 	protected virtual PROCESS_IMPORT_OBJECT CreatePioFromTempPath(string importProcessName, string tempFilePath, string originalFileName)
 	{
-		var pio = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance(PROCESS_IMPORT_OBJECT.DataNameConstant);
+		var pio = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance(PROCESS_IMPORT_OBJECT._Entity);
 		pio.LoadFrom.Value = 0;
 		pio.LoadType.Value = 0;
 		pio.ImportRecord = _importRecordHolder.Get<ImportRecordHolder>().GetImportRecordByProcessName(importProcessName);
