@@ -16,7 +16,7 @@ namespace IXRARIX.Server
         public override List<ProcessKey> GetProcessKeys()
         {
             var result = base.GetProcessKeys();
-            result.Add(new ProcessKey("CreateFrzlMessage", PROCESS_OBJECT_SCHET.kComponentName));
+            result.Add(new ProcessKey("CreateFrzlMessage", PROCESS_OBJECT_SCHET._Entity));
             return result;
         }
 

@@ -91,7 +91,7 @@ namespace IXRARIX.Server
                                 p.Fetch();
                                 // Each message is enqueued as soon as it is copied. An exception
                                 // partway through leaves the earlier messages queued.
-                                foreach (var fm in p.FrzlMessages)
+                                foreach (FRZL_MESSAGE fm in p.FrzlMessages)
                                 {
                                     this.Enqueue(fm.GetTheSame(this.GetPathsCollection()));
                                 }
