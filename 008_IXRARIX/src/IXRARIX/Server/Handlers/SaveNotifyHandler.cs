@@ -12,6 +12,7 @@ using GEst.Expression;
 using IXRARIX.Entities;
 using RaldaVia.Extensions.BaseObject;
 using IXRARIX.Processes;
+using GEst.Processes;
 using GEst.Processes.LowLevel;
 using RaldaVia.Extensions;
 
