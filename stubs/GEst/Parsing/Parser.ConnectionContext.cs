@@ -1,12 +1,21 @@
+<<<<<<< HEAD
 // Stands in for the framework's Parser.GetConnectionContext: for the scope's time, the server's database work on this
 // thread goes to the named connection (a connection string of that name; the server's own when there is none).
 using System;
 using System.Configuration;
+=======
+// Stands in for the framework's GEst.Parsing.Parser: a connection context by name. While it is open, the server's
+// processes run in a transaction of their own on that connection (the settings' connection of that name, else the
+// main one), apart from the running process's transaction, and what they save is committed when it closes.
+using System;
+using GEst.Server.Processing;
+>>>>>>> t008b
 
 namespace GEst.Parsing
 {
 	public partial class Parser
 	{
+<<<<<<< HEAD
 		[ThreadStatic]
 		private static string connectionName;
 
@@ -38,6 +47,17 @@ namespace GEst.Parsing
 			{
 				connectionName = outer;
 			}
+=======
+		public static IDisposable GetConnectionContext(string connectionName)
+		{
+			return ServerProcessor.Isolated(connectionName);
+		}
+
+		/// <summary>The same context, in the form with a second flag that IES's bill import passes (false).</summary>
+		public static IDisposable GetConnectionContext(string connectionName, bool flag)
+		{
+			return GetConnectionContext(connectionName);
+>>>>>>> t008b
 		}
 	}
 }
