@@ -4,6 +4,6 @@ namespace GEst.Common
 {
     public abstract partial class BaseHandler
     {
-        public virtual void Initialize(ComponentInfo info) { }
+        public virtual void Initialize(ComponentInfo info) { CI = info; }
     }
 }

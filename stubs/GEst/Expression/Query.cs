@@ -268,6 +268,8 @@ namespace GEst.Expression
 				}
 				found = sorted;
 			}
+			if (Offset > 0)
+				found = found.Skip(Offset);
 			if (Top > 0)
 				found = found.Take(Top);
 			return new QueryResult(found);

@@ -21,7 +21,7 @@ namespace GEst.Processes
         public enum Next
         {
             Results, Next = Results, Continue = Results, CONTINUE = Results, NextReader = Results,
-            Stop, Break = Stop, Nothing = Stop
+            Stop, Break = Stop, Nothing = Stop, Complete = Stop, AbortExecution = Stop
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ using GEst.Common;
 using System.Reflection;
 using RaldaVia.Expressions;
 using RaldaVia.Diagnostics;
+using RaldaVia.Diagnostics.Configuration;
 using RaldaVia.Tools;
 using RaldaVia.Exceptions;
 using GEst.Server;

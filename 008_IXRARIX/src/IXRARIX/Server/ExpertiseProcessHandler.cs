@@ -19,6 +19,7 @@ using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
 using IXRARIX.Processes;
 using IXRARIX.Server.Expertise;
+using IXRARIX.Server.Handlers.Expertise;
 using IXRARIX.Server.Holders.Logging;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;

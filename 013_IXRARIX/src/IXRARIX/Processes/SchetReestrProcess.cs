@@ -5,7 +5,7 @@ namespace IXRARIX.Processes
 {
     /// <summary>
     /// Processes of an invoice register that SchetReestrProcessHandler runs on the server, the register's ID as
-    /// their object: SchetOuterRecalc recalculates an outgoing MTR invoice.
+    /// their object: SchetOuterRecalc recalculates an outgoing MTR invoice, SchetActItemAdd adds its refused cases to its act.
     /// </summary>
     public static class SchetReestrProcess
     {
@@ -19,6 +19,21 @@ namespace IXRARIX.Processes
         public static ProcessOutput SchetOuterRecalcRun(Guid schetID)
         {
             return SchetOuterRecalcCreate(schetID).Run();
+        }
+
+        public const string SchetActItemAddName = "SchetActItemAdd";
+
+        /// <summary>The refused cases of the register added to its act (sp_SchetActItemAdd).</summary>
+        public static Process SchetActItemAddCreate(Guid schetID, Guid schetActID)
+        {
+            var process = new Process(SchetActItemAddName, schetID);
+            process.SetParameterValue("AddSchetActID", schetActID);
+            return process;
+        }
+
+        public static ProcessOutput SchetActItemAddRun(Guid schetID, Guid schetActID)
+        {
+            return SchetActItemAddCreate(schetID, schetActID).Run();
         }
     }
 }

@@ -7,7 +7,6 @@ using IXRARIX.Processes;
 using IXRARIX.Server.Expertise;
 using IXRARIX.Server.Holders;
 using IXRARIX.Server.Holders.Logging;
-using IXRARIX.Server.Resources;
 using Microsoft.CSharp;
 using System;
 using System.CodeDom.Compiler;
@@ -24,11 +23,10 @@ using System.Threading;
 using System.Threading.Channels;
 using System.Threading.Tasks;
 using RaldaVia.Common;
-using RaldaVia.Common.Processing;
 using RaldaVia.Entities;
 using RaldaVia.Exceptions;
 using RaldaVia.Extensions.BaseObject;
-using GEstTraceWrapper = GEst.Common.TraceWrapper;
+using GEstTraceWrapper = RaldaVia.Common.TraceWrapper;
 using Process = RaldaVia.Common.Process;
 
 namespace IXRARIX.Server.Handlers.Expertise

@@ -6,12 +6,8 @@ using GEst.Expression;
 using IXRARIX.Entities;
 using RaldaVia.Entities;
 using GEst.Common.Fields;
-using GEst.Common.Entities;
 using IXRARIX.Server.Holders.Logging;
-using RaldaVia.Common.Factories;
-using RaldaVia.Diagnostics.Logging;
 using GEst.LogFile;
-using RaldaVia.Common.Processing;
 
 
 
