@@ -52,7 +52,7 @@ namespace RaldaVia.Tools
 		public bool DropExistingTables { get; set; }
 		/// <summary>Column that receives each row's file name (none when null).</summary>
 		public string FileNameColumn { get; set; }
-		public List<FileToSQLItem> FilePaths { get; set; } = new List<FileToSQLItem>();
+		public IList<FileToSQLItem> FilePaths { get; set; } = new List<FileToSQLItem>();
 	}
 
 	public partial class CSVConverterParam : ConverterParam

@@ -89,7 +89,7 @@ internal class BulkLoadFilesToDbProcessHandler : BaseHandler
             // Files are deleted only after a successful load; on failure they remain on disk.
             foreach (var file in files)
             {
-                File.Delete(file.FilePath);
+                System.IO.File.Delete(file.FilePath);
             }
         }
     }

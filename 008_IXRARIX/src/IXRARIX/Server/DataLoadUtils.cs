@@ -620,7 +620,7 @@ namespace IXRARIX.Server
             return ImportXmlUtils.ReadSchema(xmlSchema);
         }
 
-        public static string GetProcessCaption(string dataName, int perc)
+        public static string GetProcessCaption(string dataName, int perc = 0)
         {
             switch (dataName)
             {

@@ -168,7 +168,7 @@ namespace IXRARIX.Server
                             process.Add(GroupProcess.Create(stpLst));
                         }
 
-                        DescriptionHierarchy desc = ObjectDescriptionHelper.CurrentSet;
+                        DescriptionSet desc = ObjectDescriptionHelper.CurrentSet;
                         IValueAttributeDescription right_desc_id =
                             desc.GetObjectDescription("IES.STOP_LIST").PrimaryKey;
                         
@@ -273,7 +273,7 @@ namespace IXRARIX.Server
                             }
                         }
 
-                        DescriptionHierarchy desc = ObjectDescriptionHelper.CurrentSet;
+                        DescriptionSet desc = ObjectDescriptionHelper.CurrentSet;
                         IValueAttributeDescription right_desc_id =
                             desc.GetObjectDescription("IES.REP_LIST").PrimaryKey;
 

@@ -10,7 +10,7 @@ namespace RaldaVia.Processes.UI
 		public const string pReadOnly = "ReadOnly";
 		public const string pContext = "Context";
 
-		public static Process Create(object obj, bool readOnly, string context)
+		public static Process Create(object obj, bool readOnly = false, string context = null)
 		{
 			var process = new Process(Name, obj);
 			process.SetParameterValue(pReadOnly, readOnly);

@@ -75,9 +75,9 @@ namespace IXRARIX.Server.Handlers
                     foreach (var fileAndContent in files)
                     {
                         var (file, _) = fileAndContent;
-                        if (File.Exists(file.FilePath))
+                        if (System.IO.File.Exists(file.FilePath))
                         {
-                            File.Delete(file.FilePath!);
+                            System.IO.File.Delete(file.FilePath!);
                         }
                     }
                 }
@@ -116,7 +116,7 @@ namespace IXRARIX.Server.Handlers
                 file.FilePath ??= Path.GetTempFileName();
                 if (content != null && content.Length > 0)
                 {
-                    File.WriteAllBytes(file.FilePath, content);
+                    System.IO.File.WriteAllBytes(file.FilePath, content);
                 }
                 ls.Add(file);
             }

@@ -1,3 +1,4 @@
+using System.Data;
 using System.Text;
 using GEst.Common.Fields;
 using GEst.Description;
@@ -101,7 +102,7 @@ internal class SchetLoadBulkXmlHandler : BaseHandler
 				};
 
 				IAttributeDescription workerIdDesription = BaseObject.GetAttributeDescription(
-					WORKER.DataNameConstant,
+					WORKER._Entity,
 					new Path(WORKER.siaWorkerID));
 				// Outside a web session the worker may come from the diagram process parameter; if
 				// neither exists the Worker parameter gets a null value.
@@ -165,14 +166,14 @@ internal class SchetLoadBulkXmlHandler : BaseHandler
 					sld.StatusSender?.Invoke(70, string.Format("Удаление старых версий счета реестра...", DataLoadUtils.GetProcessCaption(sld.Schet.DataName, num)));
 					foreach (Guid sc in sld.OldSchetIds)
 					{
-						TraceWrapper.WriteLine($"Счёт удалён: {sc}", "Критерии удаления", Logging.LogLevel.Info);
+						TraceWrapper.WriteLine($"Счёт удалён: {sc}", "Критерии удаления", RaldaVia.Common.Logging.LogLevel.Info);
 						// Set once per deleted id; the history is marked as reloaded whenever at
 						// least one old version exists.
 						sld.SchetLoadHistory.IsReloaded.Value = true;
 						SCHET sc_del = (SCHET)BaseObject.GetInstance(sld.Schet.DataIndex, sc);
 						Process p = KernelDeleteProcess.Create(sc_del);
 						// IsFull = 1 is passed to every delete of a superseded register.
-						p.SetParameterValue("Params", new Hashtable() { { "IsFull", 1 } });
+						p.SetParameterValue("Params", new System.Collections.Hashtable() { { "IsFull", 1 } });
 						p.Run();
 					}
 				}

@@ -1,3 +1,4 @@
+using System.Data;
 using System.Text;
 using GEst.Common.Fields;
 using GEst.Description;
@@ -63,7 +64,7 @@ internal class SchetLoadDirectXmlHandler : BaseHandler
 					};
 
 					IAttributeDescription workerIdDesription = BaseObject.GetAttributeDescription(
-						WORKER.DataNameConstant,
+						WORKER._Entity,
 						new Path(WORKER.siaWorkerID));
 					var currentWorker = LocalConfiguration.CurrentWorker ?? process.GetParameter("WorkerDiagrammProcess") as WORKER;
 					spParams.Add(Parser.Current.CreateParameter(
@@ -136,11 +137,11 @@ internal class SchetLoadDirectXmlHandler : BaseHandler
 					// inside the same lock.
 					foreach (Guid sc in sld.OldSchetIds)
 					{
-						TraceWrapper.WriteLine($"Счёт удалён: {sc}", "Критерии удаления", Logging.LogLevel.Info);
+						TraceWrapper.WriteLine($"Счёт удалён: {sc}", "Критерии удаления", RaldaVia.Common.Logging.LogLevel.Info);
 						sld.SchetLoadHistory.IsReloaded.Value = true;
 						SCHET sc_del = (SCHET)BaseObject.GetInstance(sld.Schet.DataIndex, sc);
 						Process p = KernelDeleteProcess.Create(sc_del);
-						p.SetParameterValue("Params", new Hashtable() { { "IsFull", 1 } });
+						p.SetParameterValue("Params", new System.Collections.Hashtable() { { "IsFull", 1 } });
 						p.Run();
 					}
 				}

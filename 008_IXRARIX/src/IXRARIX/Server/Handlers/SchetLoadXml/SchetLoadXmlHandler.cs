@@ -6,7 +6,6 @@ using GEst.Common;
 using GEst.Server.Processing;
 using IXRARIX.Entities;
 using IXRARIX.Processes;
-using IES.Utils;
 using RaldaVia.Common;
 
 namespace IXRARIX.Server.Handlers.SchetLoadXml

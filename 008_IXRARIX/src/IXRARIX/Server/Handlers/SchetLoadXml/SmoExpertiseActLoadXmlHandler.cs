@@ -1,3 +1,4 @@
+using System.Data;
 using System.Text;
 using GEst.Common.Fields;
 using GEst.Description;
