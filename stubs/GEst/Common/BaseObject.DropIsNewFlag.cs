@@ -1,8 +1,7 @@
-// Stands in for the framework's GEst.Common.BaseObject: marks an object made in memory as one that the database
-// already holds, so that its save updates the row instead of inserting one.
+// Stands in for the framework's BaseObject.DropIsNewFlag: the object is no longer marked new.
 namespace GEst.Common
 {
-	public abstract partial class BaseObject
+	public partial class BaseObject
 	{
 		public void DropIsNewFlag()
 		{

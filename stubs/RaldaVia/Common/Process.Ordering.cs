@@ -1,5 +1,5 @@
-// Stands in for the framework's process (RaldaVia.Common.Process): the flags that keep a process's sub-processes
-// where they were added (not sorted, not moved to another process); the stand-in's runner always keeps that order.
+// Stands in for the framework's process (RaldaVia.Common.Process): the flags that keep the child processes
+// in the order they were added (no sorting of inserts/updates/deletes, no moving of children among groups).
 namespace RaldaVia.Common
 {
     public partial class Process
