@@ -54,43 +54,15 @@ namespace GEst.Expression
 	}
 
 	/// <summary>The table a QueryValue returns: rows of the requested values.</summary>
-	public partial class QueryValueResult : IEnumerable<object[]>
+	public partial class QueryValueResult : List<object[]>
 	{
-		private readonly List<object[]> rows;
-
-		public QueryValueResult(IEnumerable<object[]> rows)
+		public QueryValueResult(IEnumerable<object[]> rows) : base(rows)
 		{
-			this.rows = rows.ToList();
-		}
-
-		public int Count
-		{
-			get { return rows.Count; }
-		}
-
-		public object[] this[int row]
-		{
-			get { return rows[row]; }
 		}
 
 		public object this[int row, int column]
 		{
-			get { return rows[row][column]; }
-		}
-
-		public IEnumerator<object[]> GetEnumerator()
-		{
-			return rows.GetEnumerator();
-		}
-
-		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
-		{
-			return rows.GetEnumerator();
-		}
-
-		public static implicit operator QueryValueResult(List<object[]> rows)
-		{
-			return new QueryValueResult(rows);
+			get { return this[row][column]; }
 		}
 	}
 

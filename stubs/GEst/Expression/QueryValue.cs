@@ -18,16 +18,16 @@ namespace GEst.Expression
         public ILexem Condition { get; set; }
 
         /// <summary>One row per object; one row of the aggregates' values when Value holds aggregates.</summary>
-        public List<object[]> Run()
+        public QueryValueResult Run()
         {
             var query = new Query(EntityName) { Condition = Condition };
             var items = Value as LexemList ?? new LexemList(Value);
             var found = Ordered(query.Run()).ToList();
             if (GroupBy != null)
-                return Grouped(found, items);
+                return new QueryValueResult(Grouped(found, items));
             if (items.Any(l => l is Aggregate))
-                return new List<object[]> { items.Select(l => ((Aggregate)l).Compute(found.SelectMany(bo => Operand.Values(bo, ((Aggregate)l).Path)))).ToArray() };
-            return found.Select(bo => items.Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()).ToList();
+                return new QueryValueResult(new List<object[]> { items.Select(l => ((Aggregate)l).Compute(found.SelectMany(bo => Operand.Values(bo, ((Aggregate)l).Path)))).ToArray() });
+            return new QueryValueResult(found.Select(bo => items.Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()));
         }
     }
 }
