@@ -1,7 +1,9 @@
 // Stands in for the framework's Parser.GetConnectionContext: for the scope's time, the server's database work on this
-// thread goes to the named connection (a connection string of that name; the server's own when there is none).
+// thread goes to the named connection (a connection string of that name; the server's own when there is none), in a
+// transaction of its own apart from the running process's one, committed when the scope closes.
 using System;
 using System.Configuration;
+using GEst.Server.Processing;
 
 namespace GEst.Parsing
 {
@@ -28,14 +30,17 @@ namespace GEst.Parsing
 		private sealed class ConnectionContext : IDisposable
 		{
 			private readonly string outer = connectionName;
+			private readonly IDisposable scope;
 
 			public ConnectionContext(string name)
 			{
 				connectionName = name;
+				scope = ServerProcessor.Isolated(CurrentConnectionString);
 			}
 
 			public void Dispose()
 			{
+				scope.Dispose();
 				connectionName = outer;
 			}
 		}
