@@ -1,13 +1,11 @@
-// Stands in for the framework's process flags that keep a transactional process's children in the order they
-// were added (the framework may otherwise move and sort them by entity; this stand-in always keeps the order).
+// Stands in for the framework's process (RaldaVia.Common.Process): the flags that keep the child processes
+// in the order they were added (no sorting of inserts/updates/deletes, no moving of children among groups).
 namespace RaldaVia.Common
 {
     public partial class Process
     {
-        /// <summary>Children are not moved to other parents.</summary>
-        public bool DisableMoving { get; set; }
-
-        /// <summary>Children are not sorted by entity.</summary>
         public bool DisableSorting { get; set; }
+
+        public bool DisableMoving { get; set; }
     }
 }
