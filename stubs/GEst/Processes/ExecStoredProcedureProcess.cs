@@ -20,7 +20,7 @@ namespace GEst.Processes
         /// </summary>
         public enum Next
         {
-            Results, Next = Results, Continue = Results, CONTINUE = Results, NextReader = Results,
+            Results, Next = Results, Continue = Results, CONTINUE = Results, NextReader = Results, READER_NEXT = Results,
             Stop, Break = Stop, Nothing = Stop
         }
 

@@ -276,7 +276,7 @@ namespace RaldaVia.Entities
 	}
 
 	[Serializable]
-	public partial class GENERIC_REPORT_TEMPLATE : RaldaViaDataObject
+	public partial class GENERIC_REPORT_TEMPLATE : FILE
 	{
 		public const string ObjectDescription = "Шаблон отчета генератора отчетов";
 		public const string _Entity = "RaldaVia.GENERIC_REPORT_TEMPLATE";
@@ -430,7 +430,7 @@ namespace RaldaVia.Entities
 	}
 
 	[Serializable]
-	public partial class GENERIC_REPORT_FILE : RaldaViaDataObject
+	public partial class GENERIC_REPORT_FILE : FILE
 	{
 		public const string ObjectDescription = "Файл отчета генератора отчетов";
 		public const string _Entity = "RaldaVia.GENERIC_REPORT_FILE";

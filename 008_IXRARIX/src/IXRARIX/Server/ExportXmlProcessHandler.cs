@@ -21,6 +21,8 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Text.Json;
 using System.Xml.Xsl;
+using RaldaVia.Entities;
+using Path = GEst.Expression.Path;
 
 namespace IXRARIX.Server
 {
@@ -296,7 +298,7 @@ namespace IXRARIX.Server
 			}
 			else
 			{
-				return new List< File>(1) { new File(fileName, null) };
+				return new List< File>(1) { new File(fileName, (byte[])null) };
 			}
 		}
 

@@ -33,6 +33,7 @@ namespace GEst.Common.Fields
 		public bool WasReaded
 		{
 			get { return IsAssigned; }
+			set { IsAssigned = value; }
 		}
 	}
 

@@ -37,7 +37,7 @@ namespace GEst.Common.Fields
 		public bool IsModified { get; set; }
 
 		/// <summary>The value was set after the object was made or read.</summary>
-		public bool WasEdited { get { return IsModified; } }
+		public bool WasEdited { get { return IsModified; } set { IsModified = value; } }
 
 		internal object RawValue { get { return value; } }
 
