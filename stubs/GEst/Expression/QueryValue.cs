@@ -26,7 +26,7 @@ namespace GEst.Expression
             if (GroupBy != null)
                 return new QueryValueResult(Grouped(found, items));
             if (items.Any(l => l is Aggregate))
-                return new QueryValueResult(new[] { items.Select(l => ((Aggregate)l).Compute(found.SelectMany(bo => Operand.Values(bo, ((Aggregate)l).Path)))).ToArray() });
+                return new QueryValueResult(new List<object[]> { items.Select(l => ((Aggregate)l).Compute(found.SelectMany(bo => Operand.Values(bo, ((Aggregate)l).Path)))).ToArray() });
             return new QueryValueResult(found.Select(bo => items.Select(path => Operand.Values(bo, path).FirstOrDefault()).ToArray()));
         }
     }
