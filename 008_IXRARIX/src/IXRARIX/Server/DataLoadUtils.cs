@@ -1665,7 +1665,7 @@ namespace IXRARIX.Server
         /// <param name="load_files">сюда положить данные для дальнейшей обработки</param>
         /// <param name="schet_data">сюда положить данные из файла</param>
         /// <param name="dataName">Имя загружаемой сущности</param>
-        public static Dictionary<string, string> LoadFiles(string fileName, byte[] content, List<LoadFileData> load_files, Dictionary<string, string> schet_data, string dataName, PROCESS_IMPORT_OBJECT pio, List<Guid> oldSchetIds, LOAD_HISTORY lh = null)
+        public static Dictionary<string, string> LoadFiles(string fileName, byte[] content, List<LoadFileData> load_files, Dictionary<string, string> schet_data, string dataName, PROCESS_IMPORT_OBJECT pio, List<Guid> oldSchetIds = null, LOAD_HISTORY lh = null)
         {
             Dictionary<string, string> files;
             try
