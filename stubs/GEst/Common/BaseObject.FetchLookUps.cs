@@ -6,7 +6,7 @@ namespace GEst.Common
 {
 	public abstract partial class BaseObject
 	{
-		public void Fetch(bool refresh, bool fetchLookUps, IsolationLevel isolationLevel)
+		public void Fetch(bool refresh = false, bool fetchLookUps = false, IsolationLevel isolationLevel = IsolationLevel.Unspecified)
 		{
 			Fetch(refresh);
 		}

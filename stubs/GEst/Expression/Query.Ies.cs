@@ -39,8 +39,8 @@ namespace GEst.Expression
 
 		public bool Matches(BaseObject bo)
 		{
-			return (EntityName == null || BaseObject.IsInheritedFrom(bo.DataName, EntityName, true))
-				&& Operand.Matches(Condition, bo);
+			return ((EntityName == null || BaseObject.IsInheritedFrom(bo.DataName, EntityName, true))
+				&& Operand.Matches(Condition, bo)) != Not;
 		}
 	}
 

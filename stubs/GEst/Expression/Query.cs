@@ -75,9 +75,9 @@ namespace GEst.Expression
 	{
 		public Criterion(ILexem left, ILexem right) : this(left, right, CriterionOperator.Equal) { }
 
-		public Criterion(ILexem left, ILexem right, bool not) : this(left, right, CriterionOperator.Equal)
+		public Criterion(ILexem left, ILexem right, bool notEqual) : this(left, right, CriterionOperator.Equal)
 		{
-			Not = not;
+			Not = notEqual;
 		}
 
 		public Criterion(ILexem left, ILexem right, CriterionOperator op)
@@ -193,6 +193,8 @@ namespace GEst.Expression
 					return new[] { function.Evaluate(bo) };
 				case ParamHolderParam parameter:
 					return new[] { parameter.Evaluate(bo) };
+				case Plus plus:
+					return new[] { plus.Evaluate(bo) };
 				default:
 					throw new NotSupportedException("Операнд не поддерживается: " + lexem.GetType().Name);
 			}
@@ -268,6 +270,8 @@ namespace GEst.Expression
 				}
 				found = sorted;
 			}
+			if (Offset > 0)
+				found = found.Skip(Offset);
 			if (Top > 0)
 				found = found.Take(Top);
 			return new QueryResult(found);

@@ -19,10 +19,10 @@ namespace GEst.Expression
 			Condition = condition;
 		}
 
-		/// <summary>Sorts the rows by the lexem's value (descending: the greatest first), after the lexems added before.</summary>
-		public void AddLexemToOrderBy(ILexem lexem, bool descending = false)
+		/// <summary>Sorts the rows by the lexem's value (ascending: the least first, else the greatest), after the lexems added before.</summary>
+		public void AddLexemToOrderBy(ILexem lexem, bool ascending = true)
 		{
-			orderBy.Add(new KeyValuePair<ILexem, bool>(lexem, descending));
+			orderBy.Add(new KeyValuePair<ILexem, bool>(lexem, !ascending));
 		}
 
 		/// <summary>The objects the rows are read from, in the order asked for and at most Top of them.</summary>

@@ -16,7 +16,7 @@ namespace GEst.LogFile
 
     public static partial class SqlLogFile
     {
-        public static IDataReader ExecuteAndLog(IDbCommand command, SqlCommandType type, CancellationToken cancellationToken)
+        public static IDataReader ExecuteAndLog(this IDbCommand command, SqlCommandType type, CancellationToken cancellationToken)
         {
             cancellationToken.ThrowIfCancellationRequested();
             var watch = Stopwatch.StartNew();

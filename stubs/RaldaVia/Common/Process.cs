@@ -45,10 +45,11 @@ namespace RaldaVia.Common
         public IList<string> Errors { get { return errors; } }
         public ProcessParameters InputParams { get { return new ProcessParameters(parameters); } }
 
-        public void Add(Process process)
+        public Process Add(Process process)
         {
             process.ParentProcess = this;
             processes.Add(process);
+            return process;
         }
 
         public Process GetHeadProcess()

@@ -9,7 +9,7 @@ namespace IXRARIX.Server
         /// <summary>
         /// Adds a request for the client to show a message box; the server itself shows nothing.
         /// </summary>
-        public static void appendMessageBox(ProcessOutput processOutput, string caption, string text, MessageBoxButtons buttons, MessageBoxIcon icon)
+        public static void appendMessageBox(ProcessOutput processOutput, string caption, string text, MessageBoxButtons buttons = MessageBoxButtons.OK, MessageBoxIcon icon = MessageBoxIcon.Information)
         {
             ClientMessageBoxInfo info = new ClientMessageBoxInfo();
             info.Text = text;

@@ -1,4 +1,4 @@
-namespace IXRARIX.Processes
+namespace IXRARIX.Processes.PlanFact
 {
   public static class CreateSchetItemFactMassProcess
   {
@@ -6,5 +6,12 @@ namespace IXRARIX.Processes
     /// Process key; the value differs from the class name.
     /// </summary>
     public const string Name = "CreateSchetItemFactsMass";
+
+    /// <summary>
+    /// The lock that the mass calculation and the refresh of its settings take in turn, and how long the
+    /// refresh waits for it.
+    /// </summary>
+    public const string LockerId = Name;
+    public static readonly System.TimeSpan LockerTimeout = System.TimeSpan.FromSeconds(15);
   }
 }

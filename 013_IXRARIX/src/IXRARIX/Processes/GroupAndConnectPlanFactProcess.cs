@@ -1,8 +1,7 @@
 using IXRARIX.Entities;
-using IXRARIX.Processes.PlanFact;
 using RaldaVia.Common;
 
-namespace IXRARIX.Processes
+namespace IXRARIX.Processes.PlanFact
 {
   public static class GroupAndConnectPlanFactProcess
   {

@@ -1,4 +1,6 @@
-namespace IXRARIX.Processes
+using RaldaVia.Common;
+
+namespace IXRARIX.Processes.PlanFact
 {
   public static class ResolveClassificationSettingLink
   {
@@ -6,5 +8,15 @@ namespace IXRARIX.Processes
     /// Key under which this process is looked up.
     /// </summary>
     public const string Name = "ResolveClassificationSettingLink";
+
+    /// <summary>
+    /// The link attribute by which the entity's records point at their classification settings (the plan
+    /// section holder answers it).
+    /// </summary>
+    public static LinkAttributeKey Run(string entityName)
+    {
+      Process process = new Process(Name, entityName);
+      return (LinkAttributeKey)process.Run()[process];
+    }
   }
 }

@@ -32,6 +32,10 @@ namespace IXRARIX.Entities.PlanFact
         /// Создает экземпляр класса на основе заготовленной таблицы план-фактов.
         /// </summary>
         /// <param name="list">Таблцица план-факта, в которой значения уже расставлены по порядку колонок.</param>
+        public PlanFactList() : this(new List<object[]>())
+        {
+        }
+
         public PlanFactList(List<object[]> list) : base(list)
         {
             // Both lists start empty, so callers can add to them without null checks.

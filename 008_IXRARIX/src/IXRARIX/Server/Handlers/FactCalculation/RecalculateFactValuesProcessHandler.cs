@@ -155,7 +155,7 @@ namespace IXRARIX.Server.Handlers.FactCalculation
                             {
                                 foreach (var mapper in fakeItems)
                                 {
-                                    var classifier = new Classifier(values, null, fetchAll: true, forSelection: false, i++, mapper.Index);
+                                    var classifier = new Classifier(values, null, isParameter: true, isRequired: false, i++, mapper.Index);
                                     // Several fact items can link to the same classified object;
                                     // only the first classifier per object key is kept, and its
                                     // attributes are requested once.

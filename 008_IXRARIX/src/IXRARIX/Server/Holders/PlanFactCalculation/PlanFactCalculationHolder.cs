@@ -27,6 +27,8 @@ using RaldaVia.Server;
 using RaldaVia.Server.ProcessTaskExtensions;
 using static RaldaVia.Common.Utilities;
 using Stopwatch = System.Diagnostics.Stopwatch;
+using CreateSchetItemFactsMass = IXRARIX.Processes.PlanFact.CreateSchetItemFactMassProcess;
+using PlanDictionaryHolder = IXRARIX.Server.Holders.PlanFactCalculation.PlanFactCalculationHolder;
 
 namespace IXRARIX.Server.Holders.PlanFactCalculation
 {

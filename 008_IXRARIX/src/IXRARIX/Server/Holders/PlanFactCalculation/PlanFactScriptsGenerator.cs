@@ -346,7 +346,7 @@ $@"drop table {GROUPED_TEMP_TABLE};");
                     }
                     // The placeholder literal is typed by the related object's key type so ISNULL
                     // compares like with like.
-                    generator(ad, section.WrappedPlaceholder(ad.RelatedObjectDescription.PrimaryKey.Type));
+                    generator(ad, section.WrappedPlaceholder(((IAttributeDescription)ad.RelatedObjectDescription.PrimaryKey).Type));
                     first = false;
                 }
             }

@@ -1,0 +1,25 @@
+// Stands in for the framework's arithmetic lexem (GEst.Expression.Plus): the sum of two operands' values.
+using System;
+using GEst.Common;
+
+namespace GEst.Expression
+{
+	[Serializable]
+	public partial class Plus : Lexem
+	{
+		public Plus(ILexem left, ILexem right)
+		{
+			Left = left;
+			Right = right;
+		}
+
+		public ILexem Left { get; private set; }
+		public ILexem Right { get; private set; }
+
+		public override object Evaluate(object mainObj)
+		{
+			object left = Left.Evaluate(mainObj).AsValue(), right = Right.Evaluate(mainObj).AsValue();
+			return left == null || right == null ? null : (object)(Convert.ToDecimal(left) + Convert.ToDecimal(right));
+		}
+	}
+}
