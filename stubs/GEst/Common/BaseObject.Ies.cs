@@ -47,12 +47,8 @@ namespace GEst.Common
 			return (T)bo.GetTheSameObject(apartment);
 		}
 
-		public static T GetTheSame<T>(this T bo, PathsCollection attributes) where T : BaseObject
-		{
-			return (T)bo.GetTheSameObject();
-		}
-
-		public static T GetTheSame<T>(this T bo, PathsCollection attributes, Apartment apartment) where T : BaseObject
+		/// <summary>The apartment is optional, so that GetTheSame(null) means no apartment (the object's own).</summary>
+		public static T GetTheSame<T>(this T bo, PathsCollection attributes, Apartment apartment = null) where T : BaseObject
 		{
 			return (T)bo.GetTheSameObject(apartment);
 		}

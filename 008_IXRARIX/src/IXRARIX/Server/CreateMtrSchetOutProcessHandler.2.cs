@@ -310,7 +310,7 @@ namespace IXRARIX.Server
 					//Сейчас выгрузка по умолчанию - свежие файлы, конвертация 
 					string fileName = System.IO.Path.GetFileNameWithoutExtension(schet23File.Name.Value);
 					FileZip fz = new FileZip();
-					fz.Files.Add(new File(fileName + @".XML", GetFileContentProcess.Run(schet23File)));
+					fz.Files.Add(new File(fileName + @".XML", RaldaVia.Processes.GetFileContentProcess.Run(schet23File)));
 					// The status is set to 1 and saved before the content is handed back. A
 					// failure in the update therefore returns no file.
 					schet.Status.Value=1;

@@ -68,7 +68,7 @@ namespace IXRARIX.Server
                     }
                     // The counter is kept per target fund code, so each receiving fund gets its
                     // own run of packet numbers.
-                    var id = Processes.GenerateNumberProceses.Run("IES.MTR_SCHET_OUT",
+                    var id = GenerateNumberProceses.Run("IES.MTR_SCHET_OUT",
                             String.Format("MtrOutSchetPacket-{0}", mso.TFOMS_OUT.TF_KOD.Value));
                     // Pads the number to at least four digits, e.g. 12 becomes "0012"; sid is
                     // already a string, so the {3:0000} below leaves it as it is.
@@ -228,7 +228,7 @@ namespace IXRARIX.Server
         {
             bool isReestrAbstract = ma != null;
             bool isCasheringRejected =
-                Processes.CompanySettingsProcess.GetBoolParamValue("IsCasheringRejectedMtr");
+                CompanySettingsProcess.GetBoolParamValue("IsCasheringRejectedMtr");
             if (isReestrAbstract || isCasheringRejected ||
                 (!isCasheringRejected && !Utils.HavingActItemError(zap)))
             {

@@ -76,7 +76,7 @@ namespace IXRARIX.Server
 
             // Treatments go through CopyUslOnk, which queues its own insert; only the parent link
             // is set here, after that insert is already queued.
-            foreach (var sluchOnkSSSchetUslOnk in sluchOnkSS.SchetUslOnks)
+            foreach (SCHET_USL_ONK sluchOnkSSSchetUslOnk in sluchOnkSS.SchetUslOnks)
             {
                 var uslOnk = CopyUslOnk(ap,p,sluchOnkSSSchetUslOnk);
                 uslOnk.SchetSluchOnk = SchetSluchOnk;

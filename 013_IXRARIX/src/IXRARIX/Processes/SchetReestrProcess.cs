@@ -5,7 +5,7 @@ namespace IXRARIX.Processes
 {
     /// <summary>
     /// Processes of an invoice register that SchetReestrProcessHandler runs on the server, the register's ID as
-    /// their object: SchetOuterRecalc recalculates an outgoing MTR invoice.
+    /// their object: SchetOuterRecalc recalculates an outgoing MTR invoice, SchetOutIDRecalc its record IDs.
     /// </summary>
     public static class SchetReestrProcess
     {
@@ -19,6 +19,18 @@ namespace IXRARIX.Processes
         public static ProcessOutput SchetOuterRecalcRun(Guid schetID)
         {
             return SchetOuterRecalcCreate(schetID).Run();
+        }
+
+        public const string SchetOutIDRecalcName = "SchetOutIDRecalc";
+
+        public static Process SchetOutIDRecalcCreate(Guid schetID)
+        {
+            return new Process(SchetOutIDRecalcName, schetID);
+        }
+
+        public static ProcessOutput SchetOutIDRecalcRun(Guid schetID)
+        {
+            return SchetOutIDRecalcCreate(schetID).Run();
         }
     }
 }
