@@ -11,12 +11,6 @@ namespace RaldaVia.Common
     {
         public Guid Guid { get { return ID; } }
 
-        /// <summary>A value the server keeps on the process (GetDataValue).</summary>
-        public object GetData(string key)
-        {
-            return GetDataValue(key);
-        }
-
         public void RunAsync(IHandleAsyncProcessOutput outputHandler, Action<Process, ProcessOutput> onResult,
             Action<Exception> onError, ApartmentContext context)
         {
