@@ -195,6 +195,8 @@ namespace GEst.Expression
 					return new[] { parameter.Evaluate(bo) };
 				case Plus plus:
 					return new[] { plus.Evaluate(bo) };
+				case Cast cast:
+					return new[] { cast.Evaluate(bo) };
 				default:
 					throw new NotSupportedException("Операнд не поддерживается: " + lexem.GetType().Name);
 			}

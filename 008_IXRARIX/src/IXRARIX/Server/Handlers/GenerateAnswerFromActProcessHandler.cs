@@ -160,7 +160,7 @@ namespace IXRARIX.Server.Handlers
                     }
 
                     var doc = (FLK_DOCUMENT) lh.FlkDocuments.AddNewChild();
-                    doc.CreateDocument(ErrFilename, loadErrorsXmlBytes);
+                    Utils.CreateDocument(doc, ErrFilename, loadErrorsXmlBytes);
 
                     // The load history is marked with load result 2 and file load result 1 and
                     // saved as a separate step of this process.

@@ -19,6 +19,7 @@ using GEst.Processes;
 using System.Diagnostics;
 using RaldaVia.Extensions.BaseObject;
 using RaldaVia.Extensions;
+using RaldaVia.Extensions.Lexem;
 using RaldaVia.Server.ProcessTaskExtensions;
 using RaldaVia.Diagnostics;
 
