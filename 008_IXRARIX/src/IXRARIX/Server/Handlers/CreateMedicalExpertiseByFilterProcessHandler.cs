@@ -26,8 +26,8 @@ namespace IXRARIX.Server.Handlers
             // The base keys are kept and the process is registered for both a folder and an
             // existing expertise, so Prepare must accept either object type.
             List<ProcessKey> keys = base.GetProcessKeys();
-            keys.Add(new ProcessKey("CreateMedicalExpertiseByFilter", MEDICAL_EXPERTISE_FOLDER.DataName));
-            keys.Add(new ProcessKey("CreateMedicalExpertiseByFilter", MEDICAL_EXPERTISE.DataName));
+            keys.Add(new ProcessKey("CreateMedicalExpertiseByFilter", MEDICAL_EXPERTISE_FOLDER._Entity));
+            keys.Add(new ProcessKey("CreateMedicalExpertiseByFilter", MEDICAL_EXPERTISE._Entity));
             return keys;
         }
 
@@ -83,7 +83,7 @@ namespace IXRARIX.Server.Handlers
 
                     switch (selectionEntity)
                     {
-                        case SMO_ACT_ITEM.DataName:
+                        case SMO_ACT_ITEM._Entity:
                             returnAttributes.Add(new Path(SMO_ACT_ITEM.sipSmoAct, SMO_ACT.sipOmsSchet));
                             returnAttributes.Add(new Path(SMO_ACT_ITEM.sipOmsSchetSluch, SCHET_SLUCH.sipSchetSluchAccomplished));
                             returnAttributes.Add(new Path(SMO_ACT_ITEM.sipOmsSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet));
@@ -98,10 +98,10 @@ namespace IXRARIX.Server.Handlers
                                 // expertise are skipped.
                                 except.Add(MEDICAL_EXPERTISE_ITEM.sipSchetSluchAccomplished.Equality(new Path(SMO_ACT_ITEM.sipSchetSluchAccomplished) { OwnerQueryLevel = 1 }));
                                 except.Add(MEDICAL_EXPERTISE_ITEM.sipMedicalExpertise.Equality(new ConstOperand(me.MedicalExpertiseID.Value)));
-                                exceptExistsCondition = new CriterionExists(MEDICAL_EXPERTISE_ITEM.DataName, except) { Not = true };
+                                exceptExistsCondition = new CriterionExists(MEDICAL_EXPERTISE_ITEM._Entity, except) { Not = true };
                             }
                             break;
-                        case SCHET_SLUCH.DataName:
+                        case SCHET_SLUCH._Entity:
                             returnAttributes.Add(new Path(SCHET_SLUCH.sipSchetSluchAccomplished));
                             returnAttributes.Add(new Path(SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet));
                             returnAttributes.Add(new Path(SCHET_SLUCH.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipSchetZap, SCHET_ZAP.sipSchet));
@@ -120,10 +120,10 @@ namespace IXRARIX.Server.Handlers
                                 Criteria except = new Criteria();
                                 except.Add(MEDICAL_EXPERTISE_ITEM.sipSchetSluchAccomplished.Equality(new Path(SCHET_SLUCH.sipSchetSluchAccomplished) { OwnerQueryLevel = 1 }));
                                 except.Add(MEDICAL_EXPERTISE_ITEM.sipMedicalExpertise.Equality(new ConstOperand(me.MedicalExpertiseID.Value)));
-                                exceptExistsCondition = new CriterionExists(MEDICAL_EXPERTISE_ITEM.DataName, except) { Not = true };
+                                exceptExistsCondition = new CriterionExists(MEDICAL_EXPERTISE_ITEM._Entity, except) { Not = true };
                             }
                             break;
-                        case SCHET_SLUCH_ACCOMPLISHED.DataName:
+                        case SCHET_SLUCH_ACCOMPLISHED._Entity:
                             returnAttributes.Add(new Path(SCHET_SLUCH_ACCOMPLISHED.sipSchetZap, SCHET_ZAP.sipSchet));
                             returnAttributes.Add(new Path(SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchs));
                             returnAttributes.Add(new Path(SCHET_SLUCH_ACCOMPLISHED.sicSmoActItems));
@@ -140,7 +140,7 @@ namespace IXRARIX.Server.Handlers
                                 // ID is compared rather than a path through a link.
                                 except.Add(MEDICAL_EXPERTISE_ITEM.sipSchetSluchAccomplished.Equality(new Path(SCHET_SLUCH_ACCOMPLISHED.siaSchetSluchAccomplishedID) {OwnerQueryLevel = 1}));
                                 except.Add(MEDICAL_EXPERTISE_ITEM.sipMedicalExpertise.Equality(new ConstOperand(me.MedicalExpertiseID.Value)));
-                                exceptExistsCondition = new CriterionExists(MEDICAL_EXPERTISE_ITEM.DataName, except) { Not = true };
+                                exceptExistsCondition = new CriterionExists(MEDICAL_EXPERTISE_ITEM._Entity, except) { Not = true };
                             }
                             break;
                         default:
@@ -173,7 +173,7 @@ namespace IXRARIX.Server.Handlers
                     Dictionary<SCHET, HashSet<SchetSluchAct>> dict = new Dictionary<SCHET, HashSet<SchetSluchAct>>();
 
                     switch (selectionEntity) {
-                        case SMO_ACT_ITEM.DataName:
+                        case SMO_ACT_ITEM._Entity:
                             foreach(BaseObject obj in queryResult) {
                                 SMO_ACT_ITEM sai = (SMO_ACT_ITEM)obj;
                                 // An act item with an accomplished case that has an invoice record
@@ -219,7 +219,7 @@ namespace IXRARIX.Server.Handlers
                                 }
                             }
                             break;
-                        case SCHET_SLUCH.DataName:
+                        case SCHET_SLUCH._Entity:
                             foreach (SCHET_SLUCH sl in queryResult) {
                                 // Здесь каждый СЛ либо в СЗ счёта, либо в СЗ связанного с ним Оказанного, в зависимости от того, что было заполнено
                                 SchetSluchAct ssAct = new SchetSluchAct(sl.SchetSluchAccomplished, sl, fillFromSank);
@@ -259,7 +259,7 @@ namespace IXRARIX.Server.Handlers
                                 }
                             }
                             break;
-                        case SCHET_SLUCH_ACCOMPLISHED.DataName:
+                        case SCHET_SLUCH_ACCOMPLISHED._Entity:
                             foreach (SCHET_SLUCH_ACCOMPLISHED ssua in queryResult) {
                                 // Accomplished cases with no invoice record are dropped because
                                 // they cannot be grouped.

@@ -45,7 +45,7 @@ namespace IXRARIX.Server.Handlers
       {
         // Selects the IDs of acts whose main act is in the given list, so a single chosen main act
         // expands to every act linked to it.
-        var query = new QueryValue(SMO_ACT.DescriptorFullName, (SMO_ACT.sipMainSmoAct).In(new ConstOperand(actIDs.ToArray()))) { Value = new Path(SMO_ACT.siaSmoActID) };
+        var query = new QueryValue(SMO_ACT._Entity, (SMO_ACT.sipMainSmoAct).In(new ConstOperand(actIDs.ToArray()))) { Value = new Path(SMO_ACT.siaSmoActID) };
 
         var result = query.Run();
 
@@ -101,7 +101,7 @@ namespace IXRARIX.Server.Handlers
           new Path(SMO_ACT.sicSmoActItems, SMO_ACT_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sipSchetZap, SCHET_ZAP.sipSchet)
         };
 
-        var query = new Query(SMO_ACT.DescriptorFullName, criteria) { ReturnAttributes = p };
+        var query = new Query(SMO_ACT._Entity, criteria) { ReturnAttributes = p };
 
         var r = query.Run();
 
