@@ -47,9 +47,9 @@ namespace IXRARIX.Server
                 // as .zip.
                 string extension = schet is MTR_SCHET ? "oms" : "zip";
 
-                var mainFile = SchetReestrProcessHandler.GetSchetActXmlFile(schet.PrimaryKey, "");
-                var addFiles = new List<RaldaVia.SDProcessing.File>();
-                List<RaldaVia.SDProcessing.File> xmlFiles = null;
+                var mainFile = SchetReestrProcessHandler.GetSchetActXmlFile((Guid)schet.PrimaryKey, "");
+                var addFiles = new List<File>();
+                List<File> xmlFiles = null;
                 // mainFile goes into the list before it is named; line 80 renames that same
                 // object, so the list entry carries the final act name.
                 addFiles.Add(mainFile);
@@ -69,7 +69,7 @@ namespace IXRARIX.Server
                         var tfOut = mtrSchet.TFOMS_OUT.TF_KOD.Value;
                         var tfIn = mtrSchet.TFOMS_IN.TF_KOD.Value;
                         // Keeps the last two digits of the year, for example 2024 gives "24".
-                        var year = mtrSchet.YEAR.Value.ToString()[2..];
+                        var year = mtrSchet.YEAR.Value.ToString().Substring(2);
                         // The counter is kept per receiving fund, so each tfIn has its own
                         // numbering.
                         int code = GenerateNumberProceses.Run("IES.MTR_SCHET_OUT", $"MtrOutSchetActPacket-{tfIn}");
@@ -85,7 +85,7 @@ namespace IXRARIX.Server
                         // For example, FILENAME "HM123.zip" gives "AHM123.xml", which
                         // GetOuterFilename may then replace.
                         fileNameSchetAct = $"A{System.IO.Path.GetFileNameWithoutExtension(omsSchet.FILENAME.Value)}.xml";
-                        fileNameSchetAct = GetOuterFilename(schet.PrimaryKey, fileNameSchetAct);
+                        fileNameSchetAct = GetOuterFilename((Guid)schet.PrimaryKey, fileNameSchetAct);
                     }
 
                     xmlFiles = GetSchetXmlFiles(schet, spName, "");
@@ -112,7 +112,7 @@ namespace IXRARIX.Server
                     {
                         if (repInfo.InArchive)
                         {
-                            fileSchetZip.Files.Add(new RaldaVia.SDProcessing.File(repInfo.Name, repInfo.Content));
+                            fileSchetZip.Files.Add(new File(repInfo.Name, repInfo.Content));
                         }
                         else
                         {
@@ -126,7 +126,7 @@ namespace IXRARIX.Server
 
                 else
                 {
-                    foreach (RaldaVia.SDProcessing.File file in addFiles)
+                    foreach (File file in addFiles)
                         schetFiles.Add(file.Name, file.Content);
                 }
 
@@ -150,7 +150,7 @@ namespace IXRARIX.Server
                         spName = SPReplaceHolder.CurrentHolder.GetReplacedSPName("sp_GetSchetOmsXmlForSMO");
                     }
 
-                    List<RaldaVia.SDProcessing.File> xmlFiles = SchetReestrProcessHandler.GetSchetXmlFiles(schet2, spName, "", true);
+                    List<File> xmlFiles = SchetReestrProcessHandler.GetSchetXmlFiles(schet2, spName, "", true);
                     if (xmlFiles == null)
                     {
                         throw new ClientInformationException("Хранимая процедура " + spName + " вернула null или пустую строку вместо xml-документа.", "Формирование счёта с санкциями", MessageBoxIcon.Warning, null, null);
@@ -170,7 +170,7 @@ namespace IXRARIX.Server
                     {
                         if (repInfo.InArchive)
                         {
-                            fileSchetZip.Files.Add(new RaldaVia.SDProcessing.File(repInfo.Name, repInfo.Content));
+                            fileSchetZip.Files.Add(new File(repInfo.Name, repInfo.Content));
                         }
                     }
                     // The caller reads the archive name from "FileName" and the archive bytes from
