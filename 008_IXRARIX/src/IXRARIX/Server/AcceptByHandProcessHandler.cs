@@ -449,7 +449,7 @@ namespace IXRARIX.Server
 					bool isMainAct = true;
 					if (schetActItem != null)
 					{
-						foreach (var sl in schetSluchAccomplished.SchetActItems)
+						foreach (SCHET_ACT_ITEM sl in schetSluchAccomplished.SchetActItems)
 						{
 							if (!sl.Equals(schetActItem) && sl.IsAddToAct.Value)
 							{
@@ -773,7 +773,7 @@ namespace IXRARIX.Server
 				// call.
 				process2.Run();
 				// Tells clients to reload the object that started the process.
-				processOutput[process] = CreateRefreshProcess(process.Object);
+				processOutput[process] = CreateRefreshProcess((BaseObject)process.Object);
 			}
 			finally
 			{

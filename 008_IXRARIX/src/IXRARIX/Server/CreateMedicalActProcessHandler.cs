@@ -48,7 +48,7 @@ namespace IXRARIX.Server
                 // optionally, invoice only.
                 if (guidgrouping!= null && guidgrouping.Count > 0)
                 {
-                    var q1 = new Query(MEDICAL_ACT_GROUPING.EntityName);
+                    var q1 = new Query(MEDICAL_ACT_GROUPING._Entity);
                     q1.IsolationLevel = System.Data.IsolationLevel.Snapshot;
                     q1.ReturnAttributes.Add(MEDICAL_ACT_GROUPING.siaName);
                     q1.ReturnAttributes.Add(MEDICAL_ACT_GROUPING.siaGroupingLexem);
@@ -70,7 +70,7 @@ namespace IXRARIX.Server
 
                             PathsCollection pc = new PathsCollection();
 
-                            Lexem groupingF = XmlHRSerializer.ReadString(gl.GroupingLexem.Value);
+                            Lexem groupingF = (Lexem)XmlHRSerializer.ReadString(gl.GroupingLexem.Value);
 
                             Utilities.CollectRequiredAttributes(groupingF, pc);
                             // A rule that reads no attributes is rejected. Its paths are what the
@@ -123,7 +123,7 @@ namespace IXRARIX.Server
                 
                 //необходимые данные из записей
                 Query q = new Query();
-                q.EntityName = MEDICAL_REQUEST_ITEM.EntityName;
+                q.EntityName = MEDICAL_REQUEST_ITEM._Entity;
                 q.IsolationLevel = System.Data.IsolationLevel.Snapshot;
                 q.TempTableMode = true;
                 // The grouping expressions' paths are fetched with the records so that Evaluate
@@ -177,13 +177,13 @@ namespace IXRARIX.Server
                 mekCriteria.Add(new Criterion(new ConstOperand(medicalActType), new ConstOperand((int)MedicalActType.MEK)));
                 // An empty act link is required, so records already in an act are skipped and a
                 // rerun picks up only records not yet placed in an act.
-                mekCriteria.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalActMEK), new BaseObjectOperand(MEDICAL_ACT.EntityName, null)));
+                mekCriteria.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalActMEK), new BaseObjectOperand(MEDICAL_ACT._Entity, null)));
                 typeCriteria.Add(mekCriteria);
 
                 Criteria meeCriteria = new Criteria();
                 meeCriteria.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.siaIsMEE), new ConstOperand(true)));
                 meeCriteria.Add(new Criterion(new ConstOperand(medicalActType), new ConstOperand((int)MedicalActType.MEE)));
-                meeCriteria.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalActMEE), new BaseObjectOperand(MEDICAL_ACT.EntityName, null)));
+                meeCriteria.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalActMEE), new BaseObjectOperand(MEDICAL_ACT._Entity, null)));
                 typeCriteria.Add(meeCriteria);
 
                 Criteria ekmpCriteria = new Criteria();
@@ -194,12 +194,12 @@ namespace IXRARIX.Server
 
                 CriterionChildExists criterionEKMP = new CriterionChildExists();
                 criterionEKMP.Path = new Path(MEDICAL_REQUEST_ITEM.sicMDEKMPFacts);
-                criterionEKMP.EntityName = MEDICAL_REQUEST_ITEM_FACT.EntityName;
+                criterionEKMP.EntityName = MEDICAL_REQUEST_ITEM_FACT._Entity;
                 childCriteriaEKMP.Add(criterionEKMP);
 
                 ekmpCriteria.Add(childCriteriaEKMP);
 
-                ekmpCriteria.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalActEKMP), new BaseObjectOperand(MEDICAL_ACT.EntityName, null)));
+                ekmpCriteria.Add(new Criterion(new Path(MEDICAL_REQUEST_ITEM.sipMedicalActEKMP), new BaseObjectOperand(MEDICAL_ACT._Entity, null)));
 
                 typeCriteria.Add(ekmpCriteria);
 
@@ -257,7 +257,7 @@ namespace IXRARIX.Server
                         if (item.SchetSluchAccomplished.SchetZap != null)
                             schet = item.SchetSluchAccomplished.SchetZap.Schet;
                         else if (item.SchetSluchAccomplished.SchetSluchs.Count > 0)
-                            schet = item.SchetSluchAccomplished.SchetSluchs[0].SchetZap.Schet;
+                            schet = ((SCHET_SLUCH)item.SchetSluchAccomplished.SchetSluchs[0]).SchetZap.Schet;
                         keyByType = $"{medicalActType}_{schet.PrimaryKeyAsString}";
                     }
                     else
@@ -294,7 +294,7 @@ namespace IXRARIX.Server
                     MEDICAL_ACT act;
                     if (!actsDic.TryGetValue(keyByType, out act))
                     {
-                        act = (MEDICAL_ACT)MEDICAL_ACT.GetInstance(MEDICAL_ACT.EntityName, true);
+                        act = (MEDICAL_ACT)MEDICAL_ACT.GetInstance(MEDICAL_ACT._Entity, true);
                         act.MedicalRequest = request;
                         act.MedicalActType.Value = medicalActType;
                         act.ActSum.Value = 0.0M;
@@ -318,23 +318,23 @@ namespace IXRARIX.Server
                             _ => "MEK",
                         };
 
-                        act.Number.Value = GenerateNumberProceses.Run(MEDICAL_ACT.EntityName, keyGeneratorActType).ToString();
-                        act.NumberInYear.Value = GenerateNumberProceses.Run(MEDICAL_ACT.EntityName, "ALL").ToString();
+                        act.Number.Value = GenerateNumberProceses.Run(MEDICAL_ACT._Entity, keyGeneratorActType).ToString();
+                        act.NumberInYear.Value = GenerateNumberProceses.Run(MEDICAL_ACT._Entity, "ALL").ToString();
                         // Year-scoped counters append the server's current year to the key, not
                         // the act date. For example, EKMP plus the four-digit year gives a
                         // separate counter per type and year.
-                        act.NumberByTypeInYear.Value = GenerateNumberProceses.Run(MEDICAL_ACT.EntityName, (keyGeneratorActType + DateTime.Now.Year.ToString())).ToString();
+                        act.NumberByTypeInYear.Value = GenerateNumberProceses.Run(MEDICAL_ACT._Entity, (keyGeneratorActType + DateTime.Now.Year.ToString())).ToString();
 
                         if (act.F006ControlType != null)
                         {
-                            act.NumberByExpCodeInYear.Value = GenerateNumberProceses.Run(MEDICAL_ACT.EntityName, $"{act.F006ControlType.IDVID.Value}{DateTime.Now.Year}").ToString();
+                            act.NumberByExpCodeInYear.Value = GenerateNumberProceses.Run(MEDICAL_ACT._Entity, $"{act.F006ControlType.IDVID.Value}{DateTime.Now.Year}").ToString();
                         }
 
                         // The total number is drawn once, on the first new act, and shared by
                         // every act created in this run. A run that only reuses existing acts
                         // draws none.
                         if (string.IsNullOrEmpty(itogNumber))
-                            itogNumber = GenerateNumberProceses.Run(MEDICAL_ACT.EntityName, (keyGeneratorActType + "_T" + DateTime.Now.Year.ToString())).ToString();
+                            itogNumber = GenerateNumberProceses.Run(MEDICAL_ACT._Entity, (keyGeneratorActType + "_T" + DateTime.Now.Year.ToString())).ToString();
 
                         act.NumberTotalByTypeInYear.Value = itogNumber;
                         act.Users = LocalConfiguration.CurrentUser;
@@ -446,10 +446,10 @@ namespace IXRARIX.Server
                     _ => "MEK",
                 };
 
-                retVal = (MAIN_MEDICAL_ACT)MAIN_MEDICAL_ACT.GetInstance(MAIN_MEDICAL_ACT.EntityName, true);
-                retVal.Number.Value = GenerateNumberProceses.Run(MAIN_MEDICAL_ACT.EntityName, keyGeneratorActType).ToString();
-                retVal.NumberInYear.Value = GenerateNumberProceses.Run(MAIN_MEDICAL_ACT.EntityName, "ALL").ToString();
-                retVal.NumberByTypeInYear.Value = GenerateNumberProceses.Run(MAIN_MEDICAL_ACT.EntityName, (keyGeneratorActType + DateTime.Now.Year.ToString())).ToString();
+                retVal = (MAIN_MEDICAL_ACT)MAIN_MEDICAL_ACT.GetInstance(MAIN_MEDICAL_ACT._Entity, true);
+                retVal.Number.Value = GenerateNumberProceses.Run(MAIN_MEDICAL_ACT._Entity, keyGeneratorActType).ToString();
+                retVal.NumberInYear.Value = GenerateNumberProceses.Run(MAIN_MEDICAL_ACT._Entity, "ALL").ToString();
+                retVal.NumberByTypeInYear.Value = GenerateNumberProceses.Run(MAIN_MEDICAL_ACT._Entity, (keyGeneratorActType + DateTime.Now.Year.ToString())).ToString();
                 retVal.MainActType.Value = type;
                 retVal.MedicalRequest = request.GetTheSame();
 

@@ -7,7 +7,7 @@ namespace IXRARIX.Entities
     /// constant must match the entity description used by the base class.
     /// </summary>
     [Serializable]
-    public class SCHET_SLUCH : IESDataObject
+    public partial class SCHET_SLUCH : IESDataObject
     {
         #region Identifiers
         /// <summary>

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
 
 
     [Serializable]
-    public class SCHET_SLUCH_ACCOMPLISHED : IESDataObject
+    public partial class SCHET_SLUCH_ACCOMPLISHED : IESDataObject
     {
         #region Constants and Fields
 
