@@ -20,6 +20,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using RaldaVia.Common;
+using RaldaVia.Diagnostics.Configuration;
 using RaldaVia.Entities;
 using RaldaVia.Exceptions;
 using RaldaVia.Extensions.BaseObject;
@@ -106,10 +107,10 @@ namespace IXRARIX.Server
                     medicalExpertise.FetchAttributes = new PathsCollection();
                     medicalExpertise.FetchAttributes.Add(new Path(MEDICAL_EXPERTISE.sicMedicalExpertiseSchets, MEDICAL_EXPERTISE_SCHET.sipSchet));
                     medicalExpertise.Fetch(false, true, isolationLevel);
-                    string Entity = process.GetParameterValue("entity") as string ?? SCHET.CLASS_NAME;
+                    string Entity = process.GetParameterValue("entity") as string ?? SCHET._Entity;
                     // Any entity inheriting from SCHET is accepted, and SCHET is the default when
                     // no entity is passed.
-                    if (!BaseObject.IsInheritedFrom(SCHET.CLASS_NAME, Entity, false))
+                    if (!BaseObject.IsInheritedFrom(SCHET._Entity, Entity, false))
                     {
                         throw new Exception($"Процесс отбора счетов не поддерживает работу с фильтрами по сущности: {Entity}");
                     }
@@ -192,7 +193,7 @@ namespace IXRARIX.Server
                 Query query = new Query();
                 query.IsolationLevel = isolationLevel;
                 query.TempTableMode = true;
-                query.EntityName = MEDICAL_EXPERTISE_SCHET.CLASS_NAME;
+                query.EntityName = MEDICAL_EXPERTISE_SCHET._Entity;
                 paths.Add(MEDICAL_EXPERTISE_SCHET.sicMedicalExpertiseGroups);
                 paths.Add(new Path(MEDICAL_EXPERTISE_SCHET.sicMedicalExpertiseItems, MEDICAL_EXPERTISE_ITEM.sicMedicalExpertiseErrors));
                 paths.Add(new Path(MEDICAL_EXPERTISE_SCHET.sipMedicalRequest));
@@ -235,10 +236,10 @@ namespace IXRARIX.Server
                     CriterionChildExists criterionChildNotExist = new CriterionChildExists();
                     criterionChildNotExist.Not = true;
                     criterionChildNotExist.Path = new Path(MEDICAL_EXPERTISE_SCHET.sicMedicalRequestSchets);
-                    criterionChildNotExist.EntityName = MEDICAL_REQUEST_SCHET.CLASS_NAME;
+                    criterionChildNotExist.EntityName = MEDICAL_REQUEST_SCHET._Entity;
                     crits.Add(criterionChildNotExist);
                     //поиск и удаление тех записей , которые не включены ни в одну заявку
-                    Query q = new Query(MEDICAL_EXPERTISE_SCHET.CLASS_NAME);
+                    Query q = new Query(MEDICAL_EXPERTISE_SCHET._Entity);
                     q.TempTableMode = true;
                     q.IsolationLevel = isolationLevel;
                     q.Condition = crits;
@@ -259,7 +260,7 @@ namespace IXRARIX.Server
                     // one throws.
                     foreach (MEDICAL_EXPERTISE_SCHET medexpsch in medExpertiseSchets)
                     {
-                        Query q = new Query(MEDICAL_REQUEST_SCHET.CLASS_NAME);
+                        Query q = new Query(MEDICAL_REQUEST_SCHET._Entity);
                         q.IsolationLevel = isolationLevel;
                         q.Top = 1;
                         Criteria crit = new Criteria();
@@ -284,7 +285,7 @@ namespace IXRARIX.Server
                     throw new ArgumentException("В справочнике ошибок нет ошибки c кодом 426 (Отобран экспертом).");
                 }
 
-                MEDICAL_EXPERTISE_SCHET parent = (MEDICAL_EXPERTISE_SCHET)process.GetParameterValue(MEDICAL_EXPERTISE_SCHET.CLASS_NAME);
+                MEDICAL_EXPERTISE_SCHET parent = (MEDICAL_EXPERTISE_SCHET)process.GetParameterValue(MEDICAL_EXPERTISE_SCHET._Entity);
                 parent.FetchAttributes = new PathsCollection();
                 parent.FetchAttributes.Add(MEDICAL_EXPERTISE_SCHET.sipMedicalExpertise);
                 parent.Fetch();
@@ -303,9 +304,9 @@ namespace IXRARIX.Server
                 // which then needs only one audit item.
                 HashSet<Guid> accomplished = new HashSet<Guid>();
                 QueryResult qr = null;
-                if (entity.Equals(SCHET_SLUCH_ACCOMPLISHED.CLASS_NAME))
+                if (entity.Equals(SCHET_SLUCH_ACCOMPLISHED._Entity))
                 {
-                    Query q = new Query(SCHET_SLUCH_ACCOMPLISHED.CLASS_NAME);
+                    Query q = new Query(SCHET_SLUCH_ACCOMPLISHED._Entity);
                     q.ReturnAttributes = new PathsCollection(new Path(SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchs, SCHET_SLUCH.siaDATE_2));
                     Criteria c = new Criteria();
                     c.Add(new Criterion(new Path(SCHET_SLUCH_ACCOMPLISHED.siaSchetSluchAccomplishedID), new ConstOperand(list_sch_guid), CriterionOperator.In));
@@ -320,7 +321,7 @@ namespace IXRARIX.Server
                 } 
                 else
                 {
-                    Query q = new Query(SCHET_SLUCH.CLASS_NAME);
+                    Query q = new Query(SCHET_SLUCH._Entity);
                     q.ReturnAttributes = new PathsCollection();
                     q.ReturnAttributes.Add(new Path(SCHET_SLUCH.sipSchetSluchAccomplished));
                     q.ReturnAttributes.Add(new Path(SCHET_SLUCH.siaDATE_2));
@@ -387,7 +388,7 @@ namespace IXRARIX.Server
                     SCHET_SLUCH_ACCOMPLISHED sa = null;
                     SCHET_SLUCH ss = null;
                     //новая запись в медицинской экспертизе
-                    if (entity.Equals(SCHET_SLUCH_ACCOMPLISHED.CLASS_NAME))
+                    if (entity.Equals(SCHET_SLUCH_ACCOMPLISHED._Entity))
                     {
                         sa = (SCHET_SLUCH_ACCOMPLISHED)bo;
                     } else
@@ -474,7 +475,7 @@ namespace IXRARIX.Server
             }
             else if (process.Name == "UnselectItem")
             {
-                MEDICAL_EXPERTISE_SCHET parent = (MEDICAL_EXPERTISE_SCHET)process.GetParameterValue(MEDICAL_EXPERTISE_SCHET.CLASS_NAME);
+                MEDICAL_EXPERTISE_SCHET parent = (MEDICAL_EXPERTISE_SCHET)process.GetParameterValue(MEDICAL_EXPERTISE_SCHET._Entity);
 
                 string entity = (string)process.GetParameterValue("entity");
 
@@ -487,7 +488,7 @@ namespace IXRARIX.Server
                 Criterion errorLexem = null;
                 // The entity decides whether the GUIDs are accomplished case IDs or case IDs, and
                 // so which link the errors are matched through.
-                if (entity.Equals(SCHET_SLUCH_ACCOMPLISHED.CLASS_NAME))
+                if (entity.Equals(SCHET_SLUCH_ACCOMPLISHED._Entity))
                 {
                     errorLexem = new Criterion(new Path(MEDICAL_EXPERTISE_ERROR.sipMedicalExpertiseItem, MEDICAL_EXPERTISE_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.siaSchetSluchAccomplishedID), new ConstOperand(list_sch_guid), CriterionOperator.In);
                 } else
@@ -495,7 +496,7 @@ namespace IXRARIX.Server
                     errorLexem = new Criterion(new Path(MEDICAL_EXPERTISE_ERROR.sipSchetSluch, SCHET_SLUCH.siaSchetSluchID), new ConstOperand(list_sch_guid), CriterionOperator.In);
                 }
 
-                Query q = new Query(MEDICAL_EXPERTISE_ERROR.CLASS_NAME);
+                Query q = new Query(MEDICAL_EXPERTISE_ERROR._Entity);
                 q.IsolationLevel = IsolationLevel.ReadUncommitted;
                 PathsCollection pc = new PathsCollection();
                 pc.Add(new Path(MEDICAL_EXPERTISE_ERROR.sipSchetSluch));
@@ -533,7 +534,7 @@ namespace IXRARIX.Server
 
                 for (int i = 0; i < accomplishedPK.Count; i++)
                 {
-                    accomplisheds[i] = (SCHET_SLUCH_ACCOMPLISHED)BaseObject.GetInstance(SCHET_SLUCH_ACCOMPLISHED.CLASS_NAME, accomplishedPK[i]);
+                    accomplisheds[i] = (SCHET_SLUCH_ACCOMPLISHED)BaseObject.GetInstance(SCHET_SLUCH_ACCOMPLISHED._Entity, accomplishedPK[i]);
                 }
 
                 // Keyed by invoice ID, so all accomplished cases of the same invoice go into one
@@ -541,7 +542,7 @@ namespace IXRARIX.Server
                 Dictionary<Guid, MEDICAL_EXPERTISE_SCHET> parents_cache = new Dictionary<Guid, MEDICAL_EXPERTISE_SCHET>(); // parents_cache.Key = SCHET.PrimaryKey 
 
                 Guid reestrPK = (Guid)process.GetParameterValue("meKey");
-                MEDICAL_EXPERTISE parentReestr = (MEDICAL_EXPERTISE)BaseObject.GetInstance(MEDICAL_EXPERTISE.CLASS_NAME, reestrPK);
+                MEDICAL_EXPERTISE parentReestr = (MEDICAL_EXPERTISE)BaseObject.GetInstance(MEDICAL_EXPERTISE._Entity, reestrPK);
 
                 foreach (SCHET_SLUCH_ACCOMPLISHED insert_candidate in accomplisheds)
                 {
@@ -553,7 +554,7 @@ namespace IXRARIX.Server
                     if (!parents_cache.TryGetValue(insert_candidate.SchetZap.Schet.SchetID.Value, out MEDICAL_EXPERTISE_SCHET tmpex))
                     {
                         Query q = new Query();
-                        q.EntityName = MEDICAL_EXPERTISE_SCHET.CLASS_NAME;
+                        q.EntityName = MEDICAL_EXPERTISE_SCHET._Entity;
                         Criterion clex1 = new Criterion(new Path(MEDICAL_EXPERTISE_SCHET.sipSchet, SCHET.siaSchetID), new ConstOperand(insert_candidate.SchetZap.Schet.PrimaryKey));
                         Criterion clex2 = new Criterion(new Path(MEDICAL_EXPERTISE_SCHET.sipMedicalExpertise, MEDICAL_EXPERTISE.siaMedicalExpertiseID), new ConstOperand(parentReestr.PrimaryKey));
                         Criteria cl = new Criteria();
@@ -572,7 +573,7 @@ namespace IXRARIX.Server
                         }
                         else
                         {
-                            medexschet = (MEDICAL_EXPERTISE_SCHET)BaseObject.GetInstance(MEDICAL_EXPERTISE_SCHET.CLASS_NAME, true);
+                            medexschet = (MEDICAL_EXPERTISE_SCHET)BaseObject.GetInstance(MEDICAL_EXPERTISE_SCHET._Entity, true);
                             medexschet.Schet = insert_candidate.SchetZap.Schet.GetTheSame<SCHET>();
                             medexschet.MedicalExpertise = parentReestr.GetTheSame<MEDICAL_EXPERTISE>();
                             parents_cache.Add(insert_candidate.SchetZap.Schet.SchetID.Value, medexschet);
@@ -643,18 +644,18 @@ namespace IXRARIX.Server
                 }
 
                 Query q_criteria = new Query();
-                q_criteria.EntityName = CRITERIA_ITEM_LEXEM.CLASS_NAME;
+                q_criteria.EntityName = CRITERIA_ITEM_LEXEM._Entity;
                 q_criteria.Condition = new Criterion(CRITERIA_ITEM.siaCriteriaItemID, new ConstOperand(medExpertise.MedicalExpertiseCriterias.Select(x => ((MEDICAL_EXPERTISE_CRITERIA)x).CriteriaItemID.Value).ToArray()), CriterionOperator.In);
                 q_criteria.ReturnAttributes = new PathsCollection();
                 q_criteria.ReturnAttributes.Add(CRITERIA_ITEM.siaDescription);
                 q_criteria.ReturnAttributes.Add(CRITERIA_ITEM.siaDateBegin);
                 q_criteria.ReturnAttributes.Add(CRITERIA_ITEM.siaDateEnd);
                 q_criteria.ReturnAttributes.Add(new Path(CRITERIA_ITEM.sipCriteriaGroup, CRITERIA_GROUP.sipItemEntity, RaldaVia.Entities.ENTITIES.siaEntName));
-                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM.CLASS_NAME), CRITERIA_ITEM_LEXEM.siaMakeCode));
-                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM.CLASS_NAME), CRITERIA_ITEM_LEXEM.siaCondition));
-                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM.CLASS_NAME), CRITERIA_ITEM_LEXEM.siaDescriptionCondition));
-                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM.CLASS_NAME), CRITERIA_ITEM_LEXEM.siaLinksCondition));
-                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM.CLASS_NAME), CRITERIA_ITEM_LEXEM.sipExpertiseError, EXPERTISE_ERROR.siaCode));
+                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM._Entity), CRITERIA_ITEM_LEXEM.siaMakeCode));
+                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM._Entity), CRITERIA_ITEM_LEXEM.siaCondition));
+                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM._Entity), CRITERIA_ITEM_LEXEM.siaDescriptionCondition));
+                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM._Entity), CRITERIA_ITEM_LEXEM.siaLinksCondition));
+                q_criteria.ReturnAttributes.Add(new Path(new StepAs(CRITERIA_ITEM_LEXEM._Entity), CRITERIA_ITEM_LEXEM.sipExpertiseError, EXPERTISE_ERROR.siaCode));
 
                 QueryResult qr_criteria = await q_criteria.RunQueryAsync(token).ConfigureAwait(false);
 
@@ -695,11 +696,11 @@ namespace IXRARIX.Server
                     CriterionChildExists cce0 = new CriterionChildExists();
                     cce0.Not = true;
                     cce0.Path = new Path(SCHET_SLUCH.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicMedicalExpertiseItems);
-                    cce0.EntityName = MEDICAL_EXPERTISE_ITEM.CLASS_NAME;
+                    cce0.EntityName = MEDICAL_EXPERTISE_ITEM._Entity;
                     Criteria cce_c = new Criteria();
                     CriterionChildExists cce_c_cce = new CriterionChildExists();
                     cce_c_cce.Path = new Path(MEDICAL_EXPERTISE_ITEM.sicMedicalExpertiseErrors);
-                    cce_c_cce.EntityName = MEDICAL_EXPERTISE_ERROR.CLASS_NAME;
+                    cce_c_cce.EntityName = MEDICAL_EXPERTISE_ERROR._Entity;
                     cce_c_cce.Condition = new Criterion(new Path(MEDICAL_EXPERTISE_ERROR.siaIsTaking), new ConstOperand(true));
                     cce_c.Add(cce_c_cce);
                     cce_c.Add(new Criterion(new Path(MEDICAL_EXPERTISE_ITEM.sipMedicalExpertiseSchet, MEDICAL_EXPERTISE_SCHET.sipMedicalExpertise, MEDICAL_EXPERTISE.siaMedicalExpertiseID), new ConstOperand(medExpertise.PrimaryKeyAsString)));
@@ -709,7 +710,7 @@ namespace IXRARIX.Server
                     // cases added to the audit beforehand are examined.
                     CriterionChildExists cce1 = new CriterionChildExists();
                     cce1.Path = new Path(SCHET_SLUCH.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicMedicalExpertiseItems);
-                    cce1.EntityName = MEDICAL_EXPERTISE_ITEM.CLASS_NAME;
+                    cce1.EntityName = MEDICAL_EXPERTISE_ITEM._Entity;
                     cce1.Condition = new Criterion(new Path(MEDICAL_EXPERTISE_ITEM.sipMedicalExpertiseSchet, MEDICAL_EXPERTISE_SCHET.sipMedicalExpertise, MEDICAL_EXPERTISE.siaMedicalExpertiseID), new ConstOperand(medExpertise.PrimaryKeyAsString));
                     c.Add(cce1);
                     // The case must either have no act item or have one that is not added to an
@@ -722,7 +723,7 @@ namespace IXRARIX.Server
                     CriterionChildExists cce = new CriterionChildExists();
                     cce.Not = true;
                     cce.Path = new Path(SCHET_SLUCH.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicOuterActItems);
-                    cce.EntityName = OUTER_ACT_ITEM.CLASS_NAME;
+                    cce.EntityName = OUTER_ACT_ITEM._Entity;
                     c.Add(cce);
                     // The folder filter applies only to a first expertise with a non-empty filter.
                     // A re-expertise ignores it.
@@ -941,7 +942,7 @@ namespace IXRARIX.Server
                     {
                         Directory.CreateDirectory(path);
                     }
-                    File.AppendAllText(System.IO.Path.Combine(path, string.Format("{0:dd-MM-yyyy}.Log", DateTime.Now)), sb_temp.ToString());
+                    System.IO.File.AppendAllText(System.IO.Path.Combine(path, string.Format("{0:dd-MM-yyyy}.Log", DateTime.Now)), sb_temp.ToString());
                 }
                 #endregion
 

@@ -30,6 +30,8 @@ namespace IXRARIX.Server.Expertise
 		}
 
 		/// <summary>Применяется ли критерий сейчас (срок действия).</summary>
+		protected Lexem Condition => condition;
+
 		protected abstract bool IsActive { get; }
 
 		/// <summary>Описание сработавшего критерия.</summary>
@@ -89,6 +91,13 @@ namespace IXRARIX.Server.Expertise
 				criteriaItemLexem.CriteriaGroup?.ItemEntity?.EntName.Value)
 		{
 			CriteriaItemLexem = criteriaItemLexem;
+		}
+
+		/// <summary>The criterion with the values the user gave its user query operands (by name).</summary>
+		public LexemResolver(CRITERIA_ITEM_LEXEM criteriaItemLexem, ILexem scope, Dictionary<string, ILexem> userOperands)
+			: this(criteriaItemLexem, scope)
+		{
+			UserQueryOperand.ImportResolvedUserQueries(Condition, userOperands);
 		}
 
 		protected override bool IsActive => true;
