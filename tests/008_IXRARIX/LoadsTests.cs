@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using GEst.Common;
+using GEst.Processes;
+using GEst.Processes.LowLevel;
+using GEst.Server;
+using IXRARIX.Entities;
+using IXRARIX.Server;
+using File = System.IO.File;
+using RaldaVia.Common;
+using RaldaVia.Server;
+using RaldaVia.Server.BL;
+using Xunit;
+
+namespace Tests.IesServer
+{
+	/// <summary>
+	/// The invoice loads: the FLK check of a file against its schema, and the invoice register handlers run by the
+	/// server's dispatch on objects kept in its store.
+	/// </summary>
+	[Collection("IXRARIX server")]
+	public class LoadsTests
+	{
+		static LoadsTests()
+		{
+			SchemaEntities.RegisterObjectTypes(new Starter());
+		}
+
+		/// <summary>A server with the named handlers of IES.Server added as components under their keys.</summary>
+		private static void StartServer(params string[] handlers)
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			var starter = new ModuleStarter();
+			foreach (var name in handlers)
+			{
+				var type = typeof(DataLoadUtils).Assembly.GetType(name, true);
+				starter.AddComponent((ComponentKey)type.GetField("Key")?.GetValue(null) ?? new ComponentKey("IES", type.Name), type);
+			}
+			starter.StartSchemas();
+			Process.Runner = new ApplicationServer(new string[0]);
+		}
+
+		private const string Xsd = @"<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'>
+  <xs:simpleType name='DATE'>
+    <xs:annotation><xs:appinfo>904</xs:appinfo><xs:documentation>Неверный формат даты</xs:documentation></xs:annotation>
+    <xs:restriction base='xs:date' />
+  </xs:simpleType>
+  <xs:element name='ZL_LIST'><xs:complexType><xs:sequence>
+    <xs:element name='SCHET'><xs:complexType><xs:sequence>
+      <xs:element name='NSCHET' type='xs:string' />
+      <xs:element name='DSCHET' type='DATE' />
+    </xs:sequence></xs:complexType></xs:element>
+  </xs:sequence></xs:complexType></xs:element>
+</xs:schema>";
+
+		[Fact]
+		public void FlkCheckGivesTheSchemaCodeAndTextAndTheProtocolNamesTheElement()
+		{
+			string xsd = Path.GetTempFileName();
+			File.WriteAllText(xsd, Xsd);
+			try
+			{
+				byte[] content = Encoding.UTF8.GetBytes("<ZL_LIST><SCHET><NSCHET>12</NSCHET><DSCHET>31.01.2024</DSCHET></SCHET></ZL_LIST>");
+
+				var errors = DataLoadUtils.CheckFileByXsdAndCollectErrors(xsd, content);
+
+				var error = Assert.Single(errors);
+				Assert.Equal("904", error.Code);
+				Assert.Equal("Неверный формат даты", error.Message);
+				var protocol = DataLoadUtils.CreateErrFile(errors, "HM123.XML");
+				Assert.Equal("904", protocol.SelectSingleNode("/FLK_P/PR/OSHIB").InnerText);
+				Assert.Equal("DSCHET", protocol.SelectSingleNode("/FLK_P/PR/IM_POL").InnerText);
+				Assert.NotNull(protocol.SelectSingleNode("/FLK_P/PR/CONT_ER"));
+				Assert.Null(DataLoadUtils.CreateErrFile(DataLoadUtils.CheckFileByXsdAndCollectErrors(xsd,
+					Encoding.UTF8.GetBytes("<ZL_LIST><SCHET><NSCHET>12</NSCHET><DSCHET>2024-01-31</DSCHET></SCHET></ZL_LIST>")), "HM123.XML"));
+			}
+			finally
+			{
+				File.Delete(xsd);
+			}
+		}
+
+		[Fact]
+		public void CloseSchetClosesOnceAndKeepsTheFirstCloseDate()
+		{
+			StartServer("IXRARIX.Server.SchetReestrProcessHandler");
+			var schet = (OMS_SCHET)BaseObject.GetInstance("IES.OMS_SCHET", true);
+			KernelInsertProcess.Create(schet).Run();
+
+			var close = new Process("CloseSchet", schet);
+			close.SetParameterValue("CloseDate", new DateTime(2024, 2, 1));
+			close.Run();
+			var again = new Process("CloseSchet", schet);
+			again.SetParameterValue("CloseDate", new DateTime(2024, 3, 1));
+			again.Run();
+
+			Assert.Equal(1, ((SCHET)BaseObject.GetInstance(schet.DataName, schet.PrimaryKey)).Status.Value);
+			var closeInfo = (REESTR_CLOSE_INFO)Assert.Single(Apartment.Root.GetObjects("IES.REESTR_CLOSE_INFO"));
+			Assert.Equal(new DateTime(2024, 2, 1), closeInfo.CloseDate.Value);
+		}
+
+		[Fact]
+		public void SetHoldDateOnAnAccomplishedCaseDatesEachOfItsCases()
+		{
+			StartServer("IXRARIX.Server.SchetReestrProcessHandler");
+			var accomplished = (SCHET_SLUCH_ACCOMPLISHED)BaseObject.GetInstance("IES.SCHET_SLUCH_ACCOMPLISHED", true);
+			var first = (SCHET_SLUCH)accomplished.SchetSluchs.AddNewChild();
+			var second = (SCHET_SLUCH)accomplished.SchetSluchs.AddNewChild();
+			KernelInsertProcess.Create(accomplished).Run();
+
+			var process = new Process("SetHoldDate", accomplished);
+			process.SetParameterValue("HoldDate", new DateTime(2024, 4, 15));
+			process.Run();
+
+			Assert.Equal(new DateTime(2024, 4, 15), ((SCHET_SLUCH)BaseObject.GetInstance(first.DataName, first.PrimaryKey)).HoldDate.Value);
+			Assert.Equal(new DateTime(2024, 4, 15), ((SCHET_SLUCH)BaseObject.GetInstance(second.DataName, second.PrimaryKey)).HoldDate.Value);
+		}
+
+		[Fact]
+		public void ReloadSchetListsAnInvoiceWithoutFileAndReloadsNothing()
+		{
+			StartServer("IXRARIX.Server.Handlers.ReloadSchetProcessHandler");
+			var apartment = new Apartment();
+			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			var schet = (OMS_SCHET)BaseObject.GetInstance("IES.OMS_SCHET", true);
+			KernelInsertProcess.Create(schet).Run();
+
+			var process = new Process("ReloadSchet", new List<Guid> { schet.SchetID.Value });
+			process.SetParameterValue("FromWebApi", true);
+			var output = process.Run();
+
+			var text = ((ProcessResultInfo)output[ProcessResultInfo.OutputKey]).Message;
+			Assert.Contains("Счета без файлов (1):", text);
+			Assert.DoesNotContain("Счета отправленные на перезагрузку", text);
+			Assert.False(output.Contains(process));
+		}
+	}
+}
