@@ -77,6 +77,11 @@ namespace IXRARIX.Server
                 this.Object.ProcessItemID.Value = this.ProcessItemID;
         }
 
+        /// <summary>
+        /// The id of the process object it carries; throws when Object is null.
+        /// </summary>
+        public Guid GetID() => this.Object.ProcessObjectID.Value;
+
         public override string ToString()
         {
             // Throws when Object is null.

@@ -1,7 +1,6 @@
 using ZENDATRA.Entities;
 using GEst.Common;
 using GEst.Expression;
-using GEst.Expression.Query;
 using IXRARIX.Entities;
 using System;
 using System.Collections.Concurrent;
@@ -13,7 +12,6 @@ using System.Threading.Tasks;
 using RaldaVia.Common;
 using RaldaVia.Extensions.BaseObject;
 
-using static IXRARIX.Tools;
 
 namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
 {
@@ -68,9 +66,9 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
         {
             List<ProcessKey> notifyKeys = new List<ProcessKey>();
 
-            notifyKeys.Add(new ProcessKey("KERNEL_INSERT", FOLDER_REDIRECT.MetaClassName));
-            notifyKeys.Add(new ProcessKey("KERNEL_UPDATE", FOLDER_REDIRECT.MetaClassName));
-            notifyKeys.Add(new ProcessKey("KERNEL_DELETE", FOLDER_REDIRECT.MetaClassName));
+            notifyKeys.Add(new ProcessKey("KERNEL_INSERT", FOLDER_REDIRECT._Entity));
+            notifyKeys.Add(new ProcessKey("KERNEL_UPDATE", FOLDER_REDIRECT._Entity));
+            notifyKeys.Add(new ProcessKey("KERNEL_DELETE", FOLDER_REDIRECT._Entity));
 
             return notifyKeys;
         }
@@ -81,7 +79,7 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
         /// </summary>
         protected override void OnLoad(Dictionary<string, object> data)
         {
-            QueryValue queueContainerValue = new QueryValue(FOLDER_REDIRECT.MetaClassName, null)
+            QueryValue queueContainerValue = new QueryValue(FOLDER_REDIRECT._Entity, null)
             {
                 Value = new LexemList(FOLDER_REDIRECT.sipFolderQueueFrom, FOLDER_REDIRECT.sipFolderQueueTo)
             };
@@ -125,7 +123,7 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
         private static bool IsInsideFolder(string folder, string filePath)
         {
             var root = System.IO.Path.GetFullPath(folder);
-            if (!System.IO.Path.EndsInDirectorySeparator(root))
+            if (!root.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
             {
                 root += System.IO.Path.DirectorySeparatorChar;
             }
@@ -165,7 +163,7 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                             {
                                 // The stored copy is read so the pair removed from the map is the
                                 // one before the edit.
-                                var oldFolderQueueContainer = newFolderQueueContainer.GetTheSame(null);
+                                var oldFolderQueueContainer = newFolderQueueContainer.GetTheSame((PathsCollection)null);
                                 oldFolderQueueContainer.FetchAttributes = new PathsCollection
                                 {
                                     FOLDER_REDIRECT.sipFolderQueueFrom,
@@ -302,7 +300,7 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                     _pendingFileRedirects.AddOrUpdate(targetKey, interceptedResult.LoadHistoryID, (k, v) => interceptedResult.LoadHistoryID);
                     // OpenWrite does not truncate, so a shorter file over an existing one keeps
                     // the old trailing bytes.
-                    using (var writer = File.OpenWrite(targetFile))
+                    using (var writer = System.IO.File.OpenWrite(targetFile))
                     {
                         success |= await file.Value.CopyContentAsync(writer, cancellationToken);
                     }

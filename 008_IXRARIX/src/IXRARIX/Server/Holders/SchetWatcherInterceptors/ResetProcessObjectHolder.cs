@@ -11,7 +11,6 @@ using IXRARIX.Entities;
 using IXRARIX.Server;
 using IXRARIX.Server.ProcessDiagram;
 using RaldaVia.Common;
-using RaldaVia.Extensions.Dictionary;
 
 namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
 {
@@ -149,14 +148,14 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                     switch (pio.LoadFrom.Value)
                     {
                         case 1:
-                            int queueId = pio.IntegrationQueueKey.Value;
+                            var queueId = pio.IntegrationQueueKey.Value;
                             // Uses the first settings pair only; First throws if no integration
                             // queue has the stored ID.
                             var queue = CompanySettingsHolder.CurrentHolder
                                 .GetPairs()[0]
                                 .Value
                                 .IntegrationQueues
-                                .Value.Cast<INTEGRATION_QUEUE>().First(x => x.IntegrationQueueID.Value == queueId);
+                                .Cast<INTEGRATION_QUEUE>().First(x => x.IntegrationQueueID.Value == queueId);
                             var file = (byte[])process.GetParameterValue("file");
                             string fileName = pio.Filename.Value;
                             string input = queue.Input.Value;
@@ -183,7 +182,7 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                 int elpsedTime = 0;
                 // Elapsed time is counted in steps, not measured, so the real wait also includes
                 // the time spent logging and checking.
-                while (File.Exists(filePath) && elpsedTime < _resetTimeout)
+                while (System.IO.File.Exists(filePath) && elpsedTime < _resetTimeout)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
 
@@ -196,7 +195,7 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
 
                 // If the file is still present after the timeout, nothing is written, so the
                 // existing file is not overwritten.
-                if (File.Exists(filePath))
+                if (System.IO.File.Exists(filePath))
                 {
                     TraceWrapper.WriteLine($"{{{objId}}}: Тайм-аут ожидания удаления '{filePath}' (прошло {elpsedTime} мс)", GetType().Name, RaldaVia.Common.Logging.LogLevel.Information);
                     return;
@@ -205,7 +204,7 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                 TraceWrapper.WriteLine($"{{{objId}}}: Удалён '{filePath}' (прошло {elpsedTime} мс)", GetType().Name, RaldaVia.Common.Logging.LogLevel.Information);
 
                 cancellationToken.ThrowIfCancellationRequested();
-                File.WriteAllBytes(filePath, content);
+                System.IO.File.WriteAllBytes(filePath, content);
                 TraceWrapper.WriteLine($"Успешно сброшен '{filePath}'", GetType().Name, RaldaVia.Common.Logging.LogLevel.Information);
             }
             catch (Exception ex)
