@@ -21,10 +21,5 @@ namespace GEst.Common
 		{
 			return od.GetAttributeDescription(path);
 		}
-
-		public static GEst.Description.IAttributeDescription GetAttributeDescription(string entityName, GEst.Expression.ILexem path)
-		{
-			return GetObjectDescription(entityName).GetAttributeDescription(path);
-		}
 	}
 }
