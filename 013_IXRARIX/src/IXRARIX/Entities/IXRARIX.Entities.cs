@@ -561,6 +561,7 @@ namespace IXRARIX.Entities
         /// This must match the string passed to the base by the public constructor.
         /// </summary>
         public const string _Entity = "IES.OMS_SCHET";
+        public new const string ClsName = _Entity;
 
         public static readonly StepString siaSANK_MEK_REC = new StepString(aSANK_MEK_REC);
         public static readonly StepString siaSANK_MEE_REC = new StepString(aSANK_MEE_REC);

@@ -221,6 +221,7 @@ namespace IXRARIX.Entities
 		public const string ObjectDescription = "Базовый счет-реестр";
 
 		public const string _Entity = "IES.SCHET";
+		public const string ClsName = _Entity;
 
 		/// <summary>
 		/// With no apartment given, the instance comes from the default context. Otherwise it is

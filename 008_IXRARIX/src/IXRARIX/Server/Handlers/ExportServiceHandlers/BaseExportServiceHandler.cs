@@ -18,6 +18,8 @@ namespace IXRARIX.Server.Handlers.ExportServiceHandlers
     internal abstract class BaseExportServiceHandler: BaseHandler
     {
         private ComponentInfo _unclaimedResultsHandlerInfo;
+        /// <summary>Names of the period parameters of the mass unloads.</summary>
+        protected const string DateBegin = nameof(DateBegin), DateEnd = nameof(DateEnd);
 
         #region Overrides
         public override void Initialize(ComponentInfo info)

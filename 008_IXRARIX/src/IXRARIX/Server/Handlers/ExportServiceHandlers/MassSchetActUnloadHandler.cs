@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Data;
 using GEst.Expression;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Processes;
@@ -152,7 +153,7 @@ internal class MassSchetActUnloadHandler : BaseExportServiceHandler
             mess.File = new FileZip();
             mess.File.Name = $"{resultFileName}.ZIP";
             // The IsZipAct company setting is passed to the act builder.
-            var xmlDictionary = IES.Processes.SchetActXmlProcesss.Run(schet, IES.Processes.CompanySettingsProcess.GetBoolParamValue(Entities.IesConst.OptionNames.IsZipAct));
+            var xmlDictionary = IES.Processes.SchetActXmlProcesss.Run(schet, IES.Entities.CompanySettingsProcess.GetBoolParamValue(Entities.IesConst.OptionNames.IsZipAct));
             // Only a single act per invoice is allowed; an extra-sums act stops the whole export
             // with an exception.
             if (xmlDictionary.Count > 1)
@@ -161,9 +162,9 @@ internal class MassSchetActUnloadHandler : BaseExportServiceHandler
             }
             // The act gets prefix A and the invoice file name; the MEK report takes its name from
             // the act XML key.
-            mess.File.Files.Add(new RaldaVia.Tools.File("A" + schet.FILENAME.Value + ".ZIP", xmlDictionary.Values.First()));
-            mess.File.Files.Add(new RaldaVia.Tools.File(System.IO.Path.GetFileNameWithoutExtension(xmlDictionary.Keys.First()) + ".XLS", Utils.GetReport(schet, "SCHET_ACT_MEK")));
-            mess.File.Files.Add(new RaldaVia.Tools.File("PersSchet.xls", Utils.GetReport(schet, "SchetReeMain")));
+            mess.File.Files.Add(new IXRARIX.Server.File("A" + schet.FILENAME.Value + ".ZIP", xmlDictionary.Values.First()));
+            mess.File.Files.Add(new IXRARIX.Server.File(System.IO.Path.GetFileNameWithoutExtension(xmlDictionary.Keys.First()) + ".XLS", Utils.GetReport(schet, "SCHET_ACT_MEK")));
+            mess.File.Files.Add(new IXRARIX.Server.File("PersSchet.xls", Utils.GetReport(schet, "SchetReeMain")));
 
             // Only the zipped content goes into the results; the message object itself is not sent
             // anywhere here.
