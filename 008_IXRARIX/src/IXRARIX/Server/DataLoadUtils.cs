@@ -67,6 +67,9 @@ namespace IXRARIX.Server
         };
         static string _importSettingsPath = null;
 
+        /// <summary>Параметр процесса с открытыми исходящими счетами (Dictionary&lt;OutSchet, MTR_SCHET_OUT&gt;), общими для нескольких раскассирований.</summary>
+        public const string CreateMtrSchetOutOpenedDictionary_PName = "CreateMtrSchetOutOpenedDictionary";
+
         public static Dictionary<OutSchet, MTR_SCHET_OUT> GetOpenedOutDict(int schetKind = 0)
         {
             var dict1 = new Dictionary<OutSchet, MTR_SCHET_OUT>();

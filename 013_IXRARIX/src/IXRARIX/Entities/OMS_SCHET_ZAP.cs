@@ -60,6 +60,7 @@ namespace IXRARIX.Entities
         /// in the public constructor.
         /// </summary>
         public new const string _Entity = "IES.OMS_SCHET_ZAP";
+        public const string EntityName = _Entity;
         #endregion
 
         #region Шаги выражений

@@ -1,8 +1,6 @@
 using GEst.Common;
-using GEst.Common.KernelAccess;
 using GEst.Expression;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Processes.MtrSchetLpu;
 using IXRARIX.Entities.Processes.MtrSchetOut;
 using IXRARIX.Entities.RequiredAttributeContexts;
 using IXRARIX.Processes;
@@ -10,8 +8,6 @@ using IXRARIX.Server.Holders;
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
 using RaldaVia.Exceptions;
-using RaldaVia.Expressions.Lexics;
-using RaldaVia.Expressions.Lexics.Constants;
 using RaldaVia.Extensions;
 using RaldaVia.Extensions.BaseObject;
 using RaldaVia.Extensions.Lexem;
