@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using GEst.Common;
+using IXRARIX.Entities;
 using IXRARIX.Processes;
 using RaldaVia.Common;
 using RaldaVia.Tools;
@@ -55,7 +56,7 @@ namespace IXRARIX.Server.Handlers
 
                         // When the file still exists, its original path is returned unchanged and
                         // nothing is fetched.
-                        if (!File.Exists(tempFilePath))
+                        if (!System.IO.File.Exists(tempFilePath))
                         {
                             // Checked before a new temporary file is requested, so a refused call
                             // leaves no file behind.
@@ -66,7 +67,7 @@ namespace IXRARIX.Server.Handlers
 
                             // The stream is disposed before the path is published, so callers get
                             // a file whose content is already written.
-                            using (Stream tempFileStream = File.OpenWrite(newTempFilePath))
+                            using (Stream tempFileStream = System.IO.File.OpenWrite(newTempFilePath))
                             {
                                 try
                                 {
