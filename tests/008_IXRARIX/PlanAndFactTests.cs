@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -8,7 +9,10 @@ using GEst.Processes;
 using GEst.Processes.LowLevel;
 using GEst.Server;
 using IXRARIX.Entities;
+using IXRARIX.Processes.PlanFact;
+using IXRARIX.Server;
 using RaldaVia.Common;
+using RaldaVia.Entities;
 using RaldaVia.Server;
 using RaldaVia.Server.BL;
 using Xunit;
@@ -16,8 +20,8 @@ using Xunit;
 namespace Tests.IesServer
 {
 	/// <summary>
-	/// Plan and fact volumes: the plan cut's exclusions (ExcludeFromCutHandler) run by the server's process
-	/// dispatch on objects kept in its store.
+	/// Plan and fact volumes: the plan sections' holder and the plan cut's exclusions (ExcludeFromCutHandler) run by
+	/// the server's process dispatch on objects kept in its store.
 	/// </summary>
 	[Collection("IXRARIX server")]
 	public class PlanAndFactTests
@@ -27,15 +31,88 @@ namespace Tests.IesServer
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}
 
-		private static void StartServer(ComponentKey key, Type handler)
+		/// <summary>The database's stored procedures: the names of those called.</summary>
+		private class Procedures : BaseHandler
+		{
+			public readonly List<string> Called = new List<string>();
+
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				var keys = base.GetProcessKeys();
+				keys.Add(new ProcessKey(ExecStoredProcedureProcess.Name, null));
+				return keys;
+			}
+
+			public override void Execute(Process process, ProcessOutput processOutput)
+			{
+				Called.Add((string)process.GetParameterValue("ParamSPName"));
+			}
+		}
+
+		private static ModuleStarter StartServer(ComponentKey key, Type handler, BaseHandler database = null)
 		{
 			Apartment.ResetRoot();
 			ProcessManager.Clear();
 			ProcessManager.AddHandler(new KernelProcessHandler());
+			if (database != null)
+				ProcessManager.AddHandler(database);
 			var starter = new ModuleStarter();
 			starter.AddComponent(key, handler);
+			if (handler == typeof(PlanSectionHolder))
+			{
+				starter.AddComponent(IXRARIX.Server.Handlers.FactCalculation.UpdatePlanClassificationStructureProcessHandler.Key, typeof(IXRARIX.Server.Handlers.FactCalculation.UpdatePlanClassificationStructureProcessHandler));
+				starter.AddComponent(IXRARIX.Server.Handlers.ExecuteRawSqlCommandProcessHandler.Key, typeof(IXRARIX.Server.Handlers.ExecuteRawSqlCommandProcessHandler));
+			}
 			starter.StartSchemas();
 			Process.Runner = new ApplicationServer(new string[0]);
+			return starter;
+		}
+
+		/// <summary>The entity type record of an entity of schema IES.</summary>
+		private static ENTITIES Entity(string name)
+		{
+			var schema = Insert(SCHEMAS.GetInstance(true, new Apartment()));
+			schema.Name.Value = "IES";
+			var entity = ENTITIES.GetInstance(true, new Apartment());
+			entity.EntityID.Value = BaseObject.GetObjectDescription("IES." + name).Index;
+			entity.EntName.Value = name;
+			entity.Schema = schema;
+			return Insert(entity);
+		}
+
+		private static PLAN_SECTION Section(string name, DateTime begin, DateTime? end)
+		{
+			var section = PLAN_SECTION.GetInstance(true, new Apartment());
+			section.Name.Value = name;
+			section.DateBegin.Value = begin;
+			if (end != null)
+				section.DateEnd.Value = end.Value;
+			section.Entities = Entity("PLAN_DICTIONARY");
+			section.ClassificationSettingEntity = Entity("PLAN_DICTIONARY_SETTING");
+			return Insert(section);
+		}
+
+		[Fact]
+		public void PlanSectionsInForceAreHeldByEntityAndNameTheirSettingsLink()
+		{
+			var database = new Procedures();
+			var starter = StartServer(PlanSectionHolder.Key, typeof(PlanSectionHolder), database);
+			Section("прошлый", DateTime.Today.AddYears(-2), DateTime.Today.AddYears(-1));
+			Section("ранний", DateTime.Today.AddMonths(-6), null);
+			Section("текущий", DateTime.Today.AddMonths(-1), DateTime.Today);
+			Section("будущий", DateTime.Today.AddDays(1), null);
+			var holder = (PlanSectionHolder)starter.GetComponent(PlanSectionHolder.Key);
+			database.Called.Clear();
+
+			holder.Load();
+
+			// of the sections in force on the day, the one begun last is held for the entity
+			Assert.Equal("текущий", holder.GetPlanSections().Single().Name.Value);
+			// the database structure is brought in line with the sections as the holder starts
+			Assert.Equal(new[] { "sp_PlanClassificationPrepare" }, database.Called);
+			var link = ResolveClassificationSettingLink.Run(PLAN_DICTIONARY._Entity);
+			Assert.Equal(BaseObject.GetObjectDescription(PLAN_DICTIONARY._Entity).Index, link.OdIndex);
+			Assert.Equal(PLAN_DICTIONARY.lPlanDictionarySetting, link.LinkName);
 		}
 
 		private static T Insert<T>(T bo) where T : BaseObject

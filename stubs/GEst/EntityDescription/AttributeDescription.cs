@@ -78,7 +78,8 @@ namespace GEst.EntityDescription
 				case "ch":
 					return new ValueAttributeDescription(owner, value, typeof(ChoiceField));
 				default:
-					if (prefix == "" && propertyType != null && typeof(BaseObject).IsAssignableFrom(propertyType))
+					// a step named as its attribute, or a link ("l"), that reads an object refers to that entity
+					if ((prefix == "" || prefix == "l") && propertyType != null && typeof(BaseObject).IsAssignableFrom(propertyType))
 						return new ParentAttributeDescription(owner, value, propertyType);
 					Type fieldType = propertyType != null && typeof(ObjectField).IsAssignableFrom(propertyType) && !propertyType.IsAbstract
 						&& !typeof(ChildList).IsAssignableFrom(propertyType) ? propertyType : typeof(StringField);
