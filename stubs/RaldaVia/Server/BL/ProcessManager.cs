@@ -53,6 +53,8 @@ namespace RaldaVia.Server.BL
         public static List<BaseHandler> FindHandlers(Process process)
         {
             var found = handlers.Where(h => h.Value.Any(k => k.Matches(process))).Select(h => h.Key).ToList();
+            if (found.Count == 0)
+                found = handlers.Where(h => h.Value.Any(k => k.MatchesBaseEntity(process))).Select(h => h.Key).ToList();
             foreach (var handler in TypeRuleManager.FindHandlers(process.Object))
                 if (!found.Contains(handler))
                     found.Add(handler);
