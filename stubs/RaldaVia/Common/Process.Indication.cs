@@ -6,10 +6,10 @@ namespace RaldaVia.Common
     {
         public int IndicationRefreshPeriod { get; private set; }
 
-        public void SetIndicationMode(bool usePercentMode, bool proceedHidden, bool localProcess, int refreshPeriod, string message)
+        public void SetIndicationMode(bool usePercentMode, bool allowCancel, bool localProcess, int refreshPeriod, string message)
         {
             IndicationRefreshPeriod = refreshPeriod;
-            SetIndicationMode(usePercentMode, proceedHidden, localProcess, message);
+            SetIndicationMode(usePercentMode, allowCancel, localProcess, message);
         }
     }
 }

@@ -99,7 +99,7 @@ namespace IXRARIX.Server
 
                                 var sprocedureName = SPReplaceHolder.CurrentHolder.GetReplacedSPName("sp_GetSchetOmsXml");
 
-                                List<File> schetoms = SchetReestrProcessHandler.GetSchetXmlFiles(schet, sprocedureName, unloadPath: "", needRemoveInvalidChars: true);
+                                List<File> schetoms = SchetReestrProcessHandler.GetSchetXmlFiles(schet, sprocedureName, filesContainerName: "");
 
                                 sb.Append($"Счёт {schet.PrimaryKeyAsString}. ");
                                 // A failed invoice keeps its sent flag unset, so it is picked up

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Text;
 using GEst.Expression;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Processes;
