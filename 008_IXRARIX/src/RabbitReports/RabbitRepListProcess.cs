@@ -8,6 +8,7 @@ using RabbitMQ.Client;
 using RaldaVia.Tools;
 using RaldaVia.Common;
 using IXRARIX.Entities;
+using GEst.Expression;
 
 namespace IXRARIX.Server
 {
@@ -48,7 +49,7 @@ namespace IXRARIX.Server
                 if (lMessage.BasicProperties.Type == "Error")
                     return;
 
-                REP_LIST lRepList = (REP_LIST)EntityHelper.CreateEntity("IES.REP_LIST", true);
+                REP_LIST lRepList = REP_LIST.GetInstance(true);
                 // Content is expected to be a Base64 string. A missing key or bad Base64 throws.
                 lRepList.LoadFile(Convert.FromBase64String((string)lContent["Content"]), false, "replist.xml");
             }
@@ -56,30 +57,30 @@ namespace IXRARIX.Server
             {
                 POLICY_PACK lPack = aProcess.Object as POLICY_PACK;
                 // Loads and refreshes siaRepXml from storage before reading it.
-                lPack.LoadAttributes(new AttributeList(POLICY_PACK.siaRepXml));
-                lPack.Refresh();
-                List<IQueueItem> lQueueItems = new List<IQueueItem>();
+                lPack.FetchAttributes = new PathsCollection(POLICY_PACK.siaRepXml);
+                lPack.Fetch(true);
+                List<IMessageObject> lQueueItems = new List<IMessageObject>();
 
-                if (!(lPack.siaRepXml == null))
+                if (!lPack.RepXml.IsNull)
                 {
                     XmlDocument lRepXml = new XmlDocument();
-                    lRepXml.LoadXml((string)lPack.siaRepXml);
+                    lRepXml.LoadXml(lPack.RepXml.Value);
                     XmlNode lFileNameNode = lRepXml.SelectSingleNode("REPLIST/FILENAME");
                     // The XML must contain REPLIST/FILENAME. Without it the node is null and this
                     // line throws.
-                    ZipModel.ZipArchive lArchive = new ZipModel.ZipArchive() { FileName = Path.ChangeExtension(lFileNameNode.InnerText, ".zip") };
+                    FileZip lArchive = new FileZip() { Name = System.IO.Path.ChangeExtension(lFileNameNode.InnerText, ".zip") };
                     // The XML text is stored in the archive in code page 1251.
-                    lArchive.Files.Add(new FileAttachment(lFileNameNode.InnerText, Encoding.GetEncoding(1251).GetBytes((string)lPack.siaRepXml)));
+                    lArchive.Files.Add(new File(lFileNameNode.InnerText, Encoding.GetEncoding(1251).GetBytes(lPack.RepXml.Value)));
                     lQueueItems.Add(lArchive);
-                    IDictionary<string, object> lArchiveData = lArchive.ToDictionary();
-                    lPack.siaRepFileXml = (REP_FILE_XML)EntityHelper.CreateEntity(lPack.Session, "IES.REP_FILE_XML", true);
-                    lPack.siaRepFileXml.Name.Value = (string)lArchiveData["Name"];
-                    lPack.siaRepFileXml.siaContent.Value = Convert.FromBase64String((string)lArchiveData["Content"]);
-                    ProcessHelper.AddLogMessage(aProcess, lPack.ToString());
+                    IDictionary<string, object> lArchiveData = lArchive.GetJsonObject();
+                    lPack.RepFileXml = (REP_FILE_XML)BaseObject.GetInstance("IES.REP_FILE_XML", true);
+                    lPack.RepFileXml.Name.Value = (string)lArchiveData["Name"];
+                    lPack.RepFileXml.Content.Value = Convert.FromBase64String((string)lArchiveData["Content"]);
+                    TraceWrapper.WriteLine(lPack.ToString(), aProcess.Name);
                 }
 
                 // When there is no register XML, an empty queue list is still set as the result.
-                ProcessHelperServer.SetProcessResult(aProcessOutput, aProcess, lQueueItems);
+                aProcessOutput[aProcess] = lQueueItems;
             }
         }
     }

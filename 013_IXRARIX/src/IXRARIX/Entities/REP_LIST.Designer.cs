@@ -14,7 +14,7 @@ namespace IXRARIX.Entities
 	#region REP_LIST Class
     
 	[Serializable]
-	public class REP_LIST:IESDataObject
+	public partial class REP_LIST:IESDataObject
 	{
 		#region Attribute fields names
 		public const string aRepListID = "RepListID";
