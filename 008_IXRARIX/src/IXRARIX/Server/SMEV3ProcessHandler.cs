@@ -3,7 +3,6 @@ using GEst.Common;
 using GEst.Processes;
 using GEst.Server;
 using IXRARIX.Entities;
-using IXRARIX.Server.Services;
 using IXRARIX.SmevData;
 using Microsoft.AspNetCore.Http;
 using Npgsql;
@@ -13,7 +12,7 @@ using System.Xml;
 using RaldaVia.Common;
 using static Npgsql.PostgresTypes.PostgresCompositeType;
 
-namespace IXRARIX.Server
+namespace IXRARIX.Server.Handlers
 {
     /// <summary>
     /// Builds bill and feedback data for SMEV requests through stored procedures, returning the

@@ -5,7 +5,7 @@ using Configuration = GEst.Server.Configuration;
 using GEst;
 using RaldaVia.Common;
 using RaldaVia.Configuration;
-namespace IXRARIX.Server
+namespace IXRARIX.Server.Handlers
 {
     internal class ServerConfigurationHandler : RaldaVia.Server.Handlers.ServerConfigurationHandler
     {
