@@ -18,18 +18,12 @@ namespace IXRARIX.Server
     using GEst.Common;
 
 
-    using Values = RaldaVia.Common.ProcessValues;
     using Path = System.IO.Path;
     using GEst.Common.Fields;
-    using GEst.Common.ErrorsHandling;
-    using GEst.Common.ErrorsHandling.Errors;
-    using GEst.Common.XmlExport;
     using GEst.Expression;
     using GEst.Common.XmlImport;
-    using GEst.Expression.Operands;
     using GEst.Parsing;
     using GEst.Processes;
-    using GEst.Reflection;
 
     using RaldaVia.Common;
     using RaldaVia.Entities;
