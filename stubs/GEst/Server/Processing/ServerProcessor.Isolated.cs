@@ -1,5 +1,5 @@
 // Stands in for the framework's server transaction scope (GEst.Server.Processing.ServerProcessor): a scope apart
-// from the running one, on a named connection, committed when it is closed (Parser.GetConnectionContext).
+// from the running one, on the given connection string, committed when it is closed (Parser.GetConnectionContext).
 using System;
 
 namespace GEst.Server.Processing
@@ -8,15 +8,11 @@ namespace GEst.Server.Processing
     {
         private string connectionString;
 
-        public static IDisposable Isolated(string connectionName)
+        public static IDisposable Isolated(string connectionString)
         {
             var running = current;
             current = null;
-            (string cs, string provider) named;
-            var scope = new ServerProcessor
-            {
-                connectionString = Configuration.ConnectionStrings.TryGetValue(connectionName ?? string.Empty, out named) ? named.cs : null
-            };
+            var scope = new ServerProcessor { connectionString = connectionString };
             return new IsolatedScope(scope, running);
         }
 
