@@ -141,5 +141,16 @@ namespace Tests.IesServer
 			Assert.DoesNotContain("Счета отправленные на перезагрузку", text);
 			Assert.False(output.Contains(process));
 		}
+
+		[Fact]
+		public void LoadHistoryWithoutStoredFilesIsNotReimported()
+		{
+			StartServer("IXRARIX.Server.Handlers.LoadHistoryProcessHandler");
+			var history = (LOAD_HISTORY)BaseObject.GetInstance("IES.LOAD_HISTORY", true);
+			KernelInsertProcess.Create(history).Run();
+
+			var error = Assert.Throws<RaldaVia.Exceptions.ClientInformationException>(() => new Process("LoadHistoryProcessImport", history).Run());
+			Assert.Equal("История загрузок не содержит загруженного файла!", error.Message);
+		}
 	}
 }
