@@ -73,7 +73,7 @@ namespace GEst.Expression
 	[Serializable]
 	public partial class Criterion : Lexem, ICondition
 	{
-		public Criterion(ILexem left, ILexem right) : this(left, right, CriterionOperator.Equal) { }
+		public Criterion(ILexem leftOperand, ILexem rightOperand) : this(leftOperand, rightOperand, CriterionOperator.Equal) { }
 
 		public Criterion(ILexem left, ILexem right, bool notEqual) : this(left, right, CriterionOperator.Equal)
 		{

@@ -30,9 +30,9 @@ namespace IXRARIX.Server
         public override List<ProcessKey> GetProcessKeys()
         {
             var result = base.GetProcessKeys();
-            result.Add(new ProcessKey("FLK_Process", PROCESS_OBJECT_SCHET.kComponentName));
-            result.Add(new ProcessKey("ImportSchet_Process", PROCESS_OBJECT_SCHET.kComponentName));
-            result.Add(new ProcessKey("UpdateSchet_Process", PROCESS_OBJECT_SCHET.kComponentName));
+            result.Add(new ProcessKey("FLK_Process", PROCESS_OBJECT_SCHET._Entity));
+            result.Add(new ProcessKey("ImportSchet_Process", PROCESS_OBJECT_SCHET._Entity));
+            result.Add(new ProcessKey("UpdateSchet_Process", PROCESS_OBJECT_SCHET._Entity));
             return result;
         }
 
@@ -381,7 +381,7 @@ namespace IXRARIX.Server
                 {
                     loadHistory.ErrorDescription.Value = e.ToString();
 
-                    ERROR_SCHET_FILE esf = (ERROR_SCHET_FILE)loadHistory.Apartment.GetInstance(ERROR_SCHET_FILE.kComponentName);
+                    ERROR_SCHET_FILE esf = (ERROR_SCHET_FILE)loadHistory.Apartment.GetInstance(ERROR_SCHET_FILE._Entity);
                     esf.Name.Value = psUpd.Filename.Value;
                     esf.FileName.Value = psUpd.Filename.Value;
                     esf.SetContent(psUpd.GetContent(false));
@@ -422,7 +422,7 @@ namespace IXRARIX.Server
             {
                 throw new Exception($"Процесс {processName} " +
                     $"был запущен с неверным типом объекта истории загрузки, " +
-                    $"ожидался {SCHET_LOAD_HISTORY.kComponentName}, " +
+                    $"ожидался {SCHET_LOAD_HISTORY._Entity}, " +
                     $"получен {procssObjectSchet.LoadHistory.DataName}");
             }
 
@@ -443,7 +443,7 @@ namespace IXRARIX.Server
             var cs = Entities.CompanySettingsHolder.CurrentHolder.GetValues()[0];
             // Skipped when a match is already recorded or the import record entity is not derived
             // from SCHET.
-            if (!schet_data.ContainsKey("SchetUpdateId") && BaseObject.IsInheritedFrom(SCHET.kComponentName, pos.ImportRecord.Entities.FullName))
+            if (!schet_data.ContainsKey("SchetUpdateId") && BaseObject.IsInheritedFrom(SCHET._Entity, pos.ImportRecord.Entities.FullName))
             {
                 bool found = false;
 
@@ -479,7 +479,7 @@ namespace IXRARIX.Server
                 // matches every invoice.
                 if (found)
                 {
-                    var query = new Query(SCHET.kComponentName)
+                    var query = new Query(SCHET._Entity)
                     {
                         Condition = cr,
                         Top = 2,

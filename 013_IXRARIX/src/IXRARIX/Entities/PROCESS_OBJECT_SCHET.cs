@@ -47,6 +47,16 @@ namespace IXRARIX.Entities
         public const string _Entity = "IXRARIX.PROCESS_OBJECT_SCHET";
         #endregion
 
+        #region Invoice data keys
+        /// <summary>
+        /// Names of the values the invoice load returns in its data (schet data): an additional invoice, and the invoice
+        /// (key and entity) that the load updates.
+        /// </summary>
+        public bool IsAdditional { get; set; }
+        public Guid? SchetUpdateId { get; set; }
+        public string SchetUpdateEntity { get; set; }
+        #endregion
+
         #region .ctor
 
         public PROCESS_OBJECT_SCHET()
