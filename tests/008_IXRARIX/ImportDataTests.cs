@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using GEst.Common;
+using GEst.Processes;
+using GEst.Server;
+using RaldaVia.Common;
+using RaldaVia.Server;
+using RaldaVia.Server.BL;
+using IXRARIX.Entities;
+using IXRARIX.Server;
+using IXRARIX.Server.Holders.SchetWatcherInterceptors;
+using Xunit;
+using File = System.IO.File;
+
+namespace Tests.IesServer
+{
+	public class ImportDataTests
+	{
+		static ImportDataTests()
+		{
+			SchemaEntities.RegisterObjectTypes(new Starter());
+		}
+
+		private static Type ServerType(string name)
+		{
+			return typeof(CoefficentInfo).Assembly.GetType(name, true);
+		}
+
+		private static void StartComponents(params (ComponentKey key, Type type)[] components)
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			var starter = new ModuleStarter();
+			foreach (var component in components)
+				starter.AddComponent(component.key, component.type);
+			starter.StartSchemas();
+			ProcessManager.Start();
+			Process.Runner = new ApplicationServer(new string[0]);
+		}
+
+		private static PROCESS_IMPORT_OBJECT ImportObject(string process, string fileName, string filePath)
+		{
+			var apartment = new Apartment();
+			var pio = PROCESS_IMPORT_OBJECT.GetInstance(true, apartment);
+			pio.ImportRecord = IMPORT_RECORD.GetInstance(true, apartment);
+			pio.ImportRecord.ProcessName.Value = process;
+			pio.Filename.Value = fileName;
+			pio.FilePath.Value = filePath;
+			pio.LoadFrom.Value = 1;
+			return pio;
+		}
+
+		// An import handler (ImportDataHandler's Prepare) keeps a load history of the file before its own work:
+		// the package import unpacks the archive into the answer's files.
+		[Fact]
+		public void PackageImportAnswersWithTheArchiveFilesAndKeepsItsLoadHistory()
+		{
+			StartComponents(
+				(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(RaldaVia.Server.Holders.TempFileHolder)),
+				(new ComponentKey("IES", "UnZipFilesProcessHandler"), ServerType("IXRARIX.Server.Handlers.UnZipFilesProcessHandler")),
+				(new ComponentKey("IES", "ImportPackageUnzipProcessHandler"), ServerType("IXRARIX.Server.Handlers.ImportDataHandlers.ImportPackageUnzipProcessHandler")));
+			string zip = Path.GetTempFileName();
+			using (var archive = ZipFile.Open(zip, ZipArchiveMode.Update))
+			{
+				using (var writer = new StreamWriter(archive.CreateEntry("HM42.XML").Open()))
+					writer.Write("<ZL_LIST/>");
+				using (var writer = new StreamWriter(archive.CreateEntry("LM42.XML").Open()))
+					writer.Write("<PERS_LIST/>");
+			}
+			var process = new Process("ImportPackageUnzipProcess", ImportObject("ImportPackageUnzipProcess", "PACK42.ZIP", zip));
+
+			var output = process.Run();
+
+			Assert.Empty(output.Errors);
+			var answer = Assert.IsType<QueueResult>(output[process]);
+			Assert.Equal("PACK42.ZIP", answer.ZipName);
+			Assert.Equal(new[] { "<ZL_LIST/>", "<PERS_LIST/>" }, answer.Files.OrderBy(f => f.Key).Select(f => File.ReadAllText((string)f.Value.File)));
+			var history = Assert.IsType<LOAD_HISTORY>(Assert.Single(Apartment.Root.GetObjects(LOAD_HISTORY._Entity)));
+			Assert.Equal(("PACK42.ZIP", "ImportPackageUnzipProcess", (int)LOAD_HISTORY.FileLoadResultS.NoErrors),
+				(history.PackageDescr.Value, history.ImportRecordName.Value, history.FileLoadResult.Value));
+			File.Delete(zip);
+		}
+
+		// A failure in an importer's preparation is written to its load history (result Error, the exception's text)
+		// and thrown again under the process's name.
+		[Fact]
+		public void AFailedImportMarksItsLoadHistoryAsAnError()
+		{
+			StartComponents(
+				(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(RaldaVia.Server.Holders.TempFileHolder)),
+				(new ComponentKey("IES", "UnZipFilesProcessHandler"), ServerType("IXRARIX.Server.Handlers.UnZipFilesProcessHandler")),
+				(new ComponentKey("IES", "ImportPackageUnzipProcessHandler"), ServerType("IXRARIX.Server.Handlers.ImportDataHandlers.ImportPackageUnzipProcessHandler")));
+			string notZip = Path.GetTempFileName();
+			File.WriteAllText(notZip, "not an archive");
+			var process = new Process("ImportPackageUnzipProcess", ImportObject("ImportPackageUnzipProcess", "BAD.ZIP", notZip));
+
+			var error = Assert.ThrowsAny<Exception>(() => process.Run());
+
+			Assert.Equal("Prepare_ImportPackageUnzipProcess", error.Message);
+			var history = Assert.IsType<LOAD_HISTORY>(Assert.Single(Apartment.Root.GetObjects(LOAD_HISTORY._Entity)));
+			Assert.Equal((int)LOAD_HISTORY.FileLoadResultS.Error, history.FileLoadResult.Value);
+			Assert.False(history.ErrorDescription.IsNull);
+			File.Delete(notZip);
+		}
+
+		// A process diagram asks to load a file again: the holder writes the file back into its queue's input folder once
+		// the watcher has taken the old one away, and the watcher's next import of that name is marked as the reload.
+		[Fact]
+		public async Task AResetFileIsWrittenBackAndItsImportIsMarkedAsAReload()
+		{
+			StartComponents((ResetProcessObjectHolder.Key, typeof(ResetProcessObjectHolder)));
+			string input = Path.Combine(Path.GetTempPath(), "queue" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(input);
+			var apartment = new Apartment();
+			var settings = COMPANY_SETTINGS.GetInstance(true, apartment);
+			settings.Company = COMPANY.GetInstance(true, apartment);
+			var queue = (INTEGRATION_QUEUE)settings.IntegrationQueues.AddNewChild();
+			queue.Input.Value = input;
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			var holder = ProcessManager.Handlers.OfType<ResetProcessObjectHolder>().Single();
+			var pio = ImportObject("OmsSchetImport", "HM42.ZIP", null);
+			pio.IntegrationQueueKey.Value = queue.IntegrationQueueID.Value;
+			File.WriteAllBytes(Path.Combine(input, "HM42.ZIP"), new byte[] { 1 });
+			var reset = new Process(ResetProcessObjectHolder.ResetProcessObjectProcess, new ProcessObject { Object = pio });
+			reset.SetParameterValue("file", new byte[] { 80, 75 });
+
+			Assert.Empty(reset.Run().Errors);
+			File.Delete(Path.Combine(input, "HM42.ZIP"));
+			var found = ImportObject("OmsSchetImport", "HM42.ZIP", null);
+			bool intercepted = await ((ISchetWatcherInterceptor)holder).TryInterceptImportAsync(new SchetInterceptorKey(Guid.Empty, "HM42.ZIP"), found, CancellationToken.None);
+
+			Assert.True(intercepted);
+			Assert.Equal(4, found.LoadFrom.Value);
+			Assert.Equal(new byte[] { 80, 75 }, File.ReadAllBytes(Path.Combine(input, "HM42.ZIP")));
+			Assert.False(await ((ISchetWatcherInterceptor)holder).TryInterceptImportAsync(new SchetInterceptorKey(Guid.Empty, "HM42.ZIP"), found, CancellationToken.None));
+			Directory.Delete(input, true);
+		}
+
+		// A process object travels between services as JSON (its PROCESS_OBJECT's attributes and the two ids) and
+		// comes back with the same values; the message's item id is the one the object keeps.
+		[Fact]
+		public void AProcessObjectComesBackFromItsJson()
+		{
+			var po = new ProcessObject { Object = ImportObject("OmsSchetImport", "HM42.ZIP", "/in/HM42.ZIP"), ProcessID = Guid.NewGuid(), ProcessItemID = Guid.NewGuid() };
+
+			var json = Newtonsoft.Json.JsonConvert.SerializeObject(po.GetJsonObject());
+			var back = new ProcessObject();
+			back.FillFromJsonObject(Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(json));
+
+			var pio = Assert.IsType<PROCESS_IMPORT_OBJECT>(back.Object);
+			Assert.Equal(("HM42.ZIP", "/in/HM42.ZIP", 1), (pio.Filename.Value, pio.FilePath.Value, pio.LoadFrom.Value));
+			Assert.Equal((po.ProcessID, po.ProcessItemID, po.ProcessItemID), (back.ProcessID, back.ProcessItemID, pio.ProcessItemID.Value));
+			Assert.Equal(po.GetID(), back.GetID());
+		}
+	}
+}
