@@ -14,6 +14,8 @@ namespace IXRARIX.Server.Handlers
 	using RaldaVia.Entities;
 	using RaldaVia.Expressions;
 	using GEst.Expression;
+	using GEst.LogFile;
+	using GEst.Parsing;
 
 	/// <summary>Выгрузка счетов МТР от МО в ГИС</summary>
 	class UnloadSchetToGISProcessHandler : BaseHandler
@@ -42,31 +44,31 @@ namespace IXRARIX.Server.Handlers
 			process.SetProcesStatus(0, "Подготовка выгрузки МТР от МО в ГИС");
 
 			var totalFiles = 0;
-			var attrs = new AttributeList();
-			attrs.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[]
+			var attrs = new PathsCollection();
+			attrs.Add(new GEst.Expression.Path(new ILexem[]
 			{
 				MTR_SCHET_LPU.sipUnloadedFileToGIS, FILE.siaName
 			}));
 			// The Lexem from the process data is the filter; the stored GIS file name is loaded
 			// with each invoice, and the read uses snapshot isolation.
-			var query = new QueryModel.EntityQuery("IES.MTR_SCHET_LPU", (ExpressionCore.PathSegment)list)
+			var query = new Query("IES.MTR_SCHET_LPU")
 			{
-				ForcedLoad = true
+				Condition = list
 			};
-			((QueryCore.QueryOptions)query).Isolation = IsolationLevel.Snapshot;
-			query.Attrs = attrs;
-			var mtrSchet = query.List();
+			query.IsolationLevel = IsolationLevel.Snapshot;
+			query.ReturnAttributes = attrs;
+			var mtrSchet = query.Run();
 			foreach (MTR_SCHET_LPU schet in mtrSchet)
 			{
 				totalFiles++;
 				// Integer progress: invoice 3 of 8 logs 300 / 8 = 37 percent.
-				int percent = totalFiles * 100 / mtrSchet.TotalCount;
-				process.SetProcesStatus(percent, $"{totalFiles} файлов из {mtrSchet.TotalCount}");
+				int percent = totalFiles * 100 / mtrSchet.Count;
+				process.SetProcesStatus(percent, $"{totalFiles} файлов из {mtrSchet.Count}");
 				BuildUnloadArchive(schet, zipChildFilesData, zipfilename);
 			}
 
-			process.EndProgress(true, true, true, 100, "Выгрузка МТР от МО в ГИС");
-			output.SetFilesParam(process, zipChildFilesData);
+			process.SetIndicationMode(true, true, true, 100, "Выгрузка МТР от МО в ГИС");
+			output[process] = zipChildFilesData;
 			process.SetProcesStatus(100,"Готово...");
 		}
 		public static void BuildUnloadArchive(MTR_SCHET_LPU schet, Dictionary<string, byte[]> dictionary, string flag = null)
@@ -76,36 +78,35 @@ namespace IXRARIX.Server.Handlers
 			if (schet.UnloadedFileToGIS != null && flag == "Again")
 			{
 				var file = System.IO.Path.GetFileNameWithoutExtension(
-					MTR_SCHET_LPU.FormatMtrOtMoGISFilenameToXmlFilename(schet.UnloadedFileToGIS.Name));
+					MTR_SCHET_LPU.FormatMtrOtMoGISFilenameToXmlFilename(schet.UnloadedFileToGIS.Name.Value));
 				// The XML inside the zip is named from the stored file name after
 				// FormatMtrOtMoGISFilenameToXmlFilename, with ".XML" added.
-				var xmlFile = new FileAttachment(file + ".XML", schet.UnloadedFileToGIS.FileContent);
-				var zip = new ZipModel.ZipArchive();
-				zip.Items.Add(xmlFile);
+				var xmlFile = new IXRARIX.Server.File(file + ".XML", schet.UnloadedFileToGIS.Content.Value);
+				var zip = new FileZip();
+				zip.Files.Add(xmlFile);
 
 				if (!dictionary.ContainsKey(file + ".zip"))
-					dictionary.Add(file + ".zip", zip.ZipData());
+					dictionary.Add(file + ".zip", zip.GetContent());
 				else
 					throw new Exception("Процедура выгрузки МТР от МО в ГИС вернула дублирующее имя файла " + file + ".zip");
 			}
 			else
 			{
 				List<object> xmlList = new List<object>();
-				using (var conn = DBManager.GetConnection())
+				using (var conn = Parser.Current.GetOpenedConnection())
 				{
-					conn.Open();
 					using (var tr = conn.BeginTransaction())
 					{
-						using (var cmd = DBManager.CreateCommand())
+						using (var cmd = Parser.Current.GetCommand())
 						{
 							cmd.Transaction = tr;
 							cmd.Connection = tr.Connection;
 							cmd.CommandText =
-								SpReplaceDictionary.Default.Replace("sp_GetSchetMtrOtMoGIS_Main");
+								SPReplaceHolder.CurrentHolder.GetReplacedSPName("sp_GetSchetMtrOtMoGIS_Main");
 							cmd.CommandType = CommandType.StoredProcedure;
 							cmd.CommandTimeout = 6000;
-							cmd.Parameters.Add(DBManager.CreateParameter("SchetID", schet.ID));
-							using (var reader = (IDataReader)cmd.Execute(CommandBehavior2.Reader, CancellationToken.None))
+							cmd.Parameters.Add(Parser.Current.CreateParameter("SchetID", schet.PrimaryKey));
+							using (var reader = (IDataReader)SqlLogFile.ExecuteAndLog(cmd, SqlCommandType.Execute, CancellationToken.None))
 							{
 								while (reader.Read())
 								{
@@ -114,9 +115,9 @@ namespace IXRARIX.Server.Handlers
 									// export.
 									var filename = reader[0] as string;
 									var xml = reader[1] as string;
-									if (!filename.IsEmpty())
+									if (!string.IsNullOrEmpty(filename))
 									{
-										if (xml.IsEmpty())
+										if (string.IsNullOrEmpty(xml))
 											throw new Exception("Процедура выгрузки МТР от МО в ГИС вернула пустой xml!");
 										var doc = new XmlDocument();
 										doc.LoadXml(xml);
@@ -133,7 +134,7 @@ namespace IXRARIX.Server.Handlers
 											doc.Save(xmlWriter);
 										}
 
-										var memoryFile = new FileAttachment(filename, Encoding.GetEncoding("Windows-1251").GetBytes(sb.ToString()));
+										var memoryFile = new IXRARIX.Server.File(filename, Encoding.GetEncoding("Windows-1251").GetBytes(sb.ToString()));
 										xmlList.Add(memoryFile);
 									}
 								}
@@ -145,10 +146,10 @@ namespace IXRARIX.Server.Handlers
 					}
 				}
 
-				var allxmllist = new ZipModel.ZipArchive();
+				var allxmllist = new FileZip();
 				foreach (var item in xmlList)
 				{
-					allxmllist.Items.Add(((FileAttachment)item));
+					allxmllist.Files.Add(((IXRARIX.Server.File)item));
 				}
 
 				// When the procedure gives no named rows, nothing is added and the invoice is not
@@ -156,17 +157,17 @@ namespace IXRARIX.Server.Handlers
 				if (xmlList.Count == 0) return;
 				// The zip is named after the first XML file, without its extension; for "A.xml" it
 				// is "A.zip".
-				allxmllist.Name = System.IO.Path.GetFileNameWithoutExtension(allxmllist.Items[0].FilenameWithExtension) + ".zip";
+				allxmllist.Name = System.IO.Path.GetFileNameWithoutExtension(allxmllist.Files[0].Name) + ".zip";
 				if (!dictionary.ContainsKey(allxmllist.Name))
-					dictionary.Add(allxmllist.Name, allxmllist.ZipData());
+					dictionary.Add(allxmllist.Name, allxmllist.GetContent());
 				else
 					throw new Exception("Процедура выгрузки МТР от МО в ГИС вернула дублирующее имя файла " + allxmllist.Name);
 
-				// The result is saved as a clone of UnloadedFile with the new name and zip
-				// content, so a later "Again" run can reuse it.
-				var file2 = schet.UnloadedFile.Clone("RaldaVia.FILE", true) as FILE;
-				file2.Name = allxmllist.Name;
-				file2.SetContent(allxmllist.ZipData());
+				// The result is saved as a new file with the new name and zip content, so a
+				// later "Again" run can reuse it.
+				var file2 = FILE.GetInstance(true);
+				file2.Name.Value = allxmllist.Name;
+				file2.SetContent(allxmllist.GetContent());
 				schet.UnloadedFileToGIS = file2;
 				schet.Save();
 			}

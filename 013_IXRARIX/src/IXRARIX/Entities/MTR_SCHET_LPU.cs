@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
     /// Счет МТР от МО
     /// </summary>
     [Serializable]
-    public class MTR_SCHET_LPU : OMS_SCHET
+    public partial class MTR_SCHET_LPU : OMS_SCHET
     {
         #region Member
 
