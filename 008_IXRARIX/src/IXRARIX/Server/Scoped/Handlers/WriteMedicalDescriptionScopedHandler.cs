@@ -15,7 +15,6 @@ using RaldaVia.Common;
 using RaldaVia.Exceptions;
 using RaldaVia.WebApi.Holders;
 using RaldaVia.WebApi.Scoped.Handlers;
-using RaldaVia.WebApi.Scoped.Stores;
 
 namespace IXRARIX.Server.Scoped.Handlers
 {
