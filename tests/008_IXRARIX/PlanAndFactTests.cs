@@ -20,8 +20,8 @@ using Xunit;
 namespace Tests.IesServer
 {
 	/// <summary>
-	/// Plan and fact volumes: the plan sections' holder and the plan cut's exclusions (ExcludeFromCutHandler) run by
-	/// the server's process dispatch on objects kept in its store.
+	/// Plan and fact volumes: the plan sections' holder, the regrouping of fact periods and the plan cut's exclusions
+	/// (ExcludeFromCutHandler) run by the server's process dispatch on objects kept in its store.
 	/// </summary>
 	[Collection("IXRARIX server")]
 	public class PlanAndFactTests
@@ -119,6 +119,70 @@ namespace Tests.IesServer
 		{
 			KernelInsertProcess.Create(bo).Run();
 			return bo;
+		}
+
+		/// <summary>The grouping of plan and fact (its work is SQL): the flags and period it was asked for.</summary>
+		private class Grouping : BaseHandler
+		{
+			public readonly List<Process> Asked = new List<Process>();
+
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				var keys = base.GetProcessKeys();
+				keys.Add(new ProcessKey(GroupAndConnectPlanFactProcess.Name, null));
+				return keys;
+			}
+
+			public override void Execute(Process process, ProcessOutput processOutput)
+			{
+				Asked.Add(process);
+			}
+		}
+
+		[Fact]
+		public void RegroupingAfterRecalculationTakesTheSettingsPeriodAndTheCutsState()
+		{
+			var grouping = new Grouping();
+			var starter = StartServer(IXRARIX.Server.Handlers.FactCalculation.RecalculateFactPeriodsProcessHandler.Key,
+				typeof(IXRARIX.Server.Handlers.FactCalculation.RecalculateFactPeriodsProcessHandler), grouping);
+			var settings = new IXRARIX.Server.Holders.PlanFactCalculation.FactCalcSettingHolder();
+
+			// no setting: nothing is regrouped and the user is told
+			settings.Load();
+			var none = new Process("RecalculateFactPeriodsProcess").Run();
+			Assert.Empty(grouping.Asked);
+			Assert.Equal("Не найдена настройка факта для перегруппировки значений",
+				none.Keys.OfType<Guid>().Select(k => none[k]).OfType<Process>().Select(p => ((ClientMessageBoxInfo)p.Object).Text).Single());
+
+			// a closed setting whose cut is final: the whole period, without transitions
+			var cut = PLAN_CUT_DICTIONARY.GetInstance(true, new Apartment());
+			cut.Status.Value = 2;
+			var closed = FACT_CALC_SETTING.GetInstance(true, new Apartment());
+			closed.IsClosed.Value = true;
+			closed.PeriodYear.Value = 2024;
+			closed.PeriodValue.Value = 14;
+			closed.PlanCutDictionary = Insert(cut);
+			Insert(closed);
+			settings.Load();
+			new Process("RecalculateFactPeriodsProcess").Run();
+			var asked = grouping.Asked.Single();
+			Assert.Equal(2024, asked.Object);
+			Assert.Equal(2, asked.GetParameterValue(GroupAndConnectPlanFactProcess.QuarterParam));
+			Assert.Equal((int)(GroupingFlags.Full | GroupingFlags.NoTransitions), asked.GetParameterValue(GroupAndConnectPlanFactProcess.GroupingFlagsParam));
+			Assert.Equal((int)(InclusivePeriod.Start | InclusivePeriod.End), asked.GetParameterValue(GroupAndConnectPlanFactProcess.InclusivePeriodParam));
+
+			// an open setting is preferred: from the period's start only
+			var open = FACT_CALC_SETTING.GetInstance(true, new Apartment());
+			open.IsClosed.Value = false;
+			open.PeriodYear.Value = 2024;
+			open.PeriodValue.Value = 6;
+			Insert(open);
+			settings.Load();
+			new Process("RecalculateFactPeriodsProcess").Run();
+			asked = grouping.Asked.Last();
+			Assert.Equal(6, asked.GetParameterValue(GroupAndConnectPlanFactProcess.MonthParam));
+			Assert.Equal((int)GroupingFlags.Full, asked.GetParameterValue(GroupAndConnectPlanFactProcess.GroupingFlagsParam));
+			Assert.Equal((int)InclusivePeriod.Start, asked.GetParameterValue(GroupAndConnectPlanFactProcess.InclusivePeriodParam));
 		}
 
 		private static PLAN_CUT_ITEM CutItem(PLAN_CUT_DICTIONARY cut, int reason, int? lastReason = null)
