@@ -20,8 +20,8 @@ using Xunit;
 namespace Tests.IesServer
 {
 	/// <summary>
-	/// Plan and fact volumes: the plan sections' holder, the regrouping of fact periods and the plan cut's exclusions
-	/// (ExcludeFromCutHandler) run by the server's process dispatch on objects kept in its store.
+	/// Plan and fact volumes: the plan sections' holder, the regrouping of fact periods, the plan cut's rests and its
+	/// exclusions (ExcludeFromCutHandler) run by the server's process dispatch on objects kept in its store.
 	/// </summary>
 	[Collection("IXRARIX server")]
 	public class PlanAndFactTests
@@ -183,6 +183,35 @@ namespace Tests.IesServer
 			Assert.Equal(6, asked.GetParameterValue(GroupAndConnectPlanFactProcess.MonthParam));
 			Assert.Equal((int)GroupingFlags.Full, asked.GetParameterValue(GroupAndConnectPlanFactProcess.GroupingFlagsParam));
 			Assert.Equal((int)InclusivePeriod.Start, asked.GetParameterValue(GroupAndConnectPlanFactProcess.InclusivePeriodParam));
+		}
+
+		[Fact]
+		public void ThePlanCutRefusesWhatACaseWouldTakeBeyondTheRestOfAControlledField()
+		{
+			Apartment.ResetRoot();
+			var cutId = Guid.NewGuid();
+			var rests = new IXRARIX.Server.Handlers.PlanCut.RestValueCalcList(cutId, new List<IXRARIX.Server.Handlers.PlanCut.Mapper>(),
+				new Dictionary<(int level, string keyField), IXRARIX.Server.Handlers.PlanCut.Mapper>());
+			var key = new IXRARIX.Server.Handlers.PlanCut.RestKey(1, new[] { (new GEst.Expression.Path(ITEM_FACT.sipPlanClassificationNoFk), 1, (object)Guid.NewGuid()) });
+			var controlled = new IXRARIX.Server.Handlers.PlanCut.RestFieldByLevel(1, "Sum", key, new[] { 1 });
+			var uncontrolled = new IXRARIX.Server.Handlers.PlanCut.RestFieldByLevel(1, "Count", key, new[] { 1 });
+			var fact = BaseObject.GetObjectDescription(SCHET_ITEM_FAKT_SLUCH._Entity);
+			KernelId first = new KernelId(fact, Guid.NewGuid()), second = new KernelId(fact, Guid.NewGuid()), third = new KernelId(fact, Guid.NewGuid());
+
+			Assert.False(rests.Cut(first, controlled, 5, 60m, true, rest: 100m));
+			// 50 more would leave the plan below zero: refused, and the rest stays 40
+			Assert.True(rests.Cut(second, controlled, 5, 50m, true));
+			Assert.False(rests.Cut(third, controlled, 5, 30m, true));
+			// a field out of the volume control only counts down, past zero
+			Assert.False(rests.Cut(first, uncontrolled, null, 150m, false, rest: 100m));
+			Assert.Throws<ArgumentException>(() => rests.Cut(first, new IXRARIX.Server.Handlers.PlanCut.RestFieldByLevel(1, "Other", key, new[] { 1 }), null, 1m, true, rest: 1m));
+
+			var item = Assert.Single(rests.GetCutItems(new Apartment()));
+			Assert.Equal(second.ObjectId, item.SchetItemFakt.PrimaryKey);
+			Assert.Equal(cutId, item.PlanCutDictionary.PrimaryKey);
+			Assert.Equal(5, item.F014DenyReason.PrimaryKey);
+			Assert.Equal(100m, item.Rest.Value);
+			Assert.Equal(10m, item.CalcRest.Value);
 		}
 
 		private static PLAN_CUT_ITEM CutItem(PLAN_CUT_DICTIONARY cut, int reason, int? lastReason = null)
