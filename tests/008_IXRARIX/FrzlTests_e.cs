@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
 using FRZL.FrzlService;
 using GEst.Common;
 using GEst.Processes;
@@ -39,6 +42,7 @@ namespace Tests.IesServer
 			foreach (var name in handlers)
 				starter.AddComponent(new ComponentKey("IES", name), typeof(IXRARIX.Server.FrzlAutorizationHander).Assembly.GetType("IXRARIX.Server." + name, true));
 			starter.StartSchemas();
+			ProcessManager.Start();
 			Process.Runner = new ApplicationServer(new string[0]);
 		}
 
@@ -62,6 +66,64 @@ namespace Tests.IesServer
 			record.DR_P.Value = new DateTime(1955, 2, 3);
 			record.NOVOR.Value = novor;
 			return record;
+		}
+
+		// The whole send: a pack's message goes through FrzlMessagePackHolder's pool to the FRZL service (a SOAP
+		// listener on loopback that answers one person) and the answer is stored.
+		[Fact]
+		public void APackSentToTheServiceGetsItsAnswerStored()
+		{
+			var listener = new HttpListener();
+			var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			listener.Prefixes.Add("http://127.0.0.1:" + port + "/frzl/");
+			listener.Start();
+			string request = null, token = null;
+			listener.BeginGetContext(ar =>
+			{
+				var context = listener.EndGetContext(ar);
+				token = context.Request.Headers["X-Auth-Token"];
+				request = new StreamReader(context.Request.InputStream).ReadToEnd();
+				var body = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body>"
+					+ "<getPersonDataHistoryResponse xmlns=\"http://frzl\"><getPersonDataHistoryResult xmlns:a=\"http://schemas.datacontract.org/2004/07/FRZL.FrzlService\">"
+					+ "<a:pd><a:person><a:Person><a:birthDay>1980-05-01T00:00:00</a:birthDay><a:firstName>Пётр</a:firstName><a:gender>1</a:gender>"
+					+ "<a:surname>Иванов</a:surname></a:Person></a:person></a:pd></getPersonDataHistoryResult></getPersonDataHistoryResponse></s:Body></s:Envelope>");
+				context.Response.ContentType = "text/xml; charset=utf-8";
+				context.Response.OutputStream.Write(body, 0, body.Length);
+				context.Response.Close();
+			}, null);
+			try
+			{
+				StartServer(COMPANY_SETTINGS._FrzlMaskBit._4, "FrzlCreateProcessHandler", "FrzlResponseProcessHandler", "FrzlMessagePackHolder");
+				var settings = CompanySettingsHolder.CurrentHolder.GetValues()[0];
+				settings.FrzlAddress.Value = "http://127.0.0.1:" + port + "/frzl/";
+				settings.FrzlToken.Value = "token-1";
+				var apartment = new Apartment();
+				var pack = FRZL_MESSAGE_PACK.GetInstance(true, apartment);
+				var message = FRZL_MESSAGE_ZP.GetInstance(true, apartment);
+				message.SchetZap = Record("0");
+				message.FrzlMessagePack = pack;
+				pack.FrzlMessages.Add(message);
+				apartment.Commit();
+
+				new Process("FRZL_Send_Process", pack).Run();
+
+				var deadline = DateTime.Now.AddSeconds(30);
+				while (!Apartment.Root.GetObjects(FRZL_PERSON_DATA._Entity).Any() && DateTime.Now < deadline)
+					System.Threading.Thread.Sleep(100);
+				var person = Apartment.Root.GetObjects(FRZL_PERSON_DATA._Entity).Cast<FRZL_PERSON_DATA>().Single();
+				Assert.Equal(("Иванов", "Пётр"), (person.SurName.Value, person.FirstName.Value));
+				Assert.Equal("token-1", token);
+				Assert.Contains("7700000000000001", request);
+			}
+			finally
+			{
+				ProcessManager.Stop();
+				ProcessManager.Clear();
+				listener.Close();
+			}
 		}
 
 		[Fact]

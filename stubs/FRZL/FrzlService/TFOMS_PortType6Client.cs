@@ -6,7 +6,6 @@ using System.ServiceModel;
 namespace FRZL.FrzlService
 {
     [ServiceContract(Namespace = "http://frzl", ConfigurationName = "FRZL.FrzlService.TFOMS_PortType6")]
-    [XmlSerializerFormat]
     public partial interface TFOMS_PortType6
     {
         [OperationContract(Action = "getPersonDataHistory")]
