@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using GEst.Common;
 using GEst.Processes;
 using GEst.Processes.LowLevel;
 using GEst.Server;
 using IXRARIX.Entities;
+using IXRARIX.Entities.Holders;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
 using RaldaVia.Server.BL;
@@ -68,6 +73,73 @@ namespace Tests.IesServer
 
 			handler.Notify(NotifyStage.AfterRun, new Process("Save", request), new ProcessOutput());
 			Assert.Equal(2, request.ItemsCount.Value);
+		}
+	
+		// The folder robot loads the queue's Input files in its OrderingType through the import record's process,
+		// writes the answers to Output and deletes the loaded files; a file that fails is counted and moved to FailPath.
+		[Fact]
+		public void TheFolderRobotLoadsTheQueuesFilesInOrderAndSetsAsideABadOne()
+		{
+			var import = new FolderImportProbe();
+			var holder = Handler("IXRARIX.Server.RobotFolderHolder");
+			ProcessManager.AddHandler(import);
+			var apartment = new Apartment();
+			IMPORT_RECORD.GetInstance(true, apartment).ProcessName.Value = "FolderProbeImport";
+			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			new ImportRecordHolder().Load();
+			string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+			var queue = FOLDER_QUEUE.GetInstance(true, new Apartment());
+			queue.IntegrationQueueID.Value = Guid.NewGuid();
+			queue.Input.Value = Path.Combine(root, "in");
+			queue.Output.Value = Path.Combine(root, "out");
+			queue.FailPath.Value = Path.Combine(root, "fail");
+			queue.OrderingType.Value = FOLDER_QUEUE._OrderingType._5;
+			queue.TimeOut.Value = 1;
+			queue.ImportRecordName.Value = "FolderProbeImport";
+			Directory.CreateDirectory(queue.Input.Value);
+			foreach (var name in new[] { "A.XML", "BAD.XML", "C.XML" })
+				System.IO.File.WriteAllText(Path.Combine(queue.Input.Value, name), name);
+			try
+			{
+				holder.GetType().GetMethod("StartQueue").Invoke(holder, new object[] { queue });
+				for (int i = 0; i < 100 && Directory.GetFiles(queue.Input.Value).Length > 0; i++)
+					Thread.Sleep(100);
+				holder.GetType().GetMethod("StopQueue").Invoke(holder, new object[] { queue });
+
+				Assert.Equal(new[] { "C.XML", "BAD.XML", "A.XML" }, import.Names.ToArray());
+				Assert.Equal(new[] { "A.XML.ANSWER", "C.XML.ANSWER" }, Directory.GetFiles(queue.Output.Value).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+				Assert.Equal(new[] { "BAD.XML" }, Directory.GetFiles(queue.FailPath.Value).Select(Path.GetFileName).ToArray());
+				var bad = (Dictionary<string, int>)holder.GetType().GetMethod("GetQueueBadFiles").Invoke(holder, new object[] { queue.IntegrationQueueID.Value });
+				Assert.Equal(1, bad["BAD.XML"]);
+			}
+			finally
+			{
+				Directory.Delete(root, true);
+			}
+		}
+
+		/// <summary>The import record's process: answers a loaded file with one file, refuses BAD.XML.</summary>
+		private class FolderImportProbe : BaseHandler
+		{
+			public readonly List<string> Names = new List<string>();
+
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				return new List<ProcessKey> { new ProcessKey("FolderProbeImport", null) };
+			}
+
+			public override void Prepare(Process process, ProcessOutput processOutput)
+			{
+				var pio = (PROCESS_IMPORT_OBJECT)process.Object;
+				Names.Add(pio.Filename.Value);
+				if (pio.Filename.Value == "BAD.XML")
+					throw new InvalidDataException("bad file");
+				var answer = new QueueResult((KernelId)null);
+				answer.Files.Add(pio.Filename.Value + ".ANSWER", new SingleResult(new byte[] { 1 }));
+				processOutput[process] = answer;
+			}
 		}
 	}
 }
