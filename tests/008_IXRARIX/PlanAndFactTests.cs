@@ -20,8 +20,8 @@ using Xunit;
 namespace Tests.IesServer
 {
 	/// <summary>
-	/// Plan and fact volumes: the plan sections' holder and the plan cut's exclusions (ExcludeFromCutHandler) run by
-	/// the server's process dispatch on objects kept in its store.
+	/// Plan and fact volumes: the plan sections' holder, the regrouping of fact periods, the plan cut's rests and its
+	/// exclusions (ExcludeFromCutHandler) run by the server's process dispatch on objects kept in its store.
 	/// </summary>
 	[Collection("IXRARIX server")]
 	public class PlanAndFactTests
@@ -119,6 +119,99 @@ namespace Tests.IesServer
 		{
 			KernelInsertProcess.Create(bo).Run();
 			return bo;
+		}
+
+		/// <summary>The grouping of plan and fact (its work is SQL): the flags and period it was asked for.</summary>
+		private class Grouping : BaseHandler
+		{
+			public readonly List<Process> Asked = new List<Process>();
+
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				var keys = base.GetProcessKeys();
+				keys.Add(new ProcessKey(GroupAndConnectPlanFactProcess.Name, null));
+				return keys;
+			}
+
+			public override void Execute(Process process, ProcessOutput processOutput)
+			{
+				Asked.Add(process);
+			}
+		}
+
+		[Fact]
+		public void RegroupingAfterRecalculationTakesTheSettingsPeriodAndTheCutsState()
+		{
+			var grouping = new Grouping();
+			var starter = StartServer(IXRARIX.Server.Handlers.FactCalculation.RecalculateFactPeriodsProcessHandler.Key,
+				typeof(IXRARIX.Server.Handlers.FactCalculation.RecalculateFactPeriodsProcessHandler), grouping);
+			var settings = new IXRARIX.Server.Holders.PlanFactCalculation.FactCalcSettingHolder();
+
+			// no setting: nothing is regrouped and the user is told
+			settings.Load();
+			var none = new Process("RecalculateFactPeriodsProcess").Run();
+			Assert.Empty(grouping.Asked);
+			Assert.Equal("Не найдена настройка факта для перегруппировки значений",
+				none.Keys.OfType<Guid>().Select(k => none[k]).OfType<Process>().Select(p => ((ClientMessageBoxInfo)p.Object).Text).Single());
+
+			// a closed setting whose cut is final: the whole period, without transitions
+			var cut = PLAN_CUT_DICTIONARY.GetInstance(true, new Apartment());
+			cut.Status.Value = 2;
+			var closed = FACT_CALC_SETTING.GetInstance(true, new Apartment());
+			closed.IsClosed.Value = true;
+			closed.PeriodYear.Value = 2024;
+			closed.PeriodValue.Value = 14;
+			closed.PlanCutDictionary = Insert(cut);
+			Insert(closed);
+			settings.Load();
+			new Process("RecalculateFactPeriodsProcess").Run();
+			var asked = grouping.Asked.Single();
+			Assert.Equal(2024, asked.Object);
+			Assert.Equal(2, asked.GetParameterValue(GroupAndConnectPlanFactProcess.QuarterParam));
+			Assert.Equal((int)(GroupingFlags.Full | GroupingFlags.NoTransitions), asked.GetParameterValue(GroupAndConnectPlanFactProcess.GroupingFlagsParam));
+			Assert.Equal((int)(InclusivePeriod.Start | InclusivePeriod.End), asked.GetParameterValue(GroupAndConnectPlanFactProcess.InclusivePeriodParam));
+
+			// an open setting is preferred: from the period's start only
+			var open = FACT_CALC_SETTING.GetInstance(true, new Apartment());
+			open.IsClosed.Value = false;
+			open.PeriodYear.Value = 2024;
+			open.PeriodValue.Value = 6;
+			Insert(open);
+			settings.Load();
+			new Process("RecalculateFactPeriodsProcess").Run();
+			asked = grouping.Asked.Last();
+			Assert.Equal(6, asked.GetParameterValue(GroupAndConnectPlanFactProcess.MonthParam));
+			Assert.Equal((int)GroupingFlags.Full, asked.GetParameterValue(GroupAndConnectPlanFactProcess.GroupingFlagsParam));
+			Assert.Equal((int)InclusivePeriod.Start, asked.GetParameterValue(GroupAndConnectPlanFactProcess.InclusivePeriodParam));
+		}
+
+		[Fact]
+		public void ThePlanCutRefusesWhatACaseWouldTakeBeyondTheRestOfAControlledField()
+		{
+			Apartment.ResetRoot();
+			var cutId = Guid.NewGuid();
+			var rests = new IXRARIX.Server.Handlers.PlanCut.RestValueCalcList(cutId, new List<IXRARIX.Server.Handlers.PlanCut.Mapper>(),
+				new Dictionary<(int level, string keyField), IXRARIX.Server.Handlers.PlanCut.Mapper>());
+			var key = new IXRARIX.Server.Handlers.PlanCut.RestKey(1, new[] { (new GEst.Expression.Path(ITEM_FACT.sipPlanClassificationNoFk), 1, (object)Guid.NewGuid()) });
+			var controlled = new IXRARIX.Server.Handlers.PlanCut.RestFieldByLevel(1, "Sum", key, new[] { 1 });
+			var uncontrolled = new IXRARIX.Server.Handlers.PlanCut.RestFieldByLevel(1, "Count", key, new[] { 1 });
+			var fact = BaseObject.GetObjectDescription(SCHET_ITEM_FAKT_SLUCH._Entity);
+			KernelId first = new KernelId(fact, Guid.NewGuid()), second = new KernelId(fact, Guid.NewGuid()), third = new KernelId(fact, Guid.NewGuid());
+
+			Assert.False(rests.Cut(first, controlled, 5, 60m, true, rest: 100m));
+			// 50 more would leave the plan below zero: refused, and the rest stays 40
+			Assert.True(rests.Cut(second, controlled, 5, 50m, true));
+			Assert.False(rests.Cut(third, controlled, 5, 30m, true));
+			// a field out of the volume control only counts down, past zero
+			Assert.False(rests.Cut(first, uncontrolled, null, 150m, false, rest: 100m));
+			Assert.Throws<ArgumentException>(() => rests.Cut(first, new IXRARIX.Server.Handlers.PlanCut.RestFieldByLevel(1, "Other", key, new[] { 1 }), null, 1m, true, rest: 1m));
+
+			var item = Assert.Single(rests.GetCutItems(new Apartment()));
+			Assert.Equal(second.ObjectId, item.SchetItemFakt.PrimaryKey);
+			Assert.Equal(cutId, item.PlanCutDictionary.PrimaryKey);
+			Assert.Equal(5, item.F014DenyReason.PrimaryKey);
+			Assert.Equal(100m, item.Rest.Value);
+			Assert.Equal(10m, item.CalcRest.Value);
 		}
 
 		private static PLAN_CUT_ITEM CutItem(PLAN_CUT_DICTIONARY cut, int reason, int? lastReason = null)
