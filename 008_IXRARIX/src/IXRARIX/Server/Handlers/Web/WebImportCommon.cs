@@ -7,6 +7,8 @@ using RaldaVia.Common;
 using RaldaVia.Server.ProcessTaskExtensions;
 using RaldaVia.WebApi.Holders;
 using RaldaVia.WebApi.Scoped.Holders;
+using System.IO;
+using System.Threading;
 
 namespace IXRARIX.Server.Handlers.Web;
 
@@ -40,7 +42,7 @@ internal abstract class WebImportCommon : BaseHandler
 		pio.LoadFrom.Value = 0;
 		pio.LoadType.Value = 0;
 		pio.ImportRecord = _importRecordHolder.Get<ImportRecordHolder>().GetImportRecordByProcessName(importProcessName);
-		pio.LoadFile(File.ReadAllBytes(tempFilePath));
+		pio.LoadFile(System.IO.File.ReadAllBytes(tempFilePath));
 		pio.Filename.Value = Path.GetFileName(originalFileName);
 
 		return pio;
@@ -112,7 +114,7 @@ internal abstract class WebImportCommon : BaseHandler
 			// success is false or no object came back, the link falls back to the load history
 			// entry.
 			if (generationResult.Success
-				&& (createdObject = generationResult.obj) is not null)
+				&& (createdObject = generationResult.obj as BaseObject) is not null)
 				processOutput["UrlParamConstant"] = new Uri(baseRedirect, $"form/{aliasHodler.GetDefaultAlias(appName, createdObject.DataName).Name}/{createdObject.PrimaryKey}");
 			else
 				// почему-то результат импорта может возвращаться без созданного объекта

@@ -15,6 +15,7 @@ using RaldaVia.Common;
 using RaldaVia.Exceptions;
 using RaldaVia.WebApi.Holders;
 using RaldaVia.WebApi.Scoped.Handlers;
+using RaldaVia.WebApi.Scoped.Stores;
 
 namespace IXRARIX.Server.Scoped.Handlers
 {
@@ -27,7 +28,7 @@ namespace IXRARIX.Server.Scoped.Handlers
         public override List<ProcessKey> GetNotifyKeys()
         {
             var list = base.GetNotifyKeys();
-            list.Add(new ProcessKey("WebCreateObjectProcess", MEDICAL_DESCRIPTION.ClassGUID));
+            list.Add(new ProcessKey("WebCreateObjectProcess", MEDICAL_DESCRIPTION._Entity));
             return list;
         }
         public override void Initialize(ComponentInfo info)
@@ -64,7 +65,7 @@ namespace IXRARIX.Server.Scoped.Handlers
                     throw new ClientInformationException("Псевдоним сущности не найден");
                 }
                 // Only request items and request subitems may have a description attached to them.
-                if (entityAlias.Entity != MEDICAL_REQUEST_ITEM.ClassGUID && entityAlias.Entity != MEDICAL_REQUEST_SUBITEM.ClassGUID)
+                if (entityAlias.Entity != MEDICAL_REQUEST_ITEM._Entity && entityAlias.Entity != MEDICAL_REQUEST_SUBITEM._Entity)
                 {
                     throw new ClientInformationException("Поддерживается привязка только к записям заявки");
                 }
