@@ -30,7 +30,7 @@ using VC = RaldaVia.Common;
 using Path = GEst.Expression.Path;
 using IXRARIX.Server.Handlers.Expertise;
 
-namespace IXRARIX.Server
+namespace IXRARIX.Server.Handlers
 {
     /// <summary>
     /// Обработчик процессов медицинской экспертизы счетов
