@@ -7,6 +7,7 @@ using GEst.Server;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Processes;
 using IXRARIX.Entities.ViewModels;
+using IXRARIX.Processes.MultipleMdeEkmpFact;
 using IXRARIX.Server.Handlers;
 using RaldaVia.Common;
 using RaldaVia.Server;
@@ -97,6 +98,51 @@ namespace Tests.IesServer
 			var minimum = new StrafeInfoList(new List<StrafeInfo> { new StrafeInfo(new DateTime(2024, 1, 1), 250m, 3) });
 			SetSmoErrorProcess.Create(new BaseObject[] { item }, SmoError("5.4.1", StrafeType.МногократноПерезакрытие, 2m), true, minimum).Run();
 			Assert.Equal(500m, Stored(item).SMOFineSum.Value);
+		}
+
+		[Fact]
+		public void AnExpertMarksAndUnmarksTheMainCasesOfAMultidisciplinaryReview()
+		{
+			StartServer(typeof(SetMultipleMdeEkmpFactHandler), typeof(UnsetMultipleMdeEkmpFactHandler));
+			var expert = Insert((F042_TREKMP)BaseObject.GetInstance(F042_TREKMP._Entity, true));
+			var request = Insert((MEDICAL_REQUEST)BaseObject.GetInstance(MEDICAL_REQUEST._Entity, true));
+			var requestExpert = (MEDICAL_REQUEST_EXPERT)BaseObject.GetInstance(MEDICAL_REQUEST_EXPERT._Entity, true);
+			requestExpert.MedicalRequest = request;
+			requestExpert.F042Trekmp = expert;
+			Insert(requestExpert);
+			var item = ItemOfCaseEnding(new DateTime(2024, 3, 10));
+			item.MedicalRequest = request;
+			KernelUpdateProcess.Create(item).Run();
+			var sluch = Insert((SCHET_SLUCH)BaseObject.GetInstance(SCHET_SLUCH._Entity, true));
+			var main = SubItem(item, sluch, true);
+			var other = SubItem(item, Insert((SCHET_SLUCH)BaseObject.GetInstance(SCHET_SLUCH._Entity, true)), false);
+
+			var refused = SetMultipleMdeEkmpFactProcess.Run(new[] { main.KernelId, other.KernelId }, expert, "осмотрено");
+
+			// The subitem that is not the main one goes back to the client; the main one's case gets the expert's fact.
+			Assert.Equal(new[] { other.KernelId }, refused);
+			var fact = Apartment.Root.GetObjects(MEDICAL_REQUEST_ITEM_FACT._Entity).Cast<MEDICAL_REQUEST_ITEM_FACT>().Single();
+			Assert.Equal("осмотрено", fact.Comment.Value);
+			Assert.Equal(sluch.PrimaryKey, fact.SchetSluch.PrimaryKey);
+			Assert.Equal(requestExpert.PrimaryKey, fact.MedicalRequestExpert.PrimaryKey);
+
+			// Taking it back deletes the fact and the expert's defects on the case.
+			var defect = (MEDICAL_ERROR)BaseObject.GetInstance(MEDICAL_ERROR._Entity, true);
+			defect.SchetSluch = sluch;
+			defect.MedicalRequestExpert = requestExpert;
+			Insert(defect);
+			UnsetMultipleMdeEkmpFactProcess.Run(new[] { main.KernelId }, expert);
+			Assert.Empty(Apartment.Root.GetObjects(MEDICAL_REQUEST_ITEM_FACT._Entity));
+			Assert.Empty(Apartment.Root.GetObjects(MEDICAL_ERROR._Entity));
+		}
+
+		private static MEDICAL_REQUEST_SUBITEM SubItem(MEDICAL_REQUEST_ITEM item, SCHET_SLUCH sluch, bool main)
+		{
+			var subitem = (MEDICAL_REQUEST_SUBITEM)BaseObject.GetInstance(MEDICAL_REQUEST_SUBITEM._Entity, true);
+			subitem.MedicalRequestItem = item;
+			subitem.SchetSluch = sluch;
+			subitem.MainSubItem.Value = main;
+			return Insert(subitem);
 		}
 	}
 }

@@ -169,7 +169,8 @@ namespace GEst.EntityDescription
 		}
 
 		/// <summary>The parent attribute, among the registered entities, that points at the owner and whose
-		/// entity name begins the child list's name (e.g. FilePatterns: FILE_PATTERN.VerificationPattern).</summary>
+		/// entity name begins the child list's name (e.g. FilePatterns: FILE_PATTERN.VerificationPattern), else the
+		/// one typed as the owner whose entity's last word alone ends it.</summary>
 		public IParentAttributeDescription RelatedAttributeDescription
 		{
 			get
@@ -185,6 +186,14 @@ namespace GEst.EntityDescription
 						.OrderByDescending(p => ((ObjectDescription)p.Owner).EntityType.Name.Length)
 						.ThenBy(p => p.RelatedType == typeof(BaseObject) ? 1 : 0) // a typed parent before an untyped one
 						.FirstOrDefault();
+					// else the one parent typed as the owner whose entity's last word ends the list's name (MDEKMPFacts: MEDICAL_REQUEST_ITEM_FACT)
+					if (related == null)
+					{
+						var byLastWord = candidates.Where(p => p.RelatedType == ((ObjectDescription)Owner).EntityType
+							&& childName.TrimEnd('s').EndsWith(norm(((ObjectDescription)p.Owner).EntityType.Name.Split('_').Last()))).ToList();
+						if (byLastWord.Count == 1)
+							related = byLastWord[0];
+					}
 					// a framework entity is known once first used: not found yet is asked again later
 					resolved = related != null;
 				}
