@@ -35,7 +35,7 @@ namespace Tests.IesServer
 			ProcessManager.AddHandler(new GEst.Processes.KernelProcessHandler());
 			var starter = new ModuleStarter();
 			foreach (var type in handlers)
-				starter.AddComponent((ComponentKey)type.GetField("Key").GetValue(null), type);
+				starter.AddComponent((ComponentKey)type.GetField("Key")?.GetValue(null) ?? new ComponentKey("IES", type.Name), type);
 			starter.StartSchemas();
 			Process.Runner = new ApplicationServer(new string[0]);
 		}
@@ -143,6 +143,64 @@ namespace Tests.IesServer
 			subitem.SchetSluch = sluch;
 			subitem.MainSubItem.Value = main;
 			return Insert(subitem);
+		}
+
+		[Fact]
+		public void AnExpertsDenyReasonWithholdsAndFinesTheItemByTheDenyTypeInForce()
+		{
+			StartServer(typeof(SetDenyReasonProcessHandler));
+			var apartment = new Apartment();
+			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			var reason = (F014_DENY_REASON)BaseObject.GetInstance(F014_DENY_REASON._Entity, true);
+			reason.F014DenyReasonID.Value = 14;
+			reason.Osn.Value = "3.2.1";
+			reason.K_NO.Value = 0.5m;
+			reason.K_SH.Value = 0.3m;
+			Insert(reason);
+			DenyType(reason, new DateTime(2023, 1, 1), new DateTime(2023, 12, 31), 9000m);
+			DenyType(reason, new DateTime(2024, 1, 1), null, 2000m);
+			new F014DenyReasonHolder().Load();
+			var item = ItemOfCaseEnding(new DateTime(2024, 3, 10));
+			item.SchetSluchAccomplished.SUMV.Value = 10000m;
+			KernelUpdateProcess.Create(item.SchetSluchAccomplished).Run();
+			item.MedicalRequest = Insert((MEDICAL_REQUEST)BaseObject.GetInstance(MEDICAL_REQUEST._Entity, true));
+			KernelUpdateProcess.Create(item).Run();
+
+			var chosen = (F014_DENY_REASON)BaseObject.GetInstance(F014_DENY_REASON._Entity, reason.PrimaryKey);
+			chosen.IsKeySelected = true;
+			var process = new Process("SetDenyReasonProcess");
+			process.SetParameterValue("MEDICAL_REQUEST_ITEMS", new List<BaseObject> { item });
+			process.SetParameterValue("F014_DENY_REASONS", new List<BaseObject> { chosen });
+			process.SetParameterValue("ControlType", ExpertiseHelper.ExpertiseType.MEE);
+			process.SetParameterValue("SetDenyReasonFlagsParam", 1);
+			process.SetParameterValue("IsDeleteReasons", false);
+			process.Run();
+
+			// The MEE error withholds SUMV x K_NO and fines the base of the deny type in force on the case's end
+			// date x K_SH; it is the item's main error and its sums are the item's.
+			var stored = Stored(item);
+			var error = stored.MedicalErrors.Cast<MEDICAL_ERROR>().Single();
+			Assert.Equal(reason.PrimaryKey, error.DenyReason.PrimaryKey);
+			Assert.Equal((int)ExpertiseHelper.ExpertiseType.MEE, error.SanctionType.Value);
+			Assert.True(error.IsMainError.Value);
+			Assert.Equal(5000m, error.SupposedSankSum.Value);
+			Assert.Equal(600m, error.SupposedStrafeSum.Value);
+			Assert.Equal(5000m, stored.MEEcost.Value);
+			Assert.Equal(600m, stored.FineSum.Value);
+			Assert.True(stored.IsMEE.Value);
+		}
+
+		private static void DenyType(F014_DENY_REASON reason, DateTime begin, DateTime? end, decimal meeBase)
+		{
+			var type = (F014_DENY_TYPE)BaseObject.GetInstance(F014_DENY_TYPE._Entity, true);
+			type.DenyReason = reason;
+			type.DateBegin.Value = begin;
+			if (end.HasValue)
+				type.DateEnd.Value = end.Value;
+			type.MEECost.Value = meeBase;
+			Insert(type);
 		}
 	}
 }
