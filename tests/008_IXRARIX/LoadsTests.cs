@@ -152,5 +152,100 @@ namespace Tests.IesServer
 			var error = Assert.Throws<RaldaVia.Exceptions.ClientInformationException>(() => new Process("LoadHistoryProcessImport", history).Run());
 			Assert.Equal("История загрузок не содержит загруженного файла!", error.Message);
 		}
+
+		/// <summary>The database's stored procedures: the parameters of each call by name.</summary>
+		private class ProcedureCalls : BaseHandler
+		{
+			public readonly List<KeyValuePair<string, System.Collections.IDictionary>> Calls = new List<KeyValuePair<string, System.Collections.IDictionary>>();
+
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				var keys = base.GetProcessKeys();
+				keys.Add(new ProcessKey(ExecStoredProcedureProcess.Name, null));
+				return keys;
+			}
+
+			public override void Execute(Process process, ProcessOutput processOutput)
+			{
+				Calls.Add(new KeyValuePair<string, System.Collections.IDictionary>((string)process.GetParameterValue("ParamSPName"),
+					(System.Collections.IDictionary)process.GetParameterValue("Parameters")));
+			}
+		}
+
+		[Fact]
+		public void StopListLoadClosesTheOpenPoliciesOfItsItemsByTheConfiguredReasons()
+		{
+			StartServer("IXRARIX.Server.ImportTFOMSXmlFilesProcessHandler");
+			var procedures = new ProcedureCalls();
+			ProcessManager.AddHandler(procedures);
+			string settings = DataLoadUtils.GetImportSettingsPath();
+			Directory.CreateDirectory(settings);
+			File.WriteAllText(DataLoadUtils.GetXmlFileNameWithPath("stoplist.xsd"), @"<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'>
+  <xs:element name='SL'><xs:complexType><xs:sequence><xs:element name='ZAP' type='xs:string' maxOccurs='unbounded' /></xs:sequence></xs:complexType></xs:element>
+</xs:schema>");
+			try
+			{
+				var apartment = new Apartment();
+				var user = (USERS)apartment.GetInstance("IES.USERS", true);
+				user.Branch = (BRANCH)apartment.GetInstance("IES.BRANCH", true);
+				user.Branch.Company = (COMPANY)apartment.GetInstance("IES.COMPANY", true);
+				user.Branch.Company.CompanySettings = (COMPANY_SETTINGS)apartment.GetInstance("IES.COMPANY_SETTINGS", true);
+				var reason = (COMPANY_STOP_LIST_SETTINGS)user.Branch.Company.CompanySettings.CompanyStopListSettings.AddNewChild();
+				reason.REASON.Value = 3;
+				reason.ActionType.Value = (int)StopListDirectionEnum.FromRspToCompany;
+				reason.R001ChangeReason = (R001_CHANGE_REASON)apartment.GetInstance("IES.R001_CHANGE_REASON", true);
+				var stoplist = (STOP_LIST)apartment.GetInstance("IES.STOP_LIST", true);
+				STOP_LIST_ITEM Item(int number, DateTime? closed)
+				{
+					var item = (STOP_LIST_ITEM)apartment.GetInstance("IES.STOP_LIST_ITEM", true);
+					item.StopList = stoplist;
+					item.DSTOP.Value = new DateTime(2024, 5, 20);
+					item.Reason = (STOP_LIST_ERROR)apartment.GetInstance("IES.STOP_LIST_ERROR", true);
+					item.Reason.Number.Value = number;
+					item.InsuredPolicy = (INSURED_POLICY)apartment.GetInstance(INSURED_POLICY._Entity, (object)Guid.NewGuid());
+					if (closed != null)
+						item.InsuredPolicy.DateStop.Value = closed.Value;
+					return item;
+				}
+				var open = Item(3, null);
+				var closedBefore = Item(3, new DateTime(2024, 1, 1));
+				var otherReason = Item(7, null);
+				apartment.Commit();
+				LocalConfiguration.CurrentUser = user;
+
+				var process = new Process("ImportTFOMSXmlFilesProcess", stoplist);
+				process.SetParameterValue("FileToLoad", Encoding.UTF8.GetBytes("<SL><ZAP>1</ZAP></SL>"));
+				process.SetParameterValue("IsArchive", false);
+				process.SetParameterValue("FileName", "SL0124.xml");
+				process.Run();
+
+				STOP_LIST_ITEM Stored(STOP_LIST_ITEM item) => (STOP_LIST_ITEM)BaseObject.GetInstance(item.DataName, item.PrimaryKey);
+				open = Stored(open);
+				closedBefore = Stored(closedBefore);
+				otherReason = Stored(otherReason);
+				var call = Assert.Single(procedures.Calls);
+				Assert.Equal("sp_StopListLoad", call.Key);
+				Assert.Equal("<SL><ZAP>1</ZAP></SL>", call.Value["stoplistxml"]);
+				Assert.Equal(new DateTime(2024, 5, 20), open.InsuredPolicy.DateStop.Value);
+				Assert.Same(reason.R001ChangeReason, open.InsuredPolicy.ChangeReason);
+				Assert.Equal((int)StopListResult.APPLY, open.StopListResult.Value);
+				Assert.Equal(new DateTime(2024, 1, 1), closedBefore.InsuredPolicy.DateStop.Value);
+				Assert.Equal((int)StopListResult.AVAIL, closedBefore.StopListResult.Value);
+				Assert.True(otherReason.InsuredPolicy.DateStop.IsNull);
+				Assert.Equal("SL0124.xml", stoplist.XmlFile.Name.Value);
+
+				process = new Process("ImportTFOMSXmlFilesProcess", stoplist);
+				process.SetParameterValue("FileToLoad", Encoding.UTF8.GetBytes("<SL />"));
+				process.SetParameterValue("IsArchive", false);
+				process.SetParameterValue("FileName", "SL0224.xml");
+				Assert.Throws<ArgumentException>(() => process.Run());
+				Assert.Single(procedures.Calls);
+			}
+			finally
+			{
+				LocalConfiguration.CurrentUser = null;
+				File.Delete(DataLoadUtils.GetXmlFileNameWithPath("stoplist.xsd"));
+			}
+		}
 	}
 }
