@@ -143,6 +143,55 @@ namespace Tests.IesServer
 			Directory.Delete(input, true);
 		}
 
+		// A bill uploaded through the web API (WebCreateObjectProcess of an OMS bill with its file) is imported at once
+		// by its import record's process, as the file's content with its name; a bill without a file is refused.
+		[Fact]
+		public void AWebUploadedBillIsImportedByItsImportRecord()
+		{
+			var import = new ImportProbe();
+			StartComponents(
+				(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(RaldaVia.Server.Holders.TempFileHolder)),
+				(IXRARIX.Entities.Holders.ImportRecordHolder.Key, typeof(IXRARIX.Entities.Holders.ImportRecordHolder)),
+				(RaldaVia.WebApi.Holders.EntitiesWebAliasHolder.Key, typeof(RaldaVia.WebApi.Holders.EntitiesWebAliasHolder)),
+				(RaldaVia.WebApi.Holders.WebApiHolder.Key, ServerType("IXRARIX.Server.Holders.WebApiHolder")),
+				(new ComponentKey("IES", "SchetInitializer"), ServerType("IXRARIX.Server.Handlers.Web.SchetInitializer")));
+			ProcessManager.AddHandler(import);
+			var apartment = new Apartment();
+			IMPORT_RECORD.GetInstance(true, apartment).ProcessName.Value = "OmsSchetImport";
+			apartment.Commit();
+			ProcessManager.Handlers.OfType<IXRARIX.Entities.Holders.ImportRecordHolder>().Single().Load();
+			var schet = (OMS_SCHET)BaseObject.GetInstance("IES.OMS_SCHET");
+			schet.SchetFile = (SCHET_FILE)schet.Apartment.GetInstance(SCHET_FILE._Entity, true);
+			schet.SchetFile.Name.Value = "/upload/HM42.ZIP";
+			schet.SchetFile.SetContent(new byte[] { 80, 75, 5, 6 });
+
+			// (the web API's own creating of the object is the host's, not here: only the plug-in's notification runs)
+			new Process("WebCreateObjectProcess", schet).Run();
+
+			var pio = Assert.IsType<PROCESS_IMPORT_OBJECT>(Assert.Single(import.Objects));
+			Assert.Equal(("HM42.ZIP", 0), (pio.Filename.Value, pio.LoadFrom.Value));
+			Assert.Equal(new byte[] { 80, 75, 5, 6 }, File.ReadAllBytes(pio.FilePath.Value));
+			var refused = Assert.ThrowsAny<Exception>(() => new Process("WebCreateObjectProcess", BaseObject.GetInstance("IES.OMS_SCHET")).Run());
+			Assert.Contains("Не передан файл счёт-реестра", refused.ToString());
+		}
+
+		/// <summary>The import record's process: keeps the load objects handed to it.</summary>
+		private class ImportProbe : BaseHandler
+		{
+			public readonly List<object> Objects = new List<object>();
+
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				return new List<ProcessKey> { new ProcessKey("OmsSchetImport", null) };
+			}
+
+			public override void Prepare(Process process, ProcessOutput processOutput)
+			{
+				lock (Objects)
+					Objects.Add(process.Object);
+			}
+		}
+
 		// A process object travels between services as JSON (its PROCESS_OBJECT's attributes and the two ids) and
 		// comes back with the same values; the message's item id is the one the object keeps.
 		[Fact]
