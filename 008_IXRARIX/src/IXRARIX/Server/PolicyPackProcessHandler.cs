@@ -295,9 +295,9 @@ namespace IXRARIX.Server
             // Every stored pack's FILENAME is read, and names are compared without extensions. So
             // "A.zip" and "A.xml" count as the same file, and the load stops before anything is
             // written.
-            foreach (POLICY_PACK pack in packs)
+            foreach (POLICY_PACK storedPack in packs)
             {
-                if (fName == Path.GetFileNameWithoutExtension(pack.FILENAME.Value))
+                if (fName == Path.GetFileNameWithoutExtension(storedPack.FILENAME.Value))
                 {
                     TraceWrapper.WriteLine("Такой файл уже был загружен! " + FileName);
                     throw new Exception("Такой файл уже был загружен!");
