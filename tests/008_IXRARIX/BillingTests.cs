@@ -75,6 +75,20 @@ namespace Tests.IesServer
 			Assert.Equal(2, request.ItemsCount.Value);
 		}
 	
+		[Fact]
+		public void APolicyPackFileLoadedBeforeIsRefused()
+		{
+			var handler = Handler("IXRARIX.Server.PolicyPackProcessHandler");
+			ProcessManager.AddHandler(handler);
+			var pack = POLICY_PACK.GetInstance(true, new Apartment());
+			pack.PolicyPackID.Value = Guid.NewGuid();
+			pack.FILENAME.Value = "I45001_240101";
+			KernelInsertProcess.Create(pack).Run();
+
+			var refused = Assert.IsType<Exception>(IXRARIX.Processes.LoadPP.Run(new byte[] { 60 }, "I45001_240101.ZIP", IXRARIX.Processes.LoadPP.From.FOMS));
+			Assert.Equal("Такой файл уже был загружен!", refused.Message);
+		}
+
 		// The folder robot loads the queue's Input files in its OrderingType through the import record's process,
 		// writes the answers to Output and deletes the loaded files; a file that fails is counted and moved to FailPath.
 		[Fact]
