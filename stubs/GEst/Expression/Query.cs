@@ -32,7 +32,7 @@ namespace GEst.Expression
 		LessEqual = 3, LessThanOrEqual = 3,
 		More = 4, GreaterThan = 4, greater = 4,
 		GreaterEqual = 5, GreaterOrEquals = 5, GE = 5, GET = 5,
-		Like = 6, LIKE = 6,
+		Like = 6, LIKE = 6, EquallyAdvanced = 6,
 		In = 7, IN = 7, @in = 7, Oneof = 7, EntryInCollection = 7, Include = 7,
 		IsObjectType = 8,
 		/// <summary>The left values and the right ones have one in common.</summary>
@@ -195,6 +195,8 @@ namespace GEst.Expression
 					return new[] { parameter.Evaluate(bo) };
 				case Plus plus:
 					return new[] { plus.Evaluate(bo) };
+				case MathOperator math:
+					return new[] { math.Evaluate(bo) };
 				case Cast cast:
 					return new[] { cast.Evaluate(bo) };
 				default:

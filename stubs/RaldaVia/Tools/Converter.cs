@@ -154,7 +154,7 @@ namespace RaldaVia.Tools
 			var lines = File.ReadAllLines(item.FilePath, FileEncoding).Where(l => l.Length > 0).ToList();
 			var separator = lines.Count > 0 && lines[0].Contains(";") ? ';' : ',';
 			var table = new DataTable(TableNameOf(item));
-			foreach (var line in lines)
+			foreach (var line in lines.Skip(Param.SkipRowCount))
 			{
 				var values = line.Split(separator).Select(v => v.Trim().Trim('"')).ToArray();
 				while (table.Columns.Count < values.Length)
@@ -192,6 +192,7 @@ namespace RaldaVia.Tools
 				do
 				{
 					var table = new DataTable(tables.Count == 0 ? TableNameOf(item) : reader.Name);
+					for (int skipped = 0; skipped < Param.SkipRowCount && reader.Read(); skipped++) { }
 					while (reader.Read())
 					{
 						while (table.Columns.Count < reader.FieldCount)

@@ -42,6 +42,8 @@ namespace RaldaVia.Tools
 			DropExistingTables = other.DropExistingTables;
 			FileNameColumn = other.FileNameColumn;
 			FilePaths = other.FilePaths;
+			SkipRowCount = other.SkipRowCount;
+			IsFirstRowAsColumnNames = other.IsFirstRowAsColumnNames;
 		}
 
 		public bool IsBulkLoad { get; set; }
@@ -53,6 +55,9 @@ namespace RaldaVia.Tools
 		/// <summary>Column that receives each row's file name (none when null).</summary>
 		public string FileNameColumn { get; set; }
 		public IList<FileToSQLItem> FilePaths { get; set; } = new List<FileToSQLItem>();
+		/// <summary>Rows skipped at the top of a CSV or a sheet, before the column names.</summary>
+		public int SkipRowCount { get; set; }
+		public bool IsFirstRowAsColumnNames { get; set; }
 	}
 
 	public partial class CSVConverterParam : ConverterParam
@@ -60,8 +65,6 @@ namespace RaldaVia.Tools
 		public CSVConverterParam() { }
 
 		public CSVConverterParam(ConverterParam other) : base(other) { }
-
-		public bool IsFirstRowAsColumnNames { get; set; }
 	}
 
 	public partial class DBFConverterParam : ConverterParam
@@ -76,7 +79,5 @@ namespace RaldaVia.Tools
 		public XLSConverterParam() { }
 
 		public XLSConverterParam(ConverterParam other) : base(other) { }
-
-		public bool IsFirstRowAsColumnNames { get; set; }
 	}
 }

@@ -14,7 +14,7 @@ namespace IXRARIX.Server
         /// <summary>
         /// The handler reads the database from "bulkDataName" and the schema from "bulkSchemeName".
         /// </summary>
-        public static void Run(List<FileToSQLItem> files, string dataBaseName, string schemeName)
+        public static void Run(List<FileToSQLItem> files, string dataBaseName, string schemeName = "dbo")
         {
             var process = new Process(Name, files);
             process.SetParameterValue("bulkDataName", dataBaseName);

@@ -31,6 +31,7 @@ namespace IXRARIX.Entities
 		public const string aDestinationTable = "DestinationTable";
 		public const string aFileNameColumn = "FileNameColumn";
 		public const string aDropExistingTables = "DropExistingTables";
+		public const string aPathToHash = "PathToHash";
 		public const string pEntities = "Entities";
 
 		public const string ObjectDescription = @"Обновление справочников";
@@ -58,6 +59,8 @@ namespace IXRARIX.Entities
 		public StringField DestinationTable => (StringField)Fields[aDestinationTable];
 		public StringField FileNameColumn => (StringField)Fields[aFileNameColumn];
 		public BoolField DropExistingTables => (BoolField)Fields[aDropExistingTables];
+		/// <summary>The hash expression (serialized) of a history-kept dictionary's rows.</summary>
+		public StringField PathToHash => (StringField)Fields[aPathToHash];
 		public RaldaVia.Entities.ENTITIES Entities { get { return (RaldaVia.Entities.ENTITIES)Fields[pEntities].Value; } set { Fields[pEntities].Value = value; } }
 
 		public static readonly StepString siaNsiUpdateID = new StepString(aNsiUpdateID);
@@ -75,6 +78,7 @@ namespace IXRARIX.Entities
 		public static readonly StepString siaDestinationTable = new StepString(aDestinationTable);
 		public static readonly StepString siaFileNameColumn = new StepString(aFileNameColumn);
 		public static readonly StepString siaDropExistingTables = new StepString(aDropExistingTables);
+		public static readonly StepString siaPathToHash = new StepString(aPathToHash);
 		public static readonly StepString sipEntities = new StepString(pEntities);
 
 		public static NSI_UPDATE GetInstance(bool isNew = true, Apartment apartment = null)

@@ -22,4 +22,11 @@ namespace IXRARIX.Entities.RequiredAttributeContexts
 	public class SchetDistributionContext : RequiredAttributeContext
 	{
 	}
+
+	/// <summary>
+	/// Атрибуты настройки обновления справочника, нужные при его загрузке.
+	/// </summary>
+	public class ImportAttributesContext : RequiredAttributeContext
+	{
+	}
 }
