@@ -9,6 +9,7 @@ using GEst.Processes;
 using GEst.Processes.LowLevel;
 using GEst.Server;
 using IXRARIX.Entities;
+using IXRARIX.Processes;
 using IXRARIX.Processes.PlanFact;
 using IXRARIX.Server;
 using RaldaVia.Common;

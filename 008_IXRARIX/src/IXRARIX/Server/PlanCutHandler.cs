@@ -7,6 +7,7 @@ using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
 using IXRARIX.Entities.PlanFact;
 using IXRARIX.Entities.Processes;
+using IXRARIX.Processes;
 using IXRARIX.Processes.PlanFact;
 using IXRARIX.Server.Handlers.PlanCut;
 using IXRARIX.Server.Holders.PlanFactCalculation;

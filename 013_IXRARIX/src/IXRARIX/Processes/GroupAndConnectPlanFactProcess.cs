@@ -1,7 +1,8 @@
 using IXRARIX.Entities;
+using IXRARIX.Processes.PlanFact;
 using RaldaVia.Common;
 
-namespace IXRARIX.Processes.PlanFact
+namespace IXRARIX.Processes
 {
   public static class GroupAndConnectPlanFactProcess
   {

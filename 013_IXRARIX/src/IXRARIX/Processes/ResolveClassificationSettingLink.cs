@@ -1,6 +1,7 @@
+using IXRARIX.Processes.PlanFact;
 using RaldaVia.Common;
 
-namespace IXRARIX.Processes.PlanFact
+namespace IXRARIX.Processes
 {
   public static class ResolveClassificationSettingLink
   {

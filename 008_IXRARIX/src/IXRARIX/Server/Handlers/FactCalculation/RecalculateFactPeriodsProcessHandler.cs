@@ -7,6 +7,7 @@ using RaldaVia.Common;
 namespace IXRARIX.Server.Handlers.FactCalculation
 {
     using IXRARIX.Entities;
+    using IXRARIX.Processes;
     using IXRARIX.Processes.PlanFact;
 
     using GEst.Processes;

@@ -9,6 +9,7 @@ using GEst.Processes.LowLevel;
 using GEst.Server.Processing;
 using IXRARIX.Entities;
 using IXRARIX.Entities.PlanFact;
+using IXRARIX.Processes;
 using IXRARIX.Processes.PlanFact;
 using IXRARIX.Server.Handlers.PlanCut;
 using IXRARIX.Server.Holders.PlanFactCalculation;

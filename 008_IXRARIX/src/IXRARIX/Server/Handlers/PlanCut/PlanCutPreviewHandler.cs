@@ -9,6 +9,7 @@ using RaldaVia.Extensions.Lexem;
 using IXRARIX.Entities;
 using GEst.Description;
 using IXRARIX.Entities.PlanFact;
+using IXRARIX.Processes;
 using IXRARIX.Processes.PlanFact;
 
 namespace IXRARIX.Server.Handlers.PlanCut

@@ -1,6 +1,7 @@
 using GEst.Authentication;
 using GEst.Common;
 using IXRARIX.Entities;
+using IXRARIX.Processes;
 using IXRARIX.Processes.PlanFact;
 using System;
 using System.Collections.Generic;

@@ -18,6 +18,7 @@ using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
 using IXRARIX.Entities.PlanFact;
 using IXRARIX.Entities.Processes;
+using IXRARIX.Processes;
 using IXRARIX.Processes.PlanFact;
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
@@ -27,7 +28,7 @@ using RaldaVia.Server;
 using RaldaVia.Server.ProcessTaskExtensions;
 using static RaldaVia.Common.Utilities;
 using Stopwatch = System.Diagnostics.Stopwatch;
-using CreateSchetItemFactsMass = IXRARIX.Processes.PlanFact.CreateSchetItemFactMassProcess;
+using CreateSchetItemFactsMass = IXRARIX.Processes.CreateSchetItemFactMassProcess;
 using PlanDictionaryHolder = IXRARIX.Server.Holders.PlanFactCalculation.PlanFactCalculationHolder;
 
 namespace IXRARIX.Server.Holders.PlanFactCalculation
