@@ -187,7 +187,7 @@ internal class ServiceLinkQueryProcessHandler : BaseHandler
                         }
                         catch (Exception ex)
                         {
-                            GEst.Common.TraceWrapper.WriteLine(ex.ToString());
+                            TraceWrapper.WriteLine(ex.ToString());
                         }
 
                         List<Hashtable> result = new List<Hashtable>();
