@@ -4,7 +4,6 @@ using IXRARIX.Entities;
 using Configuration = GEst.Server.Configuration;
 using GEst;
 using RaldaVia.Common;
-using RaldaVia.Configuration;
 namespace IXRARIX.Server.Handlers
 {
     internal class ServerConfigurationHandler : RaldaVia.Server.Handlers.ServerConfigurationHandler
