@@ -23,5 +23,17 @@ namespace IXRARIX.Entities.Processes
 				process.SetParameterValue(ExpertiseParam, expertise);
 			return process;
 		}
+
+		/// <summary>
+		/// The same selection from main SMO acts ("NewSelectionMain"): the acts whose main act is one of these.
+		/// </summary>
+		public static Process CreateFromMainActs(List<Guid> mainSmoActIDs, MEDICAL_EXPERTISE_FOLDER folder, MEDICAL_EXPERTISE expertise)
+		{
+			var process = Create(mainSmoActIDs, folder, expertise);
+			process.Name = MainName;
+			return process;
+		}
+
+		public const string MainName = "NewSelectionMain";
 	}
 }

@@ -43,12 +43,12 @@ namespace IXRARIX.Server.Handlers.WebExpertise {
 					if (process.GetParameter("SmoActIds") is JArray jSmoActIds) {
 						var ids = parseToIds(jSmoActIds);
 						if (ids is { Count: > 0 })
-							process.Add(MedicalExpertiseFromSmoActsProcess.Create(ids, medicalExpertise, medicalExpertise.MedicalExpertiseFolder));
+							process.Add(MedicalExpertiseFromSmoActsProcess.Create(ids, medicalExpertise.MedicalExpertiseFolder, medicalExpertise));
 					}
 					if (process.GetParameter("MainSmoActIds") is JArray jMainSmoActIds) {
 						var mainActIds = parseToIds(jMainSmoActIds);
 						if (mainActIds is { Count: > 0 })
-							process.Add(MedicalExpertiseFromSmoActsProcess.CreateFromMainActs(mainActIds, medicalExpertise, medicalExpertise.MedicalExpertiseFolder));
+							process.Add(MedicalExpertiseFromSmoActsProcess.CreateFromMainActs(mainActIds, medicalExpertise.MedicalExpertiseFolder, medicalExpertise));
 					}
 					break;
 				case "WebInitObjectProcess":
