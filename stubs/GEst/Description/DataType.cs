@@ -4,11 +4,9 @@ namespace GEst.Common
 {
     public enum DataType { STRING, INTEGER, LONG, SMALLINT, TINYINT, BOOL, UUID, DATETIME, DECIMAL, FLOAT, VARBINARY, OBJECT,
         // the expression language's value kinds (plan/fact placeholders, user query operands, functions)
-        Object, String, Text, Int, Xml, Int64, BinaryLarge,
+        Object, String, Text, Int, Xml, Int64, BinaryLarge, Currency,
         // the kinds of an export's parameters asked of the user
-        Decimal, Integer, Date, DateTime, Boolean, Choice,
-        // money (a plan/fact position's sum)
-        Currency }
+        Decimal, Integer, Date, DateTime, Boolean, Choice }
 }
 
 namespace GEst.Description
