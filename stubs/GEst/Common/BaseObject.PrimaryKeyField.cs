@@ -1,4 +1,5 @@
-// Stands in for the framework's object (GEst.Common.BaseObject): the field of its primary key.
+// Stands in for the framework's object (GEst.Common.BaseObject): the field of its primary key (null for an object
+// whose entity has none).
 using GEst.Common.Fields;
 
 namespace GEst.Common
@@ -7,7 +8,11 @@ namespace GEst.Common
 	{
 		public ObjectField PrimaryKeyField
 		{
-			get { return Fields[Description.PrimaryKey.Name]; }
+			get
+			{
+				var key = Description?.PrimaryKey;
+				return key != null && Fields.Contains(key.Name) ? Fields[key.Name] : null;
+			}
 		}
 	}
 }
