@@ -5,8 +5,10 @@ using System.Windows.Forms;
 
 namespace IXRARIX.Client
 {
-    class EconomistCashieringClientModule : RaldaVia.Client.ClientModuleBase
+    class EconomistCashieringClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        const string EconomistCashiering = "EconomistCashiering";
+        const string CasheringBySMO = "CasheringBySMO";
 
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
@@ -32,35 +34,35 @@ namespace IXRARIX.Client
         {
             // Commands are offered only for OMS_SCHET objects requested in the "operator" context.
             // Every other case adds nothing.
-            if (bo.BizObjectName.Equals("IES.OMS_SCHET") && context == "operator")
+            if (bo.DataName.Equals("IES.OMS_SCHET") && context == "operator")
             {
-                VPTable vptable = (VPTable)bo;
+                IXRARIX.Entities.OMS_SCHET vptable = (IXRARIX.Entities.OMS_SCHET)bo;
                 // An OMS admin who is not an equipment operator always gets CasheringBySMO, in
                 // both branches below. Everyone else gets EconomistCashiering.
-                if (!base.CurrentUser.R7accessright.IsOMSEquipOperator() && base.CurrentUser.R7accessright.IsOMSAdmin())
+                if (IXRARIX.Entities.CompanySettingsProcess.GetBoolParamValue("IsCasheringBySmo"))
                 {
-                    if (requestType == PriteTra.UI.Common.ContextCommandsFactory.RequestType.GetMenu)
+                    if (requestType == GEst.CommandsRequestType.Menu)
                     {
-                        collection.Add(PriteTra.Client.ContextHelper.Profile<PriteTra.UI.Common.ContextCommandsFactory>().SelectOneObject().CreateContextCommand("Раскассировать", CasheringBySMO), null, null);
+                        collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject("Раскассировать", CasheringBySMO), null, null);
                     }
                     else
                     {
 
-                        collection.Add(PriteTra.Client.ContextHelper.Profile<PriteTra.UI.Common.ContextCommandsFactory>().SelectOneObject().CreateContextCommand("Раскассировать", CasheringBySMO), null, null);
+                        collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject("Раскассировать", CasheringBySMO), null, null);
 
                     }
                 }
                 else
                 {
-                    if (requestType == PriteTra.UI.Common.ContextCommandsFactory.RequestType.GetMenu)
+                    if (requestType == GEst.CommandsRequestType.Menu)
                     {
                         // When the menu is being built, the command is always listed. In other
                         // request types it is added only when SMOService is null.
-                        collection.Add(PriteTra.Client.ContextHelper.Profile<PriteTra.UI.Common.ContextCommandsFactory>().SelectOneObject().CreateContextCommand("Раскассировать", EconomistCashiering), null, null);
+                        collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject("Раскассировать", EconomistCashiering), null, null);
                     }
-                    else if (vptable.SMOService == null)
+                    else if (vptable.PLAT == null)
                     {
-                        collection.Add(PriteTra.Client.ContextHelper.Profile<PriteTra.UI.Common.ContextCommandsFactory>().SelectOneObject().CreateContextCommand("Раскассировать", EconomistCashiering), null, null);
+                        collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject("Раскассировать", EconomistCashiering), null, null);
                     }
                 }
             }
