@@ -17,7 +17,8 @@ namespace IXRARIX.Client
     /// </summary>
     class PatientClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
-
+        const string PatientMonitorUpdate = "PatientMonitorUpdate";
+        bool IsPatientMonitorUpdate;
 
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
@@ -27,12 +28,12 @@ namespace IXRARIX.Client
             {
                 // This assumes the admin service command group already exists in the collection.
                 commands["Модуль Администратора/Сервис"].
-                    Add(new ClientCommand("Обновить монитор застрахованных", PatientMonitorUpdate));
+                    Add(new CustomCommand("Обновить монитор застрахованных", PatientMonitorUpdate));
             }
-            PriteTra.Client.Configuration.CommandPlacements.Add(new CommandPlacement("Мониторинг застрахованных", "SetTreeLinks", string.Empty));
+            GEst.Client.Configuration.CommandPlacements.Add(new GEst.Client.ClientModules.CommandPlacement("Мониторинг застрахованных", "SetTreeLinks", string.Empty));
 
-            Expression tableExpr = new TableExpression() { TableName = "Мониторинг застрахованных", BusinessTypeName = "IES.PATIENT", Context = Context };
-            commands.Add(tableExpr.GetCommand());
+            var tableExpr = new OpenListCommand("Мониторинг застрахованных", "IES.PATIENT");
+            commands.Add(tableExpr);
 
         }     
         #region IClientModule Members
@@ -60,10 +61,10 @@ namespace IXRARIX.Client
                 case "COMMAND_OPEN_FORM":
                     {
                         Hashtable context = process.GetParameter("Context") as Hashtable;
-                        BusinessObject bo = (BusinessObject)process.Object;
+                        GEst.Common.BaseObject bo = (GEst.Common.BaseObject)process.Object;
 
-                        IForm form = null;
-                        switch (bo.BusinessType.Name)
+                        RaldaViaDataForm form = null;
+                        switch (bo.DataName)
                         {
                             case "IES.PATIENT":
                                 form = new PatientForm();
@@ -71,18 +72,15 @@ namespace IXRARIX.Client
                                 break;
                             case "IES.PATIENT_SLUCH":
                                 // The cast relies on every IES.PATIENT_SLUCH object being a
-                                // PatientSluchBo.
-                                PatientSluchBo pSluchBo = (PatientSluchBo)bo;
-                                // Children must be loaded before the service list is sorted and
-                                // filtered, or there is nothing to act on. Services come newest
-                                // first, and only those with no SluchUsl_DirId are kept.
-                                pSluchBo.LoadChildrenList(new FilterEvaluationContext());
-                                pSluchBo.GetChildrenBoList(SluchUslBoList.BusinessType.Name).Sort(SluchUslBoList.BusinessType.DateBegProperty, ListSortDirection.Descending);
-                                pSluchBo.GetChildrenBoList(SluchUslBoList.BusinessType.Name).Filter(new EqualFilter(SluchUslBoList.BusinessType.SluchUsl_DirIdProperty, new NullValue()));
-                                pSluchBo.BrowseForms();
-                                // A case opens its service grid here instead of a form, so form
-                                // stays null and no nested open-form process is added.
-                                FormHelper.OpenForm(pSluchBo.UslDataGrid, false, Context);
+                                // PATIENT_SLUCH.
+                                IXRARIX.Entities.PATIENT_SLUCH pSluchBo = (IXRARIX.Entities.PATIENT_SLUCH)bo;
+                                // The case's invoice case is loaded with it (as its copy
+                                // PatientClientModule.cs does) and opens in its place.
+                                pSluchBo.FetchAttributes.Add(new GEst.Expression.Path(IXRARIX.Entities.PATIENT_SLUCH.sipSchetSluch));
+                                pSluchBo.Fetch(true);
+                                // A case opens its invoice case instead of a form of its own, so
+                                // form stays null.
+                                process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", pSluchBo.SchetSluch));
 
                                 break;
 
@@ -101,12 +99,12 @@ namespace IXRARIX.Client
                     }
                 case string name when name == PatientMonitorUpdate:
                     {
-                        Process p = new Process("PatientProcess");
+                        RaldaVia.Common.Process p = new RaldaVia.Common.Process("PatientProcess");
                         // The indication runs with a limit of 100. The message box after Run
                         // appears once Run returns.
                         p.SetIndicationMode(true, true, true, 100, $"Обновление мониторинга застрахованных...");
                         p.Run();
-                        MessageBox.Show($"Обновление мониторинга застрахованных завершено", $"Обновление мониторинга застрахованных");
+                        System.Windows.Forms.MessageBox.Show($"Обновление мониторинга застрахованных завершено", $"Обновление мониторинга застрахованных");
 
                         process.SendOnServer = false;
                         break;
@@ -118,10 +116,10 @@ namespace IXRARIX.Client
         {
             // History back and forward panels are removed only for patients and their cases. Other
             // objects keep them.
-            if (bo is PatientBo || bo is PatientSluchBo)
+            if (bo is IXRARIX.Entities.PATIENT || bo is IXRARIX.Entities.PATIENT_SLUCH)
             {
-                collection.Remove(TablePanels.HistoryBackPanel);
-                collection.Remove(TablePanels.HistoryForwardPanel);
+                collection.RemoveByName(TablePanels.HistoryBackPanel);
+                collection.RemoveByName(TablePanels.HistoryForwardPanel);
             }
         }
 
