@@ -7,6 +7,7 @@ using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Entities;
 using RaldaVia.Expressions;
+using IXRARIX.Entities;
 
 namespace IXRARIX.Client
 {
@@ -14,7 +15,7 @@ namespace IXRARIX.Client
     /// Client side of the "OpenFormITI-9" process. For a SCHET_SLUCH it takes the patient's SNILS
     /// and the region code, runs the ITI-9 process and opens the document list form.
     /// </summary>
-    class IEMKClientModule : ClientModuleBase
+    class IEMKClientModule : ClientModuleBase, IContextCommandProvider
     {
         const string localeProcessName = "OpenFormITI-9";
         const string text_caption = "Просмотр документов из ЕИМК";
@@ -27,19 +28,19 @@ namespace IXRARIX.Client
         {
             List<ProcessKey> processes = base.GetProcessKeys();
 
-            processes.Add(new CommonProcess(localeProcessName, "IES.SCHET_SLUCH"));
+            processes.Add(new ProcessKey(localeProcessName, "IES.SCHET_SLUCH"));
 
             return processes;
         }
 
         public override void Prepare(Process process, ProcessOutput processOutput)
         {
-            IContext context = process.GetParameter("Context");
+            object context = process.GetParameter("Context");
 
-            BussinessObject bo = null;
-            if (process.Object is BussinessObject)
+            GEst.Common.BaseObject bo = null;
+            if (process.Object is GEst.Common.BaseObject)
             {
-                bo = (BussinessObject)process.Object;
+                bo = (GEst.Common.BaseObject)process.Object;
             }
 
             if (process.Name == localeProcessName)
@@ -50,22 +51,23 @@ namespace IXRARIX.Client
                 SCHET_SLUCH sCHET_SLUCH = bo as SCHET_SLUCH;
                 if (sCHET_SLUCH != null)
                 {
-                    // The patient, the LPU and its OMS_SCHET are loaded here, before the SNILS and
-                    // REGION_NEW reads below.
-                    sCHET_SLUCH.__LoadDependencies(CommonDependents.SCHET_SLUCH_Patient);
-                    sCHET_SLUCH.__LoadDependencies(SCHET_SLUCH_Dependents.LPU);
-                    sCHET_SLUCH.__LoadDependencies(LPU_Dependents.OMS_SCHET);
-                    sCHET_SLUCH.__SetContext(false);
+                    // The invoice record with its SNILS, its policy's insured person and the invoice's
+                    // MO are loaded here (the paths its copy IEMKClientModule.10 reads), before the
+                    // SNILS and MO code reads below.
+                    sCHET_SLUCH.FetchAttributes.Add(new GEst.Expression.Path(SCHET_SLUCH.sipSchetZap, SCHET_ZAP.siaSNILS));
+                    sCHET_SLUCH.FetchAttributes.Add(new GEst.Expression.Path(SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipPolicy, INSURED_POLICY.sipInsured, INSURED.siaSNILS));
+                    sCHET_SLUCH.FetchAttributes.Add(new GEst.Expression.Path(SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet, OMS_SCHET.sipCODE_MO, F003_MO.siaMCOD));
+                    sCHET_SLUCH.Fetch(true);
 
-                    if (sCHET_SLUCH.Patient != null)
+                    if (sCHET_SLUCH.SchetZap != null)
                     {
-                        if (!sCHET_SLUCH.Patient.SNILS.Is_NULL())
+                        if (!sCHET_SLUCH.SchetZap.SNILS.IsNull)
                         {
-                            snils = sCHET_SLUCH.Patient.SNILS.StringValue;
+                            snils = sCHET_SLUCH.SchetZap.SNILS.Value;
                         }
-                        else if (sCHET_SLUCH.Patient.@__OBSERVATION_BEG != null && sCHET_SLUCH.Patient.@__OBSERVATION_BEG.PATIENT != null && !sCHET_SLUCH.Patient.@__OBSERVATION_BEG.PATIENT.SNILS.Is_NULL())
+                        else if (sCHET_SLUCH.SchetZap.Policy != null && sCHET_SLUCH.SchetZap.Policy.Insured != null && !sCHET_SLUCH.SchetZap.Policy.Insured.SNILS.IsNull)
                         {
-                            snils = sCHET_SLUCH.Patient.@__OBSERVATION_BEG.PATIENT.SNILS.StringValue;
+                            snils = sCHET_SLUCH.SchetZap.Policy.Insured.SNILS.Value;
                         }
                         // The all-zero SNILS is handled like an empty one, so such a patient gets
                         // the same message as a patient with no SNILS.
@@ -74,10 +76,9 @@ namespace IXRARIX.Client
                             snils = null;
                         }
 
-                        // The region code is taken from the patient's LPU, not from the LPU of the
-                        // case.
-                        LPU LPU = sCHET_SLUCH.Patient.LPU as LPU;
-                        if (LPU != null && LPU.@__OMS_SCHET != null && !LPU.@__OMS_SCHET.REGION_NEW.Is_NULL()) { lpuCode = LPU.@__OMS_SCHET.REGION_NEW.StringValue; }
+                        // The MO code is taken from the OMS invoice of the case's record.
+                        OMS_SCHET LPU = sCHET_SLUCH.SchetZap.Schet as OMS_SCHET;
+                        if (LPU != null && LPU.CODE_MO != null && !LPU.CODE_MO.MCOD.IsNull) { lpuCode = LPU.CODE_MO.MCOD.Value; }
                     }
                 }
 
@@ -136,7 +137,7 @@ namespace IXRARIX.Client
                     result = result + "^^^&2.16.840.1.113883.12.203.80.84&ISO";
 
                     // запуск формы с информацией о документах
-                    DataFormActivator.GetInstance(new DataForms.IEMK.IEMKGetDocumentsForm(result), true).Run();
+                    process.Add(new Process("COMMAND_OPEN_FORM", new DataForms.IEMK.IEMKGetDocumentsForm(result)));
                 }
                 else
                 {
@@ -154,13 +155,13 @@ namespace IXRARIX.Client
             {
                 SCHET_SLUCH sCHET_SLUCH = bo as SCHET_SLUCH;
                 // Both request types add the same menu item.
-                if (requestType == CommandMenuItem_RequestType.ITEM_COMMAND)
+                if (requestType == GEst.CommandsRequestType.ListContextMenu)
                 {
-                    collection.Add(new CommandMenuItem(text_caption, localeProcessName), "IES.Client", "IES.Client.Resources.text_act.ico");
+                    collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject(text_caption, localeProcessName), "IES.Client", "IES.Client.Resources.text_act.ico");
                 }
                 else
                 {
-                    collection.Add(new CommandMenuItem(text_caption, localeProcessName), "IES.Client", "IES.Client.Resources.text_act.ico");
+                    collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject(text_caption, localeProcessName), "IES.Client", "IES.Client.Resources.text_act.ico");
                 }
             }
         }
