@@ -24,28 +24,16 @@ namespace IXRARIX.Client
         {
             var cmdGroup = commands[ "Ценообразование/Планирование"];
 
-            var command = new GEst.UI.SimpleCommand()
-                          {
-                              Name = "Расчёт фактических показателей"
-                              , TypeName = "IES.FACT_CALC_SETTING"
-                              , IsDefaultCommand = true
-                              , IsVisibleOnlyOnServer = false
-                          };
-            cmdGroup.Add( GEst.UI.SimpleCommand.CreatePath( command));
+            var command = new OpenListCommand( "Расчёт фактических показателей", "IES.FACT_CALC_SETTING");
+            cmdGroup.Add( command);
 
-            command = new GEst.UI.SimpleCommand()
-                      {
-                          Name = "Контроль объемов"
-                          , TypeName = "IES.PLAN_CUT_DICTIONARY"
-                          , IsDefaultCommand = true
-                          , IsVisibleOnlyOnServer = false
-                      };
-            cmdGroup.Add( GEst.UI.SimpleCommand.CreatePath( command));
+            command = new OpenListCommand( "Контроль объемов", "IES.PLAN_CUT_DICTIONARY");
+            cmdGroup.Add( command);
         }
 
         public static bool IsLoaded()
         {
-            return ClientModulesProcessor.IsModuleLoaded( new QualifiedName( "IES",
+            return ClientModulesProcessor.IsModuleLoaded( new ComponentKey( "IES",
                 nameof(SchetItemFactCalculatingClientModule)));
         }
 
@@ -60,9 +48,9 @@ namespace IXRARIX.Client
 
         public override void Prepare( RaldaVia.Common.Process process, ProcessOutput processOutput)
         {
-            BusinessObject bo = null;
-            if(process.Object is BusinessObject)
-                bo = (BusinessObject)process.Object;
+            BaseObject bo = null;
+            if(process.Object is BaseObject)
+                bo = (BaseObject)process.Object;
             switch( process.Name)
             {
                 case "SchetItemFactCalculating":
@@ -77,28 +65,28 @@ namespace IXRARIX.Client
                             return;
                         list = new List<Guid>();
                         process.GetHeadProcess().SetParameterValue( "ItemFactCalculating", list);
-                        // Under a GROUP parent, the ids of all sibling business objects are taken,
-                        // the current one among them. Items whose object is not a BusinessObject
-                        // are skipped.
+                        // Under a GROUP parent, the ids of all sibling objects are taken, the
+                        // current one among them. Items whose object is not a BaseObject are
+                        // skipped.
                         if(process.ParentProcess != null && process.ParentProcess.Name == "GROUP")
                         {
-                            foreach( RaldaVia.Common.Process item in process.ParentProcess)
+                            foreach( RaldaVia.Common.Process item in process.ParentProcess.Processes)
                             {
-                                var instance = item.Object as BusinessObject;
+                                var instance = item.Object as BaseObject;
                                 if(instance != null)
-                                    list.Add(instance.Id);
+                                    list.Add((Guid)instance.PrimaryKey);
                             }
                         }
                         else
                         {
-                            list.Add( ( (BusinessObject)process.Object ).Id);
+                            list.Add( (Guid)( (BaseObject)process.Object ).PrimaryKey);
                         }
-                        Entities.FactCalcSettingsData data;
-                        // Without calc settings, nothing is recalculated. The list stays stored,
-                        // so later siblings in the same group still return early.
-                        if(!FactCalcSettingsProvider.TryGetFactCalcSettingsData( out data))
+                        Entities.FACT_CALC_SETTING data;
+                        // Without a closed calc setting, nothing is recalculated. The list stays
+                        // stored, so later siblings in the same group still return early.
+                        if(!FactCalcSettingHolder.CurrentHolder.TryGetClosedSetting( out data))
                             break;
-                        FactCalcUpdateData.UpdateSchetItem( data.MkhMedOrganizationForSelf.Id, list, true)
+                        IXRARIX.Processes.CreateSchetItemFactMassProcess.Create( data.FactCalcSettingID.Value, list, true, false)
                                           .Run();
                     }
                     break;
@@ -106,33 +94,26 @@ namespace IXRARIX.Client
                     {
                         var context = process.GetParameter( "Context");
                         GEst.UI.Common.IForm form = null;
-                        // bo is null when the object is not a BusinessObject, so this branch
-                        // expects a BusinessObject to be given.
-                        switch(bo.GetBusinessObjectActualType().ToEntityName())
+                        // bo is null when the object is not a BaseObject, so this branch
+                        // expects a BaseObject to be given.
+                        switch(bo.DataName)
                         {
                             case "IES.FACT_CALC_SETTING":
                                 {
-                                    // Both Open and the form-open method codes are queued, and the
-                                    // default form is turned off so that only FactCalculatingForm
-                                    // is shown.
-                                    var action = new BoMethodAction();
-                                    action.AddMethodCode( MethodCodes.Open);
-                                    action.AddMethodCode( ConstData.FormMethodCodes.ProcessCommand_OpenForm);
-                                    bo.AddActionForProcess( action);
-                                    bo.SetShowDefaultForm( false);
+                                    // Only FactCalculatingForm is shown.
                                     form = new FactCalculatingForm();
                                 }
                                 break;
                             case "IES.PLAN_CUT_DICTIONARY":
                                 {
                                     form = new PlanCutDictionaryForm();
-                                    var dictionary = (PlanCutDictionary)process.Object;
-                                    Entities.FactCalcSettingsData settingsData;
-                                    // A new dictionary with no setting gets the current settings,
-                                    // but only when those settings have no parent.
+                                    var dictionary = (PLAN_CUT_DICTIONARY)process.Object;
+                                    Entities.FACT_CALC_SETTING settingsData;
+                                    // A new dictionary with no setting gets the closed setting,
+                                    // but only when that setting has no dictionary yet.
                                     if(dictionary.IsNew && dictionary.FactCalcSetting == null
-                                       && FactCalcSettingsProvider.TryGetFactCalcSettingsData( out settingsData)
-                                       && settingsData.Parent == null)
+                                       && FactCalcSettingHolder.CurrentHolder.TryGetClosedSetting( out settingsData)
+                                       && settingsData.PlanCutDictionary == null)
                                         dictionary.FactCalcSetting = settingsData;
                                 }
                                 break;
@@ -154,21 +135,21 @@ namespace IXRARIX.Client
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             // In the "SchetItemFactCut" context, cut rows cannot be deleted from the list.
-            if(bo is SchetItemFactCut && context != null && context.Equals( "SchetItemFactCut"))
-                collection.Remove( BusinessObject.DeleteCommand);
-            if(bo is Schet || bo is SchetItem)
+            if(bo is SCHET_ITEM_FAKT && context != null && context.Equals( "SchetItemFactCut"))
+                collection.RemoveByName( BaseObject.DeleteObjectCommandName);
+            if(bo is SCHET)
             {
                 // In list views the recalc command is always offered. In a single-object view it
-                // is offered only when the object is linked to a bill. That relies on Schet and
-                // SchetItem both implementing ISchetLinked.
-                if(requestType == MaintenanceRequestType.List)
+                // is offered only when the invoice's register is closed (as its copy
+                // SchetItemFactCalculatingClientModule.cs checks).
+                if(requestType == GEst.CommandsRequestType.ListContextMenu)
                 {
-                    collection.Add( GEst.UI.SimpleCommand.Create( "Пересчитать фактические показатели",
+                    collection.Add( GEst.Common.ProcessCommand.CreateForObject( "Пересчитать фактические показатели",
                         "SchetItemFactCalculating"));
                     return;
                 }
-                if(bo != null && ( (ISchetLinked)bo ).Schet != null)
-                    collection.Add( GEst.UI.SimpleCommand.Create( "Пересчитать фактические показатели",
+                if(bo != null && ( (SCHET)bo ).ReestrCloseInfo != null)
+                    collection.Add( GEst.Common.ProcessCommand.CreateForObject( "Пересчитать фактические показатели",
                         "SchetItemFactCalculating"));
             }
         }
