@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GEst.Client.ClientModules;
+using GEst.Common;
+using IXRARIX.Entities;
+using RaldaVia.Client;
+using RaldaVia.Client.UserInterface;
+using RaldaVia.Common;
+using RaldaVia.Entities.Components;
+using Tests.Launcher;
+using Xunit;
+
+namespace Tests.IesClient
+{
+    /// <summary>
+    /// 009's modules Patient, EconomistCashiering, IEMK and SchetItemFactCalculating, started by the client
+    /// starter under their keys as the IES schema starter registers them, then run from the main window's
+    /// menus and their objects' commands.
+    /// </summary>
+    [Collection("client UI")]
+    public class ModulesTests_t009 : IDisposable
+    {
+        class ModulesStarter : ClientSchemaStarter
+        {
+            public ModulesStarter(ClientStarter starter) : base(starter) { }
+
+            public override string SchemaName { get { return "IES"; } }
+
+            public override void RegisterClassTypes()
+            {
+                ObjectType.RegisterObjectTypes(SchemaEntities.ClassConductor);
+            }
+
+            public override void ClientModuleSchemaSpecificReg()
+            {
+                foreach (string name in new[] { "PatientClientModule", "EconomistCashieringClientModule", "IEMKClientModule", "SchetItemFactCalculatingClientModule" })
+                    RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
+            }
+        }
+
+        /// <summary>Takes the processes the modules send to the server; ITI-9 is answered with Reply.</summary>
+        class ServerSide : ClientModuleBase
+        {
+            public static readonly List<Process> Sent = new List<Process>();
+            public static string Reply;
+
+            public override List<ProcessKey> GetProcessKeys()
+            {
+                return new List<ProcessKey> { new ProcessKey("ITI-9"), new ProcessKey("EconomistCashiering"), new ProcessKey("CasheringBySMO"), new ProcessKey("CreateSchetItemFactsMass") };
+            }
+
+            public override void Prepare(Process process, ProcessOutput processOutput)
+            {
+                Sent.Add(process);
+                processOutput[process] = Reply;
+                process.SendOnServer = false;
+            }
+        }
+
+        readonly ClientStarter starter = new ClientStarter(true);
+
+        public ModulesTests_t009()
+        {
+            MainForm.CreateMain();
+            starter.AddClientModule(new ModulesStarter(starter));
+            starter.Start();
+            ClientModulesProcessor.Load(new ServerSide());
+            MainForm.Form.Show();
+        }
+
+        public void Dispose()
+        {
+            starter.Stop(false);
+            ServerSide.Sent.Clear();
+            foreach (Form form in Ui.OpenForms())
+                form.Close();
+            typeof(MainForm).GetProperty("Form").SetValue(null, null);
+        }
+
+        static ToolStripMenuItem Menu(params string[] path)
+        {
+            ToolStripItemCollection items = MainForm.Form.MainMenu.Items;
+            ToolStripMenuItem item = null;
+            foreach (string text in path)
+            {
+                item = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
+                items = item.DropDownItems;
+            }
+            return item;
+        }
+
+        static string[] Processes(BaseObject bo, string context, GEst.CommandsRequestType requestType)
+        {
+            return bo.GetCommands(context, requestType).OfType<ProcessCommand>().Select(c => c.ProcessName).ToArray();
+        }
+
+        [Fact]
+        public void MainWindowShowsThePatientMonitorAndAPatientOpensReadOnly()
+        {
+            Assert.NotNull(Menu("Мониторинг застрахованных"));
+            Assert.NotNull(Menu("Ценообразование", "Планирование", "Контроль объемов"));
+
+            var patient = BaseObject.GetInstance(PATIENT._Entity, true);
+            var open = new Process("COMMAND_OPEN_FORM", patient);
+            ClientModulesProcessor.Run(open);
+            Assert.False(open.SendOnServer);
+            var form = Assert.Single(MainForm.Form.MdiChildren).Controls.OfType<IXRARIX.Client.PatientForm>().Single();
+            Assert.Same(patient, form.Data);
+            Assert.True(form.ForceReadOnly);
+        }
+
+        [Fact]
+        public void CashieringIsOfferedToOperatorsAndReachesTheServer()
+        {
+            var schet = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true);
+            Assert.Contains("EconomistCashiering", Processes(schet, "operator", GEst.CommandsRequestType.Toolbar));
+            Assert.DoesNotContain("EconomistCashiering", Processes(schet, null, GEst.CommandsRequestType.Toolbar));
+            schet.PLAT = (F002_SMO)BaseObject.GetInstance(F002_SMO._Entity, true);
+            Assert.DoesNotContain("EconomistCashiering", Processes(schet, "operator", GEst.CommandsRequestType.Toolbar));
+            Assert.Contains("EconomistCashiering", Processes(schet, "operator", GEst.CommandsRequestType.Menu));
+
+            ClientModulesProcessor.Run(new Process("EconomistCashiering", schet));
+            Assert.Same(schet, Assert.Single(ServerSide.Sent).Object);
+        }
+
+        static SCHET_SLUCH Case(string snils, string mcod)
+        {
+            var sluch = (SCHET_SLUCH)BaseObject.GetInstance(SCHET_SLUCH._Entity, true);
+            sluch.SchetZap = (SCHET_ZAP)BaseObject.GetInstance(SCHET_ZAP._Entity, true);
+            sluch.SchetZap.SNILS.Value = snils;
+            var schet = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true);
+            schet.CODE_MO = (F003_MO)BaseObject.GetInstance(F003_MO._Entity, true);
+            schet.CODE_MO.MCOD.Value = mcod;
+            sluch.SchetZap.Schet = schet;
+            return sluch;
+        }
+
+        [Fact]
+        public void IemkDocumentsAreAskedByDigitsOfTheSnilsAndTheMoCode()
+        {
+            var sluch = Case("123-456-789 01", "630001");
+            Assert.Contains("OpenFormITI-9", Processes(sluch, null, GEst.CommandsRequestType.Menu));
+            ServerSide.Reply = "<r><Result>P77</Result></r>";
+            ClientModulesProcessor.Run(new Process("OpenFormITI-9", sluch));
+            Process iti9 = Assert.Single(ServerSide.Sent);
+            Assert.Equal("12345678901", iti9.GetParameterValue("snils"));
+            Assert.Equal("630001", iti9.GetParameterValue("lpuCode"));
+            var form = Assert.Single(MainForm.Form.MdiChildren).Controls.OfType<IXRARIX.Client.DataForms.IEMK.IEMKGetDocumentsForm>().Single();
+            Assert.Equal("P77^^^&2.16.840.1.113883.12.203.80.84&ISO", form.PatientId);
+
+            ServerSide.Reply = "<r><Error>нет доступа</Error><Result>P77</Result></r>";
+            Assert.Equal("нет доступа", Assert.Throws<Exception>(() => ClientModulesProcessor.Run(new Process("OpenFormITI-9", sluch))).Message);
+
+            ServerSide.Sent.Clear();
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("OpenFormITI-9", Case("000-000-000 00", "630001"))));
+            Assert.Contains(shown, s => s.Contains("Только для пациентов со СНИЛСом!"));
+            Assert.Empty(ServerSide.Sent);
+        }
+    }
+}
