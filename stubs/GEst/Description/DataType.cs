@@ -6,7 +6,9 @@ namespace GEst.Common
         // the expression language's value kinds (plan/fact placeholders, user query operands, functions)
         Object, String, Text, Int, Xml, Int64, BinaryLarge,
         // the kinds of an export's parameters asked of the user
-        Decimal, Integer, Date, DateTime, Boolean, Choice }
+        Decimal, Integer, Date, DateTime, Boolean, Choice,
+        // a month asked of the user (ActsUnloadClientModule's report period)
+        Period }
 }
 
 namespace GEst.Description

@@ -4,11 +4,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using RaldaVia.Common;
+using IXRARIX.Entities;
 
 namespace IXRARIX.Client
 {
     internal partial class ActsUnloadClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        bool UnloadActsPeriod, UnloadActsReportPeriod, UnloadSMOActsRBPeriod, UnloadOpenedAct;
+
         /// <summary>
         /// Reports whether this module is loaded, looked up by its own name.
         /// </summary>
@@ -16,7 +19,7 @@ namespace IXRARIX.Client
         {
             get
             {
-                return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ClientModuleInfo("IES", "ActsUnloadClientModule"));
+                return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ComponentKey("IES", "ActsUnloadClientModule"));
             }
         }
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
@@ -28,14 +31,14 @@ namespace IXRARIX.Client
             UnloadOpenedAct = features["UnloadOpenedAct"] != null ? true : false;
             // The menu commands below go under this path. It has to exist whenever either report
             // feature is on, because the lookup result is used without a check.
-            var issueInvoice = commands.FindCommand(@"Модуль Администратора/Сервис/Выгрузка");
+            var issueInvoice = commands[@"Модуль Администратора/Сервис/Выгрузка"];
             if (UnloadActsReportPeriod)
             {
-                issueInvoice.Add(new ClientCommand("Выгрузка актов за отчетный период", "UnloadActsReportPeriod", null, null));
+                issueInvoice.Add(new RaldaVia.Client.CustomCommand("Выгрузка актов за отчетный период", "UnloadActsReportPeriod"));
             }
             if (UnloadSMOActsRBPeriod)
             {
-                issueInvoice.Add(new ClientCommand("Выгрузка актов МЭК, МЭЭ/ЭКМП", "UnloadSMOActsRB", null, null));
+                issueInvoice.Add(new RaldaVia.Client.CustomCommand("Выгрузка актов МЭК, МЭЭ/ЭКМП", "UnloadSMOActsRB"));
             }
         }
 
@@ -61,10 +64,10 @@ namespace IXRARIX.Client
         {
             var context = process.GetParameter("Context");
 
-            InvoiceMedAct invoiceMedAct = null;
-            if (process.Object is InvoiceMedAct)
+            MEDICAL_ACT invoiceMedAct = null;
+            if (process.Object is MEDICAL_ACT)
             {
-                invoiceMedAct = (InvoiceMedAct)process.Object;
+                invoiceMedAct = (MEDICAL_ACT)process.Object;
             }
             switch (process.Name)
             {
@@ -73,8 +76,8 @@ namespace IXRARIX.Client
                     {
                     new  FilterParameter(GEst.Common.DataType.DateTime, "Дата закрытия с"),
                     new  FilterParameter(GEst.Common.DataType.DateTime, "Дата закрытия по"),
-                    new  FilterParameter(GEst.Common.DataType.Bool, "Выгрузить МЭК"),
-                    new  FilterParameter(GEst.Common.DataType.Bool, "Выгрузить МЭЭ/ЭКМП")
+                    new  FilterParameter(GEst.Common.DataType.Boolean, "Выгрузить МЭК"),
+                    new  FilterParameter(GEst.Common.DataType.Boolean, "Выгрузить МЭЭ/ЭКМП")
                     };
                     var result = FilterParameter.ShowParameterFilterDialog(parameters);
                     // A dialog that returns fewer values than were asked for counts as cancelled,
@@ -129,7 +132,7 @@ namespace IXRARIX.Client
                     var form = new UnloadActsForm();
                     // The form is opened modally (the second argument is true), so its dialog
                     // result and field values can be read as soon as this call returns.
-                    ClientManager.ClientUI.FormProcessor.OpenForm(form, true);
+                    RaldaVia.Client.Utility.ShowForm(RaldaVia.Client.UserInterface.MainForm.Form, form, null, true);
                     if (form.DialogResults == System.Windows.Forms.DialogResult.OK)
                     {
                         var sppForm = new Process("UnloadActsFormProcess");
@@ -138,11 +141,11 @@ namespace IXRARIX.Client
                         sppForm.SetParameterValue("IsMEK", form.IsMEK);
                         sppForm.SetParameterValue("IsMEE", form.IsMEE);
                         sppForm.SetParameterValue("IsEKMP", form.IsEKMP);
-                        // The LPU filter is optional. When set, it is cast to SMO and passed as
-                        // its link UID.
+                        // The LPU filter is optional. When set, it is cast to F003_MO and passed
+                        // as its code (as its copy .2 sends it).
                         if (form.LPU != null)
                         {
-                            sppForm.SetParameterValue("LPU", ((SMO)form.LPU).Link.LinkedUID);
+                            sppForm.SetParameterValue("LPU", ((F003_MO)form.LPU).MCOD.Value);
                         }
                         sppForm.SetIndicationMode(true, true, true, 1000, "Выгрузка актов за период...");
                         var hMix = sppForm.Run()[sppForm] as Hashtable;
@@ -214,14 +217,14 @@ namespace IXRARIX.Client
                         process.SendOnServer = false;
                         break;
                     }
-                    // Only acts whose Perospective matches the configured billing operation and
-                    // whose selection-rule assertion is true are unloaded and marked. Any other
-                    // act is dropped silently.
-                    if (invoiceMedAct.Perospective.GetID() == BillingOperationConfiguration.BillingOperationsConf.MiYFactoryBillingOperationId.GetID() && invoiceMedAct.GetAssertionByUID(BillingOperationConfiguration.BillingOperationsConf.MMSelectionRulesID).GetBoolean())
+                    // An act is unloaded and marked only when the company does not use the
+                    // integration bus (the company setting its copy .2 reads). Otherwise it is
+                    // dropped silently.
+                    if (!CompanySettingsProcess.GetBoolParamValue("IsIntegrationBus"))
                     {
                         string path;
 
-                        path = Utils.GetPathParamFromProcess(process, "UnloadActsPath", out int id);
+                        path = IXRARIX.Entities.Utils.GetPathParamFromProcess(process, "UnloadActsPath", out int id);
                         // An empty path means no folder was chosen, so the act is neither unloaded
                         // nor marked as processed.
                         if (path == String.Empty)
@@ -229,19 +232,15 @@ namespace IXRARIX.Client
                             process.SendOnServer = false;
                             return;
                         }
-                        var medAct = (InvoiceMedAct)invoiceMedAct;
+                        var medAct = (MEDICAL_ACT)invoiceMedAct;
                         var _process = new Process("UnloadActsFormProcess");
-                        var medActFilter = new InvoiceMedActFilter();
-                        // The filter is set to the act's original ID and the act is refreshed
-                        // before MedActID is read, so that the ID passed to the server is current.
-                        medActFilter.ID.Add(medAct.GetOriginal().GetID());
-                        medAct.SetInvoiceMedActFilter(medActFilter);
-                        medAct.RefreshPort(true, true);
-                        _process.SetParameterValue("MedActID", medAct.GetMedAct().MedActID);
-                        // ExpertiseType picks the output: 1 goes to MEE, 2 to EKMP and 0 to MEK.
-                        // Any other value writes no files, but the act is still marked processed
-                        // below.
-                        if (medAct.GetFullMedActClass().ExpertiseType == 1)
+                        // The act's type is refreshed before the branch below reads it.
+                        medAct.FetchAttributes.Add(new GEst.Expression.Path(MEDICAL_ACT.sichMedicalActType));
+                        medAct.Fetch(true);
+                        _process.SetParameterValue("MedActID", medAct.MedicalActID.Value);
+                        // MedicalActType picks the output: 1 goes to MEE, 2 to EKMP and 0 to MEK.
+                        // Any other value writes no files, but the act is still saved below.
+                        if (medAct.MedicalActType.Value == 1)
                         {
                             _process.SetParameterValue("IsMEE", true);
                             _process.SetParameterValue("IsEKMP", false);
@@ -261,7 +260,7 @@ namespace IXRARIX.Client
                                 }
                             }
                         }
-                        else if (medAct.GetFullMedActClass().ExpertiseType == 2)
+                        else if (medAct.MedicalActType.Value == 2)
                         {
                             _process.SetParameterValue("IsMEE", false);
                             _process.SetParameterValue("IsEKMP", true);
@@ -281,7 +280,7 @@ namespace IXRARIX.Client
                                 }
                             }
                         }
-                        else if (medAct.GetFullMedActClass().ExpertiseType == 0)
+                        else if (medAct.MedicalActType.Value == 0)
                         {
                             _process.SetParameterValue("IsMEE", false);
                             _process.SetParameterValue("IsEKMP", false);
@@ -301,11 +300,12 @@ namespace IXRARIX.Client
                                 }
                             }
                         }
-                        // The act is marked processed even when the server returned nothing. The
-                        // update travels as a child process of this one, while this process itself
+                        // The act is saved with the current worker even when the server returned
+                        // nothing (its version's processed mark has no field in MEDICAL_ACT). The
+                        // save travels as a child process of this one, while this process itself
                         // stays on the client.
-                        medAct.SetProcessed(BillingOperationConfiguration.BillingOperationsConf.UnloadActActionId);
-                        process.Add(ObjectProcessor.GetUpdateProcess(medAct));
+                        medAct.Worker = LocalConfiguration.CurrentWorker;
+                        process.Add(new Process(GEst.Common.BaseObject.SaveProcessName, medAct));
                     }
 
                     process.SendOnServer = false;
@@ -372,30 +372,27 @@ namespace IXRARIX.Client
         /// </summary>
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
-            if (bo is InvoiceMedAct)
+            if (bo is MEDICAL_ACT)
             {
-                var invoiceMedAct = (InvoiceMedAct)bo;
-                // A full request offers the command without checking the act's state. Other
-                // request types show it only for an unclosed act of the configured operation, or
-                // for any act when UnloadOpenedAct is on.
-                if (requestType == RaldaVia.Common.Entities.RequestType.Full)
+                var invoiceMedAct = (MEDICAL_ACT)bo;
+                // A list's request offers the command without checking the act's state. Other
+                // request types show it only for a confirmed act, or for any act when
+                // UnloadOpenedAct is on; always only to an insurer's (SMO) user, as its copy .2 says.
+                if (requestType == GEst.CommandsRequestType.ListContextMenu)
                 {
-                    if (AdministrationClientModule.CurrentAdministrationData.Profile.SelectedBillingOperation.GetExecutionState().ExecutionStateType == 0)
+                    if (LocalConfiguration.CurrentUser?.Branch?.Company?.CompanyType.Value == (int)COMPANY_TYPE.ctSMO)
                     {
-                        collection.Add(new ContextCommandGEst("Выгрузить акт", "UnloadActProc", null, null));
+                        collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject("Выгрузить акт", "UnloadActProc"), null, null);
                     }
                 }
                 else
                 {
-                    if (AdministrationClientModule.CurrentAdministrationData.Profile.SelectedBillingOperation.GetExecutionState().ExecutionStateType == 0)
+                    if (LocalConfiguration.CurrentUser?.Branch?.Company?.CompanyType.Value == (int)COMPANY_TYPE.ctSMO)
                     {
-                        // The act class is cast to MedActClassRB before Closed is read, and this
-                        // cast runs even when UnloadOpenedAct is on.
-                        if ((!((MedActClassRB)invoiceMedAct.GetFullMedActClass()).Closed &&
-                        invoiceMedAct.Perospective.GetID() == BillingOperationConfiguration.BillingOperationsConf.MiYFactoryBillingOperationId.GetID()) ||
+                        if ((!invoiceMedAct.IsConfirm.IsNull && invoiceMedAct.IsConfirm.Value) ||
                         UnloadOpenedAct) //для открытых
                         {
-                            collection.Add(new ContextCommandGEst("Выгрузить акт", "UnloadActProc", null, null));
+                            collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject("Выгрузить акт", "UnloadActProc"), null, null);
                         }
                     }
 
