@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.IesClient
 {
     /// <summary>
-    /// 009's modules Patient, EconomistCashiering, IEMK and SchetItemFactCalculating, started by the client
+    /// 009's modules Patient, EconomistCashiering, IEMK, SchetItemFactCalculating and ActsUnload, started by the client
     /// starter under their keys as the IES schema starter registers them, then run from the main window's
     /// menus and their objects' commands.
     /// </summary>
@@ -35,20 +35,21 @@ namespace Tests.IesClient
 
             public override void ClientModuleSchemaSpecificReg()
             {
-                foreach (string name in new[] { "PatientClientModule", "EconomistCashieringClientModule", "IEMKClientModule", "SchetItemFactCalculatingClientModule" })
+                foreach (string name in new[] { "PatientClientModule", "EconomistCashieringClientModule", "IEMKClientModule", "SchetItemFactCalculatingClientModule", "ActsUnloadClientModule" })
                     RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
             }
         }
 
-        /// <summary>Takes the processes the modules send to the server; ITI-9 is answered with Reply.</summary>
+        /// <summary>Takes the processes the modules send to the server, answering each with Reply.</summary>
         class ServerSide : ClientModuleBase
         {
             public static readonly List<Process> Sent = new List<Process>();
-            public static string Reply;
+            public static object Reply;
 
             public override List<ProcessKey> GetProcessKeys()
             {
-                return new List<ProcessKey> { new ProcessKey("ITI-9"), new ProcessKey("EconomistCashiering"), new ProcessKey("CasheringBySMO"), new ProcessKey("CreateSchetItemFactsMass") };
+                return new[] { "ITI-9", "EconomistCashiering", "CasheringBySMO", "CreateSchetItemFactsMass", "UnloadActsFormProcess", "UnloadSMOActsRBProcess", BaseObject.SaveProcessName }
+                    .Select(name => new ProcessKey(name)).ToList();
             }
 
             public override void Prepare(Process process, ProcessOutput processOutput)
@@ -156,6 +157,34 @@ namespace Tests.IesClient
             ServerSide.Sent.Clear();
             var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("OpenFormITI-9", Case("000-000-000 00", "630001"))));
             Assert.Contains(shown, s => s.Contains("Только для пациентов со СНИЛСом!"));
+            Assert.Empty(ServerSide.Sent);
+        }
+
+        [Fact]
+        public void AnActIsUnloadedIntoItsKindsFolderAndSaved()
+        {
+            var act = (MEDICAL_ACT)BaseObject.GetInstance(MEDICAL_ACT._Entity, true);
+            act.MedicalActID.Value = Guid.NewGuid();
+            act.MedicalActType.Value = 1;
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
+            var unload = new Process("UnloadActProc", act);
+            unload.SetParameterValue("UnloadActsPath", folder);
+            ServerSide.Reply = new System.Collections.Hashtable { { "MEE", new List<System.Collections.DictionaryEntry> { new System.Collections.DictionaryEntry("act.xml", new byte[] { 1, 2 }) } } };
+            ClientModulesProcessor.Run(unload);
+
+            Assert.Equal(new[] { "UnloadActsFormProcess", BaseObject.SaveProcessName }, ServerSide.Sent.Select(p => p.Name));
+            Assert.Equal(act.MedicalActID.Value, ServerSide.Sent[0].GetParameterValue("MedActID"));
+            Assert.Equal(true, ServerSide.Sent[0].GetParameterValue("IsMEE"));
+            Assert.Equal(new byte[] { 1, 2 }, System.IO.File.ReadAllBytes(System.IO.Path.Combine(folder, "MEE", "act.xml")));
+            Assert.Same(act, ServerSide.Sent[1].Object);
+            System.IO.Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void ACancelledParameterDialogAsksAgainAndSendsNothing()
+        {
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("UnloadSMOActsRB")));
+            Assert.Contains(shown, s => s.Contains("Повторите попытку, заполнив все поля."));
             Assert.Empty(ServerSide.Sent);
         }
     }
