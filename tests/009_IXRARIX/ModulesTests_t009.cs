@@ -37,6 +37,7 @@ namespace Tests.IesClient
             {
                 foreach (string name in new[] { "PatientClientModule", "EconomistCashieringClientModule", "IEMKClientModule", "SchetItemFactCalculatingClientModule", "ActsUnloadClientModule" })
                     RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
+                RegisterObjectType(new ObjectId(SchemaName, "FactCalcSettingHolder"), typeof(FactCalcSettingHolder));
             }
         }
 
@@ -61,9 +62,13 @@ namespace Tests.IesClient
         }
 
         readonly ClientStarter starter = new ClientStarter(true);
+        readonly FACT_CALC_SETTING closedSetting = (FACT_CALC_SETTING)BaseObject.GetInstance(FACT_CALC_SETTING._Entity, false);
 
         public ModulesTests_t009()
         {
+            closedSetting.FactCalcSettingID.Value = Guid.NewGuid();
+            closedSetting.IsClosed.Value = true;
+            Apartment.Root.Add(closedSetting);
             MainForm.CreateMain();
             starter.AddClientModule(new ModulesStarter(starter));
             starter.Start();
@@ -74,6 +79,7 @@ namespace Tests.IesClient
         public void Dispose()
         {
             starter.Stop(false);
+            Apartment.Root.Remove(closedSetting);
             ServerSide.Sent.Clear();
             foreach (Form form in Ui.OpenForms())
                 form.Close();
@@ -158,6 +164,27 @@ namespace Tests.IesClient
             var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("OpenFormITI-9", Case("000-000-000 00", "630001"))));
             Assert.Contains(shown, s => s.Contains("Только для пациентов со СНИЛСом!"));
             Assert.Empty(ServerSide.Sent);
+        }
+
+        [Fact]
+        public void FactRecalculationOfSelectedInvoicesSendsThemOnceForTheClosedSetting()
+        {
+            var schets = Enumerable.Range(0, 2).Select(i => (SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true)).ToList();
+            var group = new Process("GROUP");
+            foreach (SCHET schet in schets)
+            {
+                schet.SchetID.Value = Guid.NewGuid();
+                group.Add(new Process("SchetItemFactCalculating", schet));
+            }
+            foreach (Process recalc in group.Processes)
+                ClientModulesProcessor.Run(recalc);
+
+            Process mass = Assert.Single(ServerSide.Sent);
+            Assert.Equal(closedSetting.FactCalcSettingID.Value, ((FACT_CALC_SETTING)mass.Object).FactCalcSettingID.Value);
+            Assert.Equal(schets.Select(s => s.SchetID.Value), (IEnumerable<Guid>)mass.GetParameterValue("FactCalculationSchetIdsParam"));
+            Assert.Equal(true, mass.GetParameterValue("RECREATE"));
+            Assert.Contains("SchetItemFactCalculating", Processes(schets[0], null, GEst.CommandsRequestType.ListContextMenu));
+            Assert.DoesNotContain("SchetItemFactCalculating", Processes(schets[0], null, GEst.CommandsRequestType.Toolbar));
         }
 
         [Fact]

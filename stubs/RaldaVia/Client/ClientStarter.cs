@@ -48,6 +48,7 @@ namespace RaldaVia.Client
             var main = GetComponent(MainForm.Key) as MainForm;
             if (main != null)
                 MainForm.Form = main;   // a schema's own main window
+            LoadHolders();
             foreach (ComponentInfo component in Components)
             {
                 var module = component.Instance as ClientModuleBase;
