@@ -38,6 +38,7 @@ namespace Tests.IesClient
                 foreach (string name in new[] { "PatientClientModule", "EconomistCashieringClientModule", "IEMKClientModule", "SchetItemFactCalculatingClientModule", "ActsUnloadClientModule" })
                     RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
                 RegisterObjectType(new ObjectId(SchemaName, "FactCalcSettingHolder"), typeof(FactCalcSettingHolder));
+                RegisterObjectType(new ObjectId(SchemaName, "MedicalExpertiseFolderHolder"), typeof(IXRARIX.Entities.Holders.MedicalExpertiseFolderHolder));
             }
         }
 
@@ -63,12 +64,19 @@ namespace Tests.IesClient
 
         readonly ClientStarter starter = new ClientStarter(true);
         readonly FACT_CALC_SETTING closedSetting = (FACT_CALC_SETTING)BaseObject.GetInstance(FACT_CALC_SETTING._Entity, false);
+        readonly MEDICAL_EXPERTISE_FOLDER[] folders = { MEDICAL_EXPERTISE_FOLDER.GetInstance(false), MEDICAL_EXPERTISE_FOLDER.GetInstance(false) };
 
         public ModulesTests_t009()
         {
             closedSetting.FactCalcSettingID.Value = Guid.NewGuid();
             closedSetting.IsClosed.Value = true;
             Apartment.Root.Add(closedSetting);
+            foreach (MEDICAL_EXPERTISE_FOLDER folder in folders)
+            {
+                folder.MedExpFolderId.Value = Guid.NewGuid();
+                folder.IsActive.Value = folder == folders[0];
+                Apartment.Root.Add(folder);
+            }
             MainForm.CreateMain();
             starter.AddClientModule(new ModulesStarter(starter));
             starter.Start();
@@ -80,6 +88,8 @@ namespace Tests.IesClient
         {
             starter.Stop(false);
             Apartment.Root.Remove(closedSetting);
+            foreach (MEDICAL_EXPERTISE_FOLDER folder in folders)
+                Apartment.Root.Remove(folder);
             ServerSide.Sent.Clear();
             foreach (Form form in Ui.OpenForms())
                 form.Close();
@@ -185,6 +195,14 @@ namespace Tests.IesClient
             Assert.Equal(true, mass.GetParameterValue("RECREATE"));
             Assert.Contains("SchetItemFactCalculating", Processes(schets[0], null, GEst.CommandsRequestType.ListContextMenu));
             Assert.DoesNotContain("SchetItemFactCalculating", Processes(schets[0], null, GEst.CommandsRequestType.Toolbar));
+        }
+
+        [Fact]
+        public void TheClientHoldsOnlyActiveExpertiseFolders()
+        {
+            var holder = IXRARIX.Entities.Holders.MedicalExpertiseFolderHolder.Current;
+            Assert.NotNull(holder[folders[0].MedExpFolderId.Value]);
+            Assert.Null(holder[folders[1].MedExpFolderId.Value]);
         }
 
         [Fact]
