@@ -202,5 +202,43 @@ namespace Tests.IesServer
 			type.MEECost.Value = meeBase;
 			Insert(type);
 		}
+
+		[Fact]
+		public void QualityAnswersGoToTheQuestionsOfTheSameTextAndAreReusedOnTheNextRun()
+		{
+			StartServer(typeof(SetMultipleQualityAnswersHandler));
+			var group = Insert((QUALITY_QUESTION_GROUP)BaseObject.GetInstance(QUALITY_QUESTION_GROUP._Entity, true));
+			var asked = Question(group, "Диагноз обоснован?");
+			Question(group, "Лечение своевременно?");
+			var item = ItemOfCaseEnding(new DateTime(2024, 3, 10));
+			item.SetAttribute(MEDICAL_REQUEST_ITEM.sipQualityQuestionGroup, group);
+			KernelUpdateProcess.Create(item).Run();
+
+			Answer(item, "Диагноз обоснован?", true);
+			Answer(item, "Диагноз обоснован?", false);
+
+			// One answer, to the question of that text only, holding the last run's result.
+			var answer = Apartment.Root.GetObjects(QAULITY_QUESTION_ANSWER._Entity).Cast<QAULITY_QUESTION_ANSWER>().Single();
+			Assert.Equal(asked.PrimaryKey, answer.QualityQuestion.PrimaryKey);
+			Assert.Equal(item.PrimaryKey, answer.MedicalRequestItem.PrimaryKey);
+			Assert.False(answer.Result.Value);
+		}
+
+		private static QUALITY_QUESTION Question(QUALITY_QUESTION_GROUP group, string text)
+		{
+			var question = (QUALITY_QUESTION)BaseObject.GetInstance(QUALITY_QUESTION._Entity, true);
+			question.QualityQuestionGroup = group;
+			question.QuestionText.Value = text;
+			return Insert(question);
+		}
+
+		private static void Answer(MEDICAL_REQUEST_ITEM item, string question, bool result)
+		{
+			var answer = (QAULITY_QUESTION_ANSWER)new Apartment().GetInstance(QAULITY_QUESTION_ANSWER._Entity, true);
+			answer.Result.Value = result;
+			var process = new Process("SetMultipleQualityQuestionAnswersProcess", new Dictionary<string, QAULITY_QUESTION_ANSWER> { [question] = answer });
+			process.SetParameterValue("RequestItemsParam", new[] { item.KernelId });
+			process.Run();
+		}
 	}
 }
