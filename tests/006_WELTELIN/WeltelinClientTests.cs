@@ -74,6 +74,8 @@ namespace Tests.WeltelinClient
                 }
             }, PickFolderAndVersion(folder));
             Assert.Null(answer);
+            // the server's log reaches the test through its output stream, a moment after the answer
+            System.Threading.SpinWait.SpinUntil(() => app.LogText.Contains("Процесс LoadGARFIAS"), 10000);
             Assert.Contains("Процесс LoadGARFIAS", app.LogText);
         }
 
