@@ -75,6 +75,47 @@ namespace Tests.IesServer
 			Assert.Equal(2, request.ItemsCount.Value);
 		}
 	
+		// Cashiering by insurer: the records of an active insurer move, with their accomplished cases, to a new invoice of
+		// that insurer (one of an inactive insurer does not move), the original is deleted and the new invoice recalculated.
+		[Fact]
+		public void EconomistCashieringSplitsAnInvoiceByInsurer()
+		{
+			var handler = Handler("IXRARIX.Server.CashieringProcessHandler");
+			ProcessManager.AddHandler(handler);
+			var recalc = new RecalcProbe();
+			ProcessManager.AddHandler(recalc);
+			var apartment = new Apartment();
+			var mo = F003_MO.GetInstance(true, apartment);
+			mo.MCOD.Value = "150007";
+			var schet = OMS_SCHET.GetInstance(true, apartment);
+			schet.SchetID.Value = Guid.NewGuid();
+			schet.FILENAME.Value = "HM1T2_2201";
+			schet.CODE_MO = mo;
+			var active = F002_SMO.GetInstance(true, apartment);
+			active.IsActive.Value = true;
+			var inactive = F002_SMO.GetInstance(true, apartment);
+			inactive.IsActive.Value = false;
+			foreach (var smo in new[] { active, inactive, active })
+			{
+				var zap = OMS_SCHET_ZAP.GetInstance(true, apartment);
+				zap.SchetZapID.Value = Guid.NewGuid();
+				zap.Schet = schet;
+				zap.SMO = smo;
+				var accomplished = (SCHET_SLUCH_ACCOMPLISHED)apartment.GetInstance("IES.SCHET_SLUCH_ACCOMPLISHED", true);
+				accomplished.SchetSluchAccomplishedID.Value = Guid.NewGuid();
+				zap.SchetSluchAccomplished = accomplished;
+			}
+			apartment.Commit();
+
+			new Process("EconomistCashiering", schet).Run();
+
+			var split = Assert.Single(new GEst.Expression.Query("IES.OMS_SCHET").Run().Cast<OMS_SCHET>());
+			Assert.NotEqual(schet.SchetID.Value, split.SchetID.Value);
+			Assert.StartsWith("HM150007S", split.FILENAME.Value);
+			Assert.Equal(2, new GEst.Expression.Query("IES.OMS_SCHET_ZAP").Run().Cast<OMS_SCHET_ZAP>().Count(z => z.Schet == split && z.SchetSluchAccomplished.Schet == split));
+			Assert.Equal(new object[] { split.SchetID.Value }, recalc.Objects.ToArray());
+		}
+
 		[Fact]
 		public void APolicyPackFileLoadedBeforeIsRefused()
 		{
@@ -131,6 +172,22 @@ namespace Tests.IesServer
 			finally
 			{
 				Directory.Delete(root, true);
+			}
+		}
+
+		/// <summary>SchetRecalc (a stored procedure on SQL Server): keeps the invoices it is asked to recalculate.</summary>
+		private class RecalcProbe : BaseHandler
+		{
+			public readonly List<object> Objects = new List<object>();
+
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				return new List<ProcessKey> { new ProcessKey("SchetRecalc", null) };
+			}
+
+			public override void Prepare(Process process, ProcessOutput processOutput)
+			{
+				Objects.Add(process.Object);
 			}
 		}
 
