@@ -175,6 +175,29 @@ namespace Tests.IesServer
 			Assert.Contains("Не передан файл счёт-реестра", refused.ToString());
 		}
 
+		// An expertise the web API initialises in a folder of a re-expertise type (not 0), as the folder holder has it,
+		// is a re-expertise.
+		[Fact]
+		public void AWebExpertiseInAReexpertiseFolderIsAReexpertise()
+		{
+			StartComponents(
+				(IXRARIX.Entities.Holders.MedicalExpertiseFolderHolder.Key, typeof(IXRARIX.Entities.Holders.MedicalExpertiseFolderHolder)),
+				(new ComponentKey("IES", "MedicalExpertiseInitializer"), ServerType("IXRARIX.Server.Handlers.WebExpertise.MedicalExpertiseInitializer")));
+			var apartment = new Apartment();
+			var folder = (MEDICAL_EXPERTISE_FOLDER)apartment.GetInstance(MEDICAL_EXPERTISE_FOLDER._Entity, true);
+			folder.IsActive.Value = true;
+			folder.FolderType.Value = 1;
+			apartment.Commit();
+			ProcessManager.Handlers.OfType<IXRARIX.Entities.Holders.MedicalExpertiseFolderHolder>().Single().Load();
+			ProcessManager.AddHandler(new GenerateNumberHandler());
+			var expertise = (MEDICAL_EXPERTISE)BaseObject.GetInstance(MEDICAL_EXPERTISE._Entity);
+			expertise.MedicalExpertiseFolder = (MEDICAL_EXPERTISE_FOLDER)expertise.Apartment.GetInstance(MEDICAL_EXPERTISE_FOLDER._Entity, folder.MedExpFolderId.Value);
+
+			new Process("WebInitObjectProcess", expertise).Run();
+
+			Assert.True(expertise.IsReexpertise.Value);
+		}
+
 		/// <summary>The import record's process: keeps the load objects handed to it.</summary>
 		private class ImportProbe : BaseHandler
 		{
