@@ -1,4 +1,4 @@
-// Stands in for the framework's object (GEst.Common.BaseObject): the field of its primary key.
+// Stands in for the framework's object (GEst.Common.BaseObject): the field of its primary key (null for an entity without one).
 using GEst.Common.Fields;
 
 namespace GEst.Common
@@ -7,7 +7,7 @@ namespace GEst.Common
 	{
 		public ObjectField PrimaryKeyField
 		{
-			get { return Fields[Description.PrimaryKey.Name]; }
+			get { return Description?.PrimaryKey == null ? null : Fields[Description.PrimaryKey.Name]; }
 		}
 	}
 }
