@@ -50,6 +50,8 @@ namespace GEst.Server
 
             foreach (var extender in Starter.Extenders)
                 extender.InitializeResources();
+            // components run processes while they start
+            Process.Runner = this;
             Starter.StartSchemas();
             foreach (var extender in Starter.Extenders)
                 extender.RegisterHandlers();
@@ -59,7 +61,6 @@ namespace GEst.Server
                 extender.OnStart();
                 TraceWrapper.WriteLine("Модуль " + extender.ModuleName + " запущен", "Server", LogLevel.Info);
             }
-            Process.Runner = this;
             IsStarted = true;
         }
 

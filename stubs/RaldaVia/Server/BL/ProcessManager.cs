@@ -34,9 +34,22 @@ namespace RaldaVia.Server.BL
             }
         }
 
+        /// <summary>
+        /// Registers a handler with its process keys; a handler whose keys rest on a holder not started yet
+        /// (its GetProcessKeys throws) gets them when the server starts.
+        /// </summary>
         public static void AddHandler(BaseHandler handler)
         {
-            handlers.Add(new KeyValuePair<BaseHandler, List<ProcessKey>>(handler, handler.GetProcessKeys()));
+            List<ProcessKey> keys;
+            try
+            {
+                keys = handler.GetProcessKeys();
+            }
+            catch (Exception)
+            {
+                keys = null;
+            }
+            handlers.Add(new KeyValuePair<BaseHandler, List<ProcessKey>>(handler, keys));
         }
 
         /// <summary>
@@ -52,9 +65,9 @@ namespace RaldaVia.Server.BL
         /// </summary>
         public static List<BaseHandler> FindHandlers(Process process)
         {
-            var found = handlers.Where(h => h.Value.Any(k => k.Matches(process))).Select(h => h.Key).ToList();
+            var found = handlers.Where(h => h.Value != null && h.Value.Any(k => k.Matches(process))).Select(h => h.Key).ToList();
             if (found.Count == 0)
-                found = handlers.Where(h => h.Value.Any(k => k.MatchesBaseEntity(process))).Select(h => h.Key).ToList();
+                found = handlers.Where(h => h.Value != null && h.Value.Any(k => k.MatchesBaseEntity(process))).Select(h => h.Key).ToList();
             foreach (var handler in TypeRuleManager.FindHandlers(process.Object))
                 if (!found.Contains(handler))
                     found.Add(handler);
@@ -64,7 +77,7 @@ namespace RaldaVia.Server.BL
         /// <summary>
         /// Handlers with no keys: they hear of every process (and filter it themselves).
         /// </summary>
-        private static IEnumerable<BaseHandler> Listeners { get { return handlers.Where(h => h.Value.Count == 0).Select(h => h.Key); } }
+        private static IEnumerable<BaseHandler> Listeners { get { return handlers.Where(h => h.Value != null && h.Value.Count == 0).Select(h => h.Key); } }
 
         /// <summary>
         /// Starts every handler; one that fails to start is logged and the others go on. A handler whose start type
@@ -90,8 +103,30 @@ namespace RaldaVia.Server.BL
                     TraceWrapper.WriteLine("On Start: " + ex, handler.GetType().Name, RaldaVia.Common.Logging.LogLevel.Error);
                 }
             }
+            for (int i = 0; i < handlers.Count; i++)
+            {
+                if (handlers[i].Value != null)
+                    continue;
+                try
+                {
+                    handlers[i] = new KeyValuePair<BaseHandler, List<ProcessKey>>(handlers[i].Key, handlers[i].Key.GetProcessKeys());
+                }
+                catch (Exception ex)
+                {
+                    TraceWrapper.WriteLine("GetProcessKeys: " + ex, handlers[i].Key.GetType().Name, RaldaVia.Common.Logging.LogLevel.Error);
+                }
+            }
             foreach (var holder in Handlers.OfType<HolderBase>().ToList())
-                holder.AfterStart();
+            {
+                try
+                {
+                    holder.AfterStart();
+                }
+                catch (Exception ex)
+                {
+                    TraceWrapper.WriteLine("On AfterStart: " + ex, holder.GetType().Name, RaldaVia.Common.Logging.LogLevel.Error);
+                }
+            }
         }
 
         public static void Stop()
