@@ -100,6 +100,7 @@ namespace Tests.IesServer
 				var zap = OMS_SCHET_ZAP.GetInstance(true, apartment);
 				zap.SchetZapID.Value = Guid.NewGuid();
 				zap.Schet = schet;
+				schet.SchetZaps.Add(zap);
 				zap.SMO = smo;
 				var accomplished = (SCHET_SLUCH_ACCOMPLISHED)apartment.GetInstance("IES.SCHET_SLUCH_ACCOMPLISHED", true);
 				accomplished.SchetSluchAccomplishedID.Value = Guid.NewGuid();
@@ -107,13 +108,18 @@ namespace Tests.IesServer
 			}
 			apartment.Commit();
 
-			new Process("EconomistCashiering", schet).Run();
+			var output = new Process("EconomistCashiering", schet).Run();
+			Assert.Empty(output.Errors);
 
-			var split = Assert.Single(new GEst.Expression.Query("IES.OMS_SCHET").Run().Cast<OMS_SCHET>());
-			Assert.NotEqual(schet.SchetID.Value, split.SchetID.Value);
-			Assert.StartsWith("HM150007S", split.FILENAME.Value);
-			Assert.Equal(2, new GEst.Expression.Query("IES.OMS_SCHET_ZAP").Run().Cast<OMS_SCHET_ZAP>().Count(z => z.Schet == split && z.SchetSluchAccomplished.Schet == split));
-			Assert.Equal(new object[] { split.SchetID.Value }, recalc.Objects.ToArray());
+			// (other tests leave data access rules on these entities)
+			using (RaldaVia.Server.Holders.DataAccessEntryHolder.BypassDataAccessSection())
+			{
+				var split = Assert.Single(new GEst.Expression.Query("IES.OMS_SCHET").Run().Cast<OMS_SCHET>());
+				Assert.NotEqual(schet.SchetID.Value, split.SchetID.Value);
+				Assert.StartsWith("HM150007S", split.FILENAME.Value);
+				Assert.Equal(2, new GEst.Expression.Query("IES.OMS_SCHET_ZAP").Run().Cast<OMS_SCHET_ZAP>().Count(z => z.Schet == split && z.SchetSluchAccomplished.Schet == split));
+				Assert.Equal(new object[] { split.SchetID.Value }, recalc.Objects.ToArray());
+			}
 		}
 
 		[Fact]
