@@ -38,15 +38,14 @@ namespace GEst.Common
         public string ProcessName { get; }
 
         /// <summary>
-        /// Entity of the process's object ("SCHEMA.NAME") or of its base; null: any object.
+        /// Entity of the process's object ("SCHEMA.NAME"); null: any object.
         /// </summary>
         public string EntityName { get; }
 
         public bool Matches(Process process)
         {
             return ProcessName == process.Name && (EntityName == null || EntityName == EntityNameOf(process.Object)
-                || process.Object is BaseObject bo && bo.Description != null && (bo.Description == BaseObject.GetObjectDescription(EntityName)
-                    || bo.Description.IsSubclassOf(BaseObject.GetObjectDescription(EntityName))));
+                || process.Object is BaseObject bo && bo.Description != null && bo.Description == BaseObject.GetObjectDescription(EntityName));
         }
 
         private static string EntityNameOf(object obj)
