@@ -6,15 +6,12 @@ using System.IO;
 using System.Threading;
 using RaldaVia.Common;
 using IXRARIX.Entities;
-using IXRARIX.Tools;
-using IXRARIX.Tools.SignalR;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using RaldaVia.WebApi;
 using RaldaVia.Server;
-using RaldaVia.Server.Runnables;
+using GEst.Threading;
 using RaldaVia.Logging;
-using RaldaVia.Messaging;
 
 namespace IXRARIX.Server.ProcessDiagram
 {
@@ -27,10 +24,10 @@ namespace IXRARIX.Server.ProcessDiagram
             apps = new Dictionary<string, ClientInfo>();
             activeClients = new List<ClientInfo>();
             // Only the first settings entry is read; an empty settings list throws here.
-            var ss = CompanySettingsHolder.CurrentHolder.GetSettings()[0];
+            var ss = CompanySettingsHolder.CurrentHolder.TryGetParamValue("MONITORING_PORT");
             // An empty or missing MONITORING_PORT falls back to the default port; a non-numeric
             // value makes int.Parse throw here, before the listener exists.
-            server = new TcpListener(ip, ss.Value.MONITORING_PORT.IsNullOrEmpty()?port:int.Parse(ss.Value.MONITORING_PORT));
+            server = new TcpListener(ip, ss.IsNullOrEmpty()?port:int.Parse(ss));
             currentMonitor = this;
         }
         public DiagramMonitoringServer(string threadName, IPrincipal principal) : base(threadName, principal)
@@ -39,8 +36,8 @@ namespace IXRARIX.Server.ProcessDiagram
             port = 10433;
             apps = new Dictionary<string, ClientInfo>();
             activeClients = new List<ClientInfo>();
-            var ss = CompanySettingsHolder.CurrentHolder.GetSettings()[0];
-            server = new TcpListener(ip, ss.Value.MONITORING_PORT.IsNullOrEmpty()?port:int.Parse(ss.Value.MONITORING_PORT));
+            var ss = CompanySettingsHolder.CurrentHolder.TryGetParamValue("MONITORING_PORT");
+            server = new TcpListener(ip, ss.IsNullOrEmpty()?port:int.Parse(ss));
             currentMonitor = this;
         }
         public void StartServer()
@@ -51,7 +48,7 @@ namespace IXRARIX.Server.ProcessDiagram
                 path = Path.Combine($"{path}", $"server.pfx");
                 // The certificate is optional: without server.pfx next to the assembly, cert keeps
                 // its previous value and the listener still starts.
-                if (File.Exists(path))
+                if (System.IO.File.Exists(path))
                 {
                     cert = new X509Certificate2(path, "PFX_PASSWORD_PLACEHOLDER");
                 }
@@ -74,7 +71,7 @@ namespace IXRARIX.Server.ProcessDiagram
             running = false;
             ThreadsMonitor.Instance.Unregister(this);
         }
-        protected override bool Run(out TimeSpan timeout)
+        protected override bool Loop(out TimeSpan timeout)
         {    
             // AcceptTcpClient blocks, so clearing running is only noticed after the next
             // connection arrives or Stop makes the accept throw.
