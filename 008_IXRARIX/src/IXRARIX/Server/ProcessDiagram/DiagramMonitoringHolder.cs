@@ -27,6 +27,7 @@ internal class DiagramMonitoringHolder : HolderBase
         // OnStart depends on OnLoad having put the thread in data.
         _serverThread = (DiagramMonitoringServer)data["_serverThread"];
 
+        _serverThread.StartServer();
         _serverThread.Start();
         base.OnStart(data);
     }
@@ -42,7 +43,8 @@ internal class DiagramMonitoringHolder : HolderBase
     protected override void OnStop()
     {
         // The thread is stopped after the base stop; OnUnload clears the reference, so GetThreads
-        // then returns a null entry.
+        // then returns a null entry. Stopping the listener ends the accept the thread waits in.
+        _serverThread.StopServer();
         base.OnStop();
         _serverThread.Stop();
     }
