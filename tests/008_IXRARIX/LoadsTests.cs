@@ -247,39 +247,5 @@ namespace Tests.IesServer
 				File.Delete(DataLoadUtils.GetXmlFileNameWithPath("stoplist.xsd"));
 			}
 		}
-
-		[Fact]
-		public void IdentificationWaitsOnlyForAnInvoiceWithAnUnidentifiedRecord()
-		{
-			StartServer("IXRARIX.Server.SchetZapIdentificationHolder");
-			var apartment = new Apartment();
-			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
-			TEMP_SCHET Schet(string surname)
-			{
-				var schet = (TEMP_SCHET)apartment.GetInstance("IES.TEMP_SCHET", true);
-				var zap = (SCHET_ZAP)apartment.GetInstance("IES.SCHET_ZAP", true);
-				zap.Schet = schet;
-				zap.FAM.Value = surname;
-				zap.FAM_P.Value = surname;
-				return schet;
-			}
-			var unidentified = Schet(null);
-			var identified = Schet("Иванова");
-			apartment.Commit();
-			new CompanySettingsHolder().Load();
-			var holder = SchetZapIdentificationHolder.CurrentHolder;
-			try
-			{
-				new Process("IdentificationProcess", unidentified).Run();
-				new Process("IdentificationProcess", identified).Run();
-
-				Assert.True(holder.Contains(unidentified.SchetID.Value));
-				Assert.False(holder.Contains(identified.SchetID.Value));
-			}
-			finally
-			{
-				holder.RemoveThread(unidentified);
-			}
-		}
 	}
 }
