@@ -1,7 +1,7 @@
 using IXRARIX.Entities;
 using IXRARIX.Entities.Processes;
 using IXRARIX.Processes;
-using IES.SmevData;
+using IXRARIX.SmevData;
 using System.Collections.Generic;
 using RaldaVia.Common;
 

@@ -1,6 +1,6 @@
 using GEst.Common;
 using IXRARIX.Entities.Common_Classes;
-using IES.SmevData;
+using IXRARIX.SmevData;
 using System;
 using System.Collections.Generic;
 using System.Text;
