@@ -96,6 +96,9 @@ namespace Tests.ServerApp
         {
             Assert.Contains("Схема ZENDATRA запущена", app.LogText);
             Assert.Contains("Модуль WELTELIN запущен", app.LogText);
+            Assert.Contains("Схема IES запущена", app.LogText);
+            // IES's plan section holder, reached by name, tells why it is not ready: it has no SQL Server here.
+            Assert.Contains("планирования", (string)Send(new RaldaVia.Common.Process("CheckPlanClassificationHoldersState")));
 
             var now = Send(new RaldaVia.Common.Process("ServerConfigurationProcess", "GetDateTime"));
             Assert.InRange((DateTime)now, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));

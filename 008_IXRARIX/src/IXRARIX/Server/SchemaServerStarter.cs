@@ -103,7 +103,7 @@ namespace IXRARIX.Server
             BinarySerializer.RegisterType<PlanSection>("PlanSection");
             BinarySerializer.RegisterType<PlanPosition>("PlanPosition");
             BinarySerializer.RegisterType<PlanFactList>("PlanFactList");
-            BinarySerializer.RegisterType<UnloadSchetSettings>("UnloadSchetSettings");
+            //[not built yet] BinarySerializer.RegisterType<UnloadSchetSettings>("UnloadSchetSettings");
             BinarySerializer.RegisterType<UnloadSchetType>("UnloadSchetType");
             BinarySerializer.RegisterType<RabbitWatcherHolderDict>("RabbitWatcherHolderDict");
             BinarySerializer.RegisterType<QueueResultList>("QueueResultList");
@@ -123,7 +123,7 @@ namespace IXRARIX.Server
             // These keys are written out as literals in the "RaldaVia" namespace instead of taken
             // from a Key field. The strings must match the key the library component uses, or the
             // override will not land on it.
-            starter.OverrideComponent(new ComponentKey("RaldaVia", "GetServerVersionHandler"), typeof(GetIESServerVersionHandler));
+            //[not built yet] starter.OverrideComponent(new ComponentKey("RaldaVia", "GetServerVersionHandler"), typeof(GetIESServerVersionHandler));
             starter.OverrideComponent(new ComponentKey("RaldaVia", "DictionaryUpdateProcessHandler"), typeof(DictionaryUpdateProcessHandler));
             starter.OverrideComponent(RaldaVia.Server.Handlers.ServerConfigurationHandler.Key, typeof(IXRARIX.Server.Handlers.ServerConfigurationHandler));
             starter.OverrideComponent(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(IXRARIX.Server.Holders.TempFileHolder));
@@ -143,7 +143,7 @@ namespace IXRARIX.Server
             starter.TryGetComponentInfo(GEst.Common.Holders.ParametersHolder.Key, out componentInfo);
             componentInfo.ActualStartup = GEst.StartupType.All;
             starter.OverrideComponent(RaldaVia.Server.Holders.ReportMenuHolder.Key, typeof(IXRARIX.Server.Holders.ReportMenuHolder));
-            starter.OverrideComponent(RaldaVia.Server.Holders.ConnectionManagerHolder.Key, typeof(IXRARIX.Server.Holders.ConnectionManagerHolder));
+            //[not built yet] starter.OverrideComponent(RaldaVia.Server.Holders.ConnectionManagerHolder.Key, typeof(IXRARIX.Server.Holders.ConnectionManagerHolder));
 
             // Components added without a startup type take the starter's default. Those further
             // down that pass one are limited to the listed modes.
@@ -156,8 +156,8 @@ namespace IXRARIX.Server
             starter.AddComponent(RegressionActionDeleteNotifyHandler.Key, typeof(RegressionActionDeleteNotifyHandler));
             starter.AddComponent(SupportProcessHandler.Key, typeof(SupportProcessHandler));
             starter.AddComponent(OpenOrCloseMedicalActProcessHandler.Key, typeof(OpenOrCloseMedicalActProcessHandler));
-            starter.AddComponent(SchetUnloadToDataBusProcessHandler.Key, typeof(SchetUnloadToDataBusProcessHandler));
-            starter.AddComponent(UnloadFilesProcessHandler.Key, typeof(UnloadFilesProcessHandler));
+            //[not built yet] starter.AddComponent(SchetUnloadToDataBusProcessHandler.Key, typeof(SchetUnloadToDataBusProcessHandler));
+            //[not built yet] starter.AddComponent(UnloadFilesProcessHandler.Key, typeof(UnloadFilesProcessHandler));
             starter.AddComponent(UnloadPolicyPackProcessHandler.Key, typeof(UnloadPolicyPackProcessHandler));
             starter.AddComponent(AcceptByHandProcessHandler.Key, typeof(AcceptByHandProcessHandler));
             starter.AddComponent(CreateMedicalActProcessHandler.Key, typeof(CreateMedicalActProcessHandler));
@@ -165,7 +165,7 @@ namespace IXRARIX.Server
             starter.AddComponent(IXRARIX.Server.Handlers.Expertise.ExpertiseSchetByGroupProcessHandler.Key, typeof(IXRARIX.Server.Handlers.Expertise.ExpertiseSchetByGroupProcessHandler));
             starter.AddComponent(IXRARIX.Server.Handlers.Expertise.ExpertiseSluchProcessHandler.Key, typeof(IXRARIX.Server.Handlers.Expertise.ExpertiseSluchProcessHandler));
             starter.AddComponent(IXRARIX.Server.Handlers.Expertise.ExpertiseSchetAsFlkProcessHandler.Key, typeof(IXRARIX.Server.Handlers.Expertise.ExpertiseSchetAsFlkProcessHandler));
-            starter.AddComponent(XmlImportProcessHandler.Key, typeof(XmlImportProcessHandler));
+            //[not built yet] starter.AddComponent(XmlImportProcessHandler.Key, typeof(XmlImportProcessHandler));
             starter.AddComponent(CreateMtrSchetOutProcessHandler.Key, typeof(CreateMtrSchetOutProcessHandler));
             starter.AddComponent(LoadHistoryProcessHandler.Key, typeof(LoadHistoryProcessHandler));
             starter.AddComponent(SchetRecalcProcessHandler.Key, typeof(Handlers.SchetRecalcProcessHandler));
@@ -180,31 +180,31 @@ namespace IXRARIX.Server
             starter.AddComponent(CallCenterProcessHandler.Key, typeof(CallCenterProcessHandler));
             starter.AddComponent(CallCenterLoadAudioProcessHandler.Key, typeof(CallCenterLoadAudioProcessHandler));
             starter.AddComponent(CreateSchetActXmlProcessHandler.Key, typeof(CreateSchetActXmlProcessHandler));
-            starter.AddComponent(CreatePaymentOrderXmlProcessHandler.Key, typeof(Handlers.CreatePaymentOrderXmlProcessHandler));
+            //[not built yet] starter.AddComponent(CreatePaymentOrderXmlProcessHandler.Key, typeof(Handlers.CreatePaymentOrderXmlProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "CreateSchetCorrectProcessHandler"), typeof(CreateSchetCorrectProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "UnloadSchetToGISProcessHandler"), typeof(IXRARIX.Server.Handlers.UnloadSchetToGISProcessHandler));
-            starter.AddComponent(GetMedicalActXmlProcessHandler.Key, typeof(GetMedicalActXmlProcessHandler));
+            //[not built yet] starter.AddComponent(GetMedicalActXmlProcessHandler.Key, typeof(GetMedicalActXmlProcessHandler));
             starter.AddComponent(CashieringProcessHandler.Key, typeof(CashieringProcessHandler));
             starter.AddComponent(GetPolicyHistoryHandler.Key, typeof(GetPolicyHistoryHandler));
             starter.AddComponent(SMEV3ProcessHandler.Key, typeof(Handlers.SMEV3ProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "DeleteEmptySluchAccomplishedOutProcessHandler"), typeof(DeleteEmptySluchAccomplishedOutProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "BulkLoadFilesToDbProcessHandler"), typeof(BulkLoadFilesToDbProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "SchetReestrProcessHandler"), typeof(Handlers.SchetReestrProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "ProcessAttachmentProcessHandler"), typeof(ProcessAttachmentProcessHandler));
+            starter.AddComponent(new ComponentKey(Name, "SchetReestrProcessHandler"), typeof(SchetReestrProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "ProcessAttachmentProcessHandler"), typeof(ProcessAttachmentProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "DBFLoadProcessHandler"), typeof(DBFLoadProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ExportXmlProcessHandler"), typeof(ExportXmlProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ImportTFOMSXmlFilesProcessHandler"), typeof(ImportTFOMSXmlFilesProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "ImportOuterInfoProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportOuterInfoProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "ImportOuterInfoProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportOuterInfoProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "FileAccessProcessHandler"), typeof(Handlers.FileAccessProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "RepListProcessHandler"), typeof(RepListProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "PolicyPackProcessHandler"), typeof(PolicyPackProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ServiceLinkQueryProcessHandler"), typeof(ServiceLinkQueryProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "PolicyTaskProcessHandler"), typeof(PolicyTaskProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "ReportNotifyHandler"), typeof(ReportNotifyHandler));
-            starter.AddComponent(new ComponentKey(Name, "ExpertisePolicyProcessHandler"), typeof(ExpertisePolicyProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "ReportNotifyHandler"), typeof(ReportNotifyHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "ExpertisePolicyProcessHandler"), typeof(ExpertisePolicyProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "CreateStopListProcessHandler"), typeof(CreateStopListProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "AttachmentValidateProcessHandler"), typeof(AttachmentValidateProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "SimpleXmlImportProcessHandler"), typeof(IXRARIX.Server.Handlers.SimpleXmlImportProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "SimpleXmlImportProcessHandler"), typeof(IXRARIX.Server.Handlers.SimpleXmlImportProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ExpertiseOneSluchProcessHandler"), typeof(ExpertiseOneSluchProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ScheduledProcessHandler"), typeof(IXRARIX.Server.Handlers.ScheduledProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ReportUnloadSimpleProcessHandler"), typeof(Handlers.ReportUnload.ReportUnloadSimpleProcessHandler));
@@ -217,7 +217,7 @@ namespace IXRARIX.Server
             starter.AddComponent(new ComponentKey(Name, "FrzlCreateProcessHandler"), typeof(FrzlCreateProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "FrzlResponseProcessHandler"), typeof(FrzlResponseProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "FrzlAutorizationHander"), typeof(FrzlAutorizationHander));
-            starter.AddComponent(new ComponentKey(Name, "MedicalRequestsProcessHandler"), typeof(MedicalRequestsProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "MedicalRequestsProcessHandler"), typeof(MedicalRequestsProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "SetDenyReasonProcessHandler"), typeof(IXRARIX.Server.Handlers.SetDenyReasonProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "MedicalExpertiseProcessHandler"), typeof(IXRARIX.Server.Handlers.MedicalExpertiseProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "AttachmentInfoProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.AttachmentInfoProcessHandler));
@@ -233,10 +233,10 @@ namespace IXRARIX.Server
             starter.AddComponent(new ComponentKey(Name, "InfoAdmissionTfomsProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.InfoAdmissionTfomsProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "InsuredRightProtectProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.InsuredRightProtectProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "MtrZapProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.MtrZapProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "OuterActProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.OuterActProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "PaymentOrderPackProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.PaymentOrderPackProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "PolicyPackImportProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.PolicyPackImportProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "ProtocolProcessingPolicyProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.ProtocolProcessingPolicyProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "OuterActProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.OuterActProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "PaymentOrderPackProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.PaymentOrderPackProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "PolicyPackImportProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.PolicyPackImportProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "ProtocolProcessingPolicyProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.ProtocolProcessingPolicyProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "RequestCertificateCostProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.RequestCertificateCostProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "RfSchetProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.RfSchetProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "RodImportProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.RodImportProcessHandler));
@@ -296,14 +296,14 @@ namespace IXRARIX.Server
             starter.AddComponent(new ComponentKey(Name, "TariffAgreementHolder"), typeof(TariffAgreementHolder));
             starter.AddComponent(TariffValueGroupsHolder.Key, typeof(TariffValueGroupsHolder));
             starter.AddComponent(new ComponentKey(Name, "FlkSettingsHolder"), typeof(FlkSettingsHolder));
-            starter.AddComponent(new ComponentKey(Name, "TempFileRepairingHandler"), typeof(TempFileRepairingHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "TempFileRepairingHandler"), typeof(TempFileRepairingHandler));
             starter.AddComponent(new ComponentKey(Name, "F014DenyReasonHolder"), typeof(F014DenyReasonHolder));
             starter.AddComponent(new ComponentKey(Name, "SchetOplataHolder"), typeof(SchetOplataHolder));
             starter.AddComponent(ImportRecordHolder.Key, typeof(IXRARIX.Entities.Holders.ImportRecordHolder));
             starter.AddComponent(ExportExportRecordHandler.Key, typeof(ExportExportRecordHandler));
-            starter.AddComponent(new ComponentKey(Name, "DIAG_SchetImportProcessHandler"), typeof(DIAG_SchetImportProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "DIAG_SchetImportProcessHandler"), typeof(DIAG_SchetImportProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "DIAG_FOMS_HL7_ProcessHandler"), typeof(DIAG_FOMS_HL7_ProcessHandler));
-            starter.AddComponent(new ComponentKey(Name, "DIAG_FrzlProcessHandler"), typeof(DIAG_FrzlProcessHandler));
+            //[not built yet] starter.AddComponent(new ComponentKey(Name, "DIAG_FrzlProcessHandler"), typeof(DIAG_FrzlProcessHandler));
             starter.AddComponent(ReportOnActionProcessHandler.Key, typeof(ReportOnActionProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "MtrSchetOutCopyHolder"), typeof(Holders.MtrSchetOutCopyHolder));
             // Started only in Server mode, whereas SMEV3ProcessHandler above is added with the
@@ -329,7 +329,7 @@ namespace IXRARIX.Server
             #region Компонент обработки диаграммы
             // All & ~Service clears only the Service flag from All. ComponentsDiagram therefore
             // starts in every mode that All covers except Service.
-            starter.AddComponent(ComponentsDiagram.Key, typeof(ComponentsDiagram), GEst.StartupType.All & ~GEst.StartupType.Service);
+            //[not built yet] starter.AddComponent(ComponentsDiagram.Key, typeof(ComponentsDiagram), GEst.StartupType.All & ~GEst.StartupType.Service);
             #endregion
 
             // These services are registered with WebServiceHolder.CurrentHolder directly rather

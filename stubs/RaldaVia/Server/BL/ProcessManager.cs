@@ -75,9 +75,9 @@ namespace RaldaVia.Server.BL
         }
 
         /// <summary>
-        /// Handlers with no keys: they hear of every process (and filter it themselves).
+        /// Handlers with no process or notify keys: they hear of every process (and filter it themselves).
         /// </summary>
-        private static IEnumerable<BaseHandler> Listeners { get { return handlers.Where(h => h.Value != null && h.Value.Count == 0).Select(h => h.Key); } }
+        private static IEnumerable<BaseHandler> Listeners { get { return handlers.Where(h => h.Value != null && h.Value.Count == 0 && h.Key.GetNotifyKeys().Count == 0).Select(h => h.Key); } }
 
         /// <summary>
         /// Starts every handler; one that fails to start is logged and the others go on. A handler whose start type
