@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
     /// errors, and computes the expert fee.
     /// </summary>
     [Serializable()]
-    public class MEDICAL_REQUEST_ITEM : IESDataObject
+    public partial class MEDICAL_REQUEST_ITEM : IESDataObject
     {
 
         public MEDICAL_REQUEST_ITEM()

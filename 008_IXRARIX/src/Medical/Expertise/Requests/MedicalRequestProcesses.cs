@@ -1,19 +1,15 @@
-using RaldaVia.Utilities.Applied;
-
 namespace IXRARIX.Server
 {
 	using System.Data;
 	using System.Threading;
 	using System.Collections.Generic;
+	using GEst.Common;
+	using GEst.Expression;
+	using GEst.LogFile;
+	using GEst.Parsing;
+	using GEst.Server.Processing;
 	using IXRARIX.Entities;
 	using RaldaVia.Common;
-	using RaldaVia.Entities;
-	using RaldaVia.Entities.Reflection;
-	using RaldaVia.Expressions;
-	using RaldaVia.SDProcessing.Common;
-	using RaldaVia.Expressions.Common;
-	using RaldaVia.Utilities;
-	using RaldaVia.Utilities.DataBase;
 	
 	/// <summary>
 	/// Registers the request-creation and error-deletion processes, and hooks kernel updates of
@@ -51,7 +47,6 @@ namespace IXRARIX.Server
 		/// <param name="process">Данные о процессе, который будет выполняться</param>
 		public override void Notify(NotifyStage moment, Process process, ProcessOutput output)
 		{
-			var ct = new CancellationToken();
 			if (moment != NotifyStage.BeforeRun)
 				return;
 			// Only kernel updates are handled here, and only before they run, so the link reset
@@ -59,74 +54,70 @@ namespace IXRARIX.Server
 			if (process.Name != "KERNEL_UPDATE")
 				return;
 			string sqlUpdate = null;
-			var subItem = conn.Manager("IES.MEDICAL_REQUEST_SUBITEM");
+			var subItem = BaseObject.GetObjectDescription("IES.MEDICAL_REQUEST_SUBITEM");
 			switch (process.Object)
 			{
 				// An item is handled only when at least one of its MEK, MEE or EKMP error fields
 				// is filled; other items fall through with no SQL.
 				case MEDICAL_REQUEST_ITEM medicalRequestItem
-					when medicalRequestItem.MEKError.IsNotEmpty() ||
-					     medicalRequestItem.MEEError.IsNotEmpty() ||
-					     medicalRequestItem.EKMPError.IsNotEmpty():
+					when medicalRequestItem.MEKError != null ||
+					     medicalRequestItem.MEEError != null ||
+					     medicalRequestItem.EKMPError != null:
 				{
 					var oldItem = medicalRequestItem;
-					var before = new AttributeList();
-					before.AddAttr(MEDICAL_REQUEST_ITEM.siaIsMEK);
-					before.AddAttr(MEDICAL_REQUEST_ITEM.siaIsMEE);
-					before.AddAttr(MEDICAL_REQUEST_ITEM.siaIsEKMP);
+					var before = new PathsCollection(MEDICAL_REQUEST_ITEM.siaIsMEK, MEDICAL_REQUEST_ITEM.siaIsMEE, MEDICAL_REQUEST_ITEM.siaIsEKMP);
 					// Merges the MEK, MEE and EKMP flags into the item before it is marked not
 					// loaded.
-					oldItem.MergeWithAttrs(before);
+					oldItem.FetchAttributes = before;
+					oldItem.Fetch();
 
-					medicalRequestItem.SetLoaded(false);
 					// This repeats the case guard, so for items reaching here it never breaks
 					// early.
-					if (medicalRequestItem.MEKError.IsEmpty() &&
-						medicalRequestItem.MEEError.IsEmpty() &&
-						medicalRequestItem.EKMPError.IsEmpty())
+					if (medicalRequestItem.MEKError == null &&
+						medicalRequestItem.MEEError == null &&
+						medicalRequestItem.EKMPError == null)
 						break;
 					// Clears MainSubItem on every sub-item of this request item; the ID is put
 					// into the SQL text, not passed as a parameter.
 					sqlUpdate = $@"
-update {subItem.GetTable()}
-set {subItem.GetRef("MainSubItem").GetField()} = null
-where {subItem.GetRef("MedicalRequestItem").GetField()} = '{medicalRequestItem.ID.ToString()}';";
+update {subItem.MappingInfo.DefaultTable.Name}
+set {subItem.Attributes["MainSubItem"].MappingInfo.WrappedName} = null
+where {subItem.Attributes["MedicalRequestItem"].MappingInfo.WrappedName} = '{medicalRequestItem.PrimaryKey}';";
 					break;
 				}
 				case MEDICAL_REQUEST_SUBITEM medicalSubRequestItem:
 				{
 					// если в подитеме стояла ссылка на Мэку и она теперь пуста или ссылается на неактивная mainsubitem, то сбросим её
-					if (medicalSubRequestItem.MainSubItemID.IsNotEmpty() && medicalSubRequestItem.MainSubItem == null)
+					if (medicalSubRequestItem.MainSubItem.WasEdited && medicalSubRequestItem.MainSubItem.IsNull)
 					{
 						// Loads the MedicalRequestItem path first, because the update below reads
 						// MedicalRequestItem.ID.
-						medicalSubRequestItem.MergeWithAttrs(
-							new AttributeList((ExpressionRoot.PathSegment) MEDICAL_REQUEST_SUBITEM.sipMedicalRequestItem));
-						medicalSubRequestItem.SetLoaded(false);
+						medicalSubRequestItem.FetchAttributes = new PathsCollection(MEDICAL_REQUEST_SUBITEM.sipMedicalRequestItem);
+						medicalSubRequestItem.Fetch();
 						// Here the link is set to '0', not null, for all sub-items of the same
 						// request item.
 						sqlUpdate = $@"
-update {subItem.GetTable()}
-set {subItem.GetRef("MainSubItem").GetField()} = '0'
-where {subItem.GetRef("MedicalRequestItem").GetField()} = '{medicalSubRequestItem.MedicalRequestItem.ID.ToString()}'";
+update {subItem.MappingInfo.DefaultTable.Name}
+set {subItem.Attributes["MainSubItem"].MappingInfo.WrappedName} = '0'
+where {subItem.Attributes["MedicalRequestItem"].MappingInfo.WrappedName} = '{medicalSubRequestItem.MedicalRequestItem.PrimaryKey}'";
 					}
 					break;
 				}
 			}
 
 			// Nothing matched, so no command is sent.
-			if (sqlUpdate.IsEmpty()) return;
+			if (string.IsNullOrEmpty(sqlUpdate)) return;
 			// Runs on the connection's current transaction, so the reset commits or rolls back
 			// with the kernel update.
-			var tr = conn.GetTransaction(ref ct);
-			using (var cmd = DBManager.CreateCommand())
+			var tr = ServerProcessor.GetTransaction(out var ct);
+			using (var cmd = Parser.Current.GetCommand())
 			{
 				cmd.Connection = tr.Connection;
 				cmd.Transaction = tr;
 				cmd.CommandType = CommandType.Text;
-				cmd.CommandTimeout = DbSettings.CommandTimeout;
+				cmd.CommandTimeout = GEst.Server.Configuration.CommandTimeout;
 				cmd.CommandText = sqlUpdate;
-				cmd.Execute(CommandBehavior2.NonQuery, ct);
+				cmd.ExecuteAndLog(SqlCommandType.Update, ct);
 			}
 		}
 	}

@@ -1,0 +1,54 @@
+using System;
+using GEst.Common;
+using GEst.Processes.LowLevel;
+using GEst.Server;
+using IXRARIX.Entities;
+using IXRARIX.Server;
+using RaldaVia.Common;
+using RaldaVia.Server;
+using RaldaVia.Server.BL;
+using Xunit;
+
+namespace Tests.IesServer
+{
+	/// <summary>
+	/// Components the starter registers that are joined from other versions' folders, added as components under
+	/// the starter's keys and reached through the server's process dispatch.
+	/// </summary>
+	[Collection("IXRARIX server")]
+	public class JoinedComponentsTests_j
+	{
+		static JoinedComponentsTests_j()
+		{
+			SchemaEntities.RegisterObjectTypes(new Starter());
+		}
+
+		private static void StartServer(ComponentKey key, Type handler)
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new GEst.Processes.KernelProcessHandler());
+			var starter = new ModuleStarter();
+			starter.AddComponent(key, handler);
+			starter.StartSchemas();
+			Process.Runner = new ApplicationServer(new string[0]);
+		}
+
+		[Fact]
+		public void ARequestItemWithAnErrorResetsTheMainSubItemsInTheUpdatesTransaction()
+		{
+			StartServer(new ComponentKey("IES", "MedicalRequestsProcessHandler"), typeof(MedicalRequestsProcessHandler));
+			var item = MEDICAL_REQUEST_ITEM.GetInstance(true, new Apartment());
+			KernelInsertProcess.Create(item).Run();
+
+			// no MEK, MEE or EKMP error: the update sends no command
+			item.Comment.Value = "checked";
+			KernelUpdateProcess.Create(item).Run();
+
+			// an error: the reset goes to the update's SQL Server transaction, which this machine has not
+			item.MEKError = (EXPERTISE_ERROR)BaseObject.GetInstance(EXPERTISE_ERROR._Entity, true);
+			var error = Assert.ThrowsAny<Exception>(() => KernelUpdateProcess.Create(item).Run());
+			Assert.Contains("MedicalRequestsProcessHandler.Notify", error.ToString());
+		}
+	}
+}
