@@ -5,11 +5,12 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using System.Xml;
+using GEst.Common;
+using GEst.Expression;
+using GEst.Processes;
 using RaldaVia.Common;
-using RaldaVia.Server;
 using RaldaVia.Tools;
 using IXRARIX.Entities;
-using RaldaVia.SDProcessing;
 
 namespace IXRARIX.Server
 {
@@ -41,72 +42,57 @@ namespace IXRARIX.Server
                     var act = (MEDICAL_ACT)a.Object;
 
                     // считаем заголовки
-                    AttributeList maft = new AttributeList();
+                    PathsCollection maft = act.FetchAttributes;
                     // These paths load the invoice date, number, medical organisation and payer
                     // through the act, because the file name below is built from them.
-                    maft.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { MEDICAL_ACT.sipSchet, SCHET.siaDSCHET }));
-                    maft.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { MEDICAL_ACT.sipSchet, SCHET.siaNSCHET }));
-                    maft.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { MEDICAL_ACT.sipSchet, new EntityTypeLookup.EntityReference("IES.OMS_SCHET"), OMS_SCHET.sipCODE_MO }));
-                    maft.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { MEDICAL_ACT.sipSchet, new EntityTypeLookup.EntityReference("IES.OMS_SCHET"), OMS_SCHET.sipPLAT }));
+                    maft.Add(new GEst.Expression.Path(MEDICAL_ACT.sipSchet, SCHET.siaDSCHET));
+                    maft.Add(new GEst.Expression.Path(MEDICAL_ACT.sipSchet, SCHET.siaNSCHET));
+                    maft.Add(new GEst.Expression.Path(MEDICAL_ACT.sipSchet, new StepAs("IES.OMS_SCHET"), OMS_SCHET.sipCODE_MO));
+                    maft.Add(new GEst.Expression.Path(MEDICAL_ACT.sipSchet, new StepAs("IES.OMS_SCHET"), OMS_SCHET.sipPLAT));
 
-                    MEDICAL_ACT.Instance.LoadProperty(act, maft);
-                    // заполняем коллекции чайлдренов для выгрузки
-                    MEDICAL_ACT.Instance.LoadCollections(act);
+                    act.Fetch();
 
                     // получаем счёт
-                    schet = MEDICAL_ACT.Instance.GetSchetForMedicalAct(act);
+                    schet = act.Schet;
                 }
                 else
                 {
                     schet = (SCHET)a.Object;
 
                     // считаем заголовки
-                    AttributeList sft = new AttributeList();
-                    sft.Add(new GEst.Expression.Path((ExpressionRoot.PathSegment)SCHET.siaDSCHET));
-                    sft.Add(new GEst.Expression.Path((ExpressionRoot.PathSegment)SCHET.siaNSCHET));
-                    sft.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { new EntityTypeLookup.EntityReference("IES.OMS_SCHET"), OMS_SCHET.sipCODE_MO }));
-                    sft.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { new EntityTypeLookup.EntityReference("IES.OMS_SCHET"), OMS_SCHET.sipPLAT }));
+                    PathsCollection sft = schet.FetchAttributes;
+                    sft.Add(new GEst.Expression.Path(SCHET.siaDSCHET));
+                    sft.Add(new GEst.Expression.Path(SCHET.siaNSCHET));
+                    sft.Add(new GEst.Expression.Path(new StepAs("IES.OMS_SCHET"), OMS_SCHET.sipCODE_MO));
+                    sft.Add(new GEst.Expression.Path(new StepAs("IES.OMS_SCHET"), OMS_SCHET.sipPLAT));
 
-                    SCHET.Instance.LoadProperty(schet, sft);
-                    SCHET.Instance.LoadCollections(schet);
+                    schet.Fetch();
                 }
 
                 // Only the invoice number is sanitised for use in a file name; each character that
                 // a file name cannot hold becomes an underscore.
                 char[] cs = System.IO.Path.GetInvalidFileNameChars();
-                string nSchet = schet.NSCHET.ToString();
+                string nSchet = schet.NSCHET.Value;
                 foreach (char ch in cs)
                     nSchet = nSchet.Replace(ch, '_');
 
                 // имя пакета
                 string fileName = string.Format("RS{0}M{1}_{2:yyMMdd}{3}.XML",
-                        ((OMS_SCHET)schet).CODE_MO.ID,
-                        ((OMS_SCHET)schet).PLAT.ID,
-                        Convert.ToDateTime(schet.DSCHET),
+                        ((OMS_SCHET)schet).CODE_MO.PrimaryKey,
+                        ((OMS_SCHET)schet).PLAT.PrimaryKey,
+                        Convert.ToDateTime(schet.DSCHET.Value),
                         nSchet);
 
                 var cs_holder = CompanySettingsHolder.CurrentHolder;
-                // The settings are resolved per calling user, so SMOUnloadCopy and
+                // The settings are the calling user's company's, so SMOUnloadCopy and
                 // SMOUnloadCopyPath can differ between users.
-                var cs_holder_current = cs_holder.GetCurrentItem(Thread.CurrentPrincipal.Identity.Name);
-                ZipModel.ZipArchive ftrs = new ZipModel.ZipArchive();
+                FileZip ftrs = new FileZip();
 
                 // формируем XML
 
-                using (IDbCommand cmd = DataService.GetInstance().GetCommand())
-                {
-                    using (IDbConnection con = DataService.GetInstance().GetConnection())
+                ExecStoredProcedureProcess.Create("sp_GetMedicalActXml", null, new System.Collections.Hashtable { { "SchetID", schet.PrimaryKey } },
+                    (p, po, rdr) =>
                     {
-                        con.Open();
-                        cmd.Connection = con;
-                        cmd.CommandType = CommandType.StoredProcedure;
-                        cmd.CommandTimeout = DataService.CommandTimeout;
-                        cmd.CommandText = "sp_GetMedicalActXml";
-                        cmd.Parameters.Add(DataService.GetInstance().CreateParameter("SchetID", schet.ID));
-
-                        // The reader is never disposed here; it stays open until the connection is
-                        // disposed.
-                        IDataReader rdr = (IDataReader)cmd.ExecuteReader(default(CommandBehavior2), DataService.ReaderContext, null);
                         while (rdr.Read())
                         {
                             // Column 0 must hold a non-null XML string; a DBNull value makes this
@@ -128,18 +114,18 @@ namespace IXRARIX.Server
 
                                 // Every row gets the same fileName, so a procedure that returns
                                 // several rows yields several archive entries with one name.
-                                ftrs.Files.Add(new FileAttachment(fileName, Encoding.GetEncoding("Windows-1251").GetBytes(sb_data.ToString())));
+                                ftrs.Files.Add(new File(fileName, Encoding.GetEncoding("Windows-1251").GetBytes(sb_data.ToString())));
                             }
                         }
-                    }
-                }
+                        return ExecStoredProcedureProcess.Next.Stop;
+                    }).Run();
 
                 // When copying is turned off the archive goes straight back to the caller;
                 // otherwise it is only queued for the monitoring service and this handler sets no
                 // result.
-                if (!Convert.ToBoolean(cs_holder_current.SMOUnloadCopy))
+                if (!CompanySettingsProcess.GetBoolParamValue("SMOUnloadCopy"))
                 {
-                    b.SetResult(a, ftrs.ToArray());
+                    b[a] = ftrs.GetContent();
                     return;
                 }
 
@@ -147,19 +133,19 @@ namespace IXRARIX.Server
 
                 ExportRequest task = new ExportRequest();
                 task.Action = "SMOUnloadAct";
-                task.AdditionalInfo = ftrs;
+                task.AdditionalInfo = new ExportAttachment { Content = ftrs.GetContent() };
                 // The archive name is built from the raw NSCHET, not the sanitised nSchet, so it
                 // can hold characters that are invalid in a file name.
                 task.AdditionalInfo.Comment = string.Format("RS{0}M{1}_{2:yyMMdd}{3}.zip",
-                                            ((OMS_SCHET)schet).CODE_MO.ID,
-                                            ((OMS_SCHET)schet).PLAT.ID,
-                                            Convert.ToDateTime(schet.DSCHET),
-                                            schet.NSCHET.ToString());
+                                            ((OMS_SCHET)schet).CODE_MO.PrimaryKey,
+                                            ((OMS_SCHET)schet).PLAT.PrimaryKey,
+                                            Convert.ToDateTime(schet.DSCHET.Value),
+                                            schet.NSCHET.Value);
 
                 // Each task is stored under a new GUID, so running the export again queues another
                 // copy rather than replacing the earlier one.
                 CopyDataQuery.SaveData(new DispatchContext(),
-                                        cs_holder_current.SMOUnloadCopyPath.ToString(),
+                                        cs_holder.TryGetParamValue("SMOUnloadCopyPath"),
                                         Guid.NewGuid().ToString(),
                                         task,
                                         "SMOAct",
