@@ -1,6 +1,10 @@
 namespace IXRARIX.Server.Handlers
 {
+    using GEst.Common;
     using GEst.Expression;
+    using GEst.LogFile;
+    using GEst.Parsing;
+    using GEst.Processes.LowLevel;
     using IXRARIX.Entities;
     using System;
     using System.Collections.Generic;
@@ -50,16 +54,16 @@ namespace IXRARIX.Server.Handlers
                 {
                     // The file name is read below to build the output name, so it has to be loaded
                     // before the reader loop starts.
-                    schet.LoadProperty(x => x.SchetFile.FileName);
-                    schet.LogLoad();
-                    using var cmd = IESDataAccessLayer.CreateCommand();
-                    using var packConnection = IESDataAccessLayer.GetConnection();
+                    schet.FetchAttributes.Add(new Path(SCHET.silSchetFile, RaldaVia.Entities.FILE.siaName));
+                    schet.Fetch();
+                    using var cmd = Parser.Current.GetCommand();
+                    using var packConnection = Parser.Current.GetOpenedConnection();
 
                     cmd.Connection = packConnection;
                     cmd.CommandType = CommandType.StoredProcedure;
-                    cmd.CommandTimeout = FwkSupporting.DBTimeout;
+                    cmd.CommandTimeout = 6000;
                     cmd.CommandText = "sp_GetSchetPaymentXml";
-                    cmd.Parameters.Add(IESDataAccessLayer.CreateParameter(cmd, "SchetID", schet.ID));
+                    cmd.Parameters.Add(Parser.Current.CreateParameter("SchetID", schet.PrimaryKey));
                     using var rdr = cmd.ExecuteReader();
                     // Every row overwrites ParamName and the output bytes, so only the last row
                     // returned by the procedure survives.
@@ -79,8 +83,8 @@ namespace IXRARIX.Server.Handlers
                             formattedDoc.WriteContentTo(myXmlWriter);
                         }
                         // For example, a schet file "ABC.xml" gives the output name "ZABC.XML".
-                        processOutput["ParamName"] = $"Z{schet.SchetFile.FileName.RemoveExtention()}.XML";
-                        processOutput.SetResult(process, Encoding.GetEncoding("Windows-1251").GetBytes(stringBuilder.ToString()));
+                        processOutput["ParamName"] = $"Z{System.IO.Path.GetFileNameWithoutExtension(schet.SchetFile.Name.Value)}.XML";
+                        processOutput[process] = (Encoding.GetEncoding("Windows-1251").GetBytes(stringBuilder.ToString()));
                     }
                     return;
                 }
@@ -91,36 +95,36 @@ namespace IXRARIX.Server.Handlers
                 {
                     // Loading through PaymentOrders[0] brings in the first order's Schet. The
                     // Count check comes after this load.
-                    payment.LoadProperty(x=>x.PaymentOrders[0].Schet);
-                    payment.PaymentIs.LoadMemberProperties();
-                    payment.LogLoad();
+                    payment.FetchAttributes.Add(new Path(FOMS_PAYMENT.sicPaymentOrders, PAYMENT_ORDER.sipSchet));
+                    payment.FetchAttributes.Add(new Path(FOMS_PAYMENT.sichPaymentIs));
+                    payment.Fetch();
                     // With no payment orders there is no schet to take the fund codes from, so the
                     // output is set to null and nothing is stored.
                     if (payment.PaymentOrders.Count == 0)
                     {
-                        processOutput.SetResult(process, null);
+                        processOutput[process] = (null);
                         return;
                     }
-                    var company = ((SettingsMap<string, COMPANY_SETTINGS>)CompanySettingsHolder.CurrentHolder)[0];
+                    var company = CompanySettingsHolder.CurrentHolder.GetValues()[0];
                     var paymentOrder = (PAYMENT_ORDER)payment.PaymentOrders[0];
                     string patientCode = string.Empty;
                     string schetCode = string.Empty;
                     var schet = (MTR_SCHET)paymentOrder.Schet;
-                    schet.LoadProperty(x => x.TFOMS_IN.TF_KOD);
-                    schet.LoadProperty(x => x.TFOMS_OUT.TF_KOD);
-                    schet.LogLoad();
+                    schet.FetchAttributes.Add(new Path(MTR_SCHET.sipTFOMS_IN, F001_TFOMS.siaTF_KOD));
+                    schet.FetchAttributes.Add(new Path(MTR_SCHET.sipTFOMS_OUT, F001_TFOMS.siaTF_KOD));
+                    schet.Fetch();
 
                     // PaymentType 0 names the outgoing fund's code second and our own fund first.
                     // Any other value puts our fund second and the incoming fund first.
                     // ConvertToFomsPayment sets 0 for MTR_SCHET_OUT and 1 for MTR_SCHET_IN.
-                    if ((int)payment.PaymentType == 0)
+                    if (payment.PaymentType.Value == 0)
                     {
                         schetCode = schet.TFOMS_OUT.TF_KOD.ToString();
-                        patientCode = company.TFOMS.TF_KOD.ToString();
+                        patientCode = company.Company.Tfoms.TF_KOD.ToString();
                     }
                     else
                     {
-                        schetCode = company.TFOMS.TF_KOD.ToString();
+                        schetCode = company.Company.Tfoms.TF_KOD.ToString();
                         patientCode = schet.TFOMS_IN.TF_KOD.ToString();
                     }
 
@@ -128,17 +132,17 @@ namespace IXRARIX.Server.Handlers
                     // FomsPaymentNumber padded to 4 digits. For example, codes 77 and 50 in 2024
                     // with max 12 give "PL77502400012". A number over 9999 is not cut down, so the
                     // name grows longer.
-                    string fileName = "PL" + patientCode + schetCode + DateTime.Now.Year.ToString().Right(2)
-                           + EntitiesHelper.FindMaxAccountNumber("IES.FOMS_PAYMENT", keyProperty: "FomsPaymentNumber").ToString().PadLeft(4, '0');
-                    using var cmd = IESDataAccessLayer.CreateCommand();
-                    using var packConnection = IESDataAccessLayer.GetConnection();
+                    string fileName = "PL" + patientCode + schetCode + DateTime.Now.Year.ToString().Substring(2)
+                           + GenerateNumberProceses.Run("IES.FOMS_PAYMENT", "FomsPaymentNumber").ToString().PadLeft(4, '0');
+                    using var cmd = Parser.Current.GetCommand();
+                    using var packConnection = Parser.Current.GetOpenedConnection();
 
                     cmd.Connection = packConnection;
                     cmd.CommandType = CommandType.StoredProcedure;
-                    cmd.CommandTimeout = FwkSupporting.DBTimeout;
+                    cmd.CommandTimeout = 6000;
                     cmd.CommandText = "sp_GetFomsPayment";
-                    cmd.Parameters.Add(IESDataAccessLayer.CreateParameter(cmd, "PaymentID", payment.ID));
-                    cmd.Parameters.Add(IESDataAccessLayer.CreateParameter(cmd, "FileName", fileName));
+                    cmd.Parameters.Add(Parser.Current.CreateParameter("PaymentID", payment.PrimaryKey));
+                    cmd.Parameters.Add(Parser.Current.CreateParameter("FileName", fileName));
                     using var rdr = cmd.ExecuteReader();
                     while (rdr.Read())
                     {
@@ -147,16 +151,16 @@ namespace IXRARIX.Server.Handlers
                         Encoding enc = Encoding.GetEncoding(1251);
                         string strFormattedXML = (string) rdr[0];
 
-                        var paymentFile = (PAYMENT_FILE) EntitiesHelper.CreateEntity("IES.PAYMENT_FILE", true);
-                        paymentFile.FileName.SetVal(fileName);
-                        paymentFile.OrderFile.SetVal(enc.GetBytes(strFormattedXML));
+                        var paymentFile = PAYMENT_FILE.GetInstance(true);
+                        paymentFile.Name.Value = fileName;
+                        paymentFile.Content.Value = enc.GetBytes(strFormattedXML);
                         // ApplayDate and ProcessDate are both set to the constant 1.
-                        paymentFile.ApplayDate.SetVal(1);
-                        paymentFile.ProcessDate.SetVal(1);
-                        paymentFile.Payment = payment;
+                        paymentFile.ApplayDate.Value = 1;
+                        paymentFile.ProcessDate.Value = 1;
+                        paymentFile.FomsPayment = payment;
                         // The stored file keeps the procedure's raw XML, declaration included. The
                         // archive entry below is the rewritten form without the declaration.
-                        paymentFile.LogSave();
+                        KernelInsertProcess.Create(paymentFile).Run();
 
                         var formattedDoc = new XmlDocument();
                         using var stringReader = new StringReader(strFormattedXML);
@@ -169,10 +173,10 @@ namespace IXRARIX.Server.Handlers
                         }
                         // Each archive holds one .XML entry and is returned under the same base
                         // name with an .OMS extension.
-                        var dir = new ZipArchive();
-                        dir.Files.Add(new FileAttachment(fileName.RemoveExtention() + ".XML", enc.GetBytes(stringBuilder.ToString())));
-                        processOutput["ParamName"] = $"{fileName.RemoveExtention()}.OMS";
-                        processOutput.SetResult(process, dir.GetBytes());
+                        var dir = new FileZip();
+                        dir.Files.Add(new IXRARIX.Server.File(System.IO.Path.GetFileNameWithoutExtension(fileName) + ".XML", enc.GetBytes(stringBuilder.ToString())));
+                        processOutput["ParamName"] = $"{System.IO.Path.GetFileNameWithoutExtension(fileName)}.OMS";
+                        processOutput[process] = (dir.GetContent());
                     }
                     return;
                 }
@@ -184,24 +188,24 @@ namespace IXRARIX.Server.Handlers
                     int count = 0;
                     foreach (PAYMENT_ORDER paymentOrder in paymentOrders)
                     {
-                        paymentOrder.LoadMemberProperties();
-                        paymentOrder.LogLoad();
+                        paymentOrder.FetchAttributes.Add(new Path(PAYMENT_ORDER.sipSchet));
+                        paymentOrder.Fetch();
                         // Orders whose Schet is not an MTR_SCHET are skipped and not counted. The
                         // output is the number actually converted.
                         if (paymentOrder.Schet is MTR_SCHET)
                         {
                             count++;
                             var schet = (MTR_SCHET)paymentOrder.Schet;
-                            schet.LoadProperty(x => x.TFOMS_IN.TF_KOD);
-                            schet.LoadProperty(x => x.TFOMS_OUT.TF_KOD);
-                            schet.LogLoad();
+                            schet.FetchAttributes.Add(new Path(MTR_SCHET.sipTFOMS_IN, F001_TFOMS.siaTF_KOD));
+                            schet.FetchAttributes.Add(new Path(MTR_SCHET.sipTFOMS_OUT, F001_TFOMS.siaTF_KOD));
+                            schet.Fetch();
                             // A new FOMS_PAYMENT is always created here, even if the order already
                             // has a Payment. Running this twice on the same order links it to a
                             // second payment.
                             ConvertToFomsPayment(schet, paymentOrder);
                         }
                     }
-                    processOutput.SetResult(process, count);
+                    processOutput[process] = (count);
                     return;
                 }
             }
@@ -214,36 +218,36 @@ namespace IXRARIX.Server.Handlers
                     {
                         // Orders without an existing Payment are skipped here. They are not
                         // converted, unlike in UnLoadSchetsFomsPaymentName.
-                        if (paymentOrder.Schet is MTR_SCHET schet && paymentOrder.Payment != null)
+                        if (paymentOrder.Schet is MTR_SCHET schet && paymentOrder.FomsPayment != null)
                         {
-                            var company = ((SettingsMap<string, COMPANY_SETTINGS>)CompanySettingsHolder.CurrentHolder)[0];
+                            var company = CompanySettingsHolder.CurrentHolder.GetValues()[0];
                             string patientCode = string.Empty;
                             string schetCode = string.Empty;
-                            if ((int)paymentOrder.Payment.PaymentType == 0)
+                            if (paymentOrder.FomsPayment.PaymentType.Value == 0)
                             {
                                 schetCode = schet.TFOMS_OUT.TF_KOD.ToString();
-                                patientCode = company.TFOMS.TF_KOD.ToString();
+                                patientCode = company.Company.Tfoms.TF_KOD.ToString();
                             }
                             else
                             {
-                                schetCode = company.TFOMS.TF_KOD.ToString();
+                                schetCode = company.Company.Tfoms.TF_KOD.ToString();
                                 patientCode = schet.TFOMS_IN.TF_KOD.ToString();
                             }
 
                             // This is the same name rule as in UnLoadFomsPaymentProcess. It is
                             // only a fallback, because a name returned by the procedure takes its
                             // place below.
-                            string fileName = "PL" + patientCode + schetCode + DateTime.Now.Year.ToString().Right(2)
-                               + EntitiesHelper.FindMaxAccountNumber("IES.FOMS_PAYMENT", keyProperty: "FomsPaymentNumber").ToString().PadLeft(4, '0');
-                            using var cmd = IESDataAccessLayer.CreateCommand();
-                            using var packConnection = IESDataAccessLayer.GetConnection();
+                            string fileName = "PL" + patientCode + schetCode + DateTime.Now.Year.ToString().Substring(2)
+                               + GenerateNumberProceses.Run("IES.FOMS_PAYMENT", "FomsPaymentNumber").ToString().PadLeft(4, '0');
+                            using var cmd = Parser.Current.GetCommand();
+                            using var packConnection = Parser.Current.GetOpenedConnection();
 
                             cmd.Connection = packConnection;
                             cmd.CommandType = CommandType.StoredProcedure;
-                            cmd.CommandTimeout = FwkSupporting.DBTimeout;
+                            cmd.CommandTimeout = 6000;
                             cmd.CommandText = "sp_GetPaymentPackFile";
-                            cmd.Parameters.Add(IESDataAccessLayer.CreateParameter(cmd, "PaymentOrderID", paymentOrder.ID));
-                            cmd.Parameters.Add(IESDataAccessLayer.CreateParameter(cmd, "FileName", fileName));
+                            cmd.Parameters.Add(Parser.Current.CreateParameter("PaymentOrderID", paymentOrder.PrimaryKey));
+                            cmd.Parameters.Add(Parser.Current.CreateParameter("FileName", fileName));
                             using var rdr = cmd.ExecuteReader();
                             while (rdr.Read())
                             {
@@ -262,15 +266,15 @@ namespace IXRARIX.Server.Handlers
                                 // generated name. This reassigns fileName, so later rows fall back
                                 // to this row's name instead of the generated one.
                                 fileName = name.Length > 1 ? name : fileName;
-                                var dir = new ZipArchive();
-                                dir.Files.Add(new FileAttachment(fileName.RemoveExtention() + ".XML", Encoding.GetEncoding("Windows-1251").GetBytes(stringBuilder.ToString())));
+                                var dir = new FileZip();
+                                dir.Files.Add(new IXRARIX.Server.File(System.IO.Path.GetFileNameWithoutExtension(fileName) + ".XML", Encoding.GetEncoding("Windows-1251").GetBytes(stringBuilder.ToString())));
                                 // Dictionary.Add throws on a duplicate key. Two rows or orders
                                 // that produce the same .OMS name abort the whole export.
-                                buffer.Add(fileName.RemoveExtention() + ".OMS", dir.GetBytes());
+                                buffer.Add(System.IO.Path.GetFileNameWithoutExtension(fileName) + ".OMS", dir.GetContent());
                             }
                         }
                     }
-                    processOutput.SetResult(process, buffer);
+                    processOutput[process] = (buffer);
                     return;
                 }
             }
@@ -280,16 +284,15 @@ namespace IXRARIX.Server.Handlers
                 {
                     // The casts inside the load paths assume Schet is an MTR_SCHET. The cast below
                     // makes the same assumption.
-                    payment.LoadProperty(x => ((MTR_SCHET)x.Schet).TFOMS_IN.TF_KOD);
-                    payment.LoadProperty(x => ((MTR_SCHET)x.Schet).TFOMS_OUT.TF_KOD);
-                    payment.LoadProperty(x => x.Schet);
-                    payment.LoadMemberProperties();
-                    payment.LogLoad();
+                    payment.FetchAttributes.Add(new Path(PAYMENT_ORDER.sipSchet, MTR_SCHET.sipTFOMS_IN, F001_TFOMS.siaTF_KOD));
+                    payment.FetchAttributes.Add(new Path(PAYMENT_ORDER.sipSchet, MTR_SCHET.sipTFOMS_OUT, F001_TFOMS.siaTF_KOD));
+                    payment.FetchAttributes.Add(new Path(PAYMENT_ORDER.sipFomsPayment));
+                    payment.Fetch();
                     var schet = (MTR_SCHET)payment.Schet;
                     FOMS_PAYMENT? fomsPaymnet = null;
-                    if (payment.Payment != null)
+                    if (payment.FomsPayment != null)
                     {
-                        fomsPaymnet = payment.Payment;
+                        fomsPaymnet = payment.FomsPayment;
                     }
                     else
                     {
@@ -298,13 +301,13 @@ namespace IXRARIX.Server.Handlers
                         fomsPaymnet = ConvertToFomsPayment(schet, payment);
                     }
 
-                    Process sendProcess = GetFomsSchetSend(fomsPaymnet);
+                    Process sendProcess = new Process("UnLoadFomsPaymentProcess", fomsPaymnet);
                     // The export runs as a separate process, and its ParamName and bytes are
                     // copied straight into this output.
-                    ProcessOutput buffer = sendProcess.Execute();
+                    ProcessOutput buffer = sendProcess.Run();
 
-                    processOutput["ParamName"] = (string)buffer.Get("ParamName");
-                    processOutput.SetResult(process, (byte[])buffer.Get(sendProcess));
+                    processOutput["ParamName"] = (string)buffer["ParamName"];
+                    processOutput[process] = ((byte[])buffer[sendProcess]);
                 }
             }
         }
@@ -315,19 +318,18 @@ namespace IXRARIX.Server.Handlers
         /// </summary>
         public static PAYMENT_DATA BuildPaymentData(string tf_kod, bool plat)
         {
-            EntityQuery expretions = new("IES.PAYMENT_DATA");
+            Query expretions = new("IES.PAYMENT_DATA");
             PAYMENT_DATA? paymentData;
-            ConditionGroup paymentDataCondition = new();
-            ConditionGroup tfomsCondition = new("IES.F001_TFOMS");
-            tfomsCondition.Conditions.Add(new FilterCondition(new Path(EntitiesHelper.GetProperty<F001_TFOMS>(x => x.TF_KOD)), tf_kod));
-            ConditionGroup requisitesCondition = new(ConditionType.Or);
-            requisitesCondition.Conditions.Add(new FilterCondition(new Path(EntitiesHelper.GetProperty<F001_TFOMS>(x => x.INN)), new Path(EntitiesHelper.GetProperty<PAYMENT_DATA>(x => x.INN), EntExpNamespace.J)));
-            requisitesCondition.Conditions.Add(new FilterCondition(new Path(EntitiesHelper.GetProperty<F001_TFOMS>(x => x.BIK)), new Path(EntitiesHelper.GetProperty<PAYMENT_DATA>(x => x.BIC), EntExpNamespace.J)));
-            requisitesCondition.Conditions.Add(new FilterCondition(new Path(EntitiesHelper.GetProperty<F001_TFOMS>(x => x.OKTMO)), new Path(EntitiesHelper.GetProperty<PAYMENT_DATA>(x => x.OKTMO), EntExpNamespace.J)));
-            tfomsCondition.Conditions.Add(requisitesCondition);
-            paymentDataCondition.Conditions.Add(tfomsCondition);
+            Criteria paymentDataCondition = new();
+            paymentDataCondition.Add(new Criterion(new Path(PAYMENT_DATA.sipF001Tfoms, F001_TFOMS.siaTF_KOD), new ConstOperand(tf_kod)));
+            Criteria requisitesCondition = new(ConditionType.Or);
+            requisitesCondition.Add(new Criterion(new Path(PAYMENT_DATA.sipF001Tfoms, F001_TFOMS.siaINN), new Path(PAYMENT_DATA.siaINN)));
+            requisitesCondition.Add(new Criterion(new Path(PAYMENT_DATA.sipF001Tfoms, F001_TFOMS.siaBIK), new Path(PAYMENT_DATA.siaBIC)));
+            requisitesCondition.Add(new Criterion(new Path(PAYMENT_DATA.sipF001Tfoms, F001_TFOMS.siaOKTMO), new Path(PAYMENT_DATA.siaOKTMO)));
+            paymentDataCondition.Add(requisitesCondition);
+            expretions.Condition = paymentDataCondition;
 
-            QueryResult paymentDatas = expretions.FetchEntity(paymentDataCondition);
+            QueryResult paymentDatas = expretions.Run();
             // Zero matches, or several ambiguous ones, both lead to a new record. Repeated calls
             // in the ambiguous case keep adding records.
             if (paymentDatas.Count == 1)
@@ -337,31 +339,30 @@ namespace IXRARIX.Server.Handlers
             }
             else
             {
-                paymentData = EntitiesHelper.CreateEntity("IES.PAYMENT_DATA", true) as PAYMENT_DATA;
-                F001_TFOMS? f001Tfoms = EntitiesHelper.CreateEntity("IES.F001_TFOMS", tf_kod) as F001_TFOMS;
-                f001Tfoms.LoadMemberProperties();
-                f001Tfoms.LogLoad();
-                paymentData.Member.Set(f001Tfoms);
+                paymentData = PAYMENT_DATA.GetInstance(true);
+                F001_TFOMS? f001Tfoms = F001_TFOMS.GetInstance(tf_kod);
+                f001Tfoms.Fetch();
+                paymentData.F001Tfoms = f001Tfoms;
                 // plat selects the payer's OKPO and address fields. Otherwise the ...Out fields
                 // are used. Phone and staff details are the same in both cases.
                 if (plat)
                 {
-                    paymentData.OKPO = f001Tfoms.OKPO;
-                    paymentData.OKPODist = f001Tfoms.OKPODist;
-                    paymentData.Address = f001Tfoms.Address;
+                    paymentData.OKPO.Value = f001Tfoms.OKPO.Value;
+                    paymentData.OKPODist.Value = f001Tfoms.OKPODist.Value;
+                    paymentData.Address.Value = f001Tfoms.ADDRESS.Value;
                 }
                 else
                 {
-                    paymentData.OKPO = f001Tfoms.OKPOOut;
-                    paymentData.OKPODist = f001Tfoms.OKPODistOut;
-                    paymentData.Address = f001Tfoms.AddressOut;
+                    paymentData.OKPO.Value = f001Tfoms.OKPOOut.Value;
+                    paymentData.OKPODist.Value = f001Tfoms.OKPODistOut.Value;
+                    paymentData.Address.Value = f001Tfoms.AddressOut.Value;
                 }
-                paymentData.Phone = f001Tfoms.Phone;
-                paymentData.Executor = f001Tfoms.Executor;
-                paymentData.ExecutorPhone = f001Tfoms.ExecutorPhone;
-                paymentData.Assistant = f001Tfoms.Assistant;
-                paymentData.AssistantPhone = f001Tfoms.AssistantPhone;
-                paymentData.LogSave();
+                paymentData.Phone.Value = f001Tfoms.PHONE.Value;
+                paymentData.Executor.Value = f001Tfoms.Executor.Value;
+                paymentData.ExecutorPhone.Value = f001Tfoms.ExecutorPhone.Value;
+                paymentData.Assistant.Value = f001Tfoms.Assistant.Value;
+                paymentData.AssistantPhone.Value = f001Tfoms.AssistantPhone.Value;
+                KernelInsertProcess.Create(paymentData).Run();
             }
             return paymentData;
         }
@@ -373,51 +374,50 @@ namespace IXRARIX.Server.Handlers
         /// </summary>
         private FOMS_PAYMENT ConvertToFomsPayment(MTR_SCHET schet, PAYMENT_ORDER paymentOrder)
         {
-            string forRep_TF_Kod = ((SettingsMap<string, COMPANY_SETTINGS>)CompanySettingsHolder.CurrentHolder)[0].TFOMS.TF_KOD.ToString();
-            FOMS_PAYMENT? fomsPayment = (FOMS_PAYMENT)EntitiesHelper.CreateEntity("IES.FOMS_PAYMENT", true);
-            F001_TFOMS? tfoms = (F001_TFOMS)EntitiesHelper.CreateEntity("IES.F001_TFOMS", forRep_TF_Kod);
-            tfoms.LoadMemberProperties();
-            tfoms.LogLoad();
+            string forRep_TF_Kod = CompanySettingsHolder.CurrentHolder.GetValues()[0].Company.Tfoms.TF_KOD.Value.ToString();
+            FOMS_PAYMENT? fomsPayment = FOMS_PAYMENT.GetInstance(true);
+            F001_TFOMS? tfoms = F001_TFOMS.GetInstance(forRep_TF_Kod);
+            tfoms.Fetch();
 
             // An empty order number falls back to the number stored on our own fund. The second
             // test is already covered by IsNullOrEmpty.
-            fomsPayment.PaymentNumber.SetVal(String.IsNullOrEmpty(paymentOrder.Number) || paymentOrder.Number == "" ? tfoms.OrderNum : paymentOrder.Number);
-            fomsPayment.OrderDate.SetVal(paymentOrder.OrderDate);
-            fomsPayment.Purpose.SetVal(paymentOrder.Purpose);
+            fomsPayment.N_PLPR.Value = String.IsNullOrEmpty(paymentOrder.Number.Value) || paymentOrder.Number.Value == "" ? tfoms.OrderNum.Value : paymentOrder.Number.Value;
+            fomsPayment.D_PLPR.Value = paymentOrder.OrderDate.Value;
+            fomsPayment.PRED.Value = paymentOrder.PRED.Value;
             if (paymentOrder.Schet is MTR_SCHET_IN)
             {
                 string patientCode = schet.TFOMS_IN.TF_KOD.ToString();
-                fomsPayment.PaymentType.SetVal(1);
-                fomsPayment.OMSFileName = PaymentOrderHandlerFactory.CreateFileName(patientCode, false);
+                fomsPayment.PaymentType.Value = (1);
+                fomsPayment.PayerData = BuildPaymentData(patientCode, false);
             }
             else if (paymentOrder.Schet is MTR_SCHET_OUT)
             {
                 string schetCode = schet.TFOMS_OUT.TF_KOD.ToString();
-                fomsPayment.PaymentType.SetVal(0);
-                fomsPayment.OMSFileName = PaymentOrderHandlerFactory.CreateFileName(schetCode, true);
+                fomsPayment.PaymentType.Value = (0);
+                fomsPayment.PayerData = BuildPaymentData(schetCode, true);
             }
             else if (paymentOrder.Schet is MTR_SCHET_CORRECT mtr_SCHET_CORRECT)
             {
-                mtr_SCHET_CORRECT.LoadProperty(EntitiesHelper.GetProperty<SCHET>(x => x.SchetMain));
-                mtr_SCHET_CORRECT.LogLoad();
+                mtr_SCHET_CORRECT.FetchAttributes.Add(new Path(SCHET.sipSchetMain));
+                mtr_SCHET_CORRECT.Fetch();
                 if (mtr_SCHET_CORRECT.SchetMain is MTR_SCHET_IN)
                 {
                     string patientCode = schet.TFOMS_IN.TF_KOD.ToString();
-                    fomsPayment.PaymentType.SetVal(1);
-                    fomsPayment.OMSFileName = PaymentOrderHandlerFactory.CreateFileName(patientCode, false);
+                    fomsPayment.PaymentType.Value = (1);
+                    fomsPayment.PayerData = BuildPaymentData(patientCode, false);
                 }
                 else
                 {
                     string schetCode = schet.TFOMS_OUT.TF_KOD.ToString();
-                    fomsPayment.PaymentType.SetVal(0);
-                    fomsPayment.OMSFileName = PaymentOrderHandlerFactory.CreateFileName(schetCode, true);
+                    fomsPayment.PaymentType.Value = (0);
+                    fomsPayment.PayerData = BuildPaymentData(schetCode, true);
                 }
             }
             // Both sides of the link are set before saving, so the saved payment carries this
             // order.
-            paymentOrder.Payment = fomsPayment;
+            paymentOrder.FomsPayment = fomsPayment;
             fomsPayment.PaymentOrders.Add(paymentOrder);
-            fomsPayment.LogSave();
+            KernelInsertProcess.Create(fomsPayment).Run();
             return fomsPayment;
         }
     }

@@ -23,7 +23,7 @@ namespace IXRARIX.Entities
     /// under _Entity to this class.
     /// </summary>
     [Serializable()]
-    public class F001_TFOMS : IESDataObject, IFederalDictionary
+    public partial class F001_TFOMS : IESDataObject, IFederalDictionary
     {
         /// <summary>Ключевая строковая константа для поля 'TF_KOD'.</summary>
         public const string aTF_KOD = "TF_KOD";

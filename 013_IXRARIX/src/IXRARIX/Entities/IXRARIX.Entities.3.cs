@@ -381,7 +381,7 @@ namespace IXRARIX.Entities
 	/// Хранит данные оплаты (Объект, содержащий по одному экземпляру данных для каждого файла оплаты)
 	/// </summary>
 	[Serializable]
-	public class FOMS_PAYMENT : IESDataObject
+	public partial class FOMS_PAYMENT : IESDataObject
 	{
 		/// <summary>
 		/// Список значений для ссылочного атрибута "Тип сведений"
@@ -835,7 +835,7 @@ namespace IXRARIX.Entities
 	/// Хранит данные о плательщике (получателе) (Сведения о плательщике(получателе) по платежному поручению)
 	/// </summary>
 	[Serializable]
-	public class PAYMENT_DATA : IESDataObject
+	public partial class PAYMENT_DATA : IESDataObject
 	{
 		#region Раздел описания метаданных
 		public const string aPaymentDataID = "PaymentDataID";
@@ -1000,7 +1000,7 @@ namespace IXRARIX.Entities
 	/// Хранит файлы платёжного поручения (Файл платёжного поручения)
 	/// </summary>
 	[Serializable]
-	public class PAYMENT_FILE : RaldaVia.Entities.FILE
+	public partial class PAYMENT_FILE : RaldaVia.Entities.FILE
 	{
 		#region Раздел описания метаданных
 		/// <summary>
