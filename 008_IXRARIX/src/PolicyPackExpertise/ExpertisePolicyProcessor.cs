@@ -10,23 +10,13 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Xml;
-using RaldaVia.Common;
-using RaldaVia.Entities;
-using RaldaVia.Expressions;
-using RaldaVia.Tools;
+using GEst.Common;
 using GEst.Expression;
+using GEst.Processes.LowLevel;
 using IXRARIX.Entities;
-using IXRARIX.Server.EntityManagement;
 using IXRARIX.Server.Expertise;
-using ProcessCore;
-using ProcessModel;
-using QueryModel;
-using FilterModel;
-using ValueModel;
-using ConditionModel;
-using QueryResultModel;
-using AttributeModel;
-using EntityValueModel;
+using RaldaVia.Common;
+using Process = RaldaVia.Common.Process;
 
 namespace IXRARIX.Server
 {
@@ -78,56 +68,57 @@ namespace IXRARIX.Server
 
                     #region создание и запись в базу резолверов
 
-                    var queryCrit = new EntityQuery("IES.CRITERIA_GROUP") {Flush = true};
+                    var queryCrit = new Query("IES.CRITERIA_GROUP") {TempTableMode = true};
                     
                     // This matches expertise type 1 or 2, and the whole condition is combined with
                     // the requirement that the group applies to POLICY_PACK entities.
-                    var expr2 = new ConditionGroup(ConditionType.Equals);
-                    expr2.AddCondition(new FilterCondition(CRITERIA_GROUP.sichExpertiseType, new ConstantValue(1)));
-                    expr2.AddCondition(new FilterCondition(CRITERIA_GROUP.sichExpertiseType, new ConstantValue(2)));
-                    var expr1 = new ConditionGroup();
-                    expr1.AddCondition(expr2);
-                    expr1.AddCondition(new FilterCondition(CRITERIA_GROUP.sipEntities, new ConstantValue(Storage.GetEntityType("IES.POLICY_PACK").ID)));
-                    queryCrit.ContentExpression = expr1;
-                    queryCrit.ResultFields = AttributeList.GetAll(true);
+                    var expr2 = new Criteria(ConditionType.Or);
+                    expr2.Add(new Criterion(CRITERIA_GROUP.sichExpertiseType, new ConstOperand(1)));
+                    expr2.Add(new Criterion(CRITERIA_GROUP.sichExpertiseType, new ConstOperand(2)));
+                    var expr1 = new Criteria();
+                    expr1.Add(expr2);
+                    expr1.Add(new Criterion(CRITERIA_GROUP.sipEntities, new ConstOperand(BaseObject.GetObjectDescription("IES.POLICY_PACK").Index)));
+                    queryCrit.Condition = expr1;
+                    queryCrit.ReturnAttributes = CRITERIA_GROUP.GetCriteriaPathCollection(true);
                     
-                    var crits = queryCrit.Execute();
-                    var attributes = new AttributeList();
+                    var crits = queryCrit.Run();
+                    var attributes = new PathsCollection();
 
                     foreach (CRITERIA_GROUP crit in crits)
                     {
-                        if (crit.CriteriaGroupList != null)
+                        if (crit.CompiledCondition != null)
                         {
-                            crit.CriteriaGroupList.CollectAttributes(attributes);
+                            Utilities.CollectRequiredAttributes(crit.CompiledCondition, attributes);
                         }
                     }
 
                     // Every attribute the group preconditions reference is loaded onto the pack
                     // before they are evaluated below.
-                    pol.LoadAttributes(attributes);
-                    Storage.Save(pol, true, true, IsolationLevel.ReadUncommitted);
+                    pol.FetchAttributes = attributes;
+                    pol.Fetch();
+                    pol.Save();
 
                     foreach (CRITERIA_GROUP crit in crits)
                     {
                         // A group whose precondition is false for this pack contributes no
                         // resolvers. A group with no precondition always applies.
-                        if (crit.CriteriaGroupList != null && !(bool)crit.CriteriaGroupList.Evaluate(pol, null))
+                        if (crit.CompiledCondition != null && !(bool)crit.CompiledCondition.Evaluate(pol))
                         {
                             continue;
                         }
-                        foreach (CRITERIA_ITEM item in crit.CriteriaItemList)
+                        foreach (CRITERIA_ITEM item in crit.CriteriaItems)
                         {
                             ResolversList2 data;
                             // Resolvers are grouped by the group TypeId, so groups sharing a type
                             // are merged into one list.
-                            if (!resolvers.TryGetValue(crit.TypeId, out data))
+                            if (!resolvers.TryGetValue(crit.ExpertiseType.Value, out data))
                             {
-                                data = new ResolversList2(new List<ResolverEntry>(), crit.TypeId);
-                                resolvers.Add(crit.TypeId, data);
+                                data = new ResolversList2(new List<ResolverEntry>(), crit.ExpertiseType.Value);
+                                resolvers.Add(crit.ExpertiseType.Value, data);
                             }
                             if (item is CRITERIA_ITEM_LEXEM)
                             {
-                                data.Resolvers.Add(new ResolverEntry(new LexemResolver((CRITERIA_ITEM_LEXEM)item, new FilterCondition(new GEst.Expression.Path(PACKED_POLICY_LINK.sipPolicyPack), new EntityReference(pol, null)), null), item));
+                                data.Resolvers.Add(new ResolverEntry(new LexemResolver((CRITERIA_ITEM_LEXEM)item, new Criterion(new GEst.Expression.Path(PACKED_POLICY_LINK.sipPolicyPack), new BaseObjectOperand(pol))), item));
                             }
                             else if (item is CRITERIA_ITEM_CODE)
                             {
@@ -135,7 +126,7 @@ namespace IXRARIX.Server
                                 try
                                 {
                                     List<string> cCodes = new List<string>();
-                                    using (StringReader sr = new StringReader(((CRITERIA_ITEM_CODE)item).Code))
+                                    using (StringReader sr = new StringReader(((CRITERIA_ITEM_CODE)item).Source.Value))
                                     {
                                         String line;
                                         while ((line = sr.ReadLine()) != null)
@@ -164,7 +155,7 @@ namespace IXRARIX.Server
                                     parameters.GenerateInMemory = true;
                                     parameters.GenerateExecutable = false;
                                     parameters.IncludeDebugInformation = true;
-                                    CompilerResults compilerResult = provider.CompileAssemblyFromSource(parameters, new[]{((CRITERIA_ITEM_CODE)item).Code});
+                                    CompilerResults compilerResult = provider.CompileAssemblyFromSource(parameters, new[]{((CRITERIA_ITEM_CODE)item).Source.Value});
                                     if (compilerResult.Errors.Count > 0)
                                     {
                                         StringBuilder sbError = new StringBuilder();
@@ -228,8 +219,8 @@ namespace IXRARIX.Server
 
                     #endregion
 
-                    var expressionLink = new EntityQuery("IES.PACKED_POLICY_LINK");
-                    var result = new AttributeList();
+                    var expressionLink = new Query("IES.PACKED_POLICY_LINK");
+                    var result = new PathsCollection();
 
                     foreach (var e in resolvers.Values)
                     {
@@ -237,23 +228,20 @@ namespace IXRARIX.Server
                         {
                             // Each resolver adds the link fields it needs, so the single link
                             // query below loads all of them at once.
-                            innerResolver.Resolver.PrepareCriteria(result, pol);
+                            innerResolver.Resolver.CollectRequiredAttributes(result, pol);
                         }
                     }
 
                     // The existing error records are loaded so that Worker can delete them.
                     result.Add(PACKED_POLICY_LINK.sicPolicyErrors);
-                    expressionLink.ResultFields = result;
-                    expressionLink.ContentExpression = new FilterCondition(new GEst.Expression.Path(PACKED_POLICY_LINK.sipPolicyPack), new EntityReference(pol, null));
-                    expressionLink.Flush = true;
+                    expressionLink.ReturnAttributes = result;
+                    expressionLink.Condition = new Criterion(new GEst.Expression.Path(PACKED_POLICY_LINK.sipPolicyPack), new BaseObjectOperand(pol));
+                    expressionLink.TempTableMode = true;
 
-                    var qr = expressionLink.Execute();
+                    var qr = expressionLink.Run();
 
-                    RaldaVia.Common.Process subResult = pol.Update();
+                    RaldaVia.Common.Process subResult = KernelUpdateProcess.Create(pol);
                     var br = new RaldaVia.Common.Process("BLANK_PROCESS");
-                    br.SetMeasurings(true);
-                    br.SetTotalProcessor(true);
-                    br.SetCpuUsage(true);
 
                     // Half the logical processors are used, with a minimum of one. The row count
                     // check below can lower this further.
@@ -355,9 +343,9 @@ namespace IXRARIX.Server
                     var sourceRow = (PACKED_POLICY_LINK)qr[sourceRowID];
                     // Old error records are deleted before the new ones are saved, so a re-check
                     // replaces the link's errors instead of adding to them.
-                    foreach (POLICY_ERROR entity in sourceRow.SchetPacketedPolicy)
+                    foreach (POLICY_ERROR entity in sourceRow.PolicyErrors)
                     {
-                        Process.AddResult(br, entity.Delete());
+                        br.Add(KernelDeleteProcess.Create(entity));
                     }
                     foreach (var data in resolvers.Values)
                     {
@@ -368,11 +356,11 @@ namespace IXRARIX.Server
                             string errorText;
                             List<RaldaVia.Common.Process> result = new List<RaldaVia.Common.Process>();
 
-                            if (innerResolver.Resolver.ResolveEntity(sourceRow, out errorText, dependentCodes, result))
+                            if (innerResolver.Resolver.Evaluate(sourceRow, out errorText, dependentCodes, result))
                             {
                                 if (innerResolver.Resolver is LexemResolver)
                                 {
-                                    dependentCodes.Add(new Tuple<string, string>(((CRITERIA_ITEM_LEXEM)innerResolver.Resolver.GetCriteria()).Code, errorText));
+                                    dependentCodes.Add(new Tuple<string, string>(((LexemResolver)innerResolver.Resolver).CriteriaItemLexem.ExpertiseError.Code.Value, errorText));
                                 }
                                 if (errorText != null)
                                 {
@@ -390,35 +378,35 @@ namespace IXRARIX.Server
                                     // of the row loop does not take this lock.
                                     lock (exceptionLock)
                                     {
-                                        Process.AddResult(br, process);
+                                        br.Add(process);
                                     }
                                 }
                             }
                         }
                         // Only codes that resolvers put into dependentCodes become POLICY_ERROR
                         // records. In this loop only LexemResolver results are added, so compiled
-                        // code rules contribute only through what ResolveEntity itself adds.
+                        // code rules contribute only through what Evaluate itself adds.
                         if (dependentCodes.Count > 0)
                         {
                             foreach (Tuple<string, string> dependentCode in dependentCodes)
                             {
-                                POLICY_ERROR item = (POLICY_ERROR)Storage.Create("IES.POLICY_ERROR", true);
-                                item.SetValue(POLICY_ERROR.sipPackedPolicyLink, sourceRow.GetFixation());
-                                item.SetValue(POLICY_ERROR.sichExpertiseError, Tables.EXPERTISE_ERROR.GetFixation(SCHET_RESULTS.kEXPERTISE_ERROR_LOG, dependentCode.Item1, DateTime.Now));
+                                POLICY_ERROR item = (POLICY_ERROR)BaseObject.GetInstance(POLICY_ERROR._Entity, true);
+                                item.PackedPolicyLink = sourceRow;
+                                item.ExpertiseError = ExpertiseErrorsHolder.CurrentHolder.getExpertiseError(dependentCode.Item1, DateTime.Now);
 
                                 // Mode holds the criteria group's TypeId. Groups of type 2 get
                                 // GroupType 1, and every other type, including 1, gets 0.
                                 if (data.Mode == 2)
                                 {
-                                    item.SetValue(POLICY_ERROR.sinGroupType, 1);
+                                    item.SetAttribute(POLICY_ERROR.sichType, 1);
                                 }
                                 else
                                 {
-                                    item.SetValue(POLICY_ERROR.sinGroupType, 0);
+                                    item.SetAttribute(POLICY_ERROR.sichType, 0);
                                 }
                                 lock (exceptionLock)
                                 {
-                                    Process.AddResult(br, item.Save());
+                                    br.Add(KernelInsertProcess.Create(item));
                                 }
                             }
                             // Once any resolver in a group produces error codes, the remaining
@@ -448,9 +436,9 @@ namespace IXRARIX.Server
         private SCHET_RESULTS GetSchetResult(SCHET_SLUCH sluch, SortedList<int, SCHET_RESULTS> results)
         {
             SCHET_RESULTS sr;
-            if (!results.TryGetValue(sluch.IDCase.Value, out sr))
+            if (!results.TryGetValue(sluch.IDCASE.Value, out sr))
             {
-                throw new Exception(string.Format("Не найдена соответствующая запись SCHET_RESULTS ({1}). IDCASE:{0}", sluch.GetValue(SCHET_SLUCH.siaIDCASE), results.Count));
+                throw new Exception(string.Format("Не найдена соответствующая запись SCHET_RESULTS ({1}). IDCASE:{0}", sluch.GetAttribute(SCHET_SLUCH.siaIDCASE), results.Count));
             }
             return sr;
         }
