@@ -50,5 +50,27 @@ namespace Tests.IesServer
 			var error = Assert.ThrowsAny<Exception>(() => KernelUpdateProcess.Create(item).Run());
 			Assert.Contains("MedicalRequestsProcessHandler.Notify", error.ToString());
 		}
+	
+		[Fact]
+		public void APolicyPackRecheckReplacesItsLinksOldErrors()
+		{
+			StartServer(new ComponentKey("IES", "ExpertisePolicyProcessHandler"), typeof(ExpertisePolicyProcessHandler));
+			var store = new Apartment();
+			var pack = (POLICY_PACK)store.GetInstance(POLICY_PACK._Entity, true);
+			var link = (PACKED_POLICY_LINK)store.GetInstance(PACKED_POLICY_LINK._Entity, true);
+			link.SetAttribute(PACKED_POLICY_LINK.sipPolicyPack, pack);
+			var old = (POLICY_ERROR)store.GetInstance(POLICY_ERROR._Entity, true);
+			old.PackedPolicyLink = link;
+			var other = (PACKED_POLICY_LINK)store.GetInstance(PACKED_POLICY_LINK._Entity, true);
+			var kept = (POLICY_ERROR)store.GetInstance(POLICY_ERROR._Entity, true);
+			kept.PackedPolicyLink = other;
+			store.Commit();
+
+			var process = new Process("ExpertisePolicy", (POLICY_PACK)BaseObject.GetInstance(POLICY_PACK._Entity, pack.PrimaryKey));
+			process.Run();
+
+			Assert.DoesNotContain(Apartment.Root.GetObjects(POLICY_ERROR._Entity), e => Equals(e.PrimaryKey, old.PrimaryKey));
+			Assert.Contains(Apartment.Root.GetObjects(POLICY_ERROR._Entity), e => Equals(e.PrimaryKey, kept.PrimaryKey));
+		}
 	}
 }
