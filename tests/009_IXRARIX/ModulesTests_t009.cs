@@ -157,6 +157,10 @@ namespace Tests.IesClient
         [Fact]
         public void IemkDocumentsAreAskedByDigitsOfTheSnilsAndTheMoCode()
         {
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("OpenFormITI-9", Case("000-000-000 00", "630001"))));
+            Assert.Contains(shown, s => s.Contains("Только для пациентов со СНИЛСом!"));
+            Assert.Empty(ServerSide.Sent);
+
             var sluch = Case("123-456-789 01", "630001");
             Assert.Contains("OpenFormITI-9", Processes(sluch, null, GEst.CommandsRequestType.Menu));
             ServerSide.Reply = "<r><Result>P77</Result></r>";
@@ -169,11 +173,6 @@ namespace Tests.IesClient
 
             ServerSide.Reply = "<r><Error>нет доступа</Error><Result>P77</Result></r>";
             Assert.Equal("нет доступа", Assert.Throws<Exception>(() => ClientModulesProcessor.Run(new Process("OpenFormITI-9", sluch))).Message);
-
-            ServerSide.Sent.Clear();
-            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("OpenFormITI-9", Case("000-000-000 00", "630001"))));
-            Assert.Contains(shown, s => s.Contains("Только для пациентов со СНИЛСом!"));
-            Assert.Empty(ServerSide.Sent);
         }
 
         [Fact]
