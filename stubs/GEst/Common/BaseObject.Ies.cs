@@ -47,9 +47,10 @@ namespace GEst.Common
 			return (T)bo.GetTheSameObject(apartment);
 		}
 
-		public static T GetTheSame<T>(this T bo, PathsCollection attributes) where T : BaseObject
+		/// <summary>The apartment is optional, so that GetTheSame(null) means no apartment (the object's own).</summary>
+		public static T GetTheSame<T>(this T bo, PathsCollection attributes, Apartment apartment = null) where T : BaseObject
 		{
-			return (T)bo.GetTheSameObject();
+			return (T)bo.GetTheSameObject(apartment);
 		}
 	}
 }

@@ -78,7 +78,8 @@ namespace GEst.EntityDescription
 				case "ch":
 					return new ValueAttributeDescription(owner, value, typeof(ChoiceField));
 				default:
-					if (prefix == "" && propertyType != null && typeof(BaseObject).IsAssignableFrom(propertyType))
+					// a step named as its attribute, or a link ("l"), that reads an object refers to that entity
+					if ((prefix == "" || prefix == "l") && propertyType != null && typeof(BaseObject).IsAssignableFrom(propertyType))
 						return new ParentAttributeDescription(owner, value, propertyType);
 					Type fieldType = propertyType != null && typeof(ObjectField).IsAssignableFrom(propertyType) && !propertyType.IsAbstract
 						&& !typeof(ChildList).IsAssignableFrom(propertyType) ? propertyType : typeof(StringField);
@@ -124,7 +125,7 @@ namespace GEst.EntityDescription
 		}
 	}
 
-	public partial class ParentAttributeDescription : AttributeDescription, IParentAttributeDescription, IChildLink
+	public partial class ParentAttributeDescription : GEst.Description.Realization.LinkAttributeDescription, IParentAttributeDescription, IChildLink
 	{
 		private readonly Type relatedType;
 
@@ -137,7 +138,7 @@ namespace GEst.EntityDescription
 
 		private IObjectDescription related;
 
-		public IObjectDescription RelatedObjectDescription
+		public override IObjectDescription RelatedObjectDescription
 		{
 			get { return related ?? (related = ((ObjectDescription)Owner).Set.GetObjectDescription(relatedType)); }
 		}
@@ -168,7 +169,8 @@ namespace GEst.EntityDescription
 		}
 
 		/// <summary>The parent attribute, among the registered entities, that points at the owner and whose
-		/// entity name begins the child list's name (e.g. FilePatterns: FILE_PATTERN.VerificationPattern).</summary>
+		/// entity name begins the child list's name (e.g. FilePatterns: FILE_PATTERN.VerificationPattern), else the
+		/// one typed as the owner whose entity's last word alone ends it.</summary>
 		public IParentAttributeDescription RelatedAttributeDescription
 		{
 			get
@@ -184,6 +186,14 @@ namespace GEst.EntityDescription
 						.OrderByDescending(p => ((ObjectDescription)p.Owner).EntityType.Name.Length)
 						.ThenBy(p => p.RelatedType == typeof(BaseObject) ? 1 : 0) // a typed parent before an untyped one
 						.FirstOrDefault();
+					// else the one parent typed as the owner whose entity's last word ends the list's name (MDEKMPFacts: MEDICAL_REQUEST_ITEM_FACT)
+					if (related == null)
+					{
+						var byLastWord = candidates.Where(p => p.RelatedType == ((ObjectDescription)Owner).EntityType
+							&& childName.TrimEnd('s').EndsWith(norm(((ObjectDescription)p.Owner).EntityType.Name.Split('_').Last()))).ToList();
+						if (byLastWord.Count == 1)
+							related = byLastWord[0];
+					}
 					// a framework entity is known once first used: not found yet is asked again later
 					resolved = related != null;
 				}

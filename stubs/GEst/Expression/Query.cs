@@ -32,9 +32,11 @@ namespace GEst.Expression
 		LessEqual = 3, LessThanOrEqual = 3,
 		More = 4, GreaterThan = 4, greater = 4,
 		GreaterEqual = 5, GreaterOrEquals = 5, GE = 5, GET = 5,
-		Like = 6, LIKE = 6,
+		Like = 6, LIKE = 6, EquallyAdvanced = 6,
 		In = 7, IN = 7, @in = 7, Oneof = 7, EntryInCollection = 7, Include = 7,
-		IsObjectType = 8
+		IsObjectType = 8,
+		/// <summary>The left values and the right ones have one in common.</summary>
+		Overlap = 9
 	}
 
 	/// <summary>A constant value (an array or list of values for In).</summary>
@@ -71,11 +73,11 @@ namespace GEst.Expression
 	[Serializable]
 	public partial class Criterion : Lexem, ICondition
 	{
-		public Criterion(ILexem left, ILexem right) : this(left, right, CriterionOperator.Equal) { }
+		public Criterion(ILexem leftOperand, ILexem rightOperand) : this(leftOperand, rightOperand, CriterionOperator.Equal) { }
 
-		public Criterion(ILexem left, ILexem right, bool not) : this(left, right, CriterionOperator.Equal)
+		public Criterion(ILexem left, ILexem right, bool notEqual) : this(left, right, CriterionOperator.Equal)
 		{
-			Not = not;
+			Not = notEqual;
 		}
 
 		public Criterion(ILexem left, ILexem right, CriterionOperator op)
@@ -98,6 +100,7 @@ namespace GEst.Expression
 			switch (Operator)
 			{
 				case CriterionOperator.In:
+				case CriterionOperator.Overlap:
 					result = left.Any(l => right.Any(r => Operand.Compare(l, r) == 0));
 					break;
 				case CriterionOperator.IsObjectType:
@@ -188,6 +191,14 @@ namespace GEst.Expression
 					return Follow(new object[] { bo }, new Path(step));
 				case IsNull function:
 					return new[] { function.Evaluate(bo) };
+				case ParamHolderParam parameter:
+					return new[] { parameter.Evaluate(bo) };
+				case Plus plus:
+					return new[] { plus.Evaluate(bo) };
+				case MathOperator math:
+					return new[] { math.Evaluate(bo) };
+				case Cast cast:
+					return new[] { cast.Evaluate(bo) };
 				default:
 					throw new NotSupportedException("Операнд не поддерживается: " + lexem.GetType().Name);
 			}
@@ -263,6 +274,8 @@ namespace GEst.Expression
 				}
 				found = sorted;
 			}
+			if (Offset > 0)
+				found = found.Skip(Offset);
 			if (Top > 0)
 				found = found.Take(Top);
 			return new QueryResult(found);

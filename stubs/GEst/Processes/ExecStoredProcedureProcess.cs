@@ -20,8 +20,8 @@ namespace GEst.Processes
         /// </summary>
         public enum Next
         {
-            Results, Next = Results, Continue = Results, CONTINUE = Results,
-            Stop, Break = Stop, Nothing = Stop
+            Results, Next = Results, Continue = Results, CONTINUE = Results, NextReader = Results, READER_NEXT = Results,
+            Stop, Break = Stop, Nothing = Stop, Complete = Stop, AbortExecution = Stop
         }
 
         /// <summary>

@@ -18,18 +18,12 @@ namespace IXRARIX.Server
     using GEst.Common;
 
 
-    using Values = RaldaVia.Common.ProcessValues;
     using Path = System.IO.Path;
     using GEst.Common.Fields;
-    using GEst.Common.ErrorsHandling;
-    using GEst.Common.ErrorsHandling.Errors;
-    using GEst.Common.XmlExport;
     using GEst.Expression;
     using GEst.Common.XmlImport;
-    using GEst.Expression.Operands;
     using GEst.Parsing;
     using GEst.Processes;
-    using GEst.Reflection;
 
     using RaldaVia.Common;
     using RaldaVia.Entities;
@@ -301,9 +295,9 @@ namespace IXRARIX.Server
             // Every stored pack's FILENAME is read, and names are compared without extensions. So
             // "A.zip" and "A.xml" count as the same file, and the load stops before anything is
             // written.
-            foreach (POLICY_PACK pack in packs)
+            foreach (POLICY_PACK storedPack in packs)
             {
-                if (fName == Path.GetFileNameWithoutExtension(pack.FILENAME.Value))
+                if (fName == Path.GetFileNameWithoutExtension(storedPack.FILENAME.Value))
                 {
                     TraceWrapper.WriteLine("Такой файл уже был загружен! " + FileName);
                     throw new Exception("Такой файл уже был загружен!");

@@ -10,11 +10,8 @@ using System.Threading;
 using System.Collections;
 using System.IO;
 using IXRARIX.Entities.Processes.Expertise;
-using IXRARIX.Processes.DataLoadHolders;
 using RaldaVia.Common;
-using RaldaVia.CoreWCF.Implementations.SMEV3;
 using IXRARIX.Common;
-using Oasis.Service;
 using IXRARIX.Processes;
 
 namespace IXRARIX.Server
@@ -368,7 +365,7 @@ namespace IXRARIX.Server
             }
 
             // A temp invoice is deleted only after its responses have been written.
-            if (schet is TEMP_SCHET && IXRARIX.Processes.CompanySettingsProcess.GetBoolParamValue("IsDeleteTempSchets"))
+            if (schet is TEMP_SCHET && CompanySettingsProcess.GetBoolParamValue("IsDeleteTempSchets"))
             {
                 schet.Delete();
             }

@@ -4,8 +4,7 @@ using IXRARIX.Entities;
 using Configuration = GEst.Server.Configuration;
 using GEst;
 using RaldaVia.Common;
-using RaldaVia.Configuration;
-namespace IXRARIX.Server
+namespace IXRARIX.Server.Handlers
 {
     internal class ServerConfigurationHandler : RaldaVia.Server.Handlers.ServerConfigurationHandler
     {

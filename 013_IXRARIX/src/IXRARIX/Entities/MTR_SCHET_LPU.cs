@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
     /// Счет МТР от МО
     /// </summary>
     [Serializable]
-    public class MTR_SCHET_LPU : OMS_SCHET
+    public partial class MTR_SCHET_LPU : OMS_SCHET
     {
         #region Member
 
@@ -74,6 +74,16 @@ namespace IXRARIX.Entities
             /// Значение: Ответ или подписанный протокол не получен из ТфОС (8)
             /// </summary>
             public const int _8 = 8;
+        }
+        /// <summary>
+        /// Названия значений ALRITOCheckStatus, по которым к ним обращается сервер
+        /// </summary>
+        public static class ALRITOCheckStatusEnum
+        {
+            /// <summary>
+            /// Счет распределен в ФОМС (2)
+            /// </summary>
+            public const int TFOMS = _ALRITOCheckStatus._2;
         }
         /// <summary>
 		/// Ответ ФФОМС по конкретному счету

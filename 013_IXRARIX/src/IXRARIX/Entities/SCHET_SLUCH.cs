@@ -7,7 +7,7 @@ namespace IXRARIX.Entities
     /// constant must match the entity description used by the base class.
     /// </summary>
     [Serializable]
-    public class SCHET_SLUCH : IESDataObject
+    public partial class SCHET_SLUCH : IESDataObject
     {
         #region Identifiers
         /// <summary>
@@ -767,6 +767,7 @@ namespace IXRARIX.Entities
 
         #region Entity
         public const string _Entity = "IES.SCHET_SLUCH";
+        public const string EntityName = _Entity;
 
         /// <summary>
         /// With no apartment the shared base factory is used, otherwise the given apartment. The

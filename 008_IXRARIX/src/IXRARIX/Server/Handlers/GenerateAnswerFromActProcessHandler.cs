@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using GEst.Common;
-using GEst.Common.Databases.ConnectionInformation;
 using GEst.Common.Fields;
 using GEst.Expression;
 using GEst.Parsing;
@@ -13,7 +12,6 @@ using GEst.Processes;
 using IXRARIX.Entities;
 using IXRARIX.Entities.Common_Classes;
 using RaldaVia.Common;
-using RaldaVia.Common.Processing;
 using RaldaVia.Entities;
 using RaldaVia.Extensions.Lexem;
 using RaldaVia.Server;
@@ -162,7 +160,7 @@ namespace IXRARIX.Server.Handlers
                     }
 
                     var doc = (FLK_DOCUMENT) lh.FlkDocuments.AddNewChild();
-                    doc.CreateDocument(ErrFilename, loadErrorsXmlBytes);
+                    Utils.CreateDocument(doc, ErrFilename, loadErrorsXmlBytes);
 
                     // The load history is marked with load result 2 and file load result 1 and
                     // saved as a separate step of this process.

@@ -1,21 +1,19 @@
 using System;
 using System.Collections.Generic;
 
-using CoreWCF;
-using CoreWCF.Channels;
 
 using RaldaVia.Common;
 
 namespace IXRARIX.Server.Handlers.FactCalculation
 {
     using IXRARIX.Entities;
+    using IXRARIX.Processes;
     using IXRARIX.Processes.PlanFact;
 
     using GEst.Processes;
     using RaldaVia;
     using GEst.Expression;
     using GEst.Common;
-    using RaldaVia.Common.ConfigurationExtension;
 
     /// <summary>
     /// Recalculates facts for the given settings, then regroups plan against fact once for the

@@ -2,7 +2,6 @@ using GEst;
 using GEst.Common;
 using GEst.Description;
 using GEst.Expression;
-using GEst.Expression.LinqExtension;
 using GEst.LogFile;
 using GEst.Parsing;
 using GEst.Processes;
@@ -10,6 +9,7 @@ using GEst.Processes.LowLevel;
 using GEst.Server.Processing;
 using IXRARIX.Entities;
 using IXRARIX.Entities.PlanFact;
+using IXRARIX.Processes;
 using IXRARIX.Processes.PlanFact;
 using IXRARIX.Server.Handlers.PlanCut;
 using IXRARIX.Server.Holders.PlanFactCalculation;
@@ -19,10 +19,8 @@ using System.Data;
 using System.Linq;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Extensions.Enumerable;
 using RaldaVia.Extensions.Lexem;
 using RaldaVia.Server;
-using RaldaVia.Server.Handlers;
 
 namespace IXRARIX.Server.Handlers.FactCalculation
 {
@@ -158,7 +156,7 @@ namespace IXRARIX.Server.Handlers.FactCalculation
                             {
                                 foreach (var mapper in fakeItems)
                                 {
-                                    var classifier = new Classifier(values, null, fetchAll: true, forSelection: false, i++, mapper.Index);
+                                    var classifier = new Classifier(values, null, isParameter: true, isRequired: false, i++, mapper.Index);
                                     // Several fact items can link to the same classified object;
                                     // only the first classifier per object key is kept, and its
                                     // attributes are requested once.
