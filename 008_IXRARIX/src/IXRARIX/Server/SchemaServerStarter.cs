@@ -180,10 +180,10 @@ namespace IXRARIX.Server
             starter.AddComponent(CallCenterProcessHandler.Key, typeof(CallCenterProcessHandler));
             starter.AddComponent(CallCenterLoadAudioProcessHandler.Key, typeof(CallCenterLoadAudioProcessHandler));
             starter.AddComponent(CreateSchetActXmlProcessHandler.Key, typeof(CreateSchetActXmlProcessHandler));
-            //[not built yet] starter.AddComponent(CreatePaymentOrderXmlProcessHandler.Key, typeof(Handlers.CreatePaymentOrderXmlProcessHandler));
+            starter.AddComponent(CreatePaymentOrderXmlProcessHandler.Key, typeof(Handlers.CreatePaymentOrderXmlProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "CreateSchetCorrectProcessHandler"), typeof(CreateSchetCorrectProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "UnloadSchetToGISProcessHandler"), typeof(IXRARIX.Server.Handlers.UnloadSchetToGISProcessHandler));
-            //[not built yet] starter.AddComponent(GetMedicalActXmlProcessHandler.Key, typeof(GetMedicalActXmlProcessHandler));
+            starter.AddComponent(GetMedicalActXmlProcessHandler.Key, typeof(GetMedicalActXmlProcessHandler));
             starter.AddComponent(CashieringProcessHandler.Key, typeof(CashieringProcessHandler));
             starter.AddComponent(GetPolicyHistoryHandler.Key, typeof(GetPolicyHistoryHandler));
             starter.AddComponent(SMEV3ProcessHandler.Key, typeof(Handlers.SMEV3ProcessHandler));
@@ -201,7 +201,7 @@ namespace IXRARIX.Server
             starter.AddComponent(new ComponentKey(Name, "ServiceLinkQueryProcessHandler"), typeof(ServiceLinkQueryProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "PolicyTaskProcessHandler"), typeof(PolicyTaskProcessHandler));
             //[not built yet] starter.AddComponent(new ComponentKey(Name, "ReportNotifyHandler"), typeof(ReportNotifyHandler));
-            //[not built yet] starter.AddComponent(new ComponentKey(Name, "ExpertisePolicyProcessHandler"), typeof(ExpertisePolicyProcessHandler));
+            starter.AddComponent(new ComponentKey(Name, "ExpertisePolicyProcessHandler"), typeof(ExpertisePolicyProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "CreateStopListProcessHandler"), typeof(CreateStopListProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "AttachmentValidateProcessHandler"), typeof(AttachmentValidateProcessHandler));
             //[not built yet] starter.AddComponent(new ComponentKey(Name, "SimpleXmlImportProcessHandler"), typeof(IXRARIX.Server.Handlers.SimpleXmlImportProcessHandler));
@@ -217,7 +217,7 @@ namespace IXRARIX.Server
             starter.AddComponent(new ComponentKey(Name, "FrzlCreateProcessHandler"), typeof(FrzlCreateProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "FrzlResponseProcessHandler"), typeof(FrzlResponseProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "FrzlAutorizationHander"), typeof(FrzlAutorizationHander));
-            //[not built yet] starter.AddComponent(new ComponentKey(Name, "MedicalRequestsProcessHandler"), typeof(MedicalRequestsProcessHandler));
+            starter.AddComponent(new ComponentKey(Name, "MedicalRequestsProcessHandler"), typeof(MedicalRequestsProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "SetDenyReasonProcessHandler"), typeof(IXRARIX.Server.Handlers.SetDenyReasonProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "MedicalExpertiseProcessHandler"), typeof(IXRARIX.Server.Handlers.MedicalExpertiseProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "AttachmentInfoProcessHandler"), typeof(IXRARIX.Server.Handlers.ImportDataHandlers.AttachmentInfoProcessHandler));
