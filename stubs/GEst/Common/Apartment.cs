@@ -162,8 +162,9 @@ namespace GEst.Common
 			foreach (BaseObject bo in root.GetObjects(od.Name).Concat(this == root ? new BaseObject[0] : GetObjects(od.Name)))
 			{
 				object key = bo.PrimaryKey;
-				if (key != null)
-					max = Math.Max(max, Convert.ToInt64(key));
+				long number;
+				if (key != null && long.TryParse(Convert.ToString(key), out number))
+					max = Math.Max(max, number);
 			}
 			return Fields.ObjectField.ConvertTo(max + 1, keyType);
 		}

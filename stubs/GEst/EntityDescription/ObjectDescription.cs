@@ -98,7 +98,8 @@ namespace GEst.EntityDescription
 				primaryKey = FindPrimaryKey();
 		}
 
-		/// <summary>The key is the Guid/integer "...ID" attribute named after the class, else the first such.</summary>
+		/// <summary>The key is the Guid/integer "...ID" attribute named after the class, else the first such; an entity
+		/// keyed by another attribute (a dictionary keyed by its code) names it in its _PrimaryKey constant.</summary>
 		private IValueAttributeDescription FindPrimaryKey()
 		{
 			Func<string, string> norm = s => s.Replace("_", "").ToLowerInvariant();
@@ -109,7 +110,8 @@ namespace GEst.EntityDescription
 			if (className.EndsWith("entity"))
 				className = className.Substring(0, className.Length - "entity".Length);
 			return keys.FirstOrDefault(a => norm(a.Name) == className + "id")
-				?? keys.FirstOrDefault(a => !a.Name.EndsWith("guid", StringComparison.OrdinalIgnoreCase)) ?? keys.FirstOrDefault();
+				?? keys.FirstOrDefault(a => !a.Name.EndsWith("guid", StringComparison.OrdinalIgnoreCase)) ?? keys.FirstOrDefault()
+				?? attributes.OfType<ValueAttributeDescription>().FirstOrDefault(a => a.Name == (EntityType.GetField("_PrimaryKey")?.GetRawConstantValue() as string));
 		}
 
 		/// <summary>Entity name declared by the class itself (its own _Entity constant).</summary>

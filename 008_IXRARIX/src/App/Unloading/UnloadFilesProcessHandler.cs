@@ -11,6 +11,10 @@ using IXRARIX.Server;
 using IXRARIX.Communication;
 using System.Xml;
 using GEst;
+using GEst.Expression;
+using Path = System.IO.Path;
+using GEst.Parsing;
+using GEst.Processes.LowLevel;
 using System.Web.Script.Serialization;
 using RaldaVia.Entities;
 
@@ -51,7 +55,7 @@ namespace IXRARIX.Server
           hashActs.Add("EKMP", GetActsXml(medActID));
 
 
-        po.SetResult(p, hashActs);
+        po[p] = hashActs;
       }
       
       if (p.Name == "UnloadActsReportPeriodProcess")
@@ -64,17 +68,16 @@ namespace IXRARIX.Server
         // The list is registered under ACTS before it is filled, so rows added in the loop below
         // end up in the result; no rows leaves an empty list.
         hashActs.Add("ACTS", dicFiles);
-        using (IDbCommand command = Connection.GetCommand(ConnectionManager.CommandType))
+        using (IDbCommand command = Parser.Current.GetCommand())
         {
-          using (IDbConnection conn = ConnectionManager.GetConnection(ResourceProvider.ConnectionStr))
+          using (IDbConnection conn = Parser.Current.GetOpenedConnection())
           {
-            conn.Open();
-            command.Connection = conn;
+                        command.Connection = conn;
             command.CommandType = CommandType.StoredProcedure;
-            command.CommandTimeout = DefaultCommandTimeout;
-            command.CommandText = ServerTools.GetFullTableName(SpReplaceDictionary.SchemaDBO, "sp_GetActsReportPeriodXml");
-            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("year", year));
-            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("month", month));
+            command.CommandTimeout = 6000;
+            command.CommandText = SPReplaceHolder.CurrentHolder.GetReplacedSPName("sp_GetActsReportPeriodXml");
+            command.Parameters.Add(Parser.Current.CreateParameter("year", year));
+            command.Parameters.Add(Parser.Current.CreateParameter("month", month));
             using (IDataReader dr = command.ExecuteReader())
             {
               while (dr.Read())
@@ -84,7 +87,7 @@ namespace IXRARIX.Server
                 XmlDocument xmlActDox = new XmlDocument();
                 // The XML is written to a temp file only to re-encode it; the file is read back
                 // into the archive and deleted right after.
-                string xmlActPath = FileUtils.CreateTempFileName();
+                string xmlActPath = Path.GetTempFileName();
                 using (StringReader textReader = new StringReader(actXml))
                 {
                   xmlActDox.Load(textReader);
@@ -97,19 +100,19 @@ namespace IXRARIX.Server
                   }
                 }
 
-                ZipModel.ZipArchive zip = new ZipModel.ZipArchive()
+                FileZip zip = new FileZip()
                 {
-                  FileName = Path.ChangeExtension(actnumber, ".zip")
+                  Name = Path.ChangeExtension(actnumber, ".zip")
                 };
-                FileModel.FileAttachment file = new FileModel.FileAttachment(Path.ChangeExtension(actnumber, ".xml"), File.ReadAllBytes(xmlActPath));
-                FileUtils.DeleteFile(xmlActPath);
-                zip.GetFiles().Add(file);
-                dicFiles.Add(new DictionaryEntry(zip.FileName, zip.Serialize()));
+                File file = new File(Path.ChangeExtension(actnumber, ".xml"), System.IO.File.ReadAllBytes(xmlActPath));
+                System.IO.File.Delete(xmlActPath);
+                zip.Files.Add(file);
+                dicFiles.Add(new DictionaryEntry(zip.Name, zip.GetContent()));
               }
             }
           }
         }
-        po.SetResult(p, hashActs);
+        po[p] = hashActs;
       }
       if (p.Name == "UnloadSMOActsRBProcess")
       {
@@ -121,19 +124,18 @@ namespace IXRARIX.Server
         Hashtable hashActs = new Hashtable();
         List<DictionaryEntry> files = new List<DictionaryEntry>();
         hashActs.Add("RESULTS", files);
-        using (IDbCommand command = Connection.GetCommand(ConnectionManager.CommandType))
+        using (IDbCommand command = Parser.Current.GetCommand())
         {
-          using (IDbConnection conn = ConnectionManager.GetConnection(ResourceProvider.ConnectionStr))
+          using (IDbConnection conn = Parser.Current.GetOpenedConnection())
           {
-            conn.Open();
-            command.Connection = conn;
+                        command.Connection = conn;
             command.CommandType = CommandType.StoredProcedure;
-            command.CommandTimeout = DefaultCommandTimeout;
-            command.CommandText = ServerTools.GetFullTableName(SpReplaceDictionary.SchemaDBO, "sp_GetExpertiseXml");
-            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("databegin", dateBegin));
-            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("dataend", dateEnd));
-            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("isMEK", isMEK));
-            Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("isMEEEKMP", isMEEEKMP));
+            command.CommandTimeout = 6000;
+            command.CommandText = SPReplaceHolder.CurrentHolder.GetReplacedSPName("sp_GetExpertiseXml");
+            command.Parameters.Add(Parser.Current.CreateParameter("databegin", dateBegin));
+            command.Parameters.Add(Parser.Current.CreateParameter("dataend", dateEnd));
+            command.Parameters.Add(Parser.Current.CreateParameter("isMEK", isMEK));
+            command.Parameters.Add(Parser.Current.CreateParameter("isMEEEKMP", isMEEEKMP));
             using (IDataReader dr = command.ExecuteReader())
             {
               while (dr.Read())
@@ -152,7 +154,7 @@ namespace IXRARIX.Server
                   string actXml = (string)actsXmls[i+1];
 
                   XmlDocument xmlActDox = new XmlDocument();
-                  string xmlActPath = FileUtils.CreateTempFileName();
+                  string xmlActPath = Path.GetTempFileName();
                   using (StringReader textReader = new StringReader(actXml))
                   {
                     xmlActDox.Load(textReader);
@@ -163,45 +165,45 @@ namespace IXRARIX.Server
                     }
                   }
 
-                  ZipModel.ZipArchive zip = new ZipModel.ZipArchive()
+                  FileZip zip = new FileZip()
                   {
-                    FileName = Path.ChangeExtension(actnumber, ".zip")
+                    Name = Path.ChangeExtension(actnumber, ".zip")
                   };
-                  FileModel.FileAttachment file = new FileModel.FileAttachment(Path.ChangeExtension(actnumber, ".xml"), File.ReadAllBytes(xmlActPath));
-                  FileUtils.DeleteFile(xmlActPath);
-                  zip.GetFiles().Add(file);
-                  files.Add(new DictionaryEntry(zip.FileName, zip.Serialize()));
+                  File file = new File(Path.ChangeExtension(actnumber, ".xml"), System.IO.File.ReadAllBytes(xmlActPath));
+                  System.IO.File.Delete(xmlActPath);
+                  zip.Files.Add(file);
+                  files.Add(new DictionaryEntry(zip.Name, zip.GetContent()));
                 }
               }
             }
           }
         }
-        po.SetResult(p, hashActs);
+        po[p] = hashActs;
       }
 
       if (p.Name == "UnloadSSTUCRCProcess")
       {
         p.SetProcesStatus(0, "Выгрузка файла...");
         GEst.Expression.Lexem lex = (GEst.Expression.Lexem)p.GetParameterValue("lexem");
-        QueryModel.EntityQuery query = new QueryModel.EntityQuery("IXRARIX.CONTROL_REGISTRATION_CARD", lex);
-        query.Info = new QueryAttributes.AttributeList();
-        query.Info.Add(CONTROL_REGISTRATION_CARD.sichSource);
-        query.Info.Add(CONTROL_REGISTRATION_CARD.siaNumber);
-        query.Info.Add(CONTROL_REGISTRATION_CARD.siaDateCall);
-        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaLastName }));
-        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaFirstName }));
-        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaPatronymic }));
-        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaFIO }));
-        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.sipADDRES_G, ADDRESS.siaAddress }));
-        query.Info.Add(CONTROL_REGISTRATION_CARD.siaEmailFree);
-        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipF016Theme, F016_THEME.siaCode }));
-        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.sicIrpAttachmentDocs, IRP_ATTACHMENT_DOC.siaName }));
-        query.Info.Add(new GEst.Expression.Path(new ExpressionCore.PathSegment[] { CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.sicIrpAttachmentDocs, IRP_ATTACHMENT_DOC.siaContentB64 }));
-        query.Info.Add(CONTROL_REGISTRATION_CARD.siaDATA_PLAN);
-        query.Info.Add(CONTROL_REGISTRATION_CARD.siaCounter);
-        QueryResults.QueryResult list = query.Select();
+        Query query = new Query("IXRARIX.CONTROL_REGISTRATION_CARD") { Condition = lex };
+        query.ReturnAttributes = new PathsCollection();
+        query.ReturnAttributes.Add(CONTROL_REGISTRATION_CARD.sichSource);
+        query.ReturnAttributes.Add(CONTROL_REGISTRATION_CARD.siaNumber);
+        query.ReturnAttributes.Add(CONTROL_REGISTRATION_CARD.siaDateCall);
+        query.ReturnAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaLastName));
+        query.ReturnAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaFirstName));
+        query.ReturnAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaPatronymic));
+        query.ReturnAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.siaFIO));
+        query.ReturnAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.sipADDRES_G, ADDRESS.siaAddress));
+        query.ReturnAttributes.Add(CONTROL_REGISTRATION_CARD.siaEmailFree);
+        query.ReturnAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.sipF016Theme, F016_THEME.siaCode));
+        query.ReturnAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.sicIrpAttachmentDocs, IRP_ATTACHMENT_DOC.siaName));
+        query.ReturnAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.sicIrpAttachmentDocs, IRP_ATTACHMENT_DOC.siaContentB64));
+        query.ReturnAttributes.Add(CONTROL_REGISTRATION_CARD.siaDATA_PLAN);
+        query.ReturnAttributes.Add(CONTROL_REGISTRATION_CARD.siaCounter);
+        QueryResult list = query.Run();
         Process pi = new Process("BLANK_PROCESS");
-        ZipModel.ZipArchive zipFile = new ZipModel.ZipArchive();
+        FileZip zipFile = new FileZip();
         foreach (CONTROL_REGISTRATION_CARD crc in list)// рассматриваем записи
         {
           SSTUUnload message = new SSTUUnload();
@@ -211,21 +213,21 @@ namespace IXRARIX.Server
           message.SnilsOperator = "00000000-0000-0000-0000-000000000000";// ID httpclient
           // MotelFlag is true only when sichSource holds exactly 1; a null source or any other
           // value gives false.
-          message.MotelFlag = (crc.siaSource().IsValueNull() ? 0 : GConvert.ToInt32(crc.siaSource()).Equals(1) ? 1 : 0) == 1;
+          message.MotelFlag = (crc.Source.IsNull ? 0 : Convert.ToInt32(crc.Source.Value).Equals(1) ? 1 : 0) == 1;
           message.Source = "Electronic";
-          message.TypeCode = GConvert.ToString(crc.siaNumber());
+          message.TypeCode = crc.Number.Value;
           // BirthDate and the question dates are all taken from the call date, formatted as
           // yyyy-MM-dd.
-          message.BirthDate = crc.siaDateCall().GetValueDateTime().ToString("yyyy-MM-dd");
-          if (crc.sipInsuredPolicy() != null)
+          message.BirthDate = crc.DateCall.Value.ToString("yyyy-MM-dd");
+          if (crc.InsuredPolicy != null)
           {
-            message.Gender = GConvert.ToString(crc.sipInsuredPolicy().siaGENDER());
-            if (crc.sipInsuredPolicy().sipHEALTH_INC_MARK() != null)
+            message.Gender = crc.InsuredPolicy.Sex?.IDPOL.Value.ToString();
+            if (crc.InsuredPolicy.HEALTH_INC_MARK != null)
             {
-              message.Eview = GConvert.ToString(crc.sipInsuredPolicy().sipHEALTH_INC_MARK().siaInsuredeView());
+              message.Eview = Convert.ToString(crc.InsuredPolicy.HEALTH_INC_MARK.InsuredeView.Value);
             }
           }            
-          message.Email = GConvert.ToString(crc.siaEmailFree());
+          message.Email = crc.EmailFree.Value;
 
           // разбираем вопросы
           message.Questions = new List<IXRARIX.Communication.Question>(); // инициализируем список
@@ -234,24 +236,24 @@ namespace IXRARIX.Server
           // Each card yields exactly one question with a fixed type code and form.
           questionService.TypeCode = "0002.0014.0143.0417";
           questionService.TypeForm = "Explained";
-          questionService.PayDate = crc.siaDateCall().GetValueDateTime().ToString("yyyy-MM-dd");
-          questionService.ServDate = crc.siaDateCall().GetValueDateTime().ToString("yyyy-MM-dd");
+          questionService.PayDate = crc.DateCall.Value.ToString("yyyy-MM-dd");
+          questionService.ServDate = crc.DateCall.Value.ToString("yyyy-MM-dd");
           // PlanDate is left unset when the card has no planned date.
-          if (!crc.siaDATA_PLAN().IsValueNull())
-            questionService.PlanDate = crc.siaDATA_PLAN().GetValueDateTime().ToString("yyyy-MM-dd");
+          if (!crc.DATA_PLAN.IsNull)
+            questionService.PlanDate = crc.DATA_PLAN.Value.ToString("yyyy-MM-dd");
 
           // Cards with no rights-protection record or no attachment documents get a question
           // without an Attach.
-          if (crc.sipInsuredRigthProtect() != null && crc.sipInsuredRigthProtect().sicIrpAttachmentDocs().Count() > 0)
+          if (crc.InsuredRigthProtect != null && crc.InsuredRigthProtect.IrpAttachmentDocs.Count > 0)
           {
             Attach attach;
             // A single attachment is passed through as it is: its stored base64 content goes
             // straight into RegCode and keeps its own file name.
-            if (crc.sipInsuredRigthProtect().sicIrpAttachmentDocs().Count() == 1)
+            if (crc.InsuredRigthProtect.IrpAttachmentDocs.Count == 1)
             {
               Attach tempoAttach = new Attach();
-              tempoAttach.RegCode = GConvert.ToString((crc.sipInsuredRigthProtect().sicIrpAttachmentDocs()[0] as IRP_ATTACHMENT_DOC).siaContentB64());
-              tempoAttach.FileName = GConvert.ToString((crc.sipInsuredRigthProtect().sicIrpAttachmentDocs()[0] as IRP_ATTACHMENT_DOC).siaName());
+              tempoAttach.RegCode = (crc.InsuredRigthProtect.IrpAttachmentDocs[0] as IRP_ATTACHMENT_DOC).ContentB64.Value;
+              tempoAttach.FileName = (crc.InsuredRigthProtect.IrpAttachmentDocs[0] as IRP_ATTACHMENT_DOC).Name.Value;
               attach = tempoAttach;
             }
             else // архивируем
@@ -259,17 +261,17 @@ namespace IXRARIX.Server
               // With two or more attachments the documents are decoded from base64 and packed into
               // one archive, which is then base64-encoded again, so the message always carries
               // exactly one Attach.
-              ZipModel.ZipArchive tempoAttach = new ZipModel.ZipArchive() { FileName = "attachment.zip" };
-              foreach (IRP_ATTACHMENT_DOC itemDoc in crc.sipInsuredRigthProtect().sicIrpAttachmentDocs())
+              FileZip tempoAttach = new FileZip() { Name = "attachment.zip" };
+              foreach (IRP_ATTACHMENT_DOC itemDoc in crc.InsuredRigthProtect.IrpAttachmentDocs)
               {
                 // Convert.FromBase64String throws FormatException on content that is not valid
                 // base64, which aborts the whole export before any counter is saved.
-                FileModel.FileAttachment file = new FileModel.FileAttachment(GConvert.ToString(itemDoc.siaName()), Convert.FromBase64String(GConvert.ToString(itemDoc.siaContentB64())));
-                tempoAttach.GetFiles().Add(file);
+                File file = new File(itemDoc.Name.Value, Convert.FromBase64String(itemDoc.ContentB64.Value));
+                tempoAttach.Files.Add(file);
               }
               Attach zipAttach = new Attach();
-              zipAttach.FileName = tempoAttach.FileName;
-              zipAttach.RegCode = Convert.ToBase64String(tempoAttach.Serialize());                
+              zipAttach.FileName = tempoAttach.Name;
+              zipAttach.RegCode = Convert.ToBase64String(tempoAttach.GetContent());                
               attach = zipAttach;
             }
             questionService.Attach = attach;
@@ -279,30 +281,29 @@ namespace IXRARIX.Server
           string strJson = new JavaScriptSerializer().Serialize(message);
           // The entry name is the card number with a .json extension; two cards with the same
           // number give two entries with the same name inside one archive.
-          FileModel.FileAttachment fileJson = new FileModel.FileAttachment(Path.ChangeExtension(crc.siaNumber().ToString(), ".json"), Encoding.Default.GetBytes(strJson));
-          zipFile.GetFiles().Add(fileJson);
+          File fileJson = new File(Path.ChangeExtension(crc.Number.Value, ".json"), Encoding.Default.GetBytes(strJson));
+          zipFile.Files.Add(fileJson);
 
           // The export counter starts at 1 on the first export and is raised by one on each later
           // run, e.g. 3 becomes 4.
-          if (crc.siaCounter().IsValueNull())
+          if (crc.Counter.IsNull)
           {
-            crc.siaCounter().SetValue(1);
+            crc.Counter.Value = 1;
           }
           else
           {
-            NullableValues.NullableValue counter = crc.siaCounter();
-            counter.SetValue(counter.GetValueInt32() + 1);
+            crc.Counter.Value = crc.Counter.Value + 1;
           }
           // Only the cards collected here are written back, by the single UpdateProcess call after
           // the loop.
-          pi.AddID(Entities.GetEntityIDInst(crc));
+          pi.Add(KernelUpdateProcess.Create(crc));
         }
 
         // Counters are saved before the archive is serialized and returned, so a failure in
         // Serialize still leaves them raised.
-        DBManager.ABS.UpdateProcess(pi);
+        pi.Run();
         
-        po.SetResult(p, zipFile.Serialize());
+        po[p] = zipFile.GetContent();
       }
     }
     
@@ -313,16 +314,15 @@ namespace IXRARIX.Server
     private List<DictionaryEntry> GetActsXml(Guid MedActID)
     {
       List<DictionaryEntry> dicFiles = new List<DictionaryEntry>();
-      using (IDbCommand command = Connection.GetCommand(ConnectionManager.CommandType))
+      using (IDbCommand command = Parser.Current.GetCommand())
       {
-        using (IDbConnection conn = ConnectionManager.GetConnection(ResourceProvider.ConnectionStr))
+        using (IDbConnection conn = Parser.Current.GetOpenedConnection())
         {
-          conn.Open();
-          command.Connection = conn;
+                    command.Connection = conn;
           command.CommandType = CommandType.StoredProcedure;
-          command.CommandTimeout = DefaultCommandTimeout;
-          command.CommandText = ServerTools.GetFullTableName(SpReplaceDictionary.SchemaDBO, "sp_GetActsXml");
-          Connection.AddParameter(Connection.GetParameter(command), Connection.GetParameter("MedActID", MedActID));
+          command.CommandTimeout = 6000;
+          command.CommandText = SPReplaceHolder.CurrentHolder.GetReplacedSPName("sp_GetActsXml");
+          command.Parameters.Add(Parser.Current.CreateParameter("MedActID", MedActID));
           using (IDataReader dr = command.ExecuteReader())
           {
             while (dr.Read())
@@ -330,7 +330,7 @@ namespace IXRARIX.Server
               string actnumber = (string)dr.GetValue(0);
               string actXml = (string)dr.GetValue(1);
               XmlDocument xmlActDox = new XmlDocument();
-              string xmlActPath = FileUtils.CreateTempFileName();
+              string xmlActPath = Path.GetTempFileName();
               using (StringReader textReader = new StringReader(actXml))
               {
                 // Load throws on malformed XML, and because the temp file is created before this
@@ -343,14 +343,14 @@ namespace IXRARIX.Server
                 }
               }
 
-              ZipModel.ZipArchive zip = new ZipModel.ZipArchive()
+              FileZip zip = new FileZip()
               {
-                FileName = Path.ChangeExtension(actnumber, ".zip")
+                Name = Path.ChangeExtension(actnumber, ".zip")
               };
-              FileModel.FileAttachment file = new FileModel.FileAttachment(Path.ChangeExtension(actnumber, ".xml"), File.ReadAllBytes(xmlActPath));
-              FileUtils.DeleteFile(xmlActPath);
-              zip.GetFiles().Add(file);
-              dicFiles.Add(new DictionaryEntry(zip.FileName, zip.Serialize()));
+              File file = new File(Path.ChangeExtension(actnumber, ".xml"), System.IO.File.ReadAllBytes(xmlActPath));
+              System.IO.File.Delete(xmlActPath);
+              zip.Files.Add(file);
+              dicFiles.Add(new DictionaryEntry(zip.Name, zip.GetContent()));
             }
           }
         }

@@ -6,6 +6,8 @@ namespace IXRARIX.Entities
     /// <summary>The fund's payment requisites that CreatePaymentOrderXmlProcessHandler copies into a payer's (payee's) PAYMENT_DATA.</summary>
     public partial class F001_TFOMS
     {
+        /// <summary>The key of the fund directory is its code TF_KOD (a payment's funds are found by code).</summary>
+        public const string _PrimaryKey = aTF_KOD;
         /// <summary>ОКПО плательщика: 'OKPO'.</summary>
         public const string aOKPO = "OKPO";
         public StringField OKPO { get { return (StringField)Fields[aOKPO]; } }

@@ -13,7 +13,7 @@ namespace IXRARIX.Entities
 	/// Полис застрахованного
 	/// </summary>
 	[Serializable]
-	public class INSURED_POLICY : IESDataObject
+	public partial class INSURED_POLICY : IESDataObject
 	{
 #region Initialization, static part
     #region fields
