@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Text;
 using GEst.Common;
 using GEst.Expression;
 using GEst.Processes.LowLevel;
@@ -94,6 +97,51 @@ namespace Tests.IesServer
 			Assert.Equal("77", payment.PayerData.F001Tfoms.TF_KOD.Value);
 			Assert.Equal("0123", payment.PayerData.OKPO.Value);
 			Assert.Equal("Москва", payment.PayerData.Address.Value);
+		}
+
+		// The SSTU unload: each card the condition selects becomes one JSON file in the archive, its two attachments
+		// packed into one base64 zip attach, the health mark's view sent as Eview, and its export counter starts at 1;
+		// a card the condition leaves out keeps its counter.
+		[Fact]
+		public void SstuUnloadWritesAJsonFilePerSelectedCardAndCountsItsExport()
+		{
+			StartServer(IXRARIX.Server.UnloadFilesProcessHandler.Key, typeof(IXRARIX.Server.UnloadFilesProcessHandler));
+			var apartment = new Apartment();
+			var policy = INSURED_POLICY.GetInstance(Guid.NewGuid(), apartment);
+			policy.HEALTH_INC_MARK = (HEALTH_INC_MARK)apartment.GetInstance(HEALTH_INC_MARK._Entity, true);
+			policy.HEALTH_INC_MARK.InsuredeView.Value = "Disabled";
+			var protect = INSURED_RIGTH_PROTECT.GetInstance(true, apartment);
+			foreach (var name in new[] { "a.txt", "b.txt" })
+			{
+				var doc = IRP_ATTACHMENT_DOC.GetInstance(true, apartment);
+				doc.Name.Value = name;
+				doc.ContentB64.Value = Convert.ToBase64String(Encoding.ASCII.GetBytes(name));
+				doc.InsuredRigthProtect = protect;
+				protect.IrpAttachmentDocs.Add(doc);
+			}
+			var card = CONTROL_REGISTRATION_CARD.GetInstance(Guid.NewGuid(), apartment);
+			card.Number.Value = "77-1";
+			card.Source.Value = 1;
+			card.DateCall.Value = new DateTime(2024, 5, 6);
+			card.InsuredPolicy = policy;
+			card.InsuredRigthProtect = protect;
+			var other = CONTROL_REGISTRATION_CARD.GetInstance(Guid.NewGuid(), apartment);
+			other.Number.Value = "77-2";
+			apartment.Commit();
+
+			var process = new Process("UnloadSSTUCRCProcess");
+			process.SetParameterValue("lexem", new Criterion(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.siaNumber), new ConstOperand("77-1")));
+			var archive = new ZipArchive(new MemoryStream((byte[])process.Run()[process]));
+
+			var entry = Assert.Single(archive.Entries);
+			Assert.Equal("77-1.json", entry.Name);
+			string json = new StreamReader(entry.Open(), Encoding.Default).ReadToEnd();
+			Assert.Contains("\"MotelFlag\":true", json);
+			Assert.Contains("\"Eview\":\"Disabled\"", json);
+			Assert.Contains("\"BirthDate\":\"2024-05-06\"", json);
+			Assert.Contains("\"FileName\":\"attachment.zip\"", json);
+			Assert.Equal(1, card.Counter.Value);
+			Assert.True(other.Counter.IsNull);
 		}
 	}
 }
