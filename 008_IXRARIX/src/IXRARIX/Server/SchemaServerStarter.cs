@@ -157,7 +157,7 @@ namespace IXRARIX.Server
             starter.AddComponent(SupportProcessHandler.Key, typeof(SupportProcessHandler));
             starter.AddComponent(OpenOrCloseMedicalActProcessHandler.Key, typeof(OpenOrCloseMedicalActProcessHandler));
             //[not built yet] starter.AddComponent(SchetUnloadToDataBusProcessHandler.Key, typeof(SchetUnloadToDataBusProcessHandler));
-            //[not built yet] starter.AddComponent(UnloadFilesProcessHandler.Key, typeof(UnloadFilesProcessHandler));
+            starter.AddComponent(UnloadFilesProcessHandler.Key, typeof(UnloadFilesProcessHandler));
             starter.AddComponent(UnloadPolicyPackProcessHandler.Key, typeof(UnloadPolicyPackProcessHandler));
             starter.AddComponent(AcceptByHandProcessHandler.Key, typeof(AcceptByHandProcessHandler));
             starter.AddComponent(CreateMedicalActProcessHandler.Key, typeof(CreateMedicalActProcessHandler));
