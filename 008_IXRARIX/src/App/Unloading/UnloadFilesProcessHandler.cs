@@ -72,7 +72,7 @@ namespace IXRARIX.Server
         {
           using (IDbConnection conn = Parser.Current.GetOpenedConnection())
           {
-                        command.Connection = conn;
+            command.Connection = conn;
             command.CommandType = CommandType.StoredProcedure;
             command.CommandTimeout = 6000;
             command.CommandText = SPReplaceHolder.CurrentHolder.GetReplacedSPName("sp_GetActsReportPeriodXml");
@@ -128,7 +128,7 @@ namespace IXRARIX.Server
         {
           using (IDbConnection conn = Parser.Current.GetOpenedConnection())
           {
-                        command.Connection = conn;
+            command.Connection = conn;
             command.CommandType = CommandType.StoredProcedure;
             command.CommandTimeout = 6000;
             command.CommandText = SPReplaceHolder.CurrentHolder.GetReplacedSPName("sp_GetExpertiseXml");
