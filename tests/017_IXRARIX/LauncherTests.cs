@@ -34,6 +34,8 @@ namespace Tests.Launcher
                 Assert.Contains(menus, m => m.Text == "Модуль Администратора");
                 var fias = menus.Single(m => m.Text == "Справочники").DropDownItems.Cast<ToolStripMenuItem>().Single(m => m.Text == "ФИАС");
                 Assert.Equal(5, fias.DropDownItems.Count);
+                Assert.IsType<IXRARIX.UserArm.MainForm>(main);   // IES's window, with its modules' menus
+                Assert.Contains(menus, m => m.Text == "Онкобольные");
             }
             finally
             {

@@ -134,7 +134,7 @@ namespace GEst.EntityDescription
 					Type[] types;
 					try { types = assembly.GetTypes(); }
 					catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-					foreach (Type t in types.Where(t => typeof(BaseObject).IsAssignableFrom(t)))
+					foreach (Type t in types.Where(IsEntityClass))
 					{
 						string name = DeclaredEntityName(t);
 						if (name != null && !byName.ContainsKey(name))
@@ -146,6 +146,13 @@ namespace GEst.EntityDescription
 			Type found;
 			byName.TryGetValue(entity, out found);
 			return found;
+		}
+
+		// A type whose fields name an assembly Mono lacks (WPF view models) cannot be loaded: it is no entity.
+		static bool IsEntityClass(Type t)
+		{
+			try { return typeof(BaseObject).IsAssignableFrom(t); }
+			catch (TypeLoadException) { return false; }
 		}
 
 		/// <summary>The class declaring the entity: the registered one, or one in its assembly with that _Entity.</summary>

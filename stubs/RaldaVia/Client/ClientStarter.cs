@@ -61,9 +61,18 @@ namespace RaldaVia.Client
 
                 var commands = new RaldaVia.Commands.Commands("");
                 var features = new Hashtable();
-                module.InitializeModule(new CommandCollection(), features);
-                module.InitializeModule(commands, features);
-                module.FeatureSettingsInitialization(commands, features);
+                try
+                {
+                    module.InitializeModule(new CommandCollection(), features);
+                    module.InitializeModule(commands, features);
+                    module.FeatureSettingsInitialization(commands, features);
+                }
+                catch (Exception ex)
+                {
+                    // a module whose menu fails is logged; the others still load
+                    TraceWrapper.WriteLine("On Start: " + ex, module.GetType().Name, RaldaVia.Common.Logging.LogLevel.Error);
+                    continue;
+                }
                 RaldaVia.Commands.Commands forms = null;
                 foreach (ProcessKey key in module.GetProcessKeys())
                     if (key.ProcessName == "COMMAND_OPEN_FORM" && key.EntityName != null)

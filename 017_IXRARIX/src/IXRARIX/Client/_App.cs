@@ -19,6 +19,7 @@ namespace IXRARIX.Client
             starter = new ClientStarter(false);
             starter.AddClientModule(new ZENDATRA.Client.SchemaClientStarter(starter));
             starter.AddClientModule(new WELTELIN.Client.SchemaClientStarter(starter));
+            starter.AddClientModule(new IXRARIX.Client.SchemaClientStarter(starter));
             starter.Start();
             return MainForm.Form;
         }

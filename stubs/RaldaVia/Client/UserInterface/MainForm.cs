@@ -35,7 +35,7 @@ namespace RaldaVia.Client.UserInterface
             Controls.Add(MainMenu);
         }
 
-        /// <summary>Adds a module's command tree to the menu bar, merging submenus of the same text.</summary>
+        /// <summary>Adds a module's command tree to the menu bar, merging entries of the same text (a module two schemas register).</summary>
         public void AddCommands(Commands.Commands commands)
         {
             AddItems(MainMenu.Items, commands);
@@ -47,7 +47,7 @@ namespace RaldaVia.Client.UserInterface
             {
                 ToolStripMenuItem item = null;
                 foreach (ToolStripItem existing in items)
-                    if (command is Commands.Commands && existing is ToolStripMenuItem && existing.Text == command.Text)
+                    if (existing is ToolStripMenuItem && existing.Text == command.Text)   // one entry per text
                         item = (ToolStripMenuItem)existing;
                 if (item == null)
                 {
