@@ -1,0 +1,13 @@
+// Stand-in for the framework's client-module access check (GEst.UI.Common.Utils.TryClientModuleAccess),
+// which asks the maker's module-licence service. That service is not had here, so the check refuses
+// every module, as a licence server's stand-in must: modules whose CanLoad is this check do not load.
+namespace GEst.UI.Common
+{
+    public static partial class Utils
+    {
+        public static bool TryClientModuleAccess()
+        {
+            return false;
+        }
+    }
+}
