@@ -12,7 +12,7 @@ namespace GEst.Entities
 		public static readonly StepString sipChangeset = new StepString(pChangeset);
 	}
 
-	public static partial class BaseEnumHolder
+	public partial class BaseEnumHolder
 	{
 		public enum ChangeType
 		{

@@ -71,18 +71,22 @@ namespace GEst.EntityDescription
 			switch (prefix)
 			{
 				case "p":
+					if (propertyType == typeof(RaldaVia.Entities.ENUMS))
+						return new EnumAttributeDescription(owner, value);
 					return new ParentAttributeDescription(owner, value,
 						propertyType != null && typeof(BaseObject).IsAssignableFrom(propertyType) ? propertyType : typeof(BaseObject));
 				case "c":
 					return new ChildAttributeDescription(owner, value);
 				case "ch":
-					return new ValueAttributeDescription(owner, value, typeof(ChoiceField));
+					return new ChoiceAttributeDescription(owner, value);
 				default:
 					// a step named as its attribute, or a link ("l"), that reads an object refers to that entity
 					if ((prefix == "" || prefix == "l") && propertyType != null && typeof(BaseObject).IsAssignableFrom(propertyType))
 						return new ParentAttributeDescription(owner, value, propertyType);
 					Type fieldType = propertyType != null && typeof(ObjectField).IsAssignableFrom(propertyType) && !propertyType.IsAbstract
 						&& !typeof(ChildList).IsAssignableFrom(propertyType) ? propertyType : typeof(StringField);
+					if (fieldType == typeof(ChoiceField))
+						return new ChoiceAttributeDescription(owner, value);
 					return new ValueAttributeDescription(owner, value, fieldType) { IsLexem = prefix == "l" };
 			}
 		}

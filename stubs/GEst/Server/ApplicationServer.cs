@@ -35,6 +35,7 @@ namespace GEst.Server
             ProcessManager.AddHandler(new GEst.Processes.KernelProcessHandler());
             ProcessManager.AddHandler(new RaldaVia.Processes.EmailNotifySendHandler());
             ProcessManager.AddHandler(new GEst.Processes.GenerateNumberHandler());
+            ProcessManager.AddHandler(new GEst.Processes.ListDataRequestHandler());
             Starter = new ModuleStarter();
             foreach (string plugin in plugins)
             {

@@ -165,7 +165,7 @@ namespace IXRARIX.Server
             starter.AddComponent(IXRARIX.Server.Handlers.Expertise.ExpertiseSchetByGroupProcessHandler.Key, typeof(IXRARIX.Server.Handlers.Expertise.ExpertiseSchetByGroupProcessHandler));
             starter.AddComponent(IXRARIX.Server.Handlers.Expertise.ExpertiseSluchProcessHandler.Key, typeof(IXRARIX.Server.Handlers.Expertise.ExpertiseSluchProcessHandler));
             starter.AddComponent(IXRARIX.Server.Handlers.Expertise.ExpertiseSchetAsFlkProcessHandler.Key, typeof(IXRARIX.Server.Handlers.Expertise.ExpertiseSchetAsFlkProcessHandler));
-            //[not built yet] starter.AddComponent(XmlImportProcessHandler.Key, typeof(XmlImportProcessHandler));
+            starter.AddComponent(XmlImportProcessHandler.Key, typeof(XmlImportProcessHandler));
             starter.AddComponent(CreateMtrSchetOutProcessHandler.Key, typeof(CreateMtrSchetOutProcessHandler));
             starter.AddComponent(LoadHistoryProcessHandler.Key, typeof(LoadHistoryProcessHandler));
             starter.AddComponent(SchetRecalcProcessHandler.Key, typeof(Handlers.SchetRecalcProcessHandler));

@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml;
 using GEst.Common;
 using GEst.Common.Collections;
-using GEst.Common.Enums;
 using GEst.Common.Holders;
 using GEst.Common.XmlImport;
 using GEst.Description;
@@ -17,6 +16,7 @@ using RaldaVia.Common;
 using RaldaVia.Entities;
 using XmlImport = GEst.Common.XmlImport;
 using Fields = GEst.Common.Fields;
+using Path = System.IO.Path;
 
 namespace IXRARIX.Server
 {
@@ -67,7 +67,7 @@ namespace IXRARIX.Server
         {
             ImportLogItem log_i = (ImportLogItem)import_log.Items.AddNewChild();
             log_i.Action.Value = (int)action;
-            if (bo.Description.PrimaryKey.Type == DataType.Integer)
+            if (((IAttributeDescription)bo.Description.PrimaryKey).Type == DataType.INTEGER)
                 log_i.PrimaryKeyInt.Value = (int)bo.PrimaryKey;
             else
                 log_i.PrimaryKeyGuid.Value = (System.Guid)bo.PrimaryKey;
@@ -289,7 +289,7 @@ namespace IXRARIX.Server
                                         right = new ConstOperand(unique.node.GetValue(values));
                                     q.Condition = new Criterion(new StepString(unique.node.description.Name), right);
                                     q.Value = new Count();
-                                    decimal cnt = (decimal)q.Run()[0, 0];
+                                    decimal cnt = Convert.ToDecimal(q.Run()[0, 0]);
                                     if (cnt != decimal.Zero)
                                     {
                                         dbContains = true;
@@ -310,7 +310,7 @@ namespace IXRARIX.Server
                                 ca.Add(new Criterion(new StepString(unique.node.description.Name), objOperand));
                                 q.Condition = ca;
                                 q.Value = new Count();
-                                decimal cnt = (decimal)q.Run()[0, 0];
+                                decimal cnt = Convert.ToDecimal(q.Run()[0, 0]);
                                 if (cnt != decimal.Zero)
                                 {
                                     dbContains = true;
@@ -355,7 +355,7 @@ namespace IXRARIX.Server
                                     ca.Add(new Criterion(new StepString(unique.node.description.Name), objOperand));
                                     q.Condition = ca;
                                     q.Value = new Count();
-                                    decimal cnt = (decimal)q.Run()[0, 0];
+                                    decimal cnt = Convert.ToDecimal(q.Run()[0, 0]);
                                     if (cnt != decimal.Zero)
                                     {
                                         dbContains = true;
@@ -376,7 +376,7 @@ namespace IXRARIX.Server
                                 ca.Add(new Criterion(new StepString(unique.node.description.Name), objOperand));
                                 q.Condition = ca;
                                 q.Value = new Count();
-                                decimal cnt = (decimal)q.Run()[0, 0];
+                                decimal cnt = Convert.ToDecimal(q.Run()[0, 0]);
                                 if (cnt != decimal.Zero)
                                 {
                                     dbContains = true;
@@ -691,7 +691,7 @@ namespace IXRARIX.Server
                 TraceWrapper.WriteLine(DateTime.Now.ToString() + ": Формирование перечня объектов для удаления по xml завершено");
                 // запись в историю
                 ImportLog existingImport = (ImportLog)ImportLog.GetInstance(96, true);
-                Query q1 = new Query("ENTITIES");
+                Query q1 = new Query(ENTITIES._Entity);
                 q1.Condition = new Criterion(ENTITIES.siaEntName, new ConstOperand(nodeInfo.objectDescription.Name));
                 existingImport.EntityID = (ENTITIES)q1.Run()[0];
 
@@ -1685,7 +1685,7 @@ namespace IXRARIX.Server
 
                 // запись в историю
                 ImportLog existingImport = (ImportLog)ImportLog.GetInstance(96, true);
-                Query q1 = new Query("ENTITIES");
+                Query q1 = new Query(ENTITIES._Entity);
                 q1.Condition = new Criterion(ENTITIES.siaEntName, new ConstOperand(nodeInfo.objectDescription.Name));
                 existingImport.EntityID = (ENTITIES)q1.Run()[0];
 
@@ -2096,7 +2096,7 @@ namespace IXRARIX.Server
             {
                 get
                 {
-                    ChildList list = field as ChildList;
+                    ChildList list = this.field as ChildList;
                     if (list != null)
                         return list.Count;
                     return 1;

@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml;
+using System.Xml.Schema;
+using GEst.Common;
+using GEst.Common.XmlImport;
+using GEst.Entities;
+using GEst.Server;
+using IXRARIX.Entities;
+using RaldaVia.Common;
+using RaldaVia.Entities;
+using RaldaVia.Server;
+using RaldaVia.Server.BL;
+using Xunit;
+
+namespace Tests.IesServer
+{
+	/// <summary>The XML import (IMPORT_XML) of objects described by an import schema's appinfo mappings.</summary>
+	[Collection("IXRARIX server")]
+	public class XmlImportTests
+	{
+		static XmlImportTests()
+		{
+			SchemaEntities.RegisterObjectTypes(new Starter());
+		}
+
+		private const string Schema = @"<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'>
+  <xs:element name='root'>
+    <xs:annotation><xs:appinfo><map/></xs:appinfo></xs:annotation>
+    <xs:complexType><xs:sequence>
+      <xs:element name='FILTER' maxOccurs='unbounded'>
+        <xs:annotation><xs:appinfo><map Attribute='IES.HIDDEN_FILTER'/></xs:appinfo></xs:annotation>
+        <xs:complexType>
+          <xs:sequence>
+            <xs:element name='LEXEM' type='xs:string' minOccurs='0'>
+              <xs:annotation><xs:appinfo><map Attribute='Lexem'/></xs:appinfo></xs:annotation>
+            </xs:element>
+            <xs:element name='ROLE' minOccurs='0' maxOccurs='unbounded'>
+              <xs:annotation><xs:appinfo><map Attribute='HiddenFilterRoless'/></xs:appinfo></xs:annotation>
+              <xs:complexType>
+                <xs:attribute name='NAME' type='xs:string'>
+                  <xs:annotation><xs:appinfo><map Attribute='Roles' ParentKey='RoleName' IsKey='true'/></xs:appinfo></xs:annotation>
+                </xs:attribute>
+              </xs:complexType>
+            </xs:element>
+          </xs:sequence>
+          <xs:attribute name='NAME' type='xs:string'>
+            <xs:annotation><xs:appinfo><map Attribute='Name' IsKey='true' IsUnique='true'/></xs:appinfo></xs:annotation>
+          </xs:attribute>
+          <xs:attribute name='TYPE' type='xs:string'>
+            <xs:annotation><xs:appinfo><map Attribute='FilterType'/></xs:appinfo></xs:annotation>
+          </xs:attribute>
+          <xs:attribute name='ENTITY' type='xs:string'>
+            <xs:annotation><xs:appinfo><map Attribute='Entities' ParentKey='EntName'/></xs:appinfo></xs:annotation>
+          </xs:attribute>
+        </xs:complexType>
+      </xs:element>
+    </xs:sequence></xs:complexType>
+  </xs:element>
+</xs:schema>";
+
+		private static ProcessOutput Import(string xml, out string errors)
+		{
+			var process = new Process("IMPORT_XML");
+			process.SetParameterValue("ImportXmlDocument", Encoding.UTF8.GetBytes(xml));
+			process.SetParameterValue("SchemaRootElement", ImportXmlUtils.ReadSchema(XmlSchema.Read(new StringReader(Schema), null)).Childs["root"]);
+			var output = process.Run();
+			errors = (string)output[process];
+			return output;
+		}
+
+		private static void Start()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new GEst.Processes.KernelProcessHandler());
+			var starter = new ModuleStarter();
+			starter.AddComponent(GEst.Common.Holders.ParametersHolder.Key, typeof(IXRARIX.Server.ParametersHolder));
+			starter.AddComponent(new ComponentKey("IES", "XmlImportProcessHandler"), Type.GetType("IXRARIX.Server.XmlImportProcessHandler, IES.Server", true));
+			starter.StartSchemas();
+			Process.Runner = new ApplicationServer(new string[0]);
+			var apartment = new Apartment();
+			foreach (string name in new[] { HIDDEN_FILTER._Entity, "IES.SCHET" })
+				((ENTITIES)apartment.GetInstance(ENTITIES._Entity, true)).EntName.Value = name;
+			((ROLES)apartment.GetInstance(ROLES._Entity, true)).RoleName.Value = "Эксперт";
+			apartment.Commit();
+		}
+
+		// A file's elements become new objects with their values, choices, parents found by key and child lists; the
+		// import log names each object made.
+		[Fact]
+		public void ImportMakesTheObjectsOfTheFileAndLogsThem()
+		{
+			Start();
+
+			var output = Import(@"<root>
+  <FILTER NAME='Закрытые счета' TYPE='Default' ENTITY='IES.SCHET'><LEXEM>Status = 1</LEXEM><ROLE NAME='Эксперт'/></FILTER>
+  <FILTER NAME='Все' TYPE='Interactive'/>
+</root>", out string errors);
+
+			Assert.Null(errors);
+
+			Assert.True((bool)output["ObjectsImported"]);
+			var filters = Apartment.Root.GetObjects(HIDDEN_FILTER._Entity).Cast<HIDDEN_FILTER>().OrderBy(f => f.Name.Value).ToList();
+			Assert.Equal(new[] { "Все", "Закрытые счета" }, filters.Select(f => f.Name.Value));
+			Assert.Equal(HIDDEN_FILTER._FilterType.Default, filters[1].FilterType.Value);
+			Assert.Equal("Status = 1", filters[1].Lexem.Value);
+			Assert.Equal("IES.SCHET", filters[1].Entities.EntName.Value);
+			Assert.Equal("Эксперт", ((HIDDEN_FILTER_ROLES)filters[1].HiddenFilterRoless.Single()).Roles.RoleName.Value);
+			Assert.Null(filters[0].Entities);
+			var log = (ImportLog)Apartment.Root.GetObjects(ImportLog._Entity).Single();
+			Assert.Equal(HIDDEN_FILTER._Entity, log.EntityID.EntName.Value);
+			Assert.Equal(2, log.Items.Count);
+			Assert.All(log.Items.Cast<ImportLogItem>(), item => Assert.Equal((int)ImportAction.New, item.Action.Value));
+		}
+
+		// A node whose parent is not found, or whose unique value the store already holds, is returned as an error
+		// with the node; with an error in the file nothing of it is saved.
+		[Fact]
+		public void ErrorsComeBackWithTheirNodesAndNothingIsSaved()
+		{
+			Start();
+			Import("<root><FILTER NAME='Все'/></root>", out string none);
+
+			var output = Import("<root><FILTER NAME='Все'/><FILTER NAME='Новый' ENTITY='IES.NONE'/></root>", out string text);
+
+			Assert.False((bool)output["ObjectsImported"]);
+			var errors = new XmlDocument();
+			errors.LoadXml(text);
+			var nodes = errors.DocumentElement.ChildNodes.Cast<XmlElement>().ToList();
+			Assert.Equal(2, nodes.Count);
+			Assert.Contains("уже существует в БД", nodes[0].GetAttribute("text"));
+			Assert.Contains("отсутствует объект Тип объекта", nodes[1].GetAttribute("text"));
+			Assert.Equal("Новый", ((XmlElement)nodes[1].FirstChild).GetAttribute("NAME"));
+			Assert.Single(Apartment.Root.GetObjects(HIDDEN_FILTER._Entity));
+		}
+	}
+}
