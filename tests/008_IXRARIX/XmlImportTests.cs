@@ -65,7 +65,7 @@ namespace Tests.IesServer
 		{
 			var process = new Process("IMPORT_XML");
 			process.SetParameterValue("ImportXmlDocument", Encoding.UTF8.GetBytes(xml));
-			process.SetParameterValue("SchemaRootElement", ImportXmlUtils.ReadSchema(XmlSchema.Read(new StringReader(Schema), null)).Childs["root"]);
+			process.SetParameterValue("SchemaRootElement", ImportXmlUtils.ReadSchema(XmlSchema.Read(new StringReader(Schema), null)));
 			var output = process.Run();
 			errors = (string)output[process];
 			return output;

@@ -204,7 +204,7 @@ namespace IXRARIX.Server
             starter.AddComponent(new ComponentKey(Name, "ExpertisePolicyProcessHandler"), typeof(ExpertisePolicyProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "CreateStopListProcessHandler"), typeof(CreateStopListProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "AttachmentValidateProcessHandler"), typeof(AttachmentValidateProcessHandler));
-            //[not built yet] starter.AddComponent(new ComponentKey(Name, "SimpleXmlImportProcessHandler"), typeof(IXRARIX.Server.Handlers.SimpleXmlImportProcessHandler));
+            starter.AddComponent(new ComponentKey(Name, "SimpleXmlImportProcessHandler"), typeof(IXRARIX.Server.Handlers.SimpleXmlImportProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ExpertiseOneSluchProcessHandler"), typeof(ExpertiseOneSluchProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ScheduledProcessHandler"), typeof(IXRARIX.Server.Handlers.ScheduledProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "ReportUnloadSimpleProcessHandler"), typeof(Handlers.ReportUnload.ReportUnloadSimpleProcessHandler));

@@ -1,6 +1,3 @@
-using ProcessCore;
-using ProcessModel;
-using Evaluation;
 using IXRARIX.Entities;
 using System;
 using System.Collections;
@@ -8,7 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using RaldaVia.Common;
 using RaldaVia.Entities;
-using RaldaVia.Expressions;
+using GEst.Common;
+using GEst.Common.XmlImport;
+using GEst.Description;
 
 namespace IXRARIX.Server.Handlers
 {
@@ -16,7 +15,7 @@ namespace IXRARIX.Server.Handlers
     /// Handles "SIMPLE_XML_IMPORT": builds an invoice entity from a header XML file and a
     /// personal-data XML file.
     /// </summary>
-    class SimpleXmlImportProcessHandler : BaseHandler
+    partial class SimpleXmlImportProcessHandler : BaseHandler
     {
         /// <inheritdoc />
         public override List<ProcessKey> GetProcessKeys()
@@ -30,11 +29,11 @@ namespace IXRARIX.Server.Handlers
         /// Only elements mapped to an entity store their value in p; the return value is always
         /// null.
         /// </summary>
-        private string setControlProperystyValue(SchemaElement element, object value, Dictionary<FieldKey, object> p)
+        private string setControlProperystyValue(NodeInfo element, object value, Dictionary<IAttributeDescription, object> p)
         {
-            if (element.Entity != null)
+            if (element.appInfo != null)
             {
-                p[element.Key] = value;
+                p[element.description] = value;
             }
             return null;
         }
@@ -43,9 +42,9 @@ namespace IXRARIX.Server.Handlers
         /// Values are collected first and written to the entity only after the whole element has
         /// been read.
         /// </summary>
-        private void ReadRaschet(SchemaDefinition ga, EntityItem ins, System.Xml.XmlElement xe)
+        private void ReadRaschet(ElementInfo ga, BaseObject ins, System.Xml.XmlElement xe)
         {
-            Dictionary<FieldKey, object> d = new Dictionary<FieldKey, object>();
+            Dictionary<IAttributeDescription, object> d = new Dictionary<IAttributeDescription, object>();
             ReadElement(ga, xe, null, d, ins);
             SetIsDefault(ins, d);
         }
@@ -58,30 +57,30 @@ namespace IXRARIX.Server.Handlers
             System.Xml.XmlDocument xh = new System.Xml.XmlDocument();
             xh.LoadXml(H_FILE);
 
-            var hXsd = (SchemaDefinition)a.GetParameterValue("H_XSD");
-            ImportContext hEntityClass = null;
-            EntityItem hEntity = null;
-            var factory = new EntityFactory();
+            var hXsd = (ElementInfo)a.GetParameterValue("H_XSD");
+            IObjectDescription hEntityClass = null;
+            BaseObject hEntity = null;
+            var factory = new Apartment();
             // Without an entity class on the header schema hEntity stays null and the cast to
             // SCHET below has nothing to fill.
-            if (hXsd.Entity != null && hXsd.Entity.ClassName != null)
+            if (hXsd.appInfo != null && hXsd.appInfo.Attribute != null)
             {
-                hEntityClass = EntityModel.Current.ResolveClass(hXsd.Entity.ClassName);
-                hEntity = factory.Create(hEntityClass.Id, true);
-                hXsd.EntityClass = hEntityClass;
+                hEntityClass = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(hXsd.appInfo.Attribute);
+                hEntity = factory.GetInstance(hEntityClass.Index, true);
+                hXsd.objectDescription = hEntityClass;
             }
 
             ReadRaschet(hXsd, hEntity, xh.DocumentElement);
             var h = (SCHET)hEntity;
             System.Xml.XmlDocument xl = new System.Xml.XmlDocument();
             xl.LoadXml(L_FILE);
-            var lXsd = (SchemaDefinition)a.GetParameterValue("L_XSD");
+            var lXsd = (ElementInfo)a.GetParameterValue("L_XSD");
             var lPers = xl.DocumentElement.GetElementsByTagName("PERS");
-            var persXsd = lXsd.Children["PERS"];
+            var persXsd = lXsd.Childs["PERS"];
             // A PERS element with no mapped entity falls back to the class
             // "IES.OMS_SCHET_ZAP".
-            persXsd.EntityClass = EntityModel.Current.ResolveClass(persXsd.Entity == null ? "IES.OMS_SCHET_ZAP" : persXsd.Entity.ClassName);
-            IList<EntityItem> zaps = h.LIST_SCHET_ZAP;
+            persXsd.objectDescription = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(persXsd.appInfo == null ? "IES.OMS_SCHET_ZAP" : persXsd.appInfo.Attribute);
+            IList<BaseObject> zaps = h.SchetZaps;
             foreach (System.Xml.XmlElement le in lPers)
             {
                 System.Xml.XmlNode ID_PAC = le["ID_PAC"];
@@ -90,7 +89,7 @@ namespace IXRARIX.Server.Handlers
                     var idPac = ID_PAC.InnerText;
                     // PERS elements are matched to records already read from the header by ID_PAC
                     // equal to N_ZAP as text; the first match wins.
-                    var z = (OMS_SCHET_ZAP)zaps.Where(zapx => Convert.ToString(((OMS_SCHET_ZAP)zapx).N_ZAP) == idPac).FirstOrDefault();
+                    var z = (OMS_SCHET_ZAP)zaps.Where(zapx => Convert.ToString(((OMS_SCHET_ZAP)zapx).N_ZAP.Value) == idPac).FirstOrDefault();
                     // A PERS with no matching record, or without ID_PAC, is skipped silently.
                     if (z != null)
                     {
@@ -99,13 +98,11 @@ namespace IXRARIX.Server.Handlers
                 }
             }
 
-            hEntity.SetValue(SCHET.sichSchetType, hEntity.EntityClass.Id);
-
-            h.D_REGISTR.Value = DateTime.Now;
-            // SEND_TIME takes the registration date with the time cut off, e.g. 14:30 on a day
+            h.ReceivedTime.Value = DateTime.Now;
+            // ReceivedDate takes the receipt time with the time cut off, e.g. 14:30 on a day
             // becomes midnight of that day.
-            h.SEND_TIME.Value = h.D_REGISTR.Value.Date;
-            b.setIndexedFields(a, hEntity);
+            h.ReceivedDate.Value = h.ReceivedTime.Value.Date;
+            b[a] = hEntity;
         }
 
         /// <inheritdoc />
@@ -130,11 +127,11 @@ namespace IXRARIX.Server.Handlers
         /// <summary>
         /// Copies collected values onto the item by field id, overwriting existing values.
         /// </summary>
-        private void SetIsDefault(EntityItem item, Dictionary<FieldKey, object> p)
+        private void SetIsDefault(BaseObject item, Dictionary<IAttributeDescription, object> p)
         {
             foreach (var kvp in p)
             {
-                item.Fields[kvp.Key.FieldId].Value = kvp.Value;
+                item.Fields[kvp.Key.Name].Value = kvp.Value;
             }
         }
     }

@@ -15,16 +15,15 @@ namespace GEst.Common.XmlImport
 
     public static partial class ImportXmlUtils
     {
-        /// <summary>The schema's tree: a root whose children are the schema's global elements.</summary>
+        /// <summary>The schema's tree: the element of its documents (the schema's first global element).</summary>
         public static ElementInfo ReadSchema(XmlSchema schema)
         {
             var set = new XmlSchemaSet();
             set.Add(schema);
             set.Compile();
-            var root = new ElementInfo { appInfo = new AppInfo() };
             foreach (XmlSchemaElement element in set.GlobalElements.Values)
-                root.Childs[element.Name] = Read(element, new HashSet<XmlSchemaElement>());
-            return root;
+                return Read(element, new HashSet<XmlSchemaElement>());
+            return null;
         }
 
         private static ElementInfo Read(XmlSchemaElement element, HashSet<XmlSchemaElement> path)
