@@ -123,7 +123,7 @@ namespace IXRARIX.Server
             // These keys are written out as literals in the "RaldaVia" namespace instead of taken
             // from a Key field. The strings must match the key the library component uses, or the
             // override will not land on it.
-            //[not built yet] starter.OverrideComponent(new ComponentKey("RaldaVia", "GetServerVersionHandler"), typeof(GetIESServerVersionHandler));
+            starter.OverrideComponent(new ComponentKey("RaldaVia", "GetServerVersionHandler"), typeof(GetIESServerVersionHandler));
             starter.OverrideComponent(new ComponentKey("RaldaVia", "DictionaryUpdateProcessHandler"), typeof(DictionaryUpdateProcessHandler));
             starter.OverrideComponent(RaldaVia.Server.Handlers.ServerConfigurationHandler.Key, typeof(IXRARIX.Server.Handlers.ServerConfigurationHandler));
             starter.OverrideComponent(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(IXRARIX.Server.Holders.TempFileHolder));
@@ -143,7 +143,7 @@ namespace IXRARIX.Server
             starter.TryGetComponentInfo(GEst.Common.Holders.ParametersHolder.Key, out componentInfo);
             componentInfo.ActualStartup = GEst.StartupType.All;
             starter.OverrideComponent(RaldaVia.Server.Holders.ReportMenuHolder.Key, typeof(IXRARIX.Server.Holders.ReportMenuHolder));
-            //[not built yet] starter.OverrideComponent(RaldaVia.Server.Holders.ConnectionManagerHolder.Key, typeof(IXRARIX.Server.Holders.ConnectionManagerHolder));
+            starter.OverrideComponent(RaldaVia.Server.Holders.ConnectionManagerHolder.Key, typeof(IXRARIX.Server.Holders.ConnectionManagerHolder));
 
             // Components added without a startup type take the starter's default. Those further
             // down that pass one are limited to the listed modes.
@@ -296,14 +296,14 @@ namespace IXRARIX.Server
             starter.AddComponent(new ComponentKey(Name, "TariffAgreementHolder"), typeof(TariffAgreementHolder));
             starter.AddComponent(TariffValueGroupsHolder.Key, typeof(TariffValueGroupsHolder));
             starter.AddComponent(new ComponentKey(Name, "FlkSettingsHolder"), typeof(FlkSettingsHolder));
-            //[not built yet] starter.AddComponent(new ComponentKey(Name, "TempFileRepairingHandler"), typeof(TempFileRepairingHandler));
+            starter.AddComponent(new ComponentKey(Name, "TempFileRepairingHandler"), typeof(TempFileRepairingHandler));
             starter.AddComponent(new ComponentKey(Name, "F014DenyReasonHolder"), typeof(F014DenyReasonHolder));
             starter.AddComponent(new ComponentKey(Name, "SchetOplataHolder"), typeof(SchetOplataHolder));
             starter.AddComponent(ImportRecordHolder.Key, typeof(IXRARIX.Entities.Holders.ImportRecordHolder));
             starter.AddComponent(ExportExportRecordHandler.Key, typeof(ExportExportRecordHandler));
-            //[not built yet] starter.AddComponent(new ComponentKey(Name, "DIAG_SchetImportProcessHandler"), typeof(DIAG_SchetImportProcessHandler));
+            starter.AddComponent(new ComponentKey(Name, "DIAG_SchetImportProcessHandler"), typeof(DIAG_SchetImportProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "DIAG_FOMS_HL7_ProcessHandler"), typeof(DIAG_FOMS_HL7_ProcessHandler));
-            //[not built yet] starter.AddComponent(new ComponentKey(Name, "DIAG_FrzlProcessHandler"), typeof(DIAG_FrzlProcessHandler));
+            starter.AddComponent(new ComponentKey(Name, "DIAG_FrzlProcessHandler"), typeof(DIAG_FrzlProcessHandler));
             starter.AddComponent(ReportOnActionProcessHandler.Key, typeof(ReportOnActionProcessHandler));
             starter.AddComponent(new ComponentKey(Name, "MtrSchetOutCopyHolder"), typeof(Holders.MtrSchetOutCopyHolder));
             // Started only in Server mode, whereas SMEV3ProcessHandler above is added with the
@@ -329,7 +329,7 @@ namespace IXRARIX.Server
             #region Компонент обработки диаграммы
             // All & ~Service clears only the Service flag from All. ComponentsDiagram therefore
             // starts in every mode that All covers except Service.
-            //[not built yet] starter.AddComponent(ComponentsDiagram.Key, typeof(ComponentsDiagram), GEst.StartupType.All & ~GEst.StartupType.Service);
+            starter.AddComponent(ComponentsDiagram.Key, typeof(ComponentsDiagram), GEst.StartupType.All & ~GEst.StartupType.Service);
             #endregion
 
             // These services are registered with WebServiceHolder.CurrentHolder directly rather

@@ -9,24 +9,18 @@ using System.Threading;
 using System.Threading.Tasks;
 using RaldaVia.Common.Logging;
 using RaldaVia.Common;
-using RaldaVia.Tools;
-using RaldaVia.Expressions;
 using IXRARIX.Entities;
-using RaldaVia.Common.Infrastructure;
-using RaldaVia.Entities;
 using System.Xml.Serialization;
-using System.Web;
 
-using IXRARIX.Common.ProcessDiagram;
+using GEst.Common;
 using GEst.Expression;
-using RaldaVia.Smev;
-using RaldaVia.Reporting;
-using RaldaVia.Common.ProcessDiagram;
-using IXRARIX.Common.Exceptions;
+using BusinessDiagramModel.Core;
+using BusinessDiagramModel.Core.Executable;
+using ProcessItemPath = BusinessDiagramModel.Core.BaseProcessItemPath<GEst.Expression.Lexem>;
 
 namespace IXRARIX.Server.ProcessDiagram
 {
-    partial class ComponentsDiagram : Holder<Guid, ProcessInfo>
+    partial class ComponentsDiagram : CachedDataHolder<Guid, ProcessInfo>
 	{
 		public static ComponentKey Key = new ComponentKey("IES", "ComponentsDiagram");
 		public static readonly System.Data.IsolationLevel IsolationLevel = System.Data.IsolationLevel.Snapshot;
@@ -49,19 +43,6 @@ namespace IXRARIX.Server.ProcessDiagram
 		public static Encoding SettingsEncoding
 		{
 			get { return Encoding.Default; }
-		}
-
-		private string DiagrammRoutingKey
-		{
-			get
-			{
-				if (diagrammRoutingKey == null)
-				{
-					KeyValuePair<string, COMPANY_SETTINGS> settings = ((Holder<string, COMPANY_SETTINGS>)CompanySettingsHolder.CurrentHolder).GetItems()[0];
-					diagrammRoutingKey = string.IsNullOrWhiteSpace(settings.Value.DIAGRAMM_ROUTING_KEY) ? string.Empty : settings.Value.DIAGRAMM_ROUTING_KEY.Trim();
-				}
-				return diagrammRoutingKey;
-			}
 		}
 
 		public event ProcessEnteredHandler ProcessMoved;
@@ -91,16 +72,11 @@ namespace IXRARIX.Server.ProcessDiagram
 			rwl = new ReaderWriterLock();
 
 			current = this;
-			RegisterDiagrammAssemblies(this, "");
+			ProcessItem.RegistredTypes = types;
+			ProcessItem.OnSetProcessStatus = SetProcessStatus;
 
 			RegisterDiagrammTypes();
 
-			innerHashtable = new Dictionary<Guid, ProcessInfo>();
-		}
-
-		protected override void ResetInnerState()
-		{
-			base.ResetInnerState();
 			innerHashtable = new Dictionary<Guid, ProcessInfo>();
 		}
 
@@ -109,20 +85,20 @@ namespace IXRARIX.Server.ProcessDiagram
 			Current.RegisterType(typeof(StartProcessItem), "Стартовый обработчик");
 			Current.RegisterType(typeof(SchetFlkProcessItem), "Проведение ФЛК контроля счета");
 			Current.RegisterType(typeof(SchetImportProcessItem), "Загрузка счета в базу");
-			Current.RegisterType(typeof(SchetExpertiseProcessItem), "Проведение экспертизы МЭК по счету");
+			//[not built yet] Current.RegisterType(typeof(SchetExpertiseProcessItem), "Проведение экспертизы МЭК по счету");
 			Current.RegisterType(typeof(BufferProcessItem), "Очередь обработки");
-			Current.RegisterType(typeof(CreateMessageProcessItem), "Создание сообщений в ЦС ЕРЗ");
-			Current.RegisterType(typeof(SendMessageProcessItem), "Отправка сообщений в ЦС ЕРЗ");
-			Current.RegisterType(typeof(WaitFileProcessItem), "Ожидание файла");
-			Current.RegisterType(typeof(ResponseProcessItem), "Обработка ответов ЦС");
-			Current.RegisterType(typeof(SchetMtrOutCreateProcessItem), "Раскассирование");
-			Current.RegisterType(typeof(SPExecProcessItem), "Выполнение хранимой процедуры");
-			Current.RegisterType(typeof(LogProcessItem), "Логирование");
-			Current.RegisterType(typeof(AnswerProcessItem), "Ответ в интеграционную очередь");
-			Current.RegisterType(typeof(ExceptionProcessItem), "Прерывание по условию");
-			Current.RegisterType(typeof(ProcessRunProcessItem), "Выполнение именованного процесса");
-			Current.RegisterType(typeof(SchetUpdateProccesItem), "Выполнение обновления файлов по критериям обновления");
-			Current.RegisterType(typeof(FrzlCreateProcessItem), "Создание сообщений в ФРЗЛ");
+			//[not built yet] Current.RegisterType(typeof(CreateMessageProcessItem), "Создание сообщений в ЦС ЕРЗ");
+			//[not built yet] Current.RegisterType(typeof(SendMessageProcessItem), "Отправка сообщений в ЦС ЕРЗ");
+			//[not built yet] Current.RegisterType(typeof(WaitFileProcessItem), "Ожидание файла");
+			//[not built yet] Current.RegisterType(typeof(ResponseProcessItem), "Обработка ответов ЦС");
+			//[not built yet] Current.RegisterType(typeof(SchetMtrOutCreateProcessItem), "Раскассирование");
+			//[not built yet] Current.RegisterType(typeof(SPExecProcessItem), "Выполнение хранимой процедуры");
+			//[not built yet] Current.RegisterType(typeof(LogProcessItem), "Логирование");
+			//[not built yet] Current.RegisterType(typeof(AnswerProcessItem), "Ответ в интеграционную очередь");
+			//[not built yet] Current.RegisterType(typeof(ExceptionProcessItem), "Прерывание по условию");
+			//[not built yet] Current.RegisterType(typeof(ProcessRunProcessItem), "Выполнение именованного процесса");
+			//[not built yet] Current.RegisterType(typeof(SchetUpdateProccesItem), "Выполнение обновления файлов по критериям обновления");
+			//[not built yet] Current.RegisterType(typeof(FrzlCreateProcessItem), "Создание сообщений в ФРЗЛ");
 		}
 
 		public Dictionary<Type, string> RegistredTypes
@@ -169,39 +145,35 @@ namespace IXRARIX.Server.ProcessDiagram
 			ProcessItemParameter parameter = new ProcessItemParameter
 			{
 				Name = baseParameter.Name,
-				DisplayName = baseParameter.DisplayName,
-				Type = Type.GetType(baseParameter.TypeName)
+				Description = baseParameter.Description,
+				SystemType = Type.GetType(baseParameter.Type)
 			};
 			if (baseParameter.Value != null)
 			{
-				if (parameter.Type.GetInterface("IDictionary") != null)
+				if (parameter.SystemType.GetInterface("IDictionary") != null)
 				{
-					parameter.Value = Activator.CreateInstance(parameter.Type);
+					parameter.Value = Activator.CreateInstance(parameter.SystemType);
 					using (MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(baseParameter.Value)))
 					using (XmlReader reader = XmlReader.Create(stream))
 					{
 						((IXmlSerializable)parameter.Value).ReadXml(reader);
 					}
 				}
-				else if (parameter.Type == typeof(Lexem) || parameter.Type.IsSubclassOf(typeof(Lexem)))
+				else if (parameter.SystemType == typeof(Lexem) || parameter.SystemType.IsSubclassOf(typeof(Lexem)))
 				{
 					if (!string.IsNullOrEmpty(baseParameter.Value))
 					{
-						parameter.Value = (Lexem)LexemParser.Parse(baseParameter.Value);
+						parameter.Value = (Lexem)LexemProcessor.ParseXml(baseParameter.Value);
 					}
 				}
 				else
 				{
-					parameter.Value = Convert.ChangeType(baseParameter.Value, parameter.Type);
+					parameter.Value = Convert.ChangeType(baseParameter.Value, parameter.SystemType);
 				}
 			}
 			ProcessItemParameter etalon;
 			if (processItem.Parameters.TryGetValue(parameter.Name, out etalon))
 			{
-				if (parameter.Category == null)
-				{
-					parameter.Category = etalon.Category;
-				}
 				if (parameter.Description == null)
 				{
 					parameter.Description = etalon.Description;
@@ -215,14 +187,14 @@ namespace IXRARIX.Server.ProcessDiagram
 			ProcessItemPath path = new ProcessItemPath
 			{
 				ID = basePath.ID,
-				Order = basePath.Order,
-				FromAnchor = basePath.FromAnchor,
-				ToAnchor = basePath.ToAnchor,
-				Caption = basePath.Caption
+				Priority = basePath.Priority,
+				IsActive = basePath.IsActive,
+				OrientationFrom = basePath.OrientationFrom,
+				OrientationTo = basePath.OrientationTo
 			};
-			if (basePath.Condition != null)
+			if (basePath.XmlCondition != null)
 			{
-				path.Condition = (Lexem)LexemParser.Parse(basePath.Condition);
+				path.Condition = (Lexem)LexemProcessor.ParseXml(basePath.XmlCondition);
 			}
 			path.From = Current.ProcessItems.First(x => x.Key == basePath.FromID).Value;
 			path.To = Current.ProcessItems.First(x => x.Key == basePath.ToID).Value;
@@ -231,13 +203,13 @@ namespace IXRARIX.Server.ProcessDiagram
 
 		private static ProcessItem ProcessItemFrom(BusinessDiagramModel.ServerLibrary.BaseProcessItem baseItem)
 		{
-			ProcessItem item = (ProcessItem)Activator.CreateInstance(Current.RegistredTypes.First(x => x.Key.Name == baseItem.TypeName).Key);
+			ProcessItem item = (ProcessItem)Activator.CreateInstance(Current.RegistredTypes.First(x => x.Key.Name == baseItem.Type).Key);
 			item.ID = baseItem.ID;
-			item.Name = baseItem.Name;
-			item.Description = baseItem.Description;
-			item.Left = baseItem.Left;
-			item.Top = baseItem.Top;
-			item.Style = baseItem.Style;
+			item.X = baseItem.X;
+			item.Y = baseItem.Y;
+			item.Z = baseItem.Z;
+			item.Width = baseItem.Width;
+			item.Height = baseItem.Height;
 			foreach (KeyValuePair<string, BusinessDiagramModel.ServerLibrary.BaseProcessItemParameter> pair in baseItem.Parameters)
 			{
 				item.Parameters[pair.Key] = ProcessItemParameterFrom(item, pair.Value);
@@ -256,11 +228,11 @@ namespace IXRARIX.Server.ProcessDiagram
 				throw new Exception("В IXRARIXHolders.xml необходимо указывать ненулевой SettingsID, если Вы используете BusinessClient");
 			}
 			BusinessDiagramModel.ServerLibrary.DiagramScheme scheme = thread.Client.GetScheme();
-			foreach (BusinessDiagramModel.ServerLibrary.BaseProcessItem baseItem in scheme.ProcessItems)
+			foreach (BusinessDiagramModel.ServerLibrary.BaseProcessItem baseItem in scheme.BaseProcessItems)
 			{
 				Current.AddProcessItem(ProcessItemFrom(baseItem));
 			}
-			foreach (BusinessDiagramModel.ServerLibrary.BaseProcessItemPath basePath in scheme.ProcessItemPaths)
+			foreach (BusinessDiagramModel.ServerLibrary.BaseProcessItemPath basePath in scheme.BaseProcessItemPaths)
 			{
 				Current.AddProcessItemPath(ProcessItemPathFrom(basePath));
 			}
@@ -279,29 +251,25 @@ namespace IXRARIX.Server.ProcessDiagram
 			BusinessDiagramModel.ServerLibrary.DiagramScheme scheme = new BusinessDiagramModel.ServerLibrary.DiagramScheme();
 			foreach (ProcessItem item in ProcessItems.Values)
 			{
-				BusinessDiagramModel.ServerLibrary.BaseProcessItem baseItem = new BusinessDiagramModel.ServerLibrary.BaseProcessItem
+				BusinessDiagramModel.ServerLibrary.BaseProcessItem baseItem = new BusinessDiagramModel.ServerLibrary.BaseProcessItem(item.ID, item.GetType().Name, null)
 				{
-					ID = item.ID,
-					TypeName = item.GetType().Name,
-					Name = item.Name,
-					Description = item.Description,
-					Left = item.Left,
-					Top = item.Top,
-					Style = item.Style
+					X = item.X,
+					Y = item.Y,
+					Z = item.Z,
+					Width = item.Width,
+					Height = item.Height
 				};
 				foreach (ProcessItemParameter parameter in item.Parameters.Values)
 				{
 					BusinessDiagramModel.ServerLibrary.BaseProcessItemParameter baseParameter = new BusinessDiagramModel.ServerLibrary.BaseProcessItemParameter
 					{
 						Name = parameter.Name,
-						DisplayName = parameter.DisplayName,
-						TypeName = parameter.Type.AssemblyQualifiedName,
-						Description = parameter.Description,
-						Category = parameter.Category
+						Type = parameter.SystemType.AssemblyQualifiedName,
+						Description = parameter.Description
 					};
 					if (parameter.Value != null)
 					{
-						if (parameter.Type.GetInterface("IDictionary") != null)
+						if (parameter.SystemType.GetInterface("IDictionary") != null)
 						{
 							using (StringWriter writer = new StringWriter())
 							{
@@ -314,9 +282,9 @@ namespace IXRARIX.Server.ProcessDiagram
 								baseParameter.Value = document.DocumentElement.OuterXml;
 							}
 						}
-						else if (parameter.Type == typeof(Lexem) || parameter.Type.IsSubclassOf(typeof(Lexem)))
+						else if (parameter.SystemType == typeof(Lexem) || parameter.SystemType.IsSubclassOf(typeof(Lexem)))
 						{
-							baseParameter.Value = ((Lexem)parameter.Value).Serialize();
+							baseParameter.Value = ((Lexem)parameter.Value).Xml;
 						}
 						else
 						{
@@ -325,7 +293,7 @@ namespace IXRARIX.Server.ProcessDiagram
 					}
 					baseItem.Parameters[baseParameter.Name] = baseParameter;
 				}
-				scheme.ProcessItems.Add(baseItem);
+				scheme.BaseProcessItems.Add(baseItem);
 			}
 			foreach (ProcessItemPath path in ProcessItemPaths)
 			{
@@ -334,30 +302,30 @@ namespace IXRARIX.Server.ProcessDiagram
 					ID = path.ID,
 					FromID = path.From.ID,
 					ToID = path.To.ID,
-					Condition = path.Condition?.GetText(),
-					Caption = path.Caption,
-					Order = path.Order,
-					FromAnchor = path.FromAnchor,
-					ToAnchor = path.ToAnchor
+					XmlCondition = path.Condition?.Xml,
+					Priority = path.Priority,
+					IsActive = path.IsActive,
+					OrientationFrom = path.OrientationFrom,
+					OrientationTo = path.OrientationTo
 				};
-				scheme.ProcessItemPaths.Add(basePath);
+				scheme.BaseProcessItemPaths.Add(basePath);
 			}
 			thread.Client.SaveScheme(scheme);
 		}
 
-		public override List<ProcessDefinition> GetProcessDescriptors()
+		public override List<ProcessKey> GetProcessKeys()
 		{
-			List<ProcessDefinition> descriptors = base.GetProcessDescriptors();
-			descriptors.Add(new ProcessDefinition("DIAGRAMM_PROCESS", (string)null));
+			List<ProcessKey> descriptors = base.GetProcessKeys();
+			descriptors.Add(new ProcessKey("DIAGRAMM_PROCESS", (string)null));
 			return descriptors;
 		}
 
-		public override IList<HolderDescriptor> GetRequiredHolders()
+		public override IList<ComponentKey> GetReferences()
 		{
-			IList<HolderDescriptor> holders = base.GetRequiredHolders();
-			holders.Add(new HolderDescriptor("IXRARIX", "CompanySettingsHolder"));
-			holders.Add(new HolderDescriptor("IXRARIX", "TempFileHolder"));
-			holders.Add(new HolderDescriptor("IXRARIX", "ResetProcessObjectHolder"));
+			IList<ComponentKey> holders = base.GetReferences();
+			holders.Add(CompanySettingsHolder.Key);
+			holders.Add(Holders.TempFileHolder.Key);
+			holders.Add(Holders.SchetWatcherInterceptors.ResetProcessObjectHolder.Key);
 			return holders;
 		}
 
@@ -371,7 +339,7 @@ namespace IXRARIX.Server.ProcessDiagram
 			}
 			catch (Exception ex)
 			{
-				Logger.Log(string.Format("Не возможно создать экземпляр ProcessItem ({0}) : {1}", type.FullName, ex.ToString()));
+				Log.Debug(string.Format("Не возможно создать экземпляр ProcessItem ({0}) : {1}", type.FullName, ex.ToString()), GetType().Name, LogLevel.Error);
 			}
 		}
 
@@ -386,7 +354,6 @@ namespace IXRARIX.Server.ProcessDiagram
 
 		public void AddProcessItemPath(ProcessItemPath path)
 		{
-			path.From.AddPath(path);
 			_paths.Add(path);
 		}
 
@@ -394,7 +361,7 @@ namespace IXRARIX.Server.ProcessDiagram
 		{
 			try
 			{
-				rwl.AcquireReaderLock(LockTimeouts.Default);
+				rwl.AcquireReaderLock(lockTimeout);
 				return processItems[key];
 			}
 			finally
@@ -403,17 +370,16 @@ namespace IXRARIX.Server.ProcessDiagram
 			}
 		}
 
-		protected override void LoadConfiguration(Dictionary<string, object> data)
+		protected override void OnLoad(Dictionary<string, object> data)
 		{
-			base.LoadConfiguration(data);
-			KeyValuePair<string, COMPANY_SETTINGS> settings = ((Holder<string, COMPANY_SETTINGS>)CompanySettingsHolder.CurrentHolder).GetItems()[0];
-			isUsingDiagram = Convert.ToBoolean(settings.Value.USE_DIAGRAMM);
+			base.OnLoad(data);
+			isUsingDiagram = CompanySettingsProcess.GetBoolParamValue("IsUsingDiagram");
 			if (isUsingDiagram)
 			{
 				try
 				{
-					settingsID = new Guid?(Guid.Parse(Current.GetParameter("SettingsID")));
-					string serverPath = Current.GetParameter("ServerPath");
+					settingsID = new Guid?(Guid.Parse(Current.GetParameterValue("SettingsID")));
+					string serverPath = Current.GetParameterValue("ServerPath");
 					if (string.IsNullOrEmpty(serverPath))
 					{
 						throw new Exception("Для работы через BusinessMonitor необходимо указать \"Путь до сервера BusinessDiagram\" (параметр ServerPath)");
@@ -421,8 +387,8 @@ namespace IXRARIX.Server.ProcessDiagram
 					thread = null;
 					BusinessClient client = new BusinessClient(serverPath, settingsID.Value, Current);
 					serverVersion = client.ServerVersion;
-					Logger.Log(string.Format("", serverVersion));
-					Logger.Log(string.Format("", clientVersion));
+					Log.Debug(string.Format("", serverVersion), GetType().Name, LogLevel.Info);
+					Log.Debug(string.Format("", clientVersion), GetType().Name, LogLevel.Info);
 					if (serverVersion == null)
 					{
 						throw new Exception("Не удалось получить версию сервера");
@@ -438,29 +404,21 @@ namespace IXRARIX.Server.ProcessDiagram
 				}
 				catch (Exception ex)
 				{
-					Logger.Log(string.Format("", ex), "BusinessClient", LogLevel.ERROR);
+					Log.Debug(string.Format("", ex), "BusinessClient", LogLevel.Error);
 				}
 			}
 		}
 
-		protected override void StopMonitoring()
+		protected override void OnStop()
 		{
-			base.StopMonitoring();
+			base.OnStop();
 			ackedIDs.Clear();
-			thread.Close().Wait();
-			thread.CancellationTokenSource.Cancel();
-		}
-
-		private static ProcessContext getNormilizedPc(ProcessObject po, ProcessContext pc)
-		{
-			ProcessContext normalized = new ProcessContext();
-			normalized.Merge(po.Object.CONTEXT_SCHEMA, po.Object.CONTEXT_SCHEMA, pc, false);
-			return normalized;
+			thread?.Close().Wait();
+			thread?.CancellationTokenSource.Cancel();
 		}
 
 		public bool DoWork(ProcessObject po)
 		{
-			ThreadContext.SetBusy(true);
 			ProcessInfo info = null;
 			try
 			{
@@ -468,13 +426,13 @@ namespace IXRARIX.Server.ProcessDiagram
 				{
 					po.ProcessItemID = Current.StartID;
 				}
-				if (po.Object.PROCESS.ID == Guid.Empty)
+				if (po.Object.ProcessItemID.IsNull)
 				{
-					po.Object.PROCESS.PROCESS_ITEM_ID = po.ProcessItemID;
+					po.Object.ProcessItemID.Value = po.ProcessItemID;
 				}
-				if (!Current.TryGetValue(po.Object.PROCESS.ID, out info))
+				if (!Current.TryGetValue(po.GetID(), out info))
 				{
-					Logger.Log(string.Format("", po), GetType().Name, LogLevel.VERBOSE);
+					Log.Debug(string.Format("", po), GetType().Name, LogLevel.Debug);
 					return true;
 				}
 				info.ProcessObject = po;
@@ -482,28 +440,21 @@ namespace IXRARIX.Server.ProcessDiagram
 				ProcessItem item = Current.GetProcessItem(po.ProcessItemID);
 				if (!thread.CheckLastItem(po, item))
 				{
-					Logger.Log(string.Format("", po, item), GetType().Name, LogLevel.VERBOSE);
+					Log.Debug(string.Format("", po, item), GetType().Name, LogLevel.Debug);
 					return true;
 				}
-				Logger.Log(string.Format("", item, po));
-				item.Run(info, po);
-				if (!info.IsCompleted && Host.State == HostState.Running)
+				Log.Debug(string.Format("", item, po), GetType().Name, LogLevel.Info);
+				item.RunProcess(info, po);
+				if (!info.IsCompleted && IsLoaded)
 				{
-					ProcessContext context = po.Object.GetProcessContext(new DiagramRequiredContext());
-					context = po.Object.CONTEXT_SCHEMA.Normalize(context);
-					context.Apply(po.Context);
-					context = getNormilizedPc(po, context);
-					ProcessContext copy = (ProcessContext)context.Clone();
-					po.Context = copy;
-					po.Object.SaveContext(context);
-					po.Object.Save(false, true);
-					po.Object = EntityRepository.Reload<PROCESS_OBJECT>(po.Object, context, null);
+					po.Object.ProcessItemID.Value = po.ProcessItemID;
+					po.Object.Save();
 					thread.Complete(po);
 				}
 			}
 			catch (Exception ex)
 			{
-				Logger.Log(string.Format("Ошибка в [DoWork] на этапе {0}, {1}: {2}", po.ProcessItem, po, ex), GetType().Name, LogLevel.ERROR);
+				Log.Debug(string.Format("Ошибка в [DoWork] на этапе {0}, {1}: {2}", po.ProcessItemID, po, ex), GetType().Name, LogLevel.Error);
 				if (info != null)
 				{
 					info.Exception = ex;
@@ -515,9 +466,8 @@ namespace IXRARIX.Server.ProcessDiagram
 				Current.RemoveThreadInfo();
 				if (info != null && info.IsCompleted && info.Exception == null)
 				{
-					Current.RemoveProcess(po.Object.PROCESS.ID);
+					Current.RemoveProcess(po.GetID());
 				}
-				ThreadContext.SetBusy(false);
 			}
 			return true;
 		}
@@ -527,11 +477,11 @@ namespace IXRARIX.Server.ProcessDiagram
 			ProcessInfo info = GetProcessInfo(System.Threading.Thread.CurrentThread.ManagedThreadId);
 			if (info != null && info.Process != null)
 			{
-				info.Process.Output.SetProgress(status, percent);
+				info.Process.SetProcesStatus(percent, status);
 			}
 		}
 
-		public override void ExecuteProcess(Process process, ProcessOutput processOutput)
+		public override void Execute(Process process, ProcessOutput processOutput)
 		{
 			string name = process.Name;
 			if (name == "TRY_LOAD_PROCESS")
@@ -544,20 +494,17 @@ namespace IXRARIX.Server.ProcessDiagram
 				return;
 			}
 			ProcessObject po = new ProcessObject();
-			PROCESS_OBJECT processObject = (PROCESS_OBJECT)process.Data;
+			PROCESS_OBJECT processObject = (PROCESS_OBJECT)process.Object;
 			po.Object = processObject;
-			ProcessContext context = processObject.CONTEXT_SCHEMA.Normalize(processObject.GetProcessContext(new DiagramRequiredContext()));
-			context = getNormilizedPc(po, context);
-			po.Context = context;
-			po.Principal = process.Principal;
+			po.ProcessItemID = processObject.ProcessItemID.IsNull ? Guid.Empty : processObject.ProcessItemID.Value;
 			try
 			{
 				if (po.ProcessItemID == Guid.Empty)
 				{
 					po.ProcessItemID = Current.StartID;
-					po.Object.PROCESS_STATE.PROCESS_ITEM_ID = po.ProcessItemID;
+					po.Object.ProcessItemID.Value = po.ProcessItemID;
 				}
-				if (!base.ContainsKey(processObject.PROCESS.ID))
+				if (!base.ContainsKey(po.GetID()))
 				{
 					AddNewProcess(new ProcessInfo
 					{
@@ -568,11 +515,11 @@ namespace IXRARIX.Server.ProcessDiagram
 					});
 				}
 				thread.Push(po);
-				Logger.Log(string.Format("", po), GetType().Name, LogLevel.VERBOSE);
-				while (Host.State == HostState.Running)
+				Log.Debug(string.Format("", po), GetType().Name, LogLevel.Debug);
+				while (IsLoaded)
 				{
 					ProcessInfo info;
-					if (!base.TryGetValue(processObject.PROCESS.ID, out info))
+					if (!base.TryGetValue(po.GetID(), out info))
 					{
 						break;
 					}
@@ -582,7 +529,7 @@ namespace IXRARIX.Server.ProcessDiagram
 						{
 							throw new Exception("Ошибка обработки!", info.Exception);
 						}
-						Current.RemoveProcess(processObject.PROCESS.ID);
+						Current.RemoveProcess(po.GetID());
 						break;
 					}
 					if (info.IsBuffered)
@@ -597,19 +544,19 @@ namespace IXRARIX.Server.ProcessDiagram
 			{
 				ProcessItem item = null;
 				ProcessInfo info;
-				base.TryGetValue(processObject.PROCESS.ID, out info);
+				base.TryGetValue(po.GetID(), out info);
 				if (info != null)
 				{
 					ProcessItems.TryGetValue(info.ProcessObject.ProcessItemID, out item);
 				}
 				string message = item != null
-					? string.Format("Ошибка диаграммы в процессе обработки объекта {0} на стадии {1}", processObject.PROCESS.ID, item)
-					: string.Format("Ошибка диаграммы в процессе обработки объекта {0}", processObject.PROCESS.ID);
-				if (base.ContainsKey(processObject.PROCESS.ID))
+					? string.Format("Ошибка диаграммы в процессе обработки объекта {0} на стадии {1}", po.GetID(), item)
+					: string.Format("Ошибка диаграммы в процессе обработки объекта {0}", po.GetID());
+				if (base.ContainsKey(po.GetID()))
 				{
-					Current.RemoveProcess(processObject.PROCESS.ID);
+					Current.RemoveProcess(po.GetID());
 				}
-				Logger.Log(message + ": " + ex.Message, GetType().Name, LogLevel.ERROR);
+				Log.Debug(message + ": " + ex.Message, GetType().Name, LogLevel.Error);
 				throw new Exception(message, ex);
 			}
 		}
@@ -618,13 +565,13 @@ namespace IXRARIX.Server.ProcessDiagram
 		{
 			try
 			{
-				Lock();
-				Logger.Log(string.Format("AddNewProcess({0})", info.ProcessObject.Object.PROCESS.ID), GetType().Name, LogLevel.VERBOSE);
-				innerHashtable[info.ProcessObject.Object.PROCESS.ID] = info;
+				AcquireWriterLock();
+				Log.Debug(string.Format("AddNewProcess({0})", info.ProcessObject.GetID()), GetType().Name, LogLevel.Debug);
+				innerHashtable[info.ProcessObject.GetID()] = info;
 			}
 			finally
 			{
-				Unlock();
+				ReleaseWriterLock();
 			}
 		}
 
@@ -632,14 +579,14 @@ namespace IXRARIX.Server.ProcessDiagram
 		{
 			try
 			{
-				Lock();
-				Logger.Log(string.Format("RemoveProcess({0})", id), GetType().Name, LogLevel.VERBOSE);
+				AcquireWriterLock();
+				Log.Debug(string.Format("RemoveProcess({0})", id), GetType().Name, LogLevel.Debug);
 				innerHashtable.Remove(id);
 				thread.Client.ReleaseProcessObject(id);
 			}
 			finally
 			{
-				Unlock();
+				ReleaseWriterLock();
 			}
 		}
 
@@ -647,7 +594,7 @@ namespace IXRARIX.Server.ProcessDiagram
 		{
 			try
 			{
-				rwl.AcquireWriterLock(LockTimeouts.Default);
+				rwl.AcquireWriterLock(lockTimeout);
 				runningThreads[System.Threading.Thread.CurrentThread.ManagedThreadId] = info;
 			}
 			finally
@@ -660,7 +607,7 @@ namespace IXRARIX.Server.ProcessDiagram
 		{
 			try
 			{
-				rwl.AcquireWriterLock(LockTimeouts.Default);
+				rwl.AcquireWriterLock(lockTimeout);
 				if (runningThreads.ContainsKey(System.Threading.Thread.CurrentThread.ManagedThreadId))
 				{
 					runningThreads.Remove(System.Threading.Thread.CurrentThread.ManagedThreadId);
@@ -676,7 +623,7 @@ namespace IXRARIX.Server.ProcessDiagram
 		{
 			try
 			{
-				rwl.AcquireReaderLock(LockTimeouts.Default);
+				rwl.AcquireReaderLock(lockTimeout);
 				ProcessInfo info;
 				if (runningThreads.TryGetValue(threadID, out info))
 				{
@@ -701,23 +648,16 @@ namespace IXRARIX.Server.ProcessDiagram
 			values["ProcessID"] = meta.ProcessID;
 			values["ProcessItemID"] = meta.ProcessItemID;
 			ProcessObject po = new ProcessObject();
-			po.SetValues(values);
+			po.FillFromJsonObject(values);
 			PROCESS_IMPORT_OBJECT importObject = po.Object as PROCESS_IMPORT_OBJECT;
 			if (importObject != null)
 			{
-				importObject.FILE.NAME = meta.FileName;
-				importObject.ARCHIVE.NAME = meta.ArchiveName;
+				importObject.Filename.Value = meta.FileName;
 			}
-			po.Context = string.IsNullOrEmpty(meta.Context) ? new ProcessContext() : new ProcessContext(ContextSerializer.Deserialize(meta.Context));
 			return po;
 		}
 
-		static ComponentsDiagram()
-		{
-			isolationLevel = System.Data.IsolationLevel.Snapshot;
-		}
-
-		public partial class BusinessMonitor : LoopThread
+		public partial class BusinessMonitor : SafeLoopThreadWithUpdate
 		{
 			#region cachedLastItems
 			private void AddRunning(Guid id)
@@ -744,11 +684,11 @@ namespace IXRARIX.Server.ProcessDiagram
 
 			public bool CheckLastItem(ProcessObject po, ProcessItem newItem)
 			{
-				if (GetLastItem(po.ObjectID) == newItem.ID)
+				if (GetLastItem(po.GetID()) == newItem.ID)
 				{
 					return false;
 				}
-				SetLastItem(po.ObjectID, newItem.ID);
+				SetLastItem(po.GetID(), newItem.ID);
 				return true;
 			}
 			#endregion
@@ -760,7 +700,7 @@ namespace IXRARIX.Server.ProcessDiagram
 
 			public bool IsSignalR
 			{
-				get { return ComponentsDiagram.Current.GetParameter("IsSignalR", false); }
+				get { return ComponentsDiagram.Current.GetParameterValueBool("IsSignalR", false); }
 			}
 			public CancellationToken CancellationToken
 			{
@@ -777,9 +717,9 @@ namespace IXRARIX.Server.ProcessDiagram
 			{
 				_messageTypesForAcks = new List<BusinessDiagramModel.ServerLibrary.MessageType>()
 				{
-					BusinessDiagramModel.ServerLibrary.MessageType.ProcessObjectResponse,
-					BusinessDiagramModel.ServerLibrary.MessageType.ResetBufferedProcessObject,
-					BusinessDiagramModel.ServerLibrary.MessageType.AliveProcessObjects
+					BusinessDiagramModel.ServerLibrary.MessageType.Finish,
+					BusinessDiagramModel.ServerLibrary.MessageType.Reset,
+					BusinessDiagramModel.ServerLibrary.MessageType.Continue
 				};
 				_client = client;
 				_cachedLastItems = new System.Collections.Concurrent.ConcurrentDictionary<Guid, Guid>();
@@ -789,10 +729,10 @@ namespace IXRARIX.Server.ProcessDiagram
 				if (!IsSignalR)
 				{
 					// Получим URL
-					string ru = RaldaVia.WebApi.SPEC.GetRootUri(client);
+					string ru = client.RootUri;
 					System.Text.RegularExpressions.Match m = new System.Text.RegularExpressions.Regex(@"(\w+):\/\/([^\/]+)\/(.+)").Match(ru);
 					_wsUrl = $"ws://{m.Groups[2]}/ws/{m.Groups[3]}";
-					Logger.Log("Используются Веб-сокеты (\"" + _wsUrl + "\")");
+					Log.Debug("Используются Веб-сокеты (\"" + _wsUrl + "\")", GetType().Name, LogLevel.Info);
 				}
 			}
 			#endregion
@@ -806,9 +746,9 @@ namespace IXRARIX.Server.ProcessDiagram
 					{
 						Uri uri = new Uri(_wsUrl);
 
-						Logger.Log("Подключение к " + uri + "...");
+						Log.Debug("Подключение к " + uri + "...", GetType().Name, LogLevel.Info);
 						await client.ConnectAsync(uri, CancellationToken).ConfigureAwait(continueOnCapturedContext: false);
-						Logger.Log("Подключено к " + uri);
+						Log.Debug("Подключено к " + uri, GetType().Name, LogLevel.Info);
 
 						while (client.State == System.Net.WebSockets.WebSocketState.Open)
 						{
@@ -839,18 +779,18 @@ namespace IXRARIX.Server.ProcessDiagram
 								position += part.Count;
 							}
 
-							BusinessDiagramModel.ServerLibrary.IMessage message = SPEC.Deserialize(rv);
+							BusinessDiagramModel.ServerLibrary.IMessage message = BusinessDiagramModel.ServerLibrary.MessageTools.Unpack(rv);
 							byte acked;
 
-							if (ComponentsDiagram.Current.ackedIDs.TryGetValue(ProcessItem.GetMessageID(message), out acked))
+							if (ComponentsDiagram.Current.ackedIDs.TryGetValue(message.MessageID, out acked))
 							{
-								Logger.Log(string.Format("", message), GetType().Name, LogLevel.VERBOSE);
+								Log.Debug(string.Format("", message), GetType().Name, LogLevel.Debug);
 								continue;
 							}
 
 							Guid id;
 
-							if (ImplProcessItem.SendAckIfNeeded(message, out id))
+							if (SendAckIfNeeded(message, out id))
 							{
 								AddRunning(id);
 							}
@@ -862,33 +802,33 @@ namespace IXRARIX.Server.ProcessDiagram
 								BusinessDiagramModel.ServerLibrary.WrappedMessage m1 = message as BusinessDiagramModel.ServerLibrary.WrappedMessage;
 								BusinessDiagramModel.ServerLibrary.FileMetadata meta = m1.Metadata;
 								ProcessObject po1 = ComponentsDiagram.GetProcessObject(meta);
-								ProcessInfo pi1 = ComponentsDiagram.FindProcessInfo(po1);
+								ProcessInfo pi1 = ComponentsDiagram.Current.GetValue(po1.GetID());
 								bool skip = (pi1 == null) || pi1.IsUploading;
-								switch (message.Type)
+								switch (message.MessageType)
 								{
-									case BusinessDiagramModel.ServerLibrary.MessageType.ProcessObjectRequest:
+									case BusinessDiagramModel.ServerLibrary.MessageType.Execute:
 										if (!skip)
 										{
 											Execute(meta);
 										}
 										break;
-									case BusinessDiagramModel.ServerLibrary.MessageType.NewBufferedProcessObject:
+									case BusinessDiagramModel.ServerLibrary.MessageType.ProcessEnter:
 										if (!skip)
 										{
-											ProcessItemEventArgs args = new ProcessItemEventArgs(po1.ProcessItem, po1.Object);
+											ProcessItemEventArgs args = new ProcessItemEventArgs(ComponentsDiagram.Current.GetProcessItem(po1.ProcessItemID), po1.Object);
 											args.Action = ProcessItemAction.ProcessEntered;
 											ComponentsDiagram.Current.OnProcessMoved(args);
 										}
 										break;
-									case BusinessDiagramModel.ServerLibrary.MessageType.BufferedProcessObjectOut:
+									case BusinessDiagramModel.ServerLibrary.MessageType.ProcessExit:
 										{
-											ProcessItemEventArgs args = new ProcessItemEventArgs(po1.ProcessItem, po1.Object);
+											ProcessItemEventArgs args = new ProcessItemEventArgs(ComponentsDiagram.Current.GetProcessItem(po1.ProcessItemID), po1.Object);
 											args.Action = ProcessItemAction.ProcessOut;
 											ComponentsDiagram.Current.OnProcessMoved(args);
 										}
 										break;
-									case BusinessDiagramModel.ServerLibrary.MessageType.ProcessObjectResponse:
-										Client.Acknowledge(BusinessDiagramModel.ServerLibrary.MessageType.ProcessObjectResponse, meta.ID);
+									case BusinessDiagramModel.ServerLibrary.MessageType.Finish:
+										Client.Acknowledge(BusinessDiagramModel.ServerLibrary.MessageType.Finish, meta.ID);
 										RemoveRunning(meta.ID);
 										break;
 									default:
@@ -898,18 +838,18 @@ namespace IXRARIX.Server.ProcessDiagram
 							else if (message as BusinessDiagramModel.ServerLibrary.WrappedMessageList != null)
 							{
 								BusinessDiagramModel.ServerLibrary.WrappedMessageList m2 = message as BusinessDiagramModel.ServerLibrary.WrappedMessageList;
-								switch (message.Type)
+								switch (message.MessageType)
 								{
-									case BusinessDiagramModel.ServerLibrary.MessageType.AliveProcessObjects:
-										Client.Acknowledge(BusinessDiagramModel.ServerLibrary.MessageType.AliveProcessObjects, null);
+									case BusinessDiagramModel.ServerLibrary.MessageType.Continue:
+										Client.Acknowledge(BusinessDiagramModel.ServerLibrary.MessageType.Continue, null);
 										foreach (ProcessInfo _pi in ComponentsDiagram.Current.GetValues())
 										{
-											ProcessItemEventArgs args = new ProcessItemEventArgs(_pi.ProcessObject.ProcessItem, _pi.ProcessObject.Object);
+											ProcessItemEventArgs args = new ProcessItemEventArgs(ComponentsDiagram.Current.GetProcessItem(_pi.ProcessObject.ProcessItemID), _pi.ProcessObject.Object);
 											args.Action = ProcessItemAction.ProcessOut;
 											ComponentsDiagram.Current.OnProcessMoved(args);
 											if (!_pi.IsCompleted)
 											{
-												if (_pi.ProcessObject.ProcessItem.ID == ComponentsDiagram.Current.StartID)
+												if (_pi.ProcessObject.ProcessItemID == ComponentsDiagram.Current.StartID)
 												{
 													Start(_pi.ProcessObject);
 												}
@@ -920,22 +860,22 @@ namespace IXRARIX.Server.ProcessDiagram
 											}
 										}
 										break;
-									case BusinessDiagramModel.ServerLibrary.MessageType.ResetBufferedProcessObject:
-										Client.Acknowledge(BusinessDiagramModel.ServerLibrary.MessageType.ResetBufferedProcessObject, null);
+									case BusinessDiagramModel.ServerLibrary.MessageType.Reset:
+										Client.Acknowledge(BusinessDiagramModel.ServerLibrary.MessageType.Reset, null);
 										foreach (ProcessInfo _pi in ComponentsDiagram.Current.GetValues())
 										{
-											ProcessItemEventArgs args = new ProcessItemEventArgs(_pi.ProcessObject.ProcessItem, _pi.ProcessObject.Object);
+											ProcessItemEventArgs args = new ProcessItemEventArgs(ComponentsDiagram.Current.GetProcessItem(_pi.ProcessObject.ProcessItemID), _pi.ProcessObject.Object);
 											args.Action = ProcessItemAction.ProcessOut;
 											ComponentsDiagram.Current.OnProcessMoved(args);
 										}
-										foreach (BusinessDiagramModel.ServerLibrary.FileMetadata m3 in m2.Messages)
+										foreach (BusinessDiagramModel.ServerLibrary.FileMetadata m3 in m2.MetadataList)
 										{
 											byte[] b = LoadFile(m3.ID);
 											Process resetPrcs = new Process("ResetProcessObjectProcess", ComponentsDiagram.GetProcessObject(m3));
-											resetPrcs.Add("file", b);
-											ProcessQueue.Enqueue(resetPrcs);
+											resetPrcs.SetParameterValue("file", b);
+											Task.Run(() => resetPrcs.Run());
 											RemoveRunning(m3.ID);
-											Logger.Log(string.Format("[Reset] Удалён ProcessObject({{{0}}})", m3.ID), GetType().Name, LogLevel.VERBOSE);
+											Log.Debug(string.Format("[Reset] Удалён ProcessObject({{{0}}})", m3.ID), GetType().Name, LogLevel.Debug);
 										}
 										break;
 									default:
@@ -947,9 +887,9 @@ namespace IXRARIX.Server.ProcessDiagram
 								throw new NotSupportedException();
 							}
 
-							if (_messageTypesForAcks.Contains(message.Type))
+							if (_messageTypesForAcks.Contains(message.MessageType))
 							{
-								ComponentsDiagram.Current.ackedIDs[ProcessItem.GetMessageID(message)] = 0;
+								ComponentsDiagram.Current.ackedIDs[message.MessageID] = 0;
 							}
 						}
 
@@ -958,7 +898,7 @@ namespace IXRARIX.Server.ProcessDiagram
 				}
 				catch (Exception ex)
 				{
-					Logger.Log(string.Format("", ex), GetType().Name + ".Listen", LogLevel.ERROR);
+					Log.Debug(string.Format("", ex), GetType().Name + ".Listen", LogLevel.Error);
 				}
 			}
 			#endregion webSockets
@@ -967,14 +907,14 @@ namespace IXRARIX.Server.ProcessDiagram
 			{
 				try
 				{
-					Logger.Log(string.Format("", po), GetType().Name, LogLevel.VERBOSE);
-					Client.Upload(po, po.ObjectID);
-					Logger.Log(string.Format("Запрос перемещения {0} из {1}", po, po.ProcessItem), GetType().Name, LogLevel.VERBOSE);
-					Client.RequestMove(po, po.ObjectID);
+					Log.Debug(string.Format("", po), GetType().Name, LogLevel.Debug);
+					Client.Upload(po, po.GetID());
+					Log.Debug(string.Format("Запрос перемещения {0} из {1}", po, po.ProcessItemID), GetType().Name, LogLevel.Debug);
+					Client.RequestMove(po, po.GetID());
 				}
 				catch (System.Net.WebException we)
 				{
-					Logger.Log(string.Format("Start({0}) {1}", po, we), GetType().Name, LogLevel.ERROR);
+					Log.Debug(string.Format("Start({0}) {1}", po, we), GetType().Name, LogLevel.Error);
 				}
 			}
 
@@ -982,12 +922,12 @@ namespace IXRARIX.Server.ProcessDiagram
 			{
 				try
 				{
-					Logger.Log(string.Format("Запрос перемещения {0} из {1}", po, po.ProcessItem), GetType().Name, LogLevel.VERBOSE);
-					Client.RequestMove(po, po.ObjectID);
+					Log.Debug(string.Format("Запрос перемещения {0} из {1}", po, po.ProcessItemID), GetType().Name, LogLevel.Debug);
+					Client.RequestMove(po, po.GetID());
 				}
 				catch (System.Net.WebException we)
 				{
-					Logger.Log(string.Format("Continue({0}) {1}", po, we), GetType().Name, LogLevel.ERROR);
+					Log.Debug(string.Format("Continue({0}) {1}", po, we), GetType().Name, LogLevel.Error);
 				}
 			}
 
@@ -996,7 +936,7 @@ namespace IXRARIX.Server.ProcessDiagram
 				MemoryStream memory = new MemoryStream();
 				try
 				{
-					Client.Download(id, memory);
+					Client.LoadFile(id, memory);
 					return memory.ToArray();
 				}
 				finally
@@ -1015,7 +955,7 @@ namespace IXRARIX.Server.ProcessDiagram
 				{
 					if (t.IsFaulted)
 					{
-						Logger.Log(string.Format("{0}", t.Exception), GetType().Name + ".DoWork", LogLevel.ERROR);
+						Log.Debug(string.Format("{0}", t.Exception), GetType().Name + ".DoWork", LogLevel.Error);
 					}
 				});
 			}
@@ -1034,17 +974,16 @@ namespace IXRARIX.Server.ProcessDiagram
 						await _connection.DisposeAsync();
 					}
 				}
-				if (!Join(TimeSpan.FromSeconds(20)))
+				if (!TryStop(TimeSpan.FromSeconds(20)))
 				{
-					Logger.Log("ComponentsDiagram: Stop by hand. MessageReceiveThread exit timeout.");
-					ForceStop();
+					Log.Debug("ComponentsDiagram: Stop by hand. MessageReceiveThread exit timeout.", GetType().Name, LogLevel.Warning);
 				}
 			}
 			#endregion runner
 
 			#region loop rewrite
 
-			protected override bool GetLoopTimeout(out TimeSpan timeout)
+			protected override bool Loop(out TimeSpan timeout)
 			{
 				try
 				{
@@ -1056,30 +995,12 @@ namespace IXRARIX.Server.ProcessDiagram
 				}
 				catch (Exception ex)
 				{
-					Logger.Log(string.Format("", ex), GetType().Name + ".Loop", LogLevel.ERROR);
+					Log.Debug(string.Format("", ex), GetType().Name + ".Loop", LogLevel.Error);
 					timeout = TimeSpan.FromSeconds(ConstUpdateTime);
 				}
 				return true;
 			}
 
-			public double TryUpdateTime
-			{
-				get
-				{
-					if (_updateTime < 5) _updateTime++;
-					Logger.Log(string.Format("Подключение попытается установиться через {0} секунд", _updateTime), GetType().Name ?? "", LogLevel.WARN);
-					return _updateTime;
-				}
-			}
-
-			public double ConstUpdateTime
-			{
-				get
-				{
-					_updateTime = 0;
-					return 1;
-				}
-			}
 			#endregion loop rewrite
 		}
 	}
