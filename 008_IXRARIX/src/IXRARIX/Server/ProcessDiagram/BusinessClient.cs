@@ -93,11 +93,12 @@ namespace IXRARIX.Server.ProcessDiagram
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(RootUri + "/" + call);
             request.Method = method;
-            if (body != null)
+            if (method != "GET")
             {
                 request.ContentType = "application/octet-stream";
+                request.ContentLength = body?.Length ?? 0;
                 using (Stream stream = request.GetRequestStream())
-                    stream.Write(body, 0, body.Length);
+                    stream.Write(body ?? new byte[0], 0, body?.Length ?? 0);
             }
             using (WebResponse response = request.GetResponse())
             using (MemoryStream memory = new MemoryStream())

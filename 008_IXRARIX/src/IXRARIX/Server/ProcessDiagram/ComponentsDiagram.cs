@@ -73,6 +73,7 @@ namespace IXRARIX.Server.ProcessDiagram
 
 			current = this;
 			ProcessItem.RegistredTypes = types;
+			BusinessDiagramModel.Core.MessageTools.Converter = new BusinessDiagramConverter();
 			ProcessItem.OnSetProcessStatus = SetProcessStatus;
 
 			RegisterDiagrammTypes();
