@@ -93,11 +93,11 @@ namespace IXRARIX.Server.ProcessDiagram
 			//[not built yet] Current.RegisterType(typeof(WaitFileProcessItem), "Ожидание файла");
 			//[not built yet] Current.RegisterType(typeof(ResponseProcessItem), "Обработка ответов ЦС");
 			//[not built yet] Current.RegisterType(typeof(SchetMtrOutCreateProcessItem), "Раскассирование");
-			//[not built yet] Current.RegisterType(typeof(SPExecProcessItem), "Выполнение хранимой процедуры");
-			//[not built yet] Current.RegisterType(typeof(LogProcessItem), "Логирование");
+			Current.RegisterType(typeof(SPExecProcessItem), "Выполнение хранимой процедуры");
+			Current.RegisterType(typeof(LogProcessItem), "Логирование");
 			//[not built yet] Current.RegisterType(typeof(AnswerProcessItem), "Ответ в интеграционную очередь");
-			//[not built yet] Current.RegisterType(typeof(ExceptionProcessItem), "Прерывание по условию");
-			//[not built yet] Current.RegisterType(typeof(ProcessRunProcessItem), "Выполнение именованного процесса");
+			Current.RegisterType(typeof(ExceptionProcessItem), "Прерывание по условию");
+			Current.RegisterType(typeof(ProcessRunProcessItem), "Выполнение именованного процесса");
 			//[not built yet] Current.RegisterType(typeof(SchetUpdateProccesItem), "Выполнение обновления файлов по критериям обновления");
 			//[not built yet] Current.RegisterType(typeof(FrzlCreateProcessItem), "Создание сообщений в ФРЗЛ");
 		}

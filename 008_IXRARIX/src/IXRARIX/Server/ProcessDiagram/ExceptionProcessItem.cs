@@ -1,12 +1,9 @@
 using BusinessDiagramModel.Core;
 using GEst.Expression;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Attributes;
 using System;
 using dotNetX;
-using System.Tools.Logging;
 using BusinessDiagramModel.Core.Executable;
-using IProcessObjectWrapper = ao.IProcessObjectWrapper;
 
 namespace IXRARIX.Server.ProcessDiagram
 {
@@ -16,27 +13,27 @@ namespace IXRARIX.Server.ProcessDiagram
         public ExceptionProcessItem(BaseProcessItem other)
             : base(other)
         {
-            parameters.TryAddToDictionary(
+            Parameters.TryAddToDictionary(
                 "Condition",
                 new ProcessItemParameter
                 {
-                    Code = "Condition",
-                    Name = "Условие прерывания",
-                    Type = typeof(Lexem),
-                    Default = null,
-                    Parameter = "Condition"
+                    Name = "Condition",
+                    Description = "Условие прерывания",
+                    SystemType = typeof(Lexem),
+                    Value = null,
+                    Mode = "Condition"
                 });
-            parameters.TryAddToDictionary(
+            Parameters.TryAddToDictionary(
                 "Message",
                 new ProcessItemParameter
                 {
-                    Code = "Message",
-                    Name = "Сообщение",
-                    Type = typeof(String),
-                    Default = String.Empty
+                    Name = "Message",
+                    Description = "Сообщение",
+                    SystemType = typeof(String),
+                    Value = String.Empty
                 });
             if (this.Condition == null)
-                this.parameters["Condition"].Parameter = "Condition";
+                this.Parameters["Condition"].Mode = "Condition";
         }
 
         public ExceptionProcessItem()
@@ -47,12 +44,12 @@ namespace IXRARIX.Server.ProcessDiagram
 
         private Lexem Condition
         {
-            get { return (Lexem)parameters["Condition"].Value; }
+            get { return (Lexem)Parameters["Condition"].Value; }
         }
 
         private string Message
         {
-            get { return (string)parameters["Message"].Value; }
+            get { return (string)Parameters["Message"].Value; }
         }
 
         #endregion
@@ -62,12 +59,12 @@ namespace IXRARIX.Server.ProcessDiagram
         protected override void DoProcess(BaseProcessInfo baseInfo, BaseProcessObject basePo)
         {
             ProcessInfo info = (ProcessInfo)baseInfo;
-            IProcessObjectWrapper po = (IProcessObjectWrapper)basePo;
+            ProcessObject po = (ProcessObject)basePo;
 
             if (this.Condition != null)
             {
-                PROCESS_OBJECT_SCHET t_schet = (PROCESS_OBJECT_SCHET)po;
-                object res = this.Condition.Calculate(t_schet, null);
+                PROCESS_OBJECT_SCHET t_schet = (PROCESS_OBJECT_SCHET)po.Object;
+                object res = this.Condition.Evaluate(t_schet, null);
                 if (res is bool && (bool)res == true)
                     throw new Exception(Message);
             }

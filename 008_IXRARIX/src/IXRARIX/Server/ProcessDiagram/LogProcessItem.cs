@@ -1,16 +1,11 @@
 using System;
 using System.Linq;
-using System.Tools.Logging;
 using System.IO;
 using BusinessDiagramModel.Core;
 using GEst.Expression;
 using dotNetX;
-using IES.XmlSerializers;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Attributes;
 using BusinessDiagramModel.Core.Executable;
-using IProcessObjectWrapper = ao.IProcessObjectWrapper;
-using DeferredValue = b1a3fc29d42a4b96aafa9acb47ae70ca.DeferredValue;
 
 namespace IXRARIX.Server.ProcessDiagram
 {
@@ -23,27 +18,27 @@ namespace IXRARIX.Server.ProcessDiagram
         {
             locker = new object();
 
-            parameters.TryAddToDictionary(
+            Parameters.TryAddToDictionary(
                 "FilePath",
                 new ProcessItemParameter
                 {
-                    Code = "FilePath",
-                    Name = "Путь сохранения",
-                    Type = typeof(String),
-                    Default = String.Empty
+                    Name = "FilePath",
+                    Description = "Путь сохранения",
+                    SystemType = typeof(String),
+                    Value = String.Empty
                 });
-            parameters.TryAddToDictionary(
+            Parameters.TryAddToDictionary(
                 "ContentLine",
                 new ProcessItemParameter
                 {
-                    Code = "ContentLine",
-                    Name = "Шаблон строки",
-                    Type = typeof(Lexem),
-                    Default = null,
-                    Parameter = "Value"
+                    Name = "ContentLine",
+                    Description = "Шаблон строки",
+                    SystemType = typeof(Lexem),
+                    Value = null,
+                    Mode = "Value"
                 });
             if (this.ContentLine == null)
-                this.parameters["ContentLine"].Parameter = "Value";
+                this.Parameters["ContentLine"].Mode = "Value";
         }
 
         public LogProcessItem()
@@ -54,12 +49,12 @@ namespace IXRARIX.Server.ProcessDiagram
 
         private string FilePath
         {
-            get { return (string)parameters["FilePath"].Value; }
+            get { return (string)Parameters["FilePath"].Value; }
         }
 
         private Lexem ContentLine
         {
-            get { return (Lexem)parameters["ContentLine"].Value; }
+            get { return (Lexem)Parameters["ContentLine"].Value; }
         }
 
         #endregion
@@ -69,21 +64,14 @@ namespace IXRARIX.Server.ProcessDiagram
         protected override void DoProcess(BaseProcessInfo baseInfo, BaseProcessObject basePo)
         {
             ProcessInfo info = (ProcessInfo)baseInfo;
-            PROCESS_OBJECT_SCHET po = (PROCESS_OBJECT_SCHET)(IProcessObjectWrapper)basePo;
+            PROCESS_OBJECT_SCHET po = (PROCESS_OBJECT_SCHET)((ProcessObject)basePo).Object;
 
-            ProcessObjectSchetCheckPropertyParser parser = new ProcessObjectSchetCheckPropertyParser();
-            ProcessDiagramEntityManager.Fill(parser, po);
-
-            ProcessDiagramEntityManager.GetAdaptationInfo(parser);
-            ProcessDiagramEntityManager.ProcessAttributeLink(parser);
-            var val = parser.Calculate(this.ContentLine, po, null);
-            if (val is DeferredValue)
-                val = ProcessDiagramLexemHelper.TryFormatErrorObject((DeferredValue)val);
+            var val = this.ContentLine.Evaluate(po, null);
 
             string textLine = String.Concat("\r\n", DateTime.Now.ToString("dd-MM-yy HH:mm "), val.ToString());
             lock (locker)
             {
-                File.AppendAllText(this.FilePath, textLine);
+                System.IO.File.AppendAllText(this.FilePath, textLine);
             }
         }
         #endregion

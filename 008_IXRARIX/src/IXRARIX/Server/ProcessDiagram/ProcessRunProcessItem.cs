@@ -1,14 +1,11 @@
 using System;
-using System.Tools.Logging;
 using BusinessDiagramModel.Core;
 using RaldaVia.Common;
 using GEst.Expression;
-using IES.XmlSerializers;
+using IXRARIX.XmlSerializers;
+using dotNetX;
 using IXRARIX.Entities;
-using IXRARIX.Entities.Attributes;
 using BusinessDiagramModel.Core.Executable;
-using IProcessObjectWrapper = ao.IProcessObjectWrapper;
-using DeferredValue = b1a3fc29d42a4b96aafa9acb47ae70ca.DeferredValue;
 
 namespace IXRARIX.Server.ProcessDiagram
 {
@@ -18,23 +15,23 @@ namespace IXRARIX.Server.ProcessDiagram
         public ProcessRunProcessItem(BaseProcessItem other)
             : base(other)
         {
-            parameters.TryAddToDictionary(
+            Parameters.TryAddToDictionary(
                 "ProcName",
                 new ProcessItemParameter
                 {
-                    Code = "ProcName",
-                    Name = "Имя запускаемого процесса",
-                    Type = typeof(String),
-                    Default = String.Empty
+                    Name = "ProcName",
+                    Description = "Имя запускаемого процесса",
+                    SystemType = typeof(String),
+                    Value = String.Empty
                 });
-            parameters.TryAddToDictionary(
+            Parameters.TryAddToDictionary(
                 "ProcParams",
                 new ProcessItemParameter
                 {
-                    Code = "ProcParams",
-                    Name = "Параметры запускаемого процесса",
-                    Type = typeof(XmlSerializableDictionary<string, Lexem>),
-                    Default = new XmlSerializableDictionary<string, Lexem>()
+                    Name = "ProcParams",
+                    Description = "Параметры запускаемого процесса",
+                    SystemType = typeof(XmlSerializableDictionary<string, Lexem>),
+                    Value = new XmlSerializableDictionary<string, Lexem>()
                 });
         }
 
@@ -46,30 +43,27 @@ namespace IXRARIX.Server.ProcessDiagram
 
         private string ProcName
         {
-            get { return (string)parameters["ProcName"].Value; }
+            get { return (string)Parameters["ProcName"].Value; }
         }
 
         private XmlSerializableDictionary<string, Lexem> ProcParams
         {
-            get { return (XmlSerializableDictionary<string, Lexem>)parameters["ProcParams"].Value; }
+            get { return (XmlSerializableDictionary<string, Lexem>)Parameters["ProcParams"].Value; }
         }
         #endregion
 
         protected override void DoProcess(BaseProcessInfo baseInfo, BaseProcessObject basePo)
         {
             ProcessInfo info = (ProcessInfo)baseInfo;
-            PROCESS_OBJECT_SCHET po = (PROCESS_OBJECT_SCHET)(IProcessObjectWrapper)basePo;
+            PROCESS_OBJECT_SCHET po = (PROCESS_OBJECT_SCHET)((ProcessObject)basePo).Object;
 
-            var proc = new Process(this.ProcName);
-            proc.SetEntity(po);
+            var proc = new Process(this.ProcName, po);
             foreach (var item in this.ProcParams)
             {
-                object val = ProcessDiagramLexemHelper.Calculate(item.Value, po);
-                if (val is DeferredValue)
-                    val = ProcessDiagramLexemHelper.TryFormatErrorObject((DeferredValue)val);
-                proc.AddVariable(item.Key, val);
+                object val = item.Value.Evaluate(po);
+                proc.SetParameterValue(item.Key, val);
             }
-            proc.Execute();
+            proc.Run();
         }
     }
 }

@@ -1,16 +1,12 @@
 using System;
 using System.Collections;
-using System.Tools.Logging;
 using BusinessDiagramModel.Core;
 using RaldaVia.Common;
 using GEst.Expression;
-using IES.XmlSerializers;
+using IXRARIX.XmlSerializers;
+using dotNetX;
 using IXRARIX.Entities;
-using System.Tools;
-using IXRARIX.Entities.Attributes;
 using BusinessDiagramModel.Core.Executable;
-using IProcessObjectWrapper = ao.IProcessObjectWrapper;
-using DeferredValue = b1a3fc29d42a4b96aafa9acb47ae70ca.DeferredValue;
 
 namespace IXRARIX.Server.ProcessDiagram
 {
@@ -20,23 +16,23 @@ namespace IXRARIX.Server.ProcessDiagram
         public SPExecProcessItem(BaseProcessItem other)
             : base(other)
         {
-            parameters.TryAddToDictionary(
+            Parameters.TryAddToDictionary(
                 "SPName",
                 new ProcessItemParameter
                 {
-                    Code = "SPName",
-                    Name = "Имя хранимой процедуры",
-                    Type = typeof(String),
-                    Default = String.Empty
+                    Name = "SPName",
+                    Description = "Имя хранимой процедуры",
+                    SystemType = typeof(String),
+                    Value = String.Empty
                 });
-            parameters.TryAddToDictionary(
+            Parameters.TryAddToDictionary(
                 "SPParams",
                 new ProcessItemParameter
                 {
-                    Code = "SPParams",
-                    Name = "Параметры хранимой процедуры",
-                    Type = typeof(XmlSerializableDictionary<string, Lexem>),
-                    Default = new XmlSerializableDictionary<string, Lexem>()
+                    Name = "SPParams",
+                    Description = "Параметры хранимой процедуры",
+                    SystemType = typeof(XmlSerializableDictionary<string, Lexem>),
+                    Value = new XmlSerializableDictionary<string, Lexem>()
                 });
         }
 
@@ -48,30 +44,28 @@ namespace IXRARIX.Server.ProcessDiagram
 
         private string SPName
         {
-            get { return (string)parameters["SPName"].Value; }
+            get { return (string)Parameters["SPName"].Value; }
         }
 
         private XmlSerializableDictionary<string, Lexem> SPParams
         {
-            get { return (XmlSerializableDictionary<string, Lexem>)parameters["SPParams"].Value; }
+            get { return (XmlSerializableDictionary<string, Lexem>)Parameters["SPParams"].Value; }
         }
         #endregion
 
         protected override void DoProcess(BaseProcessInfo baseInfo, BaseProcessObject basePo)
         {
             ProcessInfo info = (ProcessInfo)baseInfo;
-            PROCESS_OBJECT_SCHET po = (PROCESS_OBJECT_SCHET)(IProcessObjectWrapper)basePo;
+            PROCESS_OBJECT_SCHET po = (PROCESS_OBJECT_SCHET)((ProcessObject)basePo).Object;
 
             var h_params = new Hashtable();
             foreach (var item in this.SPParams)
             {
-                object val = ProcessDiagramLexemHelper.Calculate(item.Value, po);
-                if (val is DeferredValue)
-                    val = ProcessDiagramLexemHelper.TryFormatErrorObject((DeferredValue)val);
+                object val = item.Value.Evaluate(po);
                 h_params.Add(item.Key, val);
             }
-            var proc = ExecProcedure.NewInstance(this.SPName, h_params);
-            proc.Execute();
+            var proc = GEst.Processes.ExecStoredProcedureProcess.Create(this.SPName, h_params);
+            proc.Run();
         }
     }
 }
