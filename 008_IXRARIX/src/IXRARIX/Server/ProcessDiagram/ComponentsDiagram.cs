@@ -99,7 +99,7 @@ namespace IXRARIX.Server.ProcessDiagram
 			Current.RegisterType(typeof(ExceptionProcessItem), "Прерывание по условию");
 			Current.RegisterType(typeof(ProcessRunProcessItem), "Выполнение именованного процесса");
 			//[not built yet] Current.RegisterType(typeof(SchetUpdateProccesItem), "Выполнение обновления файлов по критериям обновления");
-			//[not built yet] Current.RegisterType(typeof(FrzlCreateProcessItem), "Создание сообщений в ФРЗЛ");
+			Current.RegisterType(typeof(FrzlCreateProcessItem), "Создание сообщений в ФРЗЛ");
 		}
 
 		public Dictionary<Type, string> RegistredTypes

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BusinessDiagramModel.Core.Elements;
 using BusinessDiagramModel.Core;
 using GEst.Expression;
-using RaldaVia.Entities.Expressions;
-using BusinessDiagramModel.Core.DAO;
 using IXRARIX.Entities;
 using System.Threading;
 using dotNetX;
@@ -24,15 +21,15 @@ namespace IXRARIX.Server.ProcessDiagram
             Parameters.TryAddToDictionary("LoopIteration", new ProcessItemParameter
             {
                 Name = "LoopIteration",
-                Comment = "Количество попыток",
-                VCValueType = typeof(int),
+                Description = "Количество попыток",
+                SystemType = typeof(int),
                 Value = 3
             });
             Parameters.TryAddToDictionary("WaitSeconds", new ProcessItemParameter
             {
                 Name = "WaitSeconds",
-                Comment = "Максимальное время ожидания в секундах",
-                VCValueType = typeof(int),
+                Description = "Максимальное время ожидания в секундах",
+                SystemType = typeof(int),
                 Value = 60
             });
 
@@ -41,20 +38,19 @@ namespace IXRARIX.Server.ProcessDiagram
             Parameters.TryAddToDictionary("LoopLexem", new ProcessItemParameter
             {
                 Name = "LoopLexem",
-                Comment = "Лексема для повторного запроса",
-                VCValueType = typeof(Lexem),
+                Description = "Лексема для повторного запроса",
+                SystemType = typeof(Lexem),
                 Value = null,
-                ExplicitTypeName = "Condition",
-                MappingObjectTypeName = "IES.SCHET_ZAP"
+                Mode = "Condition",
+                EntName = "IES.SCHET_ZAP"
             });
-            // Parameters that were already present are kept by TryAddToDictionary, so missing type
-            // and mapping names are filled in here.
-            if (Parameters["LoopLexem"].ExplicitTypeName == null)
-                Parameters["LoopLexem"].ExplicitTypeName = "Condition";
-            if (Parameters["LoopLexem"].MappingObjectTypeName == null)
-                Parameters["LoopLexem"].MappingObjectTypeName = "IES.SCHET_ZAP";
+            // Parameters that were already present are kept by TryAddToDictionary, so missing mode
+            // and entity names are filled in here.
+            if (Parameters["LoopLexem"].Mode == null)
+                Parameters["LoopLexem"].Mode = "Condition";
+            if (Parameters["LoopLexem"].EntName == null)
+                Parameters["LoopLexem"].EntName = "IES.SCHET_ZAP";
         }
-        [BusinessDiagramModel.Core.ConfigureMethod]
         public FrzlCreateProcessItem()
             : this(new BaseProcessItem())
         { }
@@ -68,25 +64,15 @@ namespace IXRARIX.Server.ProcessDiagram
         int LoopIteration { get { return (int)Parameters["LoopIteration"].Value; } }
         Lexem LoopLexem { get { return (Lexem)Parameters["LoopLexem"].Value; } }
 
-        public AttributeList GetRequiredAttributes(IProcessContext context)
-        {
-            AttributeList result = new AttributeList();
-            // The filter is attached only when a lexem is configured; otherwise the list is
-            // returned empty.
-            if (LoopLexem != null)
-                result.Add(new EntityTypeLookup.EntityReference("IES.PROCESS_OBJECT_SCHET")).Filter = LoopLexem.Translate(null);
-            return result;
-        }
-
         protected override void DoProcess(BaseProcessInfo baseInfo, BaseProcessObject basePo)
         {
             var info = (ProcessInfo)baseInfo;
-            var pos = (PROCESS_OBJECT_SCHET)((IProcessObjectWrapper)basePo).InnerObject;
+            var pos = (PROCESS_OBJECT_SCHET)((ProcessObject)basePo).Object;
             // With fewer than 1 attempt or under 10 seconds of waiting, the message is queued once
             // with no LoopIteration argument and nothing is awaited.
             if (LoopIteration < 1 || WaitSeconds < 10)
             {
-                Core.ExecQueue.Append(new RaldaVia.Common.Process("CreateFrzlMessage", pos));
+                System.Threading.Tasks.Task.Run(() => new RaldaVia.Common.Process("CreateFrzlMessage", pos).Run());
                 return;
             }
             
@@ -96,15 +82,15 @@ namespace IXRARIX.Server.ProcessDiagram
             {
                 RaldaVia.Common.Process prc = new RaldaVia.Common.Process("CreateFrzlMessage", pos);
                 if(LoopLexem != null)
-                    prc.Add("LoopIteration", LoopLexem);
-                Core.ExecQueue.Append(prc);
+                    prc.SetParameterValue("LoopIteration", LoopLexem);
+                System.Threading.Tasks.Task.Run(() => prc.Run());
                 if (WaitResult(LoopLexem, pos))
                     return;
             }
         }
 
 
-        private bool WaitResult(ExpressionCore.PathSegment lexem, PROCESS_OBJECT_SCHET pos)
+        private bool WaitResult(Lexem lexem, PROCESS_OBJECT_SCHET pos)
         {
             // With no lexem there is nothing to poll, so each request counts as answered and the
             // loop runs only once.
@@ -113,17 +99,16 @@ namespace IXRARIX.Server.ProcessDiagram
             //ждем ответа 
             int ws = WaitSeconds;
 
-            var DirtyFilter = new ConditionGroup();
+            var DirtyFilter = new Criteria();
             DirtyFilter.Add(lexem);
-            DirtyFilter.Add(new FilterModel.FilterCondition(new Path(SCHET_ZAP.sipSchet), new ConstantValue(pos.Schet, null)));
+            DirtyFilter.Add(new Criterion(new Path(SCHET_ZAP.sipSchet), new ConstOperand(pos.Schet)));
 
-            EntityRecord rowQuery =
-                new EntityRecord("IES.SCHET_ZAP", DirtyFilter);
-            // Count 1 limits the search to one row, and snapshot isolation reads committed data
+            Query rowQuery =
+                new Query("IES.SCHET_ZAP", DirtyFilter);
+            // Top 1 limits the search to one row, and snapshot isolation reads committed data
             // without blocking writers.
-            rowQuery.Transaction = new QueryOptions();
-            rowQuery.Transaction.Count = 1;
-            rowQuery.Transaction.IsolationLevel = System.Data.IsolationLevel.Snapshot;
+            rowQuery.Top = 1;
+            rowQuery.IsolationLevel = System.Data.IsolationLevel.Snapshot;
 
             DateTime start = DateTime.Now;
 
@@ -132,17 +117,13 @@ namespace IXRARIX.Server.ProcessDiagram
             // polls, the last starting near 60 seconds.
             while (Convert.ToInt32((DateTime.Now - start).TotalSeconds) < ws)
             {
-                var res = RaldaVia.Entities.ESEntityContext.Search(rowQuery);
+                var res = rowQuery.Run();
+                // A record of the invoice that the lexem still selects means the reply is pending,
+                // so it sleeps and polls again; none ends the wait as finished.
                 if (res.Count > 0)
                 {
-                    // A positive first column in the first row means the reply is still pending,
-                    // so it sleeps and polls again. No row, or a non-positive or non-int value,
-                    // ends the wait as finished.
-                    if ((res.RecordSet[0, 0] as int?).GetValueOrDefault() > 0)
-                    {
-                        Thread.Sleep(new TimeSpan(0, 0, 30));
-                        continue;
-                    }
+                    Thread.Sleep(new TimeSpan(0, 0, 30));
+                    continue;
                 }
                 return true;
             }
