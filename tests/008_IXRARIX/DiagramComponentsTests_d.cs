@@ -185,5 +185,42 @@ namespace Tests.IesServer
 				server.Close();
 			}
 		}
+		[Fact]
+		public void TheDiagramsFrzlStepMessagesTheInvoicesRecordsThatHaveNoMessageYet()
+		{
+			var starter = Starter(new KernelProcessHandler(), (new ComponentKey("IES", "FrzlCreateProcessHandler"), "IXRARIX.Server.FrzlCreateProcessHandler"),
+				(new ComponentKey("IES", "DIAG_FrzlProcessHandler"), "IXRARIX.Server.DIAG_FrzlProcessHandler"));
+			var apartment = new Apartment();
+			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			starter.StartSchemas();
+			ProcessManager.Start();
+			Process.Runner = new ApplicationServer(new string[0]);
+			apartment = new Apartment();
+			SCHET schet = MTR_SCHET_OUT.GetInstance(true, apartment);
+			SCHET_ZAP Record(SCHET owner, string fam)
+			{
+				var record = SCHET_ZAP.GetInstance(true, apartment);
+				record.Schet = owner;
+				record.FAM.Value = fam;
+				return record;
+			}
+			Record(schet, "Иванов");
+			FRZL_MESSAGE_ZP.GetInstance(true, apartment).SchetZap = Record(schet, "Петров");
+			Record(MTR_SCHET_OUT.GetInstance(true, apartment), "Сидоров");
+			var pos = PROCESS_OBJECT_SCHET.GetInstance(true, apartment);
+			pos.Schet = schet;
+			apartment.Commit();
+			var process = new Process("CreateFrzlMessage", pos);
+			process.SetParameterValue("MessageType", 1);
+			process.SetParameterValue("BitKeyList", COMPANY_SETTINGS._FrzlMaskBit._8);
+
+			process.Run();
+
+			var messages = Apartment.Root.GetObjects(FRZL_MESSAGE_ZP._Entity).Cast<FRZL_MESSAGE_ZP>().ToList();
+			Assert.Equal(new[] { "Иванов", "Петров" }, messages.Select(m => m.SchetZap.FAM.Value).OrderBy(f => f));
+			Assert.Same(Assert.Single(Apartment.Root.GetObjects(FRZL_MESSAGE_PACK._Entity)), messages.Single(m => m.SchetZap.FAM.Value == "Иванов").FrzlMessagePack);
+		}
 	}
 }
