@@ -55,7 +55,7 @@ namespace IXRARIX.Server.Handlers
                 IObjectDescription entity = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(node.appInfo.Attribute);
                 node.objectDescription = entity;
                 node.description = entity == null ? null : element.objectDescription.Attributes.OfType<IChildAttributeDescription>()
-                    .FirstOrDefault(c => c.RelatedObjectDescription != null && (c.RelatedObjectDescription == entity || entity.IsSubclassOf(c.RelatedObjectDescription)));
+                    .FirstOrDefault(c => c.RelatedObjectDescription != null && c.RelatedObjectDescription.ObjectType.IsAssignableFrom(entity.ObjectType));
             }
             return node.description != null;
         }
