@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -7,6 +8,7 @@ using System.Xml.Schema;
 using GEst.Common;
 using GEst.Common.XmlImport;
 using GEst.Entities;
+using GEst.Expression;
 using GEst.Server;
 using IXRARIX.Entities;
 using RaldaVia.Common;
@@ -135,6 +137,48 @@ namespace Tests.IesServer
 			Assert.Contains("отсутствует объект Тип объекта", nodes[1].GetAttribute("text"));
 			Assert.Equal("Новый", ((XmlElement)nodes[1].FirstChild).GetAttribute("NAME"));
 			Assert.Single(Apartment.Root.GetObjects(HIDDEN_FILTER._Entity));
+		}
+		// A root element's stored objects are written as the schema maps them: values, a choice by its text, a parent
+		// by its key, a child list as elements.
+		[Fact]
+		public void ExportWritesTheStoredObjectsAsTheSchemaMapsThem()
+		{
+			Start();
+			Import("<root><FILTER NAME='Закрытые счета' TYPE='Default' ENTITY='IES.SCHET'><LEXEM>Status = 1</LEXEM><ROLE NAME='Эксперт'/></FILTER></root>", out string none);
+			var process = new Process("EXPORT_XML", "filters.xsd");
+			process.SetParameterValue("paramEXPORT_TO_XML", new Dictionary<ElementInfo, Lexem> { { ImportXmlUtils.ReadSchema(XmlSchema.Read(new StringReader(Schema), null)).Childs["FILTER"], null } });
+
+			var output = process.Run();
+
+			var result = (ExportResults)output[process];
+			Assert.Equal("filters.XML", result.FileName);
+			Assert.True((bool)output["IsFinished"]);
+			var xml = new XmlDocument();
+			xml.Load(new MemoryStream(result.FileContent));
+			var filter = (XmlElement)xml.DocumentElement.SelectSingleNode("FILTER");
+			Assert.Equal("Закрытые счета", filter.GetAttribute("NAME"));
+			Assert.Equal("Default", filter.GetAttribute("TYPE"));
+			Assert.Equal("IES.SCHET", filter.GetAttribute("ENTITY"));
+			Assert.Equal("Status = 1", filter.SelectSingleNode("LEXEM").InnerText);
+			Assert.Equal("Эксперт", ((XmlElement)filter.SelectSingleNode("ROLE")).GetAttribute("NAME"));
+		}
+
+		// The objects a file's elements name by their keys are deleted, and the log says so.
+		[Fact]
+		public void DeleteByXmlDeletesTheObjectsTheElementsName()
+		{
+			Start();
+			Import("<root><FILTER NAME='Все'/><FILTER NAME='Старый'/></root>", out string none);
+			var process = new Process("DELETE_BY_XML");
+			process.SetParameterValue("ImportXmlDocument", "<root><FILTER NAME='Старый'/><FILTER NAME='Нет такого'/></root>");
+			process.SetParameterValue("SchemaRootElement", ImportXmlUtils.ReadSchema(XmlSchema.Read(new StringReader(Schema), null)));
+
+			var output = process.Run();
+
+			Assert.True((bool)output["ObjectsImported"]);
+			Assert.Equal("Все", ((HIDDEN_FILTER)Apartment.Root.GetObjects(HIDDEN_FILTER._Entity).Single()).Name.Value);
+			var log = Apartment.Root.GetObjects(ImportLog._Entity).Cast<ImportLog>().Single(l => l.Items.Count == 1);
+			Assert.Equal((int)ImportAction.Delete, ((ImportLogItem)log.Items[0]).Action.Value);
 		}
 	}
 }

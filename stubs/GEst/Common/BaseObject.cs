@@ -145,12 +145,23 @@ namespace GEst.Common
 			return GetAttribute((ILexem)path);
 		}
 
-		/// <summary>The value at the end of a path (the first one, where the path goes through child lists).</summary>
+		/// <summary>The value at the end of a path (the first one, where the path goes through child lists; a path that
+		/// ends at a child list gives the list).</summary>
 		public object GetAttribute(ILexem path)
 		{
 			IEnumerable<object> values = new object[] { this };
-			foreach (ILexem step in path as Path ?? new Path(path))
+			Path p = path as Path ?? new Path(path);
+			for (int i = 0; i < p.Count; i++)
+			{
+				ILexem step = p[i];
+				if (i == p.Count - 1 && step is StepString last)
+				{
+					BaseObject holder = values.OfType<BaseObject>().FirstOrDefault(bo => bo.Fields.Contains(last.Name) && bo.Fields[last.Name] is ChildList);
+					if (holder != null)
+						return holder.Fields[last.Name];
+				}
 				values = values.OfType<BaseObject>().SelectMany(bo => StepValues(bo, step)).ToList();
+			}
 			return values.FirstOrDefault();
 		}
 

@@ -61,6 +61,8 @@ namespace IXRARIX.Server
         {
             List<ProcessKey> res = new List<ProcessKey>();
             res.Add(new ProcessKey("IMPORT_XML", null));
+            res.Add(new ProcessKey("EXPORT_XML", null));
+            res.Add(new ProcessKey("DELETE_BY_XML", null));
             return res;
         }
         private void AddImportLogItem(ImportLog import_log, BaseObject bo, XmlImport.ImportAction action)
