@@ -103,7 +103,7 @@ namespace IXRARIX.Server
             BinarySerializer.RegisterType<PlanSection>("PlanSection");
             BinarySerializer.RegisterType<PlanPosition>("PlanPosition");
             BinarySerializer.RegisterType<PlanFactList>("PlanFactList");
-            //[not built yet] BinarySerializer.RegisterType<UnloadSchetSettings>("UnloadSchetSettings");
+            BinarySerializer.RegisterType<UnloadSchetSettings>("UnloadSchetSettings");
             BinarySerializer.RegisterType<UnloadSchetType>("UnloadSchetType");
             BinarySerializer.RegisterType<RabbitWatcherHolderDict>("RabbitWatcherHolderDict");
             BinarySerializer.RegisterType<QueueResultList>("QueueResultList");
@@ -156,7 +156,7 @@ namespace IXRARIX.Server
             starter.AddComponent(RegressionActionDeleteNotifyHandler.Key, typeof(RegressionActionDeleteNotifyHandler));
             starter.AddComponent(SupportProcessHandler.Key, typeof(SupportProcessHandler));
             starter.AddComponent(OpenOrCloseMedicalActProcessHandler.Key, typeof(OpenOrCloseMedicalActProcessHandler));
-            //[not built yet] starter.AddComponent(SchetUnloadToDataBusProcessHandler.Key, typeof(SchetUnloadToDataBusProcessHandler));
+            starter.AddComponent(SchetUnloadToDataBusProcessHandler.Key, typeof(SchetUnloadToDataBusProcessHandler));
             starter.AddComponent(UnloadFilesProcessHandler.Key, typeof(UnloadFilesProcessHandler));
             starter.AddComponent(UnloadPolicyPackProcessHandler.Key, typeof(UnloadPolicyPackProcessHandler));
             starter.AddComponent(AcceptByHandProcessHandler.Key, typeof(AcceptByHandProcessHandler));

@@ -28,7 +28,7 @@ namespace IXRARIX.Server
 
             // The second argument scopes this process key to the OMS_SCHET entity, so it only
             // fires for that object type; the other key has no entity scope.
-            result.Add(new ProcessKey("SchetUnloadToDataBus", "IXRARIX.OMS_SCHET"));
+            result.Add(new ProcessKey("SchetUnloadToDataBus", OMS_SCHET._Entity));
             result.Add(new ProcessKey("UnloadSchetProcess"));
 
             return result;
@@ -83,7 +83,7 @@ namespace IXRARIX.Server
                 // With no invoice type chosen, the default is the OMS invoice entity.
                 if (unloadSettigs.SchetType == null)
                 {
-                    unloadSettigs.SchetType = new UnloadSchetType("IXRARIX.OMS_SCHET", "ОМС счёт");
+                    unloadSettigs.SchetType = new UnloadSchetType(OMS_SCHET._Entity, "ОМС счёт");
                 }
 
                 Criteria crit = new Criteria();
@@ -111,12 +111,12 @@ namespace IXRARIX.Server
                 // secondary key.
                 if (unloadSettigs.IsMO)
                 {
-                    query.AddLexemToOrderBy(new Path(new StepAs("IXRARIX.OMS_SCHET"), OMS_SCHET.sipCODE_MO));
+                    query.AddLexemToOrderBy(new Path(new StepAs(OMS_SCHET._Entity), OMS_SCHET.sipCODE_MO));
                 }
 
                 if (unloadSettigs.IsSMO)
                 {
-                    query.AddLexemToOrderBy(new Path(new StepAs("IXRARIX.OMS_SCHET"), OMS_SCHET.sipPLAT));
+                    query.AddLexemToOrderBy(new Path(new StepAs(OMS_SCHET._Entity), OMS_SCHET.sipPLAT));
                 }
 
                 attrs.Add(unloadSettigs.GetRequiredAttributes());

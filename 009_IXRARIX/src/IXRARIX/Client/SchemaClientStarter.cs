@@ -64,7 +64,7 @@ namespace IXRARIX.Client
             this.RegisterClass<PlanSection>("PlanSection");
             this.RegisterClass<PlanPosition>("PlanPosition");
             this.RegisterClass<PlanFactList>("PlanFactList");
-            //[not built yet] this.RegisterClass<UnloadSchetSettings>("UnloadSchetSettings");
+            this.RegisterClass<UnloadSchetSettings>("UnloadSchetSettings");
             this.RegisterClass<UnloadSchetType>("UnloadSchetType");
             this.RegisterClass<RabbitWatcherHolderDict>("RabbitWatcherHolderDict");
         }

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using GEst.Expression;
 using IXRARIX.Entities.ViewModels.UnloadSchet;
 using RaldaVia.Entities;
+using Path = GEst.Expression.Path;
 
 namespace IXRARIX.Entities.ViewModels.UnloadSchet
 {
@@ -23,7 +25,7 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 		private string _fileNameMoLexemString;
 		private string _fileNameSmoLexemString;
 		private string _unloadSchetsProcessPath;
-		private Dictionary<string, RaldaVia.Expressions.Lexem> Parameters;
+		public Dictionary<string, ILexem> Parameters;
 
 		/// <summary>
 		///ctor
@@ -33,7 +35,7 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 			// Both dates default to the current local day with the time part removed.
 			_dateBegin = LocalConfiguration.GetDateTime().Date;
 			_dateEnd = LocalConfiguration.GetDateTime().Date;
-			_unloadSchetType = new UnloadSchetType(693, "ОМС счёт");
+			_unloadSchetType = new UnloadSchetType(693, "ОМС счёт") { Entity = OMS_SCHET._Entity };
 			// The ?. leaves the path null when AppSettings is null.
 			_unloadSchetsProcessPath = System.Configuration.ConfigurationManager.AppSettings?["UnloadSchetsProcessPath"];			
 		}
@@ -181,23 +183,23 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 		/// </summary>
 		public bool ResolveUserQueryOperands()
         {
-			List<QueryOperand> operands = new List<QueryOperand>();
+			List<UserQueryOperand> operands = new List<UserQueryOperand>();
 			if (!String.IsNullOrEmpty(FilterString))
 			{
-				QueryOperand.ParseOperands(Expression.Parser.Parse(FilterString), operands);
+				UserQueryOperand.CollectUserQueryOperands(LexemProcessor.Parse(FilterString), operands);
 			}
 			if (!String.IsNullOrEmpty(FileNameMoLexemString))
 			{
-				QueryOperand.ParseOperands(Expression.Parser.Parse(FileNameMoLexemString), operands);
+				UserQueryOperand.CollectUserQueryOperands(LexemProcessor.Parse(FileNameMoLexemString), operands);
 			}
 			if (!String.IsNullOrEmpty(FileNameSmoLexemString))
 			{
-				QueryOperand.ParseOperands(Expression.Parser.Parse(FileNameSmoLexemString), operands);
+				UserQueryOperand.CollectUserQueryOperands(LexemProcessor.Parse(FileNameSmoLexemString), operands);
 			}
 			
 			// Parameters come from the filter and both file-name expressions. A null result
 			// becomes an empty dictionary, so Parameters is never null after this call.
-			Parameters = QueryOperand.MakeParameters(operands) ?? new Dictionary<string, RaldaVia.Expressions.Lexem>();
+			Parameters = UserQueryOperand.ResolveUserQueryOperands(operands) ?? new Dictionary<string, ILexem>();
 
 			// Returns true when nothing needs resolving or at least one parameter was made.
 			// Returns false when operands exist but no parameters came from them.
@@ -215,26 +217,25 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 		{
 			// The default is the code plus "/" plus the zip name, for example "123/a.zip" for code
 			// "123".
-			if (IsMO) yield return evaluateToFileName(schet.CODE_MO.MCOD.Read() + "/" + zipName, schet, FileNameMoLexemString, Parameters);
-			if (IsSMO) yield return evaluateToFileName(schet.PLAT.SMOCOD.Read() + "/" + zipName, schet, FileNameSmoLexemString, Parameters);
+			if (IsMO) yield return evaluateToFileName(schet.CODE_MO.MCOD.Value + "/" + zipName, schet, FileNameMoLexemString, Parameters);
+			if (IsSMO) yield return evaluateToFileName(schet.PLAT.SMOCOD.Value + "/" + zipName, schet, FileNameSmoLexemString, Parameters);
 		}
 		
-		static string evaluateToFileName(string defaultValue, OMS_SCHET schet, string lexem, Dictionary<string, RaldaVia.Expressions.Lexem> parameters)
+		static string evaluateToFileName(string defaultValue, OMS_SCHET schet, string lexem, Dictionary<string, ILexem> parameters)
 		{
 			// Without an expression the default path is returned unchanged.
 			if (String.IsNullOrEmpty(lexem))
 				return defaultValue;
 					// разрешение имен переменных
-			Lexem nameLexem = Expression.Parser.Parse(lexem);
-			QueryOperand.ResolveOperands(nameLexem, parameters);
+			Lexem nameLexem = LexemProcessor.Parse(lexem);
+			UserQueryOperand.ImportResolvedUserQueries(nameLexem, parameters);
 
 			// A null result becomes "_ПУСТО_", so a name is always returned.
-			string fileName = Converter.Expression.Evaluate(schet, null,
-						nameLexem,
-						null, null) ?? "_ПУСТО_";
+			string fileName = Str.Evaluate(schet, null,
+						nameLexem) ?? "_ПУСТО_";
 			// Invalid path characters become '_'. '/' is not among them, so the folder separator
 			// in the default survives.
-			foreach (char c in Path.GetInvalidPathChars())
+			foreach (char c in System.IO.Path.GetInvalidPathChars())
 			{
 				fileName = fileName.Replace(c, '_');
 			}
@@ -262,7 +263,7 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 		{
             this._dateBegin = LocalConfiguration.GetDateTime().Date;
             this._dateEnd = LocalConfiguration.GetDateTime().Date;
-            _unloadSchetType = new UnloadSchetType(693, "ОМС счёт");
+            _unloadSchetType = new UnloadSchetType(693, "ОМС счёт") { Entity = OMS_SCHET._Entity };
 			_unloadSchetsProcessPath = System.Configuration.ConfigurationManager.AppSettings?["UnloadSchetsProcessPath"];
 
 			// Восстановление полей
@@ -277,7 +278,7 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 			// A count of 0 leaves Parameters null.
 			if (cnt > 0)
 			{
-				var prms = new Dictionary<string, Lexem>();
+				var prms = new Dictionary<string, ILexem>();
 				for (int i = 0; i < cnt; i++)
 					prms.Add(reader.ReadString(), reader.ReadMigratableObject<Lexem>());
 				Parameters = prms;
@@ -319,23 +320,23 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 		/// Collects the attribute paths that the file-name expressions and the default names read
 		/// from a schet.
 		/// </summary>
-		public RaldaVia.Expressions.Primitive GetRequiredAttributes(Entity.EntityDescriptor context)
+		public PathsCollection GetRequiredAttributes()
 		{
-			Primitive requiredPc = new Primitive();
+			PathsCollection requiredPc = new PathsCollection();
 
 			if (!String.IsNullOrEmpty(FileNameMoLexemString))
-				QueryPaths.CollectPaths(
-					Expression.Parser.Parse(FileNameMoLexemString), requiredPc);
+				requiredPc.Add(LexemProcessor.GetRequiredAttributes(
+					LexemProcessor.Parse(FileNameMoLexemString)));
 
 			if (!String.IsNullOrEmpty(FileNameSmoLexemString))
-				QueryPaths.CollectPaths(
-					Expression.Parser.Parse(FileNameSmoLexemString), requiredPc);
+				requiredPc.Add(LexemProcessor.GetRequiredAttributes(
+					LexemProcessor.Parse(FileNameSmoLexemString)));
 
 			if (IsMO)
-				requiredPc.Add(new Expression.Path(OMS_SCHET.sipCODE_MO,
+				requiredPc.Add(new Path(OMS_SCHET.sipCODE_MO,
 					F003_MO.siaMCOD));
 			if (IsSMO)
-				requiredPc.Add(new Expression.Path(OMS_SCHET.sipPLAT,
+				requiredPc.Add(new Path(OMS_SCHET.sipPLAT,
 					F002_SMO.siaSMOCOD));
 			return requiredPc;
 		}

@@ -23,6 +23,11 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 			Index = index;
 			Name = name;
 		}
+		public UnloadSchetType(string entity, string name)
+		{
+			Entity = entity;
+			Name = name;
+		}
 
 		public int Index
 		{
@@ -46,6 +51,10 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 				_name = value;
 			}
 		}
+		/// <summary>
+		/// The invoices' entity, whose objects are unloaded
+		/// </summary>
+		public string Entity { get; set; }
 
 		/// <summary>
 		/// Hash and equality use only Index, so two instances with the same index and different
