@@ -7,11 +7,10 @@ using IXRARIX.Entities;
 using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Expressions;
-using Process = IXRARIX.Entities.Process;
 
 namespace IXRARIX.Client
 {
-    internal partial class MedicalExpertiseClientModule : ClientModuleBase
+    internal partial class MedicalExpertiseClientModule : ClientModuleBase, ILoadableClientModule
     {
         /// <summary>
         /// Проверить доступ клиентского модуля "Экспертиза"
@@ -20,7 +19,7 @@ namespace IXRARIX.Client
         {
             // Access is decided entirely by Utils.TryClientModuleAccess; this method only returns
             // its result.
-            return Utils.TryClientModuleAccess();
+            return GEst.Client.Utils.TryClientModuleAccess();
         }
 
         /// <summary>
@@ -29,7 +28,7 @@ namespace IXRARIX.Client
         /// </summary>
         public static bool IsLoaded()
         {
-            return ClientModulesProcessor.IsModuleLoaded(new GModuleDesc("IES", "MedicalExpertiseClientModule"));
+            return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ComponentKey("IES", "MedicalExpertiseClientModule"));
         }
     }
 }

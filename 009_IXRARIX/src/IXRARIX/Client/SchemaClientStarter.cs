@@ -118,7 +118,7 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadPaymentClientModule"), typeof(LoadPaymentClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LpuImportClientModule"), typeof(LpuImportClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MainOfficeClientModule"), typeof(MainOfficeClientModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseClientModule"), typeof(MedicalExpertiseClientModule));   
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseClientModule"), typeof(MedicalExpertiseClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseMTRbyHandClientModule"), typeof(MedicalExpertiseMTRbyHandClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseQualityClientModule"), typeof(MedicalExpertiseQualityClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "OncologyClientModule"), typeof(OncologyClientModule));  
