@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using RaldaVia.Client;
 using RaldaVia.Common;
-using static IXRARIX.dbDataClassesDataContext;
 
 namespace IXRARIX.Client
 {
@@ -23,7 +22,7 @@ namespace IXRARIX.Client
 		/// </summary>
 		static public bool IsLoaded
 		{
-            get { return ClientModulesProcessor.IsModuleLoaded(new ClientModuleQualifier("IES", "MedicalExpertiseComplaintsClientModule")); }
+            get { return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ComponentKey("IES", "MedicalExpertiseComplaintsClientModule")); }
 		}
 
 		/// <summary>
@@ -36,114 +35,23 @@ namespace IXRARIX.Client
 			#region ПРЕТЕНЗИИ И ЖАЛОБЫ
 			RaldaVia.Commands.Commands attachmentCommands = (RaldaVia.Commands.Commands)commands["Медицинская экспертиза"];
 
-			CommandDataSource cds;
-
-			cds = new CommandDataSource();
-			cds.Text = "Претензии";
-			cds.FormType = "IES.CLAIM";
-			cds.DataSourceKey = "IES.CLAIM";
-			cds.ShowInContextMenu = false;
-			attachmentCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+			attachmentCommands.Add(new OpenListCommand("Претензии", "IES.CLAIM"));
 
 
-			cds = new CommandDataSource();
-			cds.Text = "Жалобы";
-			cds.FormType = "IES.EXPERTISE_COMPLAINT";
-			cds.DataSourceKey = "IES.EXPERTISE_COMPLAINT";
-			cds.ShowInContextMenu = false;
-			attachmentCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+			attachmentCommands.Add(new OpenListCommand("Жалобы", "IES.EXPERTISE_COMPLAINT"));
 
 
-			ReferenceExpression requestContext = new ReferenceExpression();
-			ReferenceExpression requestContextAdded = new ReferenceExpression();
-			ReferenceExpression requestInvisibleExpression = new ReferenceExpression(ReferenceExpressionType.Group);
-
-            // The two IS_ARCHIVE assignments sit in one group expression, so a request counts as
-            // current when the flag is false or has no value at all; dropping the null case would
-            // hide requests that never had the flag set.
-            requestInvisibleExpression.Add(new AssignmentExpression(clMedicalRequest.IS_ARCHIVE, new ConstantExpression(false)));
-            requestInvisibleExpression.Add(new AssignmentExpression(clMedicalRequest.IS_ARCHIVE, new ConstantExpression(null)));
-            requestContext.Add(requestInvisibleExpression);
-            requestContext.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.EXPERTISE), new EntityValueExpression("IES.MEDICAL_EXPERTISE", null, null)));
-			// The performer filter applies only when MainOfficeClientModule is not loaded; with it
-			// loaded, the list is filtered by expertise alone.
-			if (!MainOfficeClientModule.IsLoaded())
-			{
-				MainOfficeClientSettings mainOfficeClientSettings = ClientSession.GetMainOfficeSettings();
-				// With a base agent configured, requests are matched through AGENT → BASEAGENT_ID
-				// to that base agent; otherwise they are matched directly to the performer's
-				// territory.
-				if (mainOfficeClientSettings != null && mainOfficeClientSettings.GetBaseAgent() != null)
-				{
-                    requestContext.Add(new AssignmentExpression(new ColumnExpression(new Expression[] { clMedicalRequest.AGENT, clAgent.BASEAGENT_ID, MainOfficeClientSettings.BASEAGENT }), new EntityValueExpression(mainOfficeClientSettings.GetBaseAgent(), null)));
-                }
-				else
-				{
-                    requestContext.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.AGENT), new EntityValueExpression(ClientSession.GetPerformerTER(), null)));
-				}
-			}
-            // DataAppendContext is always the performer's territory, even when the list is
-            // filtered by base agent, so new requests are assigned to the performer and not to the
-            // base agent.
-            requestContextAdded.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.AGENT), new EntityValueExpression(ClientSession.GetPerformerTER(), null)));
-
-			cds = new CommandDataSource();
-			cds.Text = "Заявки по жалобам и претензиям";
-			cds.FormType = "IES.MEDICAL_REQUEST";
-			cds.DataSourceKey = "IES.MEDICAL_REQUEST";
-			cds.ColorSetMethodName = "COLOR_TYPE";
-			cds.ShowInContextMenu = true;
-			cds.ContextExpression = requestContext;
-			cds.DataAppendContext = requestContextAdded;
-			attachmentCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+			attachmentCommands.Add(new OpenListCommand("Заявки по жалобам и претензиям", "IES.MEDICAL_REQUEST"));
 
 			// The "Архив" group must already exist under "Медицинская экспертиза"; the cast and
 			// the Add below assume it is present.
 			RaldaVia.Commands.Commands documentCommands = (RaldaVia.Commands.Commands)attachmentCommands["Архив"];
 
-			ReferenceExpression archiveContext = new ReferenceExpression();
-			ReferenceExpression archiveContextAdded = new ReferenceExpression();
-
-            // Archived requests need IS_ARCHIVE to be exactly true, so a request with a null flag
-            // appears only in the current list.
-            archiveContext.Add(new AssignmentExpression(clMedicalRequest.IS_ARCHIVE, new ConstantExpression(true)));
-            archiveContext.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.EXPERTISE), new EntityValueExpression("IES.MEDICAL_EXPERTISE", null, null)));
-			// Same agent filter as for current requests; change both blocks together so the two
-			// lists stay consistent.
-			if (!MainOfficeClientModule.IsLoaded())
-			{
-				MainOfficeClientSettings mainOfficeClientSettings = ClientSession.GetMainOfficeSettings();
-				if (mainOfficeClientSettings != null && mainOfficeClientSettings.GetBaseAgent() != null)
-				{
-                    archiveContext.Add(new AssignmentExpression(new ColumnExpression(new Expression[] { clMedicalRequest.AGENT, clAgent.BASEAGENT_ID, MainOfficeClientSettings.BASEAGENT }), new EntityValueExpression(mainOfficeClientSettings.GetBaseAgent(), null)));
-                }
-				else
-				{
-                    archiveContext.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.AGENT), new EntityValueExpression(ClientSession.GetPerformerTER(), null)));
-				}
-			}
-            archiveContextAdded.Add(new AssignmentExpression(new ColumnExpression(clMedicalRequest.AGENT), new EntityValueExpression(ClientSession.GetPerformerTER(), null)));
-
-			cds = new CommandDataSource();
-			cds.Text = "Заявки по жалобам и претензиям";
-			cds.FormType = "IES.MEDICAL_REQUEST";
-			// The archive list shares the form type with the current list but needs its own
-			// DataSourceKey so the two commands stay apart.
-			cds.DataSourceKey = "IES.MEDICAL_REQUEST_archive";
-			cds.ColorSetMethodName = "COLOR_TYPE";
-			cds.ShowInContextMenu = true;
-			cds.DataAppendContext = archiveContextAdded;
-			cds.ContextExpression = archiveContext;
-			documentCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+			documentCommands.Add(new OpenListCommand("Заявки по жалобам и претензиям", "IES.MEDICAL_REQUEST"));
 
 			// The "Счета-реестры" group is assumed to exist in the collection passed in.
 			RaldaVia.Commands.Commands addedSchetCommands = (RaldaVia.Commands.Commands)commands["Счета-реестры"];
-			cds = new CommandDataSource();
-			cds.Text = "Добавленные счета";
-			cds.FormType = "IES.ADDED_SCHET";
-			cds.DataSourceKey = "IES.ADDED_SCHET";
-			cds.ShowInContextMenu = false;
-			addedSchetCommands.Add(CommandRegistry.Register(GEst.UI.Commands.Command.Create(cds)));
+			addedSchetCommands.Add(new OpenListCommand("Добавленные счета", "IES.ADDED_SCHET"));
 			#endregion
 		}
 
@@ -176,18 +84,18 @@ namespace IXRARIX.Client
 		{
 			// The cast assumes each process sent here carries a BaseObject; both branches below
 			// read it.
-			BaseObject bo = (BaseObject)process.Object;
+			GEst.Common.BaseObject bo = (GEst.Common.BaseObject)process.Object;
 
             switch (process.Name)
 			{
 
                 case "COMMAND_OPEN_FORM":
                     object context = process.GetParameter("Context");
-                    IForm form = null;
+                    RaldaViaDataForm form = null;
 
                     // Keys without a case leave form null, so no form opens, but the process is
                     // still kept on the client.
-                    switch (bo.EntityType.GetKey())
+                    switch (bo.DataName)
                     {
 
                         case "IES.CLAIM": form = new IXRARIX.Client.ClaimForm(); break;
@@ -214,13 +122,13 @@ namespace IXRARIX.Client
 					process.SendOnServer = false;
 					// Anything that is not SMO_ACT is taken to be MAIN_SMO_ACT, which matches the
 					// two entity keys registered for "CreateClaim".
-					if (process.Object is IXRARIX.SMO_ACT)
+					if (process.Object is IXRARIX.Entities.SMO_ACT)
 					{
-						PretensionListProcessor.CreateClaims((IXRARIX.SMO_ACT)process.Object, null);
+						PretensionListProcessor.CreateClaims((IXRARIX.Entities.SMO_ACT)process.Object, null);
 					}
 					else
 					{
-						PretensionListProcessor.CreateClaims((IXRARIX.MAIN_SMO_ACT)process.Object, null);
+						PretensionListProcessor.CreateClaims((IXRARIX.Entities.MAIN_SMO_ACT)process.Object, null);
 					}
 					// The message appears once CreateClaims returns and reports no counts, so the
 					// user has to check the claims that were produced.
@@ -239,11 +147,9 @@ namespace IXRARIX.Client
 		{
 			// The "Отобрать для претензии" command is offered only on inspection acts, the same
 			// two types that the "CreateClaim" branch handles.
-			if (bo is SMO_ACT || bo is MAIN_SMO_ACT)
+			if (bo is IXRARIX.Entities.SMO_ACT || bo is IXRARIX.Entities.MAIN_SMO_ACT)
 			{
-                Command command = Command.CreateProcessCommand("Отобрать для претензии", "CreateClaim");
-				command.IsSeparate = true;
-                collection.AddWithFlags(command, null, null);
+                collection.AddToAll(GEst.Common.ProcessCommand.CreateForObject("Отобрать для претензии", "CreateClaim"), null, null);
 			}
 		}
 	}

@@ -167,7 +167,7 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ListsClientModule"), typeof(ListsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CrutchClientModule"), typeof(CrutchClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "AttachmentClientModule"), typeof(AttachmentClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseComplaintsClientModule"), typeof(MedicalExpertiseComplaintsClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseComplaintsClientModule"), typeof(MedicalExpertiseComplaintsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExportXmlClientModule"), typeof(ExportXmlClientModule));
 
 
