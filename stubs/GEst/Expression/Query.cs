@@ -200,7 +200,7 @@ namespace GEst.Expression
 				case Cast cast:
 					return new[] { cast.Evaluate(bo) };
 				default:
-					throw new NotSupportedException("Операнд не поддерживается: " + lexem.GetType().Name);
+					return new[] { lexem.Evaluate(bo) };
 			}
 		}
 
