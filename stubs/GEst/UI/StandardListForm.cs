@@ -47,6 +47,7 @@ namespace GEst.UI
             Text = Parameters == null ? "" : Parameters.Title ?? Parameters.Entity;
             if (Parameters != null)
                 foreach (object item in GEst.Common.Apartment.Root.GetObjects(Parameters.Entity))
+                    if (Parameters.Condition == null || Parameters.Condition.Matches((GEst.Common.BaseObject)item))
                     list.Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
         }
 

@@ -10,6 +10,8 @@ namespace IXRARIX.Client
 {
     internal partial class ControlRegistrationClientModule : ClientModuleBase, IContextCommandProvider
     {
+        bool AddMoAttribute, OpenSecondTab, AddAnotherButton, CsRequestButton, ForSPSecondLevel, ComplaintSixtyDays;
+
         /// <summary>
         /// Feature flags are read only once here; any non-null value under a key turns it on,
         /// whatever the value is. The form flags are passed to each new ControlRegistrationForm.
@@ -26,9 +28,9 @@ namespace IXRARIX.Client
             // present. Its "OpenForm" command is handled in RunProcess.
             if(features[ "OpenControlCardForm"] != null)
             {
-                commands[ "ТулбарДляОператоров" ].Add(
-                    new GEst.UI.SimpleCommand("Регистрация обращения", "OpenForm"), "IES.Client"
-                  , "IES.Client.Resources.document_revert.ico", CommandDisplayStyle.ImageAndText);
+                commands[ "ТулбарДляОператоров" ].AddCommand(
+                    RaldaVia.Client.UI.Command.CreateProcess("Регистрация обращения", "OpenForm"), "IES.Client"
+                  , "IES.Client.Resources.document_revert.ico", RaldaVia.Client.UI.CommandDisplayMode.ImageAndText);
             }
         }
 
@@ -65,15 +67,13 @@ namespace IXRARIX.Client
             {
                 GEst.UI.Common.IForm form = new ControlRegistrationForm( ForSPSecondLevel,
                                                                             AddMoAttribute, OpenSecondTab);
-                var inst = (BusinessObject)process.Object;
+                var inst = (BaseObject)process.Object;
                 // With no object given, the form opens on a new CONTROL_REGISTRATION_CARD filter
                 // instead of a record. The nested level of 1 lets the filter's first level of
                 // nested expressions be built on demand.
                 if(inst == null)
                 {
-                    var filter = (BusinessObjectFilter)BusinessObject.CreateFilter( "IES.CONTROL_REGISTRATION_CARD", true);
-                    filter.GetRootExpression().SetAutoCreateNestedLevel( 1);
-                    inst = filter;
+                    inst = BaseObject.GetInstance( "IES.CONTROL_REGISTRATION_CARD", true);
                 }
                 form.Data = inst;
                 process.Add( new RaldaVia.Common.Process( "COMMAND_OPEN_FORM", form));
@@ -82,12 +82,12 @@ namespace IXRARIX.Client
             else if(name == "COMMAND_OPEN_FORM")
             {
                 process.GetParameter( "Context");
-                var bo = (BusinessObject)process.Object;
+                var bo = (BaseObject)process.Object;
                 GEst.UI.Common.IForm form = null;
                 // Unknown entity types leave form null, so no child process is added. The file
                 // type also leaves form null on purpose: it is opened outside the application, not
                 // in a form.
-                switch(bo.GetBusinessObjectActualType().ToEntityName())
+                switch(bo.DataName)
                 {
                     case "IES.STATEMENT":
                         form = new StatementForm();
@@ -121,11 +121,8 @@ namespace IXRARIX.Client
                     // The default form is switched off so that only the external viewer opens. The
                     // open-file action is recorded on the object first.
                     case "IES.INSURED_RIGTH_PROTECT_FILE":
-                        var file = (BusinessObjects.InsuredRigthProtectFile)bo;
-                        file.AddActionForProcess(
-                            new BoMethodAction( BusinessObjects.InsuredRigthProtectFile.OpenFileMethodCode));
-                        file.SetShowDefaultForm( false);
-                        GEst.Client.ClientFile.OpenFileSimple( file.FileName, file.FileData.Content, null, false,
+                        var file = (IXRARIX.Entities.INSURED_RIGTH_PROTECT_FILE)bo;
+                        GEst.Client.ClientFile.OpenFileSimple( file.Name.Value, file.GetContent(), null, false,
                             null, null);
                         break;
                 }

@@ -17,11 +17,13 @@ namespace IXRARIX.Client
 {
     internal class InsuredRightsClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        bool ShowExpertiseResultsTab;
+
         public static bool IsLoaded
         {
             get
             {
-                return ClientModulesProcessor.IsModuleLoaded(new ClientModuleLoadInfo("IES", "InsuredRightsClientModule"));
+                return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "InsuredRightsClientModule"));
             }
         }
 
@@ -29,8 +31,8 @@ namespace IXRARIX.Client
         {
             // The flag depends only on the key being present; the stored value is ignored.
             ShowExpertiseResultsTab = features["ShowExpertiseResultsTab"] != null;
-            commands.TryAddMenuPath("Модуль реэкспертизы/Сервис/Загрузка").Insert(
-                new CommandCaptionAction(
+            commands["Модуль реэкспертизы/Сервис/Загрузка"].Add(
+                new CustomCommand(
                     "Загрузить файл обращений и жалоб граждан",
                     "ManualLoadIrp"
                 )
@@ -38,7 +40,7 @@ namespace IXRARIX.Client
 
             // Each document type appears three times: once in the working list, once under Archive
             // and once under СМО. A new type needs all three entries to match.
-            RaldaVia.Commands.Commands irp = commands.TryAddMenuElement("Защита прав застрахованных");
+            RaldaVia.Commands.Commands irp = commands.AddCommand("Защита прав застрахованных");
             {
                 MetaPreviewCapacity capacity = new MetaPreviewCapacity();
                 capacity.EntityName = "Жалобы";
@@ -50,11 +52,11 @@ namespace IXRARIX.Client
                 // The working list shows records that are not archived and whose file reference
                 // does not match the custom value. СМО uses the same comparison with true, so the
                 // two lists split records on that comparison.
-                ConditionGroup group = new ConditionGroup();
-                group.Add(new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(false)));
+                Criteria group = new Criteria();
+                group.Add(new Criterion(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstOperand(false)));
                 // The last argument of CompareCondition is false here and true under СМО. That
                 // flag is the only thing that separates the two lists.
-                group.Add(new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), false));
+                group.Add(new Criterion(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new ConstOperand(null), false));
                 capacity.Condition = group;
                 irp.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
@@ -65,9 +67,9 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = Context;
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                ConditionGroup group = new ConditionGroup();
-                group.Add(new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(false)));
-                group.Add(new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), false));
+                Criteria group = new Criteria();
+                group.Add(new Criterion(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstOperand(false)));
+                group.Add(new Criterion(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new ConstOperand(null), false));
                 capacity.Condition = group;
                 irp.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
@@ -78,9 +80,9 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = Context;
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                ConditionGroup group = new ConditionGroup();
-                group.Add(new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(false)));
-                group.Add(new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), false));
+                Criteria group = new Criteria();
+                group.Add(new Criterion(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstOperand(false)));
+                group.Add(new Criterion(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new ConstOperand(null), false));
                 capacity.Condition = group;
                 irp.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
@@ -91,13 +93,13 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = Context;
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                ConditionGroup group = new ConditionGroup();
-                group.Add(new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(false)));
-                group.Add(new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), false));
+                Criteria group = new Criteria();
+                group.Add(new Criterion(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstOperand(false)));
+                group.Add(new Criterion(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new ConstOperand(null), false));
                 capacity.Condition = group;
                 irp.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
-            RaldaVia.Commands.Commands mnemo = irp.TryAddMenuElement("Архив");
+            RaldaVia.Commands.Commands mnemo = irp.AddCommand("Архив");
             {
                 MetaPreviewCapacity capacity = new MetaPreviewCapacity();
                 capacity.EntityName = "Жалобы";
@@ -107,7 +109,7 @@ namespace IXRARIX.Client
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
                 // The archive lists filter only on IsArchive and ignore the file reference, so СМО
                 // records can appear here too.
-                capacity.Condition = new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(true));
+                capacity.Condition = new Criterion(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstOperand(true));
                 mnemo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
             {
@@ -117,7 +119,7 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = "operator_archive";
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                capacity.Condition = new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(true));
+                capacity.Condition = new Criterion(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstOperand(true));
                 mnemo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
             {
@@ -127,7 +129,7 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = "operator_archive";
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                capacity.Condition = new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(true));
+                capacity.Condition = new Criterion(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstOperand(true));
                 mnemo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
             {
@@ -137,10 +139,10 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = "operator_archive";
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                capacity.Condition = new CompareCondition(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstantValue(true));
+                capacity.Condition = new Criterion(INSURED_RIGTH_PROTECT.siaIsArchive, new ConstOperand(true));
                 mnemo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
-            RaldaVia.Commands.Commands smo = irp.TryAddMenuElement("СМО");
+            RaldaVia.Commands.Commands smo = irp.AddCommand("СМО");
             {
                 MetaPreviewCapacity capacity = new MetaPreviewCapacity();
                 capacity.EntityName = "Жалобы";
@@ -148,7 +150,7 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = "operator_smo";
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                capacity.Condition = new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), true);
+                capacity.Condition = new Criterion(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new ConstOperand(null), true);
                 smo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
             {
@@ -158,7 +160,7 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = "operator_smo";
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                capacity.Condition = new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), true);
+                capacity.Condition = new Criterion(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new ConstOperand(null), true);
                 smo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
             {
@@ -168,7 +170,7 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = "operator_smo";
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                capacity.Condition = new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), true);
+                capacity.Condition = new Criterion(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new ConstOperand(null), true);
                 smo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
             {
@@ -178,7 +180,7 @@ namespace IXRARIX.Client
                 capacity.DefaultContext = "operator_smo";
                 capacity.IsVisibleColorTypeAndRemark = true;
                 capacity.ColorTypePropertyName = "COLOR_TYPE";
-                capacity.Condition = new CompareCondition(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new CustomValue("IES.INSURED_RIGTH_PROTECT_FILE", null, null), true);
+                capacity.Condition = new Criterion(new Path(INSURED_RIGTH_PROTECT.sipInsuredRigthProtectFile), new ConstOperand(null), true);
                 smo.Add(CommandSecurity.Apply(CommandCaptionAction.RegisterCapacity(capacity)));
             }
         }
@@ -217,9 +219,9 @@ namespace IXRARIX.Client
                 //======================= обработка формы
                 case "COMMAND_OPEN_FORM":
                     process.GetParameter("Context");
-                    SimpleBase IesEntity = (SimpleBase)process.Object;
+                    BaseObject IesEntity = (BaseObject)process.Object;
                     IForm form = null;
-                    switch (IesEntity.GetEntityInfo().GetName())
+                    switch (IesEntity.DataName)
                     {
                         case "IES.HANDLING":
                             form = new HandlingForm();
@@ -256,16 +258,15 @@ namespace IXRARIX.Client
                         // content is Base64 text, and a malformed value makes
                         // Convert.FromBase64String throw a FormatException.
                         case "IES.IRP_ATTACHMENT_DOC":
-                            (IesEntity as IRP_ATTACHMENT_DOC).SetLoadOptions(new PartialLoadOptions());
 
                             // Unlike the call above, this cast is not checked against null; the
                             // entity name guarantees the type.
                             IRP_ATTACHMENT_DOC doc = IesEntity as IRP_ATTACHMENT_DOC;
-                            doc.GetLoadOptions().AddAttribute(IRP_ATTACHMENT_DOC.siaContentB64);
-                            doc.GetLoadOptions().AddAttribute(IRP_ATTACHMENT_DOC.siaName);
-                            doc.Load(false);
-                            byte[] data = Convert.FromBase64String(doc.ContentB64.GetValue());
-                            ClientFile.OpenFileSimple(doc.Name.GetValue(), data, null, false, null, null);
+                            doc.FetchAttributes.Add(IRP_ATTACHMENT_DOC.siaContentB64);
+                            doc.FetchAttributes.Add(IRP_ATTACHMENT_DOC.siaName);
+                            doc.Fetch();
+                            byte[] data = Convert.FromBase64String(doc.ContentB64.Value);
+                            ClientFile.OpenFileSimple(doc.Name.Value, data, null, false, null, null);
                             break;
                     }
                     // Entities with no case here, or attachments, leave form null, and the command
@@ -286,11 +287,10 @@ namespace IXRARIX.Client
                         IXRARIX.Entities.INSURED_RIGTH_PROTECT irp_do = (Entities.INSURED_RIGTH_PROTECT)process.Object;
                         // Only the work-status path is loaded before the archive flag is set.
                         // CallUpdate then writes the record back with IsArchive true.
-                        irp_do.SetLoadOptions(new PartialLoadOptions());
-                        irp_do.GetLoadOptions().AddPath(new Path(INSURED_RIGTH_PROTECT.sichWorkStatus));
-                        irp_do.Load();
-                        irp_do.IsArchive.SetValue(true);
-                        irp_do.CallUpdate();
+                                                irp_do.FetchAttributes.Add(new Path(INSURED_RIGTH_PROTECT.sichWorkStatus));
+                        irp_do.Fetch();
+                        irp_do.IsArchive.Value = true;
+                        irp_do.Save();
                         process.SendOnServer = false;
                     }
                     break;
@@ -299,11 +299,10 @@ namespace IXRARIX.Client
                         // возврат из архива
                         IXRARIX.Entities.INSURED_RIGTH_PROTECT irp_undo = (Entities.INSURED_RIGTH_PROTECT)process.Object;
                         // Mirror of DoArchive, clearing IsArchive instead of setting it.
-                        irp_undo.SetLoadOptions(new PartialLoadOptions());
-                        irp_undo.GetLoadOptions().AddPath(new Path(INSURED_RIGTH_PROTECT.sichWorkStatus));
-                        irp_undo.Load();
-                        irp_undo.IsArchive.SetValue(false);
-                        irp_undo.CallUpdate();
+                                                irp_undo.FetchAttributes.Add(new Path(INSURED_RIGTH_PROTECT.sichWorkStatus));
+                        irp_undo.Fetch();
+                        irp_undo.IsArchive.Value = false;
+                        irp_undo.Save();
 
                         process.SendOnServer = false;
                     }
@@ -316,20 +315,20 @@ namespace IXRARIX.Client
                         {
                             // Opening clears the user closing date and sets work status 0. Close
                             // sets it to 1, so 0 and 1 are the open and closed states.
-                            irp.UserClosingDate.SetNull(true);
-                            irp.WorkStatus.SetValue(0);
+                            irp.UserClosingDate.SetNull();
+                            irp.WorkStatus.Value = 0;
                             // ClosingUser is overwritten on open as well. It records the current
                             // user, or null when no user is configured.
                             if (Entities.LocalConfiguration.CurrentUser != null)
                             {
-                                irp.ClosingUser = (Entities.USERS)Entities.LocalConfiguration.CurrentUser.ToReference(null);
+                                irp.ClosingUser = Entities.LocalConfiguration.CurrentUser;
                             }
                             else
                             {
                                 irp.ClosingUser = null;
                             }
 
-                            EntityUpdater.Update(irp);
+                            irp.Save();
                         }
                         process.SendOnServer = false;
                     }
@@ -369,11 +368,11 @@ namespace IXRARIX.Client
                                 // unchanged.
                                 if (closeDate.HasValue)
                                 {
-                                    irp.UserClosingDate.SetValue(closeDate.Value);
-                                    irp.ClosingUser = (Entities.USERS)Entities.LocalConfiguration.CurrentUser.ToReference(null);
-                                    irp.WorkStatus.SetValue(1);
+                                    irp.UserClosingDate.Value = closeDate.Value;
+                                    irp.ClosingUser = Entities.LocalConfiguration.CurrentUser;
+                                    irp.WorkStatus.Value = 1;
 
-                                    EntityUpdater.Update(irp);
+                                    irp.Save();
                                 }
                             }
                             else
@@ -388,7 +387,19 @@ namespace IXRARIX.Client
                 case "ManualLoadIrp":
                     // This opens a ZIP picker and passes the chosen file to the shared loader with
                     // fixed options.
-                    Utils.LoadSelectedFile("ZIP файл (*.zip)|*.zip", 0, 7, false, false, "Загрузка обращений и жалоб граждан", null);
+                    var dialog = new OpenFileDialog { Filter = "ZIP файл (*.zip)|*.zip" };
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        // 008's InsuredRightProtectProcessHandler loads it as the import record of its process key.
+                        var pio = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance("IES.PROCESS_IMPORT_OBJECT", true);
+                        pio.LoadFrom.Value = (int)IXRARIX.Processes.ImportDataProcess.LoadFrom.FileSystem;
+                        pio.LoadType.Value = 0;
+                        pio.ImportRecord = (IMPORT_RECORD)new Query("IES.IMPORT_RECORD") { Condition = new Criterion(IMPORT_RECORD.siaProcessName, new ConstOperand("InsuredRightProtect")) }.Run().FirstOrDefault();
+                        pio.LoadFile(System.IO.File.ReadAllBytes(dialog.FileName));
+                        pio.Filename.Value = System.IO.Path.GetFileName(dialog.FileName);
+                        IXRARIX.Processes.ImportDataProcess.Run(pio);
+                        MessageBox.Show("Успешно загружен", "Загрузка обращений и жалоб граждан");
+                    }
                     process.SendOnServer = false;
                     break;
             }
@@ -401,46 +412,46 @@ namespace IXRARIX.Client
                 // Standard commands are stripped from every INSURED_RIGTH_PROTECT menu.
                 // Administration commands are stripped too unless the administration module is
                 // loaded.
-                collection.RemoveCommands(SimpleBase.StandardCommands);
+                collection.RemoveCommands(BaseObject.StandardCommands);
                 if (!AdministrationClientModule.IsLoaded())
                 {
-                    collection.RemoveCommands(SimpleBase.AdministrationCommands);
+                    collection.RemoveCommands(BaseObject.AdministrationCommands);
                 }
 
                 // In the Before pass no record state is known yet, so archive direction is taken
                 // from the context name, and Open and Close are both added unconditionally. In the
                 // later pass they are chosen from the record's own fields.
-                if (requestType == CommandRequestType.Before)
+                if (requestType == GEst.CommandsRequestType.ListContextMenu)
                 {
                     // Any context whose name contains "archive", such as "operator_archive",
                     // counts as the archive view. Renaming those contexts changes which archive
                     // command appears.
                     if (context != null && context.Contains("archive"))
-                        collection.AddCommand(CommandCaptionAction.Create("Вернуть из архива", "UndoArchive"), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Вернуть из архива", "UndoArchive"), null, null);
                     else
-                        collection.AddCommand(CommandCaptionAction.Create("В архив", "DoArchive"), null, null);
-                    collection.AddCommand(CommandCaptionAction.Create("Открыть", "Open"), null, null);
-                    collection.AddCommand(CommandCaptionAction.Create("Закрыть\u00A0", "Close"), null, null); // сделано с пробелом, чтобы были разные
+                        collection.AddToAll(ProcessCommand.CreateForObject("В архив", "DoArchive"), null, null);
+                    collection.AddToAll(ProcessCommand.CreateForObject("Открыть", "Open"), null, null);
+                    collection.AddToAll(ProcessCommand.CreateForObject("Закрыть\u00A0", "Close"), null, null); // сделано с пробелом, чтобы были разные
 
                 }
                 else
                 {
                     IXRARIX.Entities.INSURED_RIGTH_PROTECT irp = (IXRARIX.Entities.INSURED_RIGTH_PROTECT)bo;
-                    if (irp.IsArchive.GetValue())
-                        collection.AddCommand(CommandCaptionAction.Create("Вернуть из архива", "UndoArchive"), null, null);
+                    if (irp.IsArchive.Value)
+                        collection.AddToAll(ProcessCommand.CreateForObject("Вернуть из архива", "UndoArchive"), null, null);
                     else
-                        collection.AddCommand(CommandCaptionAction.Create("В архив", "DoArchive"), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("В архив", "DoArchive"), null, null);
 
                     // "Open" is offered only for a closed record when LocalAdminClientModule is
                     // loaded. A closed record without that module gets neither Open nor Close, and
                     // an open record always gets Close.
                     if (!irp.UserClosingDate.IsNull && LocalAdminClientModule.IsLoaded)
                     {
-                        collection.AddCommand(CommandCaptionAction.Create("Открыть", "Open"), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Открыть", "Open"), null, null);
                     }
                     else if (irp.UserClosingDate.IsNull)
                     {
-                        collection.AddCommand(CommandCaptionAction.Create("Закрыть\u00A0", "Close"), null, null); // сделано с пробелом, чтобы были разные
+                        collection.AddToAll(ProcessCommand.CreateForObject("Закрыть\u00A0", "Close"), null, null); // сделано с пробелом, чтобы были разные
                     }
                 }
             }

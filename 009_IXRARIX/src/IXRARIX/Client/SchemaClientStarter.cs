@@ -103,7 +103,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ActsUnloadClientModule"), typeof(ActsUnloadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CancerReestrClientModule"), typeof(CancerReestrClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ContractClientModule"), typeof(ContractClientModule)); 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModule"), typeof(ControlRegistrationClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModule"), typeof(ControlRegistrationClientModule));  
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModuleSecondLevel"), typeof(ControlRegistrationClientModuleSecondLevel)); 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DiagramViewerClientModule"), typeof(DiagramViewerClientModule)); 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DispDirectClientModule"), typeof(DispDirectClientModule));  
@@ -149,7 +149,7 @@ namespace IXRARIX.Client
 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistClientModule"), typeof(EconomistClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyClientModule"), typeof(PolicyClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "InsuredRightsClientModule"), typeof(InsuredRightsClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "InsuredRightsClientModule"), typeof(InsuredRightsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TFomsImportClientModule"), typeof(TFomsImportClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IESClientCommandUIHandler"), typeof(IESClientCommandUIHandler));
 

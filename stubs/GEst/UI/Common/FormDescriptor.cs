@@ -20,7 +20,7 @@ namespace GEst.UI.Common
         /// <summary>The list's entity and title as list parameters.</summary>
         public StandardListFormParameters ToParameters()
         {
-            return new StandardListFormParameters { Entity = ((INamedFormItem)this).PlainListName, Title = ListTitle };
+            return new StandardListFormParameters { Entity = ((INamedFormItem)this).PlainListName, Title = ListTitle, Condition = Condition };
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the framework's register-form command (RaldaVia.Client.UI.CommandReestrOpenForm): the list
-// of an entity under a title, opened as the client's COMMAND_OPEN_LIST (its filter and icon kept for the list).
+// of an entity under a title, opened as the client's COMMAND_OPEN_LIST (a filter that is a condition picks the objects listed).
 using GEst.UI.Common;
 using RaldaVia.Common;
 
@@ -25,7 +25,7 @@ namespace RaldaVia.Client.UI
             ((INamedFormItem)descriptor).PlainListName = RelationName;
             var process = new Process("COMMAND_OPEN_LIST");
             process.SetParameterValue("ListParams", descriptor);
-            process.SetParameterValue("Filter", Filter);
+            descriptor.Condition = Filter as GEst.Expression.ICondition;
             process.Run();
         }
     }

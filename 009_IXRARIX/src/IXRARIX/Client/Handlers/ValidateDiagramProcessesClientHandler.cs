@@ -1,4 +1,5 @@
 using GEst.Common;
+using IXRARIX.Entities.Handlers;
 using System.Collections.Generic;
 
 namespace IXRARIX.Client.Handlers
@@ -10,7 +11,7 @@ namespace IXRARIX.Client.Handlers
             var keys = new List<ProcessKey>();
             // Diagram validation notices go only to the diagram-editor step, and the key's second
             // argument is null.
-            keys.Add(new ProcessKey(nameof(IntroHelper.OpenDiagramEditor), null));
+            keys.Add(new ProcessKey("OpenDiagramEditor", null));
             return keys;
         }
     }
