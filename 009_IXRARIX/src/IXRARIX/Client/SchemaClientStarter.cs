@@ -127,7 +127,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyManualExpertiseClientModule"), typeof(PolicyManualExpertiseClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyTaskManageClintModule"), typeof(PolicyTaskManageClintModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ServiceLinkModule"), typeof(ServiceLinkModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SurveyClientModule"), typeof(SurveyClientModule));   
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SurveyClientModule"), typeof(SurveyClientModule));   
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TarifAgreementClientModule"), typeof(TarifAgreementClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ViewForForeignSMOClientModule"), typeof(ViewForForeignSMOClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VMPDirectionClientModule"), typeof(VMPDirectionClientModule));   

@@ -13,27 +13,23 @@ namespace IXRARIX.Client
     {
         public static bool IsLoaded()
         {
-            return PriteTra.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(
-                new RaldaVia.Client.ClientModuleBase.ModuleDescriptor("IES", "SurveyClientModule"));
+            return GEst.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(
+                new RaldaVia.Common.ComponentKey("IES", "SurveyClientModule"));
         }
 
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
-            var report2 = commands.AddContextCommand("Анкетирование");
-            IXRARIX.Vspo.VspoReport rep = IXRARIX.Vspo.VspoReport.FindOneByReportName("IES.SURVEY");
+            var report2 = commands["Анкетирование"];
+            GEst.Description.IObjectDescription rep = GEst.Common.BaseObject.GetObjectDescription("IES.SURVEY");
             // The report list query runs once here for the emptiness check and again in the loop
             // below. When nothing is linked to the survey report, no survey submenu entries are
             // created.
-            if (IXRARIX.Vspo.ContextHelper.Profile<IXRARIX.Vspo.VPTable>().SelectOneObject().RelationProperty<IXRARIX.Vspo.VspoReport>(c => c.Report, rep).SelectObjects().Count() > 0)
+            if (GEst.Description.ObjectDescriptionHelper.CurrentSet.DerivedDescriptions[rep].Count() > 0)
             {
-                foreach (IXRARIX.Vspo.VspoReport r in IXRARIX.Vspo.ContextHelper.Profile<IXRARIX.Vspo.VPTable>().SelectOneObject().RelationProperty<IXRARIX.Vspo.VspoReport>(c => c.Report, rep).SelectObjects())
+                foreach (GEst.Description.IObjectDescription r in GEst.Description.ObjectDescriptionHelper.CurrentSet.DerivedDescriptions[rep])
                 {
-                    PriteTra.Client.ContextCommand r1 = new PriteTra.Client.ContextCommand();
-                    // The form name goes in ActionName and the title in ActionParam, and the
-                    // factory reads both back when it builds the command.
-                    r1.ActionName = r.ReportFormName;
-                    r1.ActionParam = r.ReportTitle;
-                    report2.Add(PriteTra.Client.ContextHelper.Profile<PriteTra.UI.Common.ContextCommandsFactory>().SelectOneObject().CreateContextCommand("Анкетирование", CommandSurvey, r1));
+                    // The entity's name is the command's list and its caption the title.
+                    report2.Add(new RaldaVia.Client.OpenListCommand(r.Caption ?? r.Name, r.Name));
                 }
             }
         }
@@ -50,9 +46,9 @@ namespace IXRARIX.Client
             if (process.Name == "COMMAND_OPEN_FORM")
             {
                 var context = process.GetParameter("Context");
-                // The cast assumes the process object is a VspoReport. Any other object type
+                // The cast assumes the process object is a SURVEY. Any other object type
                 // throws InvalidCastException.
-                var bo = (IXRARIX.Vspo.VspoReport)process.Object;
+                var bo = (IXRARIX.Entities.SURVEY)process.Object;
 
                 RaldaVia.Client.AutoDataForm form = new RaldaVia.Client.AutoDataForm();
                 form.Data = bo;
