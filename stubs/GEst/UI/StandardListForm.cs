@@ -46,7 +46,7 @@ namespace GEst.UI
             base.OnLoad(e);
             Text = Parameters == null ? "" : Parameters.Title ?? Parameters.Entity;
             if (Parameters != null)
-                foreach (object item in GEst.Common.Apartment.Root.GetObjects(Parameters.Entity))
+                foreach (object item in new GEst.Expression.Query(Parameters.Entity) { Condition = Parameters.Condition }.Run())
                     list.Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
         }
 

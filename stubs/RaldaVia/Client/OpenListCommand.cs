@@ -9,6 +9,9 @@ namespace RaldaVia.Client
     {
         public string Entity { get; private set; }
 
+        /// <summary>The objects listed: those matching it (all when null).</summary>
+        public GEst.Expression.ILexem Condition { get; set; }
+
         public OpenListCommand(string text, string entity)
         {
             Text = text;
@@ -17,7 +20,7 @@ namespace RaldaVia.Client
 
         public override void Execute()
         {
-            var descriptor = new FormDescriptor { ListTitle = Text };
+            var descriptor = new FormDescriptor { ListTitle = Text, Condition = Condition };
             ((INamedFormItem)descriptor).PlainListName = Entity;
             var process = new Process("COMMAND_OPEN_LIST");
             process.SetParameterValue("ListParams", descriptor);

@@ -12,8 +12,11 @@ using GEst.Client.Configuration;
 using GEst.Client.ClientModules;
 using GEst.UI.Common;
 
+using GEst.Expression;
+using IXRARIX.Entities;
+using GEst.Common.Commands;
 using CommandDescription = GEst.Common.Commands.CommandDescription;
-using NavigationGroup = GEst.Common.Commands.NavigationGroup;
+using NavigationGroup = RaldaVia.Commands.Commands;
 
 namespace IXRARIX.Client
 {
@@ -29,7 +32,7 @@ namespace IXRARIX.Client
         {
             // Checks the module name given here, not this class's own name, so the result reflects
             // whether that module is loaded.
-            get { return ClientModulesProcessor.IsModuleLoaded(new ModuleName("IES", "MedicalExpertiseClientModule")); }
+            get { return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "MedicalExpertiseClientModule")); }
         }
 
         /// <summary>
@@ -42,7 +45,7 @@ namespace IXRARIX.Client
             // strings must stay identical or the placement and the group will not match.
             CommandPlacements.Add(new CommandPlacement("Журнал \"Судебные иски\"", "SetTreeLinks", String.Empty));
 
-            NavigationGroup actionGroup = commands.GetNavigationGroup("Журнал \"Судебные иски\"");
+            NavigationGroup actionGroup = commands.AddCommand("Журнал \"Судебные иски\"");
             CommandDescription command = null;
 
             command = new CommandDescription();
@@ -55,10 +58,10 @@ namespace IXRARIX.Client
             // differ only in this condition on the archive field: false here, true for the
             // archive. Together they split records so each claim shows in exactly one of the two
             // lists.
-            command.Condition = new EqualExpression(RegressionAction.ArchiveField, new ConstantExpression(false));
+            command.Condition = new Criterion(REGRESSION_ACTION.siaIsArchive, new ConstOperand(false));
             actionGroup.Add(NavigationCommandHelper.Prepare(CommandTokenHelper.FromDescription(command)));
 
-            NavigationGroup actionDictGroup = actionGroup.GetNavigationGroup("Справочники");
+            NavigationGroup actionDictGroup = actionGroup.AddCommand("Справочники");
 
             command = new CommandDescription();
             command.Name = "Вид судебного процесса";
@@ -168,7 +171,7 @@ namespace IXRARIX.Client
             command.Reference = "IES.REGRESSION_ACTION_archive";
             command.ColorField = "COLOR_TYPE";
             command.Enable = true;
-            command.Condition = new EqualExpression(RegressionAction.ArchiveField, new ConstantExpression(true));
+            command.Condition = new Criterion(REGRESSION_ACTION.siaIsArchive, new ConstOperand(true));
             actionGroup.Add(NavigationCommandHelper.Prepare(CommandTokenHelper.FromDescription(command)));
         }
 
@@ -217,7 +220,7 @@ namespace IXRARIX.Client
         /// <param name="processOutput">Выходная информация обработки технологического процесса</param>
         public override void Prepare(Process process, ProcessOutput processOutput)
         {
-            DisplayedObject displayedObj = process.Object as DisplayedObject;
+            BaseObject displayedObj = process.Object as BaseObject;
 
             switch (process.Name)
             {
@@ -230,7 +233,7 @@ namespace IXRARIX.Client
 
                         // A navigation context with no case leaves form null, so no form is opened
                         // and no error is raised.
-                        switch (displayedObj.NavigationContext.GetName())
+                        switch (displayedObj.DataName)
                         {
                             case "IES.REGRESSION_ACTION":
                                 form = new RegressionActionForm();
@@ -298,23 +301,23 @@ namespace IXRARIX.Client
                 case "DoArchive":
                     // The cast throws if the process object is not a RegressionAction. The archive
                     // commands are only added to the navigation panel for such objects.
-                    RegressionAction regActionA = (RegressionAction)process.Object;
+                    REGRESSION_ACTION regActionA = (REGRESSION_ACTION)process.Object;
                     
-                    regActionA.dbState().SetArchive(true);
+                    regActionA.IsArchive.Value = (true);
 
                     // The status is found by its display name, so renaming "Закрыт" in the
                     // dictionary makes this lookup fail and triggers the prompt below.
-                    DictStatusRaQuery queryStateA = new DictStatusRaQuery("IES.RAD_STATUS", new EqualExpression(DictStatusRa.NameField, new ConstantExpression("Закрыт")));
+                    Query queryStateA = new Query("IES.RAD_STATUS") { Condition = new Criterion(RAD_STATUS.siaStatus, new ConstOperand("Закрыт")) };
                     // At most one row is fetched, so a count of 1 means a match exists and any
                     // other count means none was found.
-                    queryStateA.RecordsCount = 1;
-                    RaldaVia.Entities.DataCollectionBase statusesA = queryStateA.SelectData();
+                    queryStateA.Top = 1;
+                    QueryResult statusesA = queryStateA.Run();
 
                     if (statusesA.Count == 1)
                     {
                         // When a match exists, the claim takes the "Закрыт" status. If the user
                         // continues without one, the claim keeps whatever status it already had.
-                        regActionA.SetStatus((DictStatusRa)statusesA[0]);
+                        regActionA.RadStatus = (RAD_STATUS)statusesA[0];
                     }
                     else
                     {
@@ -328,7 +331,7 @@ namespace IXRARIX.Client
                     }
                     // Saving goes through the object itself. SendOnServer is then cleared so the
                     // command is not sent a second time.
-                    regActionA.SendDataOnServer();
+                    regActionA.Save();
                     process.SendOnServer = false;
                     break;
 
@@ -337,18 +340,18 @@ namespace IXRARIX.Client
                 #region UndoArchive
 
                 case "UndoArchive":
-                    RegressionAction regActionUa = (RegressionAction)process.Object;
+                    REGRESSION_ACTION regActionUa = (REGRESSION_ACTION)process.Object;
                     
-                    regActionUa.dbState().SetArchive(false);
+                    regActionUa.IsArchive.Value = (false);
 
                     // Same lookup by display name as in DoArchive, here for "В работе".
-                    DictStatusRaQuery queryStateUa = new DictStatusRaQuery("IES.RAD_STATUS", new EqualExpression(DictStatusRa.NameField, new ConstantExpression("В работе")));
-                    queryStateUa.RecordsCount = 1;
-                    RaldaVia.Entities.DataCollectionBase statusesUa = queryStateUa.SelectData();
+                    Query queryStateUa = new Query("IES.RAD_STATUS") { Condition = new Criterion(RAD_STATUS.siaStatus, new ConstOperand("В работе")) };
+                    queryStateUa.Top = 1;
+                    QueryResult statusesUa = queryStateUa.Run();
 
                     if (statusesUa.Count == 1)
                     {
-                        regActionUa.SetStatus((DictStatusRa)statusesUa[0]);
+                        regActionUa.RadStatus = (RAD_STATUS)statusesUa[0];
                     }
                     else
                     {
@@ -362,11 +365,11 @@ namespace IXRARIX.Client
                             // Unlike DoArchive, confirming without the status clears it
                             // explicitly, so a claim back from the archive never keeps its
                             // "Закрыт" status.
-                            regActionUa.SetStatus(null);
+                            regActionUa.RadStatus = null;
                         }
                     }
                     // The archive flag and status are saved together in this one send.
-                    regActionUa.SendDataOnServer();
+                    regActionUa.Save();
                     process.SendOnServer = false;
                     break;
 
@@ -383,11 +386,11 @@ namespace IXRARIX.Client
         /// <param name="requestType">Тип запроса данных для элемента дерева</param>
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
-            if (bo is RegressionAction)
+            if (bo is REGRESSION_ACTION)
             {
                 // The generic add command is removed for claims in both lists, so records are not
                 // created from this panel.
-                collection.RemoveNavCommand(DisplayedObject.commandAdd);
+                collection.RemoveByName(BaseObject.NewObjectCommandName);
 
                 // With no context neither archive command is added.
                 if (context != null)
@@ -396,11 +399,11 @@ namespace IXRARIX.Client
                     // apart from the ordinary list that shares the same context name.
                     if (context.Contains("archive"))
                     {
-                        collection.Add(CommandTokenHelper.ToNavigationCommand("Вернуть из архива", "UndoArchive"), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Вернуть из архива", "UndoArchive"), null, null);
                     }
                     else
                     {
-                        collection.Add(CommandTokenHelper.ToNavigationCommand("В архив", "DoArchive"), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("В архив", "DoArchive"), null, null);
                     }
                 }
             }
@@ -415,7 +418,7 @@ namespace IXRARIX.Client
         {
             // Whether the module loads depends only on this access check; when it returns false,
             // none of the navigation groups or commands above are registered.
-            return Utils.TryClientModuleAccess();
+            return GEst.Client.Utils.TryClientModuleAccess();
         }
     }
 }

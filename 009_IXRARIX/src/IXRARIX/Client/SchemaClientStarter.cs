@@ -172,7 +172,7 @@ namespace IXRARIX.Client
 
 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IszlCommunicationClientModule"), typeof(IszlCommunicationClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "RegressionActionClientModule"), typeof(RegressionActionClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "RegressionActionClientModule"), typeof(RegressionActionClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FoldersClientModule"), typeof(FoldersClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadSettingsClientModule"), typeof(ZENDATRA.Client.LoadSettingsClientModule));
             #endregion

@@ -13,5 +13,8 @@ namespace GEst.Common.UI
 
         /// <summary>The window's title; the entity name when empty.</summary>
         public string Title { get; set; }
+
+        /// <summary>The objects listed: those matching it (all when null).</summary>
+        public GEst.Expression.ILexem Condition { get; set; }
     }
 }

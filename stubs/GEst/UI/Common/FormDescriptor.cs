@@ -17,10 +17,13 @@ namespace GEst.UI.Common
 
         public bool OpenInModalMode { get; set; }
 
+        /// <summary>The objects listed: those matching it (all when null).</summary>
+        public GEst.Expression.ILexem Condition { get; set; }
+
         /// <summary>The list's entity and title as list parameters.</summary>
         public StandardListFormParameters ToParameters()
         {
-            return new StandardListFormParameters { Entity = ((INamedFormItem)this).PlainListName, Title = ListTitle };
+            return new StandardListFormParameters { Entity = ((INamedFormItem)this).PlainListName, Title = ListTitle, Condition = Condition };
         }
     }
 }
