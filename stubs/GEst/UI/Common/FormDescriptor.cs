@@ -17,6 +17,9 @@ namespace GEst.UI.Common
 
         public bool OpenInModalMode { get; set; }
 
+        /// <summary>The objects listed: those matching it (all when null).</summary>
+        public GEst.Expression.ILexem Condition { get; set; }
+
         /// <summary>The list's entity and title as list parameters.</summary>
         public StandardListFormParameters ToParameters()
         {
