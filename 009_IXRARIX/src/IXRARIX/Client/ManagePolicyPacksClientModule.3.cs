@@ -19,41 +19,37 @@ namespace IXRARIX.Client
     /// </summary>
     public class ManagePolicyPacksClientModule : ClientModuleBase, IContextCommandProvider
     {
+        const string LoadSMOPolicyPack = "LoadSMOPolicyPack";
+        const string OpenContext = "Open";
+        const string ClosedContext = "Closed";
+
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
-            RaldaVia.Commands.Commands policyPacks = commands.GetFolder("Регистр полисов/Пакеты полисов");
+            RaldaVia.Commands.Commands policyPacks = commands.AddCommand("Регистр полисов/Пакеты полисов");
 
             // The create and load actions are added only when the first session organization has
             // type code 0; with no organizations, GetValues()[0] throws.
-            if (((KeyedDictionary<string, OrganizationInfo>)ClientSession.Organizations).GetValues()[0].GetOrganization().GetOrganizationType().GetCode() == 0)
+            if (CompanySettingsHolder.CurrentHolder.GetValues()[0].Company.CompanyType.Value == COMPANY._CompanyType._0)
             {
-                RaldaVia.Commands.Commands actionsExp = commands.GetGroup("Действия");
+                RaldaVia.Commands.Commands actionsExp = commands.AddCommand("Действия");
 
-                actionsExp.AddCommand(new ProcessCommand("Создать пакеты полисов на даты", "CreateAllPolicyPacks"));
+                actionsExp.Add(new CustomCommand("Создать пакеты полисов на даты", "CreateAllPolicyPacks"));
 
                 var processLoadFromSMO = new Process(LoadSMOPolicyPack);
-                actionsExp.AddCommand(new ProcessCommand("Загрузка пакета полисов от СМО", processLoadFromSMO));
+                actionsExp.Add(new CustomCommand("Загрузка пакета полисов от СМО", processLoadFromSMO.Name));
             }
 
-            ListCommand newExpression;
+            OpenListCommand newExpression;
 
-            newExpression = new ListCommand();
-            newExpression.Caption = "Открытые";
-            newExpression.TypeName = "IES.POLICY_PACK";
-            newExpression.Context = OpenContext;
-            newExpression.ShowInMainMenu = false;    // выводить в главное меню или нет
-            newExpression.Filter = new DT.KeyValueM(PolicyPack.FLDCLOSED, new IXRARIX.Client.LocalEntities.BoolC(false));
+            newExpression = new OpenListCommand("Открытые", "IES.POLICY_PACK");
+            newExpression.Condition = new GEst.Expression.Criterion(POLICY_PACK.siaIsFinished, new GEst.Expression.ConstOperand(false));
 
-            policyPacks.Add(CommandDecorator.Decorate(ProcessCommand.FromListCommand(newExpression)));
+            policyPacks.Add(newExpression);
 
-            newExpression = new ListCommand();
-            newExpression.Caption = "Закрытые";
-            newExpression.TypeName = "IES.POLICY_PACK";
-            newExpression.Context = ClosedContext;
-            newExpression.ShowInMainMenu = false;    // выводить в главное меню или нет
-            newExpression.Filter = new DT.KeyValueM(PolicyPack.FLDCLOSED, new IXRARIX.Client.LocalEntities.BoolC(true));
+            newExpression = new OpenListCommand("Закрытые", "IES.POLICY_PACK");
+            newExpression.Condition = new GEst.Expression.Criterion(POLICY_PACK.siaIsFinished, new GEst.Expression.ConstOperand(true));
 
-            policyPacks.Add(CommandDecorator.Decorate(ProcessCommand.FromListCommand(newExpression)));
+            policyPacks.Add(newExpression);
         }
 
         public override List<ProcessKey> GetProcessKeys()
@@ -71,7 +67,7 @@ namespace IXRARIX.Client
         public override void Prepare(Process process, ProcessOutput processOutput)
         {
             var contextString = process.GetParameter("Context");
-            var bo = process.Object as BusinessObject;
+            var bo = process.Object as BaseObject;
 
             switch(process.Name)
             {
@@ -84,8 +80,8 @@ namespace IXRARIX.Client
                         var dict = new Dictionary<string, object>();
                         dict.Add("DateBegin", getBeginEndDateForm.DateBegin);
                         dict.Add("DateEnd", getBeginEndDateForm.DateEnd);
-                        dict.Add("date", ServerTime.GetToday());
-                        DataServer.Instance.ExecuteProcedure("sp_CreateAllPolicyPacks", dict);
+                        dict.Add("date", DateTime.Today);
+                        GEst.Processes.ExecStoredProcedureProcess.Run("sp_CreateAllPolicyPacks", dict);
                     }
                     process.SendOnServer = false;
                     break;
@@ -116,16 +112,16 @@ namespace IXRARIX.Client
 
                 case "COMMAND_OPEN_FORM":
                     IForm form = null;
-                    if (bo != null && bo.Metadata.GetTypeName() == "IES.POLICY_PACK")
+                    if (bo != null && bo.DataName == "IES.POLICY_PACK")
                     {
                         // Type code 0 chooses between opening PolicyPackForm and loading a file
                         // for validation; the same index-0 rule as in InitializeModule applies.
-                        var isSMO = ((KeyedDictionary<string, OrganizationInfo>)ClientSession.Organizations).GetValues()[0].GetOrganization().GetOrganizationType().GetCode() == 0;
+                        var isSMO = CompanySettingsHolder.CurrentHolder.GetValues()[0].Company.CompanyType.Value == COMPANY._CompanyType._0;
 
                         // Main-context objects are treated as the new-item request: bo is cleared
                         // so the form starts empty, or, for other organization types, no form
                         // opens and the file is sent to the FLK service.
-                        if (bo.IsInMainContext())
+                        if (bo.IsNew)
                         {
                             if (isSMO)
                             {
@@ -144,7 +140,7 @@ namespace IXRARIX.Client
                                         // rethrown, a string is the error report to save, and a
                                         // Boolean means success. Any other result leaves no
                                         // message.
-                                        var response = FlkService.LoadFile(File.ReadAllBytes(ofd.FileName), Path.GetFileName(ofd.FileName),FlkService.LoadType.LoadA08);
+                                        var response = IXRARIX.Processes.LoadPP.Run(File.ReadAllBytes(ofd.FileName), Path.GetFileName(ofd.FileName), IXRARIX.Processes.LoadPP.From.FOMS);
                                         if (response is Exception)
                                         {
                                             throw (Exception)response;
@@ -194,7 +190,7 @@ namespace IXRARIX.Client
                     break;
 
                 case "A08ByHand":
-                    var packKeyToA08 = process.Object as PolicyPack;
+                    var packKeyToA08 = process.Object as POLICY_PACK;
                     if(packKeyToA08 != null)
                     {
                         SelectFlagForm selectFlagAHand = new SelectFlagForm();
@@ -202,32 +198,32 @@ namespace IXRARIX.Client
                         {
                             // The A08 re-send goes out only after the flag form is confirmed, and
                             // it passes the chosen mask.
-                            IXRARIX.Utils.PolicyPackTasks.SendRequestByHand(packKeyToA08, IXRARIX.Utils.PolicyPackTasks.RequestType.A08, selectFlagAHand.Mask);
+                            PolicyPackTasks.SendRequestByHand(packKeyToA08, PolicyPackTasks.RequestType.A08, selectFlagAHand.Mask);
                         }
                         
                     }
                     process.SendOnServer = false;
                     break;
                 case "ZP1ByHand":
-                    var packKeyToZP1 = process.Object as PolicyPack;
+                    var packKeyToZP1 = process.Object as POLICY_PACK;
                     if (packKeyToZP1 != null)
                     {
-                        IXRARIX.Utils.PolicyPackTasks.SendRequestByHand(packKeyToZP1, IXRARIX.Utils.PolicyPackTasks.RequestType.ZP1);
+                        PolicyPackTasks.SendRequestByHand(packKeyToZP1, PolicyPackTasks.RequestType.ZP1);
                     }
                     process.SendOnServer = false;
                     break;
                 case "ReplistByHand":
-                    var packKeyRP = process.Object as PolicyPack;
+                    var packKeyRP = process.Object as POLICY_PACK;
                     if (packKeyRP != null)
                     {
                         // Only the result field is loaded before the stored XML text is parsed.
-                        packKeyRP.SetLoadFields(new FieldSet(PolicyPack.FLDRESULT));
-                        packKeyRP.Load();
+                        packKeyRP.FetchAttributes.Add(new GEst.Expression.Path(POLICY_PACK.siaRepXml));
+                        packKeyRP.Fetch(true);
                         var xmlDoc = new XmlDocument();
                         // With XmlResolver set to null, external entities and DTDs in the stored
                         // result are not fetched.
                         xmlDoc.XmlResolver = null;
-                        xmlDoc.LoadXml(packKeyRP.GetResult().GetText());
+                        xmlDoc.LoadXml(packKeyRP.RepXml.Value);
 
                         // The default save name is taken from REPLIST/FILENAME; if that node is
                         // missing, fileNameNode is null and the InnerText read throws.
@@ -255,18 +251,18 @@ namespace IXRARIX.Client
         {
             // The re-send commands appear only in the open-packs context; the protocol export is
             // offered in every context.
-            if (bo is PolicyPack)
+            if (bo is POLICY_PACK)
             {
                 if (context == OpenContext)
                 {
-                    collection.AddContextCommand(ProcessCommand.CreateContextCommand("Отправить повторный A08", "A08ByHand"));
-                    collection.AddContextCommand(ProcessCommand.CreateContextCommand("Отправить повторный ZP1", "ZP1ByHand"));
+                    collection.AddToAll(ProcessCommand.CreateForObject("Отправить повторный A08", "A08ByHand"), null, null);
+                    collection.AddToAll(ProcessCommand.CreateForObject("Отправить повторный ZP1", "ZP1ByHand"), null, null);
                 }
-                collection.AddContextCommand(ProcessCommand.CreateContextCommand("Выгрузить протокол обработки", "ReplistByHand"));
+                collection.AddToAll(ProcessCommand.CreateForObject("Выгрузить протокол обработки", "ReplistByHand"), null, null);
 
                 // Sign-field commands are removed unless the administration module is loaded.
                 if (!AdministrationClientModule.IsLoaded()) {
-                    collection.RemoveFieldCommands(PolicyPack.FLDSIGN);
+                    collection.RemoveByName("Print");
 
                 }
 
