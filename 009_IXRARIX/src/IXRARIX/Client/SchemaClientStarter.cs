@@ -128,7 +128,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyTaskManageClintModule"), typeof(PolicyTaskManageClintModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ServiceLinkModule"), typeof(ServiceLinkModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SurveyClientModule"), typeof(SurveyClientModule));   
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TarifAgreementClientModule"), typeof(TarifAgreementClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TarifAgreementClientModule"), typeof(TarifAgreementClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ViewForForeignSMOClientModule"), typeof(ViewForForeignSMOClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VMPDirectionClientModule"), typeof(VMPDirectionClientModule));   
 

@@ -19,30 +19,22 @@ namespace IXRARIX.Client
 		/// </summary>
 		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{
-			RaldaVia.Commands.Commands pricing = commands.GetSubMenu("Ценообразование");
+			RaldaVia.Commands.Commands pricing = commands["Ценообразование"];
 
-			ListFormParameters agreements = new ListFormParameters() { Caption = "Тарифные соглашения" };
-			agreements.EntityName = "IES.TARIFF_AGREEMENT";
-			agreements.HasIcon = false;
-			MenuCommand menuItem = MenuCommand.Create(CommandFactory.CreateOpenListFormCommand(agreements));
+			OpenListCommand agreements = new OpenListCommand("Тарифные соглашения", "IES.TARIFF_AGREEMENT");
+			RaldaVia.Commands.Command menuItem = agreements;
 			pricing.Add(menuItem);
 
-			ListFormParameters soulTariffs = new ListFormParameters() { Caption = "Годовые подушевые нормативы" };
-			soulTariffs.EntityName = "IES.SOUL_TARIFF";
-			soulTariffs.HasIcon = false;
-			menuItem = MenuCommand.Create(CommandFactory.CreateOpenListFormCommand(soulTariffs));
+			OpenListCommand soulTariffs = new OpenListCommand("Годовые подушевые нормативы", "IES.SOUL_TARIFF");
+			menuItem = soulTariffs;
 			pricing.Add(menuItem);
 
-			ListFormParameters smoFinance = new ListFormParameters() { Caption = "Финансирование СМО на ведение дел" };
-			smoFinance.EntityName = "IES.SMO_FINANCE";
-			smoFinance.HasIcon = false;
-			menuItem = MenuCommand.Create(CommandFactory.CreateOpenListFormCommand(smoFinance));
+			OpenListCommand smoFinance = new OpenListCommand("Финансирование СМО на ведение дел", "IES.SMO_FINANCE");
+			menuItem = smoFinance;
 			pricing.Add(menuItem);
 
-			ListFormParameters staticSums = new ListFormParameters() { Caption = "Статичные суммы, установленные РФ" };
-			staticSums.EntityName = "IES.MIN_CBRF";
-			staticSums.HasIcon = false;
-			menuItem = MenuCommand.Create(CommandFactory.CreateOpenListFormCommand(staticSums));
+			OpenListCommand staticSums = new OpenListCommand("Статичные суммы, установленные РФ", "IES.MIN_CBRF");
+			menuItem = staticSums;
 			pricing.Add(menuItem);
 		}
 		#endregion
@@ -76,10 +68,10 @@ namespace IXRARIX.Client
 		{
 			process.GetParameter("Context");
 
-			BusinessObject ce = null;
-			if (process.Object is BusinessObject)
+			BaseObject ce = null;
+			if (process.Object is BaseObject)
 			{
-				ce = (BusinessObject)process.Object;
+				ce = (BaseObject)process.Object;
 			}
 			switch (process.Name)
 			{
@@ -90,18 +82,18 @@ namespace IXRARIX.Client
 					// The cast assumes the process object is a TARIFF_AGREEMENT; if it is not a
 					// BusinessObject, ce stays null and the property calls below fail.
 					var tariffAgreement = (IXRARIX.Entities.TARIFF_AGREEMENT)ce;
-					var expandTariffAgreement = new ExpandComplexPropExpression();
-					expandTariffAgreement.IncludeLexem(Lexem.Parent);
+					var expandTariffAgreement = new PathsCollection();
+					expandTariffAgreement.Add(Step.All);
 					// The expand paths name every collection read below, so coefficients, groups
 					// and the tariffs inside groups are filled before the loops walk them.
-					expandTariffAgreement.IncludePath(new Path(new PathItem[] { IXRARIX.Entities.TARIFF_AGREEMENT.sicAgreementCoefficients, Lexem.Parent }));
-					expandTariffAgreement.IncludePath(new Path(new PathItem[] { IXRARIX.Entities.TARIFF_AGREEMENT.sicTariffGroups, Lexem.Parent }));
-					expandTariffAgreement.IncludePath(new Path(new PathItem[] { IXRARIX.Entities.TARIFF_AGREEMENT.sicTariffGroups, IXRARIX.Entities.TARIFF_GROUP.sicAgreementTariffs, Lexem.Parent }));
-					tariffAgreement.FillComplexProps(expandTariffAgreement);
+					expandTariffAgreement.Add(new Path(new ILexem[] { IXRARIX.Entities.TARIFF_AGREEMENT.sicAgreementCoefficients, Step.All }));
+					expandTariffAgreement.Add(new Path(new ILexem[] { IXRARIX.Entities.TARIFF_AGREEMENT.sicTariffGroups, Step.All }));
+					expandTariffAgreement.Add(new Path(new ILexem[] { IXRARIX.Entities.TARIFF_AGREEMENT.sicTariffGroups, IXRARIX.Entities.TARIFF_GROUP.sicAgreementTariffs, Step.All }));
+					tariffAgreement.FetchAttributes = expandTariffAgreement;
 					// Refresh runs after FillComplexProps so the reload brings in the paths just
 					// declared.
-					tariffAgreement.Refresh(true, true);
-					var ta = (IXRARIX.Entities.TARIFF_AGREEMENT)BusinessObject.Create("IES.TARIFF_AGREEMENT", true);
+					tariffAgreement.Fetch(true, true);
+					var ta = (IXRARIX.Entities.TARIFF_AGREEMENT)BaseObject.GetInstance("IES.TARIFF_AGREEMENT", true);
 					// The code is kept as is, so the copy and its source share a code; the name
 					// gets the current time appended to tell them apart.
 					ta.Code.Value = tariffAgreement.Code.Value;
@@ -112,7 +104,7 @@ namespace IXRARIX.Client
 					ta.TariffSection = EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_SECTION>(tariffAgreement.TariffSection, (ObjectModelData)null);
 					foreach (IXRARIX.Entities.AGREEMENT_COEFFICIENT a in tariffAgreement.AgreementCoefficients)
 					{
-						var coefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)ta.AgreementCoefficients.AddNew();
+						var coefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)ta.AgreementCoefficients.AddNewChild();
 						coefficient.Name.Value = a.Name.Value;
 						coefficient.Priority.Value = a.Priority.Value;
 						// Coefficient and CalcCoefficient are written only when the source has a
@@ -140,11 +132,11 @@ namespace IXRARIX.Client
 						coefficient.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, (ObjectModelData)null);
 						// Decimals is carried through GetValue/SetValue by its descriptor, so
 						// whatever the source holds goes over unchanged.
-						coefficient.SetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, a.GetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
+						coefficient.SetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, a.GetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
 					}
 					foreach (IXRARIX.Entities.TARIFF_GROUP a in tariffAgreement.TariffGroups)
 					{
-						var tariffGroup = (IXRARIX.Entities.TARIFF_GROUP)ta.TariffGroups.AddNew();
+						var tariffGroup = (IXRARIX.Entities.TARIFF_GROUP)ta.TariffGroups.AddNewChild();
 						tariffGroup.Name.Value = a.Name.Value;
 						tariffGroup.Priority.Value = a.Priority.Value;
 						tariffGroup.Condition.Value = a.Condition.IsNull ? null : a.Condition.Value;
@@ -152,7 +144,7 @@ namespace IXRARIX.Client
 						tariffGroup.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, (ObjectModelData)null);
 						foreach (IXRARIX.Entities.AGREEMENT_TARIFF t in a.AgreementTariffs)
 						{
-							var tariff = (IXRARIX.Entities.AGREEMENT_TARIFF)tariffGroup.AgreementTariffs.AddNew();
+							var tariff = (IXRARIX.Entities.AGREEMENT_TARIFF)tariffGroup.AgreementTariffs.AddNewChild();
 							tariff.Name.Value = t.Name.Value;
 							tariff.Priority.Value = t.Priority.Value;
 							if (!t.Tariff.IsNull)
@@ -163,7 +155,7 @@ namespace IXRARIX.Client
 							tariff.IsDays.Value = !t.IsDays.IsNull && t.IsDays.Value;
 							tariff.CoefficientLexem = t.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(t.CoefficientLexem, (ObjectModelData)null);
 							tariff.SchetTariffType = t.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(t.SchetTariffType, (ObjectModelData)null);
-							tariff.TariffType.SetEnum(t.TariffType.GetEnum());
+							tariff.TariffType.Value = t.TariffType.Value;
 							// TariffType and IsNotCoefficients are read with no IsNull check,
 							// unlike the other tariff fields.
 							tariff.IsNotCoefficients.Value = t.IsNotCoefficients.Value;
@@ -180,16 +172,16 @@ namespace IXRARIX.Client
 				case "CopyCoefficientLexem":
 				{
 					var lexem = (IXRARIX.Entities.COEFFICIENT_LEXEM)ce;
-					lexem.FillComplexProps(new ExpandComplexPropExpression(Lexem.Parent));
-					lexem.Load();
-					var newLexem = (IXRARIX.Entities.COEFFICIENT_LEXEM)BusinessObject.Create("IES.COEFFICIENT_LEXEM", true);
+					lexem.FetchAttributes = new PathsCollection(Step.All);
+					lexem.Fetch();
+					var newLexem = (IXRARIX.Entities.COEFFICIENT_LEXEM)BaseObject.GetInstance("IES.COEFFICIENT_LEXEM", true);
 					if (!lexem.Condition.IsNull) newLexem.Condition.Value = lexem.Condition.Value;
 					newLexem.Code.Value = lexem.Code.Value;
 					newLexem.Name.Value = lexem.Name.Value;
 					// Entities is assigned by reference here, unlike the CreateOrCopy used for
 					// Entities in the other copy branches.
 					newLexem.Entities = lexem.Entities;
-					process.Add(GEst.Processes.UI.OpenFormProcess.Create(newLexem, true));
+					process.Add(new Process("COMMAND_OPEN_FORM", newLexem));
 					process.SendOnServer = false;
 					break;
 				}
@@ -198,19 +190,19 @@ namespace IXRARIX.Client
 				case "CopyTariffGroup":
 				{
 					var tariffGroup = (IXRARIX.Entities.TARIFF_GROUP)ce;
-					var expand = new ExpandComplexPropExpression();
-					expand.IncludeLexem(Lexem.Parent);
+					var expand = new PathsCollection();
+					expand.Add(Step.All);
 					// The parent agreement is expanded because the new group is added to its
 					// TariffGroups and the save goes through it.
-					expand.IncludePath(new Path(IXRARIX.Entities.TARIFF_GROUP.sipTariffAgreement));
-					expand.IncludePath(new Path(new PathItem[] { IXRARIX.Entities.TARIFF_GROUP.sicAgreementTariffs, Lexem.Parent }));
-					tariffGroup.FillComplexProps(expand);
-					tariffGroup.Refresh(true, true);
+					expand.Add(new Path(IXRARIX.Entities.TARIFF_GROUP.sipTariffAgreement));
+					expand.Add(new Path(new ILexem[] { IXRARIX.Entities.TARIFF_GROUP.sicAgreementTariffs, Step.All }));
+					tariffGroup.FetchAttributes = expand;
+					tariffGroup.Fetch(true, true);
 					var tariffAgreement = tariffGroup.TariffAgreement;
 
 					// The copy keeps the source name and priority, so the agreement ends up with
 					// two groups that share both.
-					var newTariffGroup = (IXRARIX.Entities.TARIFF_GROUP)tariffAgreement.TariffGroups.AddNew();
+					var newTariffGroup = (IXRARIX.Entities.TARIFF_GROUP)tariffAgreement.TariffGroups.AddNewChild();
 					newTariffGroup.Name.Value = tariffGroup.Name.Value;
 					newTariffGroup.Priority.Value = tariffGroup.Priority.Value;
 					newTariffGroup.Condition.Value = tariffGroup.Condition.IsNull ? null : tariffGroup.Condition.Value;
@@ -219,7 +211,7 @@ namespace IXRARIX.Client
 
 					foreach (IXRARIX.Entities.AGREEMENT_TARIFF a in tariffGroup.AgreementTariffs)
 					{
-						var newTariff = (IXRARIX.Entities.AGREEMENT_TARIFF)newTariffGroup.AgreementTariffs.AddNew();
+						var newTariff = (IXRARIX.Entities.AGREEMENT_TARIFF)newTariffGroup.AgreementTariffs.AddNewChild();
 						newTariff.Name.Value = a.Name.Value;
 						newTariff.Priority.Value = a.Priority.Value;
 						if (!a.Tariff.IsNull) {
@@ -232,7 +224,7 @@ namespace IXRARIX.Client
 						newTariff.IsDays.Value = !a.IsDays.IsNull && a.IsDays.Value;
 						newTariff.CoefficientLexem = a.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(a.CoefficientLexem, (ObjectModelData)null);
 						newTariff.SchetTariffType = a.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(a.SchetTariffType, (ObjectModelData)null);
-						newTariff.TariffType.SetEnum(a.TariffType.GetEnum());
+						newTariff.TariffType.Value = a.TariffType.Value;
 						newTariff.IsNotCoefficients.Value = a.IsNotCoefficients.Value;
 					}
 					process.SendOnServer = false;
@@ -244,15 +236,15 @@ namespace IXRARIX.Client
 				case "CopyCoefficient":
 				{
 					var coefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)ce;
-					var expandCoefficient = new ExpandComplexPropExpression();
-					expandCoefficient.IncludeLexem(Lexem.Parent);
+					var expandCoefficient = new PathsCollection();
+					expandCoefficient.Add(Step.All);
 					// The owning agreement is loaded so the new coefficient can be added to its
 					// collection and saved with it.
-					expandCoefficient.IncludePath(new Path(IXRARIX.Entities.AGREEMENT_COEFFICIENT.sipTariffAgreement));
-					coefficient.FillComplexProps(expandCoefficient);
-					coefficient.Refresh(true, true);
+					expandCoefficient.Add(new Path(IXRARIX.Entities.AGREEMENT_COEFFICIENT.sipTariffAgreement));
+					coefficient.FetchAttributes = expandCoefficient;
+					coefficient.Fetch(true, true);
 					var tariffAgreement = coefficient.TariffAgreement;
-					var newCoefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)tariffAgreement.AgreementCoefficients.AddNew();
+					var newCoefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)tariffAgreement.AgreementCoefficients.AddNewChild();
 					newCoefficient.Name.Value = coefficient.Name.Value;
 					newCoefficient.Priority.Value = coefficient.Priority.Value;
 					if (!coefficient.Coefficient.IsNull)
@@ -271,7 +263,7 @@ namespace IXRARIX.Client
 					newCoefficient.GroupName.Value = (object)coefficient.GroupName == null ? null : coefficient.GroupName.Value;
 					newCoefficient.SysDescription.Value = (object)coefficient.SysDescription == null ? null : coefficient.SysDescription.Value;
 					newCoefficient.Entities = coefficient.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(coefficient.Entities, (ObjectModelData)null);
-					newCoefficient.SetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, coefficient.GetValue(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
+					newCoefficient.SetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, coefficient.GetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
 					process.SendOnServer = false;
 					tariffAgreement.Save();
 					break;
@@ -283,7 +275,7 @@ namespace IXRARIX.Client
 					IForm form = null;
 					// ce is used without a null check, so this branch needs the process object to
 					// be a BusinessObject.
-					switch (ce.GetEntityName())
+					switch (ce.DataName)
 					{
 						case "IES.COEFFICIENT_LEXEM":
 							form = new CoefficientLexemForm();
@@ -321,7 +313,7 @@ namespace IXRARIX.Client
 							{
 								// The parent group arrives through the list-form parameters; when
 								// the list was not opened under a group, nothing is prefilled.
-								var groupParameter = process.GetParameter("ListFormParametersParamName") as ListFormParameters;
+								var groupParameter = process.GetParameter("ListFormParametersParamName") as GEst.Common.UI.StandardListFormParameters;
 								if (groupParameter != null)
 								{
 									var group = groupParameter.ParentObject as IXRARIX.Entities.TARIFF_VALUE_GROUP;
@@ -330,8 +322,8 @@ namespace IXRARIX.Client
 										// The new condition takes its Entities and TariffAgreement
 										// from the parent group, so it points at the same
 										// agreement as the group.
-										ce.SetValue(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipEntities, EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(group.Entities, (ObjectModelData)null));
-										ce.SetValue(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipTariffAgreement, EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_AGREEMENT>(group.TariffAgreement, (ObjectModelData)null));
+										ce.SetAttribute(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipEntities, EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(group.Entities, (ObjectModelData)null));
+										ce.SetAttribute(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipTariffAgreement, EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_AGREEMENT>(group.TariffAgreement, (ObjectModelData)null));
 									}
 								}
 							}
@@ -371,27 +363,27 @@ namespace IXRARIX.Client
 				// administration module is loaded; otherwise the delete command is removed.
 				if (!AdministrationClientModule.IsLoaded())
 				{
-					collection.RemoveCommand(BusinessObject.DeleteCommandName);
+					collection.RemoveByName(BaseObject.DeleteObjectCommandName);
 				}
-				collection.AddCommand(CommandFactory.CreateProcessCommand("Копировать", "CopyTariffAgreement"), null, null);
+				collection.AddToAll(ProcessCommand.CreateForObject("Копировать", "CopyTariffAgreement"), null, null);
 			}
 			else if (bo is IXRARIX.Entities.TARIFF_GROUP)
 			{
 				if (!AdministrationClientModule.IsLoaded())
 				{
-					collection.RemoveCommand(BusinessObject.DeleteCommandName);
+					collection.RemoveByName(BaseObject.DeleteObjectCommandName);
 				}
-				collection.AddCommand(CommandFactory.CreateProcessCommand("Копировать", "CopyTariffGroup"), null, null);
+				collection.AddToAll(ProcessCommand.CreateForObject("Копировать", "CopyTariffGroup"), null, null);
 			}
 			else if (bo is IXRARIX.Entities.COEFFICIENT_LEXEM)
 			{
 				// Coefficient formulas and coefficients keep their delete command whether or not
 				// the administration module is loaded.
-				collection.AddCommand(CommandFactory.CreateProcessCommand("Копировать", "CopyCoefficientLexem"), null, null);
+				collection.AddToAll(ProcessCommand.CreateForObject("Копировать", "CopyCoefficientLexem"), null, null);
 			}
 			else if (bo is IXRARIX.Entities.AGREEMENT_COEFFICIENT)
 			{
-				collection.AddCommand(CommandFactory.CreateProcessCommand("Копировать", "CopyCoefficient"), null, null);
+				collection.AddToAll(ProcessCommand.CreateForObject("Копировать", "CopyCoefficient"), null, null);
 			}
 		}
 

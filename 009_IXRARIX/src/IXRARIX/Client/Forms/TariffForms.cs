@@ -10,6 +10,7 @@ namespace IXRARIX.Client
     public class TariffGroupForm : AutoDataForm { }
     public class TariffParameterForm : AutoDataForm { }
     public class TariffSectionForm : AutoDataForm { }
+    public class TariffAgreementForm2 : AutoDataForm { }
     public class TariffValueConditionForm : AutoDataForm { }
     public class TariffValueGroupForm : AutoDataForm { }
     public class PlanCutDictionaryForm : AutoDataForm { }
