@@ -1,0 +1,180 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GEst.Client.ClientModules;
+using GEst.Common;
+using GEst.Expression;
+using IXRARIX.Entities;
+using RaldaVia.Client;
+using RaldaVia.Client.UserInterface;
+using RaldaVia.Common;
+using Tests.Launcher;
+using Xunit;
+
+namespace Tests.IesClient
+{
+    /// <summary>
+    /// 009's policy and claim modules (RegressionAction, ManagePolicyPacks) started under their keys as the IES
+    /// schema registers them, run through their own menus and commands; a module the access check refuses is
+    /// run behind it.
+    /// </summary>
+    [Collection("client UI")]
+    public class PolicyModulesTests : IDisposable
+    {
+        class IesModules : SchemaStarter
+        {
+            readonly string[] modules;
+            readonly Action typesRegistered;
+
+            public IesModules(Starter starter, Action typesRegistered, params string[] modules) : base(starter)
+            {
+                this.modules = modules;
+                this.typesRegistered = typesRegistered;
+            }
+
+            public override string Name { get { return "IES"; } }
+
+            public override void BeforeStart()
+            {
+                SchemaEntities.RegisterObjectTypes(starter);
+            }
+
+            public override void Start()
+            {
+                typesRegistered?.Invoke();
+                foreach (string name in modules)
+                    starter.AddComponent(new ComponentKey(Name, name), Module(name));
+            }
+        }
+
+        /// <summary>Takes the processes sent to the server, as 008's handlers would get them.</summary>
+        class ServerProcesses : ClientModuleBase
+        {
+            public static readonly List<Process> Sent = new List<Process>();
+            public static string[] Names = new string[0];
+            public static object Reply;
+
+            public override List<ProcessKey> GetProcessKeys()
+            {
+                return Names.Select(n => new ProcessKey(n)).ToList();
+            }
+
+            public override void Prepare(Process process, ProcessOutput processOutput)
+            {
+                Sent.Add(process);
+                processOutput[process] = Reply;
+                process.SendOnServer = false;
+            }
+        }
+
+        readonly ClientStarter starter = new ClientStarter(true);
+        readonly List<BaseObject> kept = new List<BaseObject>();
+
+        static Type Module(string name)
+        {
+            return typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true);
+        }
+
+        void Start(string[] serverProcesses, Action typesRegistered, params string[] modules)
+        {
+            MainForm.CreateMain();
+            starter.AddClientModule(new IesModules(starter, typesRegistered, modules));
+            starter.Start();
+            ServerProcesses.Names = serverProcesses;
+            ClientModulesProcessor.Load(new ServerProcesses());
+            MainForm.Form.Show();
+        }
+
+        T Keep<T>(T bo) where T : BaseObject
+        {
+            Apartment.Root.Add(bo);
+            kept.Add(bo);
+            return bo;
+        }
+
+        public void Dispose()
+        {
+            starter.Stop(false);
+            ServerProcesses.Sent.Clear();
+            ServerProcesses.Reply = null;
+            foreach (BaseObject bo in kept)
+                Apartment.Root.Remove(bo);
+            foreach (Form form in Ui.OpenForms())
+                form.Close();
+            typeof(MainForm).GetProperty("Form").SetValue(null, null);
+        }
+
+        static IEnumerable<string> MenuTexts(params string[] path)
+        {
+            ToolStripItemCollection items = MainForm.Form.MainMenu.Items;
+            foreach (string text in path)
+                items = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text).DropDownItems;
+            return items.Cast<ToolStripItem>().Select(i => i.Text);
+        }
+
+        static string[] Processes(BaseObject bo, string context)
+        {
+            return bo.GetCommands(context, GEst.CommandsRequestType.Menu).OfType<ProcessCommand>().Select(c => c.ProcessName).ToArray();
+        }
+
+        [Fact]
+        public void RegressionActionIsRefusedByTheAccessCheckAndBehindItArchivesAClaimAsClosed()
+        {
+            Start(new[] { BaseObject.SaveProcessName, IXRARIX.Processes.ExecCustomGenerateNumberProcess.Name }, null, "RegressionActionClientModule");
+            ServerProcesses.Reply = "1";   // a new claim's number
+            Assert.DoesNotContain("Журнал \"Судебные иски\"", MainForm.Form.MainMenu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+
+            var module = (ClientModuleBase)Activator.CreateInstance(Module("RegressionActionClientModule"), true);
+            ClientModulesProcessor.Load(module);
+            var menu = new RaldaVia.Commands.Commands("");
+            module.InitializeModule(menu, new Hashtable());
+            var archive = (OpenListCommand)menu.AddCommand("Журнал \"Судебные иски\"").FindCommand("Архив");
+
+            var closed = Keep((RAD_STATUS)BaseObject.GetInstance(RAD_STATUS._Entity, true));
+            closed.Status.Value = "Закрыт";
+            var claim = Keep((REGRESSION_ACTION)BaseObject.GetInstance(REGRESSION_ACTION._Entity, true));
+            Assert.Contains("DoArchive", Processes(claim, "IES.REGRESSION_ACTION"));
+            Assert.DoesNotContain(BaseObject.NewObjectCommandName, claim.GetCommands("IES.REGRESSION_ACTION", GEst.CommandsRequestType.Menu).Select(c => c.Name));
+            Assert.Empty(new Query(REGRESSION_ACTION._Entity) { Condition = archive.Condition }.Run());
+
+            ClientModulesProcessor.Run(new Process("DoArchive", claim));
+            Assert.True(claim.IsArchive.Value);
+            Assert.Same(closed, claim.RadStatus);
+            Assert.Same(claim, ServerProcesses.Sent.Single(p => p.Name == BaseObject.SaveProcessName).Object);
+            Assert.Same(claim, new Query(REGRESSION_ACTION._Entity) { Condition = archive.Condition }.Run().Single());
+            Assert.Contains("UndoArchive", Processes(claim, "IES.REGRESSION_ACTION_archive"));
+        }
+
+        [Fact]
+        public void PolicyPacksAreListedOpenAndClosedAndAnOpenPacksZp1IsSentAgain()
+        {
+            Start(new[] { "SendRequestByHand" }, delegate
+            {
+                // an insurer's settings (company type 0), as the client's settings holder loads them
+                var settings = Keep(COMPANY_SETTINGS.GetInstance(true));
+                settings.Company = Keep(COMPANY.GetInstance(true));
+                new CompanySettingsHolder().Load();
+            }, "ManagePolicyPacksClientModule");
+            Assert.Equal(new[] { "Открытые", "Закрытые" }, MenuTexts("Регистр полисов", "Пакеты полисов"));
+            Assert.Equal(new[] { "Создать пакеты полисов на даты", "Загрузка пакета полисов от СМО" }, MenuTexts("Действия"));
+
+            var pack = (POLICY_PACK)BaseObject.GetInstance(POLICY_PACK._Entity, true);
+            Assert.Equal(new[] { "A08ByHand", "ZP1ByHand", "ReplistByHand" }, Processes(pack, "Open").Intersect(new[] { "A08ByHand", "ZP1ByHand", "ReplistByHand" }));
+            Assert.DoesNotContain("ZP1ByHand", Processes(pack, "Closed"));
+
+            var zp1 = new Process("ZP1ByHand", pack);
+            ClientModulesProcessor.Run(zp1);
+            Assert.False(zp1.SendOnServer);
+            Process sent = ServerProcesses.Sent.Single();
+            Assert.Same(pack, sent.Object);
+            Assert.Equal("ZP1", sent.GetParameterValue("RequestType"));
+
+            ClientModulesProcessor.Run(new Process("COMMAND_OPEN_FORM", pack));
+            var form = Assert.Single(MainForm.Form.MdiChildren).Controls.OfType<IXRARIX.Client.PolicyPackForm>().Single();
+            Assert.True(form.IsSMO);
+            Assert.Null(form.Data);
+        }
+    }
+}
