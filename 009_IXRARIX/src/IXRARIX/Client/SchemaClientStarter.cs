@@ -64,7 +64,7 @@ namespace IXRARIX.Client
             this.RegisterClass<PlanSection>("PlanSection");
             this.RegisterClass<PlanPosition>("PlanPosition");
             this.RegisterClass<PlanFactList>("PlanFactList");
-            //[not built yet] this.RegisterClass<UnloadSchetSettings>("UnloadSchetSettings");
+            this.RegisterClass<UnloadSchetSettings>("UnloadSchetSettings");
             this.RegisterClass<UnloadSchetType>("UnloadSchetType");
             this.RegisterClass<RabbitWatcherHolderDict>("RabbitWatcherHolderDict");
         }
@@ -103,7 +103,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ActsUnloadClientModule"), typeof(ActsUnloadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CancerReestrClientModule"), typeof(CancerReestrClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ContractClientModule"), typeof(ContractClientModule)); 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModule"), typeof(ControlRegistrationClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModule"), typeof(ControlRegistrationClientModule));  
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModuleSecondLevel"), typeof(ControlRegistrationClientModuleSecondLevel)); 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DiagramViewerClientModule"), typeof(DiagramViewerClientModule)); 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DispDirectClientModule"), typeof(DispDirectClientModule));  
@@ -118,7 +118,7 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadPaymentClientModule"), typeof(LoadPaymentClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LpuImportClientModule"), typeof(LpuImportClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MainOfficeClientModule"), typeof(MainOfficeClientModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseClientModule"), typeof(MedicalExpertiseClientModule));   
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseClientModule"), typeof(MedicalExpertiseClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseMTRbyHandClientModule"), typeof(MedicalExpertiseMTRbyHandClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseQualityClientModule"), typeof(MedicalExpertiseQualityClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "OncologyClientModule"), typeof(OncologyClientModule));  
@@ -127,8 +127,8 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyManualExpertiseClientModule"), typeof(PolicyManualExpertiseClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyTaskManageClintModule"), typeof(PolicyTaskManageClintModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ServiceLinkModule"), typeof(ServiceLinkModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SurveyClientModule"), typeof(SurveyClientModule));   
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TarifAgreementClientModule"), typeof(TarifAgreementClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SurveyClientModule"), typeof(SurveyClientModule));   
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TarifAgreementClientModule"), typeof(TarifAgreementClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ViewForForeignSMOClientModule"), typeof(ViewForForeignSMOClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VMPDirectionClientModule"), typeof(VMPDirectionClientModule));   
 
@@ -149,14 +149,14 @@ namespace IXRARIX.Client
 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistClientModule"), typeof(EconomistClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyClientModule"), typeof(PolicyClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "InsuredRightsClientModule"), typeof(InsuredRightsClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "InsuredRightsClientModule"), typeof(InsuredRightsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TFomsImportClientModule"), typeof(TFomsImportClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IESClientCommandUIHandler"), typeof(IESClientCommandUIHandler));
 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "GetPolicyHistoryClientModule"), typeof(GetPolicyHistoryClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DefineInsuranceClientModule"), typeof(DefineInsuranceClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistCashieringClientModule"), typeof(EconomistCashieringClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ManagePolicyPacksClientModule"), typeof(ManagePolicyPacksClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ManagePolicyPacksClientModule"), typeof(ManagePolicyPacksClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyArrivalBoxClientModule"), typeof(PolicyArrivalBoxClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DictionariesClientModule"), typeof(DictionariesClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SchetItemFactCalculatingClientModule"), typeof(SchetItemFactCalculatingClientModule));
@@ -167,12 +167,12 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ListsClientModule"), typeof(ListsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CrutchClientModule"), typeof(CrutchClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "AttachmentClientModule"), typeof(AttachmentClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseComplaintsClientModule"), typeof(MedicalExpertiseComplaintsClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseComplaintsClientModule"), typeof(MedicalExpertiseComplaintsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExportXmlClientModule"), typeof(ExportXmlClientModule));
 
 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IszlCommunicationClientModule"), typeof(IszlCommunicationClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "RegressionActionClientModule"), typeof(RegressionActionClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "RegressionActionClientModule"), typeof(RegressionActionClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FoldersClientModule"), typeof(FoldersClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadSettingsClientModule"), typeof(ZENDATRA.Client.LoadSettingsClientModule));
             #endregion
