@@ -262,7 +262,7 @@ namespace Tests.IesServer
 			return Insert(bo);
 		}
 
-		[Fact(Skip = "intermittent: in about half the full runs the outgoing invoice that keeps its record is deleted too (the stand-in apartment's delete seems to lose the invoice's child list); passes alone")]
+		[Fact]
 		public void EmptyCasesRecordsAndOutgoingInvoicesAreDeletedInTurn()
 		{
 			StartServer("DeleteEmptySluchAccomplishedOutProcessHandler");

@@ -152,7 +152,7 @@ namespace GEst.EntityDescription
 			if (parent == null)
 				return null;
 			return parent.Description.Attributes.OfType<IChildAttributeDescription>()
-				.FirstOrDefault(c => c.RelatedAttributeDescription == this)?.Name;
+				.FirstOrDefault(c => c.RelatedAttributeDescription is IAttributeDescription r && r.Name == Name && r.Owner.Name == Owner.Name)?.Name;   // by name: a description registered again is another instance
 		}
 	}
 
