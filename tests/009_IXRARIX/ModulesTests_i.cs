@@ -8,6 +8,7 @@ using IXRARIX.Entities;
 using RaldaVia.Client;
 using RaldaVia.Client.UserInterface;
 using RaldaVia.Common;
+using RaldaVia.Expressions;
 using Tests.Launcher;
 using Xunit;
 
@@ -20,7 +21,7 @@ namespace Tests.IesClient
     [Collection("client UI")]
     public class ModulesTests_i : IDisposable
     {
-        static readonly string[] Names = { "SurveyClientModule", "TarifAgreementClientModule" };
+        static readonly string[] Names = { "SurveyClientModule", "TarifAgreementClientModule", "DispDirectClientModule" };
 
         class IesModules : SchemaStarter
         {
@@ -59,18 +60,53 @@ namespace Tests.IesClient
 
         readonly ClientStarter starter = new ClientStarter(true);
 
+        readonly List<BaseObject> stored = new List<BaseObject>();
+
         public ModulesTests_i()
         {
+            StoreDispensaryRecords();
             MainForm.CreateMain();
             starter.AddClientModule(new IesModules(starter));
             starter.Start();
             ClientModulesProcessor.Load(new ServerSide());
         }
 
+        /// <summary>Stores the dispensary records of 2023 (quarters 2 and 3) of an insured person of the current company's TFOMS.</summary>
+        void StoreDispensaryRecords()
+        {
+            var tfoms = (F001_TFOMS)BaseObject.GetInstance(F001_TFOMS._Entity, false);
+            tfoms.TF_KOD.Value = "50";
+            var company = (COMPANY)BaseObject.GetInstance(COMPANY._Entity, false);
+            company.CompanyID.Value = Guid.NewGuid();
+            company.Tfoms = tfoms;
+            var smo = (F002_SMO)BaseObject.GetInstance(F002_SMO._Entity, false);
+            smo.SetAttribute(F002_SMO.sipF001Tfoms, tfoms);
+            var policy = (INSURED_POLICY)BaseObject.GetInstance(INSURED_POLICY._Entity, false);
+            policy.SMO = smo;
+            var insured = (INSURED)BaseObject.GetInstance(INSURED._Entity, false);
+            insured.ActualInsuredPolicy = policy;
+            stored.Add(company);
+            foreach (int quarter in new[] { 2, 3 })
+            {
+                var record = (DISP_DIRECT)BaseObject.GetInstance(DISP_DIRECT._Entity, false);
+                record.DispDirectID.Value = Guid.NewGuid();
+                record.YEAR.Value = 2023;
+                record.Quarter.Value = quarter;
+                record.Insured = insured;
+                stored.Add(record);
+            }
+            foreach (BaseObject bo in stored)
+                Apartment.Root.Add(bo);
+            VariableExpression.Values["CURRENT_INSURANCE"] = company.CompanyID.Value;
+        }
+
         public void Dispose()
         {
             starter.Stop(false);
             ServerSide.Sent.Clear();
+            foreach (BaseObject bo in stored)
+                Apartment.Root.Remove(bo);
+            VariableExpression.Values.Clear();
             foreach (Form form in Ui.OpenForms())
                 form.Close();
             typeof(MainForm).GetProperty("Form").SetValue(null, null);
@@ -122,6 +158,22 @@ namespace Tests.IesClient
             var copiedGroup = (TARIFF_GROUP)copy.TariffGroups.Cast<BaseObject>().Single();
             Assert.Equal("Группа", copiedGroup.Name.Value);
             Assert.Equal("Тариф", ((AGREEMENT_TARIFF)copiedGroup.AgreementTariffs.Cast<BaseObject>().Single()).Name.Value);
+        }
+
+        [Fact]
+        public void DispDirectListsItsRecordsByYearAndQuarter()
+        {
+            var menu = Menu("Диспансерное наблюдение");
+            Assert.Equal(new[] { "Все", "2023", "Не идентифицированные" }, menu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            var quarters = menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "2023");
+            Assert.Equal(new[] { "1 квартал", "2 квартал", "3 квартал", "4 квартал" }, quarters.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+
+            MainForm.Form.Show();
+            quarters.DropDownItems[1].PerformClick();
+            var list = Ui.OpenForms().OfType<GEst.UI.StandardListForm>().Last();
+            var shown = list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => (DISP_DIRECT)i.Tag).ToArray();
+            Assert.Equal(2, Assert.Single(shown).Quarter.Value);
+            list.Close();
         }
     }
 }

@@ -15,7 +15,7 @@ namespace IXRARIX.Client
         {
             get
             {
-                return GEst.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(new GEst.Common.ClientModuleName("IES", "DispDirectClientModule"));
+                return GEst.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ComponentKey("IES", "DispDirectClientModule"));
             }
         }
 
@@ -30,11 +30,11 @@ namespace IXRARIX.Client
             SelectQuery companyTfomsQuery = new SelectQuery();
             companyTfomsQuery.Top = 1;
             companyTfomsQuery.From("IES.COMPANY");
-            companyTfomsQuery.Select = new FieldExpression(CompanyFields.TfomsCode);
-            companyTfomsQuery.Where = new ConditionExpression(new FieldExpression(CompanyFields.Id), new EvaluateExpression(new VariableExpression("CURRENT_INSURANCE")));
+            companyTfomsQuery.Select = new GEst.Expression.Path(COMPANY.sipTfoms);
+            companyTfomsQuery.Where = new ConditionExpression(new GEst.Expression.Path(COMPANY.siaCompanyID), new EvaluateExpression(new VariableExpression("CURRENT_INSURANCE")));
             // The final true argument marks this as a negated class test, i.e. the TFOMS code was
             // not found in the reference. This is the "not identified" case.
-            notIdentifiedCriteria.Add(new ConditionExpression(companyTfomsQuery, new ClassExpression("IES.F001_TFOMS", null, null), true));
+            notIdentifiedCriteria.Add(new ConditionExpression(companyTfomsQuery, new GEst.Expression.CriteriaEntityValue("IES.F001_TFOMS", null, null), true));
             allCriteria.Add(notIdentifiedCriteria);
 
             WhereCollection identifiedCriteria = new WhereCollection();
@@ -43,9 +43,9 @@ namespace IXRARIX.Client
             companyTfomsRefQuery.From("IES.COMPANY");
             // Here the TFOMS code is reached through the company's Tfoms reference, whereas line
             // 91 reads the company's own TfomsCode field.
-            companyTfomsRefQuery.Select = new FieldExpression(new IExpression[] { CompanyFields.Tfoms, TfomsFields.Code });
-            companyTfomsRefQuery.Where = new ConditionExpression(new FieldExpression(CompanyFields.Id), new EvaluateExpression(new VariableExpression("CURRENT_INSURANCE")));
-            identifiedCriteria.Add(new ConditionExpression(new FieldExpression(new IExpression[] { DispDirectFields.Insured, InsuredFields.Smo, SmoFields.Tfoms, TfomsFields.Code }), companyTfomsRefQuery));
+            companyTfomsRefQuery.Select = new GEst.Expression.Path(new GEst.Expression.ILexem[] { COMPANY.sipTfoms, F001_TFOMS.siaTF_KOD });
+            companyTfomsRefQuery.Where = new ConditionExpression(new GEst.Expression.Path(COMPANY.siaCompanyID), new EvaluateExpression(new VariableExpression("CURRENT_INSURANCE")));
+            identifiedCriteria.Add(new ConditionExpression(new GEst.Expression.Path(new GEst.Expression.ILexem[] { DISP_DIRECT.sipInsured, INSURED.sipActualInsuredPolicy, INSURED_POLICY.sipSMO, F002_SMO.sipF001Tfoms, F001_TFOMS.siaTF_KOD }), companyTfomsRefQuery));
             allCriteria.Add(identifiedCriteria);
 
             // Диспансерное наблюдение: все записи
@@ -56,13 +56,13 @@ namespace IXRARIX.Client
             allList.Context = Context;
             allList.IsList = true;
             allList.AccessCriteria = allCriteria;
-            dispMenu.Add(CommandsSecurity.Secure(ListCommandFactory.CreateCommand(allList)));
+            dispMenu.Add(CommandSecurity.Apply(ListCommandFactory.CreateCommand(allList)));
 
             // Записи по годам и кварталам
             SelectQuery periodsQuery = new SelectQuery();
             periodsQuery.From("IES.DISP_DIRECT");
-            periodsQuery.Select = new FieldExpression(DispDirectFields.Year);
-            periodsQuery.GroupBy(new FieldExpression(DispDirectFields.Year));
+            periodsQuery.Select = new GEst.Expression.Path(DISP_DIRECT.siaYEAR);
+            periodsQuery.GroupBy(new GEst.Expression.Path(DISP_DIRECT.siaYEAR));
 
             // The year query runs once, when the module is initialised. A year that first appears
             // later gets no menu until the module is initialised again.
@@ -80,13 +80,13 @@ namespace IXRARIX.Client
                     WhereCollection periodCriteria = new WhereCollection();
                     // The year and insured conditions are added to Criteria, not AccessCriteria.
                     // They narrow the list on top of the shared access filter.
-                    periodCriteria.Add(new ConditionExpression(new FieldExpression(DispDirectFields.Year), new ConstantExpression(period[0])));
+                    periodCriteria.Add(new ConditionExpression(new GEst.Expression.Path(DISP_DIRECT.siaYEAR), new GEst.Expression.CriteriaValue(period[0])));
                     // With the negation flag set to true, the insured value is tested against
                     // IES.INSURED. This mirrors the negated TFOMS test in the access filter.
-                    periodCriteria.Add(new ConditionExpression(new FieldExpression(DispDirectFields.Insured), new ClassExpression("IES.INSURED", null, null), true));
+                    periodCriteria.Add(new ConditionExpression(new GEst.Expression.Path(DISP_DIRECT.sipInsured), new GEst.Expression.CriteriaEntityValue("IES.INSURED", null, null), true));
                     periodList.Criteria = periodCriteria;
                     periodList.AccessCriteria = allCriteria;
-                    dispMenu.Add(CommandsSecurity.Secure(ListCommandFactory.CreateCommand(periodList)));
+                    dispMenu.Add(CommandSecurity.Apply(ListCommandFactory.CreateCommand(periodList)));
 
                     for (int quarter = 1; quarter <= 4; quarter++)
                     {
@@ -100,14 +100,14 @@ namespace IXRARIX.Client
                         quarterList.Context = Context;
                         quarterList.IsList = true;
                         WhereCollection quarterCriteria = new WhereCollection();
-                        quarterCriteria.Add(new ConditionExpression(new FieldExpression(DispDirectFields.Year), new ConstantExpression(period[0])));
+                        quarterCriteria.Add(new ConditionExpression(new GEst.Expression.Path(DISP_DIRECT.siaYEAR), new GEst.Expression.CriteriaValue(period[0])));
                         // Quarter is compared with the constants 1 to 4, so records whose Quarter
                         // is outside that range appear in no quarter list.
-                        quarterCriteria.Add(new ConditionExpression(new FieldExpression(DispDirectFields.Quarter), new ConstantExpression(quarter)));
-                        quarterCriteria.Add(new ConditionExpression(new FieldExpression(DispDirectFields.Insured), new ClassExpression("IES.INSURED", null, null), true));
+                        quarterCriteria.Add(new ConditionExpression(new GEst.Expression.Path(DISP_DIRECT.siaQuarter), new GEst.Expression.CriteriaValue(quarter)));
+                        quarterCriteria.Add(new ConditionExpression(new GEst.Expression.Path(DISP_DIRECT.sipInsured), new GEst.Expression.CriteriaEntityValue("IES.INSURED", null, null), true));
                         quarterList.Criteria = quarterCriteria;
                         quarterList.AccessCriteria = allCriteria;
-                        periodMenu.Add(CommandsSecurity.Secure(ListCommandFactory.CreateCommand(quarterList)));
+                        periodMenu.Add(CommandSecurity.Apply(ListCommandFactory.CreateCommand(quarterList)));
                     }
                 }
             }
@@ -118,9 +118,9 @@ namespace IXRARIX.Client
             SelectQuery notIdentifiedQuery = new SelectQuery();
             notIdentifiedQuery.Top = 1;
             notIdentifiedQuery.From("IES.COMPANY");
-            notIdentifiedQuery.Select = new FieldExpression(CompanyFields.TfomsCode);
-            notIdentifiedQuery.Where = new ConditionExpression(new FieldExpression(CompanyFields.Id), new EvaluateExpression(new VariableExpression("CURRENT_INSURANCE")));
-            notIdentifiedGroup.Add(new ConditionExpression(notIdentifiedQuery, new ClassExpression("IES.F001_TFOMS", null, null), true));
+            notIdentifiedQuery.Select = new GEst.Expression.Path(COMPANY.sipTfoms);
+            notIdentifiedQuery.Where = new ConditionExpression(new GEst.Expression.Path(COMPANY.siaCompanyID), new EvaluateExpression(new VariableExpression("CURRENT_INSURANCE")));
+            notIdentifiedGroup.Add(new ConditionExpression(notIdentifiedQuery, new GEst.Expression.CriteriaEntityValue("IES.F001_TFOMS", null, null), true));
             notIdentifiedFilter.Add(notIdentifiedGroup);
 
             ListDescription notIdentifiedList = new ListDescription();
@@ -129,7 +129,7 @@ namespace IXRARIX.Client
             notIdentifiedList.Context = Context;
             notIdentifiedList.IsList = true;
             notIdentifiedList.AccessCriteria = notIdentifiedFilter;
-            dispMenu.Add(CommandsSecurity.Secure(ListCommandFactory.CreateCommand(notIdentifiedList)));
+            dispMenu.Add(CommandSecurity.Apply(ListCommandFactory.CreateCommand(notIdentifiedList)));
         }
 
         public override List<ProcessKey> GetProcessKeys()

@@ -106,7 +106,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModule"), typeof(ControlRegistrationClientModule));  
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModuleSecondLevel"), typeof(ControlRegistrationClientModuleSecondLevel)); 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DiagramViewerClientModule"), typeof(DiagramViewerClientModule)); 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DispDirectClientModule"), typeof(DispDirectClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DispDirectClientModule"), typeof(DispDirectClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DnListClientModule"), typeof(DnListClientModule)); 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRextClientModule"), typeof(EconomistMTRextClientModule));   
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistOMSClientModule"), typeof(EconomistOMSClientModule));  
