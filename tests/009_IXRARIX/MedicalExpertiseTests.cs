@@ -77,6 +77,9 @@ namespace Tests.IesClient
         {
             starter.Stop(false);
             ServerProcesses.Sent.Clear();
+            foreach (BaseObject bo in added)
+                Apartment.Root.Remove(bo);
+            CanReExpertise(false);
             foreach (Form form in Ui.OpenForms())
                 form.Close();
             typeof(MainForm).GetProperty("Form").SetValue(null, null);
@@ -109,6 +112,99 @@ namespace Tests.IesClient
             var claim = (CLAIM)ServerProcesses.Sent.Single().Object;
             Assert.Same(act, claim.SmoAct);
             Assert.False(claim.DateCreate.IsNull);
+        }
+
+        readonly List<BaseObject> added = new List<BaseObject>();
+
+        /// <summary>The expertise module's feature CanReExpertise (kept by the module for its siblings).</summary>
+        static void CanReExpertise(bool on)
+        {
+            typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client.MedicalExpertiseClientModule", true)
+                .GetField("CanReExpertise", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, on);
+        }
+
+        MEDICAL_EXPERTISE_FOLDER Folder(string caption, int code, bool reexpertise)
+        {
+            var folder = MEDICAL_EXPERTISE_FOLDER.GetInstance(true);
+            folder.Caption.Value = caption;
+            folder.Code.Value = code;
+            folder.IsReexpertise.Value = reexpertise;
+            Apartment.Root.Add(folder);
+            added.Add(folder);
+            return folder;
+        }
+
+        static IEnumerable<string> Texts(RaldaVia.Commands.Commands menu)
+        {
+            return menu.Cast<RaldaVia.Commands.Command>().Select(c => c.Text);
+        }
+
+        [Fact]
+        public void ExpertiseModuleIsRefusedByTheAccessCheckAndListsReExpertiseFoldersOnlyWithItsFeature()
+        {
+            Type type = typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client.MedicalExpertiseClientModule", true);
+            var module = (ClientModuleBase)Activator.CreateInstance(type, true);
+            Assert.False(((GEst.Client.ClientModules.ILoadableClientModule)module).CanLoad());
+
+            Folder("МЭЭ", 2, false);
+            Folder("Реэкспертиза", 1, true);
+            Folder("Закрытая", 3, false).IsActive.Value = false;
+            var commands = new RaldaVia.Commands.Commands("");
+            module.InitializeModule(commands, new System.Collections.Hashtable());
+            Assert.Equal(new[] { "МЭЭ", "Заявки", "Медицинские акты", "Архив" }, Texts(commands["Медицинская экспертиза"]));
+            Assert.Equal(new[] { "Реэкспертиза", "МЭЭ", "Заявки", "Медицинские акты" }, Texts(commands["Медицинская экспертиза/Архив"]));
+            Assert.Contains(module.GetProcessKeys(), k => k.ProcessName == "closeAct" && k.EntityName == "IES.MEDICAL_ACT");
+
+            commands = new RaldaVia.Commands.Commands("");
+            module.InitializeModule(commands, new System.Collections.Hashtable { { "CanReExpertise", true } });
+            Assert.Equal(new[] { "Реэкспертиза", "МЭЭ", "Заявки", "Медицинские акты", "Архив" }, Texts(commands["Медицинская экспертиза"]));
+        }
+
+        [Fact]
+        public void ReExpertiseSelectionFromAnActGoesToTheServerWithTheChosenReExpertiseFolder()
+        {
+            var company = COMPANY.GetInstance(true);
+            company.CompanyType.Value = (int)COMPANY_TYPE.ctSMO;
+            LocalConfiguration.CurrentUser = USERS.GetInstance(true);
+            LocalConfiguration.CurrentUser.Branch = BRANCH.GetInstance(true);
+            LocalConfiguration.CurrentUser.Branch.Company = company;
+            try
+            {
+                Start(new[] { "NewSelection" }, "ReExpertiseClientModule");
+                Assert.Equal(new[] { "Загрузить сведения об исполнении по банку", "Загрузить акт экспертизы от СМО" }, MenuTexts("Модуль реэкспертизы", "Сервис", "Загрузка"));
+                Assert.Equal(new[] { "Акты экспертизы", "Файлы актов" }, MenuTexts("Акты от СМО"));
+            }
+            finally
+            {
+                LocalConfiguration.CurrentUser = null;
+            }
+
+            var act = SMO_ACT.GetInstance(true);
+            act.SmoActID.Value = Guid.NewGuid();
+            Func<IEnumerable<string>> commands = () => act.GetCommands(null, GEst.CommandsRequestType.Menu).Select(c => c.Name);
+            Assert.DoesNotContain("Создать отбор", commands());
+            CanReExpertise(true);
+            Assert.Contains("Создать отбор", commands());
+            CanReExpertise(false);
+
+            Folder("Экспертиза", 1, false);
+            var folder = Folder("Реэкспертиза", 2, true);
+            var process = new Process("NewSelection", act);
+            string[] offered = null;
+            Ui.CloseWindows(() => ClientModulesProcessor.Run(process), f =>
+            {
+                var list = f.Controls.OfType<ListBox>().SingleOrDefault();
+                if (list == null)
+                    return false;
+                offered = list.Items.Cast<object>().Select(o => ((MEDICAL_EXPERTISE_FOLDER)o).Caption.Value).ToArray();
+                list.SelectedIndex = 0;
+                f.DialogResult = DialogResult.OK;
+                return false;
+            });
+            Assert.Equal(new[] { "Реэкспертиза" }, offered);
+            Process sent = ServerProcesses.Sent.Single();
+            Assert.Equal(new[] { act.SmoActID.Value }, (List<Guid>)sent.Object);
+            Assert.Same(folder, sent.GetParameter("MedicalExpertiseFolderParam"));
         }
     }
 }

@@ -53,10 +53,10 @@ namespace RaldaVia.Client
         {
         }
 
-        /// <summary>Processes (name and entity) that Prepare handles.</summary>
+        /// <summary>Processes (name and entity) that Prepare handles: by default those restricted to the module.</summary>
         public virtual List<ProcessKey> GetProcessKeys()
         {
-            return new List<ProcessKey>();
+            return CommandRestrictions.Instance.KeysOf(this);
         }
 
         public virtual void Prepare(Process process, ProcessOutput processOutput)

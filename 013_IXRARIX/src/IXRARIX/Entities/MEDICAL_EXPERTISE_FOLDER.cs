@@ -64,6 +64,7 @@ namespace IXRARIX.Entities
 		public GEst.Common.Fields.StringField ReportPrefix { get { return (GEst.Common.Fields.StringField)Fields[aReportPrefix]; } }
 		public GEst.Common.Fields.BoolField IsExpertiseCriteriaEnableDefault { get { return (GEst.Common.Fields.BoolField)Fields[aIsExpertiseCriteriaEnableDefault]; } }
 		public GEst.Common.Fields.BoolField IsActive { get { return (GEst.Common.Fields.BoolField)Fields[aIsActive]; } }
+		public GEst.Common.Fields.BoolField IsReexpertise { get { return (GEst.Common.Fields.BoolField)Fields[aIsReexpertise]; } }
 		public GEst.Common.Fields.ChoiceField SchetType { get { return (GEst.Common.Fields.ChoiceField)Fields[chSchetType]; } }
 		public GEst.Common.Fields.ChoiceField FolderType { get { return (GEst.Common.Fields.ChoiceField)Fields[chFolderType]; } }
 
@@ -96,10 +97,6 @@ namespace IXRARIX.Entities
 		public static readonly new GEst.Expression.StepString siaSchetFilter = new GEst.Expression.StepString(aSchetFilter);
 		public static readonly new GEst.Expression.StepString siaReportPrefix = new GEst.Expression.StepString(aReportPrefix);
 		public static readonly new GEst.Expression.StepString siaIsExpertiseCriteriaEnableDefault = new GEst.Expression.StepString(aIsExpertiseCriteriaEnableDefault);
-		/// <summary>
-		/// This step targets IsReexpertise, but the class has no typed field property for it, so it
-		/// is reachable only through this path.
-		/// </summary>
 		public static readonly new GEst.Expression.StepString siaIsReexpertise = new GEst.Expression.StepString(aIsReexpertise);
 		public static readonly new GEst.Expression.StepString siaIsActive = new GEst.Expression.StepString(aIsActive);
 		public static readonly new GEst.Expression.StepString sichSchetType = new GEst.Expression.StepString(chSchetType);

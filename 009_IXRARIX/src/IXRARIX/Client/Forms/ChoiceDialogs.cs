@@ -171,4 +171,27 @@ namespace IXRARIX.Client
             return ShowDialog() == DialogResult.OK ? ListPanel.SelectedItem : null;
         }
     }
+
+    /// <summary>Picks one object out of a list (ReExpertise: the folder a selection is stored in).</summary>
+    public class SelectObjectForm : DateDialogBase
+    {
+        readonly ListBox items;
+
+        public SelectObjectForm(string title, IEnumerable objects)
+        {
+            Text = title;
+            items = AddRow(null, new ListBox { Height = 150 });
+            foreach (object item in objects)
+                items.Items.Add(item);
+            for (int i = 0; i < 5; i++)
+                AddRow(null, new Label());
+            AddButtons();
+        }
+
+        /// <summary>Shows the list and returns the object chosen, or null when cancelled.</summary>
+        public object Select()
+        {
+            return ShowDialog() == DialogResult.OK ? items.SelectedItem : null;
+        }
+    }
 }

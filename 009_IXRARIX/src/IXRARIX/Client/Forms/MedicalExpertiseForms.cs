@@ -1,4 +1,4 @@
-// Data forms that the medical expertise modules (MedicalExpertise, MedicalExpertiseComplaints) open for expertises, requests, acts and their descriptions; no file held them.
+// Data forms that the medical expertise modules (MedicalExpertise, MedicalExpertiseComplaints, ReExpertise) open for expertises, requests, acts and their descriptions; no file held them.
 // Each shows the object it is opened on with a bound box per field (AutoDataForm).
 using RaldaVia.Client;
 
@@ -21,4 +21,8 @@ namespace IXRARIX.Client
     public class ExpertiseComplaintForm : AutoDataForm { }
     public class ClaimAttachmentDocForm : AutoDataForm { }
     public class ExpertiseAttachmentDocForm : AutoDataForm { }
+    public class SmoExpertiseActForm : AutoDataForm { }
+    public class MainSmoActForm : AutoDataForm { }
+    public class SmoActForm : AutoDataForm { }
+    public class SmoActItemForm : AutoDataForm { }
 }
