@@ -18,11 +18,15 @@ using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Entities;
 using RaldaVia.Expressions;
+using GEst.Client.ClientModules;
+using GEst.Expression;
+using IXRARIX.Entities;
 
 namespace IXRARIX.Client
 {
     internal sealed partial class CallCenterIntegrationClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        static bool isLoaded;
 
         public static bool IsLoaded()
         {
@@ -41,11 +45,11 @@ namespace IXRARIX.Client
             pingThread.IsBackground = true;
             pingThread.Start();
 
-            RaldaVia.Commands.Commands tbOperators = commands.AddToolbar("ТулбарДляОператоров");
+            RaldaVia.Commands.Commands tbOperators = commands.GetCollection("ТулбарДляОператоров");
 
             if (features["LoadAudioByDate"] != null)
             {
-                tbOperators.AddCommand(new RaldaVia.Client.ToolbarButton("Загрузить аудиозаписи", "LoadAudioByDate"), "IES.Client", "IES.Client.Resources.download.ico", ToolbarItemSize.Medium);
+                tbOperators.AddCommand(RaldaVia.Client.UI.Command.CreateProcess("Загрузить аудиозаписи", "LoadAudioByDate"), "IES.Client", "IES.Client.Resources.download.ico", RaldaVia.Client.UI.CommandDisplayMode.Image);
             }
         }
 
@@ -65,22 +69,24 @@ namespace IXRARIX.Client
 
         public override void Prepare(Process process, ProcessOutput processOutput)
         {
-            string sContext = process.GetParameter<string>("Context");
+            string sContext = process.GetParameter("Context") as string;
 
-            BaseEntityObject entityObject = null;
-            if (process.Object is BaseEntityObject)
-                entityObject = (BaseEntityObject)process.Object;
+            BaseObject entityObject = null;
+            if (process.Object is BaseObject)
+                entityObject = (BaseObject)process.Object;
 
             switch (process.Name)
             {
                 case "COMMAND_OPEN_FORM":
                     {
-                        if (entityObject.EntityName == "IES.CALL_CENTER_INFO")
+                        if (entityObject.DataName == "IES.CALL_CENTER_INFO")
                         {
                             //Если форма открывается из-под КЦ то только в режиме просмотра
                             AutoDataForm form = new AutoDataForm();
                             form.Data = entityObject;
                             form.ForceReadOnly = true;
+                            process.Add(new Process("COMMAND_OPEN_FORM", form));
+                            process.SendOnServer = false;
                             return;
                         }
                     }
@@ -88,20 +94,19 @@ namespace IXRARIX.Client
 
                 case "LoadAudio":
                     {
-                        ControlRegistrationCard entity = (ControlRegistrationCard)entityObject;
+                        CONTROL_REGISTRATION_CARD entity = (CONTROL_REGISTRATION_CARD)entityObject;
 
-                        entity.SetFieldSet(new FieldSet());
-                        entity.GetLoadPaths().Add(new QueryDataContainer(new DataAccessData[] { ControlRegistrationCard.CallCenterInfoField, EntityField.All }));
-                        entity.GetLoadPaths().Add(new QueryDataContainer(new DataAccessData[] { ControlRegistrationCard.CallCenterInfoField, CallCenterInfo.CallCenterLinksField, EntityField.All }));
-                        entity.Load();
+                        entity.FetchAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.silCallCenterInfo));
+                        entity.FetchAttributes.Add(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.silCallCenterInfo, CALL_CENTER_INFO.sicCallCenterAudioFiles));
+                        entity.Fetch();
 
                         if (entity.CallCenterInfo == null)
                             System.Windows.Forms.MessageBox.Show("У обращения отсутствует информация о звонках в Call-центр", "Error");
-                        else if (entity.CallCenterInfo.CallCenterLinks.IsNull == false && entity.CallCenterInfo.CallCenterLinks.Count > 0)
+                        else if (entity.CallCenterInfo.CallCenterAudioFiles.IsNull == false && entity.CallCenterInfo.CallCenterAudioFiles.Count > 0)
                             System.Windows.Forms.MessageBox.Show("У обращения уже загружены аудио-файлы из Call-центра", "Error");
                         else
                         {
-                            FileSystemProvider.loadCallCenterAudioInfo(entity.CallCenterInfo);
+                            new Process("CallCenterProcess", entity.CallCenterInfo).Run();
                             System.Windows.Forms.MessageBox.Show("Аудиозаписи успешно загружены");
                         }
 
@@ -110,35 +115,22 @@ namespace IXRARIX.Client
                     break;
                 case "LoadAudioByDate":
                     {
-                        CollectionEntityBaseQueryProcessor queryProcessor = new CollectionEntityBaseQueryProcessor();
-                        queryProcessor.AddCondition(new BinaryCondition(new QueryDataContainer(ControlRegistrationCard.RegistrationDateField), new FilterParameter(DataType.DateTime, "Дата с", false, null), ConditionType.GreaterOrEqual));
-                        queryProcessor.AddCondition(new BinaryCondition(new QueryDataContainer(ControlRegistrationCard.RegistrationDateField), new FilterParameter(DataType.DateTime, "Дата по", false, null), ConditionType.LessOrEqual));
-
-                        EntitySubquery noAudioSubquery = new EntitySubquery();
-                        noAudioSubquery.SetNegate(true);
-                        noAudioSubquery.SetLinkPath(new QueryDataContainer(new DataAccessData[] { ControlRegistrationCard.CallCenterInfoField, CallCenterInfo.CallCenterLinksField }));
-                        noAudioSubquery.SetEntityName("IES.CALL_CENTER_AUDIO_FILE");
-                        queryProcessor.AddCondition(noAudioSubquery);
-
-                        queryProcessor.AddCondition(new BinaryCondition(new QueryDataContainer(ControlRegistrationCard.CallCenterInfoField), new EntityReferenceValue("IES.CALL_CENTER_INFO", null, null), true));
-
-                        EntityQuery cardsQuery = new EntityQuery("IES.CONTROL_REGISTRATION_CARD");
-
-                        List<FilterParameter> parameters = new List<FilterParameter>();
-                        FilterParameter.CollectParameters(queryProcessor, parameters);
-
-                        Dictionary<string, DataAccessData> actualParameters = FilterParameter.GetActualParameters(parameters);
+                        // the cards of the period with a call and no audio files yet (008's CallCenterProcess loads them)
+                        Dictionary<string, FilterParameter> actualParameters = FilterParameter.ShowParameterFilterDialog(new List<FilterParameter> { new FilterParameter(DataType.DateTime, "Дата с"), new FilterParameter(DataType.DateTime, "Дата по") });
                         if (actualParameters != null)
                         {
-                            FilterParameter.ApplyActualParameters(queryProcessor, actualParameters);
+                            Criteria queryProcessor = new Criteria();
+                            if (actualParameters.ContainsKey("Дата с"))
+                                queryProcessor.Add(new Criterion(CONTROL_REGISTRATION_CARD.siaDateCall, new ConstOperand(actualParameters["Дата с"].GetValue()), CriterionOperator.GreaterEqual));
+                            if (actualParameters.ContainsKey("Дата по"))
+                                queryProcessor.Add(new Criterion(CONTROL_REGISTRATION_CARD.siaDateCall, new ConstOperand(actualParameters["Дата по"].GetValue()), CriterionOperator.LessEqual));
+                            queryProcessor.Add(new Criterion(new GEst.Expression.Path(CONTROL_REGISTRATION_CARD.silCallCenterInfo), new ConstOperand(null), true));
 
-                            cardsQuery.QueryProcessor = queryProcessor;
-                            cardsQuery.GetLinkPaths().Add(new QueryDataContainer(new DataAccessData[] { ControlRegistrationCard.CallCenterInfoField, EntityField.All }));
-
-                            EntityCollection loadedCards = cardsQuery.GetEntitiesShortWithLinks();
-                            foreach (BaseEntityObject item in loadedCards)
+                            List<CONTROL_REGISTRATION_CARD> loadedCards = new Query("IES.CONTROL_REGISTRATION_CARD") { Condition = queryProcessor }.Run()
+                                .Cast<CONTROL_REGISTRATION_CARD>().Where(card => card.CallCenterInfo.CallCenterAudioFiles.Count == 0).ToList();
+                            foreach (CONTROL_REGISTRATION_CARD item in loadedCards)
                             {
-                                FileSystemProvider.loadCallCenterAudioInfo(((ControlRegistrationCard)item).CallCenterInfo);
+                                new Process("CallCenterProcess", item.CallCenterInfo).Run();
                             }
 
                             System.Windows.Forms.MessageBox.Show(string.Format("Загружено {0} аудиозаписей!", loadedCards.Count));
@@ -148,22 +140,21 @@ namespace IXRARIX.Client
                     }
                     break;
                 case "UnLoadAudio":
-                    CallCenterAudioFile totalCallInfo = (CallCenterAudioFile)entityObject;
+                    CALL_CENTER_AUDIO_FILE totalCallInfo = (CALL_CENTER_AUDIO_FILE)entityObject;
 
-                    totalCallInfo.SetFieldSet(new FieldSet());
-                    totalCallInfo.GetLoadPaths().AddField(CallCenterAudioFile.SessionIdField);
-                    totalCallInfo.GetLoadPaths().AddField(CallCenterAudioFile.AudioFileBase64Field);
-                    totalCallInfo.Load();
+                    totalCallInfo.FetchAttributes.Add(CALL_CENTER_AUDIO_FILE.siaIDConnection);
+                    totalCallInfo.FetchAttributes.Add(CALL_CENTER_AUDIO_FILE.siaContentBase64);
+                    totalCallInfo.Fetch();
 
-                    string UnLoadAudioPath = Utils.GetPathParamFromProcess(process, "UnLoadAudioPath", out int dateType);
+                    string UnLoadAudioPath = IXRARIX.Entities.Utils.GetPathParamFromProcess(process, "UnLoadAudioPath", out int dateType);
                     if (UnLoadAudioPath == String.Empty)
                     {
                         process.SendOnServer = false;
                         return;
                     }
-                    string orgPath = Path.Combine(UnLoadAudioPath, "Connection_" + totalCallInfo.SessionID.Value + ".mp3");
+                    string orgPath = System.IO.Path.Combine(UnLoadAudioPath, "Connection_" + totalCallInfo.IDConnection.Value + ".mp3");
 
-                    File.WriteAllBytes(orgPath, Convert.FromBase64String(totalCallInfo.AudioFileBase64.Value));
+                    File.WriteAllBytes(orgPath, Convert.FromBase64String(totalCallInfo.ContentBase64.Value));
                     process.SendOnServer = false;
 
                     break;
@@ -181,71 +172,62 @@ namespace IXRARIX.Client
 
                     string l = linkIn.Replace("-", "").Replace("+7", "8").Replace("(", "").Replace(")", "").Replace(" ", "");
 
-                    ControlRegistrationCard card1 = (ControlRegistrationCard)BaseEntityObject.CreateObjectEntityObject("IES.CONTROL_REGISTRATION_CARD", true);
-                    card1.SpecializedEmployee.LoadIfNull(1);
+                    CONTROL_REGISTRATION_CARD card1 = (CONTROL_REGISTRATION_CARD)BaseObject.GetInstance("IES.CONTROL_REGISTRATION_CARD", true);
 
-                    EntityQuery insur = new EntityQuery("IES.INSURED_CONTACT");
-                    insur.GetLinkPaths().Add(new QueryDataContainer(new DataAccessData[] { InsuredContact.InsuredField, Insured.IdField }));
-                    CollectionEntityBaseQueryProcessor ebqp = new CollectionEntityBaseQueryProcessor();
-                    ebqp.AddCondition(new BinaryCondition(new QueryDataContainer(InsuredContact.PhoneField), new StringFormattor(l)));
-                    insur.QueryProcessor = ebqp;
-                    EntityCollection enityConatacts = insur.GetEntitiesShortWithLinks();
+                    QueryResult enityConatacts = new Query("IES.INSURED_CONTACT") { Condition = new Criterion(INSURED_CONTACT.siaCorrectNumber, new ConstOperand(l)) }.Run();
 
                     if (enityConatacts.Count >= 1)
                     {
-                        Insured insured = null;
+                        INSURED insured = null;
 
                         if (enityConatacts.Count > 1)
                         {
-                            CollectionEntityBaseQueryProcessor q = new CollectionEntityBaseQueryProcessor(EntityBaseQueryProcessor.ValueFormatType.NonFormat);
-                            foreach (BaseEntityObject c in enityConatacts)
+                            Criteria q = new Criteria(ConditionType.Or);
+                            foreach (BaseObject c in enityConatacts)
                             {
-                                InsuredContact contact = (InsuredContact)c;
-                                q.AddCondition(new BinaryCondition(new QueryDataContainer(Insured.IdField), new StringFormattor(contact.ParentInsured.ID)));
+                                INSURED_CONTACT contact = (INSURED_CONTACT)c;
+                                q.Add(new Criterion(INSURED.siaInsuredID, new ConstOperand(contact.Insured.InsuredID.Value)));
                             }
-                            Filter filter = new Filter();
-                            filter.FilterEntityName = "IES.INSURED";
-                            filter.QueryProcessor = q;
-                            filter.ReadOnly = false;
-                            filter.MultiSelect = false;
-                            filter.DisableAddDateRange = true;
-                            filter.DisplayFields = new FieldSet(Insured.NameField);
-                            insured = SelectionDialog.SelectObject(filter) as Insured;
+                            var filter = new GEst.UI.StandardListForm();
+                            filter.Parameters = new GEst.Common.UI.StandardListFormParameters { Entity = "IES.INSURED", Condition = q };
+                            if (filter.ShowDialog() == DialogResult.OK)
+                                insured = filter.SelectedObject as INSURED;
                         }
                         else
                         {
 
-                            insured = ((InsuredContact)enityConatacts[0]).ParentInsured;
+                            insured = ((INSURED_CONTACT)enityConatacts[0]).Insured;
                         }
 
                         if (insured != null)
                         {
-                            insured.GetLoadPaths().Add(new QueryDataContainer(Insured.ContactsField));
-                            insured.GetLoadPaths().Add(new QueryDataContainer(Insured.PassportField));
-                            insured.Load();
-                            card1.SetAccountOwner(insured.GetLink());
+                            insured.FetchAttributes.Add(INSURED.sipActualInsuredPolicy);
+                            insured.Fetch();
+                            card1.InsuredPolicyDeclarant = insured.ActualInsuredPolicy;
                         }
                     }
                     else
                     {
-                        card1.AccountOwnerContact.Value = linkIn;
+                        card1.PhoneFreeDeclarant.Value = linkIn;
 
                     }
 
-                    CallCenterInfo callCenterInfo = (CallCenterInfo)card1.DataGate.CreateObjectEntityObject("IES.CALL_CENTER_INFO", true);
+                    // CALL_CENTER_INFO has no field for the call's time: the message's fourth part is its operator
+                    CALL_CENTER_INFO callCenterInfo = CALL_CENTER_INFO.GetInstance(true, card1.Apartment);
                     callCenterInfo.SessionID.Value = callID;
-                    callCenterInfo.CallTime.Value = timestamp;
-                    callCenterInfo.PhoneNumber.Value = linkIn;
-                    callCenterInfo.LinkTag.Value = linkTag;
-                    callCenterInfo.AttachTo(card1);
-                    card1.SetCallCenterInfo(callCenterInfo);
-                    card1.SetExecutor(null);
+                    callCenterInfo.OperatorID.Value = timestamp;
+                    callCenterInfo.AONPhone.Value = linkIn;
+                    callCenterInfo.DialedPhone.Value = linkTag;
+                    callCenterInfo.ControlRegistrationCard = card1;
+                    card1.CallCenterInfo = callCenterInfo;
 
-                    LogCommon.Message("CALL_CENTER_INFO прикрепился к CONTROL_REGISTRATION_CARD, SessionID = " + callID);
+                    Singleton.AppLog.LogMsg("CALL_CENTER_INFO прикрепился к CONTROL_REGISTRATION_CARD, SessionID = " + callID, "CallCenter", RaldaVia.Common.Logging.LogLevel.Info);
 
-                    card1.SaveTransaction();
+                    card1.Save();
 
-                    EntityFormManager.OpenForm(card1, false, "operatorSecondLevel");
+                    Process openCard = new Process("COMMAND_OPEN_FORM", card1);
+                    openCard.SetParameterValue("Context", "operatorSecondLevel");
+                    openCard.Run();
 
                     process.SendOnServer = false;
 
@@ -256,26 +238,19 @@ namespace IXRARIX.Client
 
         public void DefineCommands(CommandCollection collection, BaseObject obj, string context, GEst.CommandsRequestType requestType)
         {
-            if (obj is CallCenterInfo)
+            if (obj is CONTROL_REGISTRATION_CARD)
             {
-                collection.AddCommand(CallCenterInfo.COMMAND_OPEN_FORM);
-                collection.AddCommand(CallCenterInfo.COMMAND_ELECTRON_VIEW);
+                CONTROL_REGISTRATION_CARD card = (CONTROL_REGISTRATION_CARD)obj;
+
+                collection.AddToAll(ProcessCommand.CreateForObject("Загрузить аудиозаписи", "LoadAudio"), null, null);
 
             }
 
-            if (obj is ControlRegistrationCard)
+            if (obj is CALL_CENTER_AUDIO_FILE)
             {
-                ControlRegistrationCard card = (ControlRegistrationCard)obj;
+                CALL_CENTER_AUDIO_FILE audio = (CALL_CENTER_AUDIO_FILE)obj;
 
-                collection.AddCommand(RaldaVia.Client.ToolbarButton.CreateMenuItem("Загрузить аудиозаписи", "LoadAudio"), null, null);
-
-            }
-
-            if (obj is CallCenterAudioFile)
-            {
-                CallCenterAudioFile audio = (CallCenterAudioFile)obj;
-
-                collection.AddCommand(RaldaVia.Client.ToolbarButton.CreateMenuItem("Выгрузить аудиозапись", "UnLoadAudio"), null, null);
+                collection.AddToAll(ProcessCommand.CreateForObject("Выгрузить аудиозапись", "UnLoadAudio"), null, null);
             }
 
 
@@ -323,7 +298,7 @@ namespace IXRARIX.Client
             }
             catch (Exception exp)
             {
-                LogCommon.Message(exp.ToString());
+                Singleton.AppLog.LogMsg(exp.ToString(), "CallCenter", RaldaVia.Common.Logging.LogLevel.Error);
             }
         }
         void WorkTcpServer(object state)
@@ -346,7 +321,7 @@ namespace IXRARIX.Client
             }
             catch (Exception exp)
             {
-                LogCommon.Message(exp.ToString());
+                Singleton.AppLog.LogMsg(exp.ToString(), "CallCenter", RaldaVia.Common.Logging.LogLevel.Error);
             }
         }
     }

@@ -132,7 +132,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ViewForForeignSMOClientModule"), typeof(ViewForForeignSMOClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VMPDirectionClientModule"), typeof(VMPDirectionClientModule));   
 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CallCenterIntegrationClientModule"), typeof(CallCenterIntegrationClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CallCenterIntegrationClientModule"), typeof(CallCenterIntegrationClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IEMKClientModule"), typeof(IEMKClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ImportClientModule"), typeof(ImportClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "JobExecutorClientModule"), typeof(JobExecutorClientModule));
