@@ -20,6 +20,8 @@ namespace IXRARIX.Client
 {
 	public class PolicyClientModule : ClientModuleBase, GEst.Client.ClientModules.ILoadableClientModule
 	{
+		const string LoadKFiles = "LoadKFiles";
+
 		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{		
 			// Команда "Регистр полисов"
@@ -28,46 +30,32 @@ namespace IXRARIX.Client
 			// A button is added only when its feature key is present in the features table, so a
 			// missing feature hides the command rather than disabling it.
 			if (features["SearchPolicyProcess"] != null)
-				operatorToolbar.Add(new Command(new CommandBarButton("Регистр полисов", "SearchPolicyProcess"), 
-					"IES.Client", "IES.Client.Resources.ActualSizeHS.ico", CommandBarButtonStyle.TextAndImage));
+				operatorToolbar.Add(new CustomCommand("Регистр полисов", "SearchPolicyProcess"));
 			
 			// Команда "Загрузка K файлов"
 			if (features[LoadKFiles] != null)
-				operatorToolbar.Add(new Command(new CommandBarButton("Загрузка K файлов", LoadKFiles), 
-					"IES.Client", "IES.Client.Resources.ActualSizeHS.ico", CommandBarButtonStyle.TextAndImage));
+				operatorToolbar.Add(new CustomCommand("Загрузка K файлов", LoadKFiles));
 
             // Команды "Фильтры для списка полисов"
             RaldaVia.Commands.Commands policySingleTable = commands["Регистр полисов"];
 
-            DocumentProcessingFilter filterRReestr = new DocumentProcessingFilter();
-            ((ProcessingFilter)filterRReestr).Text = "В обработке";
-            ((ProcessingFilter)filterRReestr).TableName = "IES.INSURED_POLICY";
+            OpenListCommand filterRReestr = new OpenListCommand("В обработке", "IES.INSURED_POLICY");
             // CurrentState values 1, 2 and 3 give the three filters "В обработке", "Приняты" and
             // "Отклонены"; each filter is a new object because the command keeps a reference to
             // the one it is given.
-            filterRReestr.Expression = new BinaryOperator(Entities.INSURED_POLICY.sichCurrentState,
-                new Value(1, "IES.INSURED_POLICY", "CurrentState"));
-            filterRReestr.UseButtons = false;
+            filterRReestr.Condition = new Criterion(Entities.INSURED_POLICY.sichCurrentState, new ConstOperand(1));
 
-            policySingleTable.Add(new Command(new CommandBarButton(filterRReestr)));
+            policySingleTable.Add(filterRReestr);
 
-            filterRReestr = new DocumentProcessingFilter();
-            ((ProcessingFilter)filterRReestr).Text = "Приняты";
-            ((ProcessingFilter)filterRReestr).TableName = "IES.INSURED_POLICY";
-            filterRReestr.Expression = new BinaryOperator(Entities.INSURED_POLICY.sichCurrentState,
-                new Value(2, "IES.INSURED_POLICY", "CurrentState"));
-            filterRReestr.UseButtons = false;
+            filterRReestr = new OpenListCommand("Приняты", "IES.INSURED_POLICY");
+            filterRReestr.Condition = new Criterion(Entities.INSURED_POLICY.sichCurrentState, new ConstOperand(2));
 
-            policySingleTable.Add(new Command(new CommandBarButton(filterRReestr)));
+            policySingleTable.Add(filterRReestr);
 
-            filterRReestr = new DocumentProcessingFilter();
-            ((ProcessingFilter)filterRReestr).Text = "Отклонены";
-            ((ProcessingFilter)filterRReestr).TableName = "IES.INSURED_POLICY";
-            filterRReestr.Expression = new BinaryOperator(Entities.INSURED_POLICY.sichCurrentState,
-                new Value(3, "IES.INSURED_POLICY", "CurrentState"));
-            filterRReestr.UseButtons = false;
+            filterRReestr = new OpenListCommand("Отклонены", "IES.INSURED_POLICY");
+            filterRReestr.Condition = new Criterion(Entities.INSURED_POLICY.sichCurrentState, new ConstOperand(3));
 
-            policySingleTable.Add(new Command(new CommandBarButton(filterRReestr)));
+            policySingleTable.Add(filterRReestr);
 
             // фильтры для "Сроки действия временного свидетельства"
             RaldaVia.Commands.Commands regions =
@@ -75,16 +63,14 @@ namespace IXRARIX.Client
 
 
             // для "Сроки действия временного свидетельства"
-            filterRReestr = new DocumentProcessingFilter();
-            ((ProcessingFilter)filterRReestr).Text = "Сроки действия временного свидетельства";
-            ((ProcessingFilter)filterRReestr).TableName = "IES.TEMP_POLICY_PERIOD";
+            filterRReestr = new OpenListCommand("Сроки действия временного свидетельства", "IES.TEMP_POLICY_PERIOD");
 
-            regions.Add(new Command(new CommandBarButton(filterRReestr)));
+            regions.Add(filterRReestr);
         }
 
         public static bool IsLoaded()
         {
-            return ClientModulesProcessor.IsModuleLoaded(new ModuleID("IES", "PolicyClientModule"));
+            return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "PolicyClientModule"));
         }
 
         public override List<ProcessKey> GetProcessKeys()
@@ -92,7 +78,7 @@ namespace IXRARIX.Client
             List<ProcessKey> tableCommands = base.GetProcessKeys();
             
             // Диалог "Регистр полисов"
-            ((CommandData)RaldaVia.Client.Localizer.Instance.GetLocalization()).AddHint("SearchPolicyProcess", null, this);
+            tableCommands.Add(new ProcessKey("SearchPolicyProcess", null));
 
             // Добавляем для всех форм редактирования (они работают из формы просмотра, например из регистра полисов)
             tableCommands.Add(new ProcessKey(LoadKFiles, null));
@@ -123,15 +109,15 @@ namespace IXRARIX.Client
 			string context = process.GetParameter("Context") as string;
 			
 			// Обрабатываемый объект
-			IVCObject processedObject = null;
-			if (process.Object is IVCObject)
-				processedObject = (IVCObject)process.Object;
+			BaseObject processedObject = null;
+			if (process.Object is BaseObject)
+				processedObject = (BaseObject)process.Object;
 			
 			// Выполняемая команда
 			switch (process.Name)
 			{
 				case LoadKFiles:
-					GEst.Utils.LoadSelectedFile("К файл (K*.xml)|K*.xml",
+					GEst.Client.Utils.LoadSelectedFile("К файл (K*.xml)|K*.xml",
 						VCDirHelper.HOME_DIR, 
 						FileHelper.INSURED_DIRECTORY,
 						false,
@@ -142,17 +128,17 @@ namespace IXRARIX.Client
 					break;
 				case "PrintPolicy":
 					// Печать полиса
-					Utils.Show(process.Object, "POLICY_FORM", false, true);
+					GEst.Client.Utils.Show(process.Object, "POLICY_FORM", false, true);
 
 					process.SendOnServer = false;
 					break;
 				case "PrintDeclaration":
-					Utils.Show(process.Object, "POLICY_DECLARATION");
+					GEst.Client.Utils.Show(process.Object, "POLICY_DECLARATION");
 
 					process.SendOnServer = false;
 					break;
 				case "PrintDeclarationLost":
-					Utils.Show(process.Object, "POLICY_DECLARATION_LOST");
+					GEst.Client.Utils.Show(process.Object, "POLICY_DECLARATION_LOST");
 
 					process.SendOnServer = false;
 					break;
@@ -160,26 +146,27 @@ namespace IXRARIX.Client
 					break;
 
 				case "SearchPolicyProcess":
-					Process searchPolicyProcess = new FindInsuredForm().AddToRunningSession(true);
+					Process searchPolicyProcess = RaldaVia.Processes.UI.OpenFormProcess.Create(new FindInsuredForm());
+					searchPolicyProcess.Context["ForceModal"] = true;
 					// Начинаем обработку
-					Hashtable searchPolicyParameters = searchPolicyProcess.Run();
+					ProcessOutput searchPolicyParameters = searchPolicyProcess.Run();
 				
 					// The search result is stored in the returned table under the process itself
 					// as key; anything that is not an IVCObject, including a cancelled search,
 					// leaves the result null and nothing is opened.
-					IVCObject searchPolicyResults = searchPolicyParameters[searchPolicyProcess] as IVCObject;
+					BaseObject searchPolicyResults = searchPolicyParameters[searchPolicyProcess] as BaseObject;
 					if (searchPolicyResults != null)
 					{
 						// обрабатываем параметры выбора страхового полиса
-						searchPolicyResults.GetForeignObjects().Add(Entities.INSURED.sipActualInsuredPolicy);
-						searchPolicyResults.SetBrowserMode(false);
+						searchPolicyResults.FetchAttributes.Add(new GEst.Expression.Path(Entities.INSURED.sipActualInsuredPolicy));
+						searchPolicyResults.Fetch(true);
 
 
 						// The policy opens modally so that the search step finishes only after the
 						// registry form is closed.
 						process.SetParameterValue("ForceModal", true);
 
-						process.Add(Utils.Show(((Entities.INSURED)searchPolicyResults).ActualInsuredPolicy,
+						process.Add(RaldaVia.Processes.UI.OpenFormProcess.Create(((Entities.INSURED)searchPolicyResults).ActualInsuredPolicy,
 							true, "registry"));
 					}
 
@@ -191,7 +178,7 @@ namespace IXRARIX.Client
 					{
 						// Types with no case leave formInfo null, so no form opens for them,
 						// though SendOnServer is still cleared.
-						switch (processedObject.GetTypeOfObject().GetFullClassName())
+						switch (processedObject.DataName)
 						{
 							case "IES.INSURED":
                                 // The null check comes first because Context is an optional
@@ -209,7 +196,7 @@ namespace IXRARIX.Client
                             case "IES.POLICY_PERSONB":
                                 // A new record has no stored content to open, so it gets the edit
                                 // form instead of the shell viewer.
-                                if (processedObject.IsNew())
+                                if (processedObject.IsNew)
                                 {
                                     formInfo = new PolicyPersonbForm();
                                 }
@@ -221,9 +208,8 @@ namespace IXRARIX.Client
                                     // the File name path are set before browser mode is turned off
                                     // so that GetFileContentProcess gets the name used for the
                                     // extension.
-                                    policy_personb.AddRightForUpdateProcess(new CreateObjectsAccess());
-                                    policy_personb.GetForeignObjects().Add(new GEst.Expression.Path(RaldaVia.Entities.FILE.siaName));
-                                    policy_personb.SetBrowserMode(false);
+                                    policy_personb.FetchAttributes.Add(new GEst.Expression.Path(RaldaVia.Entities.FILE.siaName));
+                                    policy_personb.Fetch(true);
                                     OpenDocument(policy_personb);
                                     // The document is opened here directly, so no form is built
                                     // and processing stops; formInfo stays null and no
@@ -264,7 +250,7 @@ namespace IXRARIX.Client
                     else
                     {
                         // Список полисов по фильтру
-                        DocumentProcessingFilter processingFilter = process.Object as DocumentProcessingFilter;
+                        FormDescriptor processingFilter = process.Object as FormDescriptor;
                         if (processingFilter != null)
                         {
                             // Страховые полисы
@@ -314,13 +300,13 @@ namespace IXRARIX.Client
         {
             // Используем расширения тех документов, которые хранятся в базе
             // для создания временного файла
-            string extension = System.IO.Path.GetExtension(policy_personb.Name);
+            string extension = System.IO.Path.GetExtension(policy_personb.Name.Value);
             // GetRandomFileName gives a fresh name on every call, so opening the same attachment
             // twice writes a new temp file instead of overwriting one the associated application
             // may still hold open; the stored name only supplies the extension, which is what
             // picks the application.
             string fileName = System.IO.Path.GetRandomFileName() + extension;
-            string tempPath = System.IO.Path.Combine(RaldaVia.Client.Utils.UserTempDirectory, fileName);
+            string tempPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), fileName);
             // Получаем содержимое документа из базы
             byte[] tmp = GetFileContentProcess.Run(policy_personb);
             // Сохраняем во временую директорию

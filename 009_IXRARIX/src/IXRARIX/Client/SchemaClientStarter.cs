@@ -148,7 +148,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyReadClientModule"), typeof(PolicyReadClientModule));
 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistClientModule"), typeof(EconomistClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyClientModule"), typeof(PolicyClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyClientModule"), typeof(PolicyClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "InsuredRightsClientModule"), typeof(InsuredRightsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TFomsImportClientModule"), typeof(TFomsImportClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IESClientCommandUIHandler"), typeof(IESClientCommandUIHandler));
