@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using RaldaVia.Client;
 using IXRARIX.Entities;
 using System.Windows.Forms;
@@ -17,16 +18,16 @@ namespace IXRARIX.Client
         /// Picks the case a violation applies to: null when there are no expertise facts, the
         /// single fact without asking when there is one, otherwise the user's choice from a form.
         /// </summary>
-        internal static MedicalRequestSubItem SelectExpertiseFact(MedicalRequestSubItem mri)
+        internal static MEDICAL_REQUEST_SUBITEM SelectExpertiseFact(MEDICAL_REQUEST_SUBITEM mri)
         {
-            if(mri.ExpertiseFacts.Count == 0)
+            if(mri.MedicalRequestItem.MedicalReqestSubitems.Count == 0)
             {
                 return null;
             }
 
-            if(mri.ExpertiseFacts.Count == 1)
+            if(mri.MedicalRequestItem.MedicalReqestSubitems.Count == 1)
             {
-                return (MedicalRequestSubItem)mri.ExpertiseFacts[0];
+                return (MEDICAL_REQUEST_SUBITEM)mri.MedicalRequestItem.MedicalReqestSubitems[0];
             }
 
             SelectExpertiseFactForm frm = new SelectExpertiseFactForm();
@@ -36,12 +37,12 @@ namespace IXRARIX.Client
             frm.Filter = "mrsi_selection";
             // The selection list is limited to sub-items of the same request item as the given
             // one.
-            frm.ListPanel.Filter = ExpressionItem.Equal(MedicalRequestSubItem.MedicalRequestItem, mri.MedicalRequestItem.ID);
+            frm.ListPanel.Filter = new GEst.Expression.Criterion(new GEst.Expression.Path(MEDICAL_REQUEST_SUBITEM.sipMedicalRequestItem), new GEst.Expression.ConstOperand(mri.MedicalRequestItem.PrimaryKey));
 
-            return (MedicalRequestSubItem)frm.AddToParentSelect(mri.ExpertiseFacts) as MedicalRequestSubItem;
+            return frm.AddToParentSelect(mri.MedicalRequestItem.MedicalReqestSubitems.ToList()) as MEDICAL_REQUEST_SUBITEM;
         }
 
-        internal static void CloseAct(Process process, IDataObject bo)
+        internal static void CloseAct(Process process, GEst.Common.BaseObject bo)
         {
             // The close date is kept on the head process, so once it is set or chosen here, later
             // acts in the same run reuse it without prompting.
@@ -63,18 +64,18 @@ namespace IXRARIX.Client
 
             if (closeDate != null)
             {
-                if(bo is IActProcessedObject || bo is ReportSource)
+                if(bo is MEDICAL_ACT || bo is MAIN_MEDICAL_ACT)
                 {
-                    // The object is made read-only and marked unmodified before the act date is
-                    // checked, so this happens even when closing is refused.
-                    bo.SetValue(IActProcessedObject.IsReadOnlyProperty, new ReadOnlyControlMod(IesPropertyWrapper.Customized.IsReadOnly));
-                    bo.SetValue(ReportSource.IsModifiedProperty, false);
+                    // The object is marked unmodified before the act date is checked, so this
+                    // happens even when closing is refused.
+                    foreach (GEst.Common.Fields.ObjectField field in bo.Fields)
+                        field.IsModified = false;
 
                     // An act without a date is never closed; the user is told to fill it in
                     // instead.
-                    if (bo.GetValue(IActProcessedObject.DateProperty) != null)
+                    if (!bo.Fields["DatePost"].IsNull)
                     {
-                        process.Add(new CloseMedicalActProcess(bo, closeDate.Value, LightCloseMedicalAct));
+                        process.Add(IXRARIX.Processes.OpenOrCloseMedicalActProcess.Create(bo, "CloseMedicalActProcess", closeDate.Value, LightCloseMedicalAct));
                     }
                     else
                     {
