@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace IXRARIX.Client
 {
-    partial class MedicalExpertiseClientModule : ClientModuleBase, IContextCommandProvider, IObjectCommandDefinitionSubscriber, ICustomQueryCommandDefinitionReceiver
+    partial class MedicalExpertiseClientModule : ClientModuleBase, IContextCommandProvider
     {
         /// <summary>
         /// Builds the context menu for one record (or a group of records) from its entity type, the

@@ -18,7 +18,7 @@ namespace IXRARIX.Client
         /// Resolves the case item for a subitem or an item; any other object type, or null, gives
         /// null.
         /// </summary>
-        MEDICAL_REQUEST_ITEM GetMedicalRequestItem(GMBO bo)
+        MEDICAL_REQUEST_ITEM GetMedicalRequestItem(GEst.Common.BaseObject bo)
         {
             var msi = bo as MEDICAL_REQUEST_SUBITEM;
             if (msi != null)
@@ -44,7 +44,7 @@ namespace IXRARIX.Client
         /// confirmation flags, main errors with sanction type and expert, accomplished case sum and
         /// dates, request dates and stop flag, the re-review folder flag and the compare result.
         /// </summary>
-        MEDICAL_REQUEST_ITEM GetMedicalRequestItem_PAST(GMBO bo)
+        MEDICAL_REQUEST_ITEM GetMedicalRequestItem_PAST(GEst.Common.BaseObject bo)
         {
             var msi = bo as MEDICAL_REQUEST_SUBITEM;
             if (msi != null)
@@ -156,26 +156,26 @@ namespace IXRARIX.Client
         /// Checks for a main error of one review type. Sanction code 0 counts as MEK, any other
         /// code as non-MEK; isMek picks which group is searched.
         /// </summary>
-        bool ExistsErr(GMBO bo, bool isMek)
+        bool ExistsErr(GEst.Common.BaseObject bo, bool isMek)
         {
             var msi = bo as MEDICAL_REQUEST_SUBITEM;
             if (msi != null)
             {
                 // For a subitem the errors come from its item, so the item, its errors and their
                 // SanctionType must already be loaded, for example by GetMedicalRequestItem_PAST.
-                foreach (var err in msi.MedicalRequestItem.MedicalErrors)
+                foreach (MEDICAL_ERROR err in msi.MedicalRequestItem.MedicalErrors)
                 {
                     // SanctionType is dereferenced without a null check; an error with no sanction
                     // type throws here.
-                    if (err.SanctionType.Code == 0) 
+                    if (err.SanctionType.Value == 0) 
                     {
                         // IsMainError is compared with true, so both false and null count as not
                         // main.
-                        if (err.IsMainError == true && isMek) return true ; 
+                        if (err.IsMainError.Value == true && isMek) return true ; 
                     }
                     else
                     {
-                        if (err.IsMainError == true && !isMek) return true;
+                        if (err.IsMainError.Value == true && !isMek) return true;
                     }
                 }
             }
@@ -184,15 +184,15 @@ namespace IXRARIX.Client
             var mri = bo as MEDICAL_REQUEST_ITEM;
             if (mri != null)
             {
-                foreach (var err in mri.MedicalErrors)
+                foreach (MEDICAL_ERROR err in mri.MedicalErrors)
                 {
-                    if (err.SanctionType.Code == 0) 
+                    if (err.SanctionType.Value == 0) 
                     {
-                        if (err.IsMainError == true && isMek) return true;
+                        if (err.IsMainError.Value == true && isMek) return true;
                     }
                     else
                     {
-                        if (err.IsMainError == true && !isMek) return true;
+                        if (err.IsMainError.Value == true && !isMek) return true;
                     }
                 }
             }
@@ -204,14 +204,14 @@ namespace IXRARIX.Client
         /// Adds the two re-review outcome commands, "matched" and "not matched", in that order; the
         /// mri argument is not read.
         /// </summary>
-        static void GetReExpCompareResultCommands(GM_BO_COMMANDS.IGMBOCommandCollection cc, MEDICAL_REQUEST_ITEM mri)
+        static void GetReExpCompareResultCommands(GEst.Common.CommandCollection cc, MEDICAL_REQUEST_ITEM mri)
         {
             // The process names ReExpMatch and ReExpMismatch are what the command handlers
             // receive, so renaming one breaks the link to its handler.
             var cpReExpMach = new RaldaVia.Common.Process("ReExpMatch");
-            cc.AddJSCommand(JSCommandFactory.Create(string.Format("Совпало"), cpReExpMach), null, null);
+            cc.AddToAll(GEst.Common.ProcessCommand.CreateForObject(string.Format("Совпало"), cpReExpMach.Name), null, null);
             var cpReExpMismatch = new RaldaVia.Common.Process("ReExpMismatch");
-            cc.AddJSCommand(JSCommandFactory.Create(string.Format("Не cовпало"), cpReExpMismatch), null, null);
+            cc.AddToAll(GEst.Common.ProcessCommand.CreateForObject(string.Format("Не cовпало"), cpReExpMismatch.Name), null, null);
         }
     }
 }
