@@ -161,6 +161,36 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void ActOffersClosingUntilConfirmedThenArchiveUnloadAndThePayDateForAnInsurer()
+        {
+            Type type = typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client.MedicalExpertiseClientModule", true);
+            var module = (IContextCommandProvider)Activator.CreateInstance(type, true);
+            var act = MEDICAL_ACT.GetInstance(true);
+            Func<IEnumerable<string>> processes = () =>
+            {
+                var collection = new CommandCollection();
+                module.DefineCommands(collection, act, "IES.MEDICAL_ACT", GEst.CommandsRequestType.Toolbar);
+                return collection.OfType<ProcessCommand>().Select(c => c.ProcessName);
+            };
+            Assert.Equal(new[] { "printAct", "closeAct", "GoToRequest" }, processes());
+
+            var company = COMPANY.GetInstance(true);
+            company.CompanyType.Value = (int)COMPANY_TYPE.ctSMO;
+            LocalConfiguration.CurrentUser = USERS.GetInstance(true);
+            LocalConfiguration.CurrentUser.Branch = BRANCH.GetInstance(true);
+            LocalConfiguration.CurrentUser.Branch.Company = company;
+            try
+            {
+                act.IsConfirm.Value = true;
+                Assert.Equal(new[] { "DoArchive", "printAct", "SetDateOfPay", "unloadAct", "SetIsSended", "GoToRequest" }, processes());
+            }
+            finally
+            {
+                LocalConfiguration.CurrentUser = null;
+            }
+        }
+
+        [Fact]
         public void ReExpertiseSelectionFromAnActGoesToTheServerWithTheChosenReExpertiseFolder()
         {
             var company = COMPANY.GetInstance(true);

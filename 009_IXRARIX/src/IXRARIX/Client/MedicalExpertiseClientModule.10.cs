@@ -48,6 +48,8 @@ namespace IXRARIX.Client
 			CheckExpertDisable = features["CheckExpertDisable"] != null;
 			CanReExpertise = features["CanReExpertise"] != null;
 			OnlyOneFactCheck = features["OnlyOneFactCheck"] != null;
+			CanDeleteClaim = features["CanDeleteClaim"] != null;
+			CanArchiveClaim = features["CanArchiveClaim"] != null;
 
 			RaldaVia.Commands.Commands expertiseCommands = commands.AddCommand("Медицинская экспертиза");
 

@@ -12,6 +12,13 @@ namespace IXRARIX.Client
 {
     partial class MedicalExpertiseClientModule : ClientModuleBase, IContextCommandProvider
     {
+        // Process names and the re-expertise list's context no file holds, declared with their
+        // own names as values; the rights CanDeleteClaim, CanArchiveClaim are features that
+        // InitializeModule reads (as its copy MedicalExpertiseClientModule.cs does).
+        const string MARKING_OFFENSE = "MARKING_OFFENSE";
+        const string ReExpertiseContext = "ReExpertiseContext";
+        internal static bool CanDeleteClaim, CanArchiveClaim;
+
         /// <summary>
         /// Builds the context menu for one record (or a group of records) from its entity type, the
         /// menu context string, the user's company type and the act's confirmation state. Branches
@@ -22,7 +29,7 @@ namespace IXRARIX.Client
         /// </summary>
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
-            var settings = CompanySettingsHolder.CurrentHolder.All()[0];
+            var settings = LocalConfiguration.CurrentBrunch?.Company?.CompanySettings;
             // Without the delete right, the standard delete command is removed, but only for
             // request and act records opened in a request context. Elsewhere the framework's
             // default delete stays.
@@ -32,7 +39,7 @@ namespace IXRARIX.Client
                 {
                     if (context != null && context.Contains("MEDICAL_REQUEST"))
                     {
-                        collection.Remove("Удалить");
+                        collection.RemoveByName(GEst.Common.BaseObject.DeleteObjectCommandName);
                     }
                 }
             }
@@ -46,7 +53,7 @@ namespace IXRARIX.Client
                     // For a single record the archive state is read from the context ("archive"
                     // lists get the undo command). For other request types it is read from the
                     // record's own IsArchive value.
-                    if (requestType == RequestType.NonGroup)
+                    if (requestType == GEst.CommandsRequestType.ListContextMenu)
                     {
                         if (context != null && context.Contains("archive"))
                         {
@@ -59,7 +66,7 @@ namespace IXRARIX.Client
                     }
                     else
                     {
-                        var isArchive = bo.GetProperty(new RaldaVia.Expressions.ASTExpr("IsArchive"));
+                        var isArchive = bo.GetAttribute(new GEst.Expression.StepString("IsArchive"));
                         // A missing IsArchive value counts as not archived, so such records are
                         // offered "В архив" rather than the undo command.
                         if (isArchive == null || (isArchive is Boolean && !((Boolean)isArchive)))
@@ -94,15 +101,15 @@ namespace IXRARIX.Client
                 // serves picking invoices.
                 if (context == "reestrselect")
                 {
-                    collection.Remove(BusinessObject.EDIT);
-                    collection.Remove(BusinessObject.DELETE);
+                    collection.RemoveByName(GEst.Common.BaseObject.OpenFormCommandName);
+                    collection.RemoveByName(GEst.Common.BaseObject.DeleteObjectCommandName);
                     collection.Unique(new CommandDefinition("Отобрать", "SelectReestrs"));
                 }
                 if (bo is IXRARIX.Entities.OMS_SCHET && context != "reestrselect")
                 {
                     // For an insurance company user, the OMS invoice menu ends here with the
                     // summary act export. Nothing later in this method is added for it.
-                    if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) //8.2 Страховой акт
+                    if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Value == (int)COMPANY_TYPE.ctSMO) //8.2 Страховой акт
                     {
                         collection.AddSeparator(new CommandDefinition("Выгрузить сводный акт", "unloadSchetAct"));
                         return;
@@ -149,11 +156,9 @@ namespace IXRARIX.Client
 // МЕК-Страх. Заявки эксперту
                 else if (bo is IXRARIX.Entities.MEDICAL_REQUEST_EXPERT)
                 {
-                    // Expert requests are read only from the menu: edit, delete and multi-edit are
-                    // removed.
-                    collection.Remove(BusinessObject.EDIT);
-                    collection.Remove(BusinessObject.DELETE);
-                    collection.Remove(BusinessObject.MULTIEDIT);
+                    // Expert requests are read only from the menu: edit and delete are removed.
+                    collection.RemoveByName(GEst.Common.BaseObject.OpenFormCommandName);
+                    collection.RemoveByName(GEst.Common.BaseObject.DeleteObjectCommandName);
                     return;
                 }
 //МЭК-Страх. Записи заявок
@@ -164,22 +169,22 @@ namespace IXRARIX.Client
                     // non-null.
                     if ((context ?? "").EndsWith("IES.MEDICAL_REQUEST"))
                     {
-                        collection.Remove(BusinessObject.EDIT);
-                        collection.Remove(BusinessObject.MULTIEDIT);
+                        collection.RemoveByName(GEst.Common.BaseObject.OpenFormCommandName);
 
-                        CommandDefinitionCollection collection2 = null;
+                        CommandCollection collection2 = null;
                         // The submenu holder is created only with the re-expertise right. It is
                         // filled later only for an item whose expertise folder is marked as
                         // re-expertise.
                         if (CanReExpertise) //Переэкспертиза и что уже была переэкспертиза
                         {
-                            collection.Add(new CommandDefinition("Результат сравнения") { IsExtendsMenu = true });
-                            collection2 = collection["Результат сравнения"];
+                            // The stand-in's menus have no submenus: the comparison results go into
+                            // the menu itself.
+                            collection2 = collection;
                         }
 
                         // A single item gets every marking and expert command without checking its
                         // state. The state checks below apply only to other request types.
-                        if (requestType == RequestType.NonGroup)
+                        if (requestType == GEst.CommandsRequestType.ListContextMenu)
                         {
                             // The context prefix (МЭЭ, ЭКМП or МЭК) picks which check kind's
                             // commands are shown. A context without one of these prefixes gets
@@ -223,7 +228,7 @@ namespace IXRARIX.Client
                             // SMO error commands are offered only to users whose branch belongs to
                             // an insurance company. Each link in the chain is checked for null
                             // first.
-                            if (branch != null && branch.Company != null && !branch.Company.CompanyType.IsNull && branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) // Страховая
+                            if (branch != null && branch.Company != null && !branch.Company.CompanyType.IsNull && branch.Company.CompanyType.Value == (int)COMPANY_TYPE.ctSMO) // Страховая
                             {
                                 collection.AddSeparator(new CommandDefinition("Указание ошибки СМО", "SelectSMOError"));
                                 collection.AddSeparator(new CommandDefinition("Удаление ошибки СМО", "DeleteSMOError"));
@@ -268,11 +273,11 @@ namespace IXRARIX.Client
                             // item's case is used.
                             var hideError = false;
                             var schetSluchesAccomplished = bo as IXRARIX.Entities.MEDICAL_REQUEST_ITEM;
-                            if (schetSluchesAccomplished != null && ((!schetSluchesAccomplished.SchetSluchAccomplished.SUMP.IsNull && schetSluchesAccomplished.SchetSluchAccomplished.SUMP > 0) ))
+                            if (schetSluchesAccomplished != null && ((!schetSluchesAccomplished.SchetSluchAccomplished.SUMP.IsNull && schetSluchesAccomplished.SchetSluchAccomplished.SUMP.Value > 0) ))
                                 hideError = true;
 
                             var mamSluchesAccomplished = bo as IXRARIX.Entities.MEDICAL_REQUEST_SUBITEM;
-                            if (mamSluchesAccomplished != null && ((!mamSluchesAccomplished.MedicalRequestItem.SchetSluchAccomplished.SUMP.IsNull && mamSluchesAccomplished.MedicalRequestItem.SchetSluchAccomplished.SUMP > 0) ))
+                            if (mamSluchesAccomplished != null && ((!mamSluchesAccomplished.MedicalRequestItem.SchetSluchAccomplished.SUMP.IsNull && mamSluchesAccomplished.MedicalRequestItem.SchetSluchAccomplished.SUMP.Value > 0) ))
                                 hideError = true;
 
                             // Once any act exists for the item, no marking, processing or deletion
@@ -305,7 +310,7 @@ namespace IXRARIX.Client
                                                                     };
                                                     collection.AddSeparator(IsMEE);
                                                 }
-                                                if ((hideError || this.CanAddMedicalErrorWithZeroSump))
+                                                if ((hideError || CanAddMedicalErrorWithZeroSump))
                                                 {
                                                     // ExistsErr is called with true for MEE and EKMP and
                                                     // with false for MEK. The violation menu is hidden
@@ -344,7 +349,7 @@ namespace IXRARIX.Client
                                                 // fact checkbox above was shown. It is limited only
                                                 // by the paid sum or permission rule and the act
                                                 // state.
-                                                if ((hideError || this.CanAddMedicalErrorWithZeroSump))
+                                                if ((hideError || CanAddMedicalErrorWithZeroSump))
                                                 {
                                                     // For a multi-EKMP request, results can be entered
                                                     // only after at least one MD fact is recorded. For
@@ -408,7 +413,7 @@ namespace IXRARIX.Client
                                                    collection.AddSeparator(IsMEK);
                                                 }
 
-                                                if ((hideError || this.CanAddMedicalErrorWithZeroSump))
+                                                if ((hideError || CanAddMedicalErrorWithZeroSump))
                                                 {
                                                     if (!ExistsErr(item, false))
                                                     {
@@ -455,7 +460,7 @@ namespace IXRARIX.Client
                                 {
                                     // Quality criteria appear only when the quality module is
                                     // loaded and the item already has a question group.
-                                    if (MedicalExpertiseQualityClientModule.IsLoaded &&((MEDICAL_REQUEST_ITEM)item).GetProperty(new RaldaVia.Expressions.ASTExpr("QualityQuestionGroup")) != null)
+                                    if (MedicalExpertiseQualityClientModule.IsLoaded &&((MEDICAL_REQUEST_ITEM)item).GetAttribute(new GEst.Expression.StepString("QualityQuestionGroup")) != null)
                                     {
                                         var commandDefinition = new CommandDefinition("Критерии качества", "QualityAnswer")
                                                                     {
@@ -467,7 +472,7 @@ namespace IXRARIX.Client
                             }
 
                             var branch = LocalConfiguration.CurrentBrunch;
-                            if (branch != null && branch.Company != null && !branch.Company.CompanyType.IsNull && branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) // Страховая
+                            if (branch != null && branch.Company != null && !branch.Company.CompanyType.IsNull && branch.Company.CompanyType.Value == (int)COMPANY_TYPE.ctSMO) // Страховая
                             {
                                 collection.AddSeparator(new CommandDefinition("Указание ошибки СМО", "SelectSMOError"));
                                 // Deleting an SMO error is offered only when the item has one
@@ -503,7 +508,7 @@ namespace IXRARIX.Client
 
                     // A single act gets all act commands. For other request types, open, close,
                     // export, sent flag and pay date depend on confirmation.
-                    if (requestType == RequestType.NonGroup)
+                    if (requestType == GEst.CommandsRequestType.ListContextMenu)
                     {
                         collection.Unique(new CommandDefinition("Открыть", "openAct"), "IES.Client", "IES.Client.Resources.PageUp.ico");
                         collection.Unique(new CommandDefinition("Закрыть акт", "closeAct"), "IES.Client", "IES.Client.Resources.ProtectForm.ico");
@@ -512,7 +517,7 @@ namespace IXRARIX.Client
                         collection.Unique(new CommandDefinition("Проставить признак отправки акта экспертизы", "SetIsSended"));
                         collection.Unique(new CommandDefinition("Убрать признак отправки акта экспертизы", "UnSetIsSended"));
 
-                        if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) //8.2 Страховой акт
+                        if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Value == (int)COMPANY_TYPE.ctSMO) //8.2 Страховой акт
                         {
                             collection.Unique(new CommandDefinition("Указать дату оплаты", "SetDateOfPay"));
                         }
@@ -527,7 +532,7 @@ namespace IXRARIX.Client
                         // of the flag is offered.
                         if (!act.IsConfirm.IsNull && act.IsConfirm.ToBool())
                         {
-                            if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) //8.2 Страховой акт
+                            if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Value == (int)COMPANY_TYPE.ctSMO) //8.2 Страховой акт
                             {
                                 collection.Unique(new CommandDefinition("Указать дату оплаты", "SetDateOfPay"));
                             }
@@ -559,7 +564,7 @@ namespace IXRARIX.Client
                         }
                         else
                         {
-                            collection.Remove(BusinessObject.DELETE);
+                            collection.RemoveByName(GEst.Common.BaseObject.DeleteObjectCommandName);
                         }
 
 
@@ -571,7 +576,7 @@ namespace IXRARIX.Client
                 else if (bo is IXRARIX.Entities.MAIN_MEDICAL_ACT)
                 {
                     collection.Unique(new CommandDefinition("Печать", "printMainAct"), "IES.Client", "IES.Client.Resources.Printer.ico");
-                    if (requestType == RequestType.NonGroup)
+                    if (requestType == GEst.CommandsRequestType.ListContextMenu)
                     {
                         collection.Unique(new CommandDefinition("Открыть", "openAct"), "IES.Client", "IES.Client.Resources.PageUp.ico");
                         collection.Unique(new CommandDefinition("Закрыть акт", "closeAct"), "IES.Client", "IES.Client.Resources.ProtectForm.ico");
@@ -580,7 +585,7 @@ namespace IXRARIX.Client
                         collection.Unique(new CommandDefinition("Проставить признак отправки акта экспертизы", "SetIsSended"));
                         collection.Unique(new CommandDefinition("Убрать признак отправки акта экспертизы", "UnSetIsSended"));
 
-                        if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) //8.2 Страховой акт
+                        if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Value == (int)COMPANY_TYPE.ctSMO) //8.2 Страховой акт
                         {
                             collection.Unique(new CommandDefinition("Указать дату оплаты", "SetDateOfPay"));
                         }
@@ -593,7 +598,7 @@ namespace IXRARIX.Client
                         IXRARIX.Entities.MAIN_MEDICAL_ACT act = (IXRARIX.Entities.MAIN_MEDICAL_ACT)bo;
                         if (!act.IsConfirm.IsNull && act.IsConfirm.ToBool())
                         {
-                            if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Code == CompanyTypeEnum.Insurance) //8.2 Страховой акт
+                            if (LocalConfiguration.CurrentUser.Branch.Company.CompanyType.Value == (int)COMPANY_TYPE.ctSMO) //8.2 Страховой акт
                             {
                                 collection.Unique(new CommandDefinition("Указать дату оплаты", "SetDateOfPay"));
                             }
