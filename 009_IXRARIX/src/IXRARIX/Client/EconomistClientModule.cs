@@ -834,7 +834,7 @@ namespace IXRARIX.Client
                         // Whether to re-create an existing act is asked once per batch and passed
                         // on as the string "true" or "false".
                         var reCreateAct = processRemek.GetParameterValue("ReCreateActParam") as string;
-                        List<Entity> groups;
+                        List<BaseObject> groups;
                         // When no groups are chosen, StopProcessing is set and this bill is
                         // skipped.
                         if (!TryGetCriteriaGroups(processRemek, out groups))
@@ -959,7 +959,7 @@ namespace IXRARIX.Client
                     var schetmek = (SCHET) obj;
                     var processmek = process.GetHeadProcess();
                     var countmek = processmek.GetParameterValue("Count") as int?;
-                    List<Entity> groupsMek = null;
+                    List<BaseObject> groupsMek = null;
                     if (ExpertiseSchetByGroup && !TryGetCriteriaGroups(processmek, out groupsMek))
                     {
                         break;
@@ -1357,7 +1357,7 @@ namespace IXRARIX.Client
                     oneSluch.LoadProperties();
                     var processOneSluch = process.GetHeadProcess();
                     var countOneSluch = processOneSluch.GetParameterValue("Count") as int?;
-                    List<Entity> groupsOneSluch;
+                    List<BaseObject> groupsOneSluch;
                     if (!TryGetCriteriaGroups(processOneSluch, out groupsOneSluch))
                     {
                         break;
@@ -1450,9 +1450,9 @@ namespace IXRARIX.Client
         /// stored on the head process. An empty list or a cancelled dialog sets StopProcessing and
         /// returns false.
         /// </summary>
-        private static bool TryGetCriteriaGroups(Process process, out List<Entity> cgList)
+        private static bool TryGetCriteriaGroups(Process process, out List<BaseObject> cgList)
         {
-            List<Entity> groups = process.GetParameter("CriteriaGroupsList") as List<Entity>;
+            List<BaseObject> groups = process.GetParameter("CriteriaGroupsList") as List<BaseObject>;
             if (groups != null)
             {
                 cgList = groups;

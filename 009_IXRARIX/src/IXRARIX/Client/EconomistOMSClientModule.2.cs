@@ -16,6 +16,10 @@ namespace IXRARIX.Client
 {
     internal partial class EconomistOMSClientModule : ClientModuleBase, IContextCommandProvider
     {
+        const string UnloadSchetsProcessClient = "UnloadSchetsProcessClient", MassSchetActUnload = "MassSchetActUnload", MassReport = "MassReport", DoNewRegistrMain = "DoNewRegistrMain", SchetUnloadToDataBus = "SchetUnloadToDataBus";
+        static bool isLoaded;
+        bool TempSchetListEnabled, TempSchetZpSendEnabled, SchetSmoRadioButton, SchetFilialRadioButton, SchetUnloadToDataBusEnabled;
+
         public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
             // Each feature counts as on when its key is present in the table at all, whatever its
@@ -30,21 +34,21 @@ namespace IXRARIX.Client
             // The three bulk exports go under the administrator's service menu. Their channels are
             // declared in CreateCommunicationChannels so that ProcClientSideEventHandler receives
             // them.
-            RaldaVia.Commands.Commands ms = commands.RegisterClientMenuSystem("Модуль Администратора/Сервис/Выгрузка");
+            RaldaVia.Commands.Commands ms = commands["Модуль Администратора/Сервис/Выгрузка"];
             Process unloadSchetProc = new Process(UnloadSchetsProcessClient);
-            ms.Add(new ClientCommand("Выгрузка счетов-реестров", unloadSchetProc));
+            ms.Add(new CustomCommand("Выгрузка счетов-реестров", unloadSchetProc.Name));
 
             Process massSchetAct = new Process(MassSchetActUnload);
-            ms.Add(new ClientCommand("Массовая выгрузка актов", massSchetAct));
+            ms.Add(new CustomCommand("Массовая выгрузка актов", massSchetAct.Name));
 
             Process massReport = new Process(MassReport);
-            ms.Add(new ClientCommand("Массовая выгрузка отчетов", massReport));
+            ms.Add(new CustomCommand("Массовая выгрузка отчетов", massReport.Name));
 
-            RaldaVia.Commands.Commands collection = commands.FindCollection("Счета-реестры");
+            RaldaVia.Commands.Commands collection = commands["Счета-реестры"];
             WorkingStatusList statusList = new WorkingStatusList();
             // Only the territorial list limits its statuses to one invoice type. The other lists
             // get no status condition.
-            statusList.AddCondition(new EqualExpression(SCHET.sichSchetType, new MetaObjectKey(693, "IES.SCHET", "SchetType")));
+            statusList.AddCondition(new EqualExpression(new GEst.Expression.StepString("SchetType"), new MetaObjectKey(693, "IES.SCHET", "SchetType")));
             OmsSchetSearchFormData data = new OmsSchetSearchFormData
             {
                 Caption = "Счета-реестры",
@@ -56,7 +60,7 @@ namespace IXRARIX.Client
                 WithClosedExport = false,
                 WithExpandControls = true
             };
-            collection.Add(ClientCommandHelper.Wrap(ClientCommand.CreateCommand("Территориальные счета-реестры", "OpenReestrFormOms", data)));
+            collection.Add(RaldaVia.Client.UI.Command.CreateWithParameter("Территориальные счета-реестры", "OpenReestrFormOms", data));
 
             data = new OmsSchetSearchFormData
             {
@@ -68,7 +72,7 @@ namespace IXRARIX.Client
                 WithClosedExport = false,
                 WithExpandControls = true
             };
-            collection.Add(ClientCommandHelper.Wrap(ClientCommand.CreateCommand("Еженедельные диспансерные счета-реестры", "OpenReestrFormOms", data)));
+            collection.Add(RaldaVia.Client.UI.Command.CreateWithParameter("Еженедельные диспансерные счета-реестры", "OpenReestrFormOms", data));
 
             data = new OmsSchetSearchFormData
             {
@@ -80,7 +84,7 @@ namespace IXRARIX.Client
                 WithClosedExport = false,
                 WithExpandControls = true
             };
-            collection.Add(ClientCommandHelper.Wrap(ClientCommand.CreateCommand("Счета-реестры ФМО", "OpenReestrFormOms", data)));
+            collection.Add(RaldaVia.Client.UI.Command.CreateWithParameter("Счета-реестры ФМО", "OpenReestrFormOms", data));
 
             data = new OmsSchetSearchFormData
             {
@@ -92,7 +96,7 @@ namespace IXRARIX.Client
                 WithClosedExport = false,
                 WithExpandControls = true
             };
-            collection.Add(ClientCommandHelper.Wrap(ClientCommand.CreateCommand("Еженедельный счета-реестры мониторинга тестирования(COVID-19)", "OpenReestrFormOms", data)));
+            collection.Add(RaldaVia.Client.UI.Command.CreateWithParameter("Еженедельный счета-реестры мониторинга тестирования(COVID-19)", "OpenReestrFormOms", data));
 
             // The reporting-period list uses the plain search command. The others go through
             // OpenReestrFormOms, which opens ReestrListForm.
@@ -104,7 +108,7 @@ namespace IXRARIX.Client
                 WithClosedExport = false,
                 WithExpandControls = true
             };
-            collection.Add(ClientCommand.CreateSearchCommand(data));
+            collection.Add(new OpenListCommand(data.Caption, data.POID));
 
             if (TempSchetListEnabled)
             {
@@ -118,15 +122,15 @@ namespace IXRARIX.Client
                     WithClosedExport = false,
                     WithExpandControls = true
                 };
-                collection.Add(ClientCommandHelper.Wrap(ClientCommand.CreateCommand("Временные счета-реестры", "OpenReestrFormOms", data)));
+                collection.Add(RaldaVia.Client.UI.Command.CreateWithParameter("Временные счета-реестры", "OpenReestrFormOms", data));
             }
 
-            RaldaVia.Commands.Commands toolBarCommands = commands.FindCollection("ТулбарДляОператоров");
+            RaldaVia.Commands.Commands toolBarCommands = commands["ТулбарДляОператоров"];
             // The toolbar button appears only when the feature key matches the process name.
             // Clicking it creates a new IES.OMS_SCHET without a server call.
             if (features[DoNewRegistrMain] != null)
             {
-                toolBarCommands.Add(new ClientCommand("Загрузить счёт ОМС", DoNewRegistrMain), "IES.Client", "IES.Client.Resources.ActualSizeHS.ico", ToolbarItemType.RightSideText);
+                toolBarCommands.AddCommand(RaldaVia.Client.UI.Command.Create("Загрузить счёт ОМС", DoNewRegistrMain), "IES.Client", "IES.Client.Resources.ActualSizeHS.ico", RaldaVia.Client.UI.CommandDisplayMode.ImageAndText);
             }
         }
 
@@ -168,10 +172,10 @@ namespace IXRARIX.Client
         {
             process.GetParameter("Context");
 
-            DataObject omsSchet = null;
-            if (process.Object is DataObject)
+            BaseObject omsSchet = null;
+            if (process.Object is BaseObject)
             {
-                omsSchet = (DataObject)process.Object;
+                omsSchet = (BaseObject)process.Object;
             }
 
             switch (process.Name)
@@ -264,7 +268,7 @@ namespace IXRARIX.Client
                     break;
                
                 case DoNewRegistrMain:
-                    process.Add(SchetProcess.CreateNoServerCall(DataObject.CreateNew("IES.OMS_SCHET", true)));
+                    process.Add(new Process("COMMAND_OPEN_FORM", BaseObject.GetInstance("IES.OMS_SCHET", true)));
                     process.SendOnServer = false;
                     break;
 
@@ -324,7 +328,7 @@ namespace IXRARIX.Client
                     IForm form = null;
                     if (omsSchet != null)
                     {
-                        switch (omsSchet.Description.Name)
+                        switch (omsSchet.DataName)
                         {
                             case "IES.OMS_SCHET":
                             case "IES.TEMP_SCHET":
@@ -335,7 +339,7 @@ namespace IXRARIX.Client
                                 // rejected, and the user picks a ZIP file to load instead.
                                 if (omsSchet.IsNew)
                                 {
-                                    schet.RejectChanges();
+                                    schet.Apartment?.Remove(schet);
                                     int schetType;
                                     // DISP_SCHET is tested before TEMP_SCHET and before the
                                     // default. Each class maps to its own schetType value, and any
@@ -359,9 +363,9 @@ namespace IXRARIX.Client
                                 // existing period keeps its stored values.
                                 if (schetPeriod.IsNew)
                                 {
-                                    schetPeriod.User = (USERS)LocalConfiguration.CurrentUser.GetCurrentObject(null);
-                                    schetPeriod.DateCreate.Value = LocalConfiguration.Value;
-                                    schetPeriod.IsClosed.Set(true);
+                                    schetPeriod.User = LocalConfiguration.CurrentUser;
+                                    schetPeriod.DateCreate.Value = LocalConfiguration.GetDateTime();
+                                    schetPeriod.IsClosed.Value = true;
                                 }
                                 break;
                         }
@@ -394,13 +398,13 @@ namespace IXRARIX.Client
                     // check, so the decision rests on the stored close date and not on a stale
                     // local copy.
                     TEMP_SCHET temp = (TEMP_SCHET)process.Object;
-                    temp.LoadValues(new BindingPropertyKey(new GEst.Expression.Path(new IExpression[] { SCHET.silReestrCloseInfo, REESTR_CLOSE_INFO.siaCloseDate })));
-                    temp.LoadInternalSemanticValues();
+                    temp.FetchAttributes.Add(new GEst.Expression.Path(SCHET.silReestrCloseInfo, REESTR_CLOSE_INFO.siaCloseDate));
+                    temp.Fetch(true);
 
                     // A temporary invoice that already has a close date is not resent for
                     // identification. The user is told, and the process stops here.
                     if (temp.ReestrCloseInfo != null
-                        && !temp.ReestrCloseInfo.CloseDate.IsEmpty())
+                        && !temp.ReestrCloseInfo.CloseDate.IsNull)
                     {
                         MessageBox.Show("Счет закрыт!", "Ручная отправка запроса в ЦС");
                         process.SendOnServer = false;
@@ -428,11 +432,11 @@ namespace IXRARIX.Client
         {
             if (bo is TEMP_SCHET && TempSchetZpSendEnabled)
             {
-                collection.AddUnique(ClientCommand.CreateCommand("Повторно отправить в ФФОМС", "TempSchetZpSendEnabled"), null, null);
+                collection.AddToAll(ProcessCommand.CreateForObject("Повторно отправить в ФФОМС", "TempSchetZpSendEnabled"), null, null);
             }
             if (bo is OMS_SCHET && SchetUnloadToDataBusEnabled)
             {
-                collection.AddUnique(ClientCommand.CreateCommand("Выгрузить счет в ТФОМС", SchetUnloadToDataBus), null, null);
+                collection.AddToAll(ProcessCommand.CreateForObject("Выгрузить счет в ТФОМС", SchetUnloadToDataBus), null, null);
             }
         }
     }

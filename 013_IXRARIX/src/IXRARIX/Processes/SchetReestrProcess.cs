@@ -5,11 +5,19 @@ namespace IXRARIX.Processes
 {
     /// <summary>
     /// Processes of an invoice register that SchetReestrProcessHandler runs on the server, the register's ID as
-    /// their object: SchetOuterRecalc recalculates an outgoing MTR invoice, SchetOutIDRecalc its record IDs,
+    /// their object: SchetZapIdentification identifies its records, SchetOuterRecalc recalculates an outgoing MTR invoice, SchetOutIDRecalc its record IDs,
     /// SchetActItemAdd adds its refused cases to its act.
     /// </summary>
     public static class SchetReestrProcess
     {
+        public const string SchetZapIdentificationName = "SchetZapIdentification";
+
+        /// <summary>The register's records identified (sp_SchetZapIdentification).</summary>
+        public static ProcessOutput SchetZapIdentificationRun(Guid schetID)
+        {
+            return new Process(SchetZapIdentificationName, schetID).Run();
+        }
+
         public const string SchetOuterRecalcName = "SchetOuterRecalc";
 
         public static Process SchetOuterRecalcCreate(Guid schetID)
