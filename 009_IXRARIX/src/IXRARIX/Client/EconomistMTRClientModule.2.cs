@@ -372,11 +372,11 @@ namespace IXRARIX.Client
         /// <summary>
         /// Adds the response that lets the server ask the client to show a message box.
         /// </summary>
-        public override List<ProcessKey> GetResponsesInfo()
+        public override List<ServerCommandDescription> GetClientUpdateMessagesToReceive()
         {
-            List<ProcessKey> list = base.GetResponsesInfo();
+            List<ServerCommandDescription> list = base.GetClientUpdateMessagesToReceive();
 
-            list.Add(new ProcessKey("GenerateMessageBoxOnClient", null));
+            list.Add(new ServerCommandDescription("GenerateMessageBoxOnClient", null));
             return list;
         }
 
@@ -384,13 +384,13 @@ namespace IXRARIX.Client
         /// Метод вызов на стадиях выполнения процесса
         /// </summary>
         /// <param name="stage">Стадия</param>
-        public override void HandleProcessStage(ProcessStage stage, RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
+        public override void HandleClientUIRPCCommandStage(RemoteCommandExecutionStage stage, RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
-            base.HandleProcessStage(stage, process, processOutput);
+            base.HandleClientUIRPCCommandStage(stage, process, processOutput);
 
             // Only the end of a process that loads an outgoing invoice from the table is acted on
             // here; other processes and stages pass through with only the base handling.
-            if (stage == ProcessStage.ProcessEnded)
+            if (stage == RemoteCommandExecutionStage.After)
             {
                 if (process.Object is CreateReestrMessageInProcessing p && p.RequestType == MTRReestrRequestType.LoadMtrOut_EdsTable)
                 {

@@ -8,14 +8,17 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 using GEst.Expression;
 using RaldaVia.Expressions;
+using RaldaVia.Client;
 
 namespace IXRARIX.Client
 {
     class EconomistMTRextClientModule : RaldaVia.Client.ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        const string SetHoldDateClient = "SetHoldDateClient";
+
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
-            RaldaVia.Commands.Commands storno = commands.GetListItemByPath("Счета-реестры/Межтерриториальные счета");
+            RaldaVia.Commands.Commands storno = commands["Счета-реестры/Межтерриториальные счета"];
             // Registry entry that lists only MTR_SCHET_LPU invoices with IsHold set to true,
             // meaning withheld invoices.
             ReestrFilter filter = new ReestrFilter() { Text = "Удержано с МО", Entity = "IES.MTR_SCHET_LPU", Context = Context, chkPrmistory = true, ColorField = "COLOR_TYPE" };
@@ -24,7 +27,7 @@ namespace IXRARIX.Client
             filter.Expression = expression;
             // The filter travels as the item's object; OpenReestrFormMtrDn opens a form only when
             // it receives a ReestrFilter.
-            storno.Add(RaldaVia.Common.UIUtils.CreateListItemOnDemand(filter.Text, "OpenReestrFormMtrDn", filter));
+            storno.Add(UIUtils.CreateListItemOnDemand(filter.Text, "OpenReestrFormMtrDn", filter));
         }
         public override List<ProcessKey> GetProcessKeys()
         {
@@ -44,10 +47,10 @@ namespace IXRARIX.Client
         {
             Dictionary<object, object> context = (process.GetParameter("Context") as Dictionary<object, object>);
             
-            BusinessObject procData = null;
-            if (process.Object is BusinessObject)
+            BaseObject procData = null;
+            if (process.Object is BaseObject)
             {
-                procData = (BusinessObject)process.Object;
+                procData = (BaseObject)process.Object;
             }
             switch (process.Name)
             {
@@ -78,14 +81,14 @@ namespace IXRARIX.Client
                         {
                             // The accomplished case is loaded before SetPath so that its medical
                             // request items come along with GetSituationData.
-                            sluch.Get(SCHET_SLUCH.sipSchetSluchAccomplished);
-                            sluch.SetPath(new Path(SCHET_SLUCH.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicMedicalRequestItems));
-                            sluch.GetSituationData();
+                            sluch.FetchAttributes.Add(new Path(SCHET_SLUCH.sipSchetSluchAccomplished));
+                            sluch.FetchAttributes.Add(new Path(SCHET_SLUCH.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicMedicalRequestItems));
+                            sluch.Fetch(true);
                             // The denied mark is 3, set on the case and on its accomplished case;
                             // each one then recalculates its workflow after the change.
-                            sluch.Corrected.SetValue(3);
+                            sluch.Corrected.Value = 3;
                             sluch.RecalculateWorkflow();
-                            sluch.SchetSluchAccomplished.Corrected.SetValue(3);
+                            sluch.SchetSluchAccomplished.Corrected.Value = 3;
                             sluch.SchetSluchAccomplished.RecalculateWorkflow();
                         }
                         else
@@ -93,16 +96,16 @@ namespace IXRARIX.Client
                             var sluchAcc = process.Object as IXRARIX.Entities.SCHET_SLUCH_ACCOMPLISHED;
                             if (sluchAcc != null)
                             {
-                                sluchAcc.Get(SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchs);
-                                sluchAcc.SetPath(new Path(SCHET_SLUCH_ACCOMPLISHED.sicMedicalRequestItems));
-                                sluchAcc.GetSituationData();
-                                sluchAcc.Corrected.SetValue(3);
+                                sluchAcc.FetchAttributes.Add(new Path(SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchs));
+                                sluchAcc.FetchAttributes.Add(new Path(SCHET_SLUCH_ACCOMPLISHED.sicMedicalRequestItems));
+                                sluchAcc.Fetch(true);
+                                sluchAcc.Corrected.Value = 3;
                                 sluchAcc.RecalculateWorkflow();
                                 // Marking an accomplished case also marks each case it contains,
                                 // so parent and children stay in the same state.
                                 foreach (IXRARIX.Entities.SCHET_SLUCH p in sluchAcc.SchetSluchs)
                                 {
-                                    p.Corrected.SetValue(3);
+                                    p.Corrected.Value = 3;
                                     p.RecalculateWorkflow();
                                 }
                             }
@@ -126,20 +129,19 @@ namespace IXRARIX.Client
                             if (procData is IXRARIX.Entities.SCHET_SLUCH_ACCOMPLISHED)
                             {
                                 sluchAcc = (IXRARIX.Entities.SCHET_SLUCH_ACCOMPLISHED)procData;
-                                sluchAcc.GetAttachedSluchs(new RaldaVia.Expressions.GetAttachedSluchsConditions());
-                                sluchAcc.Get(SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchs);
+                                sluchAcc.FetchAttributes.Add(new Path(SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchs));
                                 // This path loads the invoice's organisation code ahead of time,
                                 // which the MCOD filter reads further down.
-                                sluchAcc.SetPath(new Path(SCHET_SLUCH_ACCOMPLISHED.sipSchetZap, SCHET_ZAP.sipSchet, new MasterType("IES.MTR_SCHET_LPU"),  OMS_SCHET.sipCODE_MO, F003_MO.siaMCOD));
-                                sluchAcc.GetSituationData();
+                                sluchAcc.FetchAttributes.Add(new Path(SCHET_SLUCH_ACCOMPLISHED.sipSchetZap, SCHET_ZAP.sipSchet, new StepAs("IES.MTR_SCHET_LPU"),  OMS_SCHET.sipCODE_MO, F003_MO.siaMCOD));
+                                sluchAcc.Fetch(true);
                             }
                             else
                             {
                                 sluch = (IXRARIX.Entities.SCHET_SLUCH)procData;
                                 // Loads the same invoice and organisation path as the accomplished
                                 // branch, passed here through the attached-case conditions.
-                                sluch.GetAttachedSluchs(new RaldaVia.Expressions.GetAttachedSluchsConditions(new Path(SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet, new MasterType("IES.MTR_SCHET_LPU"), OMS_SCHET.sipCODE_MO, F003_MO.siaMCOD)));
-                                sluch.GetSituationData();
+                                sluch.FetchAttributes.Add(new Path(SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet, new StepAs("IES.MTR_SCHET_LPU"), OMS_SCHET.sipCODE_MO, F003_MO.siaMCOD));
+                                sluch.Fetch(true);
                             }
                             // The date is stored on the head process, so in a group operation the
                             // dialog appears once and every later case reuses the same date.
@@ -190,10 +192,10 @@ namespace IXRARIX.Client
                                     // invoices for the month of the hold date; a hold date of 15
                                     // March 2021 matches only YEAR 2021 and MONTH 3.
                                     conditionsGrp.Add(new EqExpression(new RaldaVia.Expressions.DatePart(DatePart.MONTH, new RaldaVia.Expressions.ConstExpression(holdDate.Value)), new Path(SCHET.sichMONTH)));
-                                    conditionsGrp.Add(new EqExpression(new Path(SCHET.sichStatus), new IXRARIX.Expressions.SchetConstExpression(1, "IES.MTR_SCHET_LPU", "Status")));
+                                    conditionsGrp.Add(new EqExpression(new Path(SCHET.sichStatus), new MetaObjectKey(1, "IES.MTR_SCHET_LPU", "Status")));
                                     // Invoices already marked as hold are left out; an IsHold of
                                     // false or null counts as not yet a hold invoice.
-                                    QFilterExpression typeC = new QFilterExpression(LogicalOperation.Or);
+                                    RaldaVia.Common.QFilterExpression typeC = new RaldaVia.Common.QFilterExpression(RaldaVia.Common.LogicalOperation.Or);
                                     typeC.Add(new EqExpression(new Path(IXRARIX.Entities.MTR_SCHET_LPU.siaIsHold), false));
                                     typeC.Add(new EqExpression(new Path(IXRARIX.Entities.MTR_SCHET_LPU.siaIsHold), new RaldaVia.Expressions.ConstExpression()));
                                     conditionsGrp.Add(typeC);
@@ -204,7 +206,7 @@ namespace IXRARIX.Client
                                     // The cast gives null when the selection is cancelled or
                                     // returns another type, and that goes to the "no invoice"
                                     // message branch.
-                                    IXRARIX.Entities.MTR_SCHET_LPU mtrSchetLpu = RaldaVia.Client.UIUtils.SelectEntity(filter) as IXRARIX.Entities.MTR_SCHET_LPU;
+                                    IXRARIX.Entities.MTR_SCHET_LPU mtrSchetLpu = UIUtils.SelectEntity(filter) as IXRARIX.Entities.MTR_SCHET_LPU;
                                     if (mtrSchetLpu != null)
                                     {
                                         if (sluch != null)
@@ -249,7 +251,7 @@ namespace IXRARIX.Client
             // outgoing MTR_SCHET_OUT invoices.
             if (bo is MTR_SCHET_SLUCH && context == "Work")
             {
-                if (requestType == MedicalRequest.EnumRequestType.Respose)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.Add(UIUtils.CreateListItem("Удержать с МО", "MarkAsDenied"));
                     collection.Add(UIUtils.CreateListItem("Проставить дату удержания", SetHoldDateClient));
@@ -266,7 +268,7 @@ namespace IXRARIX.Client
 
             if (bo is IXRARIX.Entities.OMS_SCHET_SLUCH && context == Context)
             {
-                if (requestType == MedicalRequest.EnumRequestType.Respose)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.Add(UIUtils.CreateListItem("Проставить дату удержания", SetHoldDateClient));
                 }
@@ -283,7 +285,7 @@ namespace IXRARIX.Client
 
             if (bo is SCHET_SLUCH_ACCOMPLISHED && context == "Work")
             {
-                if (requestType == MedicalRequest.EnumRequestType.Respose)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.Add(UIUtils.CreateListItem("Удержать с МО", "MarkAsDenied"));
                     collection.Add(UIUtils.CreateListItem("Проставить дату удержания", SetHoldDateClient));
@@ -300,7 +302,7 @@ namespace IXRARIX.Client
 
             if (bo is SCHET_SLUCH_ACCOMPLISHED && context == Context)
             {
-                if (requestType == MedicalRequest.EnumRequestType.Respose)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.Add(UIUtils.CreateListItem("Проставить дату удержания", SetHoldDateClient));
                 }
@@ -319,8 +321,8 @@ namespace IXRARIX.Client
             {
                 if (context == Context)
                 {
-                    collection.RemoveCommand(BusinessObject.EditCommand);
-                    collection.RemoveCommand(BusinessObject.DeleteCommand);
+                    collection.RemoveByName(BaseObject.OpenFormCommandName);
+                    collection.RemoveByName(BaseObject.DeleteObjectCommandName);
                 }
             }
         }

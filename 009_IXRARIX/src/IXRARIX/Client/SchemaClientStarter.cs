@@ -108,7 +108,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DiagramViewerClientModule"), typeof(DiagramViewerClientModule)); 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DispDirectClientModule"), typeof(DispDirectClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DnListClientModule"), typeof(DnListClientModule)); 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRextClientModule"), typeof(EconomistMTRextClientModule));   
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRextClientModule"), typeof(EconomistMTRextClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistOMSClientModule"), typeof(EconomistOMSClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExpertiseFiltersEditiorClientModule"), typeof(ExpertiseFiltersEditiorClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExpertiseResultLoadClientModule"), typeof(ExpertiseResultLoadClientModule));  
