@@ -16,7 +16,7 @@ namespace IXRARIX.Entities
         /// "new" hides the base _Entity; code reaching this class through an OMS_SCHET reference
         /// still sees the base name.
         /// </summary>
-        public new const string _Entity = "IXRARIX.TEMP_SCHET";
+        public new const string _Entity = "IES.TEMP_SCHET";
         public TEMP_SCHET(): base(_Entity) { }
 
         protected TEMP_SCHET(string DataName) : base(DataName) { }

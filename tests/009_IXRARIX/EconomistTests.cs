@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GEst.Client.ClientModules;
+using GEst.Common;
+using IXRARIX.Entities;
+using RaldaVia.Client;
+using RaldaVia.Client.UserInterface;
+using RaldaVia.Common;
+using RaldaVia.Entities.Components;
+using Tests.Launcher;
+using Xunit;
+
+namespace Tests.IesClient
+{
+    /// <summary>
+    /// 009's modules EconomistOMS and EconomistMTRext, started by the client starter under their keys as the IES
+    /// schema starter registers them, then run from the main window's menus and their objects' processes.
+    /// </summary>
+    [Collection("client UI")]
+    public class EconomistTests : IDisposable
+    {
+        class ModulesStarter : ClientSchemaStarter
+        {
+            public ModulesStarter(ClientStarter starter) : base(starter) { }
+
+            public override string SchemaName { get { return "IES"; } }
+
+            public override void RegisterClassTypes()
+            {
+                ObjectType.RegisterObjectTypes(SchemaEntities.ClassConductor);
+            }
+
+            public override void ClientModuleSchemaSpecificReg()
+            {
+                foreach (string name in new[] { "EconomistOMSClientModule", "EconomistMTRextClientModule" })
+                    RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
+            }
+        }
+
+        /// <summary>Takes the processes the modules send to the server.</summary>
+        class ServerSide : ClientModuleBase
+        {
+            public static readonly List<Process> Sent = new List<Process>();
+
+            public override List<ProcessKey> GetProcessKeys()
+            {
+                return new[] { "SchetZapIdentification", "IdentificationProcess", "SetHoldDate" }.Select(name => new ProcessKey(name)).ToList();
+            }
+
+            public override void Prepare(Process process, ProcessOutput processOutput)
+            {
+                Sent.Add(process);
+                process.SendOnServer = false;
+            }
+        }
+
+        readonly ClientStarter starter = new ClientStarter(true);
+
+        public EconomistTests()
+        {
+            MainForm.CreateMain();
+            starter.AddClientModule(new ModulesStarter(starter));
+            starter.Start();
+            ClientModulesProcessor.Load(new ServerSide());
+            MainForm.Form.Show();
+        }
+
+        public void Dispose()
+        {
+            starter.Stop(false);
+            ServerSide.Sent.Clear();
+            LocalConfiguration.CurrentUser = null;
+            foreach (Form form in Ui.OpenForms())
+                form.Close();
+            typeof(MainForm).GetProperty("Form").SetValue(null, null);
+        }
+
+        static ToolStripMenuItem Menu(params string[] path)
+        {
+            ToolStripItemCollection items = MainForm.Form.MainMenu.Items;
+            ToolStripMenuItem item = null;
+            foreach (string text in path)
+            {
+                item = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
+                items = item.DropDownItems;
+            }
+            return item;
+        }
+
+        [Fact]
+        public void InvoiceMenusAndANewReportingPeriodIsStampedBeforeItsFormOpens()
+        {
+            Assert.NotNull(Menu("Счета-реестры", "Территориальные счета-реестры"));
+            Assert.NotNull(Menu("Счета-реестры", "Межтерриториальные счета", "Удержано с МО"));
+            Assert.NotNull(Menu("Модуль Администратора", "Сервис", "Выгрузка", "Выгрузка счетов-реестров"));
+
+            LocalConfiguration.CurrentUser = (USERS)BaseObject.GetInstance(USERS._Entity, true);
+            var period = (SCHET_PERIOD)BaseObject.GetInstance(SCHET_PERIOD._Entity, true);
+            Assert.NotNull(Menu("Счета-реестры", "Отчётные периоды реестров счетов"));
+            ClientModulesProcessor.Run(new Process("COMMAND_OPEN_FORM", period));
+            Assert.Same(LocalConfiguration.CurrentUser, period.User);
+            Assert.True(period.IsClosed.Value);
+            var form = Assert.Single(MainForm.Form.MdiChildren).Controls.OfType<IXRARIX.Client.SchetPeriodForm>().Single();
+            Assert.Same(period, form.Data);
+        }
+
+        [Fact]
+        public void ATemporaryInvoiceIsResentForIdentificationOnlyWhileOpen()
+        {
+            var temp = (TEMP_SCHET)BaseObject.GetInstance(TEMP_SCHET._Entity, true);
+            temp.SchetID.Value = Guid.NewGuid();
+            temp.ReestrCloseInfo = (REESTR_CLOSE_INFO)BaseObject.GetInstance(REESTR_CLOSE_INFO._Entity, true);
+            temp.ReestrCloseInfo.CloseDate.Value = DateTime.Today;
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("TempSchetZpSendEnabled", temp)));
+            Assert.Contains(shown, s => s.Contains("Счет закрыт!"));
+            Assert.Empty(ServerSide.Sent);
+
+            temp.ReestrCloseInfo.CloseDate.IsNull = true;
+            ClientModulesProcessor.Run(new Process("TempSchetZpSendEnabled", temp));
+            Assert.Equal(new[] { "SchetZapIdentification", "IdentificationProcess" }, ServerSide.Sent.Select(p => p.Name));
+            Assert.Equal(temp.SchetID.Value, ServerSide.Sent[0].Object);
+            Assert.Same(temp, ServerSide.Sent[1].Object);
+        }
+
+        static T Case<T>(SCHET schet) where T : BaseObject
+        {
+            var sluch = (T)BaseObject.GetInstance(typeof(T).GetField("_Entity").GetValue(null).ToString(), true);
+            var zap = (SCHET_ZAP)BaseObject.GetInstance(SCHET_ZAP._Entity, true);
+            zap.Schet = schet;
+            sluch.SetAttribute("SchetZap", zap);
+            return sluch;
+        }
+
+        [Fact]
+        public void AnOutgoingMtrCaseIsMarkedDeniedWithItsAccomplishedCaseOnTheClient()
+        {
+            var sluch = Case<MTR_SCHET_SLUCH>((SCHET)BaseObject.GetInstance(MTR_SCHET_OUT._Entity, true));
+            sluch.SchetSluchAccomplished = (SCHET_SLUCH_ACCOMPLISHED)BaseObject.GetInstance(SCHET_SLUCH_ACCOMPLISHED._Entity, true);
+            Assert.Contains("MarkAsDenied", sluch.GetCommands("Work", GEst.CommandsRequestType.Menu).OfType<ProcessCommand>().Select(c => c.ProcessName));
+
+            var mark = new Process("MarkAsDenied", sluch);
+            ClientModulesProcessor.Run(mark);
+            Assert.False(mark.SendOnServer);
+            Assert.Equal(3, Convert.ToInt32(sluch.Corrected.Value));
+            Assert.Equal(3, Convert.ToInt32(sluch.SchetSluchAccomplished.Corrected.Value));
+        }
+
+        [Fact]
+        public void AHoldDateIsAskedOnceAndSentForACaseOfAnOmsInvoice()
+        {
+            var group = new Process("GROUP");
+            var cases = Enumerable.Range(0, 2).Select(i => Case<OMS_SCHET_SLUCH>((SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true))).ToList();
+            foreach (var sluch in cases)
+                group.Add(new Process("SetHoldDateClient", sluch));
+            var date = new DateTime(2021, 3, 15);
+            var shown = Ui.CloseWindows(() =>
+            {
+                foreach (Process hold in group.Processes.ToList())
+                    ClientModulesProcessor.Run(hold);
+            }, form =>
+            {
+                var dialog = form as IXRARIX.Client.ChangeCloseDateForm;
+                if (dialog == null)
+                    return false;
+                dialog.Date = date;
+                dialog.DialogResult = DialogResult.OK;
+                return true;
+            });
+            Assert.Single(shown);
+            Assert.Equal(cases, ServerSide.Sent.Select(p => p.Object));
+            Assert.All(ServerSide.Sent, p => Assert.Equal(date, p.GetParameterValue("HoldDate")));
+        }
+    }
+}
