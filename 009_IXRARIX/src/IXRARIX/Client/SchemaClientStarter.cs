@@ -128,11 +128,11 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyTaskManageClintModule"), typeof(PolicyTaskManageClintModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ServiceLinkModule"), typeof(ServiceLinkModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SurveyClientModule"), typeof(SurveyClientModule));   
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TarifAgreementClientModule"), typeof(TarifAgreementClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TarifAgreementClientModule"), typeof(TarifAgreementClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ViewForForeignSMOClientModule"), typeof(ViewForForeignSMOClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VMPDirectionClientModule"), typeof(VMPDirectionClientModule));   
 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CallCenterIntegrationClientModule"), typeof(CallCenterIntegrationClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CallCenterIntegrationClientModule"), typeof(CallCenterIntegrationClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IEMKClientModule"), typeof(IEMKClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ImportClientModule"), typeof(ImportClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "JobExecutorClientModule"), typeof(JobExecutorClientModule));
@@ -142,13 +142,13 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VCRSClientModule"), typeof(VCRSClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReportUnloadClientModule"), typeof(ReportUnloadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TempCertClientModule"), typeof(TempCertClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReExpertiseClientModule"), typeof(ReExpertiseClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReExpertiseClientModule"), typeof(ReExpertiseClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FOMSPolicyPacketsClientModule"), typeof(FOMSPolicyPacketsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "UniteObjectsClientModule"), typeof(UniteObjectsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyReadClientModule"), typeof(PolicyReadClientModule));
 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistClientModule"), typeof(EconomistClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyClientModule"), typeof(PolicyClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyClientModule"), typeof(PolicyClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "InsuredRightsClientModule"), typeof(InsuredRightsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TFomsImportClientModule"), typeof(TFomsImportClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IESClientCommandUIHandler"), typeof(IESClientCommandUIHandler));
