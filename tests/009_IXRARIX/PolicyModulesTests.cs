@@ -176,5 +176,28 @@ namespace Tests.IesClient
             Assert.True(form.IsSMO);
             Assert.Null(form.Data);
         }
+    
+
+        [Fact]
+        public void PolicyIsRefusedByTheAccessCheckAndBehindItPrintsAPolicyAndOpensItsFormByContext()
+        {
+            Start(new[] { "CREATE_DOCUMENT" }, null, "PolicyClientModule");
+            Assert.False(IXRARIX.Client.PolicyClientModule.IsLoaded());
+            ClientModulesProcessor.Load(new IXRARIX.Client.PolicyClientModule());
+
+            var policy = new INSURED_POLICY();   // a stored policy (a new one is filled from the dictionaries)
+            ServerProcesses.Reply = new RaldaVia.Common.Collections.ReportResults { new RaldaVia.Common.Collections.ReportResult("POLICY_FORM.txt", System.Text.Encoding.UTF8.GetBytes("полис")) };
+            ClientModulesProcessor.Run(new Process("PrintPolicy", policy));
+            Process document = ServerProcesses.Sent.Single();
+            Assert.Same(policy, document.Object);
+            Assert.Equal("POLICY_FORM", document.GetParameterValue("Template"));
+            Assert.Contains(Ui.OpenForms(), f => f.Text == "POLICY_FORM.txt");
+
+            var open = new Process("COMMAND_OPEN_FORM", policy);
+            open.SetParameterValue("Context", "PrInfo");
+            ClientModulesProcessor.Run(open);
+            Assert.False(open.SendOnServer);
+            Assert.Contains(MainForm.Form.MdiChildren, f => f.Controls.OfType<IXRARIX.Client.PrInsuredForm>().Any());
+        }
     }
 }
