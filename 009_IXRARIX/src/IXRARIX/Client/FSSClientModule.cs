@@ -26,17 +26,9 @@ namespace IXRARIX.Client
         {
             // The fund file command is placed under the "Импорт" group, not at the top level of
             // the command tree.
-            RaldaVia.Commands.Commands groupCommand = commands.CreateCommand(@"Импорт");
+            RaldaVia.Commands.Commands groupCommand = commands.AddCommand(@"Импорт");
 
-            DatabaseItem fssFile = new DatabaseItem();
-            fssFile.Header = "Данные от ФСС";
-            fssFile.Path = "IES.FSS_FILE";
-            fssFile.Context = this.Context;
-            fssFile.ImageColorType = "COLOR_TYPE";
-            fssFile.inListButton = false;
-            fssFile.ContextMenuOnly = false;
-
-            groupCommand.Add(new SDCommand(fssFile));
+            groupCommand.Add(new OpenListCommand("Данные от ФСС", "IES.FSS_FILE"));
         }
 
         /// <summary>
@@ -58,11 +50,11 @@ namespace IXRARIX.Client
         {
             // The return value is discarded; the call has no visible effect on this method.
             process.GetParameter("Context");
-            ObjectProxy proxy = null;
+            BaseObject proxy = null;
             // Proxy stays null for non-proxy objects, and COMMAND_OPEN_FORM then only clears
             // SendOnServer.
-            if (process.Object is ObjectProxy)
-                proxy = process.Object as ObjectProxy;
+            if (process.Object is BaseObject)
+                proxy = process.Object as BaseObject;
 
             switch (process.Name)
             {
@@ -70,7 +62,7 @@ namespace IXRARIX.Client
                     IForm formToOpen = null;
                     if (proxy != null)
                     {
-                        switch (proxy.Description.Name)
+                        switch (proxy.DataName)
                         {
                             case "IES.FSS_FILE":
                                 // A new fund file record is not shown in a form: the user picks an
@@ -83,12 +75,12 @@ namespace IXRARIX.Client
                                     if (op.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                                         break;
 
-                                    FSS_FILE ffile = (FSS_FILE)ObjectProxy.CreateObject("IES.FSS_FILE", true);
+                                    FSS_FILE ffile = (FSS_FILE)BaseObject.GetInstance("IES.FSS_FILE", true);
                                     // The whole file is read into memory and stored in the record
                                     // before LoadFss parses it, so the stored content and the
                                     // imported data come from the same bytes.
-                                    ffile.Content.Write(System.IO.File.ReadAllBytes(op.FileName));
-                                    ffile.Name.Set(System.IO.Path.GetFileName(op.FileName));
+                                    ffile.SetContent(System.IO.File.ReadAllBytes(op.FileName));
+                                    ffile.Name.Value = System.IO.Path.GetFileName(op.FileName);
 
                                     ImportOuterInfoProcess.LoadFss(ffile);
                                     break;
@@ -102,9 +94,9 @@ namespace IXRARIX.Client
                                 // register entry and account have to be loaded before the count
                                 // check below; otherwise Count may be zero for a record that has
                                 // candidates.
-                                sluch.FssPotentialSluchs.LoadIfNeed(FSS_SLUCH.sicFssPotentialSluchs);
-                                sluch.FssPotentialSluchs.LoadColumnInformationFromLink(new Path(FSS_SLUCH.sipSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet));
-                                sluch.Load();
+                                sluch.FetchAttributes.Add(new Path(FSS_SLUCH.sicFssPotentialSluchs));
+                                sluch.FetchAttributes.Add(new Path(FSS_SLUCH.sipSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet));
+                                sluch.Fetch(true);
 
                                 // The candidate picker opens when candidates exist and either no
                                 // case is set yet or the user agrees to replace the case already
@@ -112,14 +104,14 @@ namespace IXRARIX.Client
                                 // skipped.
                                 if (sluch.FssPotentialSluchs.Count > 0 && (sluch.SchetSluch == null || System.Windows.Forms.MessageBox.Show("У этой записи есть точно определенный случай лечения, хотите изменить его?", "Внимание", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Information) == System.Windows.Forms.DialogResult.Yes))
                                 {
-                                    DatabaseItem item = new DatabaseItem();
-                                    item.Path = "IES.FSS_POTENTIAL_SLUCH";
-                                    item.SelectOnlyOneObject = true;
-                                    item.Header = "Наиболее вероятные случаи";
+                                    FormDescriptor item = new FormDescriptor();
+                                    ((INamedFormItem)item).PlainListName = "IES.FSS_POTENTIAL_SLUCH";
+                                    item.OpenInModalMode = true;
+                                    item.ListTitle = "Наиболее вероятные случаи";
                                     // The picker shows only the candidates linked to this fund
                                     // record.
-                                    GenericFilter f = new GenericFilter(FSS_POTENTIAL_SLUCH.sipFssSluch, new ParametrClass(sluch));
-                                    item.Filter = f;
+                                    Criterion f = new Criterion(FSS_POTENTIAL_SLUCH.sipFssSluch, new BaseObjectOperand(sluch));
+                                    item.Condition = f;
 
                                     FSS_POTENTIAL_SLUCH potSluch = (FSS_POTENTIAL_SLUCH)GEst.Client.CommonClient.UIHelper.CreateObject(item);
                                     // A null result means the user closed the picker; the record
@@ -127,23 +119,23 @@ namespace IXRARIX.Client
                                     if (potSluch == null)
                                         break;
 
-                                    potSluch.SchetSluch.LoadIfNeed(FSS_POTENTIAL_SLUCH.sipSchetSluch);
+                                    potSluch.FetchAttributes.Add(new Path(FSS_POTENTIAL_SLUCH.sipSchetSluch));
                                     // The policy link through case and register entry is loaded so
                                     // that SchetZap.Policy below is filled in.
-                                    potSluch.SchetSluch.LoadColumnInformationFromLink(new Path(FSS_POTENTIAL_SLUCH.sipSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipPolicy));
-                                    potSluch.Load();
+                                    potSluch.FetchAttributes.Add(new Path(FSS_POTENTIAL_SLUCH.sipSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipPolicy));
+                                    potSluch.Fetch(true);
 
                                     // Clones are stored so the fund record does not share entity
                                     // instances with the picker's candidate.
-                                    sluch.SchetSluch = potSluch.SchetSluch.Clone();
-                                    sluch.InsuredPolicy = potSluch.SchetSluch.SchetZap.Policy.Clone();
+                                    sluch.SchetSluch = (SCHET_SLUCH)potSluch.SchetSluch.Clone();
+                                    sluch.InsuredPolicy = (INSURED_POLICY)potSluch.SchetSluch.SchetZap.Policy.Clone();
                                     sluch.Save();
                                     break;
                                 }
 
                                 if (sluch.SchetSluch != null && System.Windows.Forms.MessageBox.Show("Открыть счет в котором находится этот случай?", "Информация", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                                 {
-                                    process.Add(OpenFormProcess.Create(sluch.SchetSluch.Clone()));
+                                    process.Add(RaldaVia.Processes.UI.OpenFormProcess.Create(sluch.SchetSluch.Clone()));
                                 }
 
                                 break;
@@ -165,39 +157,39 @@ namespace IXRARIX.Client
                     // today's date into CloseDate. Unlike CloseFss, SendOnServer is left unchanged
                     // here.
                     FSS_FILE fss = (FSS_FILE)proxy;
-                    fss.Users = LocalConfiguration.CurrentUser.Clone();
-                    fss.CloseDate.Set(LocalConfiguration.Value.Date);
-                    fss.Status.Set(0);
+                    fss.Users = (USERS)LocalConfiguration.CurrentUser.Clone();
+                    fss.CloseDate.Value = LocalConfiguration.GetDateTime().Date;
+                    fss.Status.Value = 0;
                     fss.Save();
                     break;
                 case "CloseFss":
                     FSS_FILE fss2 = (FSS_FILE)proxy;
-                    fss2.Users = LocalConfiguration.CurrentUser.Clone();
-                    fss2.CloseDate.Set(LocalConfiguration.Value.Date);
-                    fss2.Status.Set(1);
+                    fss2.Users = (USERS)LocalConfiguration.CurrentUser.Clone();
+                    fss2.CloseDate.Value = LocalConfiguration.GetDateTime().Date;
+                    fss2.Status.Value = 1;
                     fss2.Save();
                     process.SendOnServer = false;
                     break;
                 case "SetFss": // указание случая лечения вручную
                     FSS_SLUCH sl = (FSS_SLUCH)proxy;
-                    sl.FssPotentialSluchs.LoadIfNeed(FSS_SLUCH.sicFssPotentialSluchs);
-                    sl.FssPotentialSluchs.LoadColumnInformationFromLink(new Path(FSS_SLUCH.sipSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet));
-                    sl.Load();
+                    sl.FetchAttributes.Add(new Path(FSS_SLUCH.sicFssPotentialSluchs));
+                    sl.FetchAttributes.Add(new Path(FSS_SLUCH.sipSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet));
+                    sl.Fetch(true);
 
-                    DatabaseItem item2 = new DatabaseItem();
-                    item2.Path = "IES.SCHET_SLUCH";
-                    item2.SelectOnlyOneObject = true;
-                    item2.Header = "Укажите случай лечения";
+                    FormDescriptor item2 = new FormDescriptor();
+                    ((INamedFormItem)item2).PlainListName = "IES.SCHET_SLUCH";
+                    item2.OpenInModalMode = true;
+                    item2.ListTitle = "Укажите случай лечения";
                     // Only cases from the last 30 days are offered; e.g. on the 31st the lower
                     // bound is the 1st. The meaning of operand 2 is set by DateOperandClass.
-                    GenericFilter f2 = new GenericFilter(SCHET_SLUCH.siaDATE_2,
-                        new DateOperandClass(LocalConfiguration.Value.Date.AddDays(-30), 2));
-                    item2.Filter = f2;
+                    Criterion f2 = new Criterion(SCHET_SLUCH.siaDATE_2,
+                        new ConstOperand(LocalConfiguration.GetDateTime().Date.AddDays(-30)), CriterionOperator.GreaterEqual);
+                    item2.Condition = f2;
 
                     SCHET_SLUCH result = (SCHET_SLUCH)GEst.Client.CommonClient.UIHelper.CreateObject(item2);
                     if (result != null)
                     {
-                        sl.SchetSluch = result.Clone();
+                        sl.SchetSluch = (SCHET_SLUCH)result.Clone();
                         sl.Save();
                     }
                     process.SendOnServer = false;
@@ -213,21 +205,21 @@ namespace IXRARIX.Client
         {
             if (bo is FSS_FILE)
             {
-                if (requestType == RaldaVia.Client.EditRequestType.Card)
+                if (requestType == GEst.CommandsRequestType.Toolbar)
                 {
-                    collection.AddToBegin(new SDCommand(new DatabaseItem("Открыть", "OpenFss")), "IES.Client", "IES.Client.Resources.unlock.ico");
-                    collection.AddToBegin(new SDCommand(new DatabaseItem("Закрыть ФСС", "CloseFss")), "IES.Client", "IES.Client.Resources.lock.ico");
+                    collection.InsertIntoAll(0, ProcessCommand.CreateForObject("Открыть", "OpenFss"), "IES.Client", "IES.Client.Resources.unlock.ico");
+                    collection.InsertIntoAll(0, ProcessCommand.CreateForObject("Закрыть ФСС", "CloseFss"), "IES.Client", "IES.Client.Resources.lock.ico");
                 }
                 else
-                    if (((FSS_FILE)bo).Status.Get() == 0)
-                    collection.AddToBegin(new SDCommand(new DatabaseItem("Закрыть ФСС", "CloseFss")), "IES.Client", "IES.Client.Resources.lock.ico");
+                    if (((FSS_FILE)bo).Status.Value == 0)
+                    collection.InsertIntoAll(0, ProcessCommand.CreateForObject("Закрыть ФСС", "CloseFss"), "IES.Client", "IES.Client.Resources.lock.ico");
                 else
-                    collection.AddToBegin(new SDCommand(new DatabaseItem("Открыть", "OpenFss")), "IES.Client", "IES.Client.Resources.unlock.ico");
+                    collection.InsertIntoAll(0, ProcessCommand.CreateForObject("Открыть", "OpenFss"), "IES.Client", "IES.Client.Resources.unlock.ico");
             }
 
             if (bo is FSS_SLUCH)
             {
-                collection.AddToBegin(new SDCommand(new DatabaseItem("Указать случай вручную", "SetFss")));
+                collection.InsertIntoAll(0, ProcessCommand.CreateForObject("Указать случай вручную", "SetFss"), null, null);
             }
         }
     }

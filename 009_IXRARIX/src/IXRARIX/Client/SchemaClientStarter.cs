@@ -113,7 +113,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExpertiseFiltersEditiorClientModule"), typeof(ExpertiseFiltersEditiorClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExpertiseResultLoadClientModule"), typeof(ExpertiseResultLoadClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FlkSchemaClientModule"), typeof(FlkSchemaClientModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FSSClientModule"), typeof(FSSClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FSSClientModule"), typeof(FSSClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "JournalClientModule"), typeof(JournalClientModule));  
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadPaymentClientModule"), typeof(LoadPaymentClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LpuImportClientModule"), typeof(LpuImportClientModule));  
