@@ -199,5 +199,35 @@ namespace Tests.IesClient
             Assert.False(open.SendOnServer);
             Assert.Contains(MainForm.Form.MdiChildren, f => f.Controls.OfType<IXRARIX.Client.PrInsuredForm>().Any());
         }
+    
+
+        [Fact]
+        public void FssFilesAreListedAndClosingOneStampsTheUserAndOffersItsOpening()
+        {
+            Start(new[] { BaseObject.SaveProcessName }, null, "FSSClientModule");
+            Assert.Contains("Данные от ФСС", MenuTexts("Импорт"));
+            LocalConfiguration.CurrentUser = (USERS)BaseObject.GetInstance(USERS._Entity, true);
+            try
+            {
+                var file = (FSS_FILE)BaseObject.GetInstance(FSS_FILE._Entity, true);
+                file.Status.Value = 0;
+                Assert.Contains("CloseFss", Processes(file, null));
+                Assert.DoesNotContain("OpenFss", Processes(file, null));
+
+                var close = new Process("CloseFss", file);
+                ClientModulesProcessor.Run(close);
+                Assert.False(close.SendOnServer);
+                Assert.Equal(1, file.Status.Value);
+                Assert.Equal(LocalConfiguration.GetDateTime().Date, file.CloseDate.Value);
+                Assert.NotNull(file.Users);
+                Assert.NotSame(LocalConfiguration.CurrentUser, file.Users);
+                Assert.Same(file, ServerProcesses.Sent.Single().Object);
+                Assert.Contains("OpenFss", Processes(file, null));
+            }
+            finally
+            {
+                LocalConfiguration.CurrentUser = null;
+            }
+        }
     }
 }
