@@ -108,12 +108,12 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DiagramViewerClientModule"), typeof(DiagramViewerClientModule)); 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DispDirectClientModule"), typeof(DispDirectClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DnListClientModule"), typeof(DnListClientModule)); 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRextClientModule"), typeof(EconomistMTRextClientModule));   
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistOMSClientModule"), typeof(EconomistOMSClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRextClientModule"), typeof(EconomistMTRextClientModule));   
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistOMSClientModule"), typeof(EconomistOMSClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExpertiseFiltersEditiorClientModule"), typeof(ExpertiseFiltersEditiorClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExpertiseResultLoadClientModule"), typeof(ExpertiseResultLoadClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FlkSchemaClientModule"), typeof(FlkSchemaClientModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FSSClientModule"), typeof(FSSClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FSSClientModule"), typeof(FSSClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "JournalClientModule"), typeof(JournalClientModule));  
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadPaymentClientModule"), typeof(LoadPaymentClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LpuImportClientModule"), typeof(LpuImportClientModule));  
