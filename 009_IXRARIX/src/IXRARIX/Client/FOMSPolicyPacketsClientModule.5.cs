@@ -9,6 +9,7 @@ using GEst.UI.Common;
 using RaldaVia.Common;
 using RaldaVia.Client;
 using RaldaVia.Expressions;
+using IXRARIX.Entities;
 using DataTable = System.Data.DataTable;
 
 
@@ -19,82 +20,56 @@ namespace IXRARIX.Client
 	/// </summary>
 	public class FOMSPolicyPacketsClientModule : ClientModuleBase, IContextCommandProvider
 	{
+		const string NotCreateNewContext = "NotCreateNewContext";
+		const string ALRITOAnalisationCtx = "ALRITOAnalisationCtx";
+
 		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{
 			// Every command added below goes under this menu group, in the order it is added.
-			RaldaVia.Commands.Commands ExportCommands = commands.RequareGroup("Журналы/Обмен с ЕРП");
+			RaldaVia.Commands.Commands ExportCommands = commands.AddCommand("Журналы/Обмен с ЕРП");
 
-			Command cmd = new Command { Name = "ZA7-Заявка в Госзнак на выдачу полиса" };
-			cmd.MainTable = "IES.FOMS_MESSAGE";
+			OpenListCommand cmd = new OpenListCommand("ZA7-Заявка в Госзнак на выдачу полиса", "IES.FOMS_MESSAGE");
 			// The list shows only messages whose MessageType equals the given constant, so each
 			// menu item shows one message kind; ZA7 uses 12.
-			cmd.ObjectFilter = new EqualsFilter(new TableFilterTarget(), new ConstFilterTarget("IES.FOMS_MESSAGE", "MessageType", 12));
-			cmd.ContextType = NotCreateNewContext;
-			cmd.ControlType = typeof(FomsMessageTypeZPForm);
-			ExportCommands.Add(UIService.GetUIObject<GEst.UI.Common.IMenuItem>(cmd));
+			cmd.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(12));
+			ExportCommands.Add(cmd);
 
-			cmd = new Command { Name = "A08-Изменение информации о застрахованном лице и страховке" };
-			cmd.MainTable = "IES.FOMS_MESSAGE_TYPE_A";
-			cmd.ObjectFilter = new EqualsFilter(new TableFilterTarget(), new ConstFilterTarget("IES.FOMS_MESSAGE", "MessageType", 0));
-			cmd.ContextType = NotCreateNewContext;
-			cmd.ControlType = typeof(FomsMessageTypeAForm);
-			ExportCommands.Add(UIService.GetUIObject<GEst.UI.Common.IMenuItem>(cmd));
+			cmd = new OpenListCommand("A08-Изменение информации о застрахованном лице и страховке", "IES.FOMS_MESSAGE_TYPE_A");
+			cmd.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(0));
+			ExportCommands.Add(cmd);
 
-			cmd = new Command { Name = "A03-Сообщения о смерти застрахованного лица на другой территории страхования" };
-			cmd.MainTable = "IES.INSURED_POLICY";
-			cmd.ContextType = ALRITOAnalisationCtx;
+			cmd = new OpenListCommand("A03-Сообщения о смерти застрахованного лица на другой территории страхования", "IES.INSURED_POLICY");
 
-			cmd = new Command { Name = "A13-Отмена сообщений о смерти застрахованного лица на другой территории страхования" };
-			cmd.MainTable = "IES.INSURED_POLICY";
-			cmd.ContextType = ALRITOAnalisationCtx;
+			cmd = new OpenListCommand("A13-Отмена сообщений о смерти застрахованного лица на другой территории страхования", "IES.INSURED_POLICY");
 
-			cmd = new Command { Name = "A24-Разрешение дубликатов застрахованного лица" };
-			cmd.MainTable = "IES.INSURED_POLICY";
-			cmd.ContextType = ALRITOAnalisationCtx;
+			cmd = new OpenListCommand("A24-Разрешение дубликатов застрахованного лица", "IES.INSURED_POLICY");
 
-			cmd = new Command { Name = "A37-Разрешение коллизии застрахованных лиц" };
-			cmd.MainTable = "IES.INSURED_POLICY";
-			cmd.ContextType = ALRITOAnalisationCtx;
+			cmd = new OpenListCommand("A37-Разрешение коллизии застрахованных лиц", "IES.INSURED_POLICY");
 
-			cmd = new Command { Name = "ZP1-Запросы страховой принадлежности ЗЛ" };
-			cmd.MainTable = "IES.FOMS_MESSAGE_TYPE_ZP";
-			cmd.ObjectFilter = new EqualsFilter(new TableFilterTarget(), new ConstFilterTarget("IES.FOMS_MESSAGE_TYPE_ZP", "MessageType", 5));
-			cmd.ContextType = NotCreateNewContext;
-			cmd.ControlType = typeof(FomsMessageTypeZPForm);
-			ExportCommands.Add(UIService.GetUIObject<GEst.UI.Common.IMenuItem>(cmd));
+			cmd = new OpenListCommand("ZP1-Запросы страховой принадлежности ЗЛ", "IES.FOMS_MESSAGE_TYPE_ZP");
+			cmd.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(5));
+			ExportCommands.Add(cmd);
 
-			cmd = new Command { Name = "ZP2-Запросы списка лиц, восстанавливаемых на учёте" };
-			cmd.MainTable = "IES.FOMS_MESSAGE_TYPE_ZP";
-			cmd.ObjectFilter = new EqualsFilter(new TableFilterTarget(), new ConstFilterTarget("IES.FOMS_MESSAGE_TYPE_ZP", "MessageType", 6));
+			cmd = new OpenListCommand("ZP2-Запросы списка лиц, восстанавливаемых на учёте", "IES.FOMS_MESSAGE_TYPE_ZP");
+			cmd.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(6));
 			// Unlike ZP1, ZP2 and ZP3 use the analysis context and set no ControlType.
-			cmd.ContextType = ALRITOAnalisationCtx;
-			ExportCommands.Add(UIService.GetUIObject<GEst.UI.Common.IMenuItem>(cmd));
+			ExportCommands.Add(cmd);
 
-			cmd = new Command { Name = "ZP3-Запросы списка лиц, снимаемых с учёта" };
-			cmd.MainTable = "IES.FOMS_MESSAGE_TYPE_ZP";
-			cmd.ObjectFilter = new EqualsFilter(new TableFilterTarget(), new ConstFilterTarget("IES.FOMS_MESSAGE_TYPE_ZP", "MessageType", 7));
-			cmd.ContextType = ALRITOAnalisationCtx;
-			ExportCommands.Add(UIService.GetUIObject<GEst.UI.Common.IMenuItem>(cmd));
+			cmd = new OpenListCommand("ZP3-Запросы списка лиц, снимаемых с учёта", "IES.FOMS_MESSAGE_TYPE_ZP");
+			cmd.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(7));
+			ExportCommands.Add(cmd);
 
-			cmd = new Command { Name = "ZP4-Запросы списка лиц, умерших на другой территории" };
-			cmd.MainTable = "IES.FOMS_MESSAGE_TYPE_ZP";
-			cmd.ObjectFilter = new EqualsFilter(new TableFilterTarget(), new ConstFilterTarget("IES.FOMS_MESSAGE_TYPE_ZP", "MessageType", 8));
-			cmd.ContextType = NotCreateNewContext;
-			ExportCommands.Add(UIService.GetUIObject<GEst.UI.Common.IMenuItem>(cmd));
+			cmd = new OpenListCommand("ZP4-Запросы списка лиц, умерших на другой территории", "IES.FOMS_MESSAGE_TYPE_ZP");
+			cmd.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(8));
+			ExportCommands.Add(cmd);
 
-			cmd = new Command { Name = "ZP6-Запросы списка работающих застрахованных лиц" };
-			cmd.MainTable = "IES.FOMS_MESSAGE_TYPE_ZP";
-			cmd.ObjectFilter = new EqualsFilter(new TableFilterTarget(), new ConstFilterTarget("IES.FOMS_MESSAGE_TYPE_ZP", "MessageType", 10));
-			cmd.ContextType = NotCreateNewContext;
-			cmd.ControlType = typeof(FomsMessageTypeZPForm);
-			ExportCommands.Add(UIService.GetUIObject<GEst.UI.Common.IMenuItem>(cmd));
+			cmd = new OpenListCommand("ZP6-Запросы списка работающих застрахованных лиц", "IES.FOMS_MESSAGE_TYPE_ZP");
+			cmd.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(10));
+			ExportCommands.Add(cmd);
 
 			// No object filter is set here, so every row of the ZWI table is listed.
-			cmd = new Command { Name = "ZWI-Информационные сообщения в ЦС с работающими застрахованными" };
-			cmd.MainTable = "IES.FOMS_MESSAGE_TYPE_ZWI";
-			cmd.ContextType = NotCreateNewContext;
-			cmd.ControlType = typeof(FomsMessageTypeZPForm);
-			ExportCommands.Add(UIService.GetUIObject<GEst.UI.Common.IMenuItem>(cmd));
+			cmd = new OpenListCommand("ZWI-Информационные сообщения в ЦС с работающими застрахованными", "IES.FOMS_MESSAGE_TYPE_ZWI");
+			ExportCommands.Add(cmd);
 		}
 
 		/// <summary>
@@ -105,7 +80,7 @@ namespace IXRARIX.Client
 		{
 			// The module id must match the namespace and class name under which the module is
 			// registered.
-			return ClientModulesProcessor.IsModuleLoaded(new ClientModuleId("IES", "FOMSPolicyPacketsClientModule"));
+			return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "FOMSPolicyPacketsClientModule"));
 		}
 
 		public override List<ProcessKey> GetProcessKeys()
@@ -126,16 +101,16 @@ namespace IXRARIX.Client
 		{
 			process.GetParameter("Context");
 			
-			BusinessObject list = null;
-			if (process.Object is BusinessObject)
-				list = (BusinessObject)process.Object;
+			BaseObject list = null;
+			if (process.Object is BaseObject)
+				list = (BaseObject)process.Object;
 			
 			if (process.Name == "COMMAND_OPEN_FORM")
 			{
 				IForm frm = null;
 				if (list != null)
 				{
-					var objType = list.GetPropertyValue("ObjectType").ToString();
+					var objType = list.DataName;
 					// Only these two object types get a form; any other business object falls
 					// through with frm null.
 					switch (objType)
@@ -145,42 +120,40 @@ namespace IXRARIX.Client
 							// than on the message itself. The load path is reset to that single
 							// reference and the object is refreshed before GetZCPER is read, so
 							// the reference is loaded when it is checked.
-							FomsMessageTypeZP baseZP = (FomsMessageTypeZP)list;
-							((BusinessObject)baseZP).SetLoadOptions(new LoadOptions());
-							((BusinessObject)baseZP).GetLoadOptions().AddPath(new TableFilterTarget(new FilterTarget[] { new StringIterator("IES.FOMS_MESSAGE_TYPE_ZP"), FomsMessageTypeZP.ZCPERTarget }));
-							baseZP.FireChanged(false);
-							if (baseZP != null && baseZP.GetZCPER() != null)
+							FOMS_MESSAGE_TYPE_ZP baseZP = (FOMS_MESSAGE_TYPE_ZP)list;
+							baseZP.FetchAttributes.Add(new GEst.Expression.Path(FOMS_MESSAGE_TYPE_ZP.sipTempInsuredPolicy));
+							baseZP.Fetch(true);
+							if (baseZP != null && baseZP.TempInsuredPolicy != null)
 							{
 								frm = new FomsPolicyAnalisationForm();
 								// The form's data becomes the referenced object, replacing the
 								// message, because frm.Data is set from list below.
-								list = baseZP.GetZCPER();
+								list = baseZP.TempInsuredPolicy;
 							}
 							break;
 						case "IES.FOMS_MESSAGE_TYPE_A":
 							// A-type messages follow the same steps as ZP, but the form is built
 							// on the linked INSURED_POLICY instead.
-							FomsMessageTypeA baseA = (FomsMessageTypeA)list;
-							((BusinessObject)baseA).SetLoadOptions(new LoadOptions());
-							((BusinessObject)baseA).GetLoadOptions().AddPath(new TableFilterTarget(new FilterTarget[] { new StringIterator("IES.FOMS_MESSAGE_TYPE_A"), FomsMessageTypeA.INSURED_POLICYTarget }));
-							((BusinessObject)baseA).FireChanged(false);
+							FOMS_MESSAGE_TYPE_A baseA = (FOMS_MESSAGE_TYPE_A)list;
+							baseA.FetchAttributes.Add(new GEst.Expression.Path(FOMS_MESSAGE_TYPE_A.sipInsuredPolicy));
+							baseA.Fetch(true);
 							// With no linked policy, frm stays null and nothing opens, though the
 							// command is still kept off the server.
-							if (baseA.GetINSURED_POLICY() != null)
+							if (baseA.InsuredPolicy != null)
 							{
 								frm = new FomsPolicyAnalisationForm();
-								list = baseA.GetINSURED_POLICY();
+								list = baseA.InsuredPolicy;
 							}
 							break;
 					}
 				}
-				else if (process.Object is Command)
-					frm = new ReestrListForm((Command)process.Object);
+				else if (process.Object is OpenListCommand)
+					frm = new ReestrListForm((OpenListCommand)process.Object);
 
 				if (frm != null)
 				{
 					frm.Data = list;
-					process.Add(ViewControl.AddToRegion(frm, true));
+					process.Add(new Process("COMMAND_OPEN_FORM", frm));
 				}
 				// The command is always handled here on the client, whether or not a form was
 				// opened.
@@ -194,14 +167,7 @@ namespace IXRARIX.Client
 			// those lists cannot start new messages.
 			if (context == NotCreateNewContext || context == ALRITOAnalisationCtx)
 			{
-				collection.RemoveByName(BusinessObject.NEW);
-				collection.RemoveByName(BusinessObject.MODULES);
-			}
-			// Editing is removed for ReestrList objects in every context, not only in the two
-			// above.
-			if (bo is StaffAccounting.Client.Reports.ReestrList)
-			{
-				collection.RemoveByName(ReestrList.COMMAND_EDIT);
+				collection.RemoveByName(BaseObject.NewObjectCommandName);
 			}
 		}
 

@@ -143,7 +143,7 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReportUnloadClientModule"), typeof(ReportUnloadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TempCertClientModule"), typeof(TempCertClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReExpertiseClientModule"), typeof(ReExpertiseClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FOMSPolicyPacketsClientModule"), typeof(FOMSPolicyPacketsClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FOMSPolicyPacketsClientModule"), typeof(FOMSPolicyPacketsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "UniteObjectsClientModule"), typeof(UniteObjectsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyReadClientModule"), typeof(PolicyReadClientModule));
 
