@@ -20,6 +20,7 @@ namespace GEst.Expression
 		LessOrEqual = CriterionOperator.LessEqual,
 		Greater = CriterionOperator.More,
 		GreaterOrEqual = CriterionOperator.GreaterEqual,
+		MoreOrEquals = CriterionOperator.GreaterEqual,
 		Like = CriterionOperator.Like,
 		In = CriterionOperator.In
 	}

@@ -21,6 +21,9 @@ namespace IXRARIX.Client
 {
     partial class EconomistClientModule : ClientModuleBase, IContextCommandProvider
     {
+        const string DeleteReasonByHand = "DeleteReasonByHand", ExpertiseSluch = "ExpertiseSluch", ReExpertiseSluch = "ReExpertiseSluch", SchetSluchCalculate = "SchetSluchCalculate", SendAnswerFilesBySchet = "SendAnswerFilesBySchet";
+        bool ReplaceErrorOnByHand, RecalcSchet, RecalcSchetOnCloseReestr, OpenOrCloseSchet, ExpertiseSchet, ExpertiseSchetByGroup, ReloadSchet, UnloadSchet, DeleteSchet, AddOrRemoveOrChangeReasonByHand, ReMEKSchet, CurrentDateIsDateEnd, SendAnswerFiles, AllSchetRadioButton, ReMEKButton;
+
         /// <summary>
         /// Each feature flag is on when its key is present in the feature table, whatever value it
         /// holds.
@@ -43,7 +46,7 @@ namespace IXRARIX.Client
             AllSchetRadioButton = features["AllSchetRadioButton"] != null;
             ReMEKButton = features["ReMEKButton"] != null;
 
-            var cg = commands.CreateCommandGroup("Медицинская экспертиза");
+            var cg = commands["Медицинская экспертиза"];
             SelectListByCriteriaCommand slc = new SelectListByCriteriaCommand();
             QueryCriteria criteria = new QueryCriteria();
             QueryCriteria user = new QueryCriteria();
@@ -91,7 +94,7 @@ namespace IXRARIX.Client
             slc.GenerateCheckBox = true;
             slc.UserCriteria = user;
             slc.Criteria = criteria;
-            cg.AddSubCommand(slc.Caption).AddCommand(Command.CreateFromObject(slc));
+            cg.Add(new OpenListCommand(slc.Caption, slc.ListType) { Condition = slc.Criteria });
         }
         /// <summary>
         /// Each process name handled in DoProcess must be registered here against its entity type,
@@ -167,10 +170,10 @@ namespace IXRARIX.Client
         public override void Prepare(Process process, ProcessOutput processOutput)
         {
             process.GetParameter("Context");
-            Entity obj = null;
-            if (process.Object is Entity)
+            BaseObject obj = null;
+            if (process.Object is BaseObject)
             {
-                obj = (Entity)process.Object;
+                obj = (BaseObject)process.Object;
             }
             switch (process.Name)
             {
@@ -321,7 +324,7 @@ namespace IXRARIX.Client
                                 var expertiseErrorValue = process.GetHeadProcess().GetParameterValue("IES.EXPERTISE_ERROR");
                                 if (expertiseErrorValue == null)
                                 {
-                                    IEntity expertiseError = expertiseErrorCommand.ExecuteSingle();
+                                    BaseObject expertiseError = expertiseErrorCommand.ExecuteSingle();
                                     if (expertiseError != null)
                                     {
                                         process.GetHeadProcess()
@@ -354,7 +357,7 @@ namespace IXRARIX.Client
                         SelectListByCriteriaCommand s = new SelectListByCriteriaCommand();
                         s.Type = "IES.EXPERTISE_ERROR";
                         s.Criteria = getF014Criteria();
-                        IEntity expertiseError = s.ExecuteSingle();
+                        BaseObject expertiseError = s.ExecuteSingle();
                         if (expertiseError != null)
                         {
                             process.SetParameterValue("IES.EXPERTISE_ERROR", expertiseError);
@@ -376,13 +379,13 @@ namespace IXRARIX.Client
                             SelectListByCriteriaCommand itemCommand = new SelectListByCriteriaCommand();
                             itemCommand.Type = "IES.SCHET_ACT_ITEM";
                             itemCommand.Criteria = new CriteriaExpression(new Path(SCHET_ACT_ITEM.sipSchetSluchAccomplished), new CriteriaValue(sluch.PrimaryKey));
-                            IEntity actItemSelected = itemCommand.ExecuteSingle();
+                            BaseObject actItemSelected = itemCommand.ExecuteSingle();
                             if (actItemSelected != null)
                             {
                                 SelectListByCriteriaCommand gg = new SelectListByCriteriaCommand();
                                 gg.Type = "IES.EXPERTISE_ERROR";
                                 gg.Criteria = getF014Criteria();
-                                IEntity expertiseError = gg.ExecuteSingle();
+                                BaseObject expertiseError = gg.ExecuteSingle();
                                 if (expertiseError != null)
                                 {
                                     process.SetParameterValue("IES.SCHET_ACT_ITEM", actItemSelected);
@@ -403,7 +406,7 @@ namespace IXRARIX.Client
                             SelectListByCriteriaCommand gg = new SelectListByCriteriaCommand();
                             gg.Type = "IES.EXPERTISE_ERROR";
                             gg.Criteria = getF014Criteria();
-                            IEntity expertiseError = gg.ExecuteSingle();
+                            BaseObject expertiseError = gg.ExecuteSingle();
                             if (expertiseError != null)
                             {
                                 process.SetParameterValue("IES.SCHET_ACT_ITEM", sluch.SchetActItems[0]);
@@ -430,7 +433,7 @@ namespace IXRARIX.Client
                             var s = new SelectListByCriteriaCommand();
                             s.Type = "IES.EXPERTISE_ERROR";
                             s.Criteria = getF014Criteria();
-                            IEntity expertiseError = s.ExecuteSingle();
+                            BaseObject expertiseError = s.ExecuteSingle();
                             if (expertiseError != null)
                             {
                                 process.SetParameterValue("IES.EXPERTISE_ERROR", expertiseError);
@@ -457,7 +460,7 @@ namespace IXRARIX.Client
                             SelectListByCriteriaCommand itemCommand = new SelectListByCriteriaCommand();
                             itemCommand.Type = "IES.SCHET_ACT_ITEM";
                             itemCommand.Criteria = new CriteriaExpression(new Path(SCHET_ACT_ITEM.sipSchetSluchAccomplished), new CriteriaValue(sluch.PrimaryKey));
-                            IEntity actItemSelected = itemCommand.ExecuteSingle();
+                            BaseObject actItemSelected = itemCommand.ExecuteSingle();
                             if (actItemSelected != null)
                             {
                                 if (MessageBox.Show(
@@ -467,7 +470,7 @@ namespace IXRARIX.Client
                                     var gg = new SelectListByCriteriaCommand();
                                     gg.Type = "IES.EXPERTISE_ERROR";
                                     gg.Criteria = getF014Criteria();
-                                    IEntity expertiseError = gg.ExecuteSingle();
+                                    BaseObject expertiseError = gg.ExecuteSingle();
                                     if (expertiseError != null)
                                     {
                                         process.SetParameterValue("IES.SCHET_ACT_ITEM", actItemSelected);
@@ -495,7 +498,7 @@ namespace IXRARIX.Client
                             var gg = new SelectListByCriteriaCommand();
                             gg.Type = "IES.EXPERTISE_ERROR";
                             gg.Criteria = getF014Criteria();
-                            IEntity expertiseError = gg.ExecuteSingle();
+                            BaseObject expertiseError = gg.ExecuteSingle();
                             if (expertiseError != null)
                             {
                                 process.SetParameterValue("IES.SCHET_ACT_ITEM", sluch.SchetActItems[0]);
@@ -523,7 +526,7 @@ namespace IXRARIX.Client
                     {
                         // The reasons collection is loaded before the form opens, because the form
                         // lists them.
-                        actItem.SetCriteria(new CriteriaDescription(SCHET_ACT_ITEM.sicActItemErrors, new F014DenyReasonCollection.ChildF014DenyReasonCollection()));
+                        actItem.SetCriteria(new CriteriaDescription(SCHET_ACT_ITEM.sicActItemErrors));
                         actItem.LoadProperties();
                         IForm errorsForm = new ActItemErrorsForm();
                         errorsForm.Data = actItem;
@@ -603,7 +606,7 @@ namespace IXRARIX.Client
                     var schet = (SCHET) obj;
                     var act = (SCHET_ACT_FILE) null;
                     // Only the first company settings record is used.
-                    var companySettings = CompanySettingsHolder.CurrentHolder.CompanySettings[0];
+                    var companySettings = CompanySettingsHolder.CurrentHolder.GetValues()[0];
                     var type = process.GetHeadProcess().GetParameterValue("CreateSchetActFileType") as string;
                     schet.SetCriteria(new CriteriaDescription(SCHET.silSchetActFile, FILE.siaContent),
                     new CriteriaDescription(SCHET.silSchetActFile, FILE.siaName));
@@ -696,7 +699,7 @@ namespace IXRARIX.Client
                         break;
                     }
 
-                    var path = Utils.GetPathParamFromProcess(process, "CreateSchetActPath",
+                    var path = IXRARIX.Entities.Utils.GetPathParamFromProcess(process, "CreateSchetActPath",
                         out var countFiles);
 
                     // processCount ends up as the head's child count minus one. A head with one
@@ -715,12 +718,12 @@ namespace IXRARIX.Client
                         if (!companySettings.MtrProtocolName.IsNull && companySettings.MtrProtocolName.Value != string.Empty &&
                             schet.ComponentTypeName() != "IES.MTR_SCHET_IN" && schet.ComponentTypeName() != "IES.MTR_SCHET_CORRECT")
                         {
-                            Lexem protocolNameLexem = (Lexem)Lexem.Parse(companySettings.MtrProtocolName.Value);
+                            Lexem protocolNameLexem = (Lexem)LexemProcessor.Parse(companySettings.MtrProtocolName.Value);
                             CriteriaDescription protocolCriteria = new CriteriaDescription();
-                            LexemExtentions.AddPathsToCriteria(protocolNameLexem, protocolCriteria);
+                            foreach (Path p in LexemProcessor.GetRequiredAttributes(protocolNameLexem)) schet.FetchAttributes.Add(p);
                             schet.SetCriteria(protocolCriteria);
                             schet.LoadProperties(false);
-                            protocolFileName = protocolNameLexem.GetValue(schet, null).ToString();
+                            protocolFileName = protocolNameLexem.Evaluate(schet).ToString();
                         }
 
                         // "Again" writes the stored act file unchanged under its stored name. It
@@ -1019,7 +1022,7 @@ namespace IXRARIX.Client
                 // Picks the form for the object's entity type. Types without a form open nothing,
                 // and the process is never sent.
                 case "COMMAND_OPEN_FORM":
-                    IForm form = null;
+                    AutoDataForm form = null;
                     if (obj != null)
                     {
                         var commandName = obj.Description.Name;
@@ -1029,10 +1032,10 @@ namespace IXRARIX.Client
                                 {
                                     // Documents open as files through the client instead of in a
                                     // form.
-                                    var document = IXRARIX.Entities.Utils.OpenDocument((SCHET_DOCUMENT)obj);
+                                    var document = ((SCHET_DOCUMENT)obj).DocumentAttachments.OfType<DOCUMENT_ATTACHMENT>().FirstOrDefault();
                                     if (document != null)
                                     {
-                                        ClientFile.OpenFileSimple(document.Key, document.Value, null, false, null, null);
+                                        ClientFile.OpenFileSimple(document.Name.Value, document.GetContent(), null, false, null, null);
                                     }
                                     break;
                                 }
@@ -1220,7 +1223,7 @@ namespace IXRARIX.Client
                     if (schetR != null)
                     {
                         process.SendOnServer = false;
-                        SchetReestrProcess.SchetRecalcRun(schetR.SchetID.Value);
+                        SchetRecalcProcess.Run(schetR.SchetID.Value, process.Name);
                     }
 
                     break;
@@ -1248,16 +1251,16 @@ namespace IXRARIX.Client
                             switch (obj.Description.Name)
                             {
                                 case "IES.MTR_SCHET_LPU":
-                                    processIm.LoadMode.NewValue = 2;
+                                    processIm.ImportRecord = IXRARIX.Entities.Utils.GetImportRecord(2);
                                     break;
                                 case "IES.MTR_SCHET_IN":
-                                    processIm.LoadMode.NewValue = 3;
+                                    processIm.ImportRecord = IXRARIX.Entities.Utils.GetImportRecord(3);
                                     break;
                                 case "IES.MTR_SCHET_CORRECT":
-                                    processIm.LoadMode.NewValue = 3;
+                                    processIm.ImportRecord = IXRARIX.Entities.Utils.GetImportRecord(3);
                                     break;
                                 case "IES.OMS_SCHET":
-                                    processIm.LoadMode.NewValue = 0;
+                                    processIm.ImportRecord = IXRARIX.Entities.Utils.GetImportRecord(0);
                                     break;
                             }
 
@@ -1271,7 +1274,7 @@ namespace IXRARIX.Client
                             }
                             else if (q1 != null && q1.Files.Count > 0)
                             {
-                                Utils.SaveFilesOnDisk(q1, null, "ReloadSchetPath", null);
+                                IXRARIX.Entities.Utils.SaveFilesOnDisk(q1, null, "ReloadSchetPath", null);
                             }
                         }
                         else
@@ -1285,7 +1288,7 @@ namespace IXRARIX.Client
                 // once per batch.
                 case "UnloadSchet":
                     process.SendOnServer = false;
-                    string path1 = Utils.GetPathParamFromProcess(process, "CreateSchetUnloadPath",
+                    string path1 = IXRARIX.Entities.Utils.GetPathParamFromProcess(process, "CreateSchetUnloadPath",
                         out var countFiles1);
 
                     // processCount1 is countFiles1 minus one. One file gives 0 and the summary
@@ -1426,16 +1429,16 @@ namespace IXRARIX.Client
                     {
                         schetSend.SetCriteria(new CriteriaDescription(SCHET.sipSchetLoadHistory, LOAD_HISTORY.sipIntegrationQueue));
                         schetSend.LoadProperties();
-                        var loadHistory = schetSend[new Path(SCHET.sipSchetLoadHistory, LOAD_HISTORY.sipIntegrationQueue)] as INTEGRATION_QUEUE;
+                        var loadHistory = schetSend.GetAttribute(new Path(SCHET.sipSchetLoadHistory, LOAD_HISTORY.sipIntegrationQueue)) as INTEGRATION_QUEUE;
                         if (loadHistory != null)
                         {
                             // The queue entry is loaded with all attributes, responses and
                             // signatures before the responses are generated.
-                            loadHistory.SetCriteria(new CriteriaDescription(AttributeDescription.All),
-                                new CriteriaDescription(INTEGRATION_QUEUE.sicQueueResponses, AttributeDescription.All),
-                                new CriteriaDescription(INTEGRATION_QUEUE.sicQueueSignatures, AttributeDescription.All));
+                            loadHistory.SetCriteria(new CriteriaDescription(Step.All),
+                                new CriteriaDescription(INTEGRATION_QUEUE.sicQueueResponses, Step.All),
+                                new CriteriaDescription(INTEGRATION_QUEUE.sicQueueSignatures, Step.All));
                             loadHistory.LoadProperties();
-                            Processes.SupportProcess.GenerateResponseRun((SCHET) EntityManager.CloneEntityViaAttributes(schetSend), loadHistory, null, true);
+                            Processes.SupportProcess.GenerateResponseRun((SCHET) EntityManager.CloneEntityViaAttributes(schetSend), loadHistory, null, null, true);
                         }
                     }
                     process.SendOnServer = false;
@@ -1497,29 +1500,29 @@ namespace IXRARIX.Client
         /// </summary>
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
-            var puk = CompanySettingsHolder.CurrentHolder.CompanySettings[0];
+            var puk = CompanySettingsHolder.CurrentHolder.GetValues()[0];
             // Bill rows, cases, act items and services can't be edited or deleted through the
             // generic commands.
             if (bo is SCHET_ZAP || bo is SCHET_SLUCH || bo is SCHET_ACT_ITEM || bo is SCHET_USL || bo is SCHET_SLUCH_ACCOMPLISHED)
             {
-                collection.RemoveCommand(Entity.DeleteCommandName);
-                collection.RemoveCommand(Entity.EditCommandName);
+                collection.RemoveCommand(BaseObject.DeleteObjectCommandName);
+                collection.RemoveCommand(BaseObject.OpenFormCommandName);
             }
 
             if (bo is MTR_SCHET_OUT || bo is MTR_SCHET_IN || bo is MTR_SCHET_CORRECT)
             {
-                collection.RemoveCommand(Entity.EditCommandName);
+                collection.RemoveCommand(BaseObject.OpenFormCommandName);
             }
 
             if (bo is SCHET && !DeleteSchet)
             {
-                collection.RemoveCommand(Entity.DeleteCommandName);
+                collection.RemoveCommand(BaseObject.DeleteObjectCommandName);
             }
 
 
             if (bo is SCHET_ACT_ITEM && AddOrRemoveOrChangeReasonByHand)
             {
-                if (requestType == RequestType.OwnRequest)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.AddCommand("AcceptByHand", "Принять вручную");
                     collection.AddCommand("UnAcceptByHand", "Отказать в оплате");
@@ -1574,7 +1577,7 @@ namespace IXRARIX.Client
                         }
                     }
                 }
-                if (requestType == RequestType.OwnRequest)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     if (SendAnswerFiles && !(bo is MTR_SCHET_OUT) && !(bo is FMO_SCHET))
                     {
@@ -1654,7 +1657,7 @@ namespace IXRARIX.Client
                             collection.AddCommand("Recalc", "Пересчитать");
                         }
 
-                        if (ExpertiseSchet && puk.IsCloseReestrExpertise.NewValue && context != null &&
+                        if (ExpertiseSchet && CompanySettingsProcess.GetBoolParamValue("IsCloseReestrExpertise") && context != null &&
                             context.Equals(Context) && !(bo is MTR_SCHET_OUT) && !(bo is MTR_SCHET_LPU) &&
                             ReExpertiseClientModule.IsLoaded)
                         {
@@ -1679,7 +1682,7 @@ namespace IXRARIX.Client
                         {
                             // The send command is shown only when the bill came through an
                             // integration queue entry, which is the source the handler reads.
-                            if (s[new Path(SCHET.sipSchetLoadHistory, LOAD_HISTORY.sipIntegrationQueue)] != null)
+                            if (s.GetAttribute(new Path(SCHET.sipSchetLoadHistory, LOAD_HISTORY.sipIntegrationQueue)) != null)
                             {
                                 collection.AddCommand(SendAnswerFilesBySchet, "Отправить ответные файлы");
                             }
@@ -1705,7 +1708,7 @@ namespace IXRARIX.Client
             {
                 if (context != null && context.Equals(Context) && AddOrRemoveOrChangeReasonByHand)
                 {
-                    if (requestType == RequestType.OwnRequest)
+                    if (requestType == GEst.CommandsRequestType.All)
                     {
                         collection.AddCommand("AcceptByHand", "Принять вручную");
                         collection.AddCommand(ExpertiseSluch, "Экспертиза одного случая");
@@ -1748,7 +1751,7 @@ namespace IXRARIX.Client
                     }
                 }
 
-                if (requestType == RequestType.OwnRequest)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.AddCommand("GoToSluchMain", "Основной случай");
                     collection.AddCommand("GoToSchetMain", "Основной счёт");
@@ -1764,7 +1767,7 @@ namespace IXRARIX.Client
             }
             else if (bo is SCHET_SLUCH_ACCOMPLISHED && context != null && context.Equals(Context) && AddOrRemoveOrChangeReasonByHand)
             {
-                if (requestType == RequestType.OwnRequest)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.AddCommand("AcceptByHand", "Принять вручную");
                     collection.AddCommand("UnAcceptByHand", "Отказать в оплате");
@@ -1815,7 +1818,7 @@ namespace IXRARIX.Client
         }
         public static bool IsLoaded()
         {
-            return ClientModulesProcessor.IsModuleLoaded(new ClientModuleName("IES", "EconomistClientModule"));
+            return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "EconomistClientModule"));
         }
     }
 }

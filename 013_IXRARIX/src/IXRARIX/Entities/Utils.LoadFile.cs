@@ -22,7 +22,7 @@ namespace IXRARIX.Entities
 			{
 				if (dialog.ShowDialog() != DialogResult.OK)
 					return results;
-				var record = (IMPORT_RECORD)new Query("IES.IMPORT_RECORD") { Condition = new Criterion(IMPORT_RECORD.siaLoadMode, new ConstOperand(loadMode)) }.Run().FirstOrDefault();
+				IMPORT_RECORD record = GetImportRecord(loadMode);
 				foreach (string fileName in dialog.FileNames)
 				{
 					var pio = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance("IES.PROCESS_IMPORT_OBJECT", true);
@@ -35,6 +35,12 @@ namespace IXRARIX.Entities
 				}
 			}
 			return results;
+		}
+
+		/// <summary>The import record of the load mode (IMPORT_RECORD.LoadMode), null when none has it.</summary>
+		public static IMPORT_RECORD GetImportRecord(int loadMode)
+		{
+			return (IMPORT_RECORD)new Query("IES.IMPORT_RECORD") { Condition = new Criterion(IMPORT_RECORD.siaLoadMode, new ConstOperand(loadMode)) }.Run().FirstOrDefault();
 		}
 	}
 }

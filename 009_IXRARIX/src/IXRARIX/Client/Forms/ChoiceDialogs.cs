@@ -195,3 +195,36 @@ namespace IXRARIX.Client
         }
     }
 }
+
+namespace IXRARIX.Client.DataForms
+{
+    /// <summary>The objects offered with check boxes (Economist: the expertise criteria groups of a check);
+    /// Result is the checked ones, in their order.</summary>
+    public class SelectItemsByCheckForm : Form
+    {
+        readonly CheckedListBox items = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
+
+        public SelectItemsByCheckForm(System.Collections.Generic.List<GEst.Common.BaseObject> objects, string caption)
+        {
+            Text = caption;
+            StartPosition = FormStartPosition.CenterParent;
+            Size = new System.Drawing.Size(420, 320);
+            foreach (GEst.Common.BaseObject bo in objects)
+                items.Items.Add(bo);
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+            var cancel = new Button { Text = "Отмена", DialogResult = DialogResult.Cancel };
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            buttons.Controls.Add(cancel);
+            buttons.Controls.Add(ok);
+            Controls.Add(items);
+            Controls.Add(buttons);
+            AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
+        public System.Collections.Generic.List<GEst.Common.BaseObject> Result
+        {
+            get { return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<GEst.Common.BaseObject>(items.CheckedItems)); }
+        }
+    }
+}
