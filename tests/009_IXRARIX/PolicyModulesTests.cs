@@ -229,5 +229,22 @@ namespace Tests.IesClient
                 LocalConfiguration.CurrentUser = null;
             }
         }
+    
+
+        [Fact]
+        public void ErpJournalsListMessagesByTypeAndAnAMessageOpensTheAnalysisOfItsPolicy()
+        {
+            Start(new string[0], null, "FOMSPolicyPacketsClientModule");
+            Assert.Equal(8, MenuTexts("Журналы", "Обмен с ЕРП").Count());
+            Assert.Contains("ZP6-Запросы списка работающих застрахованных лиц", MenuTexts("Журналы", "Обмен с ЕРП"));
+
+            var message = (FOMS_MESSAGE_TYPE_A)BaseObject.GetInstance(FOMS_MESSAGE_TYPE_A._Entity, true);
+            message.InsuredPolicy = new INSURED_POLICY();
+            var open = new Process("COMMAND_OPEN_FORM", message);
+            ClientModulesProcessor.Run(open);
+            Assert.False(open.SendOnServer);
+            var form = MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<IXRARIX.Client.FomsPolicyAnalisationForm>()).Single();
+            Assert.Same(message.InsuredPolicy, form.Data);
+        }
     }
 }

@@ -57,9 +57,11 @@ namespace GEst.Client.ClientModules
             foreach (var module in modules.ToArray())
                 if (module.GetClientDataMessagesToReceive().Exists(d => d.Matches(process)))
                     module.HandleClientUIRPCCommandStage(RemoteCommandExecutionStage.Before, process, output);
-            foreach (var module in modules.ToArray())
-                if (module.GetProcessKeys().Exists(k => k.ProcessName == process.Name && SameEntity(k.EntityName, entity)))
-                    module.Prepare(process, output);
+            var takers = modules.FindAll(m => m.GetProcessKeys().Exists(k => k.ProcessName == process.Name && SameEntity(k.EntityName, entity)));
+            if (takers.Count == 0)   // a key naming a base entity takes the object when no key names its own
+                takers = modules.FindAll(m => m.GetProcessKeys().Exists(k => k.MatchesBaseEntity(process)));
+            foreach (var module in takers)
+                module.Prepare(process, output);
             foreach (var module in modules.ToArray())
                 if (module.GetClientUpdateMessagesToReceive().Exists(d => d.Matches(process)))
                     module.HandleClientUIRPCCommand(process, output);
