@@ -12,29 +12,29 @@ using RaldaVia.Expressions;
 
 namespace IXRARIX.Client {
     internal partial class ImportClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider {
+        const string SendMessage = "SendMessage";
+        const string LoadMessageAnswer = "LoadMessageAnswer";
+        const string ProcessAndSend = "ProcessAndSend";
+        const string SetInner = "SetInner";
+        const string SetOuter = "SetOuter";
+        const string SetMB = "SetMB";
+        const string PackClose = "PackClose";
+        const string PackOpen = "PackOpen";
+        const string PackProcessing = "PackProcessing";
+        static bool isLoaded;
+
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features) {
             // Set before the menu items are built, so IsLoaded reports true even if building them
             // throws.
             isLoaded = true;
-            RaldaVia.Commands.Commands cmd = commands.GetCommand("Импорт");
-            ActionControlAttribute command_menuitem = new ActionControlAttribute();
-            command_menuitem.Name = "Данные от ПФР";
-            command_menuitem.MdName = "IES.PFR_PACK";
-            command_menuitem.Context = Context;
-            command_menuitem.ImageMDAttribute = "COLOR_TYPE";
-            command_menuitem.ProcessSelectedMListObject = false;
-            command_menuitem.ProcessSelectedObject = false;
+            RaldaVia.Commands.Commands cmd = commands.AddCommand("Импорт");
+            OpenListCommand command_menuitem;
+            command_menuitem = new OpenListCommand("Данные от ПФР", "IES.PFR_PACK");
             // Each entry goes through MenuItemRights.Apply before it is added, which lets rights
             // shape what the user sees.
-            cmd.Add(MenuItemRights.Apply(command_menuitem.CreateMenuItem()));
-            command_menuitem = new ActionControlAttribute();
-            command_menuitem.Name = "Данные от ЗАГС";
-            command_menuitem.MdName = "IES.ZAGS_PACK";
-            command_menuitem.Context = Context;
-            command_menuitem.ImageMDAttribute = "COLOR_TYPE";
-            command_menuitem.ProcessSelectedMListObject = false;
-            command_menuitem.ProcessSelectedObject = false;
-            cmd.Add(MenuItemRights.Apply(command_menuitem.CreateMenuItem()));
+            cmd.Add(command_menuitem);
+            command_menuitem = new OpenListCommand("Данные от ЗАГС", "IES.ZAGS_PACK");
+            cmd.Add(command_menuitem);
         }
         public static bool IsLoaded() {
             return isLoaded;
@@ -58,21 +58,21 @@ namespace IXRARIX.Client {
         }
         public override void Prepare(Process process, ProcessOutput processOutput) {
             object context = process.GetParameter("Context");
-            EntityBase data = null;
-            if (process.Object is EntityBase) {
-                data = (EntityBase)process.Object;
+            BaseObject data = null;
+            if (process.Object is BaseObject) {
+                data = (BaseObject)process.Object;
             }
             switch (process.Name) {
                 case "COMMAND_OPEN_FORM":
                     {
-                        PriteTra.UI.Common.IForm form = null;
+                        GEst.UI.Common.IForm form = null;
                         if (data != null) {
-                            switch (data.Metadata.GetFullName()) {
+                            switch (data.DataName) {
                                 case "IES.PFR_PACK":
                                     // A new pension fund pack triggers a file import and never
                                     // opens a form. An existing one falls through with form still
                                     // null.
-                                    if (data.IsNew()) {
+                                    if (data.IsNew) {
                                         OpenFileDialog dialog = new OpenFileDialog();
                                         dialog.Multiselect = true;
                                         dialog.Filter = "XML файл (*.xml)|*.xml|Все файлы (*.*)|*.*";
@@ -92,12 +92,12 @@ namespace IXRARIX.Client {
                                             // array in selection order. Only the first file
                                             // decides the pack name, and the other names are not
                                             // compared against it.
-                                            StaticFunctions.ImportTestPack(content.ToArray(), fileNameWithoutExtension);
+                                            Processes.ImportOuterInfoProcess.LoadPFR(content.ToArray(), fileNameWithoutExtension);
                                         }
                                     }
                                     break;
                                 case "IES.ZAGS_PACK":
-                                    if (data.IsNew()) {
+                                    if (data.IsNew) {
                                         OpenFileDialog dialog = new OpenFileDialog();
                                         dialog.Filter = "DBF файл (sz*.DBF)|*.DBF|Все файлы (*.*)|*.*";
                                         if (dialog.ShowDialog() == DialogResult.OK) {
@@ -105,7 +105,7 @@ namespace IXRARIX.Client {
                                             // extension are passed on. The filter label mentions
                                             // sz*.DBF, but the pattern itself accepts any .DBF
                                             // file.
-                                            StaticFunctions.ImportPO(File.ReadAllBytes(dialog.FileName), Path.GetFileName(dialog.FileName));
+                                            Processes.ImportOuterInfoProcess.LoadZAGS(File.ReadAllBytes(dialog.FileName), Path.GetFileName(dialog.FileName));
                                         }
                                     } else {
                                         // Only an existing civil registry pack opens the pack
@@ -130,26 +130,25 @@ namespace IXRARIX.Client {
                         // Only the request XML and file name columns are added to a fresh load
                         // context before Reload, so the entity is refreshed with those two values
                         // for the export.
-                        if (data is PFRMessageRequest package) {
-                            package.SetLoadContext(new LoadContext());
-                            package.GetLoadContext().AddColumn(PFRMessageRequest.RequestXmlColumn);
-                            package.GetLoadContext().AddColumn(PFRMessageRequest.FileNameColumn);
-                            package.Reload();
+                        if (data is PFR_PACK package) {
+                            package.FetchAttributes.Add(new GEst.Expression.Path(PFR_PACK.siaMessageXML));
+                            package.FetchAttributes.Add(new GEst.Expression.Path(PFR_PACK.siaMessageName));
+                            package.Fetch(true);
                             // An empty or missing request XML after the reload is treated as a
                             // failed build. The user gets an error and no file dialog opens.
-                            if (!string.IsNullOrEmpty(package.GetRequestXml().Value)) {
+                            if (!string.IsNullOrEmpty(package.MessageXML.Value)) {
                                 // Loads the stored XML into a document and writes it back out
                                 // indented. Malformed XML makes LoadXml throw here, before the
                                 // save dialog is shown.
                                 XmlDocument xmldoc = new XmlDocument();
-                                xmldoc.LoadXml(package.GetRequestXml().Value);
+                                xmldoc.LoadXml(package.MessageXML.Value);
                                 StringBuilder sb = new StringBuilder();
                                 using (XmlWriter writer = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true })) {
                                     xmldoc.WriteTo(writer);
                                 }
                                 SaveFileDialog dialog = new SaveFileDialog();
                                 dialog.DefaultExt = ".xml";
-                                dialog.FileName = package.GetFileName().Value + ".xml";
+                                dialog.FileName = package.MessageName.Value + ".xml";
                                 dialog.Filter = "XML файл (*.xml)|*.xml|Все файлы (*.*)|*.*";
                                 if (dialog.ShowDialog() == DialogResult.OK) {
                                     File.WriteAllText(dialog.FileName, sb.ToString());
@@ -162,7 +161,7 @@ namespace IXRARIX.Client {
                         break;
                     }
                 case LoadMessageAnswer: {
-                        if (data is PFRMessageRequest package) {
+                        if (data is PFR_PACK package) {
                             OpenFileDialog dialog = new OpenFileDialog();
                             dialog.Multiselect = false;
                             dialog.Filter = "XML файл (*.xml)|*.xml|Все файлы (*.*)|*.*";
@@ -172,18 +171,18 @@ namespace IXRARIX.Client {
                                 // than detected UTF-8, so the file's bytes must match that
                                 // encoding.
                                 string content = File.ReadAllText(dialog.FileName, Encoding.Default);
-                                StaticFunctions.ImportPackAnswer(package, content, name);
+                                Processes.ImportOuterInfoProcess.LoadPFRAdditional(package, content, name);
                             }
                         }
                         process.SendOnServer = false;
                         break;
                     }
                 case ProcessAndSend: {
-                        if (data is PFRMessageRequest package) {
+                        if (data is PFR_PACK package) {
                             // Answer processing runs asynchronously with the main form as owner.
                             // resFunc reports success and Utils.excFunc handles failures; this
                             // handler returns before the work finishes.
-                            StaticFunctions.ReceiveAnswer(package).RunAsync(
+                            Processes.ImportOuterInfoProcess.CreateProcessingPFR(package).RunAsync(
                                 MainForm.Form,
                                 resFunc,
                                 Utils.excFunc,
@@ -198,22 +197,22 @@ namespace IXRARIX.Client {
                         // RefuseMessage it throws, and a null data slips through to a
                         // NullReferenceException on the next line. The same rule holds for the
                         // other match-type and pack-status commands.
-                        RefuseMessage package = (RefuseMessage)data;
-                        package.GetMatchType().SetValue((int)RefuseMessage.PersonMatchType.Inner);
+                        ZAGS_DEAD_INFO package = (ZAGS_DEAD_INFO)data;
+                        package.Status.Value = ZAGS_DEAD_INFO._Status._1;
                         package.Save();
                         process.SendOnServer = false;
                         break;
                     }
                 case SetOuter: {
-                        RefuseMessage package = (RefuseMessage)data;
-                        package.GetMatchType().SetValue((int)RefuseMessage.PersonMatchType.Outer);
+                        ZAGS_DEAD_INFO package = (ZAGS_DEAD_INFO)data;
+                        package.Status.Value = ZAGS_DEAD_INFO._Status._2;
                         package.Save();
                         process.SendOnServer = false;
                         break;
                     }
                 case SetMB: {
-                        RefuseMessage package = (RefuseMessage)data;
-                        package.GetMatchType().SetValue((int)RefuseMessage.PersonMatchType.MB);
+                        ZAGS_DEAD_INFO package = (ZAGS_DEAD_INFO)data;
+                        package.Status.Value = ZAGS_DEAD_INFO._Status._0;
                         package.Save();
                         process.SendOnServer = false;
                         break;
@@ -223,34 +222,33 @@ namespace IXRARIX.Client {
                         // status here; the context menu is what limits which transitions are
                         // offered.
                         ZAGS_PACK package = (ZAGS_PACK)data;
-                        package.GetStatus().SetValue((int)ZAGS_PACK.EnumStatus.Open);
+                        package.Status.Value = ZAGS_PACK._Status._0;
                         package.Save();
                         process.SendOnServer = false;
                         break;
                     }
                 case PackClose: {
                         ZAGS_PACK package = (ZAGS_PACK)data;
-                        package.GetStatus().SetValue((int)ZAGS_PACK.EnumStatus.Close);
+                        package.Status.Value = ZAGS_PACK._Status._1;
                         package.Save();
                         process.SendOnServer = false;
                         break;
                     }
                 case PackProcessing: {
                         ZAGS_PACK package = (ZAGS_PACK)data;
-                        H_ZAGS_PROCESSING_EVENT vars = new H_ZAGS_PROCESSING_EVENT();
-                        vars.SetMdName("IES.ZAGS_DEAD_INFO");
-                        TranslateVariables filter = new TranslateVariables();
+                        GEst.Expression.Query vars = new GEst.Expression.Query("IES.ZAGS_DEAD_INFO");
+                        GEst.Expression.Criteria filter = new GEst.Expression.Criteria();
                         // The filter needs both conditions to hold: the row must belong to this
                         // pack and still be in the MB match type.
-                        filter.AddExpression(new EqualExpression(RefuseMessage.PackColumn, new ConstExpression(package.GetId())));
-                        filter.AddExpression(new EqualExpression(RefuseMessage.MatchTypeColumn, new ConstExpression((int)RefuseMessage.PersonMatchType.MB)));
-                        vars.Filter = filter;
+                        filter.Add(new GEst.Expression.Criterion(ZAGS_DEAD_INFO.sipZagsPack, new GEst.Expression.BaseObjectOperand(package)));
+                        filter.Add(new GEst.Expression.Criterion(ZAGS_DEAD_INFO.sichStatus, new GEst.Expression.ConstOperand(ZAGS_DEAD_INFO._Status._0)));
+                        vars.Condition = filter;
                         // Counts the rows of this pack still marked MB. When there are none the
                         // warning is skipped; otherwise ProcessPack runs only if the user confirms
                         // that those people will not be sent on.
-                        if (vars.GetKeys().Count == 0 ||
+                        if (vars.Run().Count == 0 ||
                             MessageBox.Show("В пакете имеются нерассмотренные люди, они не будут отправлены в ЕРЗ", "Внимание", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK) {
-                            StaticFunctions.ProcessPack(package);
+                            Processes.ImportOuterInfoProcess.ProcessingDeadInfoToERZ(package);
                         }
                         process.SendOnServer = false;
                         break;
@@ -263,22 +261,22 @@ namespace IXRARIX.Client {
         }
 
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType) {
-            if (bo is PFRMessageRequest) {
+            if (bo is PFR_PACK) {
                 switch (requestType) {
-                    case DataSourceRequestType.Click:
-                        collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Запросить ненайденных В ПФР", SendMessage));
-                        collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Загрузить дополнительный файл", LoadMessageAnswer));
-                        collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Обработать результаты сообщений", ProcessAndSend));
+                    case GEst.CommandsRequestType.ListContextMenu:
+                        collection.AddToAll(ProcessCommand.CreateForObject("Запросить ненайденных В ПФР", SendMessage), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Загрузить дополнительный файл", LoadMessageAnswer), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Обработать результаты сообщений", ProcessAndSend), null, null);
                         break;
                     default:
                         // Outside a click, a request that already has an answer only offers
                         // processing. Without an answer it offers requesting and loading a file,
                         // so processing cannot be picked before an answer exists.
-                        if (((PFRMessageRequest)bo).GetAnswer() != null) {
-                            collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Обработать результаты сообщений", ProcessAndSend));
+                        if (((PFR_PACK)bo).PfrAdditionalFile != null) {
+                            collection.AddToAll(ProcessCommand.CreateForObject("Обработать результаты сообщений", ProcessAndSend), null, null);
                         } else {
-                            collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Запросить ненайденных В ПФР", SendMessage));
-                            collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Загрузить дополнительный файл", LoadMessageAnswer));
+                            collection.AddToAll(ProcessCommand.CreateForObject("Запросить ненайденных В ПФР", SendMessage), null, null);
+                            collection.AddToAll(ProcessCommand.CreateForObject("Загрузить дополнительный файл", LoadMessageAnswer), null, null);
                         }
                         break;
                 }
@@ -286,51 +284,51 @@ namespace IXRARIX.Client {
                 switch (requestType) {
                     // A click request lists every command whatever the state. Only the other
                     // request types filter by status.
-                    case DataSourceRequestType.Click:
-                        collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Открыть", PackOpen));
-                        collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Закрыть", PackClose));
-                        collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Сформировать сообщения в ЕРЗ", PackProcessing));
+                    case GEst.CommandsRequestType.ListContextMenu:
+                        collection.AddToAll(ProcessCommand.CreateForObject("Открыть", PackOpen), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Закрыть", PackClose), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Сформировать сообщения в ЕРЗ", PackProcessing), null, null);
                         break;
                     default:
                         // An open pack can only be closed. Message building for the registry is
                         // offered only when the pack is not open.
-                        if (((ZAGS_PACK)bo).GetStatus().GetValue() == (int)ZAGS_PACK.EnumStatus.Open) {
-                            collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Закрыть", PackClose));
+                        if (((ZAGS_PACK)bo).Status.Value == ZAGS_PACK._Status._0) {
+                            collection.AddToAll(ProcessCommand.CreateForObject("Закрыть", PackClose), null, null);
                         } else {
-                            collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Открыть", PackOpen));
-                            collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Сформировать сообщения в ЕРЗ", PackProcessing));
+                            collection.AddToAll(ProcessCommand.CreateForObject("Открыть", PackOpen), null, null);
+                            collection.AddToAll(ProcessCommand.CreateForObject("Сформировать сообщения в ЕРЗ", PackProcessing), null, null);
                         }
                         break;
                 }
-            } else if (bo is RefuseMessage) {
+            } else if (bo is ZAGS_DEAD_INFO) {
                 // Delete and copy are removed for matched persons in every request type, so
                 // entries can only be moved between match types.
-                collection.RemoveCommand(EntityBase.DeleteCommandName);
-                collection.RemoveCommand(EntityBase.CopyCommandName);
+                collection.RemoveByName(BaseObject.DeleteObjectCommandName);
+                collection.RemoveByName("Copy");
                 switch (requestType) {
-                    case DataSourceRequestType.Click:
-                        collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Переместить в идентифицированные", SetInner));
-                        collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Переместить в неидентифицированные", SetOuter));
-                        collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Переместить в рассматриваемые", SetMB));
+                    case GEst.CommandsRequestType.ListContextMenu:
+                        collection.AddToAll(ProcessCommand.CreateForObject("Переместить в идентифицированные", SetInner), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Переместить в неидентифицированные", SetOuter), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Переместить в рассматриваемые", SetMB), null, null);
                         break;
                     default:
-                        RefuseMessage package = (RefuseMessage)bo;
+                        ZAGS_DEAD_INFO package = (ZAGS_DEAD_INFO)bo;
                         // Persons in a pack that is not open get no move commands outside a click
                         // request. In an open pack each person is offered the two match types it
                         // is not already in.
-                        if (package.GetPack().GetStatus().GetValue() == (int)ZAGS_PACK.EnumStatus.Open) {
-                            switch (package.GetMatchType().GetValue()) {
-                                case (int)RefuseMessage.PersonMatchType.MB:
-                                    collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Переместить в идентифицированные", SetInner));
-                                    collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Переместить в неидентифицированные", SetOuter));
+                        if (package.ZagsPack.Status.Value == ZAGS_PACK._Status._0) {
+                            switch (package.Status.Value) {
+                                case ZAGS_DEAD_INFO._Status._0:
+                                    collection.AddToAll(ProcessCommand.CreateForObject("Переместить в идентифицированные", SetInner), null, null);
+                                    collection.AddToAll(ProcessCommand.CreateForObject("Переместить в неидентифицированные", SetOuter), null, null);
                                     break;
-                                case (int)RefuseMessage.PersonMatchType.Inner:
-                                    collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Переместить в неидентифицированные", SetOuter));
-                                    collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Переместить в рассматриваемые", SetMB));
+                                case ZAGS_DEAD_INFO._Status._1:
+                                    collection.AddToAll(ProcessCommand.CreateForObject("Переместить в неидентифицированные", SetOuter), null, null);
+                                    collection.AddToAll(ProcessCommand.CreateForObject("Переместить в рассматриваемые", SetMB), null, null);
                                     break;
-                                case (int)RefuseMessage.PersonMatchType.Outer:
-                                    collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Переместить в идентифицированные", SetInner));
-                                    collection.AddMenuItem(MenuItemExtension.CreateCommandItem("Переместить в рассматриваемые", SetMB));
+                                case ZAGS_DEAD_INFO._Status._2:
+                                    collection.AddToAll(ProcessCommand.CreateForObject("Переместить в идентифицированные", SetInner), null, null);
+                                    collection.AddToAll(ProcessCommand.CreateForObject("Переместить в рассматриваемые", SetMB), null, null);
                                     break;
                             }
                         }

@@ -134,7 +134,7 @@ namespace IXRARIX.Client
 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CallCenterIntegrationClientModule"), typeof(CallCenterIntegrationClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IEMKClientModule"), typeof(IEMKClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ImportClientModule"), typeof(ImportClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ImportClientModule"), typeof(ImportClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "JobExecutorClientModule"), typeof(JobExecutorClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MainEconomistClientModule"), typeof(MainEconomistClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MassSignatureLoadClientModule"), typeof(MassSignatureLoadClientModule));

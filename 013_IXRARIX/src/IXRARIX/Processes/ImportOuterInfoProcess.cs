@@ -16,9 +16,51 @@ namespace IXRARIX.Processes
         /// <summary>Файл ФСС (FSSClientModule).</summary>
         public static ProcessOutput LoadFss(FSS_FILE file)
         {
-            var process = new Process(Name, file);
-            process.SetParameterValue(pInfoType, "Fss");
+            return Create("Fss", file).Run();
+        }
+
+        /// <summary>Файлы пакета ПФР: содержимое файлов и номер пакета (ImportClientModule).</summary>
+        public static ProcessOutput LoadPFR(string[] files, string packageNumber)
+        {
+            var process = Create("PFR", files);
+            process.SetParameterValue("PackageNumber", packageNumber);
             return process.Run();
+        }
+
+        /// <summary>Дополнительный файл (ответ) ПФР к пакету.</summary>
+        public static ProcessOutput LoadPFRAdditional(PFR_PACK pack, string file, string packageNumber)
+        {
+            var process = Create("PFRAdditional", pack);
+            process.SetParameterValue("File", file);
+            process.SetParameterValue("PackageNumber", packageNumber);
+            return process.Run();
+        }
+
+        /// <summary>Обработка результатов пакета ПФР (процесс, запускаемый клиентом в фоне).</summary>
+        public static Process CreateProcessingPFR(PFR_PACK pack)
+        {
+            return Create("ProcessingPFR", pack);
+        }
+
+        /// <summary>DBF-файл ЗАГС: содержимое и имя файла.</summary>
+        public static ProcessOutput LoadZAGS(byte[] content, string fileName)
+        {
+            var process = Create("ZAGS", content);
+            process.SetParameterValue("FileName", fileName);
+            return process.Run();
+        }
+
+        /// <summary>Сообщения в ЕРЗ по умершим пакета ЗАГС.</summary>
+        public static ProcessOutput ProcessingDeadInfoToERZ(ZAGS_PACK pack)
+        {
+            return Create("DeadInfoToERZ", pack).Run();
+        }
+
+        static Process Create(string infoType, object data)
+        {
+            var process = new Process(Name, data);
+            process.SetParameterValue(pInfoType, infoType);
+            return process;
         }
     }
 }
