@@ -246,5 +246,34 @@ namespace Tests.IesClient
             var form = MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<IXRARIX.Client.FomsPolicyAnalisationForm>()).Single();
             Assert.Same(message.InsuredPolicy, form.Data);
         }
+    
+
+        [Fact]
+        public void ZagsPacksAreClosedAndSentToTheErzWhenNoPersonIsLeftUnderReview()
+        {
+            Start(new[] { BaseObject.SaveProcessName, IXRARIX.Processes.ImportOuterInfoProcess.Name }, null, "ImportClientModule");
+            Assert.Equal(new[] { "Данные от ПФР", "Данные от ЗАГС" }, MenuTexts("Импорт"));
+
+            var pack = (ZAGS_PACK)BaseObject.GetInstance(ZAGS_PACK._Entity, true);
+            pack.Status.Value = ZAGS_PACK._Status._0;
+            Assert.Equal(new[] { "PackClose" }, Processes(pack, null).Where(n => n.StartsWith("Pack")));
+            ClientModulesProcessor.Run(new Process("PackClose", pack));
+            Assert.Equal(ZAGS_PACK._Status._1, pack.Status.Value);
+            Assert.Same(pack, ServerProcesses.Sent.Single().Object);
+            Assert.Equal(new[] { "PackOpen", "PackProcessing" }, Processes(pack, null).Where(n => n.StartsWith("Pack")));
+
+            var person = Keep((ZAGS_DEAD_INFO)BaseObject.GetInstance(ZAGS_DEAD_INFO._Entity, true));
+            person.ZagsPack = pack;
+            person.Status.Value = ZAGS_DEAD_INFO._Status._0;
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("PackProcessing", pack)));
+            Assert.Single(shown, t => t.StartsWith("Внимание|"));
+            Assert.Single(ServerProcesses.Sent);   // the warning closed: nothing sent
+
+            person.Status.Value = ZAGS_DEAD_INFO._Status._1;
+            ClientModulesProcessor.Run(new Process("PackProcessing", pack));
+            Process toErz = ServerProcesses.Sent.Last();
+            Assert.Same(pack, toErz.Object);
+            Assert.Equal("DeadInfoToERZ", toErz.GetParameterValue(IXRARIX.Processes.ImportOuterInfoProcess.pInfoType));
+        }
     }
 }
