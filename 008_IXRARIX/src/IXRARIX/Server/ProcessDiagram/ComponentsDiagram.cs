@@ -86,20 +86,20 @@ namespace IXRARIX.Server.ProcessDiagram
 			Current.RegisterType(typeof(StartProcessItem), "Стартовый обработчик");
 			Current.RegisterType(typeof(SchetFlkProcessItem), "Проведение ФЛК контроля счета");
 			Current.RegisterType(typeof(SchetImportProcessItem), "Загрузка счета в базу");
-			//[not built yet] Current.RegisterType(typeof(SchetExpertiseProcessItem), "Проведение экспертизы МЭК по счету");
+			Current.RegisterType(typeof(SchetExpertiseProcessItem), "Проведение экспертизы МЭК по счету");
 			Current.RegisterType(typeof(BufferProcessItem), "Очередь обработки");
-			//[not built yet] Current.RegisterType(typeof(CreateMessageProcessItem), "Создание сообщений в ЦС ЕРЗ");
-			//[not built yet] Current.RegisterType(typeof(SendMessageProcessItem), "Отправка сообщений в ЦС ЕРЗ");
+			Current.RegisterType(typeof(CreateMessageProcessItem), "Создание сообщений в ЦС ЕРЗ");
+			Current.RegisterType(typeof(SendMessageProcessItem), "Отправка сообщений в ЦС ЕРЗ");
 			//[not built yet] Current.RegisterType(typeof(WaitFileProcessItem), "Ожидание файла");
 			//[not built yet] Current.RegisterType(typeof(ResponseProcessItem), "Обработка ответов ЦС");
 			//[not built yet] Current.RegisterType(typeof(SchetMtrOutCreateProcessItem), "Раскассирование");
-			//[not built yet] Current.RegisterType(typeof(SPExecProcessItem), "Выполнение хранимой процедуры");
-			//[not built yet] Current.RegisterType(typeof(LogProcessItem), "Логирование");
-			//[not built yet] Current.RegisterType(typeof(AnswerProcessItem), "Ответ в интеграционную очередь");
-			//[not built yet] Current.RegisterType(typeof(ExceptionProcessItem), "Прерывание по условию");
-			//[not built yet] Current.RegisterType(typeof(ProcessRunProcessItem), "Выполнение именованного процесса");
+			Current.RegisterType(typeof(SPExecProcessItem), "Выполнение хранимой процедуры");
+			Current.RegisterType(typeof(LogProcessItem), "Логирование");
+			Current.RegisterType(typeof(AnswerProcessItem), "Ответ в интеграционную очередь");
+			Current.RegisterType(typeof(ExceptionProcessItem), "Прерывание по условию");
+			Current.RegisterType(typeof(ProcessRunProcessItem), "Выполнение именованного процесса");
 			//[not built yet] Current.RegisterType(typeof(SchetUpdateProccesItem), "Выполнение обновления файлов по критериям обновления");
-			//[not built yet] Current.RegisterType(typeof(FrzlCreateProcessItem), "Создание сообщений в ФРЗЛ");
+			Current.RegisterType(typeof(FrzlCreateProcessItem), "Создание сообщений в ФРЗЛ");
 		}
 
 		public Dictionary<Type, string> RegistredTypes
