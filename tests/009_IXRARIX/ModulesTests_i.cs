@@ -21,7 +21,7 @@ namespace Tests.IesClient
     [Collection("client UI")]
     public class ModulesTests_i : IDisposable
     {
-        static readonly string[] Names = { "SurveyClientModule", "TarifAgreementClientModule", "DispDirectClientModule" };
+        static readonly string[] Names = { "SurveyClientModule", "TarifAgreementClientModule", "DispDirectClientModule", "ListsClientModule" };
 
         class IesModules : SchemaStarter
         {
@@ -174,6 +174,27 @@ namespace Tests.IesClient
             var shown = list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => (DISP_DIRECT)i.Tag).ToArray();
             Assert.Equal(2, Assert.Single(shown).Quarter.Value);
             list.Close();
+        }
+
+        [Fact]
+        public void ListsOpensANewCustomFormOnTheFirstTemplateOfItsEntityAndRefusesOneWithout()
+        {
+            var custom = (CUSTOM_FORM_BASE)BaseObject.GetInstance(CUSTOM_FORM_BASE._Entity, true);
+            var error = Assert.Throws<Exception>(() => ClientModulesProcessor.Run(new Process("COMMAND_OPEN_FORM", custom)));
+            Assert.Equal("Нет формы для отображения данного объекта", error.Message);
+
+            var template = (PROPERTY_CUSTOM_FORM_BASE)BaseObject.GetInstance(PROPERTY_CUSTOM_FORM_BASE._Entity, false);
+            template.PropertyCustomFormBaseID.Value = Guid.NewGuid();
+            template.Entities = (RaldaVia.Entities.ENTITIES)BaseObject.GetInstance(RaldaVia.Entities.ENTITIES._Entity, false);
+            template.Entities.EntName.Value = CUSTOM_FORM_BASE._Entity;
+            Apartment.Root.Add(template);
+            stored.Add(template);
+            var process = new Process("COMMAND_OPEN_FORM", custom);
+            ClientModulesProcessor.Run(process);
+            var form = Assert.IsType<IXRARIX.Client.CustomForm>(process.Processes.Single().Object);
+            Assert.Same(custom, form.Data);
+            Assert.Same(template, custom.PropertyCustomFormBase);
+            Assert.Contains("Печать", custom.GetCommands(null, GEst.CommandsRequestType.ListContextMenu).Select(c => c.Name));
         }
     }
 }

@@ -16,26 +16,26 @@ namespace IXRARIX.Client
 {
     internal partial class ListsClientModule : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        static bool isLoaded;
+
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
-            MenuItem menu2 = new MenuItem();
+            MetaPreviewCapacity menu2 = new MetaPreviewCapacity();
             // The admin settings menus are added only when the ShowSettings feature is present,
             // while the list menus below are built for every user.
             if (features["ShowSettings"] != null)
             {
-                RaldaVia.Commands.Commands menu1 = commands.FindMenuItem("Модуль Администратора/Администрирование");
+                RaldaVia.Commands.Commands menu1 = commands["Модуль Администратора/Администрирование"];
 
-                menu2 = new MenuItem();
-                menu2.Name = "Настройки списков";
-                menu2.TypeName = "IES.LISTS_ENTITY";
-                menu2.AddInToolBar = true;
-                menu1.Add(MenuNode.Create(MenuItemHelper.AddMenuItem(menu2)));
+                menu2 = new MetaPreviewCapacity();
+                menu2.EntityName = "Настройки списков";
+                menu2.ForSelect = "IES.LISTS_ENTITY";
+                menu1.Add(CommandCaptionAction.RegisterCapacity(menu2));
 
-                menu2 = new MenuItem();
-                menu2.Name = "Настройки кастомных форм";
-                menu2.TypeName = "IES.PROPERTY_CUSTOM_FORM_BASE";
-                menu2.AddInToolBar = false;
-                menu1.Add(MenuNode.Create(MenuItemHelper.AddMenuItem(menu2)));
+                menu2 = new MetaPreviewCapacity();
+                menu2.EntityName = "Настройки кастомных форм";
+                menu2.ForSelect = "IES.PROPERTY_CUSTOM_FORM_BASE";
+                menu1.Add(CommandCaptionAction.RegisterCapacity(menu2));
             }
 
             // Set before the list query runs, so IsLoaded reports true even if building the list
@@ -45,14 +45,13 @@ namespace IXRARIX.Client
             // Loading the entity name, color style, groups and group filters with the query avoids
             // per-list loads inside the loops below.
             Query query = new Query("IES.LISTS_ENTITY");
-            query.ExecuteOnAllConfigurations = true;
-            QueryNodePowerExpression expression = new QueryNodePowerExpression(SchemaItem.Self);
-            expression.AddMember(new Path(new ExpressionWrapper[] { LISTS_ENTITY.sipEntities, RaldaVia.Entities.ENTITIES.siaEntName }));
-            expression.AddMember(new Path(LISTS_ENTITY.sichColorStyle));
-            expression.AddMember(new Path(new ExpressionWrapper[] { LISTS_ENTITY.sicListsEntityUsersGroups, LISTS_ENTITY_USERS_GROUP.sipUsersGroup }));
-            expression.AddMember(new Path(new ExpressionWrapper[] { LISTS_ENTITY.sicListsEntityUsersGroups, LISTS_ENTITY_USERS_GROUP.sipUsersGroup, RaldaVia.Entities.USERS_GROUP.siaFilter }));
-            query.AddCondition(expression);
-            QueryResults queryResult = query.GetResults();
+            PathsCollection expression = new PathsCollection(Step.All);
+            expression.Add(new Path(new ILexem[] { LISTS_ENTITY.sipEntities, RaldaVia.Entities.ENTITIES.siaEntName }));
+            expression.Add(new Path(LISTS_ENTITY.sichColorStyle));
+            expression.Add(new Path(new ILexem[] { LISTS_ENTITY.sicListsEntityUsersGroups, LISTS_ENTITY_USERS_GROUP.sipUsersGroup }));
+            expression.Add(new Path(new ILexem[] { LISTS_ENTITY.sicListsEntityUsersGroups, LISTS_ENTITY_USERS_GROUP.sipUsersGroup, RaldaVia.Entities.USERS_GROUP.siaFilter }));
+            query.ReturnAttributes = expression;
+            QueryResult queryResult = query.Run();
             USERS currentUser = LocalConfiguration.CurrentUser;
 
             // A list is shown only to users in at least one of its allowed groups; a list with no
@@ -63,42 +62,41 @@ namespace IXRARIX.Client
                 bool inGroup = false;
                 foreach (LISTS_ENTITY_USERS_GROUP entityUserGroup in listEntity.ListsEntityUsersGroups)
                 {
-                    ValueQuery query1 = new ValueQuery();
-                    query1.SetTypeName("RaldaVia.BASE_USERS");
+                    QueryValue query1 = new QueryValue();
+                    query1.EntityName = "RaldaVia.BASE_USERS";
                     // Each allowed group carries its own stored filter; running it against
                     // BASE_USERS yields the user IDs that belong to that group.
                     query1.Condition = entityUserGroup.UsersGroup.Filter.Value.GetExpression();
-                    query1.ResultMember = RaldaVia.Entities.BASE_USERS.siaUserID;
+                    query1.Value = RaldaVia.Entities.BASE_USERS.siaUserID;
 
-                    foreach (object[] row in (List<object[]>)query1.Execute())
+                    foreach (object[] row in (List<object[]>)query1.Run())
                     {
                         //Если пользователь входит в разрешённую группу
-                        if (currentUser.UserID.Id == (Guid)row[0])
+                        if (currentUser.UserID.Value == (Guid)row[0])
                         {
                             inGroup = true;
 
-                            menu2 = new MenuItem();
+                            menu2 = new MetaPreviewCapacity();
                             // GetFileName keeps only the text after the last separator, which for
                             // "Reports/Clients/Active" is "Active", matching the segment dropped
                             // below.
-                            menu2.Name = System.IO.Path.GetFileName(listEntity.ListName.Value);
-                            menu2.TypeName = listEntity.Entities.EntName.Value;
+                            menu2.EntityName = System.IO.Path.GetFileName(listEntity.ListName.Value);
+                            menu2.ForSelect = listEntity.Entities.EntName.Value;
                             menu2.DefaultContext = listEntity.Context.Value;
-                            menu2.AddInToolBar = listEntity.MultiSelect.Value;
                             if (!listEntity.ColorStyle.IsNull)
                             {
                                 // A stored ColorStyle of 0 selects COLOR_TYPE and any other value
                                 // selects COLOR_TYPE2; a null value leaves the item's default
                                 // style.
-                                menu2.ColorStyleName = listEntity.ColorStyle.Value == 0 ? "COLOR_TYPE" : "COLOR_TYPE2";
+                                menu2.ColorTypePropertyName = listEntity.ColorStyle.Value == 0 ? "COLOR_TYPE" : "COLOR_TYPE2";
                             }
                             if (!string.IsNullOrEmpty(listEntity.PreferedFilter.Value))
                             {
-                                menu2.PreferedFilter = listEntity.PreferedFilter.Value.GetExpression();
+                                menu2.Condition = (ICondition)listEntity.PreferedFilter.Value.GetExpression();
                             }
                             if (!string.IsNullOrEmpty(listEntity.HiddenFilter.Value))
                             {
-                                menu2.HiddenFilter = listEntity.HiddenFilter.Value.GetExpression();
+                                menu2.Condition = (ICondition)listEntity.HiddenFilter.Value.GetExpression();
                             }
 
                             // ListName is a slash-separated menu path whose last segment is the
@@ -108,7 +106,7 @@ namespace IXRARIX.Client
                             // A top-level menu named after the first segment gets a command
                             // placement only once; later lists under the same root find it and
                             // skip this.
-                            if (commands.FindTopMenuItem(path[0]) == null)
+                            if (commands.FindCommand(path[0]) == null)
                             {
                                 CommandPlacement placeToComm = new GEst.Client.ClientModules.CommandPlacement(path[0], "SetTreeLinks", string.Empty);
                                 GEst.Client.Configuration.CommandPlacements.Add(placeToComm);
@@ -118,7 +116,7 @@ namespace IXRARIX.Client
                             // item. A name with no slash leaves an empty path and the item goes
                             // straight into commands.
                             path.RemoveAt(path.Count - 1);
-                            FindCollectionsTree(commands, path).Add(MenuNode.Create(MenuItemHelper.AddMenuItem(menu2)));
+                            FindCollectionsTree(commands, path).Add(CommandCaptionAction.RegisterCapacity(menu2));
                         }
                         // Both breaks stop the search as soon as the current user matches, so a
                         // list whose groups overlap is added to the menu once, not once per
@@ -140,7 +138,7 @@ namespace IXRARIX.Client
         {
             foreach (string name in path)
             {
-                RaldaVia.Commands.Commands subCommand = commands.FindMenuItem(name);
+                RaldaVia.Commands.Commands subCommand = commands[name];
                 // Removing the element before recursing is what makes the next call see the
                 // following segment; the foreach never advances to a second item.
                 path.Remove(name);
@@ -166,12 +164,12 @@ namespace IXRARIX.Client
 
         public override void Prepare(Process process, ProcessOutput processOutput)
         {
-            GestObject obj = (GestObject)process.Object;
+            BaseObject obj = (BaseObject)process.Object;
             switch (process.Name)
             {
                 case "COMMAND_OPEN_FORM":
                     string context = process.GetParameter("Context") as string;
-                    IForm form = null;
+                    RaldaViaDataForm form = null;
                     switch (obj.Description.Name)
                     {
                         case "IES.LISTS_ENTITY":
@@ -194,14 +192,14 @@ namespace IXRARIX.Client
                                     // is taken; MaxCount 1 means with several candidates only one
                                     // is used.
                                     Query query = new Query("IES.PROPERTY_CUSTOM_FORM_BASE");
-                                    QueryNodeExpression expression = new QueryNodeExpression();
-                                    expression.AddNode(new QueryNodeMemberExpression(
-                                        new Path(new ExpressionWrapper[] { PROPERTY_CUSTOM_FORM_BASE.sipEntities, RaldaVia.Entities.ENTITIES.siaEntName }),
-                                        new QueryNodeConstantExpression(obj.Description.GetName())));
+                                    Criteria expression = new Criteria();
+                                    expression.Add(new Criterion(
+                                        new Path(new ILexem[] { PROPERTY_CUSTOM_FORM_BASE.sipEntities, RaldaVia.Entities.ENTITIES.siaEntName }),
+                                        new ConstOperand(obj.Description.Name)));
                                     query.Condition = expression;
-                                    query.MaxCount = 1;
-                                    query.GetResultMembers().AddMember(new Path(SchemaItem.Self));
-                                    QueryResults queryResultsQueryResults = query.GetResults();
+                                    query.Top = 1;
+                                    query.ReturnAttributes.Add(new Path(Step.All));
+                                    QueryResult queryResultsQueryResults = query.Run();
                                     if (queryResultsQueryResults.Count == 1)
                                     {
                                         PROPERTY_CUSTOM_FORM_BASE propCustomFormBase = (PROPERTY_CUSTOM_FORM_BASE)queryResultsQueryResults[0];
@@ -209,17 +207,17 @@ namespace IXRARIX.Client
 
                                         if (!propCustomFormBase.Lexem.IsNull)
                                         {
-                                            ExpressionWrapper expressionWrapper = (ExpressionWrapper)propCustomFormBase.Lexem.Value.GetExpression();
+                                            ICondition expressionWrapper = (ICondition)propCustomFormBase.Lexem.Value.GetExpression();
                                             // The user members the access expression reads must be
                                             // loaded before Check, or it would be evaluated
                                             // against unloaded values.
-                                            LocalConfiguration.CurrentUser.AddMembersToLoad(ExpressionAnalyzer.GetUsedMembers(expressionWrapper, null));
-                                            LocalConfiguration.CurrentUser.LoadMembers(false);
+                                            LocalConfiguration.CurrentUser.FetchAttributes = ExpressionAnalyzer.GetUsedMembers(expressionWrapper, null);
+                                            LocalConfiguration.CurrentUser.Fetch(false);
                                             // For a new object a failed access check stops
                                             // creation with an exception; for an existing one it
                                             // only makes the form read-only.
                                             if (expressionWrapper != null &&
-                                                !expressionWrapper.Check(LocalConfiguration.CurrentUser, (Hashtable)null))
+                                                !expressionWrapper.Matches(LocalConfiguration.CurrentUser))
                                                 throw new Exception("У пользователя нет прав на создание данного объекта");
                                         }
                                     }
@@ -231,17 +229,17 @@ namespace IXRARIX.Client
                                     // Lexem, Designer and PropertyName are loaded together through
                                     // the template link so the access check and
                                     // CustomFormInitialize need no further round trips.
-                                    customFormBase.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaLexem }));
-                                    customFormBase.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaDesigner }));
-                                    customFormBase.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaPropertyName }));
-                                    customFormBase.LoadMembers(false);
+                                    customFormBase.FetchAttributes.Add(new Path(new ILexem[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaLexem }));
+                                    customFormBase.FetchAttributes.Add(new Path(new ILexem[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaDesigner }));
+                                    customFormBase.FetchAttributes.Add(new Path(new ILexem[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.siaPropertyName }));
+                                    customFormBase.Fetch(false);
 
                                     if (!customFormBase.PropertyCustomFormBase.Lexem.IsNull)
                                     {
-                                        ExpressionWrapper expressionWrapper = (ExpressionWrapper)customFormBase.PropertyCustomFormBase.Lexem.Value.GetExpression();
-                                        LocalConfiguration.CurrentUser.AddMembersToLoad(ExpressionAnalyzer.GetUsedMembers(expressionWrapper, null));
-                                        LocalConfiguration.CurrentUser.LoadMembers(false);
-                                        if (expressionWrapper != null && !expressionWrapper.Check(LocalConfiguration.CurrentUser, (Hashtable)null))
+                                        ICondition expressionWrapper = (ICondition)customFormBase.PropertyCustomFormBase.Lexem.Value.GetExpression();
+                                        LocalConfiguration.CurrentUser.FetchAttributes = ExpressionAnalyzer.GetUsedMembers(expressionWrapper, null);
+                                        LocalConfiguration.CurrentUser.Fetch(false);
+                                        if (expressionWrapper != null && !expressionWrapper.Matches(LocalConfiguration.CurrentUser))
                                             ((CustomForm)form).ForceReadOnly = true;
                                     }
                                 }
@@ -269,9 +267,9 @@ namespace IXRARIX.Client
                     CUSTOM_FORM_BASE customFormBase1 = (CUSTOM_FORM_BASE)process.Object;
                     // Only the template file's name and content are needed to build the document,
                     // so just those members are loaded.
-                    customFormBase1.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.sipFile, RaldaVia.Entities.FILE.siaName }));
-                    customFormBase1.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.sipFile, RaldaVia.Entities.FILE.siaContent }));
-                    customFormBase1.LoadMembers(false);
+                    customFormBase1.FetchAttributes.Add(new Path(new ILexem[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.sipFile, RaldaVia.Entities.FILE.siaName }));
+                    customFormBase1.FetchAttributes.Add(new Path(new ILexem[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.sipFile, RaldaVia.Entities.FILE.siaContent }));
+                    customFormBase1.Fetch(false);
 
                     //Если файл шаблона не задан, выводим сообщение об этом
                     if (customFormBase1.PropertyCustomFormBase.File == null)
@@ -287,11 +285,11 @@ namespace IXRARIX.Client
                     process1.SetParameterValue("TemplateName", customFormBase1.PropertyCustomFormBase.File.Name.Value);
                     process1.SetParameterValue("TemplateContent", customFormBase1.PropertyCustomFormBase.File.Content.Value);
 
-                    ReportResults reportResults = (ReportResults)process1.Run()[process1];
+                    RaldaVia.Common.Collections.ReportResults reportResults = (RaldaVia.Common.Collections.ReportResults)process1.Run()[process1];
                     // An empty or null result opens nothing; only the first generated document is
                     // opened, on its own printer.
                     if (reportResults != null && reportResults.Count > 0)
-                        Utils.OpenFile(reportResults[0], false, false, reportResults[0].Printer);
+                        RaldaVia.Client.Reports.VCReport.ShowReportInWindow(reportResults[0].FileName, reportResults[0].Content, null, false, false, reportResults[0].Printer);
 
                     process.SendOnServer = false;
                     break;
@@ -305,17 +303,17 @@ namespace IXRARIX.Client
             {
                 // From the main table Print is always offered and the template check is left to
                 // Print itself. From a module node it is offered only when a template file is set.
-                if (requestType == RequestType.FromMainTable)
+                if (requestType == GEst.CommandsRequestType.ListContextMenu)
                 {
-                    collection.AddMenuItem(MenuItemHelper.CreateMenuItem("Печать", "Print"), null, null);
+                    collection.AddToAll(ProcessCommand.CreateForObject("Печать", "Print"), null, null);
                     return;
                 }
-                if (requestType == RequestType.FromModuleNode)
+                if (requestType == GEst.CommandsRequestType.Toolbar)
                 {
-                    customFormBase.GetMembersToLoad().AddMember(new Path(new ExpressionWrapper[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.sipFile }));
-                    customFormBase.LoadMembers(false);
+                    customFormBase.FetchAttributes.Add(new Path(new ILexem[] { CUSTOM_FORM_BASE.sipPropertyCustomFormBase, PROPERTY_CUSTOM_FORM_BASE.sipFile }));
+                    customFormBase.Fetch(false);
                     if (customFormBase.PropertyCustomFormBase.File != null)
-                        collection.AppendMenuItem(MenuItemHelper.CreateMenuItem("Печать", "Print"), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Печать", "Print"), null, null);
                 }
             }
         }

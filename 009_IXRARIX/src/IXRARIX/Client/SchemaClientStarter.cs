@@ -164,7 +164,7 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRClientModule"), typeof(EconomistMTRClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "AdministrationClientModule"), typeof(AdministrationClientModule));
 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ListsClientModule"), typeof(ListsClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ListsClientModule"), typeof(ListsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CrutchClientModule"), typeof(CrutchClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "AttachmentClientModule"), typeof(AttachmentClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseComplaintsClientModule"), typeof(MedicalExpertiseComplaintsClientModule));
