@@ -275,5 +275,28 @@ namespace Tests.IesClient
             Assert.Same(pack, toErz.Object);
             Assert.Equal("DeadInfoToERZ", toErz.GetParameterValue(IXRARIX.Processes.ImportOuterInfoProcess.pInfoType));
         }
+    
+
+        [Fact]
+        public void ErzRequestsAreListedByTypeAndAMessageIsProcessedByItsType()
+        {
+            Start(new[] { IXRARIX.Processes.ImportOuterInfoProcess.Name }, null, "PolicyERZClientModule");
+            Assert.Equal(4, MenuTexts("Регистр полисов", "Запросы в ЕРП").Count());
+
+            var message = (FOMS_MESSAGE_TYPE_ZP)BaseObject.GetInstance(FOMS_MESSAGE_TYPE_ZP._Entity, true);
+            Assert.Contains("ProcessMessage", Processes(message, null));
+            Assert.DoesNotContain("ProcessMessageCancel", Processes(message, null));
+            message.MessageType.Value = 8;
+            ClientModulesProcessor.Run(new Process("ProcessMessage", message));
+            Process step = ServerProcesses.Sent.Single();
+            Assert.Same(message, step.Object);
+            Assert.Equal("ProcessingZAGS_ERZ", step.GetParameterValue(IXRARIX.Processes.ImportOuterInfoProcess.pInfoType));
+
+            message.Status.Value = 1;
+            Assert.Equal(new[] { "ProcessMessageCancel" }, Processes(message, null).Where(n => n.StartsWith("ProcessMessage")));
+            message.MessageType.Value = 10;
+            ClientModulesProcessor.Run(new Process("ProcessMessageCancel", message));
+            Assert.Equal("ProcessingPFR_ERZ_UNDO", ServerProcesses.Sent.Last().GetParameterValue(IXRARIX.Processes.ImportOuterInfoProcess.pInfoType));
+        }
     }
 }

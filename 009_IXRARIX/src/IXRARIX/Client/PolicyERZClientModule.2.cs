@@ -10,12 +10,10 @@ using IXRARIX.Entities;
 using IXRARIX.Processes;
 
 using System.Collections.Generic;
-using RaldaVia.WinForms.Controls;
-using RaldaVia.UI;
 using GEst.Client.ClientModules;
 namespace IXRARIX.Client
 {
-    internal partial class PolicyERZClientModule : ClientModuleBase, IEntityCommandsProvider
+    internal partial class PolicyERZClientModule : ClientModuleBase, IContextCommandProvider
     {
 
 
@@ -24,55 +22,41 @@ namespace IXRARIX.Client
         /// in the MessageType filter value (10, 8, 6, 7) and in the context string that later tells
         /// ProcessClientOperation which request to build.
         /// </summary>
-        public override void InitializeCommands(CommandCollection commands, Hashtable features)
+        public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
         {
-            CommandCollection oksmi_Group = commands.GetGroup("Регистр полисов/Запросы в ЕРП");
+            RaldaVia.Commands.Commands oksmi_Group = commands.AddCommand("Регистр полисов/Запросы в ЕРП");
 
-            DataViewInfo Z_P_2 = new DataViewInfo();
-            Z_P_2.Caption = "Запросы списков лиц, работающих на других территориях";
-            Z_P_2.EntityName = "IES.FOMS_MESSAGE_TYPE_ZP";
+            OpenListCommand Z_P_2;
+            Z_P_2 = new OpenListCommand("Запросы списков лиц, работающих на других территориях", "IES.FOMS_MESSAGE_TYPE_ZP");
             // Message type 10 is routed to the PFR handlers in ProcessMessage and
             // ProcessMessageCancel, so the filter value here must stay in step with those switch
             // cases.
-            Z_P_2.Chain = new RaldaVia.DataView.DataViewChain(new GEst.Expression.Path(FOMS_MESSAGE.sichMessageType), new GEst.Expression.FieldValue(10, "IES.FOMS_MESSAGE_TYPE_ZP", "MessageType"));
-            Z_P_2.Context = CreateZP6Context;
-            // Only this view sets its own form type; the other three use whatever form the data
-            // view command picks by default.
-            Z_P_2.FormType = typeof(IXRARIX.Client.FomsMessageTypeZPForm);
-            oksmi_Group.Add(CommandRegistry.Register(CommandFactory.CreateDataViewCommand(Z_P_2)));
+            Z_P_2.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(10));
+            oksmi_Group.Add(Z_P_2);
 
-            Z_P_2 = new DataViewInfo();
-            Z_P_2.Caption = "Запросы списков лиц, умерших на другой территории";
-            Z_P_2.EntityName = "IES.FOMS_MESSAGE_TYPE_ZP";
-            Z_P_2.Chain = new RaldaVia.DataView.DataViewChain(new GEst.Expression.Path(FOMS_MESSAGE.sichMessageType), new GEst.Expression.FieldValue(8, "IES.FOMS_MESSAGE_TYPE_ZP", "MessageType"));
-            Z_P_2.Context = CreateZP4Context;
-            oksmi_Group.Add(CommandRegistry.Register(CommandFactory.CreateDataViewCommand(Z_P_2)));
+            Z_P_2 = new OpenListCommand("Запросы списков лиц, умерших на другой территории", "IES.FOMS_MESSAGE_TYPE_ZP");
+            Z_P_2.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(8));
+            oksmi_Group.Add(Z_P_2);
 
-            Z_P_2 = new DataViewInfo();
-            Z_P_2.Caption = "Запросы списков лиц, восстанавливаемых на учёте";
-            Z_P_2.EntityName = "IES.FOMS_MESSAGE_TYPE_ZP";
-            Z_P_2.Chain = new RaldaVia.DataView.DataViewChain(new GEst.Expression.Path(FOMS_MESSAGE.sichMessageType), new GEst.Expression.FieldValue(6, "IES.FOMS_MESSAGE_TYPE_ZP", "MessageType"));
-            Z_P_2.Context = CreateZP2Context;
-            oksmi_Group.Add(CommandRegistry.Register(CommandFactory.CreateDataViewCommand(Z_P_2)));
+            Z_P_2 = new OpenListCommand("Запросы списков лиц, восстанавливаемых на учёте", "IES.FOMS_MESSAGE_TYPE_ZP");
+            Z_P_2.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(6));
+            oksmi_Group.Add(Z_P_2);
 
-            Z_P_2 = new DataViewInfo();
-            Z_P_2.Caption = "Запросы списков лиц, подлежащих снятию с учёта";
-            Z_P_2.EntityName = "IES.FOMS_MESSAGE_TYPE_ZP";
-            Z_P_2.Chain = new RaldaVia.DataView.DataViewChain(new GEst.Expression.Path(FOMS_MESSAGE.sichMessageType), new GEst.Expression.FieldValue(7, "IES.FOMS_MESSAGE_TYPE_ZP", "MessageType"));
-            Z_P_2.Context = CreateZP3Context;
-            oksmi_Group.Add(CommandRegistry.Register(CommandFactory.CreateDataViewCommand(Z_P_2)));
+            Z_P_2 = new OpenListCommand("Запросы списков лиц, подлежащих снятию с учёта", "IES.FOMS_MESSAGE_TYPE_ZP");
+            Z_P_2.Condition = new GEst.Expression.Criterion(FOMS_MESSAGE.sichMessageType, new GEst.Expression.ConstOperand(7));
+            oksmi_Group.Add(Z_P_2);
         }
         public static bool IsLoaded()
         {
-            return ClientModulesProcessor.IsModuleLoaded(new ClientModuleInfo("IES", "PolicyERZClientModule"));
+            return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "PolicyERZClientModule"));
         }
 
-        public override List<ClientOperation> GetClientOperations()
+        public override List<ProcessKey> GetProcessKeys()
         {
-            List<ClientOperation> operations = base.GetClientOperations();
-            operations.Add(new ClientOperation("COMMAND_OPEN_FORM", "IES.FOMS_MESSAGE_TYPE_ZP"));
-            operations.Add(new ClientOperation("ProcessMessage", "IES.FOMS_MESSAGE_TYPE_ZP"));
-            operations.Add(new ClientOperation("ProcessMessageCancel", "IES.FOMS_MESSAGE_TYPE_ZP"));
+            List<ProcessKey> operations = base.GetProcessKeys();
+            operations.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.FOMS_MESSAGE_TYPE_ZP"));
+            operations.Add(new ProcessKey("ProcessMessage", "IES.FOMS_MESSAGE_TYPE_ZP"));
+            operations.Add(new ProcessKey("ProcessMessageCancel", "IES.FOMS_MESSAGE_TYPE_ZP"));
             return operations;
         }
 
@@ -82,20 +66,20 @@ namespace IXRARIX.Client
         /// Every branch that does something sets SendOnServer to false, so these operations run
         /// entirely on the client. A process name not matched here leaves SendOnServer as it was.
         /// </summary>
-        public override void ProcessClientOperation(Process process, ProcessOutput processOutput)
+        public override void Prepare(Process process, ProcessOutput processOutput)
         {
             string Context = process.GetParameter("Context") as string;
 
             // Stays null when the process object is not a business object. The message cases cast
             // it without a check, so they expect a FOMS_MESSAGE_TYPE_ZP to be selected.
-            BusinessObject bo = null;
-            if (process.Object is BusinessObject)
-                bo = (BusinessObject)process.Object;
+            BaseObject bo = null;
+            if (process.Object is BaseObject)
+                bo = (BaseObject)process.Object;
 
             switch (process.Name)
             {
                 case "COMMAND_OPEN_FORM":
-                    if (bo != null && bo.Description.Name == "IES.FOMS_MESSAGE_TYPE_ZP")
+                    if (bo != null && bo.DataName == "IES.FOMS_MESSAGE_TYPE_ZP")
                     {
                         IXRARIX.Entities.FOMS_MESSAGE_TYPE_ZP value = bo as IXRARIX.Entities.FOMS_MESSAGE_TYPE_ZP;
 
@@ -149,13 +133,12 @@ namespace IXRARIX.Client
                         // The entity is bound to a client data source and its message type is
                         // loaded and refreshed before the switch. Without this step MessageType
                         // may not be loaded yet on an object that came from a list.
-                        fomsMessage.SetDataSource(new ClientDataSource());
 
-                        fomsMessage.GetFieldLoader().LoadField(FOMS_MESSAGE.sichMessageType);
-                        fomsMessage.Refresh(false);
+                        fomsMessage.FetchAttributes.Add(new GEst.Expression.Path(FOMS_MESSAGE.sichMessageType));
+                        fomsMessage.Fetch(true);
                         // Only types 6, 7, 8 and 10 are handled. Any other value does nothing, and
                         // the command still reports no error.
-                        switch (fomsMessage.MessageType.ToInt())
+                        switch (fomsMessage.MessageType.Value)
                         {
                             case 6: IXRARIX.Processes.ImportOuterInfoProcess.ProcessingZAGS_Cancel_ERZ(fomsMessage); break;
                             case 7: IXRARIX.Processes.ImportOuterInfoProcess.ProcessingZAGS_Cut_ERZ(fomsMessage); break;
@@ -170,15 +153,14 @@ namespace IXRARIX.Client
                 case "ProcessMessageCancel":
                     {
                         FOMS_MESSAGE_TYPE_ZP fomsMessage = (FOMS_MESSAGE_TYPE_ZP)bo;
-                        fomsMessage.SetDataSource(new ClientDataSource());
 
 
-                        fomsMessage.GetFieldLoader().LoadField(FOMS_MESSAGE.sichMessageType);
-                        fomsMessage.Refresh(false);
+                        fomsMessage.FetchAttributes.Add(new GEst.Expression.Path(FOMS_MESSAGE.sichMessageType));
+                        fomsMessage.Fetch(true);
                         // The undo handlers follow the same type mapping as ProcessMessage, one
                         // undo per forward handler. A type added in one switch needs a matching
                         // case in the other.
-                        switch (fomsMessage.MessageType.ToInt())
+                        switch (fomsMessage.MessageType.Value)
                         {
                             case 6: IXRARIX.Processes.ImportOuterInfoProcess.ProcessingZAGSCancel_ERZ_UNDO(fomsMessage); break;
                             case 7: IXRARIX.Processes.ImportOuterInfoProcess.ProcessingCansel_Cut_ERZ(fomsMessage); break;
@@ -195,13 +177,12 @@ namespace IXRARIX.Client
                 case "SendToErz":
                     {
                         FOMS_MESSAGE_TYPE_ZP fomsMessage = (FOMS_MESSAGE_TYPE_ZP)bo;
-                        fomsMessage.SetDataSource(new ClientDataSource());
 
 
-                        fomsMessage.GetFieldLoader().LoadField(FOMS_MESSAGE.sichMessageType);
-                        fomsMessage.Refresh(false);
+                        fomsMessage.FetchAttributes.Add(new GEst.Expression.Path(FOMS_MESSAGE.sichMessageType));
+                        fomsMessage.Fetch(true);
 
-                        switch (fomsMessage.MessageType.ToInt())
+                        switch (fomsMessage.MessageType.Value)
                         {
                             // Types 6 and 7 send the same A08 subtype. Type 10 has no case here,
                             // so it is never forwarded.
@@ -220,30 +201,29 @@ namespace IXRARIX.Client
             }
         }
 
-        public void DefineCommands(CommandCollection collection, BusinessObject bo, string context, CommandRequestType requestType)
+        public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             IXRARIX.Entities.FOMS_MESSAGE_TYPE_ZP fomsMessage = bo as IXRARIX.Entities.FOMS_MESSAGE_TYPE_ZP;
             if (fomsMessage != null)
             {
 
-                collection.Include(BusinessObject.StandardCommands);
                 // With several rows selected there is no single status to check, so both process
                 // and cancel are offered.
-                if (requestType == CommandRequestType.MultiSelection)
+                if (requestType == GEst.CommandsRequestType.ListContextMenu)
                 {
-                    collection.AddCommand(CommandFactory.CreateProcessCommand("Обработать сообщение", "ProcessMessage"), null, null);
-                    collection.AddCommand(CommandFactory.CreateProcessCommand("Отменить обработку сообщения", "ProcessMessageCancel"), null, null);
+                    collection.AddToAll(ProcessCommand.CreateForObject("Обработать сообщение", "ProcessMessage"), null, null);
+                    collection.AddToAll(ProcessCommand.CreateForObject("Отменить обработку сообщения", "ProcessMessageCancel"), null, null);
                 }
                 else
                 {
                     // A null status, 0 or 2 counts as not processed and offers processing. Any
                     // other status offers only cancellation.
-                    if (fomsMessage.Status.IsNull() ||
-                        fomsMessage.Status.ToInt() == 0 ||
-                        fomsMessage.Status.ToInt() == 2)
-                        collection.AddCommand(CommandFactory.CreateProcessCommand("Обработать сообщение", "ProcessMessage"), null, null);
+                    if (fomsMessage.Status.IsNull ||
+                        fomsMessage.Status.Value == 0 ||
+                        fomsMessage.Status.Value == 2)
+                        collection.AddToAll(ProcessCommand.CreateForObject("Обработать сообщение", "ProcessMessage"), null, null);
                     else
-                        collection.AddCommand(CommandFactory.CreateProcessCommand("Отменить обработку сообщения", "ProcessMessageCancel"), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Отменить обработку сообщения", "ProcessMessageCancel"), null, null);
                 }
             }
         }

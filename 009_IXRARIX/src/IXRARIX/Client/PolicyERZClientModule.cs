@@ -2,10 +2,9 @@ namespace IXRARIX.Client
 {
     using RaldaVia.Client;
     using RaldaVia.Common;
-    using RaldaVia.Common.DocumentFunctionsModel;
     using RaldaVia.Expressions;
 
-    internal class PolicyERZClientModule : ClientModuleBase
+    internal partial class PolicyERZClientModule : ClientModuleBase
     {
         /// <summary>
         /// Context names are private, so only code inside this class can refer to these strings.

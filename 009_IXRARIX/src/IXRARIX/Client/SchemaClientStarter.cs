@@ -123,7 +123,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseQualityClientModule"), typeof(MedicalExpertiseQualityClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "OncologyClientModule"), typeof(OncologyClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PatientClientModule"), typeof(PatientClientModule)); 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyERZClientModule"), typeof(PolicyERZClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyERZClientModule"), typeof(PolicyERZClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyManualExpertiseClientModule"), typeof(PolicyManualExpertiseClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyTaskManageClintModule"), typeof(PolicyTaskManageClintModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ServiceLinkModule"), typeof(ServiceLinkModule));  

@@ -56,6 +56,16 @@ namespace IXRARIX.Processes
             return Create("DeadInfoToERZ", pack).Run();
         }
 
+        /// <summary>Обработка запроса ЕРЗ (PolicyERZClientModule: по его типу сообщения) и её отмена.</summary>
+        public static ProcessOutput ProcessingZAGS_Cancel_ERZ(FOMS_MESSAGE_TYPE_ZP message) { return Create("ProcessingZAGS_Cancel_ERZ", message).Run(); }
+        public static ProcessOutput ProcessingZAGS_Cut_ERZ(FOMS_MESSAGE_TYPE_ZP message) { return Create("ProcessingZAGS_Cut_ERZ", message).Run(); }
+        public static ProcessOutput ProcessingZAGS_ERZ(FOMS_MESSAGE_TYPE_ZP message) { return Create("ProcessingZAGS_ERZ", message).Run(); }
+        public static ProcessOutput ProcessingPFR_ERZ(FOMS_MESSAGE_TYPE_ZP message) { return Create("ProcessingPFR_ERZ", message).Run(); }
+        public static ProcessOutput ProcessingZAGSCancel_ERZ_UNDO(FOMS_MESSAGE_TYPE_ZP message) { return Create("ProcessingZAGSCancel_ERZ_UNDO", message).Run(); }
+        public static ProcessOutput ProcessingCansel_Cut_ERZ(FOMS_MESSAGE_TYPE_ZP message) { return Create("ProcessingCansel_Cut_ERZ", message).Run(); }
+        public static ProcessOutput ProcessingZAGS_ERZ_UNDO(FOMS_MESSAGE_TYPE_ZP message) { return Create("ProcessingZAGS_ERZ_UNDO", message).Run(); }
+        public static ProcessOutput ProcessingPFR_ERZ_UNDO(FOMS_MESSAGE_TYPE_ZP message) { return Create("ProcessingPFR_ERZ_UNDO", message).Run(); }
+
         static Process Create(string infoType, object data)
         {
             var process = new Process(Name, data);

@@ -131,3 +131,40 @@ namespace IXRARIX.Client
         public bool IsSMO { get { return smo.Checked; } set { smo.Checked = value; } }
     }
 }
+
+namespace IXRARIX.Client
+{
+    /// <summary>Asks for a request to the ERZ (PolicyERZ): ZP4 the period of the deaths, ZP6 the period code and year.</summary>
+    public class NewERZRequest : DateDialogBase
+    {
+        public enum TypeZP
+        {
+            ZP4,
+            ZP6
+        }
+
+        readonly DateTimePicker begin, end;
+        readonly NumericUpDown period, year;
+
+        public NewERZRequest(TypeZP type)
+        {
+            Text = "Запрос в ЕРЗ " + type;
+            if (type == TypeZP.ZP4)
+            {
+                begin = AddRow("Дата начала", new DateTimePicker { Format = DateTimePickerFormat.Short });
+                end = AddRow("Дата окончания", new DateTimePicker { Format = DateTimePickerFormat.Short });
+            }
+            else
+            {
+                period = AddRow("Период", new NumericUpDown { Minimum = 1, Maximum = 29, Value = DateTime.Today.Month });
+                year = AddRow("Год", new NumericUpDown { Minimum = 2000, Maximum = 2100, Value = DateTime.Today.Year });
+            }
+            AddButtons();
+        }
+
+        public DateTime DateBegin { get { return begin.Value.Date; } }
+        public DateTime DateEnd { get { return end.Value.Date; } }
+        public int Period { get { return (int)period.Value; } }
+        public int Year { get { return (int)year.Value; } }
+    }
+}
