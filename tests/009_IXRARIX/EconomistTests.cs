@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.IesClient
 {
     /// <summary>
-    /// 009's modules EconomistOMS and EconomistMTRext, started by the client starter under their keys as the IES
+    /// 009's modules Economist, EconomistOMS and EconomistMTRext, started by the client starter under their keys as the IES
     /// schema starter registers them, then run from the main window's menus and their objects' processes.
     /// </summary>
     [Collection("client UI")]
@@ -34,7 +34,7 @@ namespace Tests.IesClient
 
             public override void ClientModuleSchemaSpecificReg()
             {
-                foreach (string name in new[] { "EconomistOMSClientModule", "EconomistMTRextClientModule" })
+                foreach (string name in new[] { "EconomistOMSClientModule", "EconomistMTRextClientModule", "EconomistClientModule" })
                     RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
             }
         }
@@ -46,7 +46,7 @@ namespace Tests.IesClient
 
             public override List<ProcessKey> GetProcessKeys()
             {
-                return new[] { "SchetZapIdentification", "IdentificationProcess", "SetHoldDate" }.Select(name => new ProcessKey(name)).ToList();
+                return new[] { "SchetZapIdentification", "IdentificationProcess", "SetHoldDate", "UnAcceptByHand" }.Select(name => new ProcessKey(name)).ToList();
             }
 
             public override void Prepare(Process process, ProcessOutput processOutput)
@@ -57,12 +57,29 @@ namespace Tests.IesClient
         }
 
         readonly ClientStarter starter = new ClientStarter(true);
+        readonly List<BaseObject> stored = new List<BaseObject>();
+
+        /// <summary>An object kept in the client's store under a new key.</summary>
+        T Stored<T>(string entity, object key) where T : BaseObject
+        {
+            var bo = (T)BaseObject.GetInstance(entity, true);
+            bo.SetAttribute(bo.Description.PrimaryKey.Name, key);
+            Apartment.Root.Add(bo);
+            stored.Add(bo);
+            return bo;
+        }
 
         public EconomistTests()
         {
             MainForm.CreateMain();
             starter.AddClientModule(new ModulesStarter(starter));
             starter.Start();
+            // the insurer's settings, as the client's settings holder loads them (Economist reads them for every object's commands)
+            var settings = COMPANY_SETTINGS.GetInstance(true);
+            settings.Company = COMPANY.GetInstance(true);
+            Apartment.Root.Add(settings);
+            stored.Add(settings);
+            new CompanySettingsHolder().Load();
             ClientModulesProcessor.Load(new ServerSide());
             MainForm.Form.Show();
         }
@@ -70,6 +87,8 @@ namespace Tests.IesClient
         public void Dispose()
         {
             starter.Stop(false);
+            foreach (BaseObject bo in stored)
+                Apartment.Root.Remove(bo);
             ServerSide.Sent.Clear();
             LocalConfiguration.CurrentUser = null;
             foreach (Form form in Ui.OpenForms())
@@ -171,6 +190,30 @@ namespace Tests.IesClient
             Assert.Single(shown);
             Assert.Equal(cases, ServerSide.Sent.Select(p => p.Object));
             Assert.All(ServerSide.Sent, p => Assert.Equal(date, p.GetParameterValue("HoldDate")));
+        }
+
+        [Fact]
+        public void CasesAreRefusedByHandWithTheOnlyCurrentF014ReasonPickedOnce()
+        {
+            Assert.NotNull(Menu("Медицинская экспертиза", "Заявки"));
+            F014_DENY_REASON closed = Stored<F014_DENY_REASON>(F014_DENY_REASON._Entity, 1), open = Stored<F014_DENY_REASON>(F014_DENY_REASON._Entity, 2);
+            closed.DATEEND.Value = new DateTime(2020, 12, 31);
+            var errors = new[] { closed, open, null }.Select((reason, i) =>
+            {
+                var error = Stored<EXPERTISE_ERROR>(EXPERTISE_ERROR._Entity, i + 1);
+                error.F014DenyReason = reason;
+                return error;
+            }).ToList();
+
+            var group = new Process("GROUP");
+            var cases = Enumerable.Range(0, 2).Select(i => Case<SCHET_SLUCH>((SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true))).ToList();
+            foreach (var sluch in cases)
+                group.Add(new Process("UnAcceptByHand", sluch));
+            foreach (Process refuse in group.Processes.ToList())
+                ClientModulesProcessor.Run(refuse);
+
+            Assert.Equal(cases, ServerSide.Sent.Select(p => p.Object));
+            Assert.Same(errors[1], group.GetParameterValue("IES.EXPERTISE_ERROR"));
         }
     }
 }
