@@ -58,7 +58,8 @@ namespace GEst.Client.ClientModules
                 if (module.GetClientDataMessagesToReceive().Exists(d => d.Matches(process)))
                     module.HandleClientUIRPCCommandStage(RemoteCommandExecutionStage.Before, process, output);
             foreach (var module in modules.ToArray())
-                if (module.GetProcessKeys().Exists(k => k.ProcessName == process.Name && (k.EntityName == null || k.EntityName == entity)))
+                if (module.GetProcessKeys().Exists(k => k.ProcessName == process.Name && (k.EntityName == null || k.EntityName == entity
+                    || (entity != null && BaseObject.IsInheritedFrom(entity, k.EntityName)))))   // a derived entity's process too
                     module.Prepare(process, output);
             foreach (var module in modules.ToArray())
                 if (module.GetClientUpdateMessagesToReceive().Exists(d => d.Matches(process)))
