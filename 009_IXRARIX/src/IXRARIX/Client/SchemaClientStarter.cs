@@ -64,7 +64,7 @@ namespace IXRARIX.Client
             this.RegisterClass<PlanSection>("PlanSection");
             this.RegisterClass<PlanPosition>("PlanPosition");
             this.RegisterClass<PlanFactList>("PlanFactList");
-            //[not built yet] this.RegisterClass<UnloadSchetSettings>("UnloadSchetSettings");
+            this.RegisterClass<UnloadSchetSettings>("UnloadSchetSettings");
             this.RegisterClass<UnloadSchetType>("UnloadSchetType");
             this.RegisterClass<RabbitWatcherHolderDict>("RabbitWatcherHolderDict");
         }
@@ -108,12 +108,12 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DiagramViewerClientModule"), typeof(DiagramViewerClientModule)); 
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DispDirectClientModule"), typeof(DispDirectClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DnListClientModule"), typeof(DnListClientModule)); 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRextClientModule"), typeof(EconomistMTRextClientModule));   
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistOMSClientModule"), typeof(EconomistOMSClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRextClientModule"), typeof(EconomistMTRextClientModule));   
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistOMSClientModule"), typeof(EconomistOMSClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExpertiseFiltersEditiorClientModule"), typeof(ExpertiseFiltersEditiorClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ExpertiseResultLoadClientModule"), typeof(ExpertiseResultLoadClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FlkSchemaClientModule"), typeof(FlkSchemaClientModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FSSClientModule"), typeof(FSSClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FSSClientModule"), typeof(FSSClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "JournalClientModule"), typeof(JournalClientModule));  
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadPaymentClientModule"), typeof(LoadPaymentClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LpuImportClientModule"), typeof(LpuImportClientModule));  
@@ -128,7 +128,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyTaskManageClintModule"), typeof(PolicyTaskManageClintModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ServiceLinkModule"), typeof(ServiceLinkModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SurveyClientModule"), typeof(SurveyClientModule));   
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TarifAgreementClientModule"), typeof(TarifAgreementClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TarifAgreementClientModule"), typeof(TarifAgreementClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ViewForForeignSMOClientModule"), typeof(ViewForForeignSMOClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VMPDirectionClientModule"), typeof(VMPDirectionClientModule));   
 
@@ -142,13 +142,13 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VCRSClientModule"), typeof(VCRSClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReportUnloadClientModule"), typeof(ReportUnloadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TempCertClientModule"), typeof(TempCertClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReExpertiseClientModule"), typeof(ReExpertiseClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReExpertiseClientModule"), typeof(ReExpertiseClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FOMSPolicyPacketsClientModule"), typeof(FOMSPolicyPacketsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "UniteObjectsClientModule"), typeof(UniteObjectsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyReadClientModule"), typeof(PolicyReadClientModule));
 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistClientModule"), typeof(EconomistClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyClientModule"), typeof(PolicyClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistClientModule"), typeof(EconomistClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyClientModule"), typeof(PolicyClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "InsuredRightsClientModule"), typeof(InsuredRightsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TFomsImportClientModule"), typeof(TFomsImportClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IESClientCommandUIHandler"), typeof(IESClientCommandUIHandler));
@@ -156,7 +156,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "GetPolicyHistoryClientModule"), typeof(GetPolicyHistoryClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DefineInsuranceClientModule"), typeof(DefineInsuranceClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistCashieringClientModule"), typeof(EconomistCashieringClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ManagePolicyPacksClientModule"), typeof(ManagePolicyPacksClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ManagePolicyPacksClientModule"), typeof(ManagePolicyPacksClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyArrivalBoxClientModule"), typeof(PolicyArrivalBoxClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DictionariesClientModule"), typeof(DictionariesClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SchetItemFactCalculatingClientModule"), typeof(SchetItemFactCalculatingClientModule));
