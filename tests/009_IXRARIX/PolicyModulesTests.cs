@@ -229,5 +229,74 @@ namespace Tests.IesClient
                 LocalConfiguration.CurrentUser = null;
             }
         }
+    
+
+        [Fact]
+        public void ErpJournalsListMessagesByTypeAndAnAMessageOpensTheAnalysisOfItsPolicy()
+        {
+            Start(new string[0], null, "FOMSPolicyPacketsClientModule");
+            Assert.Equal(8, MenuTexts("Журналы", "Обмен с ЕРП").Count());
+            Assert.Contains("ZP6-Запросы списка работающих застрахованных лиц", MenuTexts("Журналы", "Обмен с ЕРП"));
+
+            var message = (FOMS_MESSAGE_TYPE_A)BaseObject.GetInstance(FOMS_MESSAGE_TYPE_A._Entity, true);
+            message.InsuredPolicy = new INSURED_POLICY();
+            var open = new Process("COMMAND_OPEN_FORM", message);
+            ClientModulesProcessor.Run(open);
+            Assert.False(open.SendOnServer);
+            var form = MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<IXRARIX.Client.FomsPolicyAnalisationForm>()).Single();
+            Assert.Same(message.InsuredPolicy, form.Data);
+        }
+    
+
+        [Fact]
+        public void ZagsPacksAreClosedAndSentToTheErzWhenNoPersonIsLeftUnderReview()
+        {
+            Start(new[] { BaseObject.SaveProcessName, IXRARIX.Processes.ImportOuterInfoProcess.Name }, null, "ImportClientModule");
+            Assert.Equal(new[] { "Данные от ПФР", "Данные от ЗАГС" }, MenuTexts("Импорт"));
+
+            var pack = (ZAGS_PACK)BaseObject.GetInstance(ZAGS_PACK._Entity, true);
+            pack.Status.Value = ZAGS_PACK._Status._0;
+            Assert.Equal(new[] { "PackClose" }, Processes(pack, null).Where(n => n.StartsWith("Pack")));
+            ClientModulesProcessor.Run(new Process("PackClose", pack));
+            Assert.Equal(ZAGS_PACK._Status._1, pack.Status.Value);
+            Assert.Same(pack, ServerProcesses.Sent.Single().Object);
+            Assert.Equal(new[] { "PackOpen", "PackProcessing" }, Processes(pack, null).Where(n => n.StartsWith("Pack")));
+
+            var person = Keep((ZAGS_DEAD_INFO)BaseObject.GetInstance(ZAGS_DEAD_INFO._Entity, true));
+            person.ZagsPack = pack;
+            person.Status.Value = ZAGS_DEAD_INFO._Status._0;
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("PackProcessing", pack)));
+            Assert.Single(shown, t => t.StartsWith("Внимание|"));
+            Assert.Single(ServerProcesses.Sent);   // the warning closed: nothing sent
+
+            person.Status.Value = ZAGS_DEAD_INFO._Status._1;
+            ClientModulesProcessor.Run(new Process("PackProcessing", pack));
+            Process toErz = ServerProcesses.Sent.Last();
+            Assert.Same(pack, toErz.Object);
+            Assert.Equal("DeadInfoToERZ", toErz.GetParameterValue(IXRARIX.Processes.ImportOuterInfoProcess.pInfoType));
+        }
+    
+
+        [Fact]
+        public void ErzRequestsAreListedByTypeAndAMessageIsProcessedByItsType()
+        {
+            Start(new[] { IXRARIX.Processes.ImportOuterInfoProcess.Name }, null, "PolicyERZClientModule");
+            Assert.Equal(4, MenuTexts("Регистр полисов", "Запросы в ЕРП").Count());
+
+            var message = (FOMS_MESSAGE_TYPE_ZP)BaseObject.GetInstance(FOMS_MESSAGE_TYPE_ZP._Entity, true);
+            Assert.Contains("ProcessMessage", Processes(message, null));
+            Assert.DoesNotContain("ProcessMessageCancel", Processes(message, null));
+            message.MessageType.Value = 8;
+            ClientModulesProcessor.Run(new Process("ProcessMessage", message));
+            Process step = ServerProcesses.Sent.Single();
+            Assert.Same(message, step.Object);
+            Assert.Equal("ProcessingZAGS_ERZ", step.GetParameterValue(IXRARIX.Processes.ImportOuterInfoProcess.pInfoType));
+
+            message.Status.Value = 1;
+            Assert.Equal(new[] { "ProcessMessageCancel" }, Processes(message, null).Where(n => n.StartsWith("ProcessMessage")));
+            message.MessageType.Value = 10;
+            ClientModulesProcessor.Run(new Process("ProcessMessageCancel", message));
+            Assert.Equal("ProcessingPFR_ERZ_UNDO", ServerProcesses.Sent.Last().GetParameterValue(IXRARIX.Processes.ImportOuterInfoProcess.pInfoType));
+        }
     }
 }
