@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests.IesClient
 {
     /// <summary>
-    /// 009's modules InsuredRights, ControlRegistration and CallCenterIntegration, started by the client starter
+    /// 009's modules InsuredRights, ControlRegistration, ControlRegistrationSecondLevel and CallCenterIntegration, started by the client starter
     /// under their keys as the IES schema starter registers them, then run from the main window's menus, their
     /// objects' commands and the processes they take part in.
     /// </summary>
@@ -36,7 +36,7 @@ namespace Tests.IesClient
 
             public override void ClientModuleSchemaSpecificReg()
             {
-                foreach (string name in new[] { "InsuredRightsClientModule", "ControlRegistrationClientModule", "CallCenterIntegrationClientModule" })
+                foreach (string name in new[] { "InsuredRightsClientModule", "ControlRegistrationClientModule", "ControlRegistrationClientModuleSecondLevel", "CallCenterIntegrationClientModule" })
                     RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
             }
         }
@@ -81,6 +81,8 @@ namespace Tests.IesClient
                 Apartment.Root.Remove(bo);
             ServerSide.Sent.Clear();
             LocalConfiguration.CurrentUser = null;
+            object company;
+            RaldaVia.Expressions.VariableExpression.Values.TryRemove("CURRENT_INSURANCE", out company);
             foreach (Form form in Ui.OpenForms())
                 form.Close();
             typeof(MainForm).GetProperty("Form").SetValue(null, null);
@@ -158,6 +160,52 @@ namespace Tests.IesClient
             Assert.Equal(1, Convert.ToInt32(complaint.WorkStatus.Value));
             Assert.Same(complaint, Assert.Single(ServerSide.Sent).Object);
             Assert.DoesNotContain("Close", complaint.GetCommands(null, GEst.CommandsRequestType.Menu).OfType<ProcessCommand>().Select(c => c.ProcessName));
+        }
+
+        static List<object> ListShown(params string[] menu)
+        {
+            Menu(menu).PerformClick();
+            var list = Ui.OpenForms().Concat(MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<Form>())).OfType<GEst.UI.StandardListForm>().Last();
+            return list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Tag).ToList();
+        }
+
+        CONTROL_REGISTRATION_CARD Card(COMPANY company, bool? archived)
+        {
+            var card = CONTROL_REGISTRATION_CARD.GetInstance(false);
+            card.ControlRegistrationCardID.Value = Guid.NewGuid();
+            card.Company = company;
+            if (archived.HasValue)
+            {
+                card.InsuredRigthProtect = INSURED_RIGTH_PROTECT.GetInstance(false);
+                card.InsuredRigthProtect.InsuredRigthProtectID.Value = Guid.NewGuid();
+                card.InsuredRigthProtect.IsArchive.Value = archived.Value;
+            }
+            return Store(card);
+        }
+
+        [Fact]
+        public void SecondLevelJournalsShowTheInsurersCardsByArchiveAndArchiveOne()
+        {
+            COMPANY own = COMPANY.GetInstance(false), other = COMPANY.GetInstance(false);
+            own.CompanyID.Value = Guid.NewGuid();
+            other.CompanyID.Value = Guid.NewGuid();
+            Store(own);
+            Store(other);
+            RaldaVia.Expressions.VariableExpression.Values["CURRENT_INSURANCE"] = own.CompanyID.Value;
+            CONTROL_REGISTRATION_CARD working = Card(own, false), noRecord = Card(own, null), archived = Card(own, true), foreign = Card(other, false);
+
+            var journal = ListShown("Защита прав застрахованных", "Электронный журнал");
+            Assert.Contains(working, journal);
+            Assert.Contains(noRecord, journal);
+            Assert.DoesNotContain(archived, journal);
+            Assert.DoesNotContain(foreign, journal);
+            Assert.Equal(new object[] { archived }, ListShown("Защита прав застрахованных", "Архив", "Электронный журнал"));
+
+            Assert.Contains("UndoArchive", archived.GetCommands("operatorSecondLevel_archive", GEst.CommandsRequestType.Menu).OfType<ProcessCommand>().Select(c => c.ProcessName));
+            ClientModulesProcessor.Run(new Process("DoArchive", working));
+            Assert.True(working.InsuredRigthProtect.IsArchive.Value);
+            Assert.Same(working.InsuredRigthProtect, Assert.Single(ServerSide.Sent).Object);
+            Assert.Contains("Невозможно отправить запись в архив", Assert.Single(Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("DoArchive", noRecord)))));
         }
 
         [Fact]

@@ -14,8 +14,10 @@ using System.Windows;
 
 namespace IXRARIX.Client
 {
-    partial class ControlRegistrationClientModuleSecondLevel : ClientModuleBase
+    partial class ControlRegistrationClientModuleSecondLevel : ClientModuleBase, RaldaVia.Client.IContextCommandProvider
     {
+        bool CantDeleteCRC, AddMoAttribute, OpenSecondTab, ForSPSecondLevel, MassUnloadSSTU;
+
         /// <summary>
         /// Lets other modules check whether this module was loaded under the name IES /
         /// ControlRegistrationClientModuleSecondLevel.
@@ -24,7 +26,7 @@ namespace IXRARIX.Client
         {
             get
             {
-                return ClientModulesProcessor.IsModuleLoaded(new ModuleName("IES", "ControlRegistrationClientModuleSecondLevel"));
+                return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "ControlRegistrationClientModuleSecondLevel"));
             }
         }
 
@@ -45,7 +47,7 @@ namespace IXRARIX.Client
             // selection form.
             if (MassUnloadSSTU)
             {
-                commands.GetCommand("Модуль Администратора/Сервис").AddDropDown(new Data.CommandDropDown("Выгрузка карт в ССТУ", "UnloadSSTUCRC"));
+                commands["Модуль Администратора/Сервис"].Add(new CustomCommand("Выгрузка карт в ССТУ", "UnloadSSTUCRC"));
             }
 
             var controlRegistration = commands.AddCommand("Защита прав застрахованных");
@@ -125,7 +127,7 @@ namespace IXRARIX.Client
             subQuery.Top = 1;
             subQuery.SetTable("IES.COMPANY");
             subQuery.Field = field;
-            subQuery.Where = new Equal(new FieldPath(COMPANY.COMPANY_ID), CurrentInsurance());
+            subQuery.Where = new Equal(new FieldPath(COMPANY.siaCompanyID), CurrentInsurance());
             return subQuery;
         }
 
@@ -135,16 +137,16 @@ namespace IXRARIX.Client
         private static Join CreateCompanyFilter()
         {
             var protectedByCompany = new Join();
-            protectedByCompany.Add(new Equal(new FieldPath(ControlRegistrationCard.INSURED_RIGTH_PROTECT, INSURED_RIGTH_PROTECT.INSURED_PERSON, INSURED_PERSON.CURRENT_POLICY, INSURANCE_POLICY.COMPANY, COMPANY.COMPANY_ID),
+            protectedByCompany.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.sipCreatorUser, USERS.sipBranch, BRANCH.sipCompany, COMPANY.siaCompanyID),
                                              CurrentInsurance()));
 
             // The region matches if either the card's TFOMS OKATO code or the card's own OKATO
             // code equals the insurer's OKATO code.
             var companyRegion = new Join(JoinType.Or);
-            companyRegion.Add(new Equal(new FieldPath(ControlRegistrationCard.TFOMS, F001.OKATO, N002_OKATO.CODE),
-                                        CompanySubQuery(new FieldPath(COMPANY.OKATO, N002_OKATO.CODE))));
-            companyRegion.Add(new Equal(new FieldPath(ControlRegistrationCard.OKATO, N002_OKATO.CODE),
-                                        CompanySubQuery(new FieldPath(COMPANY.OKATO, N002_OKATO.CODE))));
+            companyRegion.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredPolicy, INSURED_POLICY.sipSMO, F002_SMO.siaSMOCOD),
+                                        CompanySubQuery(new FieldPath(COMPANY.sipSmo, F002_SMO.siaSMOCOD))));
+            companyRegion.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipSMO, F002_SMO.siaSMOCOD),
+                                        CompanySubQuery(new FieldPath(COMPANY.sipSmo, F002_SMO.siaSMOCOD))));
             protectedByCompany.Add(companyRegion);
 
             // A card passes if any branch holds: insured by the insurer within its region, the
@@ -153,18 +155,18 @@ namespace IXRARIX.Client
             // has no F001_TFOMS and the card's insured person has a current policy with it.
             var companyFilter = new Join(JoinType.Or);
             companyFilter.Add(protectedByCompany);
-            companyFilter.Add(new Equal(new FieldPath(ControlRegistrationCard.COMPANY, COMPANY.COMPANY_ID), CurrentInsurance()));
-            companyFilter.Add(new Equal(new FieldPath(ControlRegistrationCard.INSURED_RIGTH_PROTECT, INSURED_RIGTH_PROTECT.INSURED_PERSON, INSURED_PERSON.CURRENT_POLICY, INSURANCE_POLICY.COMPANY, COMPANY.COMPANY_ID),
+            companyFilter.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipCompany, COMPANY.siaCompanyID), CurrentInsurance()));
+            companyFilter.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.sipCreatorUser, USERS.sipBranch, BRANCH.sipCompany, COMPANY.siaCompanyID),
                                         CurrentInsurance()));
-            companyFilter.Add(new Equal(new FieldPath(ControlRegistrationCard.INSURED_PERSON, INSURED_PERSON.CURRENT_POLICY, INSURANCE_POLICY.COMPANY, COMPANY.COMPANY_ID),
+            companyFilter.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipCreationUser, USERS.sipBranch, BRANCH.sipCompany, COMPANY.siaCompanyID),
                                         CurrentInsurance()));
 
             var tfomsCompany = new Join();
             // The third argument true turns the comparison into a "not equal", the same form
             // CreateArchiveFilter uses for its archived branch, so this branch requires the
             // insurer's F001_TFOMS to be filled.
-            tfomsCompany.Add(new Equal(CompanySubQuery(new FieldPath(COMPANY.F001_TFOMS)), new RecordReference("IES.F001_TFOMS", null, null), true));
-            tfomsCompany.Add(new Equal(new FieldPath(ControlRegistrationCard.INSURED_PERSON, INSURED_PERSON.CURRENT_POLICY, INSURANCE_POLICY.COMPANY, COMPANY.COMPANY_ID),
+            tfomsCompany.Add(new Equal(CompanySubQuery(new FieldPath(COMPANY.sipTfoms)), new RecordReference("IES.F001_TFOMS", null, null), true));
+            tfomsCompany.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipCreationUser, USERS.sipBranch, BRANCH.sipCompany, COMPANY.siaCompanyID),
                                        CurrentInsurance()));
             companyFilter.Add(tfomsCompany);
 
@@ -180,13 +182,13 @@ namespace IXRARIX.Client
             var archiveFilter = archived ? new Join() : new Join(JoinType.Or);
             if (archived)
             {
-                archiveFilter.Add(new Equal(new FieldPath(ControlRegistrationCard.INSURED_RIGTH_PROTECT), new RecordReference("IES.INSURED_RIGTH_PROTECT", null, null), true));
+                archiveFilter.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect), new RecordReference("IES.INSURED_RIGTH_PROTECT", null, null), true));
             }
             else
             {
-                archiveFilter.Add(new Equal(new FieldPath(ControlRegistrationCard.INSURED_RIGTH_PROTECT), new RecordReference("IES.INSURED_RIGTH_PROTECT", null, null)));
+                archiveFilter.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect), new RecordReference("IES.INSURED_RIGTH_PROTECT", null, null)));
             }
-            archiveFilter.Add(new Equal(new FieldPath(ControlRegistrationCard.INSURED_RIGTH_PROTECT, INSURED_RIGTH_PROTECT.IS_ARCHIVE), new Constant(archived)));
+            archiveFilter.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.siaIsArchive), new Constant(archived)));
             return archiveFilter;
         }
 
@@ -198,10 +200,10 @@ namespace IXRARIX.Client
             // This Or join repeats three of the company filter's conditions. Its two policy paths
             // end at INSURANCE_POLICY.COMPANY instead of COMPANY_ID.
             var joinSource = new Join(JoinType.Or);
-            joinSource.Add(new Equal(new FieldPath(ControlRegistrationCard.COMPANY, COMPANY.COMPANY_ID), CurrentInsurance()));
-            joinSource.Add(new Equal(new FieldPath(ControlRegistrationCard.INSURED_RIGTH_PROTECT, INSURED_RIGTH_PROTECT.INSURED_PERSON, INSURED_PERSON.CURRENT_POLICY, INSURANCE_POLICY.COMPANY),
+            joinSource.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipCompany, COMPANY.siaCompanyID), CurrentInsurance()));
+            joinSource.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.sipCreatorUser, USERS.sipBranch, BRANCH.sipCompany),
                                      CurrentInsurance()));
-            joinSource.Add(new Equal(new FieldPath(ControlRegistrationCard.INSURED_PERSON, INSURED_PERSON.CURRENT_POLICY, INSURANCE_POLICY.COMPANY),
+            joinSource.Add(new Equal(new FieldPath(CONTROL_REGISTRATION_CARD.sipCreationUser, USERS.sipBranch, BRANCH.sipCompany),
                                      CurrentInsurance()));
             return joinSource;
         }
@@ -233,28 +235,24 @@ namespace IXRARIX.Client
         public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)
         {
             string context = process.GetParameter("Context") as string;
-            EntityObject entity = null;
-            if (process.Object is EntityObject)
+            BaseObject entity = null;
+            if (process.Object is BaseObject)
             {
-                entity = (EntityObject)process.Object;
+                entity = (BaseObject)process.Object;
             }
             switch (process.Name)
             {
                 case "COMMAND_OPEN_FORM":
                     {
-                        var controlRegistrationCard = entity as ControlRegistrationCard;
+                        var controlRegistrationCard = entity as CONTROL_REGISTRATION_CARD;
                         // Cards are opened here only when the process context contains this
                         // module's Context, so cards from other contexts are left to other
                         // subscribers.
                         if (controlRegistrationCard != null && context != null && context.Contains(Context))
                         {
-                            // The tracking calls are made in this order: PhoneWasAdded, then the
-                            // Refresh calls, then RefreshPhones. The Refresh calls name the fields
-                            // to reload before the form is built.
-                            controlRegistrationCard.PhoneWasAdded(new GetControlType());
-                            controlRegistrationCard.ControlActualCompanies.Refresh(new FieldPath(ControlRegistrationCard.INSURED_RIGTH_PROTECT));
-                            controlRegistrationCard.ControlActualCompanies.Refresh(new FieldPath(ControlRegistrationCard.PARENT_DOCUMENT));
-                            controlRegistrationCard.RefreshPhones();
+                            // The card's protection record is read before the form is built.
+                            controlRegistrationCard.FetchAttributes.Add(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect));
+                            controlRegistrationCard.Fetch();
 
                             var controlRegistrationForm = new ControlRegistrationForm(ForSPSecondLevel, AddMoAttribute, OpenSecondTab);
                             controlRegistrationForm.Data = controlRegistrationCard;
@@ -265,14 +263,13 @@ namespace IXRARIX.Client
                             var irpAttachmentDoc = entity as IRP_ATTACHMENT_DOC;
                             if (irpAttachmentDoc != null && !InsuredRightsClientModule.IsLoaded)
                             {
-                                irpAttachmentDoc.PhoneWasAdded(new GetControlType());
-                                irpAttachmentDoc.ControlActualCompanies.Refresh(IRP_ATTACHMENT_DOC.FILE_NAME);
-                                irpAttachmentDoc.ControlActualCompanies.Refresh(IRP_ATTACHMENT_DOC.FILE_BODY);
-                                irpAttachmentDoc.RefreshPhones(false);
+                                irpAttachmentDoc.FetchAttributes.Add(IRP_ATTACHMENT_DOC.siaName);
+                                irpAttachmentDoc.FetchAttributes.Add(IRP_ATTACHMENT_DOC.siaContentB64);
+                                irpAttachmentDoc.Fetch();
                                 // FileBody holds base64 text; a value that is not valid base64
                                 // makes FromBase64String throw a FormatException.
-                                var fileBody = Convert.FromBase64String(irpAttachmentDoc.FileBody.Value);
-                                ClientFile.OpenFileSimple(irpAttachmentDoc.FileName.Value, fileBody, null, false, null, null);
+                                var fileBody = Convert.FromBase64String(irpAttachmentDoc.ContentB64.Value);
+                                ClientFile.OpenFileSimple(irpAttachmentDoc.Name.Value, fileBody, null, false, null, null);
                             }
                         }
                     }
@@ -284,37 +281,32 @@ namespace IXRARIX.Client
                     {
                         // The cast throws InvalidCastException if the object is not a
                         // ControlRegistrationCard.
-                        var controlRegistrationCard = (ControlRegistrationCard)process.Object;
-                        controlRegistrationCard.PhoneWasAdded(new GetControlType());
-                        controlRegistrationCard.ControlActualCompanies.Refresh(new FieldPath(ControlRegistrationCard.INSURED_RIGTH_PROTECT, INSURED_RIGTH_PROTECT.IS_ARCHIVE));
-                        controlRegistrationCard.RefreshPhones();
-                        // A card without a state (card type) cannot be archived; the user gets an
-                        // error message and the card is left unchanged.
-                        if (controlRegistrationCard.ControlRegistrationState != null)
+                        var controlRegistrationCard = (CONTROL_REGISTRATION_CARD)process.Object;
+                        controlRegistrationCard.FetchAttributes.Add(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.siaIsArchive));
+                        controlRegistrationCard.Fetch();
+                        // A card without its protection record (whose IsArchive the journals read) cannot
+                        // be archived; the user gets an error message and the card is left unchanged.
+                        if (controlRegistrationCard.InsuredRigthProtect != null)
                         {
-                            // Setting the state mask to true marks the card as archived;
-                            // RefreshDependantProperties then updates the properties that depend
-                            // on it.
-                            controlRegistrationCard.ControlRegistrationState.StateMask.Set(true);
-                            controlRegistrationCard.ControlRegistrationState.RefreshDependantProperties();
+                            controlRegistrationCard.InsuredRigthProtect.IsArchive.Value = true;
+                            controlRegistrationCard.InsuredRigthProtect.Save();
                         }
                         else
                         {
-                            System.Windows.MessageBox.Show("Невозможно отправить запись в архив. Сначала нужно заполнить тип карты", "Ошибка");
+                            System.Windows.Forms.MessageBox.Show("Невозможно отправить запись в архив. Сначала нужно заполнить тип карты", "Ошибка");
                         }
                     }
                     process.SendOnServer = false;
                     break;
                 case "UndoArchive":
                     {
-                        var controlRegistrationCard = (ControlRegistrationCard)process.Object;
-                        controlRegistrationCard.PhoneWasAdded(new GetControlType());
-                        controlRegistrationCard.ControlActualCompanies.Refresh(new FieldPath(ControlRegistrationCard.INSURED_RIGTH_PROTECT, INSURED_RIGTH_PROTECT.IS_ARCHIVE));
-                        controlRegistrationCard.RefreshPhones();
+                        var controlRegistrationCard = (CONTROL_REGISTRATION_CARD)process.Object;
+                        controlRegistrationCard.FetchAttributes.Add(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.siaIsArchive));
+                        controlRegistrationCard.Fetch();
                         // Unlike DoArchive there is no null check, so a card without
-                        // ControlRegistrationState throws a NullReferenceException here.
-                        controlRegistrationCard.ControlRegistrationState.StateMask.Set(false);
-                        controlRegistrationCard.ControlRegistrationState.RefreshDependantProperties();
+                        // its protection record throws a NullReferenceException here.
+                        controlRegistrationCard.InsuredRigthProtect.IsArchive.Value = false;
+                        controlRegistrationCard.InsuredRigthProtect.Save();
                     }
                     process.SendOnServer = false;
                     break;
@@ -334,22 +326,22 @@ namespace IXRARIX.Client
         /// <param name="requestType">Тип запроса</param>
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
-            if (bo is ControlRegistrationCard)
+            if (bo is CONTROL_REGISTRATION_CARD)
             {
                 // With the CantDeleteCRC feature the delete command is removed from every card's
                 // command set.
-                if (CantDeleteCRC) collection.RemoveCommand(EntityObject.COMMAND_DELETE);
+                if (CantDeleteCRC) collection.RemoveByName(BaseObject.DeleteObjectCommandName);
 
                 // When context is null, neither archive command is added.
                 if (context != null)
                 {
                     if (context.Contains("archive"))
                     {
-                        collection.AddCommand(Data.CommandDropDown.CreateProcessCommand("Вернуть из архива", "UndoArchive"), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("Вернуть из архива", "UndoArchive"), null, null);
                     }
                     else
                     {
-                        collection.AddCommand(Data.CommandDropDown.CreateProcessCommand("В архив", "DoArchive"), null, null);
+                        collection.AddToAll(ProcessCommand.CreateForObject("В архив", "DoArchive"), null, null);
                     }
                 }
 
