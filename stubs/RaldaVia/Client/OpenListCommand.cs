@@ -20,7 +20,7 @@ namespace RaldaVia.Client
 
         public override void Execute()
         {
-            var descriptor = new FormDescriptor { ListTitle = Text, Condition = Condition };
+            var descriptor = new FormDescriptor { ListTitle = Text, Condition = ListCondition() };
             ((INamedFormItem)descriptor).PlainListName = Entity;
             var process = new Process("COMMAND_OPEN_LIST");
             process.SetParameterValue("ListParams", descriptor);

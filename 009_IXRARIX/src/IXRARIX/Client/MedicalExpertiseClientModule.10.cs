@@ -17,14 +17,6 @@ namespace IXRARIX.Client
 			WithoutSchetActItemFilter, FactOnSL, CanModifyRequestWithOpenedAct, CanAddMedicalErrorWithZeroSump, CheckForLO,
 			CheckExpertDisable, CanReExpertise, OnlyOneFactCheck, WorkWithMainMedicalAct, ExpertizeWithoutCheck;
 
-		/// <summary>The active expertise folders (the expertise types), in Code order.</summary>
-		static GEst.Expression.QueryResult ExpertiseFolders()
-		{
-			var query = new GEst.Expression.Query(MEDICAL_EXPERTISE_FOLDER._Entity) { Condition = new GEst.Expression.Criterion(new GEst.Expression.Path(MEDICAL_EXPERTISE_FOLDER.siaIsActive), new GEst.Expression.ConstOperand(true)) };
-			query.AddLexemToOrderBy(new GEst.Expression.Path(MEDICAL_EXPERTISE_FOLDER.siaCode));
-			return query.Run();
-		}
-
 		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{
 			// A feature counts as on whenever its key is present in the hashtable, whatever value
@@ -53,59 +45,231 @@ namespace IXRARIX.Client
 
 			RaldaVia.Commands.Commands expertiseCommands = commands.AddCommand("Медицинская экспертиза");
 
-			// Each list opens the entity's list; the stand-in list keeps no filter, so the lists'
-			// conditions (archive flag, organisation, expertise type) are not applied.
-			// Types (expertise folders) are only active ones, in Code order. That order becomes
+			ConditionGroup expertiseFilter = new ConditionGroup();
+			// IsArchive = false OR IsArchive IS NULL. Records whose archive flag was never set
+			// still count as current. The same pair is rebuilt below for requests and acts.
+			ConditionGroup notArchived = new ConditionGroup(GroupOperator.Or);
+			notArchived.Add(new CompareCondition(MEDICAL_EXPERTISE.siaIsArchive, new Constant(false)));
+			notArchived.Add(new CompareCondition(MEDICAL_EXPERTISE.siaIsArchive, new Constant(null)));
+			expertiseFilter.Add(notArchived);
+			ConditionGroup expertiseOrgFilter = new ConditionGroup();
+			OpenListCommand command;
+			// With the main office module loaded, the main filter gets no organisation
+			// restriction. The list is then narrowed only by the context filter.
+			if (!MainOfficeClientModule.IsLoaded())
+			{
+				BRANCH medicalOrg = LocalConfiguration.CurrentBrunch;
+				BRANCH headOrg = LocalConfiguration.CurrentBrunch;
+				// When the current head organisation has a head, match through Organization ->
+				// HeadOrg -> Head. This shows the records of every organisation under that head.
+				// Otherwise only the current medical organisation is matched.
+				if (headOrg != null && headOrg.Company != null)
+				{
+					expertiseFilter.Add(new CompareCondition(new FieldPath(MEDICAL_EXPERTISE.sipUsers, USERS.sipBranch, BRANCH.sipCompany), new RecordReference(headOrg.Company, null)));
+				}
+				else
+				{
+					expertiseFilter.Add(new CompareCondition(new FieldPath(MEDICAL_EXPERTISE.sipUsers, USERS.sipBranch), new RecordReference(medicalOrg, null)));
+				}
+			}
+			// The context filter is filled only when a current medical organisation exists. With
+			// none, it stays an empty group.
+			if (LocalConfiguration.CurrentBrunch != null)
+			{
+				expertiseOrgFilter.Add(new CompareCondition(new FieldPath(MEDICAL_EXPERTISE.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+			}
+
+			// Types (expertise folders) come from the store, only active ones, in Code order. That order becomes
 			// the order of the menu entries.
-			foreach (MEDICAL_EXPERTISE_FOLDER expertiseType in ExpertiseFolders())
+			GEst.Expression.Query expertiseTypes = new GEst.Expression.Query("IES.MEDICAL_EXPERTISE_FOLDER") { Cacheable = true };
+			expertiseTypes.AddLexemToOrderBy(new FieldPath(MEDICAL_EXPERTISE_FOLDER.siaCode));
+			expertiseTypes.Condition = new CompareCondition(MEDICAL_EXPERTISE_FOLDER.siaIsActive, new Constant(true));
+			foreach (MEDICAL_EXPERTISE_FOLDER expertiseType in expertiseTypes.Run())
 			{
 				// Expertise types marked for re-expertise get a menu entry only when
 				// CanReExpertise is on. A null re-expertise value counts the same as false, so
 				// such a type is always listed.
 				if (CanReExpertise || expertiseType.IsReexpertise.IsNull || !expertiseType.IsReexpertise.Value)
 				{
-					expertiseCommands.Add(new OpenListCommand(expertiseType.Caption.Value, "IES.MEDICAL_EXPERTISE"));
+					command = new OpenListCommand(expertiseType.Caption.Value, "IES.MEDICAL_EXPERTISE");
+					// Clone the shared base filter for each type. Adding the type condition to
+					// expertiseFilter itself would pile up the conditions of every earlier type,
+					// and later entries would match nothing.
+					ConditionGroup typeFilter = (ConditionGroup)((ICloneableCondition)expertiseFilter).Clone();
+					typeFilter.Add(new CompareCondition(MEDICAL_EXPERTISE.sipMedicalExpertiseFolder, new RecordReference(expertiseType, null)));
+					command.Filter = typeFilter;
+					command.ContextFilter = expertiseOrgFilter;
+					expertiseCommands.Add(command);
 				}
 			}
 
-			expertiseCommands.Add(new OpenListCommand("Заявки", "IES.MEDICAL_REQUEST"));
+			ConditionGroup requestFilter = new ConditionGroup();
+			ConditionGroup requestOrgFilter = new ConditionGroup();
+			notArchived = new ConditionGroup(GroupOperator.Or);
+			notArchived.Add(new CompareCondition(MEDICAL_REQUEST.siaIsArchive, new Constant(false)));
+			notArchived.Add(new CompareCondition(MEDICAL_REQUEST.siaIsArchive, new Constant(null)));
+			requestFilter.Add(notArchived);
+			requestFilter.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipMedicalExpertise), new RecordReference("IES.MEDICAL_EXPERTISE", null, null), true));
+			if (!MainOfficeClientModule.IsLoaded())
+			{
+				BRANCH headOrg = LocalConfiguration.CurrentBrunch;
+				if (headOrg != null && headOrg.Company != null)
+				{
+					requestFilter.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch, BRANCH.sipCompany), new RecordReference(headOrg.Company, null)));
+				}
+				else
+				{
+					requestFilter.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+				}
+			}
+			// The context filter always uses the current organisation, even when the main filter
+			// matched by head organisation. The same holds for the act filters below.
+			requestOrgFilter.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+			command = new OpenListCommand("Заявки", "IES.MEDICAL_REQUEST");
+			command.ContextFilter = requestOrgFilter;
+			command.Filter = requestFilter;
+			expertiseCommands.Add(command);
 
 			// The consolidated-act decision is the company setting UseMainAct, for the active
 			// section and the archive below alike.
 			if (CompanySettingsProcess.GetBoolParamValue("UseMainAct"))
 			{
-				expertiseCommands.Add(new OpenListCommand("Медицинские акты (сводные)", "IES.MAIN_MEDICAL_ACT"));
+				command = new OpenListCommand("Медицинские акты (сводные)", "IES.MAIN_MEDICAL_ACT");
+				// Consolidated acts get only the not-archived condition and no context filter, so
+				// this list carries no organisation restriction.
+				ConditionGroup mainActFilter = new ConditionGroup(GroupOperator.Or);
+				mainActFilter.Add(new CompareCondition(MAIN_MEDICAL_ACT.siaIsArchive, new Constant(false)));
+				mainActFilter.Add(new CompareCondition(MAIN_MEDICAL_ACT.siaIsArchive, new Constant(null)));
+				command.Filter = mainActFilter;
+				expertiseCommands.Add(command);
 				// This must be set before the plain acts folder is considered below, since that
 				// check reads it. The shown code only ever sets it to true.
 				WorkWithMainMedicalAct = true;
 			}
 
+			ConditionGroup actFilter = new ConditionGroup();
+			ConditionGroup actOrgFilter = new ConditionGroup();
+			notArchived = new ConditionGroup(GroupOperator.Or);
+			notArchived.Add(new CompareCondition(MEDICAL_ACT.siaIsArchive, new Constant(false)));
+			notArchived.Add(new CompareCondition(MEDICAL_ACT.siaIsArchive, new Constant(null)));
+			actFilter.Add(notArchived);
+			if (!MainOfficeClientModule.IsLoaded())
+			{
+				BRANCH headOrg = LocalConfiguration.CurrentBrunch;
+				if (headOrg != null && headOrg.Company != null)
+				{
+					actFilter.Add(new CompareCondition(new FieldPath(MEDICAL_ACT.sipUsers, USERS.sipBranch, BRANCH.sipCompany), new RecordReference(headOrg.Company, null)));
+				}
+				else
+				{
+					actFilter.Add(new CompareCondition(new FieldPath(MEDICAL_ACT.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+				}
+			}
+			actOrgFilter.Add(new CompareCondition(new FieldPath(MEDICAL_ACT.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
 			// The plain medical acts folder is hidden only when consolidated acts are in use and
 			// DontShowMedicalActFolder is on. If either is missing, the folder is shown.
 			if (!WorkWithMainMedicalAct || !DontShowMedicalActFolder)
 			{
-				expertiseCommands.Add(new OpenListCommand("Медицинские акты", "IES.MEDICAL_ACT"));
+				command = new OpenListCommand("Медицинские акты", "IES.MEDICAL_ACT");
+				command.ContextFilter = actOrgFilter;
+				command.Filter = actFilter;
+				expertiseCommands.Add(command);
 			}
 
-			// The archive group is nested inside the expertise group.
+			// The archive group is nested inside the expertise group. Its filters mirror the
+			// active ones but require IsArchive = true, so null-flagged records never appear here.
 			RaldaVia.Commands.Commands archiveCommands = expertiseCommands.AddCommand("Архив");
+			ConditionGroup archiveExpertiseFilter = new ConditionGroup();
+			ConditionGroup archiveExpertiseOrgFilter = new ConditionGroup();
+			archiveExpertiseFilter.Add(new CompareCondition(MEDICAL_EXPERTISE.siaIsArchive, new Constant(true)));
+			if (!MainOfficeClientModule.IsLoaded())
+			{
+				BRANCH medicalOrg = LocalConfiguration.CurrentBrunch;
+				BRANCH headOrg = LocalConfiguration.CurrentBrunch;
+				if (headOrg != null && headOrg.Company != null)
+				{
+					archiveExpertiseFilter.Add(new CompareCondition(new FieldPath(MEDICAL_EXPERTISE.sipUsers, USERS.sipBranch, BRANCH.sipCompany), new RecordReference(headOrg.Company, null)));
+				}
+				else
+				{
+					archiveExpertiseFilter.Add(new CompareCondition(new FieldPath(MEDICAL_EXPERTISE.sipUsers, USERS.sipBranch), new RecordReference(medicalOrg, null)));
+				}
+			}
+			if (LocalConfiguration.CurrentBrunch != null)
+			{
+				archiveExpertiseOrgFilter.Add(new CompareCondition(new FieldPath(MEDICAL_EXPERTISE.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+			}
+
+			GEst.Expression.Query archiveExpertiseTypes = new GEst.Expression.Query("IES.MEDICAL_EXPERTISE_FOLDER") { Cacheable = true };
+			archiveExpertiseTypes.AddLexemToOrderBy(new FieldPath(MEDICAL_EXPERTISE_FOLDER.siaCode));
+			archiveExpertiseTypes.Condition = new CompareCondition(MEDICAL_EXPERTISE_FOLDER.siaIsActive, new Constant(true));
 			// Unlike the active loop above, this one has no re-expertise check. The archive lists
 			// every active type, including those hidden from the main section.
-			foreach (MEDICAL_EXPERTISE_FOLDER expertiseType in ExpertiseFolders())
+			foreach (MEDICAL_EXPERTISE_FOLDER expertiseType in archiveExpertiseTypes.Run())
 			{
-				archiveCommands.Add(new OpenListCommand(expertiseType.Caption.Value, "IES.MEDICAL_EXPERTISE"));
+				command = new OpenListCommand(expertiseType.Caption.Value, "IES.MEDICAL_EXPERTISE");
+				ConditionGroup typeFilter = (ConditionGroup)((ICloneableCondition)archiveExpertiseFilter).Clone();
+				typeFilter.Add(new CompareCondition(MEDICAL_EXPERTISE.sipMedicalExpertiseFolder, new RecordReference(expertiseType, null)));
+				command.Filter = typeFilter;
+				command.ContextFilter = archiveExpertiseOrgFilter;
+				archiveCommands.Add(command);
 			}
 
-			archiveCommands.Add(new OpenListCommand("Заявки", "IES.MEDICAL_REQUEST"));
+			ConditionGroup archiveRequestFilter = new ConditionGroup();
+			ConditionGroup archiveRequestOrgFilter = new ConditionGroup();
+			archiveRequestFilter.Add(new CompareCondition(MEDICAL_REQUEST.siaIsArchive, new Constant(true)));
+			archiveRequestFilter.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipMedicalExpertise), new RecordReference("IES.MEDICAL_EXPERTISE", null, null), true));
+			if (!MainOfficeClientModule.IsLoaded())
+			{
+				BRANCH headOrg = LocalConfiguration.CurrentBrunch;
+				if (headOrg != null && headOrg.Company != null)
+				{
+					archiveRequestFilter.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch, BRANCH.sipCompany), new RecordReference(headOrg.Company, null)));
+				}
+				else
+				{
+					archiveRequestFilter.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+				}
+			}
+			archiveRequestOrgFilter.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+			command = new OpenListCommand("Заявки", "IES.MEDICAL_REQUEST");
+			command.ContextFilter = archiveRequestOrgFilter;
+			command.Filter = archiveRequestFilter;
+			archiveCommands.Add(command);
 
 			// The archive shows either consolidated acts or plain acts, never both.
 			if (CompanySettingsProcess.GetBoolParamValue("UseMainAct"))
 			{
-				archiveCommands.Add(new OpenListCommand("Медицинские акты", "IES.MAIN_MEDICAL_ACT"));
+				command = new OpenListCommand("Медицинские акты", "IES.MAIN_MEDICAL_ACT");
+				// Archived consolidated acts are filtered only on the archive flag, with no
+				// organisation condition and no context filter.
+				ConditionGroup archiveMainActFilter = new ConditionGroup();
+				archiveMainActFilter.Add(new CompareCondition(MAIN_MEDICAL_ACT.siaIsArchive, new Constant(true)));
+				command.Filter = archiveMainActFilter;
+				archiveCommands.Add(command);
 			}
 			else
 			{
-				archiveCommands.Add(new OpenListCommand("Медицинские акты", "IES.MEDICAL_ACT"));
+				ConditionGroup archiveActFilter = new ConditionGroup();
+				ConditionGroup archiveActOrgFilter = new ConditionGroup();
+				archiveActFilter.Add(new CompareCondition(MEDICAL_ACT.siaIsArchive, new Constant(true)));
+				if (!MainOfficeClientModule.IsLoaded())
+				{
+					BRANCH headOrg = LocalConfiguration.CurrentBrunch;
+					if (headOrg != null && headOrg.Company != null)
+					{
+						archiveActFilter.Add(new CompareCondition(new FieldPath(MEDICAL_ACT.sipUsers, USERS.sipBranch, BRANCH.sipCompany), new RecordReference(headOrg.Company, null)));
+					}
+					else
+					{
+						archiveActFilter.Add(new CompareCondition(new FieldPath(MEDICAL_ACT.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+					}
+				}
+				archiveActOrgFilter.Add(new CompareCondition(new FieldPath(MEDICAL_ACT.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+				command = new OpenListCommand("Медицинские акты", "IES.MEDICAL_ACT");
+				command.ContextFilter = archiveActOrgFilter;
+				command.Filter = archiveActFilter;
+				archiveCommands.Add(command);
 			}
 
 			// Every form and command listed below is force-restricted with this module as the
