@@ -8,6 +8,8 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using RaldaVia.Client;
 using RaldaVia.Common;
+using IXRARIX.Entities;
+using RaldaVia.Expressions;
 
 namespace IXRARIX.Client
 {
@@ -41,13 +43,67 @@ namespace IXRARIX.Client
 			attachmentCommands.Add(new OpenListCommand("Жалобы", "IES.EXPERTISE_COMPLAINT"));
 
 
-			attachmentCommands.Add(new OpenListCommand("Заявки по жалобам и претензиям", "IES.MEDICAL_REQUEST"));
+			ConditionGroup requestContext = new ConditionGroup();
+			ConditionGroup requestInvisibleExpression = new ConditionGroup(GroupOperator.Or);
+
+            // The two IS_ARCHIVE assignments sit in one group expression, so a request counts as
+            // current when the flag is false or has no value at all; dropping the null case would
+            // hide requests that never had the flag set.
+            requestInvisibleExpression.Add(new CompareCondition(MEDICAL_REQUEST.siaIsArchive, new Constant(false)));
+            requestInvisibleExpression.Add(new CompareCondition(MEDICAL_REQUEST.siaIsArchive, new Constant(null)));
+            requestContext.Add(requestInvisibleExpression);
+            requestContext.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipMedicalExpertise), new RecordReference("IES.MEDICAL_EXPERTISE", null, null)));
+			// The performer filter applies only when MainOfficeClientModule is not loaded; with it
+			// loaded, the list is filtered by expertise alone.
+			if (!MainOfficeClientModule.IsLoaded())
+			{
+				BRANCH mainOfficeClientSettings = LocalConfiguration.CurrentBrunch;
+				// With a base agent configured, requests are matched through AGENT → BASEAGENT_ID
+				// to that base agent; otherwise they are matched directly to the performer's
+				// territory.
+				if (mainOfficeClientSettings != null && mainOfficeClientSettings.Company != null)
+				{
+                    requestContext.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch, BRANCH.sipCompany), new RecordReference(mainOfficeClientSettings.Company, null)));
+                }
+				else
+				{
+                    requestContext.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+				}
+			}
+
+			OpenListCommand cds;
+			cds = new OpenListCommand("Заявки по жалобам и претензиям", "IES.MEDICAL_REQUEST");
+			cds.ContextFilter = requestContext;
+			attachmentCommands.Add(cds);
 
 			// The "Архив" group must already exist under "Медицинская экспертиза"; the cast and
 			// the Add below assume it is present.
 			RaldaVia.Commands.Commands documentCommands = (RaldaVia.Commands.Commands)attachmentCommands["Архив"];
 
-			documentCommands.Add(new OpenListCommand("Заявки по жалобам и претензиям", "IES.MEDICAL_REQUEST"));
+			ConditionGroup archiveContext = new ConditionGroup();
+
+            // Archived requests need IS_ARCHIVE to be exactly true, so a request with a null flag
+            // appears only in the current list.
+            archiveContext.Add(new CompareCondition(MEDICAL_REQUEST.siaIsArchive, new Constant(true)));
+            archiveContext.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipMedicalExpertise), new RecordReference("IES.MEDICAL_EXPERTISE", null, null)));
+			// Same agent filter as for current requests; change both blocks together so the two
+			// lists stay consistent.
+			if (!MainOfficeClientModule.IsLoaded())
+			{
+				BRANCH mainOfficeClientSettings = LocalConfiguration.CurrentBrunch;
+				if (mainOfficeClientSettings != null && mainOfficeClientSettings.Company != null)
+				{
+                    archiveContext.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch, BRANCH.sipCompany), new RecordReference(mainOfficeClientSettings.Company, null)));
+                }
+				else
+				{
+                    archiveContext.Add(new CompareCondition(new FieldPath(MEDICAL_REQUEST.sipUsers, USERS.sipBranch), new RecordReference(LocalConfiguration.CurrentBrunch, null)));
+				}
+			}
+
+			cds = new OpenListCommand("Заявки по жалобам и претензиям", "IES.MEDICAL_REQUEST");
+			cds.ContextFilter = archiveContext;
+			documentCommands.Add(cds);
 
 			// The "Счета-реестры" group is assumed to exist in the collection passed in.
 			RaldaVia.Commands.Commands addedSchetCommands = (RaldaVia.Commands.Commands)commands["Счета-реестры"];
