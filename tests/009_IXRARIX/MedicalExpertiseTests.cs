@@ -114,6 +114,49 @@ namespace Tests.IesClient
             Assert.False(claim.DateCreate.IsNull);
         }
 
+        [Fact]
+        public void ComplaintRequestListAndItsArchivePickDifferentRequestsOfTheUsersCompany()
+        {
+            var company = COMPANY.GetInstance(true);
+            LocalConfiguration.CurrentUser = USERS.GetInstance(true);
+            LocalConfiguration.CurrentUser.Branch = BRANCH.GetInstance(true);
+            LocalConfiguration.CurrentUser.Branch.Company = company;
+            Func<bool?, MEDICAL_REQUEST> request = archived =>
+            {
+                var r = MEDICAL_REQUEST.GetInstance(true);
+                r.Users = LocalConfiguration.CurrentUser;
+                if (archived.HasValue)
+                    r.IsArchive.Value = archived.Value;
+                Apartment.Root.Add(r);
+                added.Add(r);
+                return r;
+            };
+            try
+            {
+                MEDICAL_REQUEST current = request(false), unflagged = request(null), archive = request(true);
+                request(false).MedicalExpertise = MEDICAL_EXPERTISE.GetInstance(Guid.NewGuid());
+                request(false).Users = USERS.GetInstance(true);
+                Start(new string[0], "MedicalExpertiseComplaintsClientModule");
+                Func<string[], IEnumerable<object>> shown = path =>
+                {
+                    ToolStripItemCollection items = MainForm.Form.MainMenu.Items;
+                    foreach (string text in path.Take(path.Length - 1))
+                        items = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text).DropDownItems;
+                    items.OfType<ToolStripMenuItem>().Single(i => i.Text == path.Last()).PerformClick();
+                    var list = Ui.OpenForms().Concat(MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<Form>())).OfType<GEst.UI.StandardListForm>().Last();
+                    var objects = list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Tag).ToList();
+                    list.Close();
+                    return objects;
+                };
+                Assert.Equal(new object[] { current, unflagged }, shown(new[] { "Медицинская экспертиза", "Заявки по жалобам и претензиям" }));
+                Assert.Equal(new object[] { archive }, shown(new[] { "Медицинская экспертиза", "Архив", "Заявки по жалобам и претензиям" }));
+            }
+            finally
+            {
+                LocalConfiguration.CurrentUser = null;
+            }
+        }
+
         readonly List<BaseObject> added = new List<BaseObject>();
 
         /// <summary>The expertise module's feature CanReExpertise (kept by the module for its siblings).</summary>
