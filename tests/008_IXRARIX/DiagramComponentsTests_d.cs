@@ -222,5 +222,19 @@ namespace Tests.IesServer
 			Assert.Equal(new[] { "Иванов", "Петров" }, messages.Select(m => m.SchetZap.FAM.Value).OrderBy(f => f));
 			Assert.Same(Assert.Single(Apartment.Root.GetObjects(FRZL_MESSAGE_PACK._Entity)), messages.Single(m => m.SchetZap.FAM.Value == "Иванов").FrzlMessagePack);
 		}
+		[Fact]
+		public void AnExceptionItemStopsTheObjectWithItsMessageOnlyWhenItsConditionHolds()
+		{
+			var item = new ExceptionProcessItem();
+			item.Parameters["Message"].Value = "Счет не прошел проверку";
+			var po = new ProcessObject { Object = new PROCESS_OBJECT_SCHET() };
+
+			item.RunProcess(new ProcessInfo(), po);
+			item.Parameters["Condition"].Value = new GEst.Expression.ConstOperand(false);
+			item.RunProcess(new ProcessInfo(), po);
+			item.Parameters["Condition"].Value = new GEst.Expression.ConstOperand(true);
+
+			Assert.Equal("Счет не прошел проверку", Assert.Throws<Exception>(() => item.RunProcess(new ProcessInfo(), po)).Message);
+		}
 	}
 }
