@@ -10,13 +10,13 @@ namespace IXRARIX.Entities
 		/// Writes a load's result files (QueueResult.Files, by name) into the folder: when none is given, the one the
 		/// user chooses, first offered as the last one kept in appSettings under settingName; false when cancelled.
 		/// </summary>
-		public static bool SaveFilesOnDisk(QueueResult result, string folder = null, string settingName = null, string title = null)
+		public static bool SaveFilesOnDisk(QueueResult result, string folder = null, string reloadMethodName = null, string title = null)
 		{
 			if (folder == null)
 			{
 				using (var dialog = new FolderBrowserDialog { ShowNewFolderButton = true, Description = title ?? string.Empty })
 				{
-					string saved = settingName == null ? null : ConfigurationManager.AppSettings[settingName];
+					string saved = reloadMethodName == null ? null : ConfigurationManager.AppSettings[reloadMethodName];
 					if (!string.IsNullOrEmpty(saved))
 						dialog.SelectedPath = saved;
 					if (dialog.ShowDialog() != DialogResult.OK)

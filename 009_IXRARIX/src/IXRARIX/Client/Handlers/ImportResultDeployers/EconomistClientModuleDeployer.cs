@@ -34,7 +34,7 @@ namespace IXRARIX.Client.Handlers.ImportResultDeployers
             if (queueResult != null)
             {
                 if (queueResult.obj != null)
-                    sourceObject = queueResult.obj;
+                    sourceObject = (BaseObject)queueResult.obj;
 
                 //сохранение файлов (если есть)
                 foreach (var file in queueResult.Files)
