@@ -104,9 +104,9 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CancerReestrClientModule"), typeof(CancerReestrClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ContractClientModule"), typeof(ContractClientModule)); 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModule"), typeof(ControlRegistrationClientModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModuleSecondLevel"), typeof(ControlRegistrationClientModuleSecondLevel)); 
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ControlRegistrationClientModuleSecondLevel"), typeof(ControlRegistrationClientModuleSecondLevel)); 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DiagramViewerClientModule"), typeof(DiagramViewerClientModule)); 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DispDirectClientModule"), typeof(DispDirectClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DispDirectClientModule"), typeof(DispDirectClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DnListClientModule"), typeof(DnListClientModule)); 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRextClientModule"), typeof(EconomistMTRextClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistOMSClientModule"), typeof(EconomistOMSClientModule));  
@@ -123,7 +123,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseQualityClientModule"), typeof(MedicalExpertiseQualityClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "OncologyClientModule"), typeof(OncologyClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PatientClientModule"), typeof(PatientClientModule)); 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyERZClientModule"), typeof(PolicyERZClientModule));  
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyERZClientModule"), typeof(PolicyERZClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyManualExpertiseClientModule"), typeof(PolicyManualExpertiseClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyTaskManageClintModule"), typeof(PolicyTaskManageClintModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ServiceLinkModule"), typeof(ServiceLinkModule));  
@@ -134,7 +134,7 @@ namespace IXRARIX.Client
 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CallCenterIntegrationClientModule"), typeof(CallCenterIntegrationClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "IEMKClientModule"), typeof(IEMKClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ImportClientModule"), typeof(ImportClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ImportClientModule"), typeof(ImportClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "JobExecutorClientModule"), typeof(JobExecutorClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MainEconomistClientModule"), typeof(MainEconomistClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MassSignatureLoadClientModule"), typeof(MassSignatureLoadClientModule));
@@ -143,7 +143,7 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReportUnloadClientModule"), typeof(ReportUnloadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TempCertClientModule"), typeof(TempCertClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReExpertiseClientModule"), typeof(ReExpertiseClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FOMSPolicyPacketsClientModule"), typeof(FOMSPolicyPacketsClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FOMSPolicyPacketsClientModule"), typeof(FOMSPolicyPacketsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "UniteObjectsClientModule"), typeof(UniteObjectsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyReadClientModule"), typeof(PolicyReadClientModule));
 
@@ -164,7 +164,7 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRClientModule"), typeof(EconomistMTRClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "AdministrationClientModule"), typeof(AdministrationClientModule));
 
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ListsClientModule"), typeof(ListsClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ListsClientModule"), typeof(ListsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "CrutchClientModule"), typeof(CrutchClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "AttachmentClientModule"), typeof(AttachmentClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseComplaintsClientModule"), typeof(MedicalExpertiseComplaintsClientModule));
