@@ -133,23 +133,34 @@ namespace Tests.IesClient
             };
             try
             {
-                MEDICAL_REQUEST current = request(false), unflagged = request(null), archive = request(true);
-                request(false).MedicalExpertise = MEDICAL_EXPERTISE.GetInstance(Guid.NewGuid());
+                MEDICAL_REQUEST current = request(false), unflagged = request(null), archive = request(true), expertise = request(false);
+                expertise.MedicalExpertise = MEDICAL_EXPERTISE.GetInstance(Guid.NewGuid());
                 request(false).Users = USERS.GetInstance(true);
                 Start(new string[0], "MedicalExpertiseComplaintsClientModule");
-                Func<string[], IEnumerable<object>> shown = path =>
+                Func<Action, IEnumerable<object>> shown = open =>
                 {
-                    ToolStripItemCollection items = MainForm.Form.MainMenu.Items;
-                    foreach (string text in path.Take(path.Length - 1))
-                        items = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text).DropDownItems;
-                    items.OfType<ToolStripMenuItem>().Single(i => i.Text == path.Last()).PerformClick();
+                    open();
                     var list = Ui.OpenForms().Concat(MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<Form>())).OfType<GEst.UI.StandardListForm>().Last();
                     var objects = list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Tag).ToList();
                     list.Close();
                     return objects;
                 };
-                Assert.Equal(new object[] { current, unflagged }, shown(new[] { "Медицинская экспертиза", "Заявки по жалобам и претензиям" }));
-                Assert.Equal(new object[] { archive }, shown(new[] { "Медицинская экспертиза", "Архив", "Заявки по жалобам и претензиям" }));
+                Func<string, Action> menu = archiveGroup => () =>
+                {
+                    ToolStripItemCollection items = MainForm.Form.MainMenu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Медицинская экспертиза").DropDownItems;
+                    if (archiveGroup != null)
+                        items = items.OfType<ToolStripMenuItem>().Single(i => i.Text == archiveGroup).DropDownItems;
+                    items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Заявки по жалобам и претензиям").PerformClick();
+                };
+                Assert.Equal(new object[] { current, unflagged }, shown(menu(null)));
+                Assert.Equal(new object[] { archive }, shown(menu("Архив")));
+
+                // the expertise module's own request lists (called directly: its access check refuses it)
+                var commands = new RaldaVia.Commands.Commands("");
+                var module = (ClientModuleBase)Activator.CreateInstance(typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client.MedicalExpertiseClientModule", true), true);
+                module.InitializeModule(commands, new System.Collections.Hashtable());
+                Assert.Equal(new object[] { expertise }, shown(commands["Медицинская экспертиза"].FindCommand("Заявки").Execute));
+                Assert.Empty(shown(commands["Медицинская экспертиза/Архив"].FindCommand("Заявки").Execute));
             }
             finally
             {
