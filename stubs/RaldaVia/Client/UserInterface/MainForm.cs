@@ -30,7 +30,7 @@ namespace RaldaVia.Client.UserInterface
             Text = ApplicationName = "RaldaVia";
             Size = new System.Drawing.Size(1000, 700);
             WindowState = FormWindowState.Maximized;
-            MainMenu = new MenuStrip();
+            MainMenu = new MenuStrip { LayoutStyle = ToolStripLayoutStyle.Flow };   // many modules: the menu bar wraps
             MainMenuStrip = MainMenu;
             Controls.Add(MainMenu);
         }
