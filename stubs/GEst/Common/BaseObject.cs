@@ -360,7 +360,15 @@ namespace GEst.Common
 			var collection = new CommandCollection();
 			DefineCommands(collection, this, context, requestType);
 			foreach (var module in GEst.Client.ClientModules.ClientModulesProcessor.Modules)
-				(module as RaldaVia.Client.IContextCommandProvider)?.DefineCommands(collection, this, context, requestType);
+				try
+				{
+					(module as RaldaVia.Client.IContextCommandProvider)?.DefineCommands(collection, this, context, requestType);
+				}
+				catch (Exception ex)
+				{
+					// a module whose commands fail (data it reads is missing) is logged; the others still add theirs
+					RaldaVia.Common.TraceWrapper.WriteLine("DefineCommands: " + ex, module.GetType().Name, RaldaVia.Common.Logging.LogLevel.Error);
+				}
 			return collection;
 		}
 
