@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Expressions;
+using GEst.Expression;
+using IXRARIX.Entities;
 
 
 namespace IXRARIX.Client
@@ -17,9 +19,13 @@ namespace IXRARIX.Client
         {
             get
             {
-                return ClientModulesProcessor.IsModuleLoaded(new ModuleID("IES", "EconomistMTRClientModule"));
+                return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ComponentKey("IES", "EconomistMTRClientModule"));
             }
         }
+
+        bool FeatureMtrSchetOutByHandByPaymentDate, FeatureMtrSchetOutByHandOnOpenSchets, FeatureLoadMtrActSetHoldDate, FeatureCanDropMtrOutAct, FeatureMtrRefundMeans,
+            FeatureMTRCopySchetSluchSank, FeatureCreateMtrSchetSluchSank, FeatureLoadMtrSchet, FeatureLoadMtrAct, FeatureLoadMtrLpuSchet, FeatureMtrSchetOutHide,
+            FeatureRequestsToMO, FeatureLoadMtrSchetOut;
 
         #region Команды
 
@@ -195,11 +201,11 @@ namespace IXRARIX.Client
             // The form lists only invoices whose IS_LIST_CORRECT_OK is false or null, so a null
             // flag counts as not yet corrected; dropping the null branch would hide invoices that
             // were never marked.
-            var schetMtrLpuFilter = new OperatorGroup(OperatorGroupType.Or);
-            schetMtrLpuFilter.Add(new EqualOperator(Entities.MTR_SCHET_LPU.IS_LIST_CORRECT_OK, new ConstantOperator(false)));
+            var schetMtrLpuFilter = new QFilterExpression(LogicalOperation.Or);
+            schetMtrLpuFilter.Add(new EqExpression(new Path(Entities.MTR_SCHET_LPU.siaIsHold), new ConstExpression(false)));
             // The null constant is built from a cast null ConstantOperator so the comparison
             // matches a missing value rather than a literal.
-            schetMtrLpuFilter.Add(new EqualOperator(Entities.MTR_SCHET_LPU.IS_LIST_CORRECT_OK, new ConstantOperator((ConstantOperator)null)));
+            schetMtrLpuFilter.Add(new EqExpression(new Path(Entities.MTR_SCHET_LPU.siaIsHold), new ConstExpression()));
             schetMtrLpu.Filter = schetMtrLpuFilter;
 
             var schetMtrIn = new RaldaVia.Client.UI.CommandReestrOpenForm()
@@ -209,9 +215,9 @@ namespace IXRARIX.Client
             };
             // Incoming invoices from other funds are picked by colour type; only the two listed
             // codes appear here, and any other COLOR_TYPE is left out of this form.
-            var schetMtrInFilter = new OperatorGroup(OperatorGroupType.Or);
-            schetMtrInFilter.Add(new EqualOperator(Entities.SCHET.COLOR_TYPE, new ConstantOperator(538)));
-            schetMtrInFilter.Add(new EqualOperator(Entities.SCHET.COLOR_TYPE, new ConstantOperator(555)));
+            var schetMtrInFilter = new QFilterExpression(LogicalOperation.Or);
+            schetMtrInFilter.Add(new EqExpression(new Path(Entities.SCHET.sichSchetKind), new ConstExpression(538)));
+            schetMtrInFilter.Add(new EqExpression(new Path(Entities.SCHET.sichSchetKind), new ConstExpression(555)));
             schetMtrIn.Filter = schetMtrInFilter;
             schetMtrIn.CollectionName = this.Context;
             schetMtrIn.ApplyRequestTypeToReestrCollection = true;
@@ -228,23 +234,23 @@ namespace IXRARIX.Client
             // The default group combines its conditions, so the outgoing form shows only invoices
             // whose REAL_TYPE equals relation constant 0 of IES.MTR_SCHET_OUT, plus the hide
             // condition when that feature is on.
-            var mtrOutFilter = new OperatorGroup();
-            mtrOutFilter.Add(new EqualOperator(Entities.MTR_SCHET_OUT.REAL_TYPE, new RelationConstantOperator(0, "IES.MTR_SCHET_OUT", "RealType")));
+            var mtrOutFilter = new QFilterExpression();
+            mtrOutFilter.Add(new EqExpression(new Path(Entities.MTR_SCHET_OUT.sichRealType), new MetaObjectKey(0, "IES.MTR_SCHET_OUT", "RealType")));
             // With MtrSchetOutHide on, the form also requires the path invoice to record to case
             // to exist, so outgoing invoices that have no cases through their records are not
             // shown.
             if (FeatureMtrSchetOutHide)
             {
-                var hideFilter = new OperatorGroup();
-                var hideZapPath = new RelationPathOperator();
-                hideZapPath.SetOperand(new PropertyOperator(Entities.SCHET.ZAPS));
-                hideZapPath.SetRelationName("IES.SCHET_ZAP");
-                var hideSluchPath = new RelationPathOperator();
-                hideSluchPath.SetOperand(new PropertyOperator(Entities.SCHET_ZAP.SLUCHS));
-                hideSluchPath.SetRelationName("IES.SCHET_SLUCH");
+                var hideFilter = new QFilterExpression();
+                var hideZapPath = new CriterionChildExists();
+                hideZapPath.Path = new Path(Entities.SCHET.sicSchetZaps);
+                hideZapPath.EntityName = "IES.SCHET_ZAP";
+                var hideSluchPath = new CriterionChildExists();
+                hideSluchPath.Path = new Path(Entities.SCHET_ZAP.sicSchetSluchs);
+                hideSluchPath.EntityName = "IES.SCHET_SLUCH";
                 // The case path is chained after the record path, so the condition runs SCHET.ZAPS
                 // first and then SCHET_ZAP.SLUCHS on each record.
-                hideZapPath.Next = hideSluchPath;
+                hideZapPath.Condition = hideSluchPath;
                 hideFilter.Add(hideZapPath);
                 mtrOutFilter.Add(hideFilter);
             }
@@ -263,17 +269,17 @@ namespace IXRARIX.Client
             };
             // In-work invoices are told apart from finished outgoing ones by relation constant 1
             // of the same RealType, against 0 for the outgoing form.
-            var mtrOutInWorkFilter = new OperatorGroup();
-            mtrOutInWorkFilter.Add(new EqualOperator(Entities.MTR_SCHET_OUT.REAL_TYPE, new RelationConstantOperator(1, "IES.MTR_SCHET_OUT", "RealType")));
+            var mtrOutInWorkFilter = new QFilterExpression();
+            mtrOutInWorkFilter.Add(new EqExpression(new Path(Entities.MTR_SCHET_OUT.sichRealType), new MetaObjectKey(1, "IES.MTR_SCHET_OUT", "RealType")));
             // Unlike the outgoing form, the record-to-case path is always applied here, so an
             // in-work invoice with no cases through its records never appears.
-            var zapPath = new RelationPathOperator();
-            zapPath.SetOperand(new PropertyOperator(Entities.SCHET.ZAPS));
-            zapPath.SetRelationName("IES.SCHET_ZAP");
-            var sluchPath = new RelationPathOperator();
-            sluchPath.SetOperand(new PropertyOperator(Entities.SCHET_ZAP.SLUCHS));
-            sluchPath.SetRelationName("IES.SCHET_SLUCH");
-            zapPath.Next = sluchPath;
+            var zapPath = new CriterionChildExists();
+            zapPath.Path = new Path(Entities.SCHET.sicSchetZaps);
+            zapPath.EntityName = "IES.SCHET_ZAP";
+            var sluchPath = new CriterionChildExists();
+            sluchPath.Path = new Path(Entities.SCHET_ZAP.sicSchetSluchs);
+            sluchPath.EntityName = "IES.SCHET_SLUCH";
+            zapPath.Condition = sluchPath;
             mtrOutInWorkFilter.Add(zapPath);
             commandMtrOutInWork.Filter = mtrOutInWorkFilter;
 
@@ -388,11 +394,11 @@ namespace IXRARIX.Client
         {
             base.HandleClientUIRPCCommandStage(stage, process, processOutput);
 
-            // Only the end of a process that loads an outgoing invoice from the table is acted on
-            // here; other processes and stages pass through with only the base handling.
+            // Only the end of the server's question (the message box that 008's correction handler
+            // sends) is acted on here, when the user answers OK; other processes pass through.
             if (stage == RemoteCommandExecutionStage.After)
             {
-                if (process.Object is CreateReestrMessageInProcessing p && p.RequestType == MTRReestrRequestType.LoadMtrOut_EdsTable)
+                if (process.Object is ClientMessageBoxInfo p && ClientMessageBoxInfo.Show(p.Text, p.Caption, p.Buttons, p.Icon) == GEst.Common.UI.DialogResult.OK)
                 {
                     // When that load carried a follow-up correction process as a parameter, a copy
                     // is run with FORCE set, so the parameter object itself is never changed or
@@ -418,21 +424,21 @@ namespace IXRARIX.Client
             // are removed.
             if (bo is Entities.OUTER_ACT || bo is Entities.MTR_SCHET_IN)
             {
-                collection.RemoveCommand(GEst.Metadata.Entity.OpenReestr_Reestrselect);
-                collection.RemoveCommand(GEst.Metadata.Entity.OpenReestr_Reestr);
+                collection.RemoveCommand(BaseObject.OpenFormCommandName);
+                collection.RemoveCommand(BaseObject.OpenFormCommandName);
             }
             if (bo is Entities.MTR_SCHET_LPU && context != "reestrselect")
             {
                 // With the table-based request type the GIS unload is always offered; otherwise it
                 // is offered only when LPU is 1 and LPU_OLD is set.
-                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.AddCommand(commandUnloadMtrLpuToGIS);
                 }//IF_ELSE
                 else
                 {
                     var schetLpu = (Entities.MTR_SCHET_LPU)bo;
-                    if (schetLpu.GetLPU().ExecuteIntOrNull() == 1 && schetLpu.GetLPU_OLD() != null)
+                    if (schetLpu.Status.Value == 1 && schetLpu.ReestrCloseInfo != null)
                     {
                         collection.AddCommand(commandUnloadMtrLpuToGIS);
                     }
@@ -440,20 +446,20 @@ namespace IXRARIX.Client
 
                 // Only the first row of the cached settings is read, so at least one settings row
                 // must exist or this throws.
-                var settings = MtrSettingsCache.Instance.GetValues()[0];
+                var settings = CompanySettingsHolder.CurrentHolder.GetValues()[0];
                 // Sending refusals is offered only when the setting is present and true, and only
                 // on this module's own forms, not in selection or work contexts.
-                if (!settings.GetSendOuterResult().IsNull && settings.GetSendOuterResult().IsTrue() && context == this.Context)
+                if (CompanySettingsProcess.GetBoolParamValue("IsCanSendOuterResultToMO") && context == this.Context)
                 {
                     collection.AddCommand(commandSendOuterResult);
                 }//IF
 
                 // Manual cash distribution needs the setting and at least one of the two
                 // manual-invoicing features.
-                if (settings.GetManualCashering().IsTrue() &&
+                if (CompanySettingsProcess.GetBoolParamValue("IsManualMTRCashering") &&
                     (FeatureMtrSchetOutByHandByPaymentDate || FeatureMtrSchetOutByHandOnOpenSchets))
                 {
-                    if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                    if (requestType == GEst.CommandsRequestType.All)
                     {
                         collection.AddCommand(commandManualCashering);
                     }
@@ -463,10 +469,10 @@ namespace IXRARIX.Client
                         // Outside the table-based request type the invoice must have status 8, and
                         // either have LPU_OLD and a payment date under the payment-date feature,
                         // or have no LPU_OLD under the open-invoices feature.
-                        if (!schetLpu.GetSTATUS().IsNull &&
-                            schetLpu.GetSTATUS().ExecuteIntOrNull() == 8 &&
-                            ((FeatureMtrSchetOutByHandByPaymentDate && schetLpu.GetLPU_OLD() != null && !schetLpu.GetPAYMENT_DATE().IsNull) ||
-                            (FeatureMtrSchetOutByHandOnOpenSchets && schetLpu.GetLPU_OLD() == null)))
+                        if (!schetLpu.ALRITOCheckStatus.IsNull &&
+                            schetLpu.ALRITOCheckStatus.Value == 8 &&
+                            ((FeatureMtrSchetOutByHandByPaymentDate && schetLpu.ReestrCloseInfo != null && !schetLpu.PaymentDate.IsNull) ||
+                            (FeatureMtrSchetOutByHandOnOpenSchets && schetLpu.ReestrCloseInfo == null)))
                         {
                             collection.AddCommand(commandManualCashering);
                         }//IF
@@ -482,10 +488,10 @@ namespace IXRARIX.Client
                     collection.AddCommand(commandCreateSchetOut, "IES.Client", "IES.Client.Resources.archive.ico");
                 }
                 var mtrOut = (Entities.MTR_SCHET_OUT)bo;
-                var settings = MtrSettingsCache.Instance.GetValues()[0];
+                var settings = CompanySettingsHolder.CurrentHolder.GetValues()[0];
                 // With the table-based request type the commands depend only on the context;
                 // otherwise some depend on the invoice's own data, checked below.
-                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     if (context == "Work")
                     {
@@ -500,7 +506,7 @@ namespace IXRARIX.Client
                         }
                         collection.AddCommand(commandSetIsPay);
 
-                        if (!settings.GetSendOuterResult().IsNull && settings.GetSendOuterResult().IsTrue())
+                        if (CompanySettingsProcess.GetBoolParamValue("IsCanSendOuterResultToMO"))
                         {
                             collection.AddCommand(commandSendOuterResultToLPU);
                         }//IF
@@ -515,22 +521,22 @@ namespace IXRARIX.Client
                     collection.AddCommand(commandSetIsPay);
                     // Dropping an outside act and sending its data are offered only when the
                     // invoice has an act.
-                    if (mtrOut.GetSch_RegLpu_Act() != null)
+                    if (mtrOut.OuterAct != null)
                     {
                         if (FeatureCanDropMtrOutAct)
                         {
                             collection.AddCommand(commandDropMtrOutAct, "IES.Client", "IES.Client.Resources.delete_16x.ico");
                         }//IF
-                        if (!settings.GetSendOuterResult().IsNull && settings.GetSendOuterResult().IsTrue())
+                        if (CompanySettingsProcess.GetBoolParamValue("IsCanSendOuterResultToMO"))
                         {
                             collection.AddCommand(commandSendOuterResultToLPU);
                         }//IF
                     }//IF
                     // Returning to work is allowed only for invoice types 1 and 3 with no LPU_OLD;
                     // a null type matches neither.
-                    if ((mtrOut.GetTIP_SCHET().ExecuteIntOrNull() == 1 ||
-                        mtrOut.GetTIP_SCHET().ExecuteIntOrNull() == 3) &&
-                        mtrOut.GetLPU_OLD() == null)
+                    if ((mtrOut.SchetKind.Value == 1 ||
+                        mtrOut.SchetKind.Value == 3) &&
+                        mtrOut.ReestrCloseInfo == null)
                     {
                         collection.AddCommand(commandBackToWork);
                     }
@@ -538,7 +544,7 @@ namespace IXRARIX.Client
             }//IF
             else if (bo is Entities.MTR_SCHET_SLUCH || (bo is Entities.SCHET_SLUCH_ACCOMPLISHED && context == "Work"))
             {
-                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     if (context == "Work")
                     {
@@ -560,8 +566,8 @@ namespace IXRARIX.Client
                     // Outside the table-based request type, case commands are offered only when
                     // the case's record belongs to an outgoing invoice; a missing record adds
                     // nothing.
-                    if ((mtrSchetSluch != null && mtrSchetSluch.GetZap() != null && mtrSchetSluch.GetZap().GetSchet() is Entities.MTR_SCHET_OUT) ||
-                        (sluchAccomplished != null && sluchAccomplished.GetSchetZap() != null && sluchAccomplished.GetSchetZap().GetSchet() is Entities.MTR_SCHET_OUT))
+                    if ((mtrSchetSluch != null && mtrSchetSluch.SchetZap != null && mtrSchetSluch.SchetZap.Schet is Entities.MTR_SCHET_OUT) ||
+                        (sluchAccomplished != null && sluchAccomplished.SchetZap != null && sluchAccomplished.SchetZap.Schet is Entities.MTR_SCHET_OUT))
                     {
                         if (context == "Work")
                         {
@@ -580,7 +586,7 @@ namespace IXRARIX.Client
             }//IF
             else if (bo is Entities.OMS_SCHET_SLUCH && context == this.Context)
             {
-                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.AddCommand(commandGoToSluchMTR);
                     collection.AddCommand(commandGoToSchetMTRbySluch);
@@ -590,7 +596,7 @@ namespace IXRARIX.Client
                     var omsSchetSluch = (Entities.OMS_SCHET_SLUCH)bo;
                     // The jumps to the other fund's case and invoice are offered only when the
                     // case's invoice came from a medical organisation.
-                    if (omsSchetSluch.GetZap() != null && omsSchetSluch.GetZap().GetSchet() is Entities.MTR_SCHET_LPU)
+                    if (omsSchetSluch.SchetZap != null && omsSchetSluch.SchetZap.Schet is Entities.MTR_SCHET_LPU)
                     {
                         collection.AddCommand(commandGoToSluchMTR);
                         collection.AddCommand(commandGoToSchetMTRbySluch);
@@ -604,7 +610,7 @@ namespace IXRARIX.Client
             }//IF
             else if (bo is Entities.OMS_SCHET_ZAP && context == this.Context)
             {
-                if (requestType == RequestsToMOParserCodesOfChanges.LoadMtrOut_EdsTable)
+                if (requestType == GEst.CommandsRequestType.All)
                 {
                     collection.AddCommand(commandGoToZapMTR);
                     collection.AddCommand(commandGoToSchetMTRbyZap);
@@ -612,7 +618,7 @@ namespace IXRARIX.Client
                 else
                 {
                     var omsSchetZap = (Entities.OMS_SCHET_ZAP)bo;
-                    if (omsSchetZap.GetSchet() != null && omsSchetZap.GetSchet() is Entities.MTR_SCHET_LPU)
+                    if (omsSchetZap.Schet != null && omsSchetZap.Schet is Entities.MTR_SCHET_LPU)
                     {
                         collection.AddCommand(commandGoToZapMTR);
                         collection.AddCommand(commandGoToSchetMTRbyZap);
@@ -623,19 +629,19 @@ namespace IXRARIX.Client
             // This check runs apart from the chain above, so it applies whatever was added before.
             if (bo is Entities.REQUESTS_TO_MO)
             {
-                collection.RemoveCommand(GEst.Metadata.Entity.OpenReestr_Reestrselect);
-                collection.RemoveCommand(GEst.Metadata.Entity.OpenReestr_Reestr);
+                collection.RemoveCommand(BaseObject.OpenFormCommandName);
+                collection.RemoveCommand(BaseObject.OpenFormCommandName);
                 if (context == this.Context)
                 {
                     collection.AddCommand(RaldaVia.Client.UI.Command.Create("Закрыть", "Close"), null, null);
                 }
             }//IF
 
-            // The correction submenu must already exist under this name on the act form, since the
-            // indexer is used directly.
+            // An object's command list has no submenus here: both correction commands go into the
+            // act's list.
             if (bo is Entities.OUTER_ACT)
             {
-                RaldaVia.Commands.Commands createSchetInWork = collection["Создать счёт в работе"];
+                CommandCollection createSchetInWork = collection;
                 createSchetInWork.AddCommand(commandSchetCorrectBySelectionProcess);
                 // The property builds a new command on each read, so changing its display mode
                 // here affects only this instance.

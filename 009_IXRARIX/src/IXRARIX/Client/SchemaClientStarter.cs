@@ -161,7 +161,7 @@ namespace IXRARIX.Client
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DictionariesClientModule"), typeof(DictionariesClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SchetItemFactCalculatingClientModule"), typeof(SchetItemFactCalculatingClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SchetItemFactSettingsClientModule"), typeof(SchetItemFactSettingsClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRClientModule"), typeof(EconomistMTRClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRClientModule"), typeof(EconomistMTRClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "AdministrationClientModule"), typeof(AdministrationClientModule));
 
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ListsClientModule"), typeof(ListsClientModule));
