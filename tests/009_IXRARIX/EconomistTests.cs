@@ -34,7 +34,7 @@ namespace Tests.IesClient
 
             public override void ClientModuleSchemaSpecificReg()
             {
-                foreach (string name in new[] { "EconomistOMSClientModule", "EconomistMTRextClientModule", "EconomistClientModule" })
+                foreach (string name in new[] { "EconomistOMSClientModule", "EconomistMTRextClientModule", "EconomistClientModule", "EconomistMTRClientModule" })
                     RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
             }
         }
@@ -123,6 +123,20 @@ namespace Tests.IesClient
             Assert.True(period.IsClosed.Value);
             var form = Assert.Single(MainForm.Form.MdiChildren).Controls.OfType<IXRARIX.Client.SchetPeriodForm>().Single();
             Assert.Same(period, form.Data);
+        }
+
+        [Fact]
+        public void IncomingMtrInvoicesFromMedicalOrganisationsListOnlyThoseNotWithheld()
+        {
+            // a new invoice is kept in the client's store under the key it is given
+            var invoices = Enumerable.Range(0, 3).Select(i => MTR_SCHET_LPU.GetInstance(true)).ToList();
+            stored.AddRange(invoices);
+            invoices[0].IsHold.Value = false;
+            invoices[2].IsHold.Value = true;
+            Menu("Счета-реестры", "Межтерриториальные счета", "Входящие счета МТР от МО").PerformClick();
+            var list = Ui.OpenForms().Concat(MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<Form>())).OfType<GEst.UI.StandardListForm>().Last();
+            var shown = list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => (MTR_SCHET_LPU)i.Tag);
+            Assert.Equal(invoices.Take(2), shown.OrderBy(invoices.IndexOf));
         }
 
         [Fact]
