@@ -6,81 +6,102 @@ using System.Linq;
 using System.Windows.Forms;
 using GEst.Client.ClientModules;
 using GEst.Common;
+using GEst.Expression;
 using GEst.UI.Common;
 using IXRARIX.Entities;
+using IXRARIX.Processes;
 using RaldaVia.Client;
+using RaldaVia.Client.UI;
+using Command = RaldaVia.Client.UI.Command;
 using RaldaVia.Common;
 using RaldaVia.SDProcessing;
+using Path = System.IO.Path;
 
 namespace IXRARIX.Client
 {
 	internal partial class LoadPaymentClientModule : ClientModuleBase, IContextCommandProvider
 	{
+		// The module's processes (the toolbar's feature keys too) and the context of the existing-payment picker;
+		// no copy declares them, so they stand under their own names.
+		const string LoadPayOrderBUH = "LoadPayOrderBUH";
+		const string LoadFomsPaymentTFOMS = "LoadFomsPaymentTFOMS";
+		const string UnloadPayOrderBUH = "UnloadPayOrderBUH";
+		const string ConvertToFomsPayment = "ConvertToFomsPayment";
+		const string LoadPaymentTreasury = "LoadPaymentTreasury";
+		const string UnloadPaymentPackFile = "UnloadPaymentPackFile";
+		const string UnLoadFomsPayment = "UnLoadFomsPayment";
+		const string UnLoadSchetsFomsPayment = "UnLoadSchetsFomsPayment";
+		const string SetSchetToOrder = "SetSchetToOrder";
+		const string ClearSchetFromOrder = "ClearSchetFromOrder";
+		const string SelectExistingPayments = "SelectExistingPayments";
+
+		bool ManualOrderAttachmentEnable;
+
 		public static bool IsLoaded {
-			get { return ClientModulesProcessor.IsModuleLoaded(new ModuleInfo("IES", "ContractClientModule")); }
+			get { return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "ContractClientModule")); }
 		}
 
 		public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
 		{
 			ManualOrderAttachmentEnable = features["ManualOrderAttachmentEnable"] != null;
 
-			var paymentCommands = commands.AddCategory("Счета-реестры/Межтерриториальные счета/Платежные поручения");
-			var fpIs = new FilterPair(new ColumnExpression(FomsPaymentEntity.DirectionColumn), new EntityParameter(0, "IES.FOMS_PAYMENT", "PaymentIs"));
-			var cmdIs = new CommandFilter
+			var paymentCommands = commands.AddCommand("Счета-реестры/Межтерриториальные счета/Платежные поручения");
+			var fpIs = new Criterion(new GEst.Expression.Path(FOMS_PAYMENT.sichPaymentIs), new ChoiceOperand(0, "IES.FOMS_PAYMENT", "PaymentIs"));
+			var cmdIs = new CommandReestrOpenForm
 			{
-				ToolbarItemText = "Платежные поручения входящие",
-				ObjectName = "IES.FOMS_PAYMENT",
-				ShowFilteredCommand = true,
-				ColorExpressionDataSource = "COLOR_TYPE",
-				FilterName = "Payment_IN",
-				FilterCollection = fpIs
+				DisplayName = "Платежные поручения входящие",
+				RelationName = "IES.FOMS_PAYMENT",
+				ApplyRequestTypeToReestrCollection = true,
+				IconKey = "COLOR_TYPE",
+				CollectionName = "Payment_IN",
+				Filter = fpIs
 			};
-			paymentCommands.Add(ToolbarCommands.Prepare(UICommand.FromCommandFilter(cmdIs)));
+			paymentCommands.Add(Command.CreateOpenForm(cmdIs));
 
-			var fpOut = new FilterPair(new ColumnExpression(FomsPaymentEntity.DirectionColumn), new EntityParameter(1, "IES.FOMS_PAYMENT", "PaymentIs"));
-			var cmdOut = new CommandFilter
+			var fpOut = new Criterion(new GEst.Expression.Path(FOMS_PAYMENT.sichPaymentIs), new ChoiceOperand(1, "IES.FOMS_PAYMENT", "PaymentIs"));
+			var cmdOut = new CommandReestrOpenForm
 			{
-				ToolbarItemText = "Платежные поручения исходящие",
-				ObjectName = "IES.FOMS_PAYMENT",
-				ShowFilteredCommand = true,
-				ColorExpressionDataSource = "COLOR_TYPE",
-				FilterName = "Payment_OUT",
-				FilterCollection = fpOut
+				DisplayName = "Платежные поручения исходящие",
+				RelationName = "IES.FOMS_PAYMENT",
+				ApplyRequestTypeToReestrCollection = true,
+				IconKey = "COLOR_TYPE",
+				CollectionName = "Payment_OUT",
+				Filter = fpOut
 			};
-			paymentCommands.Add(ToolbarCommands.Prepare(UICommand.FromCommandFilter(cmdOut)));
+			paymentCommands.Add(Command.CreateOpenForm(cmdOut));
 
 			if (ManualOrderAttachmentEnable)
 			{
-				var cmdLocal = new CommandFilter
+				var cmdLocal = new CommandReestrOpenForm
 				{
-					ToolbarItemText = "Платежные поручения бухгалтерия",
-					ObjectName = "IES.PAYMENT_ORDER",
-					ShowFilteredCommand = true,
-					ColorExpressionDataSource = "COLOR_TYPE",
-					FilterName = "Payment_LOCAL",
+					DisplayName = "Платежные поручения бухгалтерия",
+					RelationName = "IES.PAYMENT_ORDER",
+					ApplyRequestTypeToReestrCollection = true,
+					IconKey = "COLOR_TYPE",
+					CollectionName = "Payment_LOCAL",
 				};
-				paymentCommands.Add(ToolbarCommands.Prepare(UICommand.FromCommandFilter(cmdLocal)));
+				paymentCommands.Add(Command.CreateOpenForm(cmdLocal));
 			}
-			var toolbar = commands.AddCategory("ТулбарДляОператоров");
+			var toolbar = commands.AddCommand("ТулбарДляОператоров");
 			if (features[LoadPaymentTreasury] != null)
 			{
-				toolbar.AddCommand(new UICommand("Загрузка платёжек казначейства", LoadPaymentTreasury), "IES.Client", "IES.Client.Resources.document_revert.ico", CommandOrder.Last);
+				toolbar.AddCommand(Command.CreateProcess("Загрузка платёжек казначейства", LoadPaymentTreasury), "IES.Client", "IES.Client.Resources.document_revert.ico", CommandDisplayMode.ImageAndText);
 			}
 			if (features[LoadPayOrderBUH] != null)
 			{
-				toolbar.AddCommand(new UICommand("Загрузка платежных поручений(рег.)", LoadPayOrderBUH), "IES.Client", "IES.Client.Resources.document_revert.ico", CommandOrder.Last);
+				toolbar.AddCommand(Command.CreateProcess("Загрузка платежных поручений(рег.)", LoadPayOrderBUH), "IES.Client", "IES.Client.Resources.document_revert.ico", CommandDisplayMode.ImageAndText);
 			}
 			if (features[LoadFomsPaymentTFOMS] != null)
 			{
-				toolbar.AddCommand(new UICommand("Загрузка сведений об оплате(фед.)", LoadFomsPaymentTFOMS), "IES.Client", "IES.Client.Resources.download.ico", CommandOrder.Last);
+				toolbar.AddCommand(Command.CreateProcess("Загрузка сведений об оплате(фед.)", LoadFomsPaymentTFOMS), "IES.Client", "IES.Client.Resources.download.ico", CommandDisplayMode.ImageAndText);
 			}
 			if (features[ConvertToFomsPayment] != null)
 			{
-				toolbar.AddCommand(new UICommand("Создать Федеральные платежные поручения", ConvertToFomsPayment), "IES.Client", "IES.Client.Resources.download.ico", CommandOrder.Last);
+				toolbar.AddCommand(Command.CreateProcess("Создать Федеральные платежные поручения", ConvertToFomsPayment), "IES.Client", "IES.Client.Resources.download.ico", CommandDisplayMode.ImageAndText);
 			}
 			if (features[UnloadPaymentPackFile] != null)
 			{
-				toolbar.AddCommand(new UICommand("Выгрузка платёжных поручений(рег.)", UnloadPaymentPackFile), "IES.Client", "IES.Client.Resources.download.ico", CommandOrder.Last);
+				toolbar.AddCommand(Command.CreateProcess("Выгрузка платёжных поручений(рег.)", UnloadPaymentPackFile), "IES.Client", "IES.Client.Resources.download.ico", CommandDisplayMode.ImageAndText);
 			}
 		}
 
@@ -112,12 +133,12 @@ namespace IXRARIX.Client
 			{
 				case "COMMAND_OPEN_FORM":
 				{
-					EntityBase entity = null;
+					BaseObject entity = null;
 					IForm form = null;
-					if (process.Object is EntityBase)
+					if (process.Object is BaseObject)
 					{
-						entity = (EntityBase)process.Object;
-						switch (entity.EntityState.EntityName)
+						entity = (BaseObject)process.Object;
+						switch (entity.DataName)
 						{
 							case "IES.FOMS_PAYMENT":
 								form = new PaymentFomsForm();
@@ -144,56 +165,53 @@ namespace IXRARIX.Client
 						var packet = File.ReadAllBytes(od.FileName);
 						if (packet.Length > 0)
 						{
-							var tree = (ProcessImportObject)EntityBase.CreateNewEntity("IES.PROCESS_IMPORT_OBJECT", true);
-							tree.Ochered.Value = 0;
-							tree.PotokNum.Value = 0;
-							tree.Paket.Value = 10;
-							tree.SetFile(packet, false);
-							tree.FileName.Value = Path.GetFileName(od.FileName);
-							var result = HL7MessageProcessing.ParseHL7(tree, null);
-							if (result.Objects != null && result.Result != null)
+							var tree = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance("IES.PROCESS_IMPORT_OBJECT", true);
+							tree.LoadFrom.Value = 0;
+							tree.LoadType.Value = 0;
+							tree.ImportRecord = Utils.GetImportRecord(10);
+							tree.LoadFile(packet, false);
+							tree.Filename.Value = Path.GetFileName(od.FileName);
+							var result = ImportDataProcess.Run(tree, null);
+							if (result.Tag != null && result.obj != null)
 							{
-								var pack = result.Result as PaymentPackEntity;
+								var pack = result.obj as PAYMENT_ORDER_PACK_FILE;
 								if (pack != null)
 								{
-									var objects = (EntityCollection)result.Objects;
+									var objects = ((IEnumerable<BaseObject>)result.Tag).ToList();
 									// The key array's element type is taken from the first
 									// object's key, so every key in the collection must share that
 									// type; an empty collection would fail here, since objects[0]
 									// is read before the count is checked.
-									var t = Array.CreateInstance(objects[0].GetKeyValue().GetType(), objects.Count);
+									var t = Array.CreateInstance(objects[0].PrimaryKey.GetType(), objects.Count);
 									for (int i = 0; i < t.Length; i++)
 									{
-										t.SetValue(objects[i].GetKeyValue(), i);
+										t.SetValue(objects[i].PrimaryKey, i);
 									}
 
 									// Shows only the orders from this file that still have no
 									// invoice, so the operator can attach them in the modal list
 									// before the check below runs.
-									var ef = new ExpressionExp();
-									ef.AddArguments(new FilterPair(new ColumnExpression(PayOrderEntity.IdColumn), new ValueExpression(t), FilterType.IS_IN));
-									ef.AddArguments(new FilterPair(new ColumnExpression(PayOrderEntity.SchetColumn), new ValueExpression(null)));
-									var cmdWithoutSchet = new CommandFilter
+									var ef = new Criteria();
+									ef.Add(new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.siaPaymentOrderID), new ConstOperand(t), CriterionOperator.In));
+									ef.Add(new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.sipSchet), new ConstOperand(null)));
+									var cmdWithoutSchet = new GEst.Common.UI.StandardListFormParameters
 									{
-										ObjectName = "IES.PAYMENT_ORDER",
-										FilterCollection = ef,
-										AllowEdit = false,
-										FilterName = "PaymentOrderWithoutSchet"
+										Entity = "IES.PAYMENT_ORDER",
+										Condition = ef,
+										Title = "PaymentOrderWithoutSchet"
 									};
-									var selectDep = CommandsProcessor.CreateProcess(cmdWithoutSchet);
 									// The window must be modal so that the check for unlinked
 									// orders runs only after the operator closes it.
-									selectDep.SetParameterValue("ForceModal", true);
-									selectDep.Run();
-									var query = new EntityQuery("IES.PAYMENT_ORDER");
-									var ef2 = new ExpressionExp();
-									ef2.AddArguments(new FilterPair(PayOrderEntity.PackColumn, new EntityReference(pack, null)));
-									ef2.AddArguments(new FilterPair(PayOrderEntity.SchetColumn, new ValueExpression(null)));
-									query.Filter = ef2;
+									GEst.Processes.UI.OpenListProcess.OpenListModal(cmdWithoutSchet);
+									var query = new Query("IES.PAYMENT_ORDER");
+									var ef2 = new Criteria();
+									ef2.Add(new Criterion(PAYMENT_ORDER.sipPaymentOrderPackFile, new ConstOperand(pack)));
+									ef2.Add(new Criterion(PAYMENT_ORDER.sipSchet, new ConstOperand(null)));
+									query.Condition = ef2;
 									// Any order in the pack still without an invoice causes the
 									// whole pack to be deleted, not just those orders. An import
 									// therefore either links every order or leaves nothing behind.
-									if (query.GetEntities().Count > 0)
+									if (query.Run().Count > 0)
 									{
 										MessageBox.Show(@"Остались платёжные поручения, у которых не проставлен счёт, весь пакет будет удален!");
 										pack.Delete();
@@ -207,7 +225,7 @@ namespace IXRARIX.Client
 							// Reached when parsing did not produce a payment pack; each entry in
 							// MessageTypes is written as a text file named by its key, in
 							// Windows-1251.
-							if (result.MessageTypes.Count > 0)
+							if (result.Files.Count > 0)
 							{
 								var folderDialog = new FolderBrowserDialog();
 								folderDialog.ShowNewFolderButton = true;
@@ -215,9 +233,9 @@ namespace IXRARIX.Client
 								if (folderDialog.ShowDialog() == DialogResult.OK)
 								{
 									var path = folderDialog.SelectedPath;
-									foreach (var s in result.MessageTypes.Keys)
+									foreach (var s in result.Files.Keys)
 									{
-										File.WriteAllText(Path.Combine(path, s), (string)result.MessageTypes[s].Content, System.Text.Encoding.GetEncoding(1251));
+										File.WriteAllText(Path.Combine(path, s), (string)result.Files[s].File, System.Text.Encoding.GetEncoding(1251));
 									}
 								}
 							}
@@ -234,14 +252,14 @@ namespace IXRARIX.Client
 						var packet = File.ReadAllBytes(od.FileName);
 						if (packet.Length > 0)
 						{
-							var tree = (ProcessImportObject)EntityBase.CreateNewEntity("IES.PROCESS_IMPORT_OBJECT", true);
-							tree.Ochered.Value = 0;
-							tree.PotokNum.Value = 0;
-							tree.Paket.Value = 19; // Загрузка входящих сведений об оплате ФОМС
-							tree.SetFile(packet, false);
-							tree.FileName.Value = Path.GetFileName(od.FileName);
-							var result = HL7MessageProcessing.ParseHL7(tree, null);
-							if (result != null && result.MessageTypes.Count > 0)
+							var tree = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance("IES.PROCESS_IMPORT_OBJECT", true);
+							tree.LoadFrom.Value = 0;
+							tree.LoadType.Value = 0;
+							tree.ImportRecord = Utils.GetImportRecord(19); // Загрузка входящих сведений об оплате ФОМС
+							tree.LoadFile(packet, false);
+							tree.Filename.Value = Path.GetFileName(od.FileName);
+							var result = ImportDataProcess.Run(tree, null);
+							if (result != null && result.Files.Count > 0)
 							{
 								var folderDialog = new FolderBrowserDialog();
 								folderDialog.ShowNewFolderButton = true;
@@ -249,9 +267,9 @@ namespace IXRARIX.Client
 								if (folderDialog.ShowDialog() == DialogResult.OK)
 								{
 									var path = folderDialog.SelectedPath;
-									foreach (var s in result.MessageTypes.Keys)
+									foreach (var s in result.Files.Keys)
 									{
-										File.WriteAllText(Path.Combine(path, s), (string)result.MessageTypes[s].Content, System.Text.Encoding.GetEncoding(1251));
+										File.WriteAllText(Path.Combine(path, s), (string)result.Files[s].File, System.Text.Encoding.GetEncoding(1251));
 									}
 								}
 							}
@@ -265,7 +283,7 @@ namespace IXRARIX.Client
 					var pathorders = Utils.GetPathParamFromProcess(process, "UnloadPayOrderBUHPath", out _);
 					if (pathorders != string.Empty)
 					{
-						var cm = PaymentProcesses.CreateUnloadPayOrderBUH((MTRSchetEntity)process.Object);
+						var cm = PaymentProcesses.CreateUnloadPayOrderBUH((MTR_SCHET)process.Object);
 						var result = cm.Run();
 						var st = (byte[])result[cm];
 						var param = (string)result["ParamName"];
@@ -285,7 +303,7 @@ namespace IXRARIX.Client
 					if (fomsPath != string.Empty)
 					{
 						count2--;
-						var cm = PaymentProcesses.CreateUnloadFomsPayment((FomsPaymentEntity)process.Object);
+						var cm = PaymentProcesses.CreateUnloadFomsPayment((FOMS_PAYMENT)process.Object);
 						var result = cm.Run();
 						// A null result means the order has no attached invoices. The method
 						// returns at once, so no file is written and later messages are skipped.
@@ -314,29 +332,29 @@ namespace IXRARIX.Client
 				}
 				case ConvertToFomsPayment:
 				{
-					var ef = new ExpressionExp();
-					ef.AddArguments(new FilterPair(new ColumnExpression(PayOrderEntity.OperationDateColumn), new QueryParameter(DataType.DateTime, @"Дата с", false, null), FilterType.GREATER_OR_EQUAL));
+					var ef = new Criteria();
+					ef.Add(new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.siaOrderDate), new UserQueryOperand(DataType.DateTime, @"Дата с"), CriterionOperator.GreaterEqual));
 					// The upper date bound is optional: the OR passes when the "Дата по" parameter
 					// is left empty. Both entries share that name, so one value serves both.
-					var ef2 = new ExpressionExp(OperationType.OR);
-					ef2.AddArguments(new FilterPair(new ColumnExpression(PayOrderEntity.OperationDateColumn), new QueryParameter(DataType.DateTime, @"Дата по", false, null), FilterType.LESS_OR_EQUAL));
-					ef2.AddArguments(new QueryParameter(DataType.DateTime, @"Дата по", true, null));
-					ef.AddArguments(ef2);
+					var ef2 = new Criteria(ConditionType.Or);
+					ef2.Add(new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.siaOrderDate), new UserQueryOperand(DataType.DateTime, @"Дата по"), CriterionOperator.LessEqual));
+					ef2.Add(new Criterion(new UserQueryOperand(DataType.DateTime, @"Дата по"), new ConstOperand(null)));
+					ef.Add(ef2);
 					// Limits the query to orders that are not yet linked to a federal payment
 					// order, so repeated runs do not convert them twice.
-					ef.AddArguments(new FilterPair(new ColumnExpression(PayOrderEntity.FomsPaymentColumn), new EntityReference(@"IES.FOMS_PAYMENT", null, null)));
-					var query = new EntityQuery("IES.PAYMENT_ORDER");
-					var parameters = new List<QueryParameter>();
-					QueryParameter.CollectParameters(ef, parameters);
+					ef.Add(new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.sipFomsPayment), new ConstOperand(null)));
+					var query = new Query("IES.PAYMENT_ORDER");
+					var parameters = new List<UserQueryOperand>();
+					UserQueryOperand.CollectUserQueryOperands(ef, parameters);
 					// A null result means the operator cancelled the dialog, and then nothing is
 					// queried.
-					var values = QueryParameter.AskValues(parameters);
+					var values = UserQueryOperand.ResolveUserQueryOperands(parameters);
 
 					if (values != null)
 					{
-						QueryParameter.ApplyValues(ef, values);
-						query.Filter = ef;
-						var orders = query.GetEntities();
+						UserQueryOperand.ImportResolvedUserQueries(ef, values);
+						query.Condition = ef;
+						var orders = query.Run();
 						if (orders.Count > 0)
 						{
 							var cm = PaymentProcesses.CreateConvertToFomsPayment(orders);
@@ -354,31 +372,31 @@ namespace IXRARIX.Client
 					var pathSchet = Utils.GetPathParamFromProcess(process, "UnLoadSchetsFomsPaymentPath", out _);
 					if (pathSchet != string.Empty)
 					{
-						var schet = (MTRSchetEntity)process.Object;
-						var qr = new EntityQuery("IES.PAYMENT_ORDER");
-						qr.Filter = new FilterPair(new ColumnExpression(PayOrderEntity.SchetColumn), new EntityReference(schet, null));
-						var result = qr.GetEntities();
+						var schet = (MTR_SCHET)process.Object;
+						var qr = new Query("IES.PAYMENT_ORDER");
+						qr.Condition = new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.sipSchet), new ConstOperand(schet));
+						var result = qr.Run();
 						if (result.Count > 0)
 						{
-							PayOrderEntity order = null;
+							PAYMENT_ORDER order = null;
 							// With several orders on one invoice, the operator picks one.
 							// Cancelling leaves order null and writes nothing.
 							if (result.Count > 1)
 							{
-								var uiq = new CommandFilter
+								var uiq = new SelectListByCriteriaCommand
 								{
-									ObjectName = "IES.PAYMENT_ORDER",
-									FilterCollection = new FilterPair(new ColumnExpression(PayOrderEntity.SchetColumn), new EntityReference(schet, null))
+									Type = "IES.PAYMENT_ORDER",
+									Criteria = new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.sipSchet), new ConstOperand(schet))
 								};
-								var mbent = CommandsProcessor.ProcessCommand(uiq);
+								var mbent = uiq.ExecuteSingle();
 								if (mbent != null)
 								{
-									order = (PayOrderEntity)mbent;
+									order = (PAYMENT_ORDER)mbent;
 								}
 							}
 							else
 							{
-								order = (PayOrderEntity)result[0];
+								order = (PAYMENT_ORDER)result[0];
 							}
 							if (order != null)
 							{
@@ -403,24 +421,24 @@ namespace IXRARIX.Client
 					// This is set before the picker opens, so the command stays on the client even
 					// if the operator cancels.
 					process.SendOnServer = false;
-					var parameters = new CommandFilter { ObjectName = "IES.MTR_SCHET" };
-					var session = CommandsProcessor.ProcessCommand(parameters);
+					var parameters = new SelectListByCriteriaCommand { Type = "IES.MTR_SCHET", ShowOnFoundOne = true };
+					var session = parameters.ExecuteSingle();
 					if (session != null)
 					{
-						var po = (PayOrderEntity)process.Object;
-						po.SetSchetLink((MTRSchetEntity)session);
+						var po = (PAYMENT_ORDER)process.Object;
+						po.Schet = (MTR_SCHET)session;
 						// The link change is only marked as changed here, not saved. Persisting it
 						// is left to the caller's save path.
-						po.MarkAsChanged();
+						po.Fields[PAYMENT_ORDER.pSchet].IsModified = true;
 					}
 					break;
 				}
 				case ClearSchetFromOrder:
 				{
 					process.SendOnServer = false;
-					var po = (PayOrderEntity)process.Object;
-					po.SetSchetLink(null);
-					po.MarkAsChanged();
+					var po = (PAYMENT_ORDER)process.Object;
+					po.Schet = null;
+					po.Fields[PAYMENT_ORDER.pSchet].IsModified = true;
 					break;
 				}
 				case LoadPaymentTreasury:
@@ -431,14 +449,14 @@ namespace IXRARIX.Client
 						var packet = File.ReadAllBytes(od.FileName);
 						if (packet.Length > 0)
 						{
-							var tree = (ProcessImportObject)EntityBase.CreateNewEntity("IES.PROCESS_IMPORT_OBJECT", true);
-							tree.Ochered.Value = 0;
-							tree.PotokNum.Value = 0;
-							tree.Paket.Value = 27;
-							tree.SetFile(packet, false);
-							tree.FileName.Value = Path.GetFileName(od.FileName);
-							var result = HL7MessageProcessing.ParseHL7(tree, null);
-							if (result != null && result.MessageTypes.Count > 0)
+							var tree = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance("IES.PROCESS_IMPORT_OBJECT", true);
+							tree.LoadFrom.Value = 0;
+							tree.LoadType.Value = 0;
+							tree.ImportRecord = Utils.GetImportRecord(27);
+							tree.LoadFile(packet, false);
+							tree.Filename.Value = Path.GetFileName(od.FileName);
+							var result = ImportDataProcess.Run(tree, null);
+							if (result != null && result.Files.Count > 0)
 							{
 								var folderDialog = new FolderBrowserDialog();
 								folderDialog.ShowNewFolderButton = true;
@@ -446,9 +464,9 @@ namespace IXRARIX.Client
 								if (folderDialog.ShowDialog() == DialogResult.OK)
 								{
 									var path = folderDialog.SelectedPath;
-									foreach (var s in result.MessageTypes.Keys)
+									foreach (var s in result.Files.Keys)
 									{
-										File.WriteAllText(Path.Combine(path, s), (string)result.MessageTypes[s].Content, System.Text.Encoding.GetEncoding(1251));
+										File.WriteAllText(Path.Combine(path, s), (string)result.Files[s].File, System.Text.Encoding.GetEncoding(1251));
 									}
 								}
 							}
@@ -472,76 +490,76 @@ namespace IXRARIX.Client
 					{
 						ConfigurationManager.AppSettings["UnloadPaymentPackFilePath"] =
 							folderDialog.SelectedPath;
-						var expFilterOrders = new ExpressionExp();
+						var expFilterOrders = new Criteria();
 
 						// Each optional text filter is an OR of three terms: the column match, the
 						// parameter being an empty string, and the parameter being unset. Any of
 						// them being true turns the filter off.
-						var efNumber = new ExpressionExp(OperationType.OR);
-						efNumber.AddArguments(new FilterPair(new ColumnExpression(new ExpressionBase[] { PayOrderEntity.SchetColumn, SchetEntityBase.NumberColumn }), new QueryParameter(DataType.String, @"Номер счета", false, null)));
-						efNumber.AddArguments(new FilterPair(new QueryParameter(DataType.String, @"Номер счета", false, null), new ValueExpression((object)"")));
-						efNumber.AddArguments(new QueryParameter(DataType.Boolean, @"Номер счета", true, null));
-						expFilterOrders.AddArguments(efNumber);
+						var efNumber = new Criteria(ConditionType.Or);
+						efNumber.Add(new Criterion(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipSchet, SCHET.siaNSCHET }), new UserQueryOperand(DataType.String, @"Номер счета")));
+						efNumber.Add(new Criterion(new UserQueryOperand(DataType.String, @"Номер счета"), new ConstOperand((object)"")));
+						efNumber.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"Номер счета"), new ConstOperand(null)));
+						expFilterOrders.Add(efNumber);
 
-						var efOkato = new ExpressionExp(OperationType.OR);
-						efOkato.AddArguments(new FilterPair(new ColumnExpression(new ExpressionBase[] { PayOrderEntity.SchetColumn, new EntityCastExpression("IES.MTR_SCHET"), MTRSchetEntity.OkatoColumn }), new QueryParameter(DataType.String, @"ОКАТО территории", false, null)));
-						efOkato.AddArguments(new FilterPair(new QueryParameter(DataType.String, @"ОКАТО территории", false, null), new ValueExpression((object)"")));
-						efOkato.AddArguments(new QueryParameter(DataType.Boolean, @"ОКАТО территории", true, null));
-						expFilterOrders.AddArguments(efOkato);
+						var efOkato = new Criteria(ConditionType.Or);
+						efOkato.Add(new Criterion(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipSchet, new StepAs("IES.MTR_SCHET"), MTR_SCHET.siaC_OKATO1 }), new UserQueryOperand(DataType.String, @"ОКАТО территории")));
+						efOkato.Add(new Criterion(new UserQueryOperand(DataType.String, @"ОКАТО территории"), new ConstOperand((object)"")));
+						efOkato.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"ОКАТО территории"), new ConstOperand(null)));
+						expFilterOrders.Add(efOkato);
 
-						var efSchetDate = new ExpressionExp();
+						var efSchetDate = new Criteria();
 						// Each date bound can be left empty on its own; the two bounds are
 						// combined with AND.
-						var efSchetDateFrom = new ExpressionExp(OperationType.OR);
-						efSchetDateFrom.AddArguments(new FilterPair(new ColumnExpression(new ExpressionBase[] { PayOrderEntity.SchetColumn, SchetEntityBase.DateColumn }), new QueryParameter(DataType.DateTime, @"Дата выставления с", false, null), FilterType.GREATER_OR_EQUAL));
-						efSchetDateFrom.AddArguments(new QueryParameter(DataType.Boolean, @"Дата выставления с", true, null));
-						efSchetDate.AddArguments(efSchetDateFrom);
-						var efSchetDateTo = new ExpressionExp(OperationType.OR);
-						efSchetDateTo.AddArguments(new FilterPair(new ColumnExpression(new ExpressionBase[] { PayOrderEntity.SchetColumn, SchetEntityBase.DateColumn }), new QueryParameter(DataType.DateTime, @"Дата выставления по", false, null), FilterType.LESS_OR_EQUAL));
-						efSchetDateTo.AddArguments(new QueryParameter(DataType.Boolean, @"Дата выставления по", true, null));
-						efSchetDate.AddArguments(efSchetDateTo);
-						expFilterOrders.AddArguments(efSchetDate);
+						var efSchetDateFrom = new Criteria(ConditionType.Or);
+						efSchetDateFrom.Add(new Criterion(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipSchet, SCHET.siaDSCHET }), new UserQueryOperand(DataType.DateTime, @"Дата выставления с"), CriterionOperator.GreaterEqual));
+						efSchetDateFrom.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"Дата выставления с"), new ConstOperand(null)));
+						efSchetDate.Add(efSchetDateFrom);
+						var efSchetDateTo = new Criteria(ConditionType.Or);
+						efSchetDateTo.Add(new Criterion(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipSchet, SCHET.siaDSCHET }), new UserQueryOperand(DataType.DateTime, @"Дата выставления по"), CriterionOperator.LessEqual));
+						efSchetDateTo.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"Дата выставления по"), new ConstOperand(null)));
+						efSchetDate.Add(efSchetDateTo);
+						expFilterOrders.Add(efSchetDate);
 
-						var efStatementNumber = new ExpressionExp(OperationType.OR);
-						efStatementNumber.AddArguments(new FilterPair(new ColumnExpression(PayOrderEntity.StatementNumberColumn), new QueryParameter(DataType.String, @"Номер выписки", false, null)));
-						efStatementNumber.AddArguments(new FilterPair(new QueryParameter(DataType.String, @"Номер выписки", false, null), new ValueExpression((object)"")));
-						efStatementNumber.AddArguments(new QueryParameter(DataType.Boolean, @"Номер выписки", true, null));
-						expFilterOrders.AddArguments(efStatementNumber);
+						var efStatementNumber = new Criteria(ConditionType.Or);
+						efStatementNumber.Add(new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.siaNumberTreasure), new UserQueryOperand(DataType.String, @"Номер выписки")));
+						efStatementNumber.Add(new Criterion(new UserQueryOperand(DataType.String, @"Номер выписки"), new ConstOperand((object)"")));
+						efStatementNumber.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"Номер выписки"), new ConstOperand(null)));
+						expFilterOrders.Add(efStatementNumber);
 
-						var efStatementDate = new ExpressionExp();
-						var efStatementDateFrom = new ExpressionExp(OperationType.OR);
-						efStatementDateFrom.AddArguments(new FilterPair(new ColumnExpression(PayOrderEntity.StatementDateColumn), new QueryParameter(DataType.DateTime, @"Дата выписки с", false, null), FilterType.GREATER_OR_EQUAL));
-						efStatementDateFrom.AddArguments(new QueryParameter(DataType.DateTime, @"Дата выписки с", true, null));
-						efStatementDate.AddArguments(efStatementDateFrom);
-						var efStatementDateTo = new ExpressionExp(OperationType.OR);
-						efStatementDateTo.AddArguments(new FilterPair(new ColumnExpression(PayOrderEntity.StatementDateColumn), new QueryParameter(DataType.DateTime, @"Дата выписки по", false, null), FilterType.LESS_OR_EQUAL));
-						efStatementDateTo.AddArguments(new QueryParameter(DataType.DateTime, @"Дата выписки по", true, null));
-						efStatementDate.AddArguments(efStatementDateTo);
-						expFilterOrders.AddArguments(efStatementDate);
+						var efStatementDate = new Criteria();
+						var efStatementDateFrom = new Criteria(ConditionType.Or);
+						efStatementDateFrom.Add(new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.siaTreasureDate), new UserQueryOperand(DataType.DateTime, @"Дата выписки с"), CriterionOperator.GreaterEqual));
+						efStatementDateFrom.Add(new Criterion(new UserQueryOperand(DataType.DateTime, @"Дата выписки с"), new ConstOperand(null)));
+						efStatementDate.Add(efStatementDateFrom);
+						var efStatementDateTo = new Criteria(ConditionType.Or);
+						efStatementDateTo.Add(new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.siaTreasureDate), new UserQueryOperand(DataType.DateTime, @"Дата выписки по"), CriterionOperator.LessEqual));
+						efStatementDateTo.Add(new Criterion(new UserQueryOperand(DataType.DateTime, @"Дата выписки по"), new ConstOperand(null)));
+						efStatementDate.Add(efStatementDateTo);
+						expFilterOrders.Add(efStatementDate);
 
-						var efFileName = new ExpressionExp(OperationType.OR);
+						var efFileName = new Criteria(ConditionType.Or);
 						// The file name is matched with LIKE, so the operator can enter a pattern
 						// rather than an exact name.
-						efFileName.AddArguments(new FilterPair(new ColumnExpression(new ExpressionBase[] { PayOrderEntity.PackColumn, ImportPackEntity.FileNameColumn }), new QueryParameter(DataType.String, @"Имя файла", false, null), FilterType.LIKE));
-						efFileName.AddArguments(new FilterPair(new QueryParameter(DataType.String, @"Имя файла", false, null), new ValueExpression((object)"")));
-						efFileName.AddArguments(new QueryParameter(DataType.Boolean, @"Имя файла", true, null));
-						expFilterOrders.AddArguments(efFileName);
+						efFileName.Add(new Criterion(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipPaymentOrderPackFile, RaldaVia.Entities.FILE.siaName }), new UserQueryOperand(DataType.String, @"Имя файла"), CriterionOperator.LIKE));
+						efFileName.Add(new Criterion(new UserQueryOperand(DataType.String, @"Имя файла"), new ConstOperand((object)"")));
+						efFileName.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"Имя файла"), new ConstOperand(null)));
+						expFilterOrders.Add(efFileName);
 
-						var query = new EntityQuery("IES.PAYMENT_ORDER");
-						query.SetSelectOptions(new SelectOptions());
+						var query = new Query("IES.PAYMENT_ORDER");
+						query.ReturnAttributes = new PathsCollection();
 						// The sender and receiver territory names and the federal direction are
 						// preloaded with the orders for use by the export.
-						query.Columns.Add(new ColumnExpression(new ExpressionBase[] { PayOrderEntity.SchetColumn, new EntityCastExpression("IES.MTR_SCHET"), MTRSchetEntity.SenderColumn, TerritoryEntity.NameColumn }));
-						query.Columns.Add(new ColumnExpression(new ExpressionBase[] { PayOrderEntity.SchetColumn, new EntityCastExpression("IES.MTR_SCHET"), MTRSchetEntity.ReceiverColumn, TerritoryEntity.NameColumn }));
-						query.Columns.Add(new ColumnExpression(new ExpressionBase[] { PayOrderEntity.FomsPaymentColumn, FomsPaymentEntity.DirectionColumn }));
-						var parameters = new List<QueryParameter>();
-						QueryParameter.CollectParameters(expFilterOrders, parameters);
-						var values = QueryParameter.AskValues(parameters);
+						query.ReturnAttributes.Add(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipSchet, new StepAs("IES.MTR_SCHET"), MTR_SCHET.sipTFOMS_IN, F001_TFOMS.siaTF_KOD }));
+						query.ReturnAttributes.Add(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipSchet, new StepAs("IES.MTR_SCHET"), MTR_SCHET.sipTFOMS_OUT, F001_TFOMS.siaTF_KOD }));
+						query.ReturnAttributes.Add(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipFomsPayment, FOMS_PAYMENT.sichPaymentIs }));
+						var parameters = new List<UserQueryOperand>();
+						UserQueryOperand.CollectUserQueryOperands(expFilterOrders, parameters);
+						var values = UserQueryOperand.ResolveUserQueryOperands(parameters);
 						if (values != null)
 						{
-							QueryParameter.ApplyValues(expFilterOrders, values);
-							query.Filter = expFilterOrders;
-							var orders = query.GetEntities();
+							UserQueryOperand.ImportResolvedUserQueries(expFilterOrders, values);
+							query.Condition = expFilterOrders;
+							var orders = query.Run();
 							if (orders.Count > 0)
 							{
 								var cm = PaymentProcesses.CreateUnloadPaymentPack(orders);
@@ -570,31 +588,31 @@ namespace IXRARIX.Client
 		{
 			// Exporting the order for accounting is offered only on issued or received invoices
 			// and only in the operator context.
-			if (child is VystavSchetaEntity || child is PostupSchetaEntity)
+			if (child is MTR_SCHET_IN || child is MTR_SCHET_CORRECT)
 			{
 				if (context == "operator")
 				{
-					collection.AddUICommand(UICommand.CreateContextCommand("Выгрузить платежное поручение для бухгалтерии", UnloadPayOrderBUH), null, null);
+					collection.AddToAll(ProcessCommand.CreateForObject("Выгрузить платежное поручение для бухгалтерии", UnloadPayOrderBUH), null, null);
 				}
 			}
 
-			if (child is MTRSchetEntity && context == "operator")
+			if (child is MTR_SCHET && context == "operator")
 			{
-				collection.AddUICommand(UICommand.CreateContextCommand("Выгрузить Федеральное платёжное поручение", UnLoadSchetsFomsPayment), null, null);
+				collection.AddToAll(ProcessCommand.CreateForObject("Выгрузить Федеральное платёжное поручение", UnLoadSchetsFomsPayment), null, null);
 			}
-			if (child is FomsPaymentEntity)
+			if (child is FOMS_PAYMENT)
 			{
-				collection.AddUICommand(UICommand.CreateContextCommand("Выгрузить платёжное поручение", UnLoadFomsPayment), null, null);
+				collection.AddToAll(ProcessCommand.CreateForObject("Выгрузить платёжное поручение", UnLoadFomsPayment), null, null);
 			}
-			var po = child as PayOrderEntity;
+			var po = child as PAYMENT_ORDER;
 			if (po != null)
 			{
 				// In the existing-payment picker, orders can only be chosen, so the New and Edit
 				// commands are removed.
 				if (context != null && context.Equals(SelectExistingPayments))
 				{
-					collection.RemoveMenuCommands(EntityBase.CommandNew);
-					collection.RemoveMenuCommands(EntityBase.CommandEdit);
+					collection.RemoveByName(BaseObject.NewObjectCommandName);
+					collection.RemoveByName(BaseObject.OpenFormCommandName);
 				}
 
 				if (ManualOrderAttachmentEnable)
@@ -602,21 +620,21 @@ namespace IXRARIX.Client
 					// A structure request gets both link commands so that the menu layout is
 					// complete; per-entity requests below get only the command that fits the
 					// order's current state.
-					if (requestType == RequestType.Structure)
+					if (requestType == GEst.CommandsRequestType.All)
 					{
-						collection.AddUICommand(UICommand.CreateContextCommand("Указать счет", SetSchetToOrder), null, null);
-						collection.AddUICommand(UICommand.CreateContextCommand("Удалить ссылку на счет", ClearSchetFromOrder), null, null);
+						collection.AddToAll(ProcessCommand.CreateForObject("Указать счет", SetSchetToOrder), null, null);
+						collection.AddToAll(ProcessCommand.CreateForObject("Удалить ссылку на счет", ClearSchetFromOrder), null, null);
 						return;
 					}
 					// Unsaved orders (no EntityId) get no link commands.
-					if (po.EntityId != null)
+					if (po.PrimaryKey != null)
 					{
-						if (po.MTRSchetEntity == null)
+						if (po.Schet == null)
 						{
-							collection.AddUICommand(UICommand.CreateContextCommand("Указать счет", SetSchetToOrder), null, null);
+							collection.AddToAll(ProcessCommand.CreateForObject("Указать счет", SetSchetToOrder), null, null);
 							return;
 						}
-						collection.AddUICommand(UICommand.CreateContextCommand("Удалить ссылку на счет", ClearSchetFromOrder), null, null);
+						collection.AddToAll(ProcessCommand.CreateForObject("Удалить ссылку на счет", ClearSchetFromOrder), null, null);
 					}
 				}
 

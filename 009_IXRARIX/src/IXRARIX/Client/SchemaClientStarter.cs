@@ -115,7 +115,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FlkSchemaClientModule"), typeof(FlkSchemaClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FSSClientModule"), typeof(FSSClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "JournalClientModule"), typeof(JournalClientModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadPaymentClientModule"), typeof(LoadPaymentClientModule));   
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadPaymentClientModule"), typeof(LoadPaymentClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LpuImportClientModule"), typeof(LpuImportClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MainOfficeClientModule"), typeof(MainOfficeClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseClientModule"), typeof(MedicalExpertiseClientModule));   
