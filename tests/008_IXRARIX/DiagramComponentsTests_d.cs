@@ -223,6 +223,41 @@ namespace Tests.IesServer
 			Assert.Same(Assert.Single(Apartment.Root.GetObjects(FRZL_MESSAGE_PACK._Entity)), messages.Single(m => m.SchetZap.FAM.Value == "Иванов").FrzlMessagePack);
 		}
 		[Fact]
+		public void TheCashieringStepClearsTheInvoicesEarlierCasesClosesItAndHandsOnANewProcessObject()
+		{
+			var starter = Starter(new KernelProcessHandler());
+			var apartment = new Apartment();
+			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
+			var schet = MTR_SCHET_LPU.GetInstance(true, apartment);
+			var zap = OMS_SCHET_ZAP.GetInstance(true, apartment);
+			zap.Schet = schet;
+			var sluch = OMS_SCHET_SLUCH.GetInstance(true, apartment);
+			sluch.SchetZap = zap;
+			var outZap = MTR_SCHET_ZAP.GetInstance(true, apartment);
+			outZap.Schet = MTR_SCHET_OUT.GetInstance(true, apartment);
+			var cashiered = MTR_SCHET_SLUCH.GetInstance(true, apartment);
+			cashiered.SchetZap = outZap;
+			cashiered.OmsSchetSluch = sluch;
+			var pos = PROCESS_OBJECT_SCHET.GetInstance(true, apartment);
+			pos.Schet = schet;
+			pos.NSCHET.Value = "17";
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			starter.StartSchemas();
+			ProcessManager.Start();
+			Process.Runner = new ApplicationServer(new string[0]);
+			var po = new ProcessObject { Object = pos };
+
+			new SchetMtrOutCreateProcessItem().RunProcess(new ProcessInfo(), po);
+
+			Assert.Empty(Apartment.Root.GetObjects(MTR_SCHET_SLUCH._Entity));
+			Assert.Equal(1, schet.ALRITOCheckStatus.Value);
+			var next = Assert.IsType<PROCESS_OBJECT_SCHET>(po.Object);
+			Assert.NotSame(pos, next);
+			Assert.Equal("17", next.NSCHET.Value);
+			Assert.Equal(schet.SchetID.Value, next.Schet.SchetID.Value);
+		}
+		[Fact]
 		public void AnExceptionItemStopsTheObjectWithItsMessageOnlyWhenItsConditionHolds()
 		{
 			var item = new ExceptionProcessItem();

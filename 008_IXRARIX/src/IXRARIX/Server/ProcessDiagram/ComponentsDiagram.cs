@@ -92,7 +92,7 @@ namespace IXRARIX.Server.ProcessDiagram
 			Current.RegisterType(typeof(SendMessageProcessItem), "Отправка сообщений в ЦС ЕРЗ");
 			//[not built yet] Current.RegisterType(typeof(WaitFileProcessItem), "Ожидание файла");
 			//[not built yet] Current.RegisterType(typeof(ResponseProcessItem), "Обработка ответов ЦС");
-			//[not built yet] Current.RegisterType(typeof(SchetMtrOutCreateProcessItem), "Раскассирование");
+			Current.RegisterType(typeof(SchetMtrOutCreateProcessItem), "Раскассирование");
 			Current.RegisterType(typeof(SPExecProcessItem), "Выполнение хранимой процедуры");
 			Current.RegisterType(typeof(LogProcessItem), "Логирование");
 			Current.RegisterType(typeof(AnswerProcessItem), "Ответ в интеграционную очередь");
