@@ -18,6 +18,8 @@ using GEst.Common;
 using System.Configuration;
 using System.Windows.Forms.VisualStyles;
 using RaldaVia.Expressions;
+using Path = GEst.Expression.Path;
+using Entity = GEst.Common.BaseObject;
 
 namespace IXRARIX.Client
 {

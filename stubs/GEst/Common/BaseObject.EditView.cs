@@ -1,0 +1,74 @@
+// Stands in for the framework's other editing API on an object (GEst.Common: BeginEdit, BeginEditContext,
+// LoadPropertyValue, UpdateView, SaveView, SetValue/GetValue by attribute, GetId, To_String): the attributes
+// named by BeginEdit are the object's FetchAttributes, UpdateView fetches them, SaveView saves the object.
+using System;
+using System.Linq;
+using GEst.Expression;
+
+namespace GEst.Common
+{
+	/// <summary>Attribute paths to load into an object together (LoadPropertyValue).</summary>
+	public partial class BeginEditContext
+	{
+		public PathsCollection Paths { get; } = new PathsCollection();
+
+		public BeginEditContext(params ILexem[] steps)
+		{
+			if (steps.Length > 0)
+				BeginEdit(steps);
+		}
+
+		public void BeginEdit(params ILexem[] steps)
+		{
+			Paths.Add(steps.Length == 1 && steps[0] is Path ? (Path)steps[0] : new Path(steps));
+		}
+	}
+
+	public abstract partial class BaseObject
+	{
+		/// <summary>Names an attribute path to load with the next UpdateView.</summary>
+		public void BeginEdit(params ILexem[] steps)
+		{
+			FetchAttributes.Add(steps.Length == 1 && steps[0] is Path ? (Path)steps[0] : new Path(steps));
+		}
+
+		public void LoadPropertyValue(BeginEditContext context)
+		{
+			foreach (Path path in context.Paths)
+				FetchAttributes.Add(path);
+		}
+
+		/// <summary>Loads the attributes named by BeginEdit/LoadPropertyValue.</summary>
+		public void UpdateView()
+		{
+			Fetch(false);
+		}
+
+		public void SaveView()
+		{
+			Save();
+		}
+
+		public void SetValue(string attribute, object value)
+		{
+			SetAttribute(attribute, value);
+		}
+
+		public void SetValue(ILexem path, object value)
+		{
+			SetAttribute(path, value);
+		}
+
+		public object GetValue(ILexem path)
+		{
+			return GetAttribute(path);
+		}
+
+		public object GetId()
+		{
+			return PrimaryKey;
+		}
+
+		public string To_String { get { return ToString(); } }
+	}
+}

@@ -1,0 +1,29 @@
+// Stands in for the field calls of the framework's other editing API (GEst.Common.Fields): GetValue, SetValue/Set,
+// SetEmpty, IsEmpty() and the To_* conversions of a field's value.
+using System;
+using System.Globalization;
+
+namespace GEst.Common.Fields
+{
+	public abstract partial class ObjectField
+	{
+		public string To_String { get { return System.Convert.ToString(Value, CultureInfo.CurrentCulture); } }
+
+		public int To_Int32() { return System.Convert.ToInt32(Value); }
+
+		public decimal To_Decimal() { return System.Convert.ToDecimal(Value); }
+
+		public void Set(object newValue) { Value = newValue; }
+
+		public void SetEmpty() { SetNull(); }
+	}
+
+	public static partial class ObjectFieldEditView
+	{
+		public static T GetValue<T>(this ObjectField<T> field) { return field.Value; }
+
+		public static void SetValue(this ObjectField field, object value) { field.Value = value; }
+
+		public static bool IsEmpty(this ObjectField field) { return field.IsNull; }
+	}
+}
