@@ -24,6 +24,8 @@ namespace GEst.Common
 		}
 	}
 
+	public enum ObjectState { New, Edited, Deleted }
+
 	public abstract partial class BaseObject
 	{
 		/// <summary>Names an attribute path to load with the next UpdateView.</summary>
@@ -45,6 +47,17 @@ namespace GEst.Common
 		}
 
 		public void SaveView()
+		{
+			Save();
+		}
+
+		public void SaveView(bool validate, bool refresh, System.Data.IsolationLevel isolationLevel = System.Data.IsolationLevel.Unspecified)
+		{
+			Save();
+		}
+
+		/// <summary>Saves this object, where the changed object (in the given state) is kept.</summary>
+		public void SaveView(BaseObject changed, ObjectState state, BeginEditContext context)
 		{
 			Save();
 		}

@@ -761,7 +761,7 @@ namespace IXRARIX.Client
                         mri.UpdateView();
                         // When an error is already set, only Yes goes on. No and Cancel leave the
                         // item unchanged.
-                        if (!mri.SmoStrafOsn.IsEmpty() && MessageBox.Show("Ошибка СМО уже добавлена, хотите выбрать другую?", "Внимание", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes) { return; }
+                        if (!mri.SmoStrafOsn.IsEmpty && MessageBox.Show("Ошибка СМО уже добавлена, хотите выбрать другую?", "Внимание", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes) { return; }
 
                         ListFormParameters schema = new ListFormParameters
                         {

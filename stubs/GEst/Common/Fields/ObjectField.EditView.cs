@@ -18,12 +18,15 @@ namespace GEst.Common.Fields
 		public void SetEmpty() { SetNull(); }
 	}
 
+	public abstract partial class ObjectField<T>
+	{
+		public new T GetValue() { return Value; }
+
+		public new void SetValue(object newValue) { base.Value = newValue; }
+	}
+
 	public static partial class ObjectFieldEditView
 	{
-		public static T GetValue<T>(this ObjectField<T> field) { return field.Value; }
-
-		public static void SetValue(this ObjectField field, object value) { field.Value = value; }
-
 		public static bool IsEmpty(this ObjectField field) { return field.IsNull; }
 	}
 }
