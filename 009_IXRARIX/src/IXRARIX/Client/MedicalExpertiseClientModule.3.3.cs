@@ -1407,7 +1407,7 @@ namespace IXRARIX.Client
                         #endregion
                         MEDICAL_REQUEST_ITEM mri = GetMedicalRequestItem_PAST(mecb);
                         mri.LoadPropertyValue(new BeginEditContext());
-                        mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_TIP));
+                        mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_TIP_F006));
                         mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_OSN, F014_DENY_REASON.siaF014DenyReasonID));
                         mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.siaIS_SANK));
                         mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipSchetSluch));
@@ -1456,8 +1456,8 @@ namespace IXRARIX.Client
                             // takes '2' and '5'. EKMP takes '3', '4', '7' and '8'. Only sanctions
                             // with a reason qualify. An empty code makes the index throw.
                             var schetSluchSanSiletable = isMee ?
-                                from s in mri.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>() where (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')) && s.S_OSN != null select s
-                                : from s in mri.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>() where (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')) && s.S_OSN != null select s;
+                                from s in mri.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>() where (s.S_TIP_F006.IDVID.To_String[0].Equals('2') || s.S_TIP_F006.IDVID.To_String[0].Equals('5')) && s.S_OSN != null select s
+                                : from s in mri.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>() where (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')) && s.S_OSN != null select s;
                             if (schetSluchSanSiletable.Count() == 0)//ПОС отсутствует
                             {
                                 // Compare results written by this file: 0 means no earlier
@@ -1608,7 +1608,7 @@ namespace IXRARIX.Client
                     #endregion
                     MEDICAL_REQUEST_ITEM mriMismatch = GetMedicalRequestItem_PAST(mecb);
                     mriMismatch.LoadPropertyValue(new BeginEditContext());
-                    mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_TIP));
+                    mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_TIP_F006));
                     mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_OSN));
                     mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.siaIS_SANK));
                     mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipSchetSluch, SCHET_SLUCH.siaNHISTORY));
@@ -1648,7 +1648,7 @@ namespace IXRARIX.Client
                     if (mriMismatch.MedicalRequest.F006ControlType.ControlType.GetValue().Equals(1))
                     {
                         SCHET_SLUCH_SANK schetSluchSanOMC = mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>()
-                            .FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')); });
+                            .FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('2') || s.S_TIP_F006.IDVID.To_String[0].Equals('5')); });
                         // This date sets which deny reasons are valid on the date of this case.
                         DateTime dateCompleteSluch = CompanySettingsHolder.CurrentHolder.getDateForMedicalExpertiseItem(mriMismatch);
                         #region Заполнение F014_DENY_REASON
@@ -1701,7 +1701,7 @@ namespace IXRARIX.Client
                                 }
                                 else
                                 {
-                                    SCHET_SLUCH_SANK schetSluchSan = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')); });
+                                    SCHET_SLUCH_SANK schetSluchSan = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('2') || s.S_TIP_F006.IDVID.To_String[0].Equals('5')); });
                                     if (schetSluchSan != null && schetSluchSan.SchetSluch != null)
                                     {
                                         schetSluch = schetSluchSan.SchetSluch;
@@ -1808,7 +1808,7 @@ namespace IXRARIX.Client
                         // EKMP uses sanction codes '3', '4', '7' and '8'. The case comes from a
                         // withholding sanction, then the insurer's EKMP act, then a
                         // non-withholding sanction, then the first case.
-                        SCHET_SLUCH_SANK schetSluchSanOMC = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')); });
+                        SCHET_SLUCH_SANK schetSluchSanOMC = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')); });
                         SCHET_SLUCH schetSluch = null;
                         if (schetSluchSanOMC != null && schetSluchSanOMC.SchetSluch != null)
                         {
@@ -1823,7 +1823,7 @@ namespace IXRARIX.Client
                             }
                             else
                             {
-                                SCHET_SLUCH_SANK schetSluchSanFree = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')); });
+                                SCHET_SLUCH_SANK schetSluchSanFree = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')); });
                                 if (schetSluchSanFree != null && schetSluchSanFree.SchetSluch != null)
                                 {
                                     schetSluch = schetSluchSanFree.SchetSluch;
