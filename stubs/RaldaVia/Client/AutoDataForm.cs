@@ -28,6 +28,8 @@ namespace RaldaVia.Client
             int top = 8;
             foreach (string field in FieldsOf(sample))
             {
+                if (!ShowPrimaryKey && sample is GEst.Common.BaseObject && ((GEst.Common.BaseObject)sample).Description?.PrimaryKey?.Name == field)
+                    continue;
                 Controls.Add(new Label { Text = field, Left = 8, Top = top + 3, Width = 150 });
                 var box = new DbcTextBox { Name = field, Left = 160, Top = top, Width = 400 };
                 box.SetDataPath(field);

@@ -12,11 +12,19 @@ using RaldaVia.Entities;
 using RaldaVia.Client;
 using RaldaVia.SDProcessing;
 using GEst.UI;
+using GEst.Common;
+using GEst.Common.Fields;
+using GEst.Expression;
+using Path = GEst.Expression.Path;
 
 namespace IXRARIX.Client
 {
     internal partial class DictionariesClientModule : ClientModuleBase, IContextCommandProvider
     {
+        static bool isLoaded;
+        bool isEditing;
+        bool showPrimaryKey;
+
         static public bool IsLoaded { get { return isLoaded; } }
         public override void InitializeModule(RaldaVia.Commands.Commands commands, System.Collections.Hashtable features)
         {
@@ -96,16 +104,16 @@ namespace IXRARIX.Client
             {
                 case "COMMAND_OPEN_FORM":
                     string context = process.GetParameter("Context") as String;
-                    INSIDE_Class cur = (INSIDE_Class)process.Object;
+                    BaseObject cur = (BaseObject)process.Object;
                     GEst.UI.Common.IForm result = null;
                     // The outer switch only singles out the plan dictionary. Every other class
                     // falls through to the inner switch.
-                    switch (((INSIDE_Class_Type)cur.O_Class).class_name)
+                    switch (cur.DataName)
                     {
                         case "IES.PLAN_DICTIONARY":
                             result = new PlanDictionaryForm(); break;
                         default:
-                            switch (((INSIDE_Class_Type)cur.O_Class).class_name)
+                            switch (cur.DataName)
                             {
                                 case "IES.ADDRESS":
                                     result = new AddressForm(); break;
@@ -154,10 +162,10 @@ namespace IXRARIX.Client
                                 case "IES.F014_DENY_LEXEM":
                                     // IsSum is set only on new records, from the calling context.
                                     // An existing record keeps its stored value.
-                                    if (((F014_Deny_Lexem)cur).IsNew())
+                                    if (cur.IsNew)
                                     {
-                                        F014_Deny_Lexem tmpDl = (F014_Deny_Lexem)cur;
-                                        tmpDl.IsSum = context == "CalcSum" ? 1 : 0;
+                                        F014_DENY_LEXEM tmpDl = (F014_DENY_LEXEM)cur;
+                                        tmpDl.LexemType.Value = context == "CalcSum" ? 1 : 0;
                                     }
                                     result = new F014DenyLexemForm(); break;
                                 case "IES.F014_DENY_REASON":
@@ -212,13 +220,13 @@ namespace IXRARIX.Client
                                     if (!AdministrationClientModule.IsLoaded() && !isEditing)
                                         ((AutoDataForm)result).ForceReadOnly = true;
                                     AutoDataForm adf;
-                                    switch (((INSIDE_Class_Type)cur.O_Class).s_mapper)
+                                    switch (cur.Description.SchemaName)
 	                                {
 	                                    case "NSI_MO":
                                             adf = (AutoDataForm)result;
                                             // InitControls must run before GetControlByAttrName,
                                             // or the controls looked up below do not exist yet.
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             // A class without this attribute has no such control,
                                             // so the filter is skipped. A control that is found is
                                             // assumed to be a DbcLinkBox2.
@@ -226,157 +234,157 @@ namespace IXRARIX.Client
                                             if (mo_sublevelControl != null)
                                             {
                                                 ((DbcLinkBox2)mo_sublevelControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("SUBLEVEL_A"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("SUBLEVEL_A"));
                                             }
                                             break;
                                         case "NSI_SERVICE":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control service_units_dictionaryControl = adf.GetControlByAttrName("ED_IZM");
                                             if (service_units_dictionaryControl != null)
                                             {
                                                 ((DbcLinkBox2)service_units_dictionaryControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("ED_IZM"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("ED_IZM"));
                                             }
                                             Control service_planning_groupControl = adf.GetControlByAttrName("GR_PLAN");
                                             if (service_planning_groupControl != null)
                                             {
                                                 ((DbcLinkBox2)service_planning_groupControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("GR_PLAN"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("GR_PLAN"));
                                             }
                                             break;
                                         case "NSI_TARIF":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control tarif_typeControl = adf.GetControlByAttrName("VID_MP");
                                             if (tarif_typeControl != null)
                                             {
                                                 ((DbcLinkBox2)tarif_typeControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("VID_MP"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("VID_MP"));
                                             }
                                             Control tarif_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (tarif_ucovControl != null)
                                             {
                                                 ((DbcLinkBox2)tarif_ucovControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK"));
                                             }
                                             Control tarif_ageControl = adf.GetControlByAttrName("VOZR");
                                             if (tarif_ageControl != null)
                                             {
                                                 ((DbcLinkBox2)tarif_ageControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("VOZR"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("VOZR"));
                                             }
                                             break;
                                         case "NSI_PROFIL":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control profile_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (profile_ucovControl != null)
                                             {
                                                 ((DbcLinkBox2)profile_ucovControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK"));
                                             }
                                             break;
                                         case "NSI_ICOEF":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control icoef_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (icoef_ucovControl != null)
                                             {
                                                 ((DbcLinkBox2)icoef_ucovControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK"));
                                             }
                                             break;
                                         case "NSI_RSLT":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control result_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (result_ucovControl != null)
                                             {
                                                 ((DbcLinkBox2)result_ucovControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK"));
                                             }
                                             break;
                                         case "NSI_ISHOD":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control ishod_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (ishod_ucovControl != null)
                                             {
                                                 ((DbcLinkBox2)ishod_ucovControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK"));
                                             }
                                             break;
                                         case "NSI_PVP":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control region_pvpControl = adf.GetControlByAttrName("SMOCOD");
                                             if (region_pvpControl != null)
                                             {
                                                 ((DbcLinkBox2)region_pvpControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("REGION"), EXP.Attr("REGION")), EXP.Literal("46000000"));
+                                                    new Criterion(new Path(new StepString("REGION"), new StepString("REGION")), new ConstOperand("46000000"));
                                             }
                                             break;
                                         case "NSI_DVS":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control region_dvsControl = adf.GetControlByAttrName("SMOCOD");
                                             if (region_dvsControl != null)
                                             {
                                                 ((DbcLinkBox2)region_dvsControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("REGION"), EXP.Attr("REGION")), EXP.Literal("46000000"));
+                                                    new Criterion(new Path(new StepString("REGION"), new StepString("REGION")), new ConstOperand("46000000"));
                                             }
                                             break;
                                         case "NSI_DVN":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control lgot_sex_Control = adf.GetControlByAttrName("SEX");
                                             if (lgot_sex_Control != null)
                                             {
                                                 ((DbcLinkBox2)lgot_sex_Control).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("SEX"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("SEX"));
                                             }
                                             break;
                                         case "NSI_PROV":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control prov_typeControl = adf.GetControlByAttrName("VID_PROV");
                                             if (prov_typeControl != null)
                                             {
                                                 ((DbcLinkBox2)prov_typeControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("VID_PROV"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("VID_PROV"));
                                             }
                                             Control prov_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (prov_ucovControl != null)
                                             {
                                                 ((DbcLinkBox2)prov_ucovControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK"));
                                             }
                                             break;
                                         case "NSI_OTD":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control otd_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (otd_ucovControl != null)
                                             {
                                                 ((DbcLinkBox2)otd_ucovControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK"));
                                             }
                                             Control otd_kslpControl = adf.GetControlByAttrName("TYPE_OTD");
                                             if (otd_kslpControl != null)
                                             {
                                                 ((DbcLinkBox2)otd_kslpControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("TYPE_OTD"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("TYPE_OTD"));
                                             }
                                             break;
                                         case "NSI_GDG":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control gdg_sexControl = adf.GetControlByAttrName("SEX");
                                             if (gdg_sexControl != null)
                                             {
                                                 ((DbcLinkBox2)gdg_sexControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("SEX"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("SEX"));
                                             }
                                             Control gdg_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (gdg_ucovControl != null)
@@ -386,73 +394,73 @@ namespace IXRARIX.Client
                                                 // The OR group is nested inside log1 together with
                                                 // the type predicate.
                                                 DbcLinkBox2 tmp = (DbcLinkBox2)gdg_ucovControl;
-                                                Logical log1 = new Logical();
-                                                log1.Add(new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK")));
-                                                Logical log2 = new Logical(LogicalOperation.Or);
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("01")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("02")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("04")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("05")));
+                                                Criteria log1 = new Criteria();
+                                                log1.Add(new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK")));
+                                                Criteria log2 = new Criteria(ConditionType.Or);
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("01")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("02")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("04")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("05")));
                                                 log1.Add(log2);
                                                 tmp.HiddenFilter = log1;
                                             }
                                             break;
                                         case "NSI_ODG":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control odg_excControl = adf.GetControlByAttrName("TYPE_EXC");
                                             if (odg_excControl != null)
                                             {
                                                 ((DbcLinkBox2)odg_excControl).HiddenFilter =
-                                                    new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("TYPE_EXC"));
+                                                    new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("TYPE_EXC"));
                                             }
                                             Control odg_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (odg_ucovControl != null)
                                             {
                                                 DbcLinkBox2 tmp = (DbcLinkBox2)odg_ucovControl;
-                                                Logical log1 = new Logical();
-                                                log1.Add(new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK")));
-                                                Logical log2 = new Logical(LogicalOperation.Or);
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("01")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("02")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("04")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("05")));
+                                                Criteria log1 = new Criteria();
+                                                log1.Add(new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK")));
+                                                Criteria log2 = new Criteria(ConditionType.Or);
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("01")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("02")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("04")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("05")));
                                                 log1.Add(log2);
                                                 tmp.HiddenFilter = log1;
                                             }
                                             break;
                                         case "NSI_KDG":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control kdg_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (kdg_ucovControl != null)
                                             {
                                                 DbcLinkBox2 tmp = (DbcLinkBox2)kdg_ucovControl;
-                                                Logical log1 = new Logical();
-                                                log1.Add(new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK")));
-                                                Logical log2 = new Logical(LogicalOperation.Or);
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("01")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("02")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("04")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("05")));
+                                                Criteria log1 = new Criteria();
+                                                log1.Add(new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK")));
+                                                Criteria log2 = new Criteria(ConditionType.Or);
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("01")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("02")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("04")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("05")));
                                                 log1.Add(log2);
                                                 tmp.HiddenFilter = log1;
                                             }
                                             break;
                                         case "NSI_KSG":
                                             adf = (AutoDataForm)result;
-                                            adf.InitControls(cur.OwnerDatabase);
+                                            adf.InitControls(cur.Apartment);
                                             Control ksg_ucovControl = adf.GetControlByAttrName("USL_OK");
                                             if (ksg_ucovControl != null)
                                             {
                                                 DbcLinkBox2 tmp = (DbcLinkBox2)ksg_ucovControl;
-                                                Logical log1 = new Logical();
-                                                log1.Add(new EqualPredicate(new AttrPath(EXP.Attr("TYPE_OBJ")), EXP.Literal("USL_OK")));
-                                                Logical log2 = new Logical(LogicalOperation.Or);
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("01")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("02")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("04")));
-                                                log2.Add(new EqualPredicate(new AttrPath(EXP.Attr("CODE_OBJ")), EXP.Literal("05")));
+                                                Criteria log1 = new Criteria();
+                                                log1.Add(new Criterion(new Path(new StepString("TYPE_OBJ")), new ConstOperand("USL_OK")));
+                                                Criteria log2 = new Criteria(ConditionType.Or);
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("01")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("02")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("04")));
+                                                log2.Add(new Criterion(new Path(new StepString("CODE_OBJ")), new ConstOperand("05")));
                                                 log1.Add(log2);
                                                 tmp.HiddenFilter = log1;
                                             }
@@ -476,21 +484,21 @@ namespace IXRARIX.Client
                     process.SendOnServer = false;
                     break;
                 case "NewExpert":
-                    INSIDE_Filter flt1 = new INSIDE_Filter("IES.F004_EXPERT");
-                    flt1.AddPredicate(new SimplePredicate(INSIDE_Class_F004_Expert.f_SPECCOD));
-                    flt1.AddOrder(INSIDE_Class_F004_Expert.f_SPECCOD, true);
-                    flt1.TopCount = 1;
-                    ICollectionBase<INSIDE_Class> experts = flt1.ExecuteQuery();
+                    Query flt1 = new Query("IES.F004_EXPERT");
+                    flt1.Condition = new Criterion(F004_EXPERT.siaN_EXPERT, new ConstOperand(null), true);
+                    flt1.AddLexemToOrderBy(F004_EXPERT.siaN_EXPERT, true);
+                    flt1.Top = 1;
+                    QueryResult experts = flt1.Run();
                     CustomNumberForm newExpertNum;
                     if (experts.Count > 0)
                     {
-                        INSIDE_Class_F004_Expert experts0 = (INSIDE_Class_F004_Expert)experts[0];
+                        F004_EXPERT experts0 = (F004_EXPERT)experts[0];
                         // The query returns at most one row, ordered by SPECCOD, and that row's
                         // code is taken as the base for the proposal. Example: "0001234" gives
                         // 1235, shown as "0001235". The value "9999999" wraps the proposal to
                         // "0000000" rather than producing an eighth digit. A code that is not all
                         // digits makes int.Parse throw here, before the dialog opens.
-                        int code = experts0.SPECCOD.AsString() != "9999999" ? int.Parse(experts0.SPECCOD.AsString()) + 1 : 0;
+                        int code = experts0.N_EXPERT.Value != "9999999" ? int.Parse(experts0.N_EXPERT.Value) + 1 : 0;
                         newExpertNum = new CustomNumberForm(code.ToString("D7"), "Введите уникальный номер добавляемого эксперта", "Код нового эксперта");
                     }
                     else
@@ -500,27 +508,27 @@ namespace IXRARIX.Client
                         // The entered number becomes the key of the new expert. Init() prepares it
                         // as a new record before it is handed to COMMAND_OPEN_FORM on the next
                         // pass.
-                        INSIDE_Class_F004_Expert result1 = (INSIDE_Class_F004_Expert)INSIDE_Class.Get("IES.F004_EXPERT", newExpertNum.Number);
-                        result1.Init();
+                        F004_EXPERT result1 = (F004_EXPERT)BaseObject.GetInstance("IES.F004_EXPERT", true);
+                        result1.N_EXPERT.Value = newExpertNum.Number;
                         process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", result1));
                     }
                     process.SendOnServer = false;
                     break;
 
                 case "NewF003Mo":
-                    INSIDE_Filter flt2 = new INSIDE_Filter("IES.F003_MO");
-                    flt2.AddPredicate(new SimplePredicate(INSIDE_Class_F003_Mo.f_FILIAL));
-                    flt2.AddOrder(INSIDE_Class_F003_Mo.f_FILIAL, true);
-                    flt2.TopCount = 1;
-                    ICollectionBase<INSIDE_Class> fl = flt2.ExecuteQuery();
+                    Query flt2 = new Query("IES.F003_MO");
+                    flt2.Condition = new Criterion(F003_MO.siaMCOD, new ConstOperand(null), true);
+                    flt2.AddLexemToOrderBy(F003_MO.siaMCOD, true);
+                    flt2.Top = 1;
+                    QueryResult fl = flt2.Run();
                     CustomNumberForm newMoNum;
                     if (fl.Count > 0)
                     {
-                        INSIDE_Class_F003_Mo mo = (INSIDE_Class_F003_Mo)fl[0];
+                        F003_MO mo = (F003_MO)fl[0];
                         // This follows the same rule as the expert code, but with six digits.
                         // Example: "000417" gives 418, shown as "000418", and "999999" wraps to
                         // "000000". A non-numeric FILIAL makes int.Parse throw.
-                        int code = mo.FILIAL.AsString() != "999999" ? int.Parse(mo.FILIAL.AsString()) + 1: 0;
+                        int code = mo.MCOD.Value != "999999" ? int.Parse(mo.MCOD.Value) + 1: 0;
                         newMoNum = new CustomNumberForm(code.ToString("D6"), "Введите уникальный код МО", "Код новой МО");
                     }
                     else
@@ -529,8 +537,8 @@ namespace IXRARIX.Client
                     }
                     if (newMoNum.ShowDialog() == DialogResult.OK)
                     {
-                        INSIDE_Class_F003_Mo result2 = (INSIDE_Class_F003_Mo)INSIDE_Class.Get("IES.F003_MO", newMoNum.Number);
-                        result2.Init();
+                        F003_MO result2 = (F003_MO)BaseObject.GetInstance("IES.F003_MO", true);
+                        result2.MCOD.Value = newMoNum.Number;
                         process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", result2));
                     }
                     process.SendOnServer = false;
@@ -551,27 +559,25 @@ namespace IXRARIX.Client
                     process.SendOnServer = false;
                     break;
                 case "ViewHistory":
-                    INSIDE_Class curClass = (INSIDE_Class)process.Object;
-                    DictionaryFolderLink historyLink = new DictionaryFolderLink() { Lexem = "Изменения, связанные с записью" };
-                    historyLink.Link = "IES.DICTIONARY_BASE_CHANGE";
-                    historyLink.Visible = false;
+                    BaseObject curClass = (BaseObject)process.Object;
+                    OpenListCommand historyLink = new OpenListCommand("Изменения, связанные с записью", "IES.DICTIONARY_BASE_CHANGE");
                     // History shows changes whose IDN_CLASS refers to the current record. The
                     // hidden link is opened directly, not shown in the menu.
-                    historyLink.Filter = new EqualPredicate(INSIDE_Class_DictionaryBaseChange.f_IDN_CLASS, new ObjectReference(curClass, null));
+                    historyLink.Filter = new Criterion(DICTIONARY_BASE_CHANGE.sipDictionaryBase, new ConstOperand(curClass));
 
-                    StatusForm.ShowStatusForm(historyLink);
+                    historyLink.Execute();
 
                     process.SendOnServer = false;
                     break;
                 case "MassEdit":
-                    INSIDE_Class currObject = (INSIDE_Class)process.Object;
+                    BaseObject currObject = (BaseObject)process.Object;
                     RaldaVia.Common.Process head = process.GetHeadProcess();
                     // With no child processes, mass edit was started without a selection. The
                     // objects to change are then chosen by a filter on the server side.
                     if (head.Count == 0)
                     {
-                        SelectForm sForm = new SelectForm(((INSIDE_Class_Type)currObject.O_Class).class_name);
-                        RaldaVia.Common.Process currProcess = ClientCommandManager.CreateFormProcess(sForm);
+                        SelectForm sForm = new SelectForm(currObject.DataName);
+                        RaldaVia.Common.Process currProcess = GEst.Processes.UI.OpenFormProcess.Create(sForm, true);
                         currProcess.SetParameterValue("ForceModal", true);
                         currProcess.Run();
                         Lexem lg = sForm.SelectedLexem;
@@ -584,15 +590,15 @@ namespace IXRARIX.Client
                             // The template is a fresh instance of the same class. Only its fields
                             // marked for change are meant to be applied, and the object itself is
                             // never saved.
-                            INSIDE_Class dictCurrentObject = INSIDE_Class.CreateNewInstance(((INSIDE_Class_Type)currObject.O_Class).Name, true);
+                            BaseObject dictCurrentObject = BaseObject.GetInstance(currObject.DataName, true);
                             IESAutoDataForm form = new IESAutoDataForm("Заполните поля, которые хотите установить ВЫДЕЛЕННЫМ РАНЕЕ объектам", true);
                             form.Data = dictCurrentObject;
-                            currProcess = ClientCommandManager.CreateFormProcess(form);
+                            currProcess = GEst.Processes.UI.OpenFormProcess.Create(form, true);
                             currProcess.SetParameterValue("ForceModal", true);
                             currProcess.Run();
                             // When this returns false, nothing is sent. This covers a cancelled
                             // form or a template with no usable fields.
-                            if (dictCurrentObject.CheckCloneObjectFields())
+                            if (dictCurrentObject.IsModified())
                             {
                                 RaldaVia.Common.Process MassDictionaryBaseEdit = new RaldaVia.Common.Process("MassDictionaryBaseEdit", dictCurrentObject);
                                 // The lexem, possibly null after confirmation, tells the server
@@ -604,12 +610,12 @@ namespace IXRARIX.Client
                     }
                     else
                     {
-                        System.Collections.Generic.List<INSIDE_Class> idList = head.GetParameterValue("IDList") as System.Collections.Generic.List<INSIDE_Class>;
+                        System.Collections.Generic.List<BaseObject> idList = head.GetParameterValue("IDList") as System.Collections.Generic.List<BaseObject>;
                         // The first object of a selection finds no list on the head, so it starts
                         // an empty one.
                         if (idList == null)
                         {
-                            idList = new System.Collections.Generic.List<INSIDE_Class>();
+                            idList = new System.Collections.Generic.List<BaseObject>();
                         }
                         idList.Add(currObject);
 
@@ -619,32 +625,32 @@ namespace IXRARIX.Client
                         // the form appears once for the whole selection.
                         if (idList.Count == head.Count)
                         {
-                            INSIDE_Class dictCurrentObjectMass = INSIDE_Class.CreateNewInstance(((INSIDE_Class_Type)currObject.O_Class).Name, true);
+                            BaseObject dictCurrentObjectMass = BaseObject.GetInstance(currObject.DataName, true);
                             IESAutoDataForm formMass = new IESAutoDataForm("Заполните поля, которые хотите установить ВЫДЕЛЕННЫМ РАНЕЕ объектам", true);
                             formMass.Data = dictCurrentObjectMass;
-                            RaldaVia.Common.Process currProcessMass = ClientCommandManager.CreateFormProcess(formMass);
+                            RaldaVia.Common.Process currProcessMass = GEst.Processes.UI.OpenFormProcess.Create(formMass, true);
                             currProcessMass.SetParameterValue("ForceModal", true);
                             currProcessMass.Run();
-                            if (dictCurrentObjectMass.CheckCloneObjectFields())
+                            if (dictCurrentObjectMass.IsModified())
                             {
-                                foreach (Field_NameField nameField in dictCurrentObjectMass.GetNameFields())
+                                foreach (ObjectField nameField in dictCurrentObjectMass.Fields)
                                 {
                                     // Only fields enabled in the template are copied. Every other
                                     // attribute of the selected objects keeps its value.
-                                    if (nameField.Enable())
+                                    if (nameField.IsAssigned)
                                     {
-                                        foreach (INSIDE_Class dict in idList)
+                                        foreach (BaseObject dict in idList)
                                         {
-                                            dict.SetAttributeValue(((INSIDE_Class_Attribute)nameField.AttributeCName.ClassObj).s_attr_name, nameField.AttributeCName.Value);
+                                            dict.SetAttribute(nameField.Name, nameField.Value);
                                         }
                                     }
                                 }
                                 // All updates go into one process so they are sent together in a
                                 // single Run.
                                 RaldaVia.Common.Process process2 = new RaldaVia.Common.Process("BLANK_PROCESS");
-                                foreach (INSIDE_Class dict in idList)
+                                foreach (BaseObject dict in idList)
                                 {
-                                    process2.Add(RaldaVia.Common.Process.UpdateObj(dict));
+                                    process2.Add(GEst.Processes.SaveProcess.Create(dict));
                                 }
                                 process2.Run();
                             }
@@ -666,25 +672,25 @@ namespace IXRARIX.Client
         public void DefineCommands(CommandCollection collection, BaseObject selectedObject, string context, GEst.CommandsRequestType requestType)
         {
             // Experts get the F004 unload button and nothing else, even in a selection context.
-            if (selectedObject is INSIDE_Class_F004_Expert)
+            if (selectedObject is F004_EXPERT)
             {
-                collection.Add(RaldaVia.Common.Menu.Item("Выгрузить справочник F004", "UnloadF004"));
+                collection.Add(new ProcessCommand("Выгрузить справочник F004", "UnloadF004"));
             }
             else
-                if (selectedObject.O_Class as INSIDE_Class_Type != null && ((INSIDE_Class_Type)selectedObject.O_Class).class_name == "IES.DICTIONARY_BASE" && context != "Selection")
+                if (selectedObject.DataName == "IES.DICTIONARY_BASE" && context != "Selection")
                 {
-                    collection.Add(RaldaVia.Common.Menu.Item("История изменений", "ViewHistory"));
-                    collection.Add(RaldaVia.Common.Menu.Item("Редактировать", "MassEdit"));
+                    collection.Add(new ProcessCommand("История изменений", "ViewHistory"));
+                    collection.Add(new ProcessCommand("Редактировать", "MassEdit"));
                 }
                 else
                     if (context == "Selection")
                     {
                         // When picking a value, edit, new, delete and history are removed so the
                         // picker cannot change data.
-                        collection.Remove(INSIDE_Class.CommandEditObject);
-                        collection.Remove(INSIDE_Class.CommandNewObject);
-                        collection.Remove(INSIDE_Class.CommandDeleteObject);
-                        collection.Remove("История изменений");
+                        collection.RemoveByName(BaseObject.OpenFormCommandName);
+                        collection.RemoveByName(BaseObject.NewObjectCommandName);
+                        collection.RemoveByName(BaseObject.DeleteObjectCommandName);
+                        collection.RemoveByName("История изменений");
                     }
         }
 
@@ -692,16 +698,9 @@ namespace IXRARIX.Client
         {
             // This selects entries that are actual or in Created status. The entry status is used
             // for the link and the meta status for the version.
-            SimpleStatusPredicate sp = new SimpleStatusPredicate();
-            sp.Add(DummyActualStatusField.ActualStatusField, DummyActualStatusEnum.ActualStatus);
-            sp.Add(Status.StatusField, StatusEnum.Created);
-            SimpleStatusPredicate spVers = new SimpleStatusPredicate();
-            spVers.Add(DummyActualStatusField.ActualStatusField, DummyActualStatusEnum.ActualStatus);
-            spVers.Add(Status.MetaStatusField, StatusEnum.Created);
-            INSIDE_Filter flt2 = new INSIDE_Filter("IES.DICTIONARY_LIST");
-            flt2.CommonLinkLexem = sp;
-            flt2.ActualVersionLexem = spVers;
-            System.Collections.Generic.List<object[]> collection = flt2.ListExecute();
+            QueryValue flt2 = new QueryValue { EntityName = "IES.DICTIONARY_LIST" };
+            flt2.Value = new LexemList(new ILexem[] { new Path(DICTIONARY_LIST.sipEntities, ENTITIES.siaEntName), new Path(DICTIONARY_LIST.sipEntities, ENTITIES.sipSchema, SCHEMAS.siaName) });
+            System.Collections.Generic.List<object[]> collection = (System.Collections.Generic.List<object[]>)flt2.Run();
             foreach (object[] item in collection)
                 if (item.Length > 1)
                     list.Add(new ProcessKey("COMMAND_OPEN_FORM", string.Format("{0}.{1}", item[1], item[0])));
@@ -710,39 +709,33 @@ namespace IXRARIX.Client
         private void CreateDictionaryTree(RaldaVia.Commands.Commands cc)
         {
             Dictionary<string, string> foldersDictionary = new Dictionary<string, string>();
-            INSIDE_Filter flt1 = new INSIDE_Filter("IES.DICTIONARY_TYPE");
-            flt1.AddOrder(INSIDE_Class_DictionaryType.f_NAME, Relation.Ascending);
-            flt1.AddPredicate(Status.ActualStatusPredicate);
+            Query flt1 = new Query("IES.DICTIONARY_TYPE");
+            flt1.AddLexemToOrderBy(DICTIONARY_TYPE.siaCode, false);
             // Both the entry status and the meta status must be actual or Created for a dictionary
             // type to produce menu items.
-            flt1.AddArrayPredicate(Status.StatusField, new Operator[2] { DummyActualStatusEnum.ActualStatus, StatusEnum.Created });
-            flt1.AddArrayPredicate(Status.MetaStatusField, new Operator[2] { DummyActualStatusEnum.ActualStatus, StatusEnum.Created });
-            SimpleStatusPredicate simpleStatusPredicate = new SimpleStatusPredicate();
-            simpleStatusPredicate.Add(DummyActualStatusField.ActualStatusField, DummyActualStatusEnum.ActualStatus);
-            flt1.ActualVersionLexem = simpleStatusPredicate;
-            foreach (INSIDE_Class_DictionaryType item in flt1.ExecuteQuery())
+            foreach (DICTIONARY_TYPE item in flt1.Run())
             {
                 // The map goes from a dotted folder key to a slash-separated menu path. Example:
                 // "A" maps to "Ref", and "A.B" under it maps to "Ref/Sub". Only the first type
                 // seen for a key sets its path.
-                if (!foldersDictionary.ContainsKey(item.NAMEFOLDERS.AsString()))
+                if (!foldersDictionary.ContainsKey(item.Code.Value))
                 {
-                    if (item.NAMEFOLDERS.AsString().Contains("."))
+                    if (item.Code.Value.Contains("."))
                     {
                         // A parent key must already be in the map when a child key is first seen.
                         // Otherwise the indexer throws KeyNotFoundException. This depends on the
                         // order the query returns the rows.
-                        string parentKey = item.NAMEFOLDERS.AsString().Substring(0, item.NAMEFOLDERS.AsString().LastIndexOf("."));
-                        foldersDictionary.Add(item.NAMEFOLDERS.AsString(), foldersDictionary[parentKey] + "/" + item.DICTIONARYNAME.AsString());
+                        string parentKey = item.Code.Value.Substring(0, item.Code.Value.LastIndexOf("."));
+                        foldersDictionary.Add(item.Code.Value, foldersDictionary[parentKey] + "/" + item.Description.Value);
                     }
                     else
-                        foldersDictionary.Add(item.NAMEFOLDERS.AsString(), item.DICTIONARYNAME.AsString());
+                        foldersDictionary.Add(item.Code.Value, item.Description.Value);
                 }
                 // Types are hung under their parent folder's path. A type whose parent key is not
                 // registered gets no menu nodes.
-                if (item.NAMEFOLDERS.AsString().Contains("."))
+                if (item.Code.Value.Contains("."))
                 {
-                    var parentKey = item.NAMEFOLDERS.AsString().Substring(0, item.NAMEFOLDERS.AsString().LastIndexOf("."));
+                    var parentKey = item.Code.Value.Substring(0, item.Code.Value.LastIndexOf("."));
                     if (foldersDictionary.ContainsKey(parentKey))
                     {
                         RaldaVia.Commands.Commands foldersLink = cc[foldersDictionary[parentKey]];
@@ -756,29 +749,26 @@ namespace IXRARIX.Client
             }
         }
 
-        private void AddNodesByDictionaryType(INSIDE_Class_DictionaryType dictType, RaldaVia.Commands.Commands foldersLink)
+        private void AddNodesByDictionaryType(DICTIONARY_TYPE dictType, RaldaVia.Commands.Commands foldersLink)
         {
             // Nodes go under a sub-list named by the type's own dictionary name, inside the folder
             // list passed in.
-            RaldaVia.Commands.Commands lk = foldersLink[dictType.DICTIONARYNAME.AsString()];
+            RaldaVia.Commands.Commands lk = foldersLink[dictType.Description.Value];
             // Only actual-status class types are listed under the dictionary type.
-            dictType.NAMECLASS.FilterExpress = new SimpleStatusPredicate(null, null, DummyActualStatusEnum.ActualStatus);
-            foreach (INSIDE_Class_Type tt in dictType.NAMECLASS)
+            foreach (BaseObject tt in dictType.DictionaryLists)
             {
-                INSIDE_Class_TYPE type = (INSIDE_Class_TYPE)tt;
-                var user = IXRARIX.Class.GetDbcLinkClient().User;
+                DICTIONARY_LIST type = (DICTIONARY_LIST)tt;
+                var user = LocalConfiguration.CurrentUser;
                 // A class appears in the menu only if the current user can access at least one of
                 // its linked tables.
-                if (type.DA_TYPE.FirstOrDefault(x => user.CheckAccessClass(((INSIDE_Class_DaType)x).IES_Class.TableName.AsString())) != null)
+                if (type.DictionaryListRoless.FirstOrDefault(x => user.IsInRole(((DICTIONARY_LIST_ROLES)x).Roles.RoleName.Value)) != null)
                 {
-                    DictionaryFolderLink link = new DictionaryFolderLink();
-                    link.Lexem = type.NAME.AsString();
+                    OpenListCommand link = new OpenListCommand(type.Name.Value,
                     // The link has the form "<dictionary type name>.<class code>". It is the same
                     // two-part dotted form that CreateDictionaryProcessKeys registers as
                     // COMMAND_OPEN_FORM keys.
-                    link.Link = dictType.NAME.AsString() + "." + type.s_code.AsString();
-                    link.Visible = true;
-                    lk.Add(GetBaseLink.CreateLink(RaldaVia.Common.Menu.Item(link)));
+                        type.Entities.FullName);
+                    lk.Add(link);
                 }
             }
         }

@@ -158,7 +158,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistCashieringClientModule"), typeof(EconomistCashieringClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ManagePolicyPacksClientModule"), typeof(ManagePolicyPacksClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyArrivalBoxClientModule"), typeof(PolicyArrivalBoxClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DictionariesClientModule"), typeof(DictionariesClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DictionariesClientModule"), typeof(DictionariesClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SchetItemFactCalculatingClientModule"), typeof(SchetItemFactCalculatingClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SchetItemFactSettingsClientModule"), typeof(SchetItemFactSettingsClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRClientModule"), typeof(EconomistMTRClientModule));
