@@ -115,7 +115,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FlkSchemaClientModule"), typeof(FlkSchemaClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FSSClientModule"), typeof(FSSClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "JournalClientModule"), typeof(JournalClientModule));  
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadPaymentClientModule"), typeof(LoadPaymentClientModule));   
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LoadPaymentClientModule"), typeof(LoadPaymentClientModule));   
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "LpuImportClientModule"), typeof(LpuImportClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MainOfficeClientModule"), typeof(MainOfficeClientModule));  
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MedicalExpertiseClientModule"), typeof(MedicalExpertiseClientModule));   
@@ -158,7 +158,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistCashieringClientModule"), typeof(EconomistCashieringClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ManagePolicyPacksClientModule"), typeof(ManagePolicyPacksClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "PolicyArrivalBoxClientModule"), typeof(PolicyArrivalBoxClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DictionariesClientModule"), typeof(DictionariesClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "DictionariesClientModule"), typeof(DictionariesClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SchetItemFactCalculatingClientModule"), typeof(SchetItemFactCalculatingClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "SchetItemFactSettingsClientModule"), typeof(SchetItemFactSettingsClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "EconomistMTRClientModule"), typeof(EconomistMTRClientModule));
