@@ -140,6 +140,19 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void AnOutgoingMtrInvoiceGoesBackToWorkOnlyWhileItsRegisterIsOpen()
+        {
+            var schet = (MTR_SCHET_OUT)BaseObject.GetInstance(MTR_SCHET_OUT._Entity, true);
+            stored.Add(schet);
+            schet.SchetKind.Value = 3;
+            Func<IEnumerable<string>> commands = () => schet.GetCommands("operator", GEst.CommandsRequestType.Menu).OfType<ProcessCommand>().Select(c => c.ProcessName);
+            Assert.Equal(new[] { "CreateSchetOut", "SetIsPay", "BackToWork" }, commands().Intersect(new[] { "CreateSchetOut", "SetIsPay", "BackToWork", "DropMtrOutAct" }));
+
+            stored.Add(schet.ReestrCloseInfo = (REESTR_CLOSE_INFO)BaseObject.GetInstance(REESTR_CLOSE_INFO._Entity, true));
+            Assert.DoesNotContain("BackToWork", commands());
+        }
+
+        [Fact]
         public void ATemporaryInvoiceIsResentForIdentificationOnlyWhileOpen()
         {
             var temp = (TEMP_SCHET)BaseObject.GetInstance(TEMP_SCHET._Entity, true);
