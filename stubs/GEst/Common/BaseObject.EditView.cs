@@ -10,7 +10,7 @@ namespace GEst.Common
 	/// <summary>Attribute paths to load into an object together (LoadPropertyValue).</summary>
 	public partial class BeginEditContext
 	{
-		public PathsCollection Paths { get; } = new PathsCollection();
+		public PathsCollection Paths { get; private set; } = new PathsCollection();
 
 		public BeginEditContext(params ILexem[] steps)
 		{
@@ -18,10 +18,38 @@ namespace GEst.Common
 				BeginEdit(steps);
 		}
 
-		public void BeginEdit(params ILexem[] steps)
+		/// <summary>Adds the path; answers the context of the paths below it.</summary>
+		public BeginEditContext BeginEdit(params ILexem[] steps)
 		{
-			Paths.Add(steps.Length == 1 && steps[0] is Path ? (Path)steps[0] : new Path(steps));
+			Path path = steps.Length == 1 && steps[0] is Path ? (Path)steps[0] : new Path(steps);
+			Paths.Add(path);
+			return new BeginEditContext { Paths = Paths.GetCollection(path.ToArray()) };
 		}
+
+		public BeginEditContext BeginEdit(PathsCollection paths)
+		{
+			foreach (Path path in paths)
+				Paths.Add(path);
+			return this;
+		}
+	}
+
+	public partial class ClassDefinition
+	{
+		public ClassDefinition(string name)
+		{
+			Name = name;
+			ClassName = new StepAs(name);
+		}
+
+		public string Name { get; private set; }
+
+		/// <summary>A path step to objects of this class.</summary>
+		public StepAs ClassName { get; private set; }
+
+		public string To_String { get { return Name; } }
+
+		public override string ToString() { return Name; }
 	}
 
 	public enum ObjectState { New, Edited, Deleted }
@@ -32,6 +60,17 @@ namespace GEst.Common
 		public void BeginEdit(params ILexem[] steps)
 		{
 			FetchAttributes.Add(steps.Length == 1 && steps[0] is Path ? (Path)steps[0] : new Path(steps));
+		}
+
+		public void BeginEdit(System.Collections.Generic.IEnumerable<Path> paths)
+		{
+			foreach (Path path in paths)
+				FetchAttributes.Add(path);
+		}
+
+		public void BeginEdit(BeginEditContext context)
+		{
+			LoadPropertyValue(context);
 		}
 
 		public void LoadPropertyValue(BeginEditContext context)
@@ -83,5 +122,16 @@ namespace GEst.Common
 		}
 
 		public string To_String { get { return ToString(); } }
+
+		/// <summary>The object's class: its entity name, and the path step to that class.</summary>
+		public ClassDefinition DefineClass()
+		{
+			return new ClassDefinition(DataName);
+		}
+
+		public ClassDefinition GetClassName()
+		{
+			return DefineClass();
+		}
 	}
 }

@@ -17,6 +17,8 @@ namespace IXRARIX.Client
 			WithoutSchetActItemFilter, FactOnSL, CanModifyRequestWithOpenedAct, CanAddMedicalErrorWithZeroSump, CheckForLO,
 			CheckExpertDisable, CanReExpertise, OnlyOneFactCheck, WorkWithMainMedicalAct, ExpertizeWithoutCheck;
 
+		internal bool IsManyMEE;
+
 		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{
 			// A feature counts as on whenever its key is present in the hashtable, whatever value
@@ -42,6 +44,7 @@ namespace IXRARIX.Client
 			OnlyOneFactCheck = features["OnlyOneFactCheck"] != null;
 			CanDeleteClaim = features["CanDeleteClaim"] != null;
 			CanArchiveClaim = features["CanArchiveClaim"] != null;
+			IsManyMEE = features["IsManyMEE"] != null;
 
 			RaldaVia.Commands.Commands expertiseCommands = commands.AddCommand("Медицинская экспертиза");
 

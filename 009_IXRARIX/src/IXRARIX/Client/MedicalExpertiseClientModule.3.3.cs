@@ -20,6 +20,8 @@ using System.Windows.Forms.VisualStyles;
 using RaldaVia.Expressions;
 using Path = GEst.Expression.Path;
 using Entity = GEst.Common.BaseObject;
+using PathArray = RaldaVia.Common.Collections.PathArray;
+using ReportResult = RaldaVia.Common.Collections.ReportResult;
 
 namespace IXRARIX.Client
 {
@@ -130,7 +132,7 @@ namespace IXRARIX.Client
                     {
                         // The setting is looked up by the company of the current branch, so the
                         // same command can act differently for users of different companies.
-                        if (!CompanySettingsHolder.CurrentHolder[LocalConfiguration.CurrentBrunch.Company.ID].IsIntegrationBus.Value)
+                        if (!CompanySettingsProcess.GetBoolParamValue("IsIntegrationBus"))
                         {
                             // The path comes from the process parameters or a prompt. An empty
                             // string means no folder was chosen, so the command ends without
@@ -276,8 +278,8 @@ namespace IXRARIX.Client
                     OMS_SCHET schet = mecb as OMS_SCHET;
                     if (schet != null)
                     {
-                        COMPANY_SETTINGS com_set = CompanySettingsHolder.CurrentHolder[LocalConfiguration.CurrentBrunch.Company.ID];
-                        if (!com_set.IsIntegrationBus.Value)
+                        COMPANY_SETTINGS com_set = LocalConfiguration.CurrentBrunch.Company.CompanySettings;
+                        if (!CompanySettingsProcess.GetBoolParamValue("IsIntegrationBus"))
                         {
                             // An empty path means the user gave no folder, so nothing is exported.
                             string path = Utils.GetPathParamFromProcess(process, "unloadSchetActPath", out int result);
@@ -290,7 +292,7 @@ namespace IXRARIX.Client
                             // The content process is built from the account itself rather than
                             // from an act.
                             Process p = new Process("GetMedicalActXmlProcess", schet);
-                            if (!com_set.IsIntegrationBus.Value)
+                            if (!CompanySettingsProcess.GetBoolParamValue("IsIntegrationBus"))
                             {
                                 object contentResult = p.Run()[p];
                                 if (contentResult is byte[])
@@ -591,7 +593,7 @@ namespace IXRARIX.Client
                                     // Care type "1" or "2" selects the STAC template and anything
                                     // else selects POLY. For example, a person report for USL_OK
                                     // "2" uses PERSON_REPORT_STAC.
-                                    type = mri.SchetSluchAccomplished.USL_OK.GetValue() == "1" || mri.SchetSluchAccomplished.USL_OK.GetValue() == "2" ? "STAC" : "POLY";
+                                    type = mri.SchetSluchAccomplished.USL_OK.IDUMP.To_String == "1" || mri.SchetSluchAccomplished.USL_OK.IDUMP.To_String == "2" ? "STAC" : "POLY";
                                 }
 
                                 // One report can return several results, and each result becomes
@@ -1544,7 +1546,7 @@ namespace IXRARIX.Client
                                         if (ExpertiseHelper.TryAddReason(
                                                 mri, f014_DENY_REASON,
                                                 isMee ? ExpertiseHelper.ExpertiseType.MEE : ExpertiseHelper.ExpertiseType.EKMP,
-                                                schetSluch, false, null)
+                                                schetSluch, false)
                                             && schetSluchSan.IS_SANK.Value)
                                         {
                                             foreach (MEDICAL_ERROR medical_error in mri.MedicalErrors)
@@ -1639,7 +1641,7 @@ namespace IXRARIX.Client
 
                     // The cost settings come from the first company entry in the holder, not from
                     // the current branch's company.
-                    COMPANY_SETTINGS com_setCost = CompanySettingsHolder.CurrentHolder.GetItems()[0];
+                    COMPANY_SETTINGS com_setCost = CompanySettingsHolder.CurrentHolder.GetValues()[0];
 
                     if (mriMismatch.MedicalRequest.F006ControlType.ControlType.IsEmpty())
                     {
@@ -1714,7 +1716,7 @@ namespace IXRARIX.Client
                                 // The AutoSelectMainError setting counts as on when it is any
                                 // non-zero value. A false result means this reason is already on
                                 // the item.
-                                if (ExpertiseHelper.TryAddReason(mriMismatch, f014_DENY_REASON, ExpertiseHelper.ExpertiseType.MEE, schetSluch, com_setCost.AutoSelectMainError.GetValue() != 0, null))
+                                if (ExpertiseHelper.TryAddReason(mriMismatch, f014_DENY_REASON, ExpertiseHelper.ExpertiseType.MEE, schetSluch, com_setCost.AutoSelectMainError.GetValue() != 0))
                                 {
                                     foreach (MEDICAL_ERROR medical_error in mriMismatch.MedicalErrors)
                                     {
@@ -1774,7 +1776,7 @@ namespace IXRARIX.Client
                                 if (schetSluch != null)
                                 {
                                     if (ExpertiseHelper.TryAddReason(
-                                        mriMismatch, f014_DENY_REASON, ExpertiseHelper.ExpertiseType.MEE, schetSluch, com_setCost.AutoSelectMainError.GetValue() != 0, null))
+                                        mriMismatch, f014_DENY_REASON, ExpertiseHelper.ExpertiseType.MEE, schetSluch, com_setCost.AutoSelectMainError.GetValue() != 0))
                                     {
                                         foreach (MEDICAL_ERROR medical_error in mriMismatch.MedicalErrors)
                                         {

@@ -24,9 +24,12 @@ namespace GEst.Common.Fields
 
 		public new void SetValue(object newValue) { base.Value = newValue; }
 	}
+}
 
+namespace GEst.Common
+{
 	public static partial class ObjectFieldEditView
 	{
-		public static bool IsEmpty(this ObjectField field) { return field.IsNull; }
+		public static bool IsEmpty(this GEst.Common.Fields.ObjectField field) { return field.IsNull; }
 	}
 }
