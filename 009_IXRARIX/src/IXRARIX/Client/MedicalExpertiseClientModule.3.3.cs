@@ -1014,7 +1014,7 @@ namespace IXRARIX.Client
 
                         DenyReasonsViewModel viewModel = new DenyReasonsViewModel(offenseObject.GetClassName(), ProcessHelper.GetObjects<Entity>(process, null), expertiseType, this.IsManyMEE, null, expert);
                         viewModel.LoadItemsState(offenseObject.GetClassName());
-                        WFManager.DoFormExec(new SchetSluchOffenseWpfForm(viewModel), true);
+                        WFManager.DoFormExec(new SchetSluchOffenseWpfForm(viewModel), true).Run();
                         return;
                     }
                     break;

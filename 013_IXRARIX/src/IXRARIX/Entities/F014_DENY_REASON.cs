@@ -20,9 +20,11 @@ namespace IXRARIX.Entities
 	/// Классификатор причин отказа в оплате медицинской помощи
 	/// </summary>
 	[Serializable]
-	public class F014_DENY_REASON : IESDataObject, IFederalDictionary, INotifyPropertyChanged
+	public class F014_DENY_REASON : IESDataObject, IFederalDictionary, INotifyPropertyChanged, ViewModels.IViewModelItem<F014_DENY_REASON>
 	{
 		#region UI
+
+		public F014_DENY_REASON Owner => this;
 
 		/// <summary>
 		/// Marked NonSerialized so that subscribers, often UI objects, are not pulled into the

@@ -2,6 +2,7 @@
 // file held them. Each is a plain Windows Forms dialog with the members its callers use.
 using System;
 using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
 using RaldaVia.Client;
 
@@ -225,6 +226,43 @@ namespace IXRARIX.Client.DataForms
         public System.Collections.Generic.List<GEst.Common.BaseObject> Result
         {
             get { return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<GEst.Common.BaseObject>(items.CheckedItems)); }
+        }
+    }
+}
+
+namespace IXRARIX.Client
+{
+    /// <summary>The deny reasons of an expertise type for the chosen items or subitems (MedicalExpertise: "Отметить
+    /// нарушение"; a WPF window in its version): the reasons are checked, the selected checked one is the main one;
+    /// OK sets them through the view model's SetDenyReasonProcess.</summary>
+    public class SchetSluchOffenseWpfForm : DateDialogBase, GEst.UI.Common.IForm
+    {
+        public IXRARIX.Entities.ViewModels.DenyReasonsViewModel ViewModel { get; private set; }
+        public object Data { get; set; }
+        public object SchemaComponent { get; set; }
+
+        public SchetSluchOffenseWpfForm(IXRARIX.Entities.ViewModels.DenyReasonsViewModel viewModel)
+        {
+            ViewModel = viewModel;
+            Data = viewModel;
+            Text = "Нарушения";
+            var reasons = AddRow(null, new CheckedListBox { Height = 300, Width = 500, CheckOnClick = true });
+            foreach (IXRARIX.Entities.F014_DENY_REASON reason in viewModel.Items)
+                reasons.Items.Add(reason, reason.IsSelected);
+            reasons.SelectedItem = viewModel.Items.FirstOrDefault(r => r.IsKeySelected);
+            AddButtons();
+            FormClosing += delegate
+            {
+                if (DialogResult != DialogResult.OK)
+                    return;
+                for (int i = 0; i < reasons.Items.Count; i++)
+                {
+                    var reason = (IXRARIX.Entities.F014_DENY_REASON)reasons.Items[i];
+                    reason.IsSelected = reasons.GetItemChecked(i);
+                    reason.IsKeySelected = reason.IsSelected && i == reasons.SelectedIndex;
+                }
+                viewModel.CreateProcess().Run();
+            };
         }
     }
 }
