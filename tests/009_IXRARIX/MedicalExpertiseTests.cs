@@ -245,6 +245,25 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void GoToRequestOfAnActOpensACopyOfItsRequestOnTheClient()
+        {
+            Type type = typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client.MedicalExpertiseClientModule", true);
+            var module = (ClientModuleBase)Activator.CreateInstance(type, true);
+            var act = MEDICAL_ACT.GetInstance(true);
+            act.MedicalRequest = MEDICAL_REQUEST.GetInstance(true);
+            act.MedicalRequest.Number.Value = 7;
+
+            var process = new Process("GoToRequest", act);
+            module.Prepare(process, new ProcessOutput());
+            Assert.False(process.SendOnServer);
+            Process open = process.Processes.Single();
+            Assert.Equal("COMMAND_OPEN_FORM", open.Name);
+            var shown = (MEDICAL_REQUEST)open.Object;
+            Assert.NotSame(act.MedicalRequest, shown);
+            Assert.Equal(7, shown.Number.Value);
+        }
+
+        [Fact]
         public void ReExpertiseSelectionFromAnActGoesToTheServerWithTheChosenReExpertiseFolder()
         {
             var company = COMPANY.GetInstance(true);
