@@ -493,7 +493,7 @@ namespace IXRARIX.Client
                     if (experts.Count > 0)
                     {
                         F004_EXPERT experts0 = (F004_EXPERT)experts[0];
-                        // The query returns at most one row, ordered by SPECCOD, and that row's
+                        // The query returns at most one row, ordered by N_EXPERT, and that row's
                         // code is taken as the base for the proposal. Example: "0001234" gives
                         // 1235, shown as "0001235". The value "9999999" wraps the proposal to
                         // "0000000" rather than producing an eighth digit. A code that is not all
@@ -505,9 +505,8 @@ namespace IXRARIX.Client
                         newExpertNum = new CustomNumberForm();
                     if (newExpertNum.ShowDialog() == DialogResult.OK)
                     {
-                        // The entered number becomes the key of the new expert. Init() prepares it
-                        // as a new record before it is handed to COMMAND_OPEN_FORM on the next
-                        // pass.
+                        // The entered number becomes the code of the new expert, a new record handed
+                        // to COMMAND_OPEN_FORM on the next pass.
                         F004_EXPERT result1 = (F004_EXPERT)BaseObject.GetInstance("IES.F004_EXPERT", true);
                         result1.N_EXPERT.Value = newExpertNum.Number;
                         process.Add(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", result1));
@@ -525,9 +524,9 @@ namespace IXRARIX.Client
                     if (fl.Count > 0)
                     {
                         F003_MO mo = (F003_MO)fl[0];
-                        // This follows the same rule as the expert code, but with six digits.
+                        // This follows the same rule as the expert code, but with six digits (MCOD).
                         // Example: "000417" gives 418, shown as "000418", and "999999" wraps to
-                        // "000000". A non-numeric FILIAL makes int.Parse throw.
+                        // "000000". A non-numeric MCOD makes int.Parse throw.
                         int code = mo.MCOD.Value != "999999" ? int.Parse(mo.MCOD.Value) + 1: 0;
                         newMoNum = new CustomNumberForm(code.ToString("D6"), "Введите уникальный код МО", "Код новой МО");
                     }
@@ -561,7 +560,7 @@ namespace IXRARIX.Client
                 case "ViewHistory":
                     BaseObject curClass = (BaseObject)process.Object;
                     OpenListCommand historyLink = new OpenListCommand("Изменения, связанные с записью", "IES.DICTIONARY_BASE_CHANGE");
-                    // History shows changes whose IDN_CLASS refers to the current record. The
+                    // History shows changes whose DictionaryBase refers to the current record. The
                     // hidden link is opened directly, not shown in the menu.
                     historyLink.Filter = new Criterion(DICTIONARY_BASE_CHANGE.sipDictionaryBase, new ConstOperand(curClass));
 
@@ -590,7 +589,7 @@ namespace IXRARIX.Client
                             // The template is a fresh instance of the same class. Only its fields
                             // marked for change are meant to be applied, and the object itself is
                             // never saved.
-                            BaseObject dictCurrentObject = BaseObject.GetInstance(currObject.DataName, true);
+                            BaseObject dictCurrentObject = BaseObject.GetInstance(currObject.DataName, false);
                             IESAutoDataForm form = new IESAutoDataForm("Заполните поля, которые хотите установить ВЫДЕЛЕННЫМ РАНЕЕ объектам", true);
                             form.Data = dictCurrentObject;
                             currProcess = GEst.Processes.UI.OpenFormProcess.Create(form, true);
@@ -625,7 +624,7 @@ namespace IXRARIX.Client
                         // the form appears once for the whole selection.
                         if (idList.Count == head.Count)
                         {
-                            BaseObject dictCurrentObjectMass = BaseObject.GetInstance(currObject.DataName, true);
+                            BaseObject dictCurrentObjectMass = BaseObject.GetInstance(currObject.DataName, false);
                             IESAutoDataForm formMass = new IESAutoDataForm("Заполните поля, которые хотите установить ВЫДЕЛЕННЫМ РАНЕЕ объектам", true);
                             formMass.Data = dictCurrentObjectMass;
                             RaldaVia.Common.Process currProcessMass = GEst.Processes.UI.OpenFormProcess.Create(formMass, true);
@@ -696,8 +695,7 @@ namespace IXRARIX.Client
 
         private void CreateDictionaryProcessKeys(System.Collections.Generic.List<ProcessKey> list)
         {
-            // This selects entries that are actual or in Created status. The entry status is used
-            // for the link and the meta status for the version.
+            // This reads the schema and entity name of every listed dictionary.
             QueryValue flt2 = new QueryValue { EntityName = "IES.DICTIONARY_LIST" };
             flt2.Value = new LexemList(new ILexem[] { new Path(DICTIONARY_LIST.sipEntities, ENTITIES.siaEntName), new Path(DICTIONARY_LIST.sipEntities, ENTITIES.sipSchema, SCHEMAS.siaName) });
             System.Collections.Generic.List<object[]> collection = (System.Collections.Generic.List<object[]>)flt2.Run();
@@ -711,8 +709,6 @@ namespace IXRARIX.Client
             Dictionary<string, string> foldersDictionary = new Dictionary<string, string>();
             Query flt1 = new Query("IES.DICTIONARY_TYPE");
             flt1.AddLexemToOrderBy(DICTIONARY_TYPE.siaCode, false);
-            // Both the entry status and the meta status must be actual or Created for a dictionary
-            // type to produce menu items.
             foreach (DICTIONARY_TYPE item in flt1.Run())
             {
                 // The map goes from a dotted folder key to a slash-separated menu path. Example:
@@ -754,17 +750,16 @@ namespace IXRARIX.Client
             // Nodes go under a sub-list named by the type's own dictionary name, inside the folder
             // list passed in.
             RaldaVia.Commands.Commands lk = foldersLink[dictType.Description.Value];
-            // Only actual-status class types are listed under the dictionary type.
             foreach (BaseObject tt in dictType.DictionaryLists)
             {
                 DICTIONARY_LIST type = (DICTIONARY_LIST)tt;
                 var user = LocalConfiguration.CurrentUser;
-                // A class appears in the menu only if the current user can access at least one of
-                // its linked tables.
+                // A list appears in the menu only if the current user holds at least one of its
+                // roles.
                 if (type.DictionaryListRoless.FirstOrDefault(x => user.IsInRole(((DICTIONARY_LIST_ROLES)x).Roles.RoleName.Value)) != null)
                 {
                     OpenListCommand link = new OpenListCommand(type.Name.Value,
-                    // The link has the form "<dictionary type name>.<class code>". It is the same
+                    // The link has the form "<schema>.<entity>". It is the same
                     // two-part dotted form that CreateDictionaryProcessKeys registers as
                     // COMMAND_OPEN_FORM keys.
                         type.Entities.FullName);
