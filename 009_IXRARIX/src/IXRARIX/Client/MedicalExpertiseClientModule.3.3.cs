@@ -18,6 +18,10 @@ using GEst.Common;
 using System.Configuration;
 using System.Windows.Forms.VisualStyles;
 using RaldaVia.Expressions;
+using Path = GEst.Expression.Path;
+using Entity = GEst.Common.BaseObject;
+using PathArray = RaldaVia.Common.Collections.PathArray;
+using ReportResult = RaldaVia.Common.Collections.ReportResult;
 
 namespace IXRARIX.Client
 {
@@ -128,7 +132,7 @@ namespace IXRARIX.Client
                     {
                         // The setting is looked up by the company of the current branch, so the
                         // same command can act differently for users of different companies.
-                        if (!CompanySettingsHolder.CurrentHolder[LocalConfiguration.CurrentBrunch.Company.ID].IsIntegrationBus.Value)
+                        if (!CompanySettingsProcess.GetBoolParamValue("IsIntegrationBus"))
                         {
                             // The path comes from the process parameters or a prompt. An empty
                             // string means no folder was chosen, so the command ends without
@@ -274,8 +278,8 @@ namespace IXRARIX.Client
                     OMS_SCHET schet = mecb as OMS_SCHET;
                     if (schet != null)
                     {
-                        COMPANY_SETTINGS com_set = CompanySettingsHolder.CurrentHolder[LocalConfiguration.CurrentBrunch.Company.ID];
-                        if (!com_set.IsIntegrationBus.Value)
+                        COMPANY_SETTINGS com_set = LocalConfiguration.CurrentBrunch.Company.CompanySettings;
+                        if (!CompanySettingsProcess.GetBoolParamValue("IsIntegrationBus"))
                         {
                             // An empty path means the user gave no folder, so nothing is exported.
                             string path = Utils.GetPathParamFromProcess(process, "unloadSchetActPath", out int result);
@@ -288,7 +292,7 @@ namespace IXRARIX.Client
                             // The content process is built from the account itself rather than
                             // from an act.
                             Process p = new Process("GetMedicalActXmlProcess", schet);
-                            if (!com_set.IsIntegrationBus.Value)
+                            if (!CompanySettingsProcess.GetBoolParamValue("IsIntegrationBus"))
                             {
                                 object contentResult = p.Run()[p];
                                 if (contentResult is byte[])
@@ -589,7 +593,7 @@ namespace IXRARIX.Client
                                     // Care type "1" or "2" selects the STAC template and anything
                                     // else selects POLY. For example, a person report for USL_OK
                                     // "2" uses PERSON_REPORT_STAC.
-                                    type = mri.SchetSluchAccomplished.USL_OK.GetValue() == "1" || mri.SchetSluchAccomplished.USL_OK.GetValue() == "2" ? "STAC" : "POLY";
+                                    type = mri.SchetSluchAccomplished.USL_OK.IDUMP.To_String == "1" || mri.SchetSluchAccomplished.USL_OK.IDUMP.To_String == "2" ? "STAC" : "POLY";
                                 }
 
                                 // One report can return several results, and each result becomes
@@ -759,7 +763,7 @@ namespace IXRARIX.Client
                         mri.UpdateView();
                         // When an error is already set, only Yes goes on. No and Cancel leave the
                         // item unchanged.
-                        if (!mri.SmoStrafOsn.IsEmpty() && MessageBox.Show("Ошибка СМО уже добавлена, хотите выбрать другую?", "Внимание", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes) { return; }
+                        if (!mri.SmoStrafOsn.IsEmpty && MessageBox.Show("Ошибка СМО уже добавлена, хотите выбрать другую?", "Внимание", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes) { return; }
 
                         ListFormParameters schema = new ListFormParameters
                         {
@@ -1405,7 +1409,7 @@ namespace IXRARIX.Client
                         #endregion
                         MEDICAL_REQUEST_ITEM mri = GetMedicalRequestItem_PAST(mecb);
                         mri.LoadPropertyValue(new BeginEditContext());
-                        mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_TIP));
+                        mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_TIP_F006));
                         mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_OSN, F014_DENY_REASON.siaF014DenyReasonID));
                         mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.siaIS_SANK));
                         mri.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipSchetSluch));
@@ -1454,8 +1458,8 @@ namespace IXRARIX.Client
                             // takes '2' and '5'. EKMP takes '3', '4', '7' and '8'. Only sanctions
                             // with a reason qualify. An empty code makes the index throw.
                             var schetSluchSanSiletable = isMee ?
-                                from s in mri.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>() where (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')) && s.S_OSN != null select s
-                                : from s in mri.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>() where (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')) && s.S_OSN != null select s;
+                                from s in mri.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>() where (s.S_TIP_F006.IDVID.To_String[0].Equals('2') || s.S_TIP_F006.IDVID.To_String[0].Equals('5')) && s.S_OSN != null select s
+                                : from s in mri.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>() where (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')) && s.S_OSN != null select s;
                             if (schetSluchSanSiletable.Count() == 0)//ПОС отсутствует
                             {
                                 // Compare results written by this file: 0 means no earlier
@@ -1542,7 +1546,7 @@ namespace IXRARIX.Client
                                         if (ExpertiseHelper.TryAddReason(
                                                 mri, f014_DENY_REASON,
                                                 isMee ? ExpertiseHelper.ExpertiseType.MEE : ExpertiseHelper.ExpertiseType.EKMP,
-                                                schetSluch, false, null)
+                                                schetSluch, false)
                                             && schetSluchSan.IS_SANK.Value)
                                         {
                                             foreach (MEDICAL_ERROR medical_error in mri.MedicalErrors)
@@ -1606,7 +1610,7 @@ namespace IXRARIX.Client
                     #endregion
                     MEDICAL_REQUEST_ITEM mriMismatch = GetMedicalRequestItem_PAST(mecb);
                     mriMismatch.LoadPropertyValue(new BeginEditContext());
-                    mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_TIP));
+                    mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_TIP_F006));
                     mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipS_OSN));
                     mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.siaIS_SANK));
                     mriMismatch.BeginEdit(new Path(MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchSanks, SCHET_SLUCH_SANK.sipSchetSluch, SCHET_SLUCH.siaNHISTORY));
@@ -1637,7 +1641,7 @@ namespace IXRARIX.Client
 
                     // The cost settings come from the first company entry in the holder, not from
                     // the current branch's company.
-                    COMPANY_SETTINGS com_setCost = CompanySettingsHolder.CurrentHolder.GetItems()[0];
+                    COMPANY_SETTINGS com_setCost = CompanySettingsHolder.CurrentHolder.GetValues()[0];
 
                     if (mriMismatch.MedicalRequest.F006ControlType.ControlType.IsEmpty())
                     {
@@ -1646,7 +1650,7 @@ namespace IXRARIX.Client
                     if (mriMismatch.MedicalRequest.F006ControlType.ControlType.GetValue().Equals(1))
                     {
                         SCHET_SLUCH_SANK schetSluchSanOMC = mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>()
-                            .FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')); });
+                            .FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('2') || s.S_TIP_F006.IDVID.To_String[0].Equals('5')); });
                         // This date sets which deny reasons are valid on the date of this case.
                         DateTime dateCompleteSluch = CompanySettingsHolder.CurrentHolder.getDateForMedicalExpertiseItem(mriMismatch);
                         #region Заполнение F014_DENY_REASON
@@ -1699,7 +1703,7 @@ namespace IXRARIX.Client
                                 }
                                 else
                                 {
-                                    SCHET_SLUCH_SANK schetSluchSan = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('2') || s.S_TIP.Code.To_String[0].Equals('5')); });
+                                    SCHET_SLUCH_SANK schetSluchSan = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('2') || s.S_TIP_F006.IDVID.To_String[0].Equals('5')); });
                                     if (schetSluchSan != null && schetSluchSan.SchetSluch != null)
                                     {
                                         schetSluch = schetSluchSan.SchetSluch;
@@ -1712,7 +1716,7 @@ namespace IXRARIX.Client
                                 // The AutoSelectMainError setting counts as on when it is any
                                 // non-zero value. A false result means this reason is already on
                                 // the item.
-                                if (ExpertiseHelper.TryAddReason(mriMismatch, f014_DENY_REASON, ExpertiseHelper.ExpertiseType.MEE, schetSluch, com_setCost.AutoSelectMainError.GetValue() != 0, null))
+                                if (ExpertiseHelper.TryAddReason(mriMismatch, f014_DENY_REASON, ExpertiseHelper.ExpertiseType.MEE, schetSluch, com_setCost.AutoSelectMainError.GetValue() != 0))
                                 {
                                     foreach (MEDICAL_ERROR medical_error in mriMismatch.MedicalErrors)
                                     {
@@ -1772,7 +1776,7 @@ namespace IXRARIX.Client
                                 if (schetSluch != null)
                                 {
                                     if (ExpertiseHelper.TryAddReason(
-                                        mriMismatch, f014_DENY_REASON, ExpertiseHelper.ExpertiseType.MEE, schetSluch, com_setCost.AutoSelectMainError.GetValue() != 0, null))
+                                        mriMismatch, f014_DENY_REASON, ExpertiseHelper.ExpertiseType.MEE, schetSluch, com_setCost.AutoSelectMainError.GetValue() != 0))
                                     {
                                         foreach (MEDICAL_ERROR medical_error in mriMismatch.MedicalErrors)
                                         {
@@ -1806,7 +1810,7 @@ namespace IXRARIX.Client
                         // EKMP uses sanction codes '3', '4', '7' and '8'. The case comes from a
                         // withholding sanction, then the insurer's EKMP act, then a
                         // non-withholding sanction, then the first case.
-                        SCHET_SLUCH_SANK schetSluchSanOMC = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')); });
+                        SCHET_SLUCH_SANK schetSluchSanOMC = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')); });
                         SCHET_SLUCH schetSluch = null;
                         if (schetSluchSanOMC != null && schetSluchSanOMC.SchetSluch != null)
                         {
@@ -1821,7 +1825,7 @@ namespace IXRARIX.Client
                             }
                             else
                             {
-                                SCHET_SLUCH_SANK schetSluchSanFree = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP.Code.To_String[0].Equals('3') || s.S_TIP.Code.To_String[0].Equals('4') || s.S_TIP.Code.To_String[0].Equals('7') || s.S_TIP.Code.To_String[0].Equals('8')); });
+                                SCHET_SLUCH_SANK schetSluchSanFree = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')); });
                                 if (schetSluchSanFree != null && schetSluchSanFree.SchetSluch != null)
                                 {
                                     schetSluch = schetSluchSanFree.SchetSluch;
