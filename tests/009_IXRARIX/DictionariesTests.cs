@@ -130,6 +130,26 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void DictionariesViewHistoryListsTheChangesOfTheRecord()
+        {
+            var record = (DICTIONARY_BASE)BaseObject.GetInstance(DICTIONARY_BASE._Entity, true);
+            var other = (DICTIONARY_BASE)BaseObject.GetInstance(DICTIONARY_BASE._Entity, true);
+            var change = (DICTIONARY_BASE_CHANGE)BaseObject.GetInstance(DICTIONARY_BASE_CHANGE._Entity, true);
+            change.DictionaryBase = record;
+            var otherChange = (DICTIONARY_BASE_CHANGE)BaseObject.GetInstance(DICTIONARY_BASE_CHANGE._Entity, true);
+            otherChange.DictionaryBase = other;
+            stored.AddRange(new BaseObject[] { record, other, change, otherChange });
+            Assert.Contains("История изменений", record.GetCommands(null, GEst.CommandsRequestType.ListContextMenu).Select(c => c.Name));
+
+            MainForm.Form.Show();
+            var process = new Process("ViewHistory", record);
+            ClientModulesProcessor.Run(process);
+            Assert.False(process.SendOnServer);
+            var list = Ui.OpenForms().OfType<GEst.UI.StandardListForm>().Last();
+            Assert.Same(change, list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Single().Tag);
+        }
+
+        [Fact]
         public void DictionariesGivesExpertsTheF004UnloadAndTakesEditingFromAPicker()
         {
             var expert = BaseObject.GetInstance(F004_EXPERT._Entity, true);
