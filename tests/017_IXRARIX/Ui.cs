@@ -14,11 +14,12 @@ namespace Tests.Launcher
         public static List<string> CloseWindows(Action action, Func<Form, bool> which = null)
         {
             var seen = new List<string>();
+            var closed = new HashSet<Form>();   // a closing window may still be listed at the next tick
             var timer = new Timer { Interval = 200 };
             timer.Tick += delegate
             {
                 foreach (Form form in new List<Form>(OpenForms()))
-                    if (which == null ? form.Modal : which(form))
+                    if ((which == null ? form.Modal : which(form)) && closed.Add(form))
                     {
                         seen.Add(form.Text + "|" + TextOf(form));
                         form.Close();
