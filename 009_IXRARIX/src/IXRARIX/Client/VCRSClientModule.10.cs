@@ -23,6 +23,7 @@ using GEst.Client.ClientModules;
 
 namespace IXRARIX.Client
 {
+    using Expression = RaldaVia.Expressions.Expression;
     class VCRSClientModule : ClientModuleBase
     {
         /// <summary>
