@@ -47,7 +47,6 @@ namespace GEst.Expression
 		}
 
 		public DataType Type { get; private set; }
-		public string Name { get; set; }
 		/// <summary>The expression the operand stands for once given.</summary>
 		public Lexem Value { get; set; }
 	}

@@ -360,7 +360,7 @@ namespace RaldaVia.Entities
 	}
 
 	[Serializable]
-	public partial class GENERIC_REPORT_GROUPBY : RaldaViaDataObject
+	public partial class GENERIC_REPORT_GROUPBY : GENERIC_REPORT_GROUP
 	{
 		public const string ObjectDescription = "Группировка генератора";
 		public const string _Entity = "RaldaVia.GENERIC_REPORT_GROUPBY";
@@ -382,7 +382,7 @@ namespace RaldaVia.Entities
 	}
 
 	[Serializable]
-	public partial class STATIC_GROUPS : RaldaViaDataObject
+	public partial class STATIC_GROUPS : GENERIC_REPORT_GROUP
 	{
 		public const string ObjectDescription = "Статическая группа генератора";
 		public const string _Entity = "RaldaVia.STATIC_GROUPS";

@@ -139,7 +139,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MainEconomistClientModule"), typeof(MainEconomistClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MassSignatureLoadClientModule"), typeof(MassSignatureLoadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "UIClientModule"), typeof(UIClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VCRSClientModule"), typeof(VCRSClientModule));
+            this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VCRSClientModule"), typeof(VCRSClientModule));
             //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReportUnloadClientModule"), typeof(ReportUnloadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TempCertClientModule"), typeof(TempCertClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReExpertiseClientModule"), typeof(ReExpertiseClientModule));

@@ -24,7 +24,7 @@ using GEst.Client.ClientModules;
 namespace IXRARIX.Client
 {
     using Expression = RaldaVia.Expressions.Expression;
-    class VCRSClientModule : ClientModuleBase
+    class VCRSClientModule : ClientModuleBase, IContextCommandProvider
     {
         /// <summary>
         /// Reports whether the module registered as "IES"/"ContractClientModule" is loaded, which
@@ -34,7 +34,7 @@ namespace IXRARIX.Client
         {
             get
             {
-                return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.Module("IES", "ContractClientModule"));
+                return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.ComponentKey("IES", "ContractClientModule"));
             }
         }
 
@@ -64,7 +64,7 @@ namespace IXRARIX.Client
             {
                 case "GenerateGenericReportFromVCRS":
                     GENERIC_REPORT_MAIN grm = (GENERIC_REPORT_MAIN)process.Object;
-                    RaldaVia.Common.Path path = new RaldaVia.Common.Path();
+                    GEst.Expression.PathsCollection path = new GEst.Expression.PathsCollection();
                     path.Expand(new GEst.Expression.Path(AllAttributesLexem.Instance));
                     path.Expand(new GEst.Expression.Path(new Expression[] { GENERIC_REPORT_MAIN.sicGenericReportTemplates, AllAttributesLexem.Instance }));
                     path.Expand(new GEst.Expression.Path(new Expression[] { GENERIC_REPORT_MAIN.sicGenericReportTemplates, GENERIC_REPORT_TEMPLATE.sipReportFileFormat, ReportFileFormat.siaHandlerName }));
@@ -168,7 +168,7 @@ namespace IXRARIX.Client
         public void DefineCommands(CommandCollection collection, BaseObject bo, string context, GEst.CommandsRequestType requestType)
         {
             if (bo is GENERIC_REPORT_MAIN)
-                collection.AddCommand(AppCommand.Create("Выполнить на ЦС", "GenerateGenericReportFromVCRS"), null, null);
+                collection.AddCommand(RaldaVia.Client.UI.Command.Create("Выполнить на ЦС", "GenerateGenericReportFromVCRS"), null, null);
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace IXRARIX.Client
             List<Expression> list = new List<Expression>();
             Dictionary<string, Expression> dict = new Dictionary<string, Expression>();
 
-            foreach (var mainItem in grm.GenericReportMainItems)
+            foreach (GENERIC_REPORT_MAIN_ITEM mainItem in grm.GenericReportMainItems)
             {
                 if (!mainItem.Condition.IsNull)
                 {
