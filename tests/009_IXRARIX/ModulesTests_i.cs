@@ -21,7 +21,7 @@ namespace Tests.IesClient
     [Collection("client UI")]
     public class ModulesTests_i : IDisposable
     {
-        static readonly string[] Names = { "SurveyClientModule", "TarifAgreementClientModule", "DispDirectClientModule", "ListsClientModule" };
+        static readonly string[] Names = { "SurveyClientModule", "TarifAgreementClientModule", "DispDirectClientModule", "ListsClientModule", "VCRSClientModule" };
 
         class IesModules : SchemaStarter
         {
@@ -41,14 +41,14 @@ namespace Tests.IesClient
             }
         }
 
-        /// <summary>Takes the saves the modules send to the server.</summary>
+        /// <summary>Takes the saves and the central-server report runs the modules send to the server.</summary>
         class ServerSide : ClientModuleBase
         {
             public static readonly List<Process> Sent = new List<Process>();
 
             public override List<ProcessKey> GetProcessKeys()
             {
-                return new List<ProcessKey> { new ProcessKey(BaseObject.SaveProcessName) };
+                return new List<ProcessKey> { new ProcessKey(BaseObject.SaveProcessName), new ProcessKey("GenerateGenericReportFromVCRS") };
             }
 
             public override void Prepare(Process process, ProcessOutput processOutput)
@@ -195,6 +195,41 @@ namespace Tests.IesClient
             Assert.Same(custom, form.Data);
             Assert.Same(template, custom.PropertyCustomFormBase);
             Assert.Contains("Печать", custom.GetCommands(null, GEst.CommandsRequestType.ListContextMenu).Select(c => c.Name));
+        }
+    
+        [Fact]
+        public void VCRSRunsAReportMainOnTheCentralServerAndShowsTheReportConfiguredThere()
+        {
+            var grm = (RaldaVia.Entities.GENERIC_REPORT_MAIN)BaseObject.GetInstance(RaldaVia.Entities.GENERIC_REPORT_MAIN._Entity, true);
+            var item = (RaldaVia.Entities.GENERIC_REPORT_MAIN_ITEM)BaseObject.GetInstance(RaldaVia.Entities.GENERIC_REPORT_MAIN_ITEM._Entity, true);
+            grm.GenericReportMainID.Value = Guid.NewGuid();
+            item.LinkName.Value = "Счета";
+            item.GenericReport = (RaldaVia.Entities.GENERIC_REPORT)BaseObject.GetInstance(RaldaVia.Entities.GENERIC_REPORT._Entity, true);
+            grm.GenericReportMainItems.Add(item);
+            Assert.Contains("Выполнить на ЦС", grm.GetCommands(null, GEst.CommandsRequestType.ListContextMenu).Select(c => c.Name));
+            Assert.DoesNotContain("Выполнить на ЦС", item.GetCommands(null, GEst.CommandsRequestType.ListContextMenu).Select(c => c.Name));
+
+            var run = new Process("GenerateGenericReportFromVCRS", grm);
+            ClientModulesProcessor.Run(run);
+            Assert.Equal(new[] { BaseObject.SaveProcessName, "GenerateGenericReportFromVCRS" }, ServerSide.Sent.Select(p => p.Name));
+            Assert.All(ServerSide.Sent, p => Assert.Same(grm, p.Object));
+            Assert.Empty((Dictionary<string, Expression>)run.GetParameterValue("Params"));
+            var main = (RaldaVia.SDProcessing.VCRSReport)run.GetParameterValue("RaldaVia.GENERIC_REPORT_MAIN");
+
+            RaldaVia.SDProcessing.VCRSReport.Configured["vcrs-1"] = main;
+            try
+            {
+                var view = new Process("ViewGenericReportFromVCRS", "vcrs-1");
+                ClientModulesProcessor.Run(view);
+                Assert.False(view.SendOnServer);
+            }
+            finally
+            {
+                RaldaVia.SDProcessing.VCRSReport.Configured.Clear();
+            }
+            var report = (RaldaVia.SDProcessing.GenericReport)MainForm.Form.MdiChildren
+                .SelectMany(f => f.Controls.OfType<IXRARIX.Client.GenericReportViewerForm>()).Single().Data;
+            Assert.Equal("Счета", report.Items.Single().Key);
         }
     }
 }

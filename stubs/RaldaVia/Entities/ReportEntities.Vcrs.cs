@@ -12,6 +12,11 @@ namespace RaldaVia.Entities
 {
 	public partial class GENERIC_REPORT_MAIN
 	{
+		public const string aGenericReportMainID = "GenericReportMainID";
+		public static readonly StepString siaGenericReportMainID = new StepString(aGenericReportMainID);
+		public GuidField GenericReportMainID { get { return (GuidField)Fields[aGenericReportMainID]; } }
+
+		/// <summary>The report main's id.</summary>
 		public object ObjectID { get { return PrimaryKey; } }
 
 		/// <summary>Loads the paths into the report main at once.</summary>
