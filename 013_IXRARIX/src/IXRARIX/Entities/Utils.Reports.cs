@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using RaldaVia.Common;
 using RaldaVia.Common.Collections;
 
 namespace IXRARIX.Entities
@@ -21,13 +20,8 @@ namespace IXRARIX.Entities
 		{
 			var results = new List<ReportResult>();
 			foreach (object reportObject in reportObjects)
-			{
-				Process process = new Process("CREATE_DOCUMENT", reportObject);
-				process.AddArgument("Template", templateName);
-				process.AddArgument("NEED_FETCH", needFetch);
-				if (process.Run()[process] is ReportResults files)
+				if (GEst.Client.Utils.CreateDocument(reportObject, templateName, needFetch) is ReportResults files)
 					results.AddRange(files);
-			}
 			return results;
 		}
 	}
