@@ -60,7 +60,7 @@ namespace RaldaVia.Client
                 ClientModulesProcessor.Load(module);
 
                 var commands = new RaldaVia.Commands.Commands("");
-                var features = new Hashtable();
+                var features = ClientSection.GetFeatures();   // the exe.config's features, the same for each module
                 try
                 {
                     module.InitializeModule(new CommandCollection(), features);
