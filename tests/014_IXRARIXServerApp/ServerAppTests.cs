@@ -14,18 +14,33 @@ namespace Tests.ServerApp
 {
     /// <summary>
     /// The server app 014 started as the README says (mono IXRARIX.ServerApp.exe, its exe.config beside it),
-    /// reached the way the client reaches it: .NET Remoting to tcp://127.0.0.1:8085.
+    /// reached the way the client reaches it: .NET Remoting to tcp://127.0.0.1:8085. It runs from a folder of links
+    /// to the test's output with its own copy of the shipped data file, which it writes.
     /// </summary>
     public sealed class ServerAppFixture : IDisposable
     {
         public readonly List<string> Log = new List<string>();
-        private readonly System.Diagnostics.Process app;
+        private System.Diagnostics.Process app;
         private readonly IChannel channel = new TcpClientChannel("ixrarix-tests-client", null);
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "ixrarix-014-" + Guid.NewGuid().ToString("N"));
 
         public ServerAppFixture()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            var start = new ProcessStartInfo("mono", "IXRARIX.ServerApp.exe") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            string output = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(Folder);
+            System.Diagnostics.Process.Start(new ProcessStartInfo("cp", "-rs \"" + Path.Combine(output, ".") + "\" \"" + Folder + "\"") { UseShellExecute = false }).WaitForExit();
+            File.Delete(DataFile);
+            File.Copy(Path.Combine(output, "IXRARIX.Data.xml"), DataFile);
+            Start();
+            ChannelServices.RegisterChannel(channel, false);
+            Server = (IApplicationServer)Activator.GetObject(typeof(IApplicationServer), "tcp://127.0.0.1:8085/" + ApplicationServerInfo.ObjectUri);
+        }
+
+        public string DataFile { get { return Path.Combine(Folder, "IXRARIX.Data.xml"); } }
+
+        private void Start()
+        {
+            var start = new ProcessStartInfo("mono", "IXRARIX.ServerApp.exe") { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.EnvironmentVariables["LANG"] = "C.UTF-8";
             app = System.Diagnostics.Process.Start(start);
             var started = new ManualResetEventSlim();
@@ -41,8 +56,20 @@ namespace Tests.ServerApp
             app.BeginOutputReadLine();
             app.BeginErrorReadLine();
             started.Wait(TimeSpan.FromSeconds(60));
-            ChannelServices.RegisterChannel(channel, false);
-            Server = (IApplicationServer)Activator.GetObject(typeof(IApplicationServer), "tcp://127.0.0.1:8085/" + ApplicationServerInfo.ObjectUri);
+        }
+
+        /// <summary>Stops 014 and starts it again.</summary>
+        public void Restart()
+        {
+            Stop();
+            Start();
+        }
+
+        private void Stop()
+        {
+            if (!app.HasExited)
+                app.Kill();
+            app.WaitForExit(10000);
         }
 
         public IApplicationServer Server { get; }
@@ -55,9 +82,8 @@ namespace Tests.ServerApp
         public void Dispose()
         {
             ChannelServices.UnregisterChannel(channel);
-            if (!app.HasExited)
-                app.Kill();
-            app.WaitForExit(10000);
+            Stop();
+            Directory.Delete(Folder, true);
         }
     }
 
@@ -152,6 +178,18 @@ namespace Tests.ServerApp
 
             ServeGarVersions(500, "", () => output = app.Server.Run(new RaldaVia.Common.Process("WeltelinVersionsUpdate")));
             Assert.StartsWith("Не удалось обновить данные", Message(output, "errorMessage"));
+        }
+
+        [Fact]
+        public void KeepsASavedObjectAcrossARestart()
+        {
+            var worker = (IXRARIX.Entities.WORKER)new GEst.Common.Apartment().GetInstance(IXRARIX.Entities.WORKER._Entity, true);
+            worker.LastName.Value = "Сохранённый";
+            Send(new RaldaVia.Common.Process("Save", worker));
+            app.Restart();
+            var query = new GEst.Expression.Query(IXRARIX.Entities.WORKER._Entity) { Condition = new GEst.Expression.Criterion(new GEst.Expression.Path(IXRARIX.Entities.WORKER.siaLastName), new GEst.Expression.ConstOperand("Сохранённый")) };
+            var found = (GEst.Expression.QueryResult)Send(GEst.Processes.ListDataRequestProcess.Create(GEst.Processes.ListDataRequestProcess.QMType.CreateQueryManage, query, false, null, null));
+            Assert.Equal(worker.WorkerID.Value, ((IXRARIX.Entities.WORKER)Assert.Single(found)).WorkerID.Value);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for the framework's GEst.Common.Apartment: a unit of work that creates entity objects
 // and keeps them by entity name and key. Apartment.Root is the shared store the others commit to
-// (a plain in-memory stand-in for the framework's storage engine; nothing is written to a database).
+// (a plain in-memory stand-in for the framework's storage engine; the server app keeps it in its data file,
+// Apartment.DataFile.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -71,6 +71,8 @@ namespace GEst.Common
             CurrentStarter = this;
             foreach (var schema in schemas)
                 schema.BeforeStart();
+            // the server's store, from its data file, before any component reads it
+            Apartment.ReadDataFile();
             foreach (var schema in schemas)
                 schema.Start();
             foreach (var info in Components.Where(i => i.Instance == null))

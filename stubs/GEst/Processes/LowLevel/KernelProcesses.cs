@@ -1,7 +1,7 @@
 // Stands in for the framework's low-level object processes (GEst.Processes.LowLevel: KernelInsertProcess,
 // KernelUpdateProcess, KernelDeleteProcess) and their server handler (GEst.Processes.KernelProcessHandler),
 // which also takes the objects' "Save" and "Delete": a process carrying one object, run on the server, that writes it into the server's store (Apartment.Root,
-// the entity layer's in-memory stand-in for the database); handlers keyed on it hear of it (Notify).
+// the entity layer's in-memory stand-in for the database, written to the server app's data file when the process commits); handlers keyed on it hear of it (Notify).
 using System.Collections.Generic;
 using System.Linq;
 using GEst.Common;
@@ -83,6 +83,7 @@ namespace GEst.Processes
                 bo.IsNew = false;
                 Apartment.Root.Add(bo);
             }
+            Apartment.RootChanged();
             processOutput.SetValue(process, bo.PrimaryKey);
         }
     }

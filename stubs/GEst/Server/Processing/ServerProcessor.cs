@@ -1,6 +1,7 @@
 // Stands in for the framework's server transaction scope (GEst.Server.Processing.ServerProcessor): one per
 // process run on the server thread (processes run inside it join it); a transaction on the settings' connection string is opened only when a
-// handler asks for one, committed when the run completes and rolled back otherwise.
+// handler asks for one, committed when the run completes and rolled back otherwise;
+// the outermost run's commit writes the store's data file (Apartment.DataFile.cs) after a save or delete.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -63,6 +64,8 @@ namespace GEst.Server.Processing
             foreach (var transaction in transactions.Values)
                 transaction.Commit();
             completed = true;
+            if (outer == null)
+                GEst.Common.Apartment.WriteDataFile();
         }
 
         public void Dispose()
