@@ -83,7 +83,7 @@ namespace GEst.Common
 					foreach (ObjectField field in bo.Fields)
 					{
 						object v = field is ChildList || !field.IsAssigned ? null : field.RawValue;
-						if (v is BaseObject other)
+						if (v is BaseObject other && other.PrimaryKey != null)
 							row.Add(new XElement(field.Name, new XAttribute("Entity", other.DataName), other.PrimaryKeyAsString));
 						else if (v is byte[] bytes)
 							row.Add(new XElement(field.Name, Convert.ToBase64String(bytes)));
