@@ -81,7 +81,15 @@ namespace Tests.IesClient
             var listRole = (DICTIONARY_LIST_ROLES)list.DictionaryListRoless.AddNewChild();
             listRole.Roles = new RaldaVia.Entities.ROLES();
             listRole.Roles.RoleName.Value = roleName;
-            stored.AddRange(new BaseObject[] { type, list, listRole });
+            Store(type, list, listRole);
+        }
+
+        /// <summary>Puts the rows into the store, as their saves would.</summary>
+        void Store(params BaseObject[] rows)
+        {
+            foreach (BaseObject bo in rows)
+                Apartment.Root.Add(bo);
+            stored.AddRange(rows);
         }
 
         public void Dispose()
@@ -138,7 +146,7 @@ namespace Tests.IesClient
             change.DictionaryBase = record;
             var otherChange = (DICTIONARY_BASE_CHANGE)BaseObject.GetInstance(DICTIONARY_BASE_CHANGE._Entity, true);
             otherChange.DictionaryBase = other;
-            stored.AddRange(new BaseObject[] { record, other, change, otherChange });
+            Store(record, other, change, otherChange);
             Assert.Contains("История изменений", record.GetCommands(null, GEst.CommandsRequestType.ListContextMenu).Select(c => c.Name));
 
             MainForm.Form.Show();

@@ -128,9 +128,9 @@ namespace Tests.IesClient
         [Fact]
         public void IncomingMtrInvoicesFromMedicalOrganisationsListOnlyThoseNotWithheld()
         {
-            // a new invoice is kept in the client's store under the key it is given
             var invoices = Enumerable.Range(0, 3).Select(i => MTR_SCHET_LPU.GetInstance(true)).ToList();
             stored.AddRange(invoices);
+            invoices.ForEach(Apartment.Root.Add);
             invoices[0].IsHold.Value = false;
             invoices[2].IsHold.Value = true;
             Menu("Счета-реестры", "Межтерриториальные счета", "Входящие счета МТР от МО").PerformClick();

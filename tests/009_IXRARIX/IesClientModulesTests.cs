@@ -117,8 +117,12 @@ namespace Tests.IesClient
         public void NewExpertiseErrorTakesTheNumberAfterTheHighestOne()
         {
             Start("ExpertiseFiltersEditiorClientModule");
-            ((EXPERTISE_ERROR)BaseObject.GetInstance(EXPERTISE_ERROR._Entity, true)).ExpertiseErrorID.Value = 1234;
-            ((EXPERTISE_ERROR)BaseObject.GetInstance(EXPERTISE_ERROR._Entity, true)).ExpertiseErrorID.Value = 17;
+            foreach (int key in new[] { 1234, 17 })
+            {
+                var stored = (EXPERTISE_ERROR)BaseObject.GetInstance(EXPERTISE_ERROR._Entity, true);
+                stored.ExpertiseErrorID.Value = key;
+                Apartment.Root.Add(stored);
+            }
             ClientModulesProcessor.Run(new Process("NewExpertiseError"));
             var form = MainForm.Form.MdiChildren.Single().Controls.OfType<IXRARIX.Client.ExpertiseErrorForm>().Single();
             Assert.Equal(1235, ((EXPERTISE_ERROR)form.Data).ExpertiseErrorID.Value);

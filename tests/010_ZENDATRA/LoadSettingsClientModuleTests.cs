@@ -109,6 +109,7 @@ namespace Tests.ZendatraClient
         {
             var queue = (INTEGRATION_QUEUE)BaseObject.GetInstance(INTEGRATION_QUEUE._Entity, true);
             queue.Name.Value = "Очередь";
+            Apartment.Root.Add(queue);   // a stored queue
             var type = (ENTITIES)BaseObject.GetInstance(ENTITIES._Entity, true);
             type.EntName.Value = INTEGRATION_QUEUE._Entity;
             BaseObject record = BaseObject.GetInstance(INTEGRATION_QUEUE_HISTORY._Entity, true);

@@ -51,6 +51,10 @@ namespace GEst.Common
 		/// <summary>isNew: a new object with its Initialize defaults; otherwise an empty object to be filled.</summary>
 		public BaseObject GetInstance(string entity, bool isNew = true)
 		{
+			// the store keeps an object once its save (or its apartment's Commit) is done: a new one asked of the store
+			// is kept by an apartment of its own until then
+			if (isNew && Parent == null)
+				return new Apartment(this).GetInstance(entity, true);
 			IObjectDescription od = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity);
 			BaseObject bo = Prototype(entity).CreateObject(od, this, null);
 			if (isNew)
@@ -77,16 +81,20 @@ namespace GEst.Common
 			if (bo != null)
 				return bo;
 			bo = Parent?.Find(od, primaryKey);
+			Apartment keeper = this;
 			if (bo == null)
 			{
-				bo = Prototype(entity).CreateObject(od, this, primaryKey);
+				// (one made for a key the store lacks is kept, as a new one, by an apartment of its own)
+				if (Parent == null)
+					keeper = new Apartment(this);
+				bo = Prototype(entity).CreateObject(od, keeper, primaryKey);
 				bo.RunLoad();
 			}
-			Add(bo);
+			keeper.Add(bo);
 			return bo;
 		}
 
-		private BaseObject Find(IObjectDescription od, object primaryKey)
+		internal virtual BaseObject Find(IObjectDescription od, object primaryKey)
 		{
 			lock (sync)
 			{
@@ -103,7 +111,7 @@ namespace GEst.Common
 		}
 
 		/// <summary>Keeps the object here by its entity name and key.</summary>
-		public void Add(BaseObject bo)
+		public virtual void Add(BaseObject bo)
 		{
 			lock (sync)
 			{
@@ -126,7 +134,7 @@ namespace GEst.Common
 		}
 
 		/// <summary>The objects kept here of the entity and of the entities derived from it.</summary>
-		public List<BaseObject> GetObjects(string entity)
+		public virtual List<BaseObject> GetObjects(string entity)
 		{
 			IObjectDescription od = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity);
 			lock (sync)
@@ -155,10 +163,15 @@ namespace GEst.Common
 			}
 		}
 
+		/// <summary>The store's last key NextKey gave by entity (new objects are not kept until saved).</summary>
+		private readonly Dictionary<string, long> lastKeys = new Dictionary<string, long>();
+
 		/// <summary>Next integer key for an entity whose key is not a Guid.</summary>
 		internal object NextKey(IObjectDescription od, Type keyType)
 		{
-			long max = 0;
+			long max;
+			lock (root.lastKeys)
+				root.lastKeys.TryGetValue(od.Name, out max);
 			foreach (BaseObject bo in root.GetObjects(od.Name).Concat(this == root ? new BaseObject[0] : GetObjects(od.Name)))
 			{
 				object key = bo.PrimaryKey;
@@ -166,6 +179,8 @@ namespace GEst.Common
 				if (key != null && long.TryParse(Convert.ToString(key), out number))
 					max = Math.Max(max, number);
 			}
+			lock (root.lastKeys)
+				root.lastKeys[od.Name] = max + 1;
 			return Fields.ObjectField.ConvertTo(max + 1, keyType);
 		}
 

@@ -20,7 +20,7 @@ namespace GEst.Common
 		public BaseObject GetTheSameObject(Apartment apartment = null)
 		{
 			var ap = apartment ?? Apartment ?? Apartment.Root;
-			return ap.GetObjects(DataName).FirstOrDefault(o => o.PrimaryKey != null && o.PrimaryKey.Equals(PrimaryKey)) ?? this;
+			return (PrimaryKey == null ? null : ap.Find(Description, PrimaryKey)) ?? this;
 		}
 
 		public string GetAttributeAsString(ILexem path)

@@ -35,7 +35,7 @@ namespace GEst.Common
         /// </summary>
         public void Fetch(bool refresh)
         {
-            var stored = Apartment.Root.GetObjects(DataName).FirstOrDefault(o => Equals(o.PrimaryKey, PrimaryKey));
+            var stored = PrimaryKey == null ? null : Apartment.Root.Find(Description, PrimaryKey);
             if (stored == null || stored == this)
                 return;
             foreach (ObjectField field in stored.Fields)

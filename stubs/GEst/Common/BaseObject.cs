@@ -44,11 +44,19 @@ namespace GEst.Common
 			pendingNames = (string[])info.GetValue("Names", typeof(string[]));
 			pendingValues = (object[])info.GetValue("Values", typeof(object[]));
 			pendingCustom = (byte[])info.GetValue("Custom", typeof(byte[]));
+			pendingLists = (string[])info.GetValue("Lists", typeof(string[]));
+			pendingChildren = (BaseObject[][])info.GetValue("Children", typeof(BaseObject[][]));
+			pendingRemoved = (BaseObject[][])info.GetValue("Removed", typeof(BaseObject[][]));
+			// an object received belongs to the store of the side that received it
+			Apartment = Apartment.Root;
 		}
 
 		[NonSerialized] private string[] pendingNames;
 		[NonSerialized] private object[] pendingValues;
 		[NonSerialized] private byte[] pendingCustom;
+		[NonSerialized] private string[] pendingLists;
+		[NonSerialized] private BaseObject[][] pendingChildren;
+		[NonSerialized] private BaseObject[][] pendingRemoved;
 
 		/// <summary>Stores the values read by the serialization constructor once the whole graph is read, then the object's own data (CustomDataUnpack).</summary>
 		void IDeserializationCallback.OnDeserialization(object sender)
@@ -57,19 +65,42 @@ namespace GEst.Common
 				return;
 			for (int i = 0; i < pendingNames.Length; i++)
 				Fields[pendingNames[i]].LoadValue(pendingValues[i]);
+			for (int i = 0; i < pendingLists.Length; i++)
+			{
+				var children = (ChildList)Fields[pendingLists[i]];
+				foreach (BaseObject child in pendingChildren[i])
+					children.GetRealList().Add(child);
+				foreach (BaseObject child in pendingRemoved[i])
+					children.RemovedItems.Add(child);
+			}
 			using (var reader = new System.IO.BinaryReader(new System.IO.MemoryStream(pendingCustom)))
 				CustomDataUnpack(reader);
 			pendingNames = null;
 			pendingValues = null;
 			pendingCustom = null;
+			pendingLists = null;
+			pendingChildren = null;
+			pendingRemoved = null;
 		}
 
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			var names = new List<string>();
 			var values = new List<object>();
+			var lists = new List<string>();
+			var children = new List<BaseObject[]>();
+			var removed = new List<BaseObject[]>();
 			foreach (ObjectField field in Fields)
-				if (!(field is ChildList) && field.IsAssigned && field.RawValue != null)
+				if (field is ChildList list)
+				{
+					// a child list travels with its objects and those taken out of it
+					if (list.Count == 0 && list.RemovedItems.Count == 0)
+						continue;
+					lists.Add(field.Name);
+					children.Add(list.ToArray());
+					removed.Add(list.RemovedItems.ToArray());
+				}
+				else if (field.IsAssigned && field.RawValue != null)
 				{
 					names.Add(field.Name);
 					values.Add(field.RawValue);
@@ -78,6 +109,9 @@ namespace GEst.Common
 			info.AddValue("IsNew", IsNew);
 			info.AddValue("Names", names.ToArray());
 			info.AddValue("Values", values.ToArray());
+			info.AddValue("Lists", lists.ToArray());
+			info.AddValue("Children", children.ToArray());
+			info.AddValue("Removed", removed.ToArray());
 			using (var stream = new System.IO.MemoryStream())
 			{
 				using (var writer = new System.IO.BinaryWriter(stream))

@@ -37,7 +37,10 @@ namespace RaldaVia.Client
         public void Start()
         {
             if (!Local)
+            {
                 ConfigureRemoting();
+                Apartment.UseServerStore();   // the client reads the server app's store
+            }
             Process.Runner = ClientModulesProcessor.Runner;
             StartSchemas();
         }
@@ -89,6 +92,8 @@ namespace RaldaVia.Client
             foreach (SchemaStarter schema in Schemas)
                 schema.Stop();
             ClientModulesProcessor.UnloadAll();
+            if (!Local)
+                Apartment.ResetRoot();   // the server app's store is no longer read
         }
     }
 }

@@ -213,6 +213,8 @@ namespace IXRARIX.Entities {
 		public const string ObjectDescription = @"Единый реестр страховых медицинских организаций, осуществляющих деятельность в сфере обязательного медицинского страхования";
 		/// <summary>Описание объекта 'F002_SMO'</summary>
 		public const string _Entity = @"IXRARIX.F002_SMO";
+		/// <summary>The register is keyed by the insurer's code SMOCOD (an invoice's PLAT names it).</summary>
+		public const string _PrimaryKey = aSMOCOD;
 		
 
 		

@@ -72,6 +72,8 @@ namespace IXRARIX.Entities
 				}
 				int number = counter.NextNumber.Value;
 				counter.NextNumber.Value = number + 1;
+				// the counter moved on is saved at once (a number taken stays taken, the object saved or not)
+				counter.Save();
 				return number;
 			}
 		}

@@ -43,6 +43,8 @@ namespace IXRARIX.Entities
         /// Entity key used both for construction and for instance lookup.
         /// </summary>
         public const string _Entity = "IES.O001_OKSM";
+        /// <summary>The dictionary is keyed by its code KOD (INSURED_POLICY takes the country "643" by it).</summary>
+        public const string _PrimaryKey = aKOD;
 
         /// <summary>
         /// Parameterless constructor binds this instance to the entity name "IES.O001_OKSM", the

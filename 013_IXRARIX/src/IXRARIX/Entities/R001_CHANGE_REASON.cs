@@ -36,6 +36,8 @@ namespace IXRARIX.Entities
 		/// result to R001_CHANGE_REASON.
 		/// </summary>
 		public const string _Entity = "IES.R001_CHANGE_REASON";
+		/// <summary>The dictionary is keyed by its code Kod.</summary>
+		public const string _PrimaryKey = aKod;
 
 		#endregion
 

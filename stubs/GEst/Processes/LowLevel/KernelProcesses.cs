@@ -1,7 +1,8 @@
 // Stands in for the framework's low-level object processes (GEst.Processes.LowLevel: KernelInsertProcess,
 // KernelUpdateProcess, KernelDeleteProcess) and their server handler (GEst.Processes.KernelProcessHandler),
 // which also takes the objects' "Save" and "Delete": a process carrying one object, run on the server, that writes it into the server's store (Apartment.Root,
-// the entity layer's in-memory stand-in for the database); handlers keyed on it hear of it (Notify).
+// the entity layer's in-memory stand-in for the database; a new object enters it only here, with the new objects
+// it carries); handlers keyed on it hear of it (Notify).
 using System.Collections.Generic;
 using System.Linq;
 using GEst.Common;
@@ -53,12 +54,19 @@ namespace GEst.Processes
         public override void Execute(Process process, ProcessOutput processOutput)
         {
             var bo = (BaseObject)process.Object;
-            var stored = Apartment.Root.GetObjects(bo.DataName).FirstOrDefault(o => Equals(o.PrimaryKey, bo.PrimaryKey));
+            var stored = Stored(bo);
             // Children taken out of the object's lists (ChildList.RemoveAll) go from the store with it.
             foreach (ChildList children in bo.Fields.OfType<ChildList>())
             {
                 foreach (BaseObject child in children.RemovedItems)
+                {
+                    var storedChild = Stored(child);
                     Apartment.Root.Remove(child);
+                    // a child received leaves the stored parent's list
+                    if (storedChild != null && storedChild != child)
+                        foreach (ParentField parent in storedChild.Fields.OfType<ParentField>().Where(f => f.Value != null).ToList())
+                            parent.Value = null;
+                }
                 children.RemovedItems.Clear();
             }
             if (process.Name == KernelDeleteProcess.Name || process.Name == BaseObject.DeleteProcessName)
@@ -71,19 +79,48 @@ namespace GEst.Processes
                         parent.Value = null;
                 }
             }
-            else if (stored != null && stored != bo)
-            {
-                // Only the attributes the object holds are written over the stored ones.
-                foreach (ObjectField field in bo.Fields)
-                    if (field.IsAssigned && !(field is ChildList))
-                        stored.Fields[field.Name].Value = field.Value;
-            }
             else
+                Store(bo, new Dictionary<BaseObject, BaseObject>());
+            processOutput.SetValue(process, bo.PrimaryKey);
+        }
+
+        static BaseObject Stored(BaseObject bo)
+        {
+            return bo.PrimaryKey == null ? null : Apartment.Root.Find(bo.Description, bo.PrimaryKey);
+        }
+
+        /// <summary>Stores the object (a new one, or one received: the stored one of its key takes the attributes it
+        /// holds) with the objects of its child lists; what it links to is the stored object of that key, a new
+        /// object being stored with it. Answers the stored object.</summary>
+        static BaseObject Store(BaseObject bo, Dictionary<BaseObject, BaseObject> done)
+        {
+            BaseObject target;
+            if (done.TryGetValue(bo, out target))
+                return target;
+            target = Stored(bo) ?? bo;
+            done[bo] = target;
+            if (target == bo && bo.PrimaryKey != null)   // (an object without a key is not kept)
             {
                 bo.IsNew = false;
                 Apartment.Root.Add(bo);
             }
-            processOutput.SetValue(process, bo.PrimaryKey);
+            foreach (ObjectField field in bo.Fields)
+            {
+                if (field is ChildList children)
+                    foreach (BaseObject child in children)
+                        Store(child, done);
+                else if (field.IsAssigned)
+                {
+                    object value = field.Value;
+                    var linked = value as BaseObject;
+                    BaseObject storedLink;
+                    if (linked != null)
+                        value = done.TryGetValue(linked, out storedLink) ? storedLink : Stored(linked) ?? (linked.IsNew ? Store(linked, done) : linked);
+                    if (target != bo || (linked != null && value != linked))
+                        target.Fields[field.Name].Value = value;
+                }
+            }
+            return target;
         }
     }
 }
