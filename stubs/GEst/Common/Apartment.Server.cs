@@ -32,6 +32,8 @@ namespace GEst.Common
 
 			internal override BaseObject Find(IObjectDescription od, object primaryKey)
 			{
+				if (od.PrimaryKey == null)
+					return null;
 				var key = new Criterion(new Path(new StepString(od.PrimaryKey.Name)), new ConstOperand(primaryKey));
 				return Read(new Query(od.Name) { Condition = key }).FirstOrDefault();
 			}

@@ -1,5 +1,5 @@
 // Stand-in for the framework's GEst.Common.CachedDataHolder: a component caching values by key. Load()
-// builds the table in OnLoad and makes it current in OnStart; readers take it under a reader lock.
+// builds the table in OnLoad and makes it current in OnStart (a reload unloads the last one first); readers take it under a reader lock.
 // (Its process-handling half, as a server component, is not part of this file.)
 using System;
 using System.Collections.Generic;
@@ -34,6 +34,8 @@ namespace GEst.Common
 			AcquireWriterLock();
 			try
 			{
+				if (innerHashtable != null)
+					OnUnload();   // a reload drops what the last load made
 				OnStart(data);
 			}
 			finally

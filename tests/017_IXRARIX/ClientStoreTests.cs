@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using System.Runtime.Remoting;
+using System.Windows.Forms;
+using GEst.Common;
+using GEst.Common.UI;
+using GEst.UI;
+using IXRARIX.Entities;
+using RaldaVia.Client;
+using RaldaVia.Common;
+using Tests.ServerApp;
+using Xunit;
+using ZENDATRA.Entities;
+
+namespace Tests.ClientStore
+{
+    /// <summary>
+    /// A client started against the server app 014 (not local): what it reads is 014's store.
+    /// </summary>
+    [Collection("IXRARIX server")]
+    public class ClientStoreTests : IClassFixture<ServerAppFixture>, IDisposable
+    {
+        readonly ClientStarter starter = new ClientStarter(false);
+
+        public ClientStoreTests(ServerAppFixture app)
+        {
+            if (!RemotingConfiguration.GetRegisteredWellKnownClientTypes().Any())
+                RemotingConfiguration.RegisterWellKnownClientType(typeof(IApplicationServer), "tcp://127.0.0.1:8085/" + ApplicationServerInfo.ObjectUri);
+            starter.AddClientModule(new ZENDATRA.Client.SchemaClientStarter(starter));
+            IXRARIX.Entities.SchemaEntities.RegisterObjectTypes(starter);
+            starter.Start();
+        }
+
+        public void Dispose()
+        {
+            starter.Stop(false);
+        }
+
+        [Fact]
+        public void TheClientsPickListShowsWhatTheServerStoresAndNotAnUnsavedObject()
+        {
+            string name = "Шаблон " + Guid.NewGuid();
+            var saved = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, true);
+            saved.NamePattern.Value = name;
+            saved.Save();
+            var unsaved = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, true);
+            unsaved.NamePattern.Value = name;
+
+            using (var list = new StandardListForm { Parameters = new StandardListFormParameters { Entity = VERIFICATION_PATTERN._Entity } })
+            {
+                list.Show();
+                var shown = list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => (VERIFICATION_PATTERN)i.Tag)
+                    .Where(p => p.NamePattern.Value == name).ToList();
+                // the server's copy of the saved one
+                Assert.Equal(saved.PrimaryKey, Assert.Single(shown).PrimaryKey);
+                Assert.NotSame(saved, shown[0]);
+            }
+        }
+
+        [Fact]
+        public void CloseSchetSentByTheClientClosesTheStoredInvoiceWithItsCloseInfo()
+        {
+            var schet = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true);
+            schet.Save();
+            var close = new Process("CloseSchet", BaseObject.GetInstance(OMS_SCHET._Entity, schet.PrimaryKey));
+            close.SetParameterValue("CloseDate", new DateTime(2024, 3, 5));
+            Assert.Empty(close.Run().Errors);
+
+            var closed = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, schet.PrimaryKey);
+            Assert.Equal(1, closed.Status.Value);
+            Assert.Equal(new DateTime(2024, 3, 5), closed.ReestrCloseInfo.CloseDate.Value);
+        }
+    }
+}
