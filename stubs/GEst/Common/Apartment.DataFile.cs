@@ -44,7 +44,12 @@ namespace GEst.Common
 				if (key == null)
 					unknownRows.Add(row);
 				else
-					rows.Add(new KeyValuePair<XElement, BaseObject>(row, root.GetInstance(od.Name, key)));
+				{
+					BaseObject bo = Prototype(od.Name).CreateObject(od, root, ObjectField.ConvertTo(key, od.PrimaryKey.Type));
+					bo.RunLoad();
+					root.Add(bo);
+					rows.Add(new KeyValuePair<XElement, BaseObject>(row, bo));
+				}
 			}
 			// the fields once every object is there, so that references find the objects read
 			foreach (var row in rows)
