@@ -3,6 +3,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace IXRARIX.ServerApp
@@ -11,6 +12,8 @@ namespace IXRARIX.ServerApp
     {
         public async static Task Main(System.String[] args)
         {
+            // The program reads and writes dates and numbers in the ru-RU culture of the machines it was written for.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
             AppDomain.CurrentDomain.UnhandledException += AppService.CurrentDomain_UnhandledException;
             await new HostBuilder()
                 .UseWindowsService()

@@ -169,5 +169,23 @@ namespace Tests.IesServer
 			Assert.Equal(new Tuple<string, string>("101", "Не верно рассчитан тариф"), Assert.Single(errors));
 			Assert.Contains(check.innerListItem, i => i.Name == "КУС" && i.StepValue == "1115.00");
 		}
+
+		// The MO's contract in force today (F003_MO's calculated Conract, as the expertise reads it): its contracts are
+		// sorted by their start through a LexemList of the attribute's step.
+		[Fact]
+		public void AnMosContractInForceIsTheLatestStartedOne()
+		{
+			var mo = F003_MO.GetInstance(true, new Apartment());
+			LPU_CONTRACT Contract(int year)
+			{
+				var contract = (LPU_CONTRACT)mo.LpuContracts.AddNewChild();
+				contract.DateBegin.Value = new DateTime(year, 1, 1);
+				return contract;
+			}
+			var newer = Contract(2023);
+			Contract(2020);
+
+			Assert.Same(newer, mo.GetAttribute(F003_MO.sipConract));
+		}
 	}
 }

@@ -87,6 +87,27 @@ namespace Tests.IesServer
 			File.Delete(zip);
 		}
 
+		// A federal reference's import is its own handler's only (the history handler takes only its history process):
+		// a file with no update settings is answered with its FLK protocol and one load history.
+		[Fact]
+		public void AFederalReferenceIsImportedByItsOwnHandlerOnly()
+		{
+			StartComponents(
+				(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(RaldaVia.Server.Holders.TempFileHolder)),
+				(new ComponentKey("IES", "ImportHistoryDictionaryProcessHandler"), ServerType("IXRARIX.Server.Handlers.ImportDataHandlers.ImportHistoryDictionaryProcessHandler")),
+				(new ComponentKey("IES", "DownloadFederalReferenceProcessHandler"), ServerType("IXRARIX.Server.Handlers.ImportDataHandlers.DownloadFederalReferenceProcessHandler")));
+			var apartment = new Apartment();
+			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			var process = new Process("DownloadFederalReference", ImportObject("DownloadFederalReference", "SPR01.XML", null));
+
+			var answer = Assert.IsType<QueueResult>(process.Run()[process]);
+
+			Assert.Contains("Не найдена запись с настройками обновлений для наименования SPR01", System.Text.Encoding.GetEncoding(1251).GetString(answer.Files["FLK_SPR01.XML"].FileContent));
+			Assert.Single(Apartment.Root.GetObjects(LOAD_HISTORY._Entity));
+		}
+
 		// A failure in an importer's preparation is written to its load history (result Error, the exception's text)
 		// and thrown again under the process's name.
 		[Fact]

@@ -61,6 +61,7 @@ namespace Tests.IesServer
 			var starter = new ModuleStarter();
 			starter.AddComponent(SPReplaceHolder.Key, typeof(SPReplaceHolder));
 			starter.AddComponent(SchetUnloadToDataBusProcessHandler.Key, typeof(SchetUnloadToDataBusProcessHandler));
+			starter.AddComponent(SchetUnloadProcess.Key, typeof(SchetUnloadProcess));
 			starter.StartSchemas();
 			Process.Runner = new ApplicationServer(new string[0]);
 		}
@@ -111,6 +112,27 @@ namespace Tests.IesServer
 			var byFolder = new Process("UnloadSchetProcess");
 			byFolder.SetParameterValue("UnloadSchetSettingsParam", settings);
 			Assert.Null(byFolder.Run()[byFolder]);
+		}
+
+		// The economist's unload (UnloadSchetsProcess, as EconomistOMSClientModule sends it): the period's zips by insurer,
+		// then by MO.
+		[Fact]
+		public void TheEconomistsUnloadGivesThePeriodsZipsByInsurerAndMo()
+		{
+			StartServer();
+			var apartment = new Apartment();
+			var inPeriod = Schet(apartment, "HM150007S45001_2603", "150007", new DateTime(2026, 3, 31, 18, 0, 0));
+			Schet(apartment, "HM150008S45001_2604", "150008", new DateTime(2026, 4, 1));
+			apartment.Commit();
+			var process = new Process("UnloadSchetsProcess");
+			process.SetParameterValue("DateBegin", new DateTime(2026, 3, 1));
+			process.SetParameterValue("DateEnd", new DateTime(2026, 3, 31));
+
+			var result = (System.Collections.Hashtable)process.Run()[process];
+
+			var files = (System.Collections.Hashtable)((System.Collections.Hashtable)result["45001"])["FILES"];
+			var zip = Assert.Single((List<System.Collections.DictionaryEntry>)files["150007"]);
+			Assert.Equal(("HM" + inPeriod.SchetID.Value + ".zip", 1), ((string)zip.Key, files.Count));
 		}
 
 		// One invoice sent to the fund's integration bus (the local broker, .ci/run starts it): its register zip, to the

@@ -201,6 +201,20 @@ namespace Tests.IesServer
 			Assert.Null(read(skipped).StopList);
 		}
 
+		// With WELTELIN loaded too (its builder numbers on SQL Server), an IES entity's number is IES's.
+		[Fact]
+		public void AnIesNumberIsNotTakenByWeltelinsNumbering()
+		{
+			StartServer(new GEst.Processes.GenerateNumberHandler());
+			var starter = new RaldaVia.Server.ModuleStarter();
+			var weltelin = new Weltelin.WeltelinPlugin(starter);
+			starter.Extenders.Add(weltelin);
+			weltelin.InitializeResources();
+
+			Assert.Equal(1, GenerateNumberProceses.Run(STOP_LIST._Entity, "StopList-1"));
+			Assert.Equal(2, GenerateNumberProceses.Run(STOP_LIST._Entity, "StopList-1"));
+		}
+
 		[Fact]
 		public void TheClientBrowsesUploadsAndDownloadsServerFiles()
 		{

@@ -53,6 +53,18 @@ namespace GEst.Common
             return (obj as BaseObject)?.DataName;
         }
 
+        /// <summary>
+        /// The description of the entity a process is for: its object's, or the one whose index its EntityID
+        /// parameter holds; null when the server describes none.
+        /// </summary>
+        public static GEst.Description.IObjectDescription EntityOf(Process process)
+        {
+            if (process.Object is BaseObject)
+                return ((BaseObject)process.Object).Description;
+            object index = process.GetParameterValue("EntityID");
+            return index is int ? BaseObject.GetObjectDescription((int)index) : null;
+        }
+
         public override string ToString() { return EntityName == null ? ProcessName : ProcessName + "(" + EntityName + ")"; }
     }
 

@@ -70,7 +70,7 @@ namespace GEst.Expression
 	{
 		public static implicit operator LexemList(StepString step)
 		{
-			return new LexemList(step);
+			return new LexemList(new ILexem[] { step });
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stands in for the framework's numbering (GEst.Processes.GenerateNumberHandler, process "GenerateNumberProcess"): the next
 // number of a named sequence of an entity (parameters EntityID and NumberName), from 1; the server keeps the sequences
-// while it runs (the framework keeps them in its database).
+// while it runs (the framework keeps them in its database). A module's own numbering (WELTELIN's builder, for the
+// entities no other schema describes) answers the processes it takes instead.
 using System;
 using System.Collections.Generic;
 using GEst.Common;
@@ -23,6 +24,9 @@ namespace GEst.Processes
 
         public override void Execute(Process process, ProcessOutput processOutput)
         {
+            // a module that numbers its own entities (its builder takes the process) answers instead
+            if (RaldaVia.Server.BL.ProcessBuilder.FindBuilders(process).Count > 0)
+                return;
             var key = Tuple.Create(process.GetParameterValue("EntityID"), Convert.ToString(process.GetParameterValue("NumberName")));
             int number;
             lock (numbers)

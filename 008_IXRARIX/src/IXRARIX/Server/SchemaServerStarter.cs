@@ -157,6 +157,7 @@ namespace IXRARIX.Server
             starter.AddComponent(SupportProcessHandler.Key, typeof(SupportProcessHandler));
             starter.AddComponent(OpenOrCloseMedicalActProcessHandler.Key, typeof(OpenOrCloseMedicalActProcessHandler));
             starter.AddComponent(SchetUnloadToDataBusProcessHandler.Key, typeof(SchetUnloadToDataBusProcessHandler));
+            starter.AddComponent(SchetUnloadProcess.Key, typeof(SchetUnloadProcess));
             starter.AddComponent(UnloadFilesProcessHandler.Key, typeof(UnloadFilesProcessHandler));
             starter.AddComponent(UnloadPolicyPackProcessHandler.Key, typeof(UnloadPolicyPackProcessHandler));
             starter.AddComponent(AcceptByHandProcessHandler.Key, typeof(AcceptByHandProcessHandler));

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.Drawing.Printing;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -107,6 +108,8 @@ namespace IXRARIX.ClientApp
 		[STAThread]
 		static void Main(string[] args)
 		{
+			// The program reads and writes dates and numbers in the ru-RU culture of the machines it was written for.
+			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
 			AppDomain domain = AppDomain.CurrentDomain;
 			// Both handlers are attached before Start, so failures while reading configuration are
 			// also reported.

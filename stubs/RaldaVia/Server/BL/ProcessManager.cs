@@ -1,6 +1,7 @@
 // Stands in for the framework's server process dispatch (RaldaVia.Server.BL: ProcessManager, ProcessBuilder,
 // TypeRuleManager, ProcessHandler): handlers registered from an assembly or as components, found for a process
-// by ProcessKey (and by type rules on its object), builders (ProcessBase) found by process name, and the run
+// by ProcessKey (and by type rules on its object), builders (ProcessBase) found by process name (a module's builders
+// take no process for another schema's entity), and the run
 // of one process: Notify(Before), Prepare, Execute (in a transaction when asked), builders, Notify(Commit), Notify(After),
 // then its child processes.
 using System;
@@ -165,7 +166,7 @@ namespace RaldaVia.Server.BL
         private static void RunHandlers(Process process, ProcessOutput output)
         {
             var found = FindHandlers(process);
-            var builders = ProcessBuilder.FindBuilders(process.Name);
+            var builders = ProcessBuilder.FindBuilders(process);
             if (found.Count == 0 && builders.Count == 0 && process.Processes.Count == 0)
                 process.AddError("Не найден обработчик процесса " + process.Name);
 
@@ -214,26 +215,36 @@ namespace RaldaVia.Server.BL
     public static partial class ProcessBuilder
     {
         private static readonly List<KeyValuePair<string, ProcessBase>> builders = new List<KeyValuePair<string, ProcessBase>>();
+        private static readonly Dictionary<ProcessBase, string> modules = new Dictionary<ProcessBase, string>();
 
         /// <summary>
-        /// Registers every ProcessBase class of the assembly under the names of the processes it builds.
+        /// Registers every ProcessBase class of the assembly under the names of the processes it builds, as builders
+        /// of the module whose extension assembly it is.
         /// </summary>
         public static void AddBuilder(Assembly assembly)
         {
+            var module = (GEst.Common.Starter.CurrentStarter as ModuleStarter)?.Extenders.FirstOrDefault(e => e.ExtensionAssembly == assembly)?.ModuleName;
             foreach (Type type in assembly.GetTypes().Where(t => !t.IsAbstract && typeof(ProcessBase).IsAssignableFrom(t)))
             {
                 var builder = (ProcessBase)Activator.CreateInstance(type, true);
+                modules[builder] = module;
                 foreach (var entry in builder.GetChildProcesses())
                     builders.Add(new KeyValuePair<string, ProcessBase>(entry.Name, builder));
             }
         }
 
-        public static List<ProcessBase> FindBuilders(string processName)
+        /// <summary>
+        /// The builders of the process's name; a process for an entity of one schema (its object's, or the
+        /// entity index of its EntityID parameter, as the numbering processes send it) goes to no other module's.
+        /// </summary>
+        public static List<ProcessBase> FindBuilders(Process process)
         {
-            return builders.Where(b => b.Key == processName).Select(b => b.Value).Distinct().ToList();
+            var schema = ProcessKey.EntityOf(process)?.SchemaName;
+            return builders.Where(b => b.Key == process.Name && (schema == null || modules[b.Value] == null || modules[b.Value] == schema))
+                .Select(b => b.Value).Distinct().ToList();
         }
 
-        internal static void Clear() { builders.Clear(); }
+        internal static void Clear() { builders.Clear(); modules.Clear(); }
     }
 
     /// <summary>

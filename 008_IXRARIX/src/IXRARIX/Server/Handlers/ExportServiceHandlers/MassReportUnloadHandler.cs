@@ -31,8 +31,9 @@ internal class MassReportUnloadHandler : BaseExportServiceHandler
     public override List<ProcessKey> GetProcessKeys()
     {
         var processKeys = base.GetProcessKeys();
-        // Adds this handler's process key to those of the base class.
-        processKeys.Add(new ProcessKey(nameof(MassReport)));
+        // Adds this handler's process key to those of the base class: the name the economist's module sends
+        // (its menu command is MassReport, which the module keeps on the client).
+        processKeys.Add(new ProcessKey("MassReportUnload"));
         return processKeys;
     }
 

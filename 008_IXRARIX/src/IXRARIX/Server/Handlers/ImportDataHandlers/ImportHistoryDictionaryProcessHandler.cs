@@ -27,9 +27,13 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             objectHistoryManagerInfo = info.Provider.GetComponentInfo(ObjectsHistoryManagerHolder.Key);
         }
 
+        /// <summary>
+        /// Only the history process that the base handler's import hands over; DownloadFederalReference itself
+        /// stays with the base handler.
+        /// </summary>
         public override List<ProcessKey> GetProcessKeys()
         {
-            var keyList = base.GetProcessKeys();
+            var keyList = new List<ProcessKey>();
             keyList.Add(new ProcessKey("ImportHistoryDictionaryProcess"));
             return keyList;
         }
