@@ -170,7 +170,7 @@ namespace Tests.IesServer
 		public void MassReportUnloadRefusesAPeriodThatEndsBeforeItBegins()
 		{
 			StartServer((IXRARIX.Server.Handlers.ExportServiceHandlers.MassReportUnloadHandler.Key, typeof(IXRARIX.Server.Handlers.ExportServiceHandlers.MassReportUnloadHandler)));
-			var process = new Process("MassReport");
+			var process = new Process("MassReportUnload");
 			process.SetParameterValue("UQO_PARAM", new Hashtable { { "DateBegin", new DateTime(2026, 3, 1) }, { "DateEnd", new DateTime(2026, 2, 1) } });
 
 			var e = Assert.Throws<ClientInformationException>(() => process.Run());

@@ -157,9 +157,10 @@ namespace Tests.ServerApp
         [Fact]
         public void GenerateNumberGoesToTheDatabaseProcedure()
         {
-            // sp_GenerateNumber runs on the settings' SQL Server, which this machine lacks.
+            // WELTELIN's numbering (an entity no schema of the server describes): sp_GenerateNumber runs on the
+            // settings' SQL Server, which this machine lacks.
             var process = new RaldaVia.Common.Process("GenerateNumberProcess");
-            process.SetParameterValue("EntityID", 1);
+            process.SetParameterValue("EntityID", 900000);
             process.SetParameterValue("NumberName", "SCHET");
             var ex = Assert.ThrowsAny<Exception>(() => Send(process));
             Assert.IsAssignableFrom<System.Data.Common.DbException>(ex);
