@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GEst.Client.ClientModules;
 using GEst.Common;
@@ -43,15 +47,17 @@ namespace Tests.IesClient
         class ServerSide : ClientModuleBase
         {
             public static readonly List<Process> Sent = new List<Process>();
+            public static Hashtable Unloaded;
 
             public override List<ProcessKey> GetProcessKeys()
             {
-                return new[] { "SchetZapIdentification", "IdentificationProcess", "SetHoldDate", "UnAcceptByHand" }.Select(name => new ProcessKey(name)).ToList();
+                return new[] { "SchetZapIdentification", "IdentificationProcess", "SetHoldDate", "UnAcceptByHand", "UnloadSchetsProcess" }.Select(name => new ProcessKey(name)).ToList();
             }
 
             public override void Prepare(Process process, ProcessOutput processOutput)
             {
                 Sent.Add(process);
+                processOutput[process] = Unloaded;
                 process.SendOnServer = false;
             }
         }
@@ -90,6 +96,7 @@ namespace Tests.IesClient
             foreach (BaseObject bo in stored)
                 Apartment.Root.Remove(bo);
             ServerSide.Sent.Clear();
+            ServerSide.Unloaded = null;
             LocalConfiguration.CurrentUser = null;
             foreach (Form form in Ui.OpenForms())
                 form.Close();
@@ -168,6 +175,26 @@ namespace Tests.IesClient
             Assert.Equal(new[] { "SchetZapIdentification", "IdentificationProcess" }, ServerSide.Sent.Select(p => p.Name));
             Assert.Equal(temp.SchetID.Value, ServerSide.Sent[0].Object);
             Assert.Same(temp, ServerSide.Sent[1].Object);
+        }
+
+        [Fact]
+        public void UnloadedInvoicesAreWrittenIntoTheChosenFolderWhichTheConfigKeeps()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "unload-" + Guid.NewGuid().ToString("N"));
+            var zips = new Hashtable { { "01", new List<DictionaryEntry> { new DictionaryEntry("HM1.ZIP", new byte[] { 1 }) } } };
+            ServerSide.Unloaded = new Hashtable { { "36001", new Hashtable { { "FILES", zips } } } };
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("UnloadSchetsProcessClient")), form =>
+            {
+                var dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as FolderBrowserDialog;
+                if (dialog == null)
+                    return form is IXRARIX.Client.UnloadSchetsForm ? (form.DialogResult = DialogResult.OK) == DialogResult.OK : form.Modal;
+                dialog.SelectedPath = folder;
+                ((Button)typeof(FolderBrowserDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                return false;
+            });
+            Assert.Contains(shown, s => s.Contains("Все файлы выгружены!"));
+            Assert.True(File.Exists(Path.Combine(folder, "SMO", "36001", "HM1.ZIP")) && File.Exists(Path.Combine(folder, "MO", "01", "HM1.ZIP")));
+            Assert.Equal(folder, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["UnloadSchetsProcessPath"].Value);
         }
 
         static T Case<T>(SCHET schet) where T : BaseObject

@@ -8,6 +8,7 @@ using GEst.UI;
 using IXRARIX.Entities;
 using RaldaVia.Client;
 using RaldaVia.Common;
+using Tests.Launcher;
 using Tests.ServerApp;
 using Xunit;
 using ZENDATRA.Entities;
@@ -69,6 +70,30 @@ namespace Tests.ClientStore
             var closed = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, schet.PrimaryKey);
             Assert.Equal(1, closed.Status.Value);
             Assert.Equal(new DateTime(2024, 3, 5), closed.ReestrCloseInfo.CloseDate.Value);
+        }
+
+        // EconomistOMS's mass report unload: 014's export first asks for its parameters (DateBegin, DateEnd), which
+        // the process carries; then the period's invoice reports open on the client, or the export's own message shows
+        [Fact]
+        public void AMassReportUnloadSentByTheClientOpensThePeriodsReportsOrSaysThereAreNone()
+        {
+            var schet = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true);
+            schet.FILENAME.Value = "HM" + Guid.NewGuid().ToString("N");
+            schet.Save();
+            var close = new Process("CloseSchet", BaseObject.GetInstance(OMS_SCHET._Entity, schet.PrimaryKey));
+            close.SetParameterValue("CloseDate", new DateTime(2023, 7, 14));
+            close.Run();
+            Func<int, Process> unload = day =>
+            {
+                var process = new Process("MassReportUnload");
+                process.SetParameterValue("DateBegin", new DateTime(2023, 7, day));
+                process.SetParameterValue("DateEnd", new DateTime(2023, 7, day));
+                return process;
+            };
+
+            unload(14).Run();
+            Ui.OpenForms().Single(f => f.Text == schet.FILENAME.Value + ".XLS").Close();
+            Assert.Contains("Не обнаружены данные для заданной выгрузки", Assert.Single(Ui.CloseWindows(() => unload(15).Run())));
         }
     }
 }

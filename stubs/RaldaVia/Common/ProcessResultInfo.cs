@@ -1,7 +1,10 @@
 // Stand-in for the framework's ProcessResultInfo: a message (and caption) that a process's handler
 // leaves in the output for the client to show when the process ends.
+using System;
+
 namespace RaldaVia.Common
 {
+    [Serializable]
     public partial class ProcessResultInfo
     {
         public const string OutputKey = "ProcessResultInfo";

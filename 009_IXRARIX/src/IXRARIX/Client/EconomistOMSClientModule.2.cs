@@ -204,9 +204,13 @@ namespace IXRARIX.Client
                             dialog.Description = "Укажите путь выгрузки";
                             if (dialog.ShowDialog() == DialogResult.OK)
                             {
-                                // This assigns into the in-memory AppSettings collection only.
-                                // Nothing here saves the configuration file.
-                                ConfigurationManager.AppSettings["UnloadSchetsProcessPath"] = dialog.SelectedPath;
+                                // The chosen folder is saved in the exe's config (AppSettings itself
+                                // is read-only; Remove first, as Add would join the values) and re-read.
+                                var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                                config.AppSettings.Settings.Remove("UnloadSchetsProcessPath");
+                                config.AppSettings.Settings.Add("UnloadSchetsProcessPath", dialog.SelectedPath);
+                                config.Save(ConfigurationSaveMode.Modified);
+                                ConfigurationManager.RefreshSection("appSettings");
                                 string path = dialog.SelectedPath;
                                 if (unloadSchetForm.IsSMO)
                                 {

@@ -13,7 +13,8 @@ namespace IXRARIX.Entities
 		/// <summary>
 		/// Loads the files the user chooses (filter, title: the dialog's) through the import record of the load
 		/// mode (IMPORT_RECORD.LoadMode), each into a new PROCESS_IMPORT_OBJECT from the file system run by
-		/// ImportDataProcess with the parameters; the results in the order of the files (none when cancelled).
+		/// ImportDataProcess with the parameters, each result handed to the user; the results in the order of the
+		/// files (none when cancelled).
 		/// </summary>
 		public static List<QueueResult> LoadSelectedFile(string filter, int dataType, int loadMode, bool join, bool differentSchema, IDictionary<string, object> parameters = null, string title = null)
 		{
@@ -31,7 +32,14 @@ namespace IXRARIX.Entities
 					pio.ImportRecord = record;
 					pio.LoadFile(File.ReadAllBytes(fileName));
 					pio.Filename.Value = System.IO.Path.GetFileName(fileName);
-					results.Add(ImportDataProcess.Run(pio, parameters));
+					QueueResult result = ImportDataProcess.Run(pio, parameters);
+					// handed to the user as the economist's reload hands it: the loaded object's form, else the answer's
+					// files (the FLK protocol) saved in the folder the user chooses
+					if (result != null && result.obj != null)
+						GEst.Processes.UI.OpenFormProcess.Run(result.obj, false);
+					else if (result != null && result.Files.Count > 0)
+						SaveFilesOnDisk(result, null, null, title);
+					results.Add(result);
 				}
 			}
 			return results;

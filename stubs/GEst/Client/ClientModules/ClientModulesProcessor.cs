@@ -1,10 +1,13 @@
 // Stand-in for the framework's client process pipeline (GEst.Client.ClientModules.ClientModulesProcessor):
 // keeps the loaded client modules by key, runs a process through the modules that take part in it,
-// sends it to the server app unless a module kept it on the client, then runs the processes it added.
+// sends it to the server app unless a module kept it on the client (and takes the server's answer), then runs the
+// processes it added.
 using System.Collections.Generic;
+using System.Windows.Forms;
 using GEst.Common;
 using RaldaVia.Client;
 using RaldaVia.Common;
+using RaldaVia.Server;
 
 namespace GEst.Client.ClientModules
 {
@@ -70,7 +73,7 @@ namespace GEst.Client.ClientModules
             if (process.Name == "COMMAND_OPEN_LIST")
                 process.SendOnServer = false;   // a list window is the client's own
             if (process.SendOnServer)
-                output.Merge(RemoteServer.Execute(process));
+                TakeAnswer(process, RemoteServer.Execute(process), output);
 
             foreach (var module in modules.ToArray())
                 if (module.GetClientDataMessagesToReceive().Exists(d => d.Matches(process)))
@@ -81,6 +84,23 @@ namespace GEst.Client.ClientModules
             if (process.NextProcess != null)
                 Run(process.NextProcess);
             return output;
+        }
+
+        /// <summary>
+        /// The server's answer as the client takes it: the result processes it hands on (UnclaimedResults: the files to
+        /// open) run here and its ProcessResultInfo is shown; a process answered with another process runs that one
+        /// (an export asked without its parameters answers the CollectExportParamsProcess that collects them).
+        /// </summary>
+        static void TakeAnswer(Process process, ProcessOutput answer, ProcessOutput output)
+        {
+            output.Merge(answer);
+            foreach (var result in answer[UnclaimedResultsHandler.OutputKey] as List<Process> ?? new List<Process>())
+                output.Merge(Run(result));
+            var info = answer[ProcessResultInfo.OutputKey] as ProcessResultInfo;
+            if (info != null)
+                MessageBox.Show(info.Message, info.Caption ?? "");
+            if (answer[process] is Process first)
+                output.Merge(Run(first));
         }
     }
 }

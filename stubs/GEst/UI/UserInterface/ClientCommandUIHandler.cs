@@ -1,16 +1,22 @@
 // Stand-in for the framework's handler of the client's window commands (GEst.UI.UserInterface.
 // ClientCommandUIHandler): COMMAND_OPEN_FORM shows the form it carries (or, for an object no module
 // kept on the client, a generated form), COMMAND_OPEN_LIST shows the list its parameters name, and a
-// history record's commands show its changes or open the form of the object it records; a program
-// may install its own handler in CommandUIHandler.
+// history record's commands show its changes or open the form of the object it records, CollectExportParamsProcess
+// asks an export's parameters and runs it, ExtraUIReportOpenProcess shows the report files a server process
+// produced, each in a report window; a program may install its own handler in CommandUIHandler.
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using GEst.Common;
+using GEst.Expression;
 using GEst.Processes.UI;
 using GEst.UI.Common;
 using RaldaVia.Client;
+using RaldaVia.Client.Reports;
 using RaldaVia.Client.UserInterface;
 using RaldaVia.Common;
+using RaldaVia.Common.Collections;
+using RaldaVia.Processes;
 
 namespace GEst.UI.UserInterface
 {
@@ -47,6 +53,26 @@ namespace GEst.UI.UserInterface
                 string entity = (string)((BaseObject)record.GetAttribute("EntityType")).GetAttribute("EntName");
                 object key = record.GetAttribute(BaseObject.GetObjectDescription(entity).PrimaryKey.Name);
                 process.Add(new Process("COMMAND_OPEN_FORM", BaseObject.GetInstance(entity, key)));
+            }
+            else if (process.Name == ExtraUIReportOpenProcess.Name && process.Object is ReportResults)
+            {
+                process.SendOnServer = false;
+                foreach (ReportResult result in (ReportResults)process.Object)
+                    VCReport.ShowReportInWindow(result.FileName, result.Content, null, false, false, null);
+            }
+            else if (process.Name == "CollectExportParamsProcess" && process.Object is Process)
+            {
+                // the export runs again with the answers to its user queries (RequiredParams) in UQO_PARAM; the dialog
+                // is not rebuilt: a query takes the value of the export's parameter of its name
+                process.SendOnServer = false;
+                var export = (Process)process.Object;
+                var queries = new List<UserQueryOperand>();
+                UserQueryOperand.CollectUserQueryOperands(process.Inputs["RequiredParams"] as ILexem, queries);
+                foreach (var query in queries)
+                    if (query.Value == null && export.GetParameterValue(query.Name) != null)
+                        query.Value = new ConstOperand(export.GetParameterValue(query.Name));
+                export.SetParameterValue("UQO_PARAM", UserQueryOperand.ResolveUserQueryOperands(queries));
+                process.Add(export);
             }
             else if (process.Name == "COMMAND_OPEN_LIST" && process.Inputs["ListParams"] is FormDescriptor)
             {
