@@ -92,7 +92,9 @@ namespace Tests.ClientStore
             };
 
             unload(14).Run();
-            Ui.OpenForms().Single(f => f.Text == schet.FILENAME.Value + ".XLS").Close();
+            var report = Ui.OpenForms().Single(f => f.Text == schet.FILENAME.Value + ".XLS");
+            Assert.StartsWith("reestr_pechat", report.Controls["Content"].Text);
+            report.Close();
             Assert.Contains("Не обнаружены данные для заданной выгрузки", Assert.Single(Ui.CloseWindows(() => unload(15).Run())));
         }
     }

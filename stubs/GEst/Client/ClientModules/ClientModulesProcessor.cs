@@ -88,8 +88,8 @@ namespace GEst.Client.ClientModules
 
         /// <summary>
         /// The server's answer as the client takes it: the result processes it hands on (UnclaimedResults: the files to
-        /// open) run here and its ProcessResultInfo is shown; a process answered with another process runs that one
-        /// (an export asked without its parameters answers the CollectExportParamsProcess that collects them).
+        /// open) run here and its ProcessResultInfo is shown; a process answered with another process runs that one on the
+        /// client (e.g. an export asked without its parameters answers the CollectExportParamsProcess that collects them).
         /// </summary>
         static void TakeAnswer(Process process, ProcessOutput answer, ProcessOutput output)
         {
@@ -100,7 +100,10 @@ namespace GEst.Client.ClientModules
             if (info != null)
                 MessageBox.Show(info.Message, info.Caption ?? "");
             if (answer[process] is Process first)
+            {
+                first.SendOnServer = false;   // the client's to run, not sent back
                 output.Merge(Run(first));
+            }
         }
     }
 }

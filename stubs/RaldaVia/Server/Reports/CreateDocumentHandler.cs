@@ -1,4 +1,5 @@
-// Stand-in for the framework's report engine on the server (CREATE_DOCUMENT), a component of the server's
+// Stand-in for the framework's report engine on the server (CREATE_DOCUMENT, and CREATE_DOCUMENT_SERVER that server
+// code sends, e.g. Utils.GetReport), a component of the server's
 // starter under ("RaldaVia", "CreateDocumentHandler"). The engine and its templates are not rebuilt: the
 // template named by "Template" gives one text document, named after it, listing the context object's fields.
 using System.Collections.Generic;
@@ -16,7 +17,7 @@ namespace RaldaVia.Server.Reports
 
         public override List<ProcessKey> GetProcessKeys()
         {
-            return new List<ProcessKey> { new ProcessKey("CREATE_DOCUMENT", null) };
+            return new List<ProcessKey> { new ProcessKey("CREATE_DOCUMENT", null), new ProcessKey("CREATE_DOCUMENT_SERVER", null) };
         }
 
         public override void Execute(Process process, ProcessOutput processOutput)
