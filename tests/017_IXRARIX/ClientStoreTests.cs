@@ -15,7 +15,8 @@ using ZENDATRA.Entities;
 namespace Tests.ClientStore
 {
     /// <summary>
-    /// A client started against the server app 014 (not local): what it reads is 014's store.
+    /// A client started against the server app 014 (not local), signed in as the tests' App.config names (admin):
+    /// what it reads is 014's store.
     /// </summary>
     [Collection("IXRARIX server")]
     public class ClientStoreTests : IClassFixture<ServerAppFixture>, IDisposable
@@ -69,6 +70,17 @@ namespace Tests.ClientStore
             var closed = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, schet.PrimaryKey);
             Assert.Equal(1, closed.Status.Value);
             Assert.Equal(new DateTime(2024, 3, 5), closed.ReestrCloseInfo.CloseDate.Value);
+        }
+
+        [Fact]
+        public void AComplaintSavedByTheClientIsLastEditedOnTheServerByItsSignedInUser()
+        {
+            var complaint = (COMPLAINT)BaseObject.GetInstance(COMPLAINT._Entity, true);
+            complaint.CreationDate.Value = DateTime.Today;
+            complaint.Save();
+            // 008's SaveNotifyHandler stamps the server's current user, the one the save was sent by
+            var stored = (COMPLAINT)BaseObject.GetInstance(COMPLAINT._Entity, complaint.PrimaryKey);
+            Assert.Equal("admin", stored.LastEditedUser.Login.Value);
         }
     }
 }

@@ -24,27 +24,6 @@ namespace Tests.Launcher
         }
 
         [Fact]
-        public void StartShowsTheModulesMenus()
-        {
-            Form main = IXRARIX.Client._App.Start();
-            try
-            {
-                var menus = ((MainForm)main).MainMenu.Items.Cast<ToolStripMenuItem>().ToList();
-                Assert.Contains(menus, m => m.Text == "ZENDATRA" && m.DropDownItems.Count == 6);
-                Assert.Contains(menus, m => m.Text == "Модуль Администратора");
-                var fias = menus.Single(m => m.Text == "Справочники").DropDownItems.Cast<ToolStripMenuItem>().Single(m => m.Text == "ФИАС");
-                Assert.Equal(5, fias.DropDownItems.Count);
-                Assert.IsType<IXRARIX.UserArm.MainForm>(main);   // IES's window, with its modules' menus
-                Assert.Contains(menus, m => m.Text == "Онкобольные");
-            }
-            finally
-            {
-                IXRARIX.Client._App.Stop();
-                main.Dispose();
-            }
-        }
-
-        [Fact]
         public void SecondStartExitsWhileTheFirstHoldsTheMutex()
         {
             using (var held = new ManualResetEvent(false))

@@ -1,11 +1,13 @@
 // Stands in for the framework's application server (GEst.Server.ApplicationServer): loads the plug-ins the
 // settings name (schema starters and server extenders, as "Type, Assembly"), starts them in the framework's
 // order, runs processes sent to it (the object the server app publishes through .NET Remoting, see
-// RaldaVia/Common/IApplicationServer.cs) and stops them.
+// RaldaVia/Common/IApplicationServer.cs), each as the user who sent it, and stops them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using GEst.Authentication;
 using GEst.Common;
 using RaldaVia.Common;
 using RaldaVia.Common.Logging;
@@ -83,7 +85,19 @@ namespace GEst.Server
         public ProcessOutput Run(Process process)
         {
             TraceWrapper.WriteLine("Процесс " + process.Name, "Server", LogLevel.Debug);
-            return ProcessManager.Run(process);
+            if (process.UserLogin == null)
+                return ProcessManager.Run(process);
+            // the thread runs the process as its sender (the current user of BASE_USERS.GetCurrentUser)
+            var principal = Thread.CurrentPrincipal;
+            Thread.CurrentPrincipal = new ConnectedUser(process.UserLogin);
+            try
+            {
+                return ProcessManager.Run(process);
+            }
+            finally
+            {
+                Thread.CurrentPrincipal = principal;
+            }
         }
 
         /// <summary>

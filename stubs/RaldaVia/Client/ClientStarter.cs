@@ -1,10 +1,11 @@
 // Stand-in for the framework's client starter (RaldaVia.Client.ClientStarter): starts the schemas'
-// client starters, loads the client modules they register, builds the main window's menus from them
-// and sends processes through ClientModulesProcessor.
+// client starters, signs in (against the server app), loads the client modules they register, builds the main
+// window's menus from them and sends processes through ClientModulesProcessor.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using GEst;
+using GEst.Authentication;
 using GEst.Client.ClientModules;
 using GEst.Client.Configuration;
 using GEst.Common;
@@ -51,6 +52,8 @@ namespace RaldaVia.Client
             var main = GetComponent(MainForm.Key) as MainForm;
             if (main != null)
                 MainForm.Form = main;   // a schema's own main window
+            if (!Local)
+                SignIn.Enter();   // the user the modules and holders read; an unknown login ends the start
             LoadHolders();
             foreach (ComponentInfo component in Components)
             {
@@ -93,7 +96,10 @@ namespace RaldaVia.Client
                 schema.Stop();
             ClientModulesProcessor.UnloadAll();
             if (!Local)
+            {
+                SignIn.Exit();
                 Apartment.ResetRoot();   // the server app's store is no longer read
+            }
         }
     }
 }

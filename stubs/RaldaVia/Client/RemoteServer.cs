@@ -1,5 +1,6 @@
 // Stand-in for the framework's connection to the server app (RaldaVia.Client.RemoteServer): the
-// server's object registered as a well-known client type in the exe.config's system.runtime.remoting.
+// server's object registered as a well-known client type in the exe.config's system.runtime.remoting; each process
+// sent carries the signed-in user's login (GEst.Authentication.SignIn).
 using System;
 using System.Runtime.Remoting;
 using RaldaVia.Common;
@@ -11,6 +12,7 @@ namespace RaldaVia.Client
         /// <summary>Sends the process to the server app and answers its output.</summary>
         public static ProcessOutput Execute(Process process)
         {
+            process.UserLogin = GEst.Authentication.SignIn.User?.Login.Value;
             return Server.Run(process);
         }
 

@@ -12,8 +12,7 @@ namespace RaldaVia.Logging
         {
             Trace.WriteLine(ex.ToString(), "Error");
             Trace.Flush();
-            if (Environment.UserInteractive)
-                MessageBox.Show(ex.Message, "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(ex.Message, "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }

@@ -19,10 +19,17 @@ namespace IXRARIX.Entities
 	/// </summary>
 	public static class LocalConfiguration
 	{
+		private static USERS currentUser;
+
 		/// <summary>
-		/// Пользователь, под которым выполнен вход; the sign-in of the session sets it.
+		/// Пользователь, под которым выполнен вход: the framework's current user (BASE_USERS.GetCurrentUser: the client's
+		/// signed-in user; on the server, the user who sent the running process), unless one is set here.
 		/// </summary>
-		public static USERS CurrentUser { get; set; }
+		public static USERS CurrentUser
+		{
+			get { return currentUser ?? RaldaVia.Entities.BASE_USERS.GetCurrentUser() as USERS; }
+			set { currentUser = value; }
+		}
 
 		public static WORKER CurrentWorker => CurrentUser?.Worker;
 
