@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.Launcher
 {
     /// <summary>
-    /// 017's launcher (ClientApp/Program.cs) and its start (IXRARIX.Client._App), under Xvfb.
+    /// 017's launcher (ClientApp/Program.cs), under Xvfb (its start against 014: StartTests).
     /// </summary>
     [Collection("client UI")]
     public class LauncherTests
