@@ -225,6 +225,7 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
                     // создаем настройки пакета
                     FLK_SETTINGS packageSetting = (FLK_SETTINGS)BaseObject.GetInstance("IES.FLK_SETTINGS");
                     packageSetting.Pattern.Value = pattern;
+                    packageSetting.SettingsType.Value = FLK_SETTINGS._SettingsType._836;   // the type the duplicate check and the cache query read
                     packageSetting.Procedure.Value = verification.Attribute("procedure") != null ? verification.Attribute("procedure").Value : null;
                     // Only the literal values "true" or "1" count as set. A missing attribute or
                     // any other text is false.
