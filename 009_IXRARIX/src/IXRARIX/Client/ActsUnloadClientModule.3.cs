@@ -111,10 +111,9 @@ namespace IXRARIX.Client
                         folderControl.Description = "Укажите путь выгрузки";
                         if (folderControl.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                         {
-                            // The chosen folder is stored only in the in-memory settings, so it
-                            // lasts for this session. All three unload branches share the same
-                            // key.
-                            System.Configuration.ConfigurationManager.AppSettings["UnloadActsPath"] = folderControl.SelectedPath;
+                            // The chosen folder is kept in the exe.config and offered again. All three
+                            // unload branches share the same key.
+                            SaveUnloadActsPath(folderControl.SelectedPath);
                             var directoryPath = folderControl.SelectedPath;
                             foreach (DictionaryEntry item in (List<DictionaryEntry>)hMixResults["RESULTS"])
                             {
@@ -161,7 +160,7 @@ namespace IXRARIX.Client
                             if (folderControl.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                             {
                                 var directoryPath = folderControl.SelectedPath;
-                                System.Configuration.ConfigurationManager.AppSettings["UnloadActsPath"] = folderControl.SelectedPath;
+                                SaveUnloadActsPath(folderControl.SelectedPath);
                                 // Each ticked expertise type gets its own subfolder under the
                                 // chosen path: MEK, MEE or EKMP. The result must hold a list under
                                 // the matching key for every ticked type.
@@ -349,7 +348,7 @@ namespace IXRARIX.Client
                         folderControl.Description = "Укажите путь выгрузки";
                         if (folderControl.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                         {
-                            System.Configuration.ConfigurationManager.AppSettings["UnloadActsPath"] = folderControl.SelectedPath;
+                            SaveUnloadActsPath(folderControl.SelectedPath);
                             var directoryPath = folderControl.SelectedPath;
                             // Report-period results are flat under "ACTS", with no subfolders by
                             // expertise type.
@@ -398,6 +397,16 @@ namespace IXRARIX.Client
 
                 }
             }
+        }
+
+        /// <summary>Keeps the unload folder in the exe.config (the running program's appSettings are read-only).</summary>
+        static void SaveUnloadActsPath(string path)
+        {
+            var config = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None);
+            config.AppSettings.Settings.Remove("UnloadActsPath");
+            config.AppSettings.Settings.Add("UnloadActsPath", path);
+            config.Save(System.Configuration.ConfigurationSaveMode.Modified);
+            System.Configuration.ConfigurationManager.RefreshSection("appSettings");
         }
     }
 }
