@@ -348,7 +348,7 @@ namespace GEst.Common
 		public const string NewObjectCommandName = "NewObject";
 		public const string DeleteObjectCommandName = "DeleteObject";
 
-		/// <summary>Lists the commands that apply to objects of this type: open (default), new and delete.</summary>
+		/// <summary>Lists the commands that apply to objects of this type: open (default), new, delete and save.</summary>
 		public virtual void DefineCommands(CommandCollection collection, BaseObject bo, string context, CommandsRequestType requestType)
 		{
 			RaldaVia.Entities.RaldaViaDataObject.CreateStandardCommands(collection, bo, context, requestType);

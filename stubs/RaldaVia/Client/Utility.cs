@@ -22,7 +22,7 @@ namespace RaldaVia.Client
                 panel.Dock = DockStyle.Fill;
                 host.Controls.Add(panel);
             }
-            AddCommands(host, form.Data as BaseObject);
+            AddCommands(host, form);
             if (modal)
             {
                 host.ShowDialog((IWin32Window)(owner as Control) ?? main);
@@ -34,9 +34,12 @@ namespace RaldaVia.Client
             return host;
         }
 
-        /// <summary>A toolbar with the object's own commands (open, new and delete belong to lists).</summary>
-        static void AddCommands(Form host, BaseObject data)
+        /// <summary>A toolbar with the object's own commands (open, new and delete belong to lists); a data form
+        /// saves what it shows through its own Save (a read-only one has nothing to save).</summary>
+        static void AddCommands(Form host, IForm form)
         {
+            var data = form.Data as BaseObject;
+            var dataForm = form as RaldaViaDataForm;
             if (data == null)
                 return;
             var bar = new ToolStrip { Dock = DockStyle.Top, Name = "Commands" };
@@ -46,6 +49,12 @@ namespace RaldaVia.Client
                 if (processCommand == null || processCommand.ProcessName == BaseObject.OpenFormCommandName
                     || processCommand.ProcessName == BaseObject.NewObjectCommandName || processCommand.ProcessName == BaseObject.DeleteObjectCommandName)
                     continue;
+                if (processCommand.ProcessName == BaseObject.SaveProcessName)
+                {
+                    if (dataForm != null && !dataForm.ForceReadOnly)
+                        bar.Items.Add(command.Caption, null, delegate { dataForm.Save(); });
+                    continue;
+                }
                 bar.Items.Add(command.Caption, null, delegate { new Process(processCommand.ProcessName, data).Run(); });
             }
             if (bar.Items.Count > 0)

@@ -16,12 +16,13 @@ namespace RaldaVia.Entities
 		protected RaldaViaDataObject(IObjectDescription od, Apartment apartment, object pkValue) : base(od, apartment, pkValue) { }
 		protected RaldaViaDataObject(SerializationInfo info, StreamingContext context) : base(info, context) { }
 
-		/// <summary>Adds the standard commands (open, new, delete) of an object.</summary>
+		/// <summary>Adds the standard commands (open, new, delete, save) of an object.</summary>
 		public static void CreateStandardCommands(CommandCollection collection, BaseObject bo, string context, CommandsRequestType requestType)
 		{
 			collection.AddToAll(ProcessCommand.CreateForObjectDefault(OpenFormCommandName, OpenFormCommandName), null, null);
 			collection.AddToAll(ProcessCommand.CreateForEntity(NewObjectCommandName, NewObjectCommandName), null, null);
 			collection.AddToAll(ProcessCommand.CreateForObject(DeleteObjectCommandName, DeleteObjectCommandName), null, null);
+			collection.AddToAll(new ProcessCommand(SaveProcessName, SaveProcessName) { Caption = "Сохранить" }, null, null);
 		}
 	}
 }
