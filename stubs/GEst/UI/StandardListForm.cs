@@ -1,7 +1,9 @@
 // Stand-in for the framework's object list window (GEst.UI.StandardListForm): lists the objects of an
-// entity that the client holds; "Создать" makes a new one; "Выбрать" answers the chosen object.
+// entity that the client holds; "Создать" opens a new one's form and a double-click a row's, as OpenFormProcess
+// does (modal over a modal list); the list is read again as it comes back into use; "Выбрать" answers the chosen object.
 using System;
 using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
 using GEst.Common.UI;
 using GEst.UI.Common;
@@ -34,6 +36,7 @@ namespace GEst.UI
             var create = new Button { Text = "Создать", Name = "Create" };
             var choose = new Button { Text = "Выбрать", Name = "Choose" };
             create.Click += delegate { Create(); };
+            list.DoubleClick += delegate { if (list.SelectedItems.Count > 0) OpenForm(list.SelectedItems[0].Tag); };
             choose.Click += delegate { Choose(); };
             buttons.Controls.Add(create);
             buttons.Controls.Add(choose);
@@ -45,20 +48,42 @@ namespace GEst.UI
         {
             base.OnLoad(e);
             Text = Parameters == null ? "" : Parameters.Title ?? Parameters.Entity;
+            FillList();
+        }
+
+        protected override void OnActivated(EventArgs e)
+        {
+            base.OnActivated(e);
+            FillList();
+        }
+
+        /// <summary>Lists the objects of the entity that meet the condition.</summary>
+        void FillList()
+        {
+            list.Items.Clear();
             if (Parameters != null)
                 foreach (object item in new GEst.Expression.Query(Parameters.Entity) { Condition = Parameters.Condition }.Run())
                     list.Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
         }
 
-        /// <summary>Makes a new object of the entity and adds it to the list.</summary>
+        /// <summary>Opens the form of a new object of the entity; with AutoSelectNewObject, the object listed once its form is closed is chosen.</summary>
         public void Create()
         {
             object created = GEst.Common.BaseObject.GetInstance(Parameters.Entity, true);
-            var item = new ListViewItem(Convert.ToString(created)) { Tag = created };
-            list.Items.Add(item);
-            item.Selected = true;
-            if (Parameters.AutoSelectNewObject)
+            OpenForm(created);
+            ListViewItem item = list.Items.Cast<ListViewItem>().FirstOrDefault(i => ((GEst.Common.BaseObject)i.Tag).EqualsTo((GEst.Common.BaseObject)created));
+            if (item != null && Parameters.AutoSelectNewObject)
+            {
+                item.Selected = true;
                 Choose();
+            }
+        }
+
+        void OpenForm(object data)
+        {
+            GEst.Processes.UI.OpenFormProcess.Run(data, Modal);
+            if (Modal)
+                FillList();
         }
 
         public void Choose()

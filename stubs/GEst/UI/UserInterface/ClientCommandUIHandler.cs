@@ -1,6 +1,7 @@
 // Stand-in for the framework's handler of the client's window commands (GEst.UI.UserInterface.
-// ClientCommandUIHandler): COMMAND_OPEN_FORM shows the form it carries (or, for an object no module
-// kept on the client, a generated form), COMMAND_OPEN_LIST shows the list its parameters name, and a
+// ClientCommandUIHandler): COMMAND_OPEN_FORM shows the form it carries (modal when it or the process that
+// added it asks; for an object no module kept on the client, a generated form; for an entity, its list),
+// COMMAND_OPEN_LIST shows the list its parameters name, and a
 // history record's commands show its changes or open the form of the object it records; a program
 // may install its own handler in CommandUIHandler.
 using System.Collections;
@@ -27,7 +28,14 @@ namespace GEst.UI.UserInterface
             if (process.Name == "COMMAND_OPEN_FORM" && process.Object is IForm)
             {
                 process.SendOnServer = false;
-                o.SendOutput(process, Utility.ShowForm(MainForm.Form, (IForm)process.Object, process.Context["Owner"] as IForm, process.Context["ForceModal"] is bool && (bool)process.Context["ForceModal"]));
+                o.SendOutput(process, Utility.ShowForm(MainForm.Form, (IForm)process.Object, process.Context["Owner"] as IForm, IsModal(process) || (process.ParentProcess != null && IsModal(process.ParentProcess))));
+            }
+            else if (process.Name == "COMMAND_OPEN_FORM" && process.Object is DatabaseObjectInfo && process.SendOnServer && !process.Processes.Any(p => p.Object is IForm))
+            {
+                process.SendOnServer = false;
+                string entity = ((DatabaseObjectInfo)process.Object).method().ToString();
+                var list = new StandardListForm { Parameters = new GEst.Common.UI.StandardListFormParameters { Entity = entity, Title = BaseObject.GetObjectDescription(entity)?.Caption } };
+                o.SendOutput(process, Utility.ShowForm(MainForm.Form, list, process.Context["Owner"] as IForm, IsModal(process)));
             }
             else if (process.Name == "COMMAND_OPEN_FORM" && process.Object is BaseObject && process.SendOnServer && !process.Processes.Any(p => p.Object is IForm))
             {
@@ -55,6 +63,11 @@ namespace GEst.UI.UserInterface
                 var list = new StandardListForm { ListParams = param };
                 o.SendOutput(process, Utility.ShowForm(MainForm.Form, list, process.Context["Owner"] as IForm, param.OpenInModalMode));
             }
+        }
+
+        static bool IsModal(Process process)
+        {
+            return process.Context["ForceModal"] is bool && (bool)process.Context["ForceModal"];
         }
     }
 }
