@@ -9,6 +9,7 @@ namespace IXRARIX.Client
   using System;
   using System.Collections;
   using System.Collections.Generic;
+  using System.Linq;
   using RaldaVia.Client;
   using RaldaVia.Common;
   using RaldaVia.Entities;
@@ -160,15 +161,15 @@ namespace IXRARIX.Client
 
       commands.Add(new ProcessKey("GetDatabaseInfo", null));
       commands.Add(new ProcessKey(FomsUnloading, null));
-      // ReSend, genZA7, PolicyExpertise and DiagTest are tied to a specific entity. The other
-      // service commands are given a null entity.
+      // ReSend, genZA7, ExpertisePolicy (008's ExpertisePolicyProcessHandler) and DiagTest are tied
+      // to a specific entity. The other service commands are given a null entity.
       commands.Add(new ProcessKey("ReSend", "IES.MTR_SCHET_LPU"));
       commands.Add(new ProcessKey("GetLoadQueueStatus", null));
       commands.Add(new ProcessKey("GetFiles", null));
       commands.Add(new ProcessKey("CompanySettings", null));
       commands.Add(new ProcessKey("OpenSendMessageClientForm", null));
       commands.Add(new ProcessKey("genZA7", "IES.POLICY_PACK"));
-      commands.Add(new ProcessKey("PolicyExpertise", "IES.POLICY_PACK"));
+      commands.Add(new ProcessKey("ExpertisePolicy", "IES.POLICY_PACK"));
       commands.Add(new ProcessKey("NSIUpdateProcess", null));
       commands.Add(new ProcessKey("NamesakeInsuredSplitProcess", null));
       commands.Add(new ProcessKey("DiagTest", "IES.SCHET"));
@@ -204,7 +205,7 @@ namespace IXRARIX.Client
       }
       else if (bo is POLICY_PACK)
       {
-        collection.AddToAll(ProcessCommand.CreateForObject("Экспертиза", "PolicyExpertise"), null, null);
+        collection.AddToAll(ProcessCommand.CreateForObject("Экспертиза", "ExpertisePolicy"), null, null);
       }
       else if (bo is INSURED && context == "UniteObjectsCtx")
       {
@@ -217,22 +218,30 @@ namespace IXRARIX.Client
     }
 
     /// <summary>
-    /// Intercepts COMMAND_OPEN_FORM at BeginInvoke. Once process.Object is a BaseObject, the
-    /// process no longer goes to the server.
+    /// Intercepts COMMAND_OPEN_FORM at BeginInvoke. Once process.Object is a BaseObject, it opens in
+    /// the generated form and the process no longer goes to the server.
     /// </summary>
     public override void Prepare(Process process, ProcessOutput processOutput)
     {
       if (process.Name == "NamesakeInsuredSplitProcess")
         NamesakeInsuredSplitProcess(process, processOutput);
+      if (process.Name == "NSIUpdateProcess" && process.Object is NSI_UPDATE)
+        NSIUpdateProcess(process);
+      if (process.Name == "CompanySettings")
+      {
+        // the company's settings, opened as this module opens IES.COMPANY_SETTINGS
+        process.SendOnServer = false;
+        process.Add(new Process("COMMAND_OPEN_FORM", LocalConfiguration.CurrentBrunch?.Company?.CompanySettings
+          ?? (BaseObject)new GEst.Expression.Query(COMPANY_SETTINGS._Entity).Run().FirstOrDefault() ?? BaseObject.GetInstance(COMPANY_SETTINGS._Entity, true)));
+      }
       if (process.Name == "COMMAND_OPEN_FORM")
       {
         process.GetParameter("Context");
         if (process.Object is BaseObject)
         {
           process.SendOnServer = false;
-          IForm form = null;
+          IForm form = new AutoDataForm();
           BaseObject selectedObject = (BaseObject)process.Object;
-          // form is always null at this point, so this branch never runs as written.
           if (form != null)
           {
             form.Data = selectedObject;
@@ -240,6 +249,24 @@ namespace IXRARIX.Client
           }
         }
       }
+    }
+
+    /// <summary>
+    /// "Обновить справочник": the file chosen is loaded into the dictionary of these settings by 008's
+    /// DownloadFederalReferenceProcessHandler (LoadFrom 0: the settings whose NsiUpdateID the import object carries).
+    /// </summary>
+    private static void NSIUpdateProcess(Process process)
+    {
+      process.SendOnServer = false;
+      var dialog = new System.Windows.Forms.OpenFileDialog();
+      if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+        return;
+      var pio = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance("IES.PROCESS_IMPORT_OBJECT", true);
+      pio.LoadFrom.Value = (int)IXRARIX.Processes.ImportDataProcess.LoadFrom.Table;
+      pio.OuterID.Value = ((NSI_UPDATE)process.Object).NsiUpdateID.Value.ToString();
+      pio.LoadFile(System.IO.File.ReadAllBytes(dialog.FileName));
+      pio.Filename.Value = System.IO.Path.GetFileName(dialog.FileName);
+      process.Add(new Process("DownloadFederalReference", pio));
     }
 
     /// <summary>
