@@ -68,10 +68,10 @@ namespace IXRARIX.Client
                         case "IES.MEDICAL_EXPERTISE_FOLDER":
                             form = new MedicalExpertiseFolderForm();
                             break;
-                        case "IES.MEDICAL_REQUEST_GROUPING":
+                        case IXRARIX.Entities.MEDICAL_REQUEST_GROUPING._Entity:
                             form = new MedicalRequestGroupingForm();
                             break;
-                        case "IES.MEDICAL_ACT_GROUPING":
+                        case IXRARIX.Entities.MEDICAL_ACT_GROUPING._Entity:
                             form = new MedicalActGroupingForm();
                             break;
                         // Lexem items need their lexem, criteria and process references loaded

@@ -64,7 +64,7 @@ namespace IXRARIX.Client
                     {
                         switch (proxy.DataName)
                         {
-                            case "IES.FSS_FILE":
+                            case FSS_FILE._Entity:
                                 // A new fund file record is not shown in a form: the user picks an
                                 // XML file and the import process builds the record from its
                                 // bytes. Cancelling the dialog leaves no record behind.
@@ -88,7 +88,7 @@ namespace IXRARIX.Client
 
                                 formToOpen = new FssFileForm();
                                 break;
-                            case "IES.FSS_SLUCH":
+                            case FSS_SLUCH._Entity:
                                 FSS_SLUCH sluch = (FSS_SLUCH)proxy;
                                 // Potential cases and the account columns reached through case,
                                 // register entry and account have to be loaded before the count
