@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using GEst;
 using GEst.Client.ClientModules;
 using GEst.Client.Configuration;
@@ -54,6 +55,9 @@ namespace RaldaVia.Client
                 var module = component.Instance as ClientModuleBase;
                 if (module == null || ClientModulesProcessor.IsModuleLoaded(component.Key))
                     continue;
+                if (Components.SkipWhile(c => c != component).Skip(1).Any(c => c.ComponentType == component.ComponentType))
+                    continue;   // a module registered again under another schema's key is loaded once, under the later key
+
                 if (module is ILoadableClientModule && !((ILoadableClientModule)module).CanLoad())
                     continue;   // the module's access check refused it
                 module.Key = component.Key;
