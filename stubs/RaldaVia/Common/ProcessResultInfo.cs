@@ -1,7 +1,8 @@
 // Stand-in for the framework's ProcessResultInfo: a message (and caption) that a process's handler
-// leaves in the output for the client to show when the process ends.
+// leaves in the output for the client to show when the process ends (it travels from the server to the client).
 namespace RaldaVia.Common
 {
+    [System.Serializable]
     public partial class ProcessResultInfo
     {
         public const string OutputKey = "ProcessResultInfo";

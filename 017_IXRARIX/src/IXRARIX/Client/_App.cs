@@ -12,6 +12,13 @@ namespace IXRARIX.Client
     {
         static ClientStarter starter;
 
+        /// <summary>The client run as the program is interactive (Mono answers Environment.UserInteractive false):
+        /// its errors are shown in a message box.</summary>
+        static _App()
+        {
+            RaldaVia.Logging.RaldaViaLogManager.UserInteractive |= System.Reflection.Assembly.GetEntryAssembly() == typeof(_App).Assembly;
+        }
+
         public static Form Start()
         {
             ClientStarter.LocalClientStarter.NewInstance = GetStarter;

@@ -2,6 +2,7 @@
 // keeps the loaded client modules by key, runs a process through the modules that take part in it,
 // sends it to the server app unless a module kept it on the client, then runs the processes it added.
 using System.Collections.Generic;
+using System.Windows.Forms;
 using GEst.Common;
 using RaldaVia.Client;
 using RaldaVia.Common;
@@ -10,14 +11,19 @@ namespace GEst.Client.ClientModules
 {
     public static partial class ClientModulesProcessor
     {
-        /// <summary>The client's Process.Runner: runs each process through ClientModulesProcessor.Run.</summary>
+        /// <summary>The client's Process.Runner: runs each process through ClientModulesProcessor.Run, then shows an
+        /// interactive user the message a handler left for him (ProcessResultInfo).</summary>
         public static readonly IApplicationServer Runner = new ClientRunner();
 
         sealed class ClientRunner : IApplicationServer
         {
             public ProcessOutput Run(Process process)
             {
-                return ClientModulesProcessor.Run(process);
+                ProcessOutput output = ClientModulesProcessor.Run(process);
+                var info = output[ProcessResultInfo.OutputKey] as ProcessResultInfo;
+                if (info != null && RaldaVia.Logging.RaldaViaLogManager.UserInteractive)
+                    MessageBox.Show(info.Message, info.Caption ?? "", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return output;
             }
         }
 
