@@ -79,17 +79,21 @@ namespace Tests.WeltelinClient
             Assert.Contains("Процесс LoadGARFIAS", app.LogText);
         }
 
-        // chooses the folder in the folder dialog and a new version in the GAR version list
+        // chooses the folder in the folder dialog and a new version in the GAR version list (made in its form)
         static Func<Form, bool> PickFolderAndVersion(string folder)
         {
+            bool creating = false;
             return f =>
             {
                 var list = f as StandardListForm;
-                if (list != null)
+                if (list != null && !creating)
                 {
-                    list.Create();
-                    list.Choose();
+                    creating = true;
+                    list.Parameters.AutoSelectNewObject = true;
+                    list.BeginInvoke(new Action(list.Create));   // after the tick: the new version's form is modal
                 }
+                if (f.Controls.OfType<AutoDataForm>().Any())
+                    return true;
                 var dialog = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FolderBrowserDialog;
                 if (dialog != null)
                 {

@@ -91,12 +91,16 @@ namespace Tests.ZendatraClient
             var settings = (LOAD_SETTINGS)BaseObject.GetInstance(LOAD_SETTINGS._Entity, true);
             var form = new LoadSettingsForm { Data = settings };
             var list = (DbcListView2)form.Controls.Find("LoadSettingsPatternssDbcListView2", true).Single();
+            bool creating = false;
             Ui.CloseWindows(() => list.Add(), f =>
             {
                 var pick = f as StandardListForm;
-                if (pick != null)
-                    pick.Create();
-                return false;
+                if (pick != null && !creating)
+                {
+                    creating = true;
+                    pick.BeginInvoke(new Action(pick.Create));   // after the tick: the new pattern's form is modal
+                }
+                return f.Controls.OfType<VerificationPatternForm>().Any();   // the new pattern's form, closed as it is
             });
             var added = (LOAD_SETTINGS_PATTERNS)settings.LoadSettingsPatternss.Single();
             Assert.NotNull(added.VerificationPattern);

@@ -240,8 +240,10 @@ namespace IXRARIX.Client
         if (process.Object is BaseObject)
         {
           process.SendOnServer = false;
-          IForm form = new AutoDataForm();
           BaseObject selectedObject = (BaseObject)process.Object;
+          // the generated form, for an object no other module opens in its own (ListsClientModule: LISTS_ENTITY)
+          IForm form = GEst.Client.ClientModules.ClientModulesProcessor.Modules.Any(m => m != this && m.GetProcessKeys().Exists(k => k.ProcessName == process.Name && k.EntityName == selectedObject.DataName))
+            ? null : new AutoDataForm();
           if (form != null)
           {
             form.Data = selectedObject;
