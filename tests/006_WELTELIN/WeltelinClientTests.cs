@@ -61,6 +61,7 @@ namespace Tests.WeltelinClient
         {
             string folder = Path.Combine(Path.GetTempPath(), "gar-client-test");
             Directory.CreateDirectory(folder);
+            GEst.Common.Apartment.Root.Add(GEst.Common.BaseObject.GetInstance("WELTELIN.GAR_VERSION", true));   // a stored version
             Exception answer = null;
             Ui.CloseWindows(() =>
             {
@@ -79,21 +80,18 @@ namespace Tests.WeltelinClient
             Assert.Contains("Процесс LoadGARFIAS", app.LogText);
         }
 
-        // chooses the folder in the folder dialog and a new version in the GAR version list (made in its form)
+        // chooses the folder in the folder dialog and the listed version in the GAR version list
         static Func<Form, bool> PickFolderAndVersion(string folder)
         {
-            bool creating = false;
             return f =>
             {
                 var list = f as StandardListForm;
-                if (list != null && !creating)
+                var rows = list?.Controls.OfType<ListView>().Single();
+                if (rows != null && rows.Items.Count > 0)
                 {
-                    creating = true;
-                    list.Parameters.AutoSelectNewObject = true;
-                    list.BeginInvoke(new Action(list.Create));   // after the tick: the new version's form is modal
+                    rows.Items[0].Selected = true;
+                    list.Choose();
                 }
-                if (f.Controls.OfType<AutoDataForm>().Any())
-                    return true;
                 var dialog = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FolderBrowserDialog;
                 if (dialog != null)
                 {

@@ -91,16 +91,16 @@ namespace Tests.ZendatraClient
             var settings = (LOAD_SETTINGS)BaseObject.GetInstance(LOAD_SETTINGS._Entity, true);
             var form = new LoadSettingsForm { Data = settings };
             var list = (DbcListView2)form.Controls.Find("LoadSettingsPatternssDbcListView2", true).Single();
-            bool creating = false;
+            Apartment.Root.Add(BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, true));   // a stored pattern
             Ui.CloseWindows(() => list.Add(), f =>
             {
-                var pick = f as StandardListForm;
-                if (pick != null && !creating)
+                var rows = (f as StandardListForm)?.Controls.OfType<ListView>().Single();
+                if (rows != null && rows.Items.Count > 0)
                 {
-                    creating = true;
-                    pick.BeginInvoke(new Action(pick.Create));   // after the tick: the new pattern's form is modal
+                    rows.Items[0].Selected = true;
+                    ((StandardListForm)f).Choose();
                 }
-                return f.Controls.OfType<VerificationPatternForm>().Any();   // the new pattern's form, closed as it is
+                return false;
             });
             var added = (LOAD_SETTINGS_PATTERNS)settings.LoadSettingsPatternss.Single();
             Assert.NotNull(added.VerificationPattern);
@@ -113,6 +113,7 @@ namespace Tests.ZendatraClient
         {
             var queue = (INTEGRATION_QUEUE)BaseObject.GetInstance(INTEGRATION_QUEUE._Entity, true);
             queue.Name.Value = "Очередь";
+            Apartment.Root.Add(queue);   // a stored queue
             var type = (ENTITIES)BaseObject.GetInstance(ENTITIES._Entity, true);
             type.EntName.Value = INTEGRATION_QUEUE._Entity;
             BaseObject record = BaseObject.GetInstance(INTEGRATION_QUEUE_HISTORY._Entity, true);

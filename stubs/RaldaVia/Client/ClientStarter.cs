@@ -38,7 +38,10 @@ namespace RaldaVia.Client
         public void Start()
         {
             if (!Local)
+            {
                 ConfigureRemoting();
+                Apartment.UseServerStore();   // the client reads the server app's store
+            }
             Process.Runner = ClientModulesProcessor.Runner;
             StartSchemas();
         }
@@ -57,14 +60,13 @@ namespace RaldaVia.Client
                     continue;
                 if (Components.SkipWhile(c => c != component).Skip(1).Any(c => c.ComponentType == component.ComponentType))
                     continue;   // a module registered again under another schema's key is loaded once, under the later key
-
                 if (module is ILoadableClientModule && !((ILoadableClientModule)module).CanLoad())
                     continue;   // the module's access check refused it
                 module.Key = component.Key;
                 ClientModulesProcessor.Load(module);
 
                 var commands = new RaldaVia.Commands.Commands("");
-                var features = new Hashtable();
+                var features = ClientSection.GetFeatures();   // the exe.config's features, the same for each module
                 try
                 {
                     module.InitializeModule(new CommandCollection(), features);
@@ -93,6 +95,8 @@ namespace RaldaVia.Client
             foreach (SchemaStarter schema in Schemas)
                 schema.Stop();
             ClientModulesProcessor.UnloadAll();
+            if (!Local)
+                Apartment.ResetRoot();   // the server app's store is no longer read
         }
     }
 }
