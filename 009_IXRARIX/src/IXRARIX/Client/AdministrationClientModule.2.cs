@@ -254,8 +254,9 @@ namespace IXRARIX.Client
     }
 
     /// <summary>
-    /// "Обновить справочник": the file chosen is loaded into the dictionary of these settings by 008's
-    /// DownloadFederalReferenceProcessHandler (LoadFrom 0: the settings whose NsiUpdateID the import object carries).
+    /// "Обновить справочник": the file chosen is loaded into the dictionary of these settings by the import record
+    /// DownloadFederalReference, 008's DownloadFederalReferenceProcessHandler (LoadFrom 0: the settings whose
+    /// NsiUpdateID the import object carries).
     /// </summary>
     private static void NSIUpdateProcess(Process process)
     {
@@ -265,10 +266,11 @@ namespace IXRARIX.Client
         return;
       var pio = (PROCESS_IMPORT_OBJECT)BaseObject.GetInstance("IES.PROCESS_IMPORT_OBJECT", true);
       pio.LoadFrom.Value = (int)IXRARIX.Processes.ImportDataProcess.LoadFrom.Table;
+      pio.ImportRecord = (IMPORT_RECORD)new GEst.Expression.Query("IES.IMPORT_RECORD") { Condition = new GEst.Expression.Criterion(IMPORT_RECORD.siaProcessName, new GEst.Expression.ConstOperand("DownloadFederalReference")) }.Run().FirstOrDefault();
       pio.OuterID.Value = ((NSI_UPDATE)process.Object).NsiUpdateID.Value.ToString();
       pio.LoadFile(System.IO.File.ReadAllBytes(dialog.FileName));
       pio.Filename.Value = System.IO.Path.GetFileName(dialog.FileName);
-      process.Add(new Process("DownloadFederalReference", pio));
+      process.Add(IXRARIX.Processes.ImportDataProcess.Create(pio));
     }
 
     /// <summary>
