@@ -11,7 +11,6 @@ using IXRARIX.Entities;
 using RaldaVia.Client;
 using RaldaVia.Common;
 using RaldaVia.Exceptions;
-using RaldaVia.Logging;
 using Tests.ServerApp;
 using Xunit;
 
@@ -70,18 +69,9 @@ namespace Tests.Launcher
             var process = new RaldaVia.Common.Process("UnloadProvideMedicalAssistanceProcessClient");
             process.SetParameterValue("UQO_PARAM", new Hashtable());
             var error = Assert.Throws<ClientInformationException>(() => process.Run());
-            bool interactive = RaldaViaLogManager.UserInteractive;
-            RaldaViaLogManager.UserInteractive = true;
-            try
-            {
-                string shown = Assert.Single(Ui.CloseWindows(() => IXRARIX.Client._App.CatchException(error)));
-                Assert.StartsWith("Ошибка выполнения операции|", shown);
-                Assert.Contains("Необходимо указать отчетный год", shown);
-            }
-            finally
-            {
-                RaldaViaLogManager.UserInteractive = interactive;
-            }
+            string shown = Assert.Single(Ui.CloseWindows(() => IXRARIX.Client._App.CatchException(error)));
+            Assert.StartsWith("Ошибка выполнения операции|", shown);
+            Assert.Contains("Необходимо указать отчетный год", shown);
         }
     }
 }

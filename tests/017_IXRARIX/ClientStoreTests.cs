@@ -8,6 +8,7 @@ using GEst.UI;
 using IXRARIX.Entities;
 using RaldaVia.Client;
 using RaldaVia.Common;
+using Tests.Launcher;
 using Tests.ServerApp;
 using Xunit;
 using ZENDATRA.Entities;
@@ -15,7 +16,8 @@ using ZENDATRA.Entities;
 namespace Tests.ClientStore
 {
     /// <summary>
-    /// A client started against the server app 014 (not local): what it reads is 014's store.
+    /// A client started against the server app 014 (not local), signed in as the tests' App.config names (admin):
+    /// what it reads is 014's store.
     /// </summary>
     [Collection("IXRARIX server")]
     public class ClientStoreTests : IClassFixture<ServerAppFixture>, IDisposable
@@ -69,6 +71,43 @@ namespace Tests.ClientStore
             var closed = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, schet.PrimaryKey);
             Assert.Equal(1, closed.Status.Value);
             Assert.Equal(new DateTime(2024, 3, 5), closed.ReestrCloseInfo.CloseDate.Value);
+        }
+
+        [Fact]
+        public void AComplaintSavedByTheClientIsLastEditedOnTheServerByItsSignedInUser()
+        {
+            var complaint = (COMPLAINT)BaseObject.GetInstance(COMPLAINT._Entity, true);
+            complaint.CreationDate.Value = DateTime.Today;
+            complaint.Save();
+            // 008's SaveNotifyHandler stamps the server's current user, the one the save was sent by
+            var stored = (COMPLAINT)BaseObject.GetInstance(COMPLAINT._Entity, complaint.PrimaryKey);
+            Assert.Equal("admin", stored.LastEditedUser.Login.Value);
+        }
+
+        // EconomistOMS's mass report unload: 014's export first asks for its parameters (DateBegin, DateEnd), which
+        // the process carries; then the period's invoice reports open on the client, or the export's own message shows
+        [Fact]
+        public void AMassReportUnloadSentByTheClientOpensThePeriodsReportsOrSaysThereAreNone()
+        {
+            var schet = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true);
+            schet.FILENAME.Value = "HM" + Guid.NewGuid().ToString("N");
+            schet.Save();
+            var close = new Process("CloseSchet", BaseObject.GetInstance(OMS_SCHET._Entity, schet.PrimaryKey));
+            close.SetParameterValue("CloseDate", new DateTime(2023, 7, 14));
+            close.Run();
+            Func<int, Process> unload = day =>
+            {
+                var process = new Process("MassReportUnload");
+                process.SetParameterValue("DateBegin", new DateTime(2023, 7, day));
+                process.SetParameterValue("DateEnd", new DateTime(2023, 7, day));
+                return process;
+            };
+
+            unload(14).Run();
+            var report = Ui.OpenForms().Single(f => f.Text == schet.FILENAME.Value + ".XLS");
+            Assert.StartsWith("reestr_pechat", report.Controls["Content"].Text);
+            report.Close();
+            Assert.Contains("Не обнаружены данные для заданной выгрузки", Assert.Single(Ui.CloseWindows(() => unload(15).Run())));
         }
     }
 }

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.Launcher
 {
     /// <summary>
-    /// 017's launcher (ClientApp/Program.cs) and its start (IXRARIX.Client._App), under Xvfb.
+    /// 017's launcher (ClientApp/Program.cs), under Xvfb (its start against 014: StartTests).
     /// </summary>
     [Collection("client UI")]
     public class LauncherTests
@@ -21,27 +21,6 @@ namespace Tests.Launcher
         static void Main(params string[] args)
         {
             Program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
-        }
-
-        [Fact]
-        public void StartShowsTheModulesMenus()
-        {
-            Form main = IXRARIX.Client._App.Start();
-            try
-            {
-                var menus = ((MainForm)main).MainMenu.Items.Cast<ToolStripMenuItem>().ToList();
-                Assert.Contains(menus, m => m.Text == "ZENDATRA" && m.DropDownItems.Count == 6);
-                Assert.Contains(menus, m => m.Text == "Модуль Администратора");
-                var fias = menus.Single(m => m.Text == "Справочники").DropDownItems.Cast<ToolStripMenuItem>().Single(m => m.Text == "ФИАС");
-                Assert.Equal(5, fias.DropDownItems.Count);
-                Assert.IsType<IXRARIX.UserArm.MainForm>(main);   // IES's window, with its modules' menus
-                Assert.Contains(menus, m => m.Text == "Онкобольные");
-            }
-            finally
-            {
-                IXRARIX.Client._App.Stop();
-                main.Dispose();
-            }
         }
 
         [Fact]

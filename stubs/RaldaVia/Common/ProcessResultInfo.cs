@@ -1,8 +1,10 @@
 // Stand-in for the framework's ProcessResultInfo: a message (and caption) that a process's handler
 // leaves in the output for the client to show when the process ends (it travels from the server to the client).
+using System;
+
 namespace RaldaVia.Common
 {
-    [System.Serializable]
+    [Serializable]
     public partial class ProcessResultInfo
     {
         public const string OutputKey = "ProcessResultInfo";

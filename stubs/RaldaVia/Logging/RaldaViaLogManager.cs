@@ -8,15 +8,11 @@ namespace RaldaVia.Logging
 {
     public static partial class RaldaViaLogManager
     {
-        /// <summary>Errors are shown in a message box; the client sets it, as Mono answers Environment.UserInteractive false.</summary>
-        public static bool UserInteractive { get; set; } = Environment.UserInteractive;
-
         public static void LogException(Exception ex)
         {
             Trace.WriteLine(ex.ToString(), "Error");
             Trace.Flush();
-            if (UserInteractive)
-                MessageBox.Show(ex.Message, (ex as RaldaVia.Exceptions.ClientInformationException)?.Caption ?? "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(ex.Message, (ex as RaldaVia.Exceptions.ClientInformationException)?.Caption ?? "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }
