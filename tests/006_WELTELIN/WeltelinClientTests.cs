@@ -61,6 +61,7 @@ namespace Tests.WeltelinClient
         {
             string folder = Path.Combine(Path.GetTempPath(), "gar-client-test");
             Directory.CreateDirectory(folder);
+            GEst.Common.Apartment.Root.Add(GEst.Common.BaseObject.GetInstance("WELTELIN.GAR_VERSION", true));   // a stored version
             Exception answer = null;
             Ui.CloseWindows(() =>
             {
@@ -79,15 +80,16 @@ namespace Tests.WeltelinClient
             Assert.Contains("Процесс LoadGARFIAS", app.LogText);
         }
 
-        // chooses the folder in the folder dialog and a new version in the GAR version list
+        // chooses the folder in the folder dialog and the listed version in the GAR version list
         static Func<Form, bool> PickFolderAndVersion(string folder)
         {
             return f =>
             {
                 var list = f as StandardListForm;
-                if (list != null)
+                var rows = list?.Controls.OfType<ListView>().Single();
+                if (rows != null && rows.Items.Count > 0)
                 {
-                    list.Create();
+                    rows.Items[0].Selected = true;
                     list.Choose();
                 }
                 var dialog = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FolderBrowserDialog;

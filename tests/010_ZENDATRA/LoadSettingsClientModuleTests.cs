@@ -91,11 +91,15 @@ namespace Tests.ZendatraClient
             var settings = (LOAD_SETTINGS)BaseObject.GetInstance(LOAD_SETTINGS._Entity, true);
             var form = new LoadSettingsForm { Data = settings };
             var list = (DbcListView2)form.Controls.Find("LoadSettingsPatternssDbcListView2", true).Single();
+            Apartment.Root.Add(BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, true));   // a stored pattern
             Ui.CloseWindows(() => list.Add(), f =>
             {
-                var pick = f as StandardListForm;
-                if (pick != null)
-                    pick.Create();
+                var rows = (f as StandardListForm)?.Controls.OfType<ListView>().Single();
+                if (rows != null && rows.Items.Count > 0)
+                {
+                    rows.Items[0].Selected = true;
+                    ((StandardListForm)f).Choose();
+                }
                 return false;
             });
             var added = (LOAD_SETTINGS_PATTERNS)settings.LoadSettingsPatternss.Single();

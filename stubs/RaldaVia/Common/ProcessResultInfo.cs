@@ -1,5 +1,5 @@
 // Stand-in for the framework's ProcessResultInfo: a message (and caption) that a process's handler
-// leaves in the output for the client to show when the process ends.
+// leaves in the output for the client to show when the process ends (it travels from the server to the client).
 using System;
 
 namespace RaldaVia.Common

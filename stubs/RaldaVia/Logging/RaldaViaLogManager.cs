@@ -1,5 +1,5 @@
 // Stand-in for the framework's log manager (RaldaVia.Logging.RaldaViaLogManager): writes an exception
-// to the program's trace listeners and shows it to the user.
+// to the program's trace listeners and shows it to the user (an error a handler meant for him with its caption).
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
@@ -12,7 +12,7 @@ namespace RaldaVia.Logging
         {
             Trace.WriteLine(ex.ToString(), "Error");
             Trace.Flush();
-            MessageBox.Show(ex.Message, "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(ex.Message, (ex as RaldaVia.Exceptions.ClientInformationException)?.Caption ?? "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }
