@@ -158,6 +158,10 @@ namespace Tests.IesClient
             var copiedGroup = (TARIFF_GROUP)copy.TariffGroups.Cast<BaseObject>().Single();
             Assert.Equal("Группа", copiedGroup.Name.Value);
             Assert.Equal("Тариф", ((AGREEMENT_TARIFF)copiedGroup.AgreementTariffs.Cast<BaseObject>().Single()).Name.Value);
+
+            var open = new Process("COMMAND_OPEN_FORM", BaseObject.GetInstance(SOUL_TARIFF._Entity, true));   // named IXRARIX.SOUL_TARIFF
+            ClientModulesProcessor.Run(open);
+            Assert.IsType<AutoDataForm>(open.Processes.Single().Object);
         }
 
         [Fact]

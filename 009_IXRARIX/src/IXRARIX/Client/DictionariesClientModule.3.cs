@@ -131,7 +131,7 @@ namespace IXRARIX.Client
                                     result = new DistrictForm(); break;
                                 case "IES.POLITICAL_DISTRICT":
                                     result = new PoliticalDistrictForm(); break;
-                                case "IES.BUILD_FILE":
+                                case BUILD_FILE._Entity:
                                     // A build file opens only in the "BF" context. Otherwise
                                     // result stays null and no form is opened.
                                     if (context != null && context == "BF")
@@ -141,11 +141,11 @@ namespace IXRARIX.Client
                                     result = new F004ExpertForm(); break;
                                 case "IES.EXPERT_SPECIALITY":
                                     result = new ExpertSpecialityForm(); break;
-                                case "IES.F001_TFOMS":
+                                case F001_TFOMS._Entity:
                                     result = new F001TfomsForm(); break;
-                                case "IES.F002_SMO":
+                                case F002_SMO._Entity:
                                     result = new F002SmoForm(); break;
-                                case "IES.F003_MO":
+                                case F003_MO._Entity:
                                     result = new F003MoForm(); break;
                                 case "IES.MES":
                                     result = new MesForm(); break;
@@ -190,7 +190,7 @@ namespace IXRARIX.Client
                                     result = new ExpertPrepareForm(); break;
                                 case "IES.WEEKEND_DICTIONARY":
                                     result = new AutoDataForm(); break;
-                                case "IES.SMO_ERRORS":
+                                case SMO_ERRORS._Entity:
                                     result = new SmoDefectForm(); break;
                                 case "IES.MO_ADDRESS":
                                     result = new MoAddressForm(); break;

@@ -191,9 +191,9 @@ namespace IXRARIX.Client
                         sluch.LoadProperties();
                         // A reason is gathered only for these bill types. Other bills go to the
                         // server with no reason parameter.
-                        if (sluch.SchetZap.Schet.ComponentTypeName() == "IES.MTR_SCHET_IN" ||
-                            sluch.SchetZap.Schet.ComponentTypeName() == "IES.MTR_SCHET_CORRECT" ||
-                            sluch.SchetZap.Schet.ComponentTypeName() == "IES.MTR_SCHET_LPU" ||
+                        if (sluch.SchetZap.Schet.ComponentTypeName() == MTR_SCHET_IN._Entity ||
+                            sluch.SchetZap.Schet.ComponentTypeName() == MTR_SCHET_CORRECT._Entity ||
+                            sluch.SchetZap.Schet.ComponentTypeName() == MTR_SCHET_LPU._Entity ||
                             sluch.SchetZap.Schet.ComponentTypeName() == "IES.OMS_SCHET")
                         {
                             // The answer is cached on the head process so the question is asked
@@ -302,9 +302,9 @@ namespace IXRARIX.Client
                             break;
                         }
 
-                        if (sluch.SchetZap.Schet.ComponentTypeName() == "IES.MTR_SCHET_IN" ||
-                            sluch.SchetZap.Schet.ComponentTypeName() == "IES.MTR_SCHET_CORRECT" ||
-                            sluch.SchetZap.Schet.ComponentTypeName() == "IES.MTR_SCHET_LPU" ||
+                        if (sluch.SchetZap.Schet.ComponentTypeName() == MTR_SCHET_IN._Entity ||
+                            sluch.SchetZap.Schet.ComponentTypeName() == MTR_SCHET_CORRECT._Entity ||
+                            sluch.SchetZap.Schet.ComponentTypeName() == MTR_SCHET_LPU._Entity ||
                             sluch.SchetZap.Schet.ComponentTypeName() == "IES.OMS_SCHET")
                         {
                             var answerTheQuestion = process.GetHeadProcess().GetParameterValue("AnswerTheQuestion");
@@ -736,8 +736,8 @@ namespace IXRARIX.Client
                             actFileName = act.Name.Value;
                         }
                         else if (companySettings.MoMtrActType.Value == 0 || 
-                                 schet.ComponentTypeName() == "IES.MTR_SCHET_IN" ||
-                                 schet.ComponentTypeName() == "IES.MTR_SCHET_CORRECT")
+                                 schet.ComponentTypeName() == MTR_SCHET_IN._Entity ||
+                                 schet.ComponentTypeName() == MTR_SCHET_CORRECT._Entity)
                         {
                             // Every returned file is written to disk, but only a single-file
                             // result is saved back onto the bill.
@@ -1050,7 +1050,7 @@ namespace IXRARIX.Client
                                     form.ForceReadOnly = true;
                                     break;
                                 }
-                            case "IES.SCHET_ACT_ITEM":
+                            case SCHET_ACT_ITEM._Entity:
                                 {
                                     // An act item opens the form of its completed case instead of
                                     // its own.
@@ -1250,13 +1250,13 @@ namespace IXRARIX.Client
                             // entity's default mode.
                             switch (obj.Description.Name)
                             {
-                                case "IES.MTR_SCHET_LPU":
+                                case MTR_SCHET_LPU._Entity:
                                     processIm.ImportRecord = IXRARIX.Entities.Utils.GetImportRecord(2);
                                     break;
-                                case "IES.MTR_SCHET_IN":
+                                case MTR_SCHET_IN._Entity:
                                     processIm.ImportRecord = IXRARIX.Entities.Utils.GetImportRecord(3);
                                     break;
-                                case "IES.MTR_SCHET_CORRECT":
+                                case MTR_SCHET_CORRECT._Entity:
                                     processIm.ImportRecord = IXRARIX.Entities.Utils.GetImportRecord(3);
                                     break;
                                 case "IES.OMS_SCHET":

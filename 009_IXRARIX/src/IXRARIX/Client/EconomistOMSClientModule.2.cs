@@ -336,7 +336,7 @@ namespace IXRARIX.Client
                         {
                             case "IES.OMS_SCHET":
                             case "IES.TEMP_SCHET":
-                            case "IES.COVID_SCHET":
+                            case COVID_SCHET._Entity:
                             case "IES.DISP_SCHET":
                                 var schet = (OMS_SCHET)omsSchet;
                                 // A new invoice is not opened in a form. Its unsaved changes are

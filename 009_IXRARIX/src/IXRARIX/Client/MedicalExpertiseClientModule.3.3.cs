@@ -1298,7 +1298,7 @@ namespace IXRARIX.Client
                         case "IES.SCHET":
                             form2 = new SchetForm();
                             break;
-                        case "IES.MEDICAL_REQUEST_ITEM":
+                        case MEDICAL_REQUEST_ITEM._Entity:
                             {
                                 if (cont == "COST_CORRECT")
                                 {
@@ -1363,10 +1363,10 @@ namespace IXRARIX.Client
                         case "IES.MTR_SCHET_SLUCH":
                             form2 = new MtrSchetSluchForm();
                             break;
-                        case "IES.MEDICAL_ACT":
+                        case MEDICAL_ACT._Entity:
                             form2 = new MedicalActForm();
                             break;
-                        case "IES.MAIN_MEDICAL_ACT":
+                        case MAIN_MEDICAL_ACT._Entity:
                             form2 = new MainMedicalActForm();
                             break;
                         case "IES.MEDICAL_DESCRIPTION":

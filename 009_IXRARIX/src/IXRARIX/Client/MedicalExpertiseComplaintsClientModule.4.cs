@@ -154,10 +154,10 @@ namespace IXRARIX.Client
                     switch (bo.DataName)
                     {
 
-                        case "IES.CLAIM": form = new IXRARIX.Client.ClaimForm(); break;
+                        case CLAIM._Entity: form = new IXRARIX.Client.ClaimForm(); break;
                         case "IES.CLAIM_STATUS": form = new IXRARIX.Client.ClaimStatusForm(); break;
                         case "IES.EXPERTISE_COMPLAINT": form = new IXRARIX.Client.ExpertiseComplaintForm(); break;
-                        case "IES.CLAIM_ATTACHMENT_DOC": form = new IXRARIX.Client.ClaimAttachmentDocForm(); break;
+                        case CLAIM_ATTACHMENT_DOC._Entity: form = new IXRARIX.Client.ClaimAttachmentDocForm(); break;
                         case "IES.EXPERTISE_ATTACHMENT_DOC": form = new IXRARIX.Client.ExpertiseAttachmentDocForm(); break;
                         case "IES.EXPERTISE_COMPLAINT_DECLARANT": form = new AutoDataForm(); break;
                         case "IES.ADDED_SCHET": form = new AddedSchetForm(); break;

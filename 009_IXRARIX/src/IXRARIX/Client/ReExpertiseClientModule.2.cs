@@ -132,7 +132,7 @@ namespace IXRARIX.Client
                     RaldaViaDataForm form = null;
                     switch (baseObject.DataName)
                     {
-                        case "IES.SMO_EXPERTISE_ACT":
+                        case IXRARIX.Entities.SMO_EXPERTISE_ACT._Entity:
                             form = new IXRARIX.Client.SmoExpertiseActForm();
                             break;
                         case IXRARIX.Entities.MAIN_SMO_ACT._Entity:

@@ -103,7 +103,7 @@ namespace IXRARIX.Client
                         case "IES.REP_LIST_ITEM":
                             form = new RepListItemForm();
                             break;
-                        case "IES.PACKED_POLICY_LINK":
+                        case PACKED_POLICY_LINK._Entity:
                             PACKED_POLICY_LINK link = (PACKED_POLICY_LINK)entity;
                             link.FetchAttributes.Add(new GEst.Expression.Path(PACKED_POLICY_LINK.sipInsuredPolicy));
                             link.Fetch(true);

@@ -280,33 +280,33 @@ namespace IXRARIX.Client
 						case "IES.COEFFICIENT_LEXEM":
 							form = new CoefficientLexemForm();
 							break;
-						case "IES.TARIFF_SECTION":
+						case IXRARIX.Entities.TARIFF_SECTION._Entity:
 							form = new TariffSectionForm();
 							break;
-						case "IES.TARIFF_AGREEMENT":
+						case IXRARIX.Entities.TARIFF_AGREEMENT._Entity:
 							form = new TariffAgreementForm2();
 							break;
 						case "IES.AGREEMENT_COEFFICIENT":
 							form = new AgreementCoefficientForm();
 							break;
-						case "IES.TARIFF_GROUP":
+						case IXRARIX.Entities.TARIFF_GROUP._Entity:
 							form = new TariffGroupForm();
 							break;
 						case "IES.AGREEMENT_TARIFF":
 							form = new AgreementTariffForm();
 							break;
-						case "IES.SOUL_TARIFF":
+						case IXRARIX.Entities.SOUL_TARIFF._Entity:
 						// These four reference entities have no dedicated form and share the
 						// generic AutoDataForm.
-						case "IES.SMO_FINANCE":
-						case "IES.MIN_CBRF":
+						case IXRARIX.Entities.SMO_FINANCE._Entity:
+						case IXRARIX.Entities.MIN_CBRF._Entity:
 						case "IES.CBRF_TYPE":
 							form = new AutoDataForm();
 							break;
 						case "IES.TARIFF_VALUE_GROUP":
 							form = new TariffValueGroupForm();
 							break;
-						case "IES.TARIFF_VALUE_CONDITION":
+						case IXRARIX.Entities.TARIFF_VALUE_CONDITION._Entity:
 							// Only a new condition is prefilled from its parent group; an existing
 							// condition opens as it is stored.
 							if (ce.IsNew)
@@ -329,7 +329,7 @@ namespace IXRARIX.Client
 							}
 							form = new TariffValueConditionForm();
 							break;
-						case "IES.TARIFF_PARAMETER":
+						case IXRARIX.Entities.TARIFF_PARAMETER._Entity:
 							form = new TariffParameterForm();
 							break;
 					}
