@@ -46,14 +46,19 @@ namespace Tests.WeltelinClient
         [Fact]
         public void AdministratorOpensTheFiasRegistersReadOnly()
         {
+            var stored = GEst.Common.BaseObject.GetInstance("WELTELIN.ADDROBJ", true);
+            GEst.Common.Apartment.Root.Add(stored);
             foreach (string entity in new[] { "WELTELIN.ADDROBJ", "WELTELIN.HOUSE", "WELTELIN.NORMDOC", "WELTELIN.ROOM", "WELTELIN.STEAD" })
             {
                 new OpenFormCommand(entity, entity).Execute();
                 var form = Ui.OpenForms().SelectMany(f => f.Controls.OfType<AutoDataForm>()).Single();
                 Assert.True(form.ForceReadOnly);
-                Assert.NotEmpty(((ListView)form.Controls.Find("List", true).Single()).Columns);
+                var list = (ListView)form.Controls.Find("List", true).Single();
+                Assert.NotEmpty(list.Columns);
+                Assert.Equal(entity == "WELTELIN.ADDROBJ", list.Items.Cast<ListViewItem>().Any(i => i.Tag == stored));
                 form.FindForm().Close();
             }
+            GEst.Common.Apartment.Root.Remove(stored);
         }
 
         [Fact]

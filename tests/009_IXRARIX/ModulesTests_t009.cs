@@ -35,7 +35,7 @@ namespace Tests.IesClient
 
             public override void ClientModuleSchemaSpecificReg()
             {
-                foreach (string name in new[] { "PatientClientModule", "EconomistCashieringClientModule", "IEMKClientModule", "SchetItemFactCalculatingClientModule", "ActsUnloadClientModule" })
+                foreach (string name in new[] { "PatientClientModule", "EconomistCashieringClientModule", "IEMKClientModule", "SchetItemFactCalculatingClientModule", "ActsUnloadClientModule", "SchetItemFactSettingsClientModule" })
                     RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
                 RegisterObjectType(new ObjectId(SchemaName, "FactCalcSettingHolder"), typeof(FactCalcSettingHolder));
                 RegisterObjectType(new ObjectId(SchemaName, "MedicalExpertiseFolderHolder"), typeof(IXRARIX.Entities.Holders.MedicalExpertiseFolderHolder));
@@ -194,6 +194,17 @@ namespace Tests.IesClient
             Assert.Equal(true, mass.GetParameterValue("RECREATE"));
             Assert.Contains("SchetItemFactCalculating", Processes(schets[0], null, GEst.CommandsRequestType.ListContextMenu));
             Assert.DoesNotContain("SchetItemFactCalculating", Processes(schets[0], null, GEst.CommandsRequestType.Toolbar));
+        }
+
+        [Fact]
+        public void TheFactSettingsMenuListsTheSettingsEachOpeningInItsForm()
+        {
+            Menu("Расчет фактов", "Настройки расчета фактов").PerformClick();
+            var list = Ui.OpenForms().OfType<GEst.UI.StandardListForm>().Single();
+            Assert.Contains(closedSetting, list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Tag));
+            var open = new Process("COMMAND_OPEN_FORM", closedSetting);
+            ClientModulesProcessor.Run(open);
+            Assert.IsType<IXRARIX.Client.FactCalculatingForm>(open.Processes.Single().Object);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the framework's generated data form (RaldaVia.Client.AutoDataForm): builds a labelled
-// box for each field of the shown object, or, for an entity reference, a list with a column per field.
+// box for each field of the shown object, or, for an entity reference, a list of the entity's objects (a row each,
+// read from the store as the list window reads it) with a column per field.
 using System.Reflection;
 using System.Windows.Forms;
 using GEst.UI;
@@ -20,8 +21,11 @@ namespace RaldaVia.Client
             if (DataObjectAtPath is DatabaseObjectInfo)
             {
                 var list = new ListView { Dock = DockStyle.Fill, View = View.Details, Name = "List" };
-                foreach (string field in FieldsOf(sample))
+                var fields = FieldsOf(sample);
+                foreach (string field in fields)
                     list.Columns.Add(field, 120);
+                foreach (object row in new GEst.Expression.Query(((DatabaseObjectInfo)DataObjectAtPath).method().ToString()).Run())
+                    list.Items.Add(new ListViewItem(fields.ConvertAll(field => System.Convert.ToString(DataBinding.GetValue(row, field))).ToArray()) { Tag = row });
                 Controls.Add(list);
                 return;
             }

@@ -89,10 +89,14 @@ namespace IXRARIX.Client
             : base("Сервис", "Журнал", "IES.LOG_ROW") { }
     }
 
-    class SchetItemFactSettingsClientModule : EntityFormsClientModule
+    /// <summary>The fact calculation settings' list: SchetItemFactCalculatingClientModule opens a setting (the object) in its
+    /// FactCalculatingForm and lists the entity, as its own menu does.</summary>
+    class SchetItemFactSettingsClientModule : ClientModuleBase
     {
-        public SchetItemFactSettingsClientModule()
-            : base("Расчет фактов", "Настройки расчета фактов", "IES.FACT_CALC_SETTING") { }
+        public override void FeatureSettingsInitialization(RaldaVia.Commands.Commands commands, Hashtable features)
+        {
+            commands.AddCommand("Расчет фактов").Add(new OpenListCommand("Настройки расчета фактов", "IES.FACT_CALC_SETTING"));
+        }
     }
 
     /// <summary>The quality questionnaire of medical expertise; MedicalExpertise asks whether it is loaded.</summary>
