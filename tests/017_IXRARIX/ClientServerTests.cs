@@ -73,5 +73,13 @@ namespace Tests.Launcher
             Assert.StartsWith("Ошибка выполнения операции|", shown);
             Assert.Contains("Необходимо указать отчетный год", shown);
         }
+
+        [Fact]
+        public void AnErrorTheServerAnswersIsShownOnceAndTheBlankPingAnswersNone()
+        {
+            string shown = Assert.Single(Ui.CloseWindows(() => new RaldaVia.Common.Process("ImportOuterInfoProcess").Run()));
+            Assert.Contains("Не найден обработчик процесса ImportOuterInfoProcess", shown);
+            Assert.Empty(Ui.CloseWindows(() => new RaldaVia.Common.Process("BLANK_PROCESS").Run()));
+        }
     }
 }

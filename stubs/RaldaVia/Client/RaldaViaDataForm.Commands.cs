@@ -28,11 +28,8 @@ namespace RaldaVia.Client
                 return false;
             }
             ProcessOutput output = new Process(BaseObject.SaveProcessName, bo).Run();
-            if (output.Errors.Count > 0)
-            {
-                MessageBox.Show(this, string.Join(Environment.NewLine, output.Errors), "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            if (output.Errors.Count > 0)   // shown by the client's answer taking
                 return false;
-            }
             IsDirty = false;
             return true;
         }

@@ -71,13 +71,14 @@ namespace RaldaVia.Client
 
         static string serverSystem = "";
 
-        /// <summary>The server app's version, answered by its GetServerVersion process.</summary>
+        /// <summary>The server app's version, answered by its GetServerVersion process, asked of the server app itself: an error it
+        /// answers is thrown, not also shown by the client's answer taking.</summary>
         public static string ServerVersion
         {
             get
             {
                 var process = new Process("GetServerVersion");
-                ProcessOutput output = process.Run();
+                ProcessOutput output = RemoteServer.Execute(process);
                 if (output.Errors.Count > 0)
                     throw new System.InvalidOperationException(output.Errors[0]);
                 serverSystem = System.Convert.ToString(output["System"]);

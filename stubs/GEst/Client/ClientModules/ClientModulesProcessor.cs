@@ -87,13 +87,16 @@ namespace GEst.Client.ClientModules
         }
 
         /// <summary>
-        /// The server's answer as the client takes it: the result processes it hands on (UnclaimedResults: the files to
-        /// open) run here and its ProcessResultInfo is shown; a process answered with another process runs that one on the
-        /// client (e.g. an export asked without its parameters answers the CollectExportParamsProcess that collects them).
+        /// The server's answer as the client takes it: its errors are shown in a box (and kept in the output), the result
+        /// processes it hands on (UnclaimedResults: the files to open) run here and its ProcessResultInfo is shown; a process
+        /// answered with another process runs that one on the client (e.g. an export asked without its parameters answers the
+        /// CollectExportParamsProcess that collects them).
         /// </summary>
         static void TakeAnswer(Process process, ProcessOutput answer, ProcessOutput output)
         {
             output.Merge(answer);
+            if (answer.Errors.Count > 0)
+                MessageBox.Show(string.Join(System.Environment.NewLine, answer.Errors), "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
             foreach (var result in answer[UnclaimedResultsHandler.OutputKey] as List<Process> ?? new List<Process>())
                 output.Merge(Run(result));
             var info = answer[ProcessResultInfo.OutputKey] as ProcessResultInfo;

@@ -13,10 +13,11 @@ namespace RaldaVia.Entities.Protocol
             return process;
         }
 
-        /// <summary>Runs the prepared process and answers its result; the server's first error is thrown.</summary>
+        /// <summary>Runs the prepared process on the server and answers its result; the server's first error is thrown (the
+        /// client's answer taking, which shows errors, is not gone through).</summary>
         public static object Excute(object prepared, Process process)
         {
-            ProcessOutput output = ((Process)prepared).Run();
+            ProcessOutput output = RaldaVia.Client.RemoteServer.Execute((Process)prepared);
             if (output.Errors.Count > 0)
                 throw new InvalidOperationException(output.Errors[0]);
             return output[process];

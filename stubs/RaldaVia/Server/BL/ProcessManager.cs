@@ -167,7 +167,7 @@ namespace RaldaVia.Server.BL
         {
             var found = FindHandlers(process);
             var builders = ProcessBuilder.FindBuilders(process);
-            if (found.Count == 0 && builders.Count == 0 && process.Processes.Count == 0)
+            if (found.Count == 0 && builders.Count == 0 && process.Processes.Count == 0 && process.Name != RaldaVia.Processes.BlankProcess.Name)
                 process.AddError("Не найден обработчик процесса " + process.Name);
 
             var listeners = Listeners.Concat(found).Concat(Handlers.Where(h => h.GetNotifyKeys().Any(k => k.Matches(process)))).Distinct().ToList();
