@@ -132,6 +132,40 @@ namespace Tests.IesClient
             Assert.Same(period, form.Data);
         }
 
+        /// <summary>The rows of the territorial invoices' list, opened from its menu.</summary>
+        static ListView TerritorialInvoices()
+        {
+            Menu("Счета-реестры", "Территориальные счета-реестры").PerformClick();
+            var list = MainForm.Form.MdiChildren.OfType<IXRARIX.Client.ReestrListForm>().Last();
+            return list.Controls.OfType<ListView>().Single();
+        }
+
+        [Fact]
+        public void TheTerritorialInvoicesListShowsTheStoredOmsInvoices()
+        {
+            var oms = Stored<OMS_SCHET>(OMS_SCHET._Entity, Guid.NewGuid());
+            var temp = Stored<TEMP_SCHET>(TEMP_SCHET._Entity, Guid.NewGuid());
+            var mtr = Stored<MTR_SCHET_OUT>(MTR_SCHET_OUT._Entity, Guid.NewGuid());
+            var shown = TerritorialInvoices().Items.Cast<ListViewItem>().Select(i => i.Tag).ToList();
+            Assert.Contains(oms, shown);
+            Assert.Contains(temp, shown);
+            Assert.DoesNotContain(mtr, shown);
+        }
+
+        [Fact]
+        public void AnInvoicesContextMenuInTheListOpensItsActThroughTheEconomist()
+        {
+            var schet = Stored<OMS_SCHET>(OMS_SCHET._Entity, Guid.NewGuid());
+            schet.SchetAct = Stored<SCHET_ACT>(SCHET_ACT._Entity, Guid.NewGuid());
+            ListView rows = TerritorialInvoices();
+            rows.Items.Cast<ListViewItem>().Single(i => i.Tag == schet).Selected = true;
+            rows.ContextMenuStrip.Show(rows, System.Drawing.Point.Empty);
+            // "Открыть акт" is the Economist's in its own (the list's) context only: a form's toolbar has none
+            rows.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Открыть акт").PerformClick();
+            Assert.Contains(MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<GEst.UI.Common.IForm>().Concat(new[] { f as GEst.UI.Common.IForm })),
+                f => f != null && f.Data == schet.SchetAct);
+        }
+
         [Fact]
         public void IncomingMtrInvoicesFromMedicalOrganisationsListOnlyThoseNotWithheld()
         {

@@ -1,6 +1,7 @@
 // Stand-in for the framework's object list window (GEst.UI.StandardListForm): lists the objects of an
 // entity that the client holds; "Создать" opens a new one's form and a double-click a row's, as OpenFormProcess
-// does (modal over a modal list); the list is read again as it comes back into use; "Выбрать" answers the chosen object.
+// does (modal over a modal list); the list is read again as it comes back into use; "Выбрать" answers the chosen object;
+// a row's context menu has its object's commands in the list's context, run as a form's toolbar runs them.
 using System;
 using System.Collections;
 using System.Linq;
@@ -38,6 +39,8 @@ namespace GEst.UI
             create.Click += delegate { Create(); };
             list.DoubleClick += delegate { if (list.SelectedItems.Count > 0) OpenForm(list.SelectedItems[0].Tag); };
             choose.Click += delegate { Choose(); };
+            list.ContextMenuStrip = new ContextMenuStrip();
+            list.ContextMenuStrip.Opening += (sender, e) => e.Cancel = !FillCommands();
             buttons.Controls.Add(create);
             buttons.Controls.Add(choose);
             Controls.Add(list);
@@ -64,6 +67,17 @@ namespace GEst.UI
             if (Parameters != null)
                 foreach (object item in new GEst.Expression.Query(Parameters.Entity) { Condition = Parameters.Condition }.Run())
                     list.Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
+        }
+
+        /// <summary>The context menu's items: the commands of the selected object in the list's context; false when none.</summary>
+        bool FillCommands()
+        {
+            ContextMenuStrip menu = list.ContextMenuStrip;
+            menu.Items.Clear();
+            var data = list.SelectedItems.Count == 0 ? null : list.SelectedItems[0].Tag as GEst.Common.BaseObject;
+            if (data != null)
+                RaldaVia.Client.Utility.AddCommands(menu.Items, data, Parameters == null ? null : Parameters.Context, CommandsRequestType.ListContextMenu, null);
+            return menu.Items.Count > 0;
         }
 
         /// <summary>Opens the form of a new object of the entity; with AutoSelectNewObject, the object listed once its form is closed is chosen.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the framework's client utilities (RaldaVia.Client.Utility): showing a form in the main
-// window and the server app's version, asked of the server by a process.
+// window, an object's commands as menu items (a form's toolbar, a list's context menu) and the server app's
+// version, asked of the server by a process.
 using System.Windows.Forms;
 using GEst;
 using GEst.Common;
@@ -34,16 +35,25 @@ namespace RaldaVia.Client
             return host;
         }
 
-        /// <summary>A toolbar with the object's own commands (open, new and delete belong to lists); a data form
+        /// <summary>A toolbar with the object's own commands; a data form
         /// saves what it shows through its own Save (a read-only one has nothing to save).</summary>
         static void AddCommands(Form host, IForm form)
         {
             var data = form.Data as BaseObject;
-            var dataForm = form as RaldaViaDataForm;
             if (data == null)
                 return;
             var bar = new ToolStrip { Dock = DockStyle.Top, Name = "Commands" };
-            foreach (Command command in data.GetCommands(null, CommandsRequestType.Toolbar))
+            AddCommands(bar.Items, data, null, CommandsRequestType.Toolbar, form as RaldaViaDataForm);
+            if (bar.Items.Count > 0)
+                host.Controls.Add(bar);
+        }
+
+        /// <summary>An item per command of the object in the context, each running its process on the object (a form's
+        /// toolbar, a list's context menu): the standard open, new and delete are left out (a list's own buttons open and
+        /// create), save is the data form's given.</summary>
+        internal static void AddCommands(ToolStripItemCollection items, BaseObject data, string context, CommandsRequestType requestType, RaldaViaDataForm dataForm)
+        {
+            foreach (Command command in data.GetCommands(context, requestType))
             {
                 var processCommand = command as ProcessCommand;
                 if (processCommand == null || processCommand.ProcessName == BaseObject.OpenFormCommandName
@@ -52,13 +62,11 @@ namespace RaldaVia.Client
                 if (processCommand.ProcessName == BaseObject.SaveProcessName)
                 {
                     if (dataForm != null && !dataForm.ForceReadOnly)
-                        bar.Items.Add(command.Caption, null, delegate { dataForm.Save(); });
+                        items.Add(command.Caption, null, delegate { dataForm.Save(); });
                     continue;
                 }
-                bar.Items.Add(command.Caption, null, delegate { new Process(processCommand.ProcessName, data).Run(); });
+                items.Add(command.Caption, null, delegate { new Process(processCommand.ProcessName, data).Run(); });
             }
-            if (bar.Items.Count > 0)
-                host.Controls.Add(bar);
         }
 
         static string TitleOf(IForm form)

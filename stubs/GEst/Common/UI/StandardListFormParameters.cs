@@ -16,5 +16,8 @@ namespace GEst.Common.UI
 
         /// <summary>The objects listed: those matching it (all when null).</summary>
         public GEst.Expression.ILexem Condition { get; set; }
+
+        /// <summary>The list's context, in which the modules define its objects' commands (DefineCommands).</summary>
+        public string Context { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 // Data forms that the modules open with more than the object (a constructor argument or a member the
-// caller sets); no file held them. Each shows its object with a bound box per field (AutoDataForm).
+// caller sets); no file held them. Each shows its object with a bound box per field (AutoDataForm); ReestrListForm
+// is a list (StandardListForm).
 using System.Collections;
 using System.Windows.Forms;
 using IXRARIX.Entities;
@@ -8,14 +9,23 @@ using RaldaVia.Client;
 namespace IXRARIX.Client
 {
     /// <summary>The list of invoices, policies or packets (EconomistMTRext, EconomistOMS, FOMSPolicyPackets,
-    /// Policy), opened with the filter, search data or command that chose them.</summary>
-    public class ReestrListForm : AutoDataForm
+    /// Policy), opened with the filter, search data or command that chose them: the objects of its entity that
+    /// match its condition, under its caption, in its context.</summary>
+    public class ReestrListForm : GEst.UI.StandardListForm
     {
         public object Filter { get; private set; }
 
         public ReestrListForm(object filter)
         {
             Filter = filter;
+            var search = filter as OmsSchetSearchFormData;
+            var reestr = filter as GEst.UI.Common.ReestrFilter;
+            if (search != null)
+                Parameters = new GEst.Common.UI.StandardListFormParameters { Entity = search.POID, Title = search.Caption, Condition = search.Condition, Context = search.ContextKey };
+            else if (reestr != null)
+                Parameters = new GEst.Common.UI.StandardListFormParameters { Entity = reestr.Entity, Title = reestr.Text, Condition = reestr.Expression, Context = reestr.Context };
+            else if (filter is GEst.UI.Common.FormDescriptor)
+                Parameters = ((GEst.UI.Common.FormDescriptor)filter).ToParameters();
         }
     }
 
