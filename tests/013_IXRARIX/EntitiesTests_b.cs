@@ -46,5 +46,11 @@ namespace Tests.IesEntities
 			Assert.NotSame(sluch, copied);
 			Assert.Same(deep, copied.Patient);
 		}
+
+		[Fact]
+		public void NewHandlingTakesTheWayOfCodeZero()
+		{
+			Assert.Equal(0, HANDLING.GetInstance(true, new Apartment()).Way.Code.Value);
+		}
 	}
 }

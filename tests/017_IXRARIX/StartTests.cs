@@ -50,6 +50,8 @@ namespace Tests.Launcher
             try
             {
                 Assert.Equal("admin", LocalConfiguration.CurrentUser.Login.Value);
+                // the lists' session variable CURRENT_INSURANCE (Диспансерное наблюдение) is the user's company
+                Assert.Equal(LocalConfiguration.CurrentBrunch.Company.CompanyID.Value, RaldaVia.Expressions.VariableExpression.Values["CURRENT_INSURANCE"]);
                 // ReExpertise's menu is built from the signed-in user's company
                 Assert.Contains(((MainForm)main).MainMenu.Items.Cast<ToolStripMenuItem>(), m => m.Text == "Модуль реэкспертизы");
             }

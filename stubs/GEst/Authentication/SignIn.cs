@@ -2,10 +2,15 @@
 // (ClientStarter), the client signs in as the user whose login appSettings `Login` of its exe.config names (without
 // it, the name BASE_USERS.GetCurrentUser reads: the thread's identity, else the OS user's), looked up in the store
 // (the server app's); a login no stored user has is refused. The signed-in user is then the client's current user
-// (BASE_USERS.GetCurrentUser), and each process the client sends carries its login (Process.UserLogin).
+// (BASE_USERS.GetCurrentUser), and each process the client sends carries its login (Process.UserLogin); the session
+// variable CURRENT_INSURANCE that the lists' conditions read (VariableExpression) is the company of the user's branch,
+// as the server's parameters holder gives it.
 using System.Configuration;
+using GEst.Common;
+using GEst.Expression;
 using RaldaVia.Entities;
 using RaldaVia.Exceptions;
+using RaldaVia.Expressions;
 
 namespace GEst.Authentication
 {
@@ -25,12 +30,15 @@ namespace GEst.Authentication
             BASE_USERS user = BASE_USERS.GetUser(login);
             if (user == null)
                 throw new ClientInformationException("Пользователь «" + login + "» не зарегистрирован: вход в систему невозможен", "Вход в систему");
+            VariableExpression.Values["CURRENT_INSURANCE"] = (user.GetAttribute(new Path(new StepString("Branch"), new StepString("Company"))) as BaseObject)?.PrimaryKey;
             return User = user;
         }
 
         public static void Exit()
         {
             User = null;
+            object company;
+            VariableExpression.Values.TryRemove("CURRENT_INSURANCE", out company);
         }
     }
 }

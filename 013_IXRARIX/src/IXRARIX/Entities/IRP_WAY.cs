@@ -33,6 +33,8 @@ namespace IXRARIX.Entities
 
 		///<summary>Сущность</summary>
 		public const string _Entity = "IES.IRP_WAY";
+		///<summary>The classifier is keyed by its Code (HANDLING and OTHER take the way of Code 0).</summary>
+		public const string _PrimaryKey = aCode;
 
 		///<summary>Конструктор объекта</summary>
 		public IRP_WAY() :
