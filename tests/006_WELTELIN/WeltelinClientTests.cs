@@ -103,6 +103,7 @@ namespace Tests.WeltelinClient
                     object tree = typeof(FolderBrowserDialog).GetField("folderBrowserTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
                     tree.GetType().GetProperty("SelectedPath").SetValue(tree, folder, null);
                     ((Button)typeof(FolderBrowserDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                    dialog.SelectedPath = folder;
                 }
                 return false;
             };
