@@ -38,7 +38,7 @@ namespace Tests.IesClient
 
             public override void ClientModuleSchemaSpecificReg()
             {
-                foreach (string name in new[] { "EconomistOMSClientModule", "EconomistMTRextClientModule", "EconomistClientModule", "EconomistMTRClientModule" })
+                foreach (string name in new[] { "EconomistOMSClientModule", "EconomistMTRextClientModule", "EconomistClientModule", "EconomistMTRClientModule", "ViewForForeignSMOClientModule" })
                     RegisterObjectType(new ObjectId(SchemaName, name), typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client." + name, true));
             }
         }
@@ -150,6 +150,15 @@ namespace Tests.IesClient
             Assert.Contains(oms, shown);
             Assert.Contains(temp, shown);
             Assert.DoesNotContain(mtr, shown);
+        }
+
+        [Fact]
+        public void AStoredInvoiceOpensInOneFormThoughTwoModulesOpenIt()
+        {
+            var schet = Stored<OMS_SCHET>(OMS_SCHET._Entity, Guid.NewGuid());
+            schet.DropIsNewFlag();
+            new Process("COMMAND_OPEN_FORM", schet).Run();
+            Assert.Single(MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<GEst.UI.Common.IForm>()), f => f.Data == schet);
         }
 
         [Fact]

@@ -78,9 +78,18 @@ namespace GEst.Client.ClientModules
             foreach (var module in modules.ToArray())
                 if (module.GetClientDataMessagesToReceive().Exists(d => d.Matches(process)))
                     module.HandleClientUIRPCCommandStage(RemoteCommandExecutionStage.After, process, output);
+            var opened = new List<GEst.UI.Common.IForm>();
             if (!process.SendOnServer)
                 foreach (var child in new List<Process>(process.Processes))
+                {
+                    // one command opens one form: a second module's form of the same kind for the same object is not opened
+                    var form = child.Name == "COMMAND_OPEN_FORM" ? child.Object as GEst.UI.Common.IForm : null;
+                    if (form != null && opened.Exists(f => f.GetType() == form.GetType() && f.Data == form.Data))
+                        continue;
+                    if (form != null)
+                        opened.Add(form);
                     output.Merge(Run(child));
+                }
             if (process.NextProcess != null)
                 Run(process.NextProcess);
             return output;
