@@ -99,7 +99,8 @@ namespace GEst.EntityDescription
 		}
 
 		/// <summary>The key is the Guid/integer "...ID" attribute named after the class, else the first such; an entity
-		/// keyed by another attribute (a dictionary keyed by its code) names it in its _PrimaryKey constant.</summary>
+		/// keyed by another attribute (a dictionary keyed by its code) names it in its _PrimaryKey constant; a federal
+		/// dictionary with neither is keyed by its integer "ID..." code (F008_OMS_TYPE's IDDOC).</summary>
 		private IValueAttributeDescription FindPrimaryKey()
 		{
 			Func<string, string> norm = s => s.Replace("_", "").ToLowerInvariant();
@@ -111,7 +112,8 @@ namespace GEst.EntityDescription
 				className = className.Substring(0, className.Length - "entity".Length);
 			return keys.FirstOrDefault(a => norm(a.Name) == className + "id")
 				?? keys.FirstOrDefault(a => !a.Name.EndsWith("guid", StringComparison.OrdinalIgnoreCase)) ?? keys.FirstOrDefault()
-				?? attributes.OfType<ValueAttributeDescription>().FirstOrDefault(a => a.Name == (EntityType.GetField("_PrimaryKey")?.GetRawConstantValue() as string));
+				?? attributes.OfType<ValueAttributeDescription>().FirstOrDefault(a => a.Name == (EntityType.GetField("_PrimaryKey")?.GetRawConstantValue() as string))
+				?? attributes.OfType<ValueAttributeDescription>().FirstOrDefault(a => a.Owner == this && a.Name.StartsWith("ID") && a.Type == typeof(int));
 		}
 
 		/// <summary>Entity name declared by the class itself (its own _Entity constant).</summary>
