@@ -123,5 +123,15 @@ namespace Tests.IesEntities
 
 			Assert.Equal(new[] { "4", "5.2", "5.2.1", "5.10" }, items.ConvertAll(i => i.Code));
 		}
+
+		[Fact]
+		public void NewTemporaryCertificateIsOfTypeTwoAndLeavesItsNumberToTheFund()
+		{
+			var policy = (TEMP_POLICY)new Apartment().GetInstance(TEMP_POLICY._Entity, true);
+			Assert.Equal(2, policy.OmsType.IDDOC.Value);
+			Assert.Equal(0, policy.Validate().Count);
+			policy.Number.Value = "123456789";
+			Assert.Equal(1, policy.Validate().Count);
+		}
 	}
 }
