@@ -72,7 +72,7 @@ namespace GEst.Client.ClientModules
             GEst.UI.UserInterface.ClientCommandUIHandler.CommandUIHandler.HandleProcess(process, output);
             if (process.Name == "COMMAND_OPEN_LIST")
                 process.SendOnServer = false;   // a list window is the client's own
-            if (process.SendOnServer)
+            if (process.SendOnServer && !process.StopProcessing)   // a module that stopped it (a choice cancelled) sends nothing
                 TakeAnswer(process, RemoteServer.Execute(process), output);
 
             foreach (var module in modules.ToArray())
