@@ -303,5 +303,18 @@ namespace Tests.IesClient
             Assert.Equal(cases, ServerSide.Sent.Select(p => p.Object));
             Assert.Same(errors[1], group.GetParameterValue("IES.EXPERTISE_ERROR"));
         }
+
+        // the MEK by criteria groups with no active group to choose: the Economist stops the process, which goes no
+        // further (nothing sent to a server, none registered here; "Не найден обработчик процесса ReestrBaseExpertise" on 014)
+        [Fact]
+        public void AMekByGroupWithNoCriteriaGroupToChooseIsStoppedOnTheClient()
+        {
+            var economist = ClientModulesProcessor.Modules.Single(m => m.GetType().FullName == "IXRARIX.Client.EconomistClientModule");
+            economist.GetType().GetField("ExpertiseSchetByGroup", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(economist, true);
+            var mek = new Process("ReestrBaseExpertise", Stored<OMS_SCHET>(OMS_SCHET._Entity, Guid.NewGuid()));
+
+            Assert.Empty(Ui.CloseWindows(() => ClientModulesProcessor.Run(mek)));
+            Assert.True(mek.StopProcessing);
+        }
     }
 }
