@@ -425,13 +425,15 @@ namespace GEst.Common
 			return Apartment.Prototype(entity).GetRequiredAttributes(context);
 		}
 
-		/// <summary>Checks the object; the base rule refuses every required attribute left empty.</summary>
+		/// <summary>Checks the object; the base rule refuses every attribute the validation requires left empty (those an
+		/// entity requires in every context, e.g. INSURED_RIGTH_PROTECT's UserClosingDate, are only loaded with it).</summary>
 		protected virtual ValidateErrorsCollection InternalValidate(ValidationContext context)
 		{
 			var result = new ValidateErrorsCollection();
+			PathsCollection loaded = GetRequiredAttributes(new RequiredAttributeContext());
 			foreach (Path path in GetRequiredAttributes(context))
 			{
-				if (path.Count != 1 || !(path[0] is StepString step) || !Description.Attributes.Contains(step.Name))
+				if (path.Count != 1 || !(path[0] is StepString step) || !Description.Attributes.Contains(step.Name) || loaded.Contains(path))
 					continue;
 				ObjectField field = Fields[step.Name];
 				if (field is ChildList ? ((ChildList)field).Count == 0 : field.IsNull)
