@@ -1,6 +1,6 @@
 // Stand-in for the framework's object list window (GEst.UI.StandardListForm): lists the objects of an
 // entity that the client holds; "Создать" opens a new one's form and a double-click a row's, as OpenFormProcess
-// does (modal over a modal list); the list is read again as it comes back into use; "Выбрать" answers the chosen object;
+// does in the list's context (modal over a modal list); the list is read again as it comes back into use; "Выбрать" answers the chosen object;
 // a row's context menu has its object's commands in the list's context, run as a form's toolbar runs them.
 using System;
 using System.Collections;
@@ -95,7 +95,7 @@ namespace GEst.UI
 
         void OpenForm(object data)
         {
-            GEst.Processes.UI.OpenFormProcess.Run(data, Modal);
+            GEst.Processes.UI.OpenFormProcess.Run(data, Modal, Parameters == null ? null : Parameters.Context);
             if (Modal)
                 FillList();
         }

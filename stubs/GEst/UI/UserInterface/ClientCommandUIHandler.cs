@@ -1,7 +1,7 @@
 // Stand-in for the framework's handler of the client's window commands (GEst.UI.UserInterface.
 // ClientCommandUIHandler): COMMAND_OPEN_FORM shows the form it carries (modal when it or the process that
 // added it asks; for an object no module kept on the client, a generated form; for an entity, its list),
-// COMMAND_OPEN_LIST shows the list its parameters name, and a
+// COMMAND_OPEN_LIST shows the list its parameters name in the process's Context, and a
 // history record's commands show its changes or open the form of the object it records, CollectExportParamsProcess
 // asks an export's parameters and runs it, ExtraUIReportOpenProcess shows the report files a server process
 // produced, each in a report window; a program may install its own handler in CommandUIHandler.
@@ -87,6 +87,7 @@ namespace GEst.UI.UserInterface
                 process.SendOnServer = false;
                 var param = (FormDescriptor)process.Inputs["ListParams"];
                 var list = new StandardListForm { ListParams = param };
+                list.Parameters.Context = process.GetParameterValue("Context") as string;
                 o.SendOutput(process, Utility.ShowForm(MainForm.Form, list, process.Context["Owner"] as IForm, param.OpenInModalMode));
             }
         }
