@@ -200,6 +200,10 @@ namespace Tests.IesClient
             Assert.DoesNotContain(archived, journal);
             Assert.DoesNotContain(foreign, journal);
             Assert.Equal(new object[] { archived }, ListShown("Защита прав застрахованных", "Архив", "Электронный журнал"));
+            // the journal's Создать opens a card in the journal's context, the one the module opens cards in
+            Menu("Защита прав застрахованных", "Электронный журнал").PerformClick();
+            Ui.OpenForms().Concat(MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<Form>())).OfType<GEst.UI.StandardListForm>().Last().Create();
+            Assert.IsType<ControlRegistrationForm>(OpenedForm());
 
             Assert.Contains("UndoArchive", archived.GetCommands("operatorSecondLevel_archive", GEst.CommandsRequestType.Menu).OfType<ProcessCommand>().Select(c => c.ProcessName));
             ClientModulesProcessor.Run(new Process("DoArchive", working));

@@ -13,6 +13,14 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void AnOpenConsultationPassesValidationWithoutItsClosingDate()
+		{
+			// UserClosingDate is read with every record (IsClosed, COLOR_TYPE), not demanded of it
+			var handling = HANDLING.GetInstance(true, new Apartment());
+			Assert.Null(handling.Validate(new ValidationContext())[handling, INSURED_RIGTH_PROTECT.siaUserClosingDate]);
+		}
+
+		[Fact]
 		public void ReportOnActionNeedsTheLinkOfItsReportType()
 		{
 			var apartment = new Apartment();
