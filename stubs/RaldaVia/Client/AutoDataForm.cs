@@ -1,5 +1,5 @@
 // Stand-in for the framework's generated data form (RaldaVia.Client.AutoDataForm): builds a labelled
-// box for each field of the shown object, or, for an entity reference, a list of the entity's objects (a row each,
+// box for each field of the shown object and a box with a pick button (the entity's list) for each reference, or, for an entity reference, a list of the entity's objects (a row each,
 // read from the store as the list window reads it) with a column per field.
 using System.Reflection;
 using System.Windows.Forms;
@@ -41,6 +41,36 @@ namespace RaldaVia.Client
                 Connect(box);
                 top += 26;
             }
+            foreach (PropertyInfo property in References(sample))
+            {
+                // a reference: the object it names, chosen from its entity's list
+                var reference = property;
+                Controls.Add(new Label { Text = reference.Name, Left = 8, Top = top + 3, Width = 150 });
+                var shown = new TextBox { Name = reference.Name, Left = 160, Top = top, Width = 370, ReadOnly = true, Text = System.Convert.ToString(reference.GetValue(sample, null)) };
+                var pick = new Button { Text = "...", Left = 535, Top = top, Width = 25 };
+                pick.Click += (s, e) =>
+                {
+                    object chosen = GEst.Processes.UI.OpenListProcess.OpenListModal(new GEst.Common.UI.StandardListFormParameters { Entity = (string)reference.PropertyType.GetField("_Entity").GetValue(null) });
+                    if (!reference.PropertyType.IsInstanceOfType(chosen))
+                        return;
+                    reference.SetValue(sample, chosen, null);
+                    shown.Text = chosen.ToString();
+                };
+                Controls.Add(shown);
+                Controls.Add(pick);
+                top += 26;
+            }
+        }
+
+        /// <summary>The object's settable references to another entity's objects.</summary>
+        static System.Collections.Generic.List<PropertyInfo> References(object data)
+        {
+            var references = new System.Collections.Generic.List<PropertyInfo>();
+            if (data is GEst.Common.BaseObject)
+                foreach (PropertyInfo property in data.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                    if (property.CanWrite && property.GetIndexParameters().Length == 0 && typeof(GEst.Common.BaseObject).IsAssignableFrom(property.PropertyType) && property.PropertyType.GetField("_Entity") != null)
+                        references.Add(property);
+            return references;
         }
 
         /// <summary>The names of the object's field properties (those with a Value).</summary>
