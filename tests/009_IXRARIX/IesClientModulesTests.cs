@@ -123,7 +123,8 @@ namespace Tests.IesClient
                 stored.ExpertiseErrorID.Value = key;
                 Apartment.Root.Add(stored);
             }
-            ClientModulesProcessor.Run(new Process("NewExpertiseError"));
+            // the list's "Создать" runs the entity's own new-object process
+            new GEst.UI.StandardListForm { Parameters = new GEst.Common.UI.StandardListFormParameters { Entity = EXPERTISE_ERROR._Entity } }.Create();
             var form = MainForm.Form.MdiChildren.Single().Controls.OfType<IXRARIX.Client.ExpertiseErrorForm>().Single();
             Assert.Equal(1235, ((EXPERTISE_ERROR)form.Data).ExpertiseErrorID.Value);
         }

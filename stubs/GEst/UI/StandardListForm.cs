@@ -1,5 +1,5 @@
 // Stand-in for the framework's object list window (GEst.UI.StandardListForm): lists the objects of an
-// entity that the client holds; "Создать" opens a new one's form and a double-click a row's, as OpenFormProcess
+// entity that the client holds; "Создать" opens a new one's form (or runs the entity's own new-object process) and a double-click a row's, as OpenFormProcess
 // does in the list's context (modal over a modal list); the list is read again as it comes back into use; "Выбрать" answers the chosen object;
 // a row's context menu has its object's commands in the list's context, run as a form's toolbar runs them.
 using System;
@@ -83,7 +83,16 @@ namespace GEst.UI
         /// <summary>Opens the form of a new object of the entity; with AutoSelectNewObject, the object listed once its form is closed is chosen.</summary>
         public void Create()
         {
-            object created = GEst.Common.BaseObject.GetInstance(Parameters.Entity, true);
+            var created = GEst.Common.BaseObject.GetInstance(Parameters.Entity, true);
+            // an entity that gives its new-object command its own process (EXPERTISE_ERROR: NewExpertiseError) creates through it
+            var own = created.GetCommands(Parameters.Context, GEst.CommandsRequestType.Toolbar).OfType<GEst.Common.ProcessCommand>()
+                .FirstOrDefault(c => c.Name == GEst.Common.BaseObject.NewObjectCommandName && c.ProcessName != c.Name);
+            if (own != null)
+            {
+                new RaldaVia.Common.Process(own.ProcessName).Run();
+                FillList();
+                return;
+            }
             OpenForm(created);
             ListViewItem item = list.Items.Cast<ListViewItem>().FirstOrDefault(i => ((GEst.Common.BaseObject)i.Tag).EqualsTo((GEst.Common.BaseObject)created));
             if (item != null && Parameters.AutoSelectNewObject)
