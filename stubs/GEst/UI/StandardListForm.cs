@@ -84,10 +84,13 @@ namespace GEst.UI
         public void Create()
         {
             var created = GEst.Common.BaseObject.GetInstance(Parameters.Entity, true);
-            // an entity that gives its new-object command its own process (EXPERTISE_ERROR: NewExpertiseError) creates through it
+            // an entity (or module) that removes the new-object command in the list's context creates none; one that gives
+            // it its own process (EXPERTISE_ERROR: NewExpertiseError) creates through it
             var own = created.GetCommands(Parameters.Context, GEst.CommandsRequestType.Toolbar).OfType<GEst.Common.ProcessCommand>()
-                .FirstOrDefault(c => c.Name == GEst.Common.BaseObject.NewObjectCommandName && c.ProcessName != c.Name);
-            if (own != null)
+                .FirstOrDefault(c => c.Name == GEst.Common.BaseObject.NewObjectCommandName);
+            if (own == null)
+                return;
+            if (own.ProcessName != own.Name)
             {
                 new RaldaVia.Common.Process(own.ProcessName).Run();
                 FillList();
