@@ -41,6 +41,7 @@ namespace GEst.UI
             choose.Click += delegate { Choose(); };
             list.ContextMenuStrip = new ContextMenuStrip();
             list.ContextMenuStrip.Opening += (sender, e) => e.Cancel = !FillCommands();
+            list.ContextMenuStrip.ItemClicked += (sender, e) => BeginInvoke((Action)FillList);   // the command may have changed its object
             buttons.Controls.Add(create);
             buttons.Controls.Add(choose);
             Controls.Add(list);
