@@ -64,6 +64,21 @@ namespace Tests.Launcher
         }
 
         [Fact]
+        public void AWorkersFormMakesItsUserInTheChildListWithTheWorkerReferenceShown()
+        {
+            var worker = (WORKER)BaseObject.GetInstance(WORKER._Entity, true);
+            OpenFormProcess.Run(worker, false);
+            Form host = Ui.OpenForms().Single(f => f.Controls.OfType<AutoDataForm>().Any(form => form.Data == worker));
+            var shown = new System.Collections.Generic.List<Control>();
+            Ui.CloseWindows(() => ((Button)host.Controls.Find("UserssCreate", true).Single()).PerformClick(),
+                f => { shown.AddRange(f.Controls.Find("Worker", true)); return f.Modal; });
+            var user = (USERS)Assert.Single(worker.Userss);
+            Assert.Same(worker, user.Worker);
+            Assert.Equal(worker.ToString(), Assert.Single(shown).Text);
+            Assert.Single(((ListView)host.Controls.Find("Userss", true).Single()).Items);
+        }
+
+        [Fact]
         public void HandlersMessageReachesTheClientsErrorBox()
         {
             var process = new RaldaVia.Common.Process("UnloadProvideMedicalAssistanceProcessClient");

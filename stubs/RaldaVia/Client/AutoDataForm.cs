@@ -1,5 +1,6 @@
 // Stand-in for the framework's generated data form (RaldaVia.Client.AutoDataForm): builds a labelled
-// box for each field of the shown object and a box with a pick button (the entity's list) for each reference, or, for an entity reference, a list of the entity's objects (a row each,
+// box for each field of the shown object, a box with a pick button (the entity's list) for each reference and a list
+// of the children with "Создать" for each child list, or, for an entity reference, a list of the entity's objects (a row each,
 // read from the store as the list window reads it) with a column per field.
 using System.Reflection;
 using System.Windows.Forms;
@@ -60,6 +61,37 @@ namespace RaldaVia.Client
                 Controls.Add(pick);
                 top += 26;
             }
+            foreach (PropertyInfo property in ChildLists(sample))
+            {
+                // a child list: its objects, each opened in its form by a double-click, and "Создать" for a new child
+                var children = (GEst.Common.Collections.ChildList)property.GetValue(sample, null);
+                Controls.Add(new Label { Text = property.Name, Left = 8, Top = top + 3, Width = 150 });
+                var rows = new ListView { Name = property.Name, Left = 160, Top = top, Width = 370, Height = 80, View = View.List };
+                var create = new Button { Text = "Создать", Name = property.Name + "Create", Left = 535, Top = top, Width = 60 };
+                System.Action fill = () =>
+                {
+                    rows.Items.Clear();
+                    foreach (GEst.Common.BaseObject child in children)
+                        rows.Items.Add(new ListViewItem(child.ToString()) { Tag = child });
+                };
+                fill();
+                create.Click += (s, e) => { GEst.Processes.UI.OpenFormProcess.Run(children.AddNewChild(), true); fill(); };
+                rows.DoubleClick += (s, e) => { if (rows.SelectedItems.Count > 0) GEst.Processes.UI.OpenFormProcess.Run(rows.SelectedItems[0].Tag, true); fill(); };
+                Controls.Add(rows);
+                Controls.Add(create);
+                top += 86;
+            }
+        }
+
+        /// <summary>The object's lists of child objects.</summary>
+        static System.Collections.Generic.List<PropertyInfo> ChildLists(object data)
+        {
+            var lists = new System.Collections.Generic.List<PropertyInfo>();
+            if (data is GEst.Common.BaseObject)
+                foreach (PropertyInfo property in data.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                    if (property.GetIndexParameters().Length == 0 && property.PropertyType == typeof(GEst.Common.Collections.ChildList))
+                        lists.Add(property);
+            return lists;
         }
 
         /// <summary>The object's settable references to another entity's objects.</summary>
@@ -79,7 +111,8 @@ namespace RaldaVia.Client
             var names = new System.Collections.Generic.List<string>();
             if (data != null)
                 foreach (PropertyInfo property in data.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                    if (property.GetIndexParameters().Length == 0 && DataBinding.Property(property.PropertyType, "Value") != null && property.PropertyType != typeof(string))
+                    if (property.GetIndexParameters().Length == 0 && DataBinding.Property(property.PropertyType, "Value") != null && property.PropertyType != typeof(string)
+                        && property.PropertyType != typeof(GEst.Common.Collections.ChildList))
                         names.Add(property.Name);
             return names;
         }
