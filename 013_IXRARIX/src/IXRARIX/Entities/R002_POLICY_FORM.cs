@@ -31,6 +31,8 @@ namespace IXRARIX.Entities
 		/// result to R002_POLICY_FORM.
 		/// </summary>
 		public const string _Entity = "IES.R002_POLICY_FORM";
+		/// <summary>The dictionary is keyed by its code Kod.</summary>
+		public const string _PrimaryKey = aKod;
 
 		#endregion
 

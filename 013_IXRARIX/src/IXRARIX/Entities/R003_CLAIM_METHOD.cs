@@ -31,6 +31,8 @@ namespace IXRARIX.Entities
 		/// factory result to R003_CLAIM_METHOD.
 		/// </summary>
 		public const string _Entity = "IES.R003_CLAIM_METHOD";
+		/// <summary>The dictionary is keyed by its code Kod.</summary>
+		public const string _PrimaryKey = aKod;
 
 		#endregion
 
