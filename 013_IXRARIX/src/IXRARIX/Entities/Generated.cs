@@ -163,6 +163,8 @@ namespace IXRARIX.Entities {
 		public const string aHash = "Hash";
 		public const string ObjectDescription = "Классификатор типов документов, удостоверяющих личность";
 		public const string _Entity = "IES.F011_DOCUMENT_TYPE";
+		/// <summary>The dictionary is keyed by its code IDDOC.</summary>
+		public const string _PrimaryKey = aIDDOC;
 		
 		public F011_DOCUMENT_TYPE() : base("IES.F011_DOCUMENT_TYPE") {}
 
