@@ -213,6 +213,7 @@ namespace IXRARIX.Entities
         public const string
             ObjectDescription = "Единый реестр медицинских организаций ОМС",
             _Entity = "IXRARIX.F003_MO",
+            _PrimaryKey = aMCOD,
             ObjectName = _Entity;
 
         #endregion 1.4. Константы
