@@ -133,5 +133,15 @@ namespace Tests.IesEntities
 			policy.Number.Value = "123456789";
 			Assert.Equal(1, policy.Validate().Count);
 		}
+
+		[Fact]
+		public void DictionariesAreFoundByTheCodesANewPolicyAndAnInvoiceLoadLookUp()
+		{
+			// INSURED_POLICY.Initialize: policy form and claim method 1; the invoice load: a medical organisation by MCOD
+			var apartment = new Apartment();
+			Assert.Equal(1, ((R002_POLICY_FORM)apartment.GetInstance(R002_POLICY_FORM._Entity, 1)).Kod.Value);
+			Assert.Equal(1, ((R003_CLAIM_METHOD)apartment.GetInstance(R003_CLAIM_METHOD._Entity, 1)).Kod.Value);
+			Assert.Equal("630001", ((F003_MO)apartment.GetInstance(F003_MO._Entity, "630001")).MCOD.Value);
+		}
 	}
 }
