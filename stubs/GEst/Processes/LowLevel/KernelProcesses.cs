@@ -54,6 +54,9 @@ namespace GEst.Processes
         public override void Execute(Process process, ProcessOutput processOutput)
         {
             var bo = (BaseObject)process.Object;
+            // as the database refuses a row without its key, a save of an object without one stores nothing and says so
+            if (bo.PrimaryKey == null && process.Name != KernelDeleteProcess.Name && process.Name != BaseObject.DeleteProcessName)
+                throw new System.InvalidOperationException("Объект " + bo.DataName + " не сохранён: не задан ключ " + bo.Description.PrimaryKey?.Name);
             var stored = Stored(bo);
             // Children taken out of the object's lists (ChildList.RemoveAll) go from the store with it.
             foreach (ChildList children in bo.Fields.OfType<ChildList>())
