@@ -142,6 +142,19 @@ namespace Tests.IesServer
 		}
 
 		[Fact]
+		public void ASaveOfAnObjectWhoseKeyIsNotSetIsRefused()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			Process.Runner = new ApplicationServer(new string[0]);
+			var smo = (F002_SMO)new Apartment().GetInstance(F002_SMO._Entity, true);
+			smo.SetAttribute(F002_SMO._PrimaryKey, null);   // keyed by its code, left empty
+			Assert.Contains("не задан ключ SMOCOD", Assert.Throws<InvalidOperationException>(() => new Process("Save", smo).Run()).Message);
+			Assert.Empty(Apartment.Root.GetObjects(F002_SMO._Entity));
+		}
+
+		[Fact]
 		public void GosznakFilesGoToTheServerByTheirExtension()
 		{
 			Apartment.ResetRoot();
