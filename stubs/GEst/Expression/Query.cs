@@ -215,6 +215,9 @@ namespace GEst.Expression
 		{
 			if (l == null || r == null)
 				return l == null && r == null ? 0 : (l == null ? -1 : 1);
+			// an entity type (RaldaVia.ENTITIES) compared with a name is compared by its full name, e.g. Entities In ('IES.SCHET')
+			if (l is RaldaVia.Entities.ENTITIES le && r is string)
+				l = le.FullName;
 			if (l is BaseObject lo)
 				l = lo.PrimaryKey;
 			if (r is BaseObject ro)

@@ -75,8 +75,34 @@ namespace RaldaVia.Client
                         rows.Items.Add(new ListViewItem(child.ToString()) { Tag = child });
                 };
                 fill();
-                create.Click += (s, e) => { GEst.Processes.UI.OpenFormProcess.Run(children.AddNewChild(), true); fill(); };
-                rows.DoubleClick += (s, e) => { if (rows.SelectedItems.Count > 0) GEst.Processes.UI.OpenFormProcess.Run(rows.SelectedItems[0].Tag, true); fill(); };
+                create.Click += (s, e) =>
+                {
+                    // a list of an entity that others derive from: the new child's entity is chosen from them
+                    var kinds = new System.Collections.Generic.List<GEst.Description.IObjectDescription>(GEst.Description.ObjectDescriptionHelper.CurrentSet.WithDerived(((GEst.Description.IChildAttributeDescription)children.Description).RelatedObjectDescription));
+                    var menu = new ContextMenu();
+                    foreach (var kind in kinds)
+                        menu.MenuItems.Add(kind.Name, (s2, e2) =>
+                        {
+                            var child = (children.Owner.Apartment ?? GEst.Common.Apartment.Root).GetInstance(((MenuItem)s2).Text, true);
+                            children.Add(child);
+                            GEst.Processes.UI.OpenFormProcess.Run(child, true, Context);
+                            fill();
+                        });
+                    if (kinds.Count > 1)
+                        menu.Show(create, new System.Drawing.Point(0, create.Height));
+                    else
+                        menu.MenuItems[0].PerformClick();
+                };
+                rows.DoubleClick += (s, e) => { if (rows.SelectedItems.Count > 0) GEst.Processes.UI.OpenFormProcess.Run(rows.SelectedItems[0].Tag, true, Context); fill(); };
+                // a right click: the selected child's commands in the form's context, as a list row's
+                rows.ContextMenuStrip = new ContextMenuStrip();
+                rows.ContextMenuStrip.Opening += (s, e) =>
+                {
+                    rows.ContextMenuStrip.Items.Clear();
+                    if (rows.SelectedItems.Count > 0)
+                        Utility.AddCommands(rows.ContextMenuStrip.Items, (GEst.Common.BaseObject)rows.SelectedItems[0].Tag, Context, GEst.CommandsRequestType.ListContextMenu, null);
+                    e.Cancel = rows.ContextMenuStrip.Items.Count == 0;
+                };
                 Controls.Add(rows);
                 Controls.Add(create);
                 top += 86;

@@ -26,6 +26,10 @@ namespace GEst.Client.ClientModules
 
         static readonly List<ClientModuleBase> modules = new List<ClientModuleBase>();
 
+        /// <summary>The modules preparing a process on this thread, each with the process.</summary>
+        [System.ThreadStatic]
+        static List<KeyValuePair<ClientModuleBase, Process>> preparing;
+
         public static IList<ClientModuleBase> Modules { get { return modules; } }
 
         public static void Load(ClientModuleBase module)
@@ -64,7 +68,22 @@ namespace GEst.Client.ClientModules
             if (takers.Count == 0)   // a key naming a base entity takes the object when no key names its own
                 takers = modules.FindAll(m => m.GetProcessKeys().Exists(k => k.MatchesBaseEntity(process)));
             foreach (var module in takers)
-                module.Prepare(process, output);
+            {
+                // a module that runs on a process of the name it is preparing, for the same object (ExpertiseSluch sending
+                // ExpertiseSluch on to the server), is not given it again
+                preparing = preparing ?? new List<KeyValuePair<ClientModuleBase, Process>>();
+                if (preparing.Exists(p => p.Key == module && p.Value.Name == process.Name && Equals(p.Value.Object, process.Object)))
+                    continue;
+                preparing.Add(new KeyValuePair<ClientModuleBase, Process>(module, process));
+                try
+                {
+                    module.Prepare(process, output);
+                }
+                finally
+                {
+                    preparing.RemoveAt(preparing.Count - 1);
+                }
+            }
             foreach (var module in modules.ToArray())
                 if (module.GetClientUpdateMessagesToReceive().Exists(d => d.Matches(process)))
                     module.HandleClientUIRPCCommand(process, output);

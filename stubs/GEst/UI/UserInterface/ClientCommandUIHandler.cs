@@ -34,6 +34,9 @@ namespace GEst.UI.UserInterface
             if (process.Name == "COMMAND_OPEN_FORM" && process.Object is IForm)
             {
                 process.SendOnServer = false;
+                // a data form takes the context the object's form was asked for in (a list's), when its module gave it none
+                if (process.Object is RaldaViaDataForm && ((RaldaViaDataForm)process.Object).Context == null)
+                    ((RaldaViaDataForm)process.Object).Context = (process.ParentProcess ?? process).GetParameterValue("Context") as string;
                 o.SendOutput(process, Utility.ShowForm(MainForm.Form, (IForm)process.Object, process.Context["Owner"] as IForm, IsModal(process) || (process.ParentProcess != null && IsModal(process.ParentProcess))));
             }
             else if (process.Name == "COMMAND_OPEN_FORM" && process.Object is DatabaseObjectInfo && process.SendOnServer && !process.Processes.Any(p => p.Object is IForm))
