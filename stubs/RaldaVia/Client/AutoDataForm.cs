@@ -1,6 +1,6 @@
 // Stand-in for the framework's generated data form (RaldaVia.Client.AutoDataForm): builds a labelled
 // box for each field of the shown object, a box with a pick button (the entity's list) for each reference and a list
-// of the children with "Создать" for each child list, or, for an entity reference, a list of the entity's objects (a row each,
+// of the children with "Создать" (of the list's entity or one derived from it) and a row's commands on right click for each child list, or, for an entity reference, a list of the entity's objects (a row each,
 // read from the store as the list window reads it) with a column per field.
 using System.Reflection;
 using System.Windows.Forms;
