@@ -41,7 +41,6 @@ namespace GEst.UI
             choose.Click += delegate { Choose(); };
             list.ContextMenuStrip = new ContextMenuStrip();
             list.ContextMenuStrip.Opening += (sender, e) => e.Cancel = !FillCommands();
-            list.ContextMenuStrip.ItemClicked += (sender, e) => BeginInvoke((Action)FillList);   // the command may have changed its object
             buttons.Controls.Add(create);
             buttons.Controls.Add(choose);
             Controls.Add(list);
@@ -78,6 +77,8 @@ namespace GEst.UI
             var data = list.SelectedItems.Count == 0 ? null : list.SelectedItems[0].Tag as GEst.Common.BaseObject;
             if (data != null)
                 RaldaVia.Client.Utility.AddCommands(menu.Items, data, Parameters == null ? null : Parameters.Context, CommandsRequestType.ListContextMenu, null);
+            foreach (ToolStripItem item in menu.Items)
+                item.Click += delegate { FillList(); };   // once the command ran: it may have changed its object
             return menu.Items.Count > 0;
         }
 
