@@ -39,8 +39,7 @@ namespace GEst.UI
             create.Click += delegate { Create(); };
             list.DoubleClick += delegate { if (list.SelectedItems.Count > 0) OpenForm(list.SelectedItems[0].Tag); };
             choose.Click += delegate { Choose(); };
-            list.ContextMenuStrip = new ContextMenuStrip();
-            list.ContextMenuStrip.Opening += (sender, e) => e.Cancel = !FillCommands();
+            RaldaVia.Client.Utility.AddContextCommands(list, () => Parameters == null ? null : Parameters.Context, FillList);
             buttons.Controls.Add(create);
             buttons.Controls.Add(choose);
             Controls.Add(list);
@@ -67,19 +66,6 @@ namespace GEst.UI
             if (Parameters != null)
                 foreach (object item in new GEst.Expression.Query(Parameters.Entity) { Condition = Parameters.Condition }.Run())
                     list.Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
-        }
-
-        /// <summary>The context menu's items: the commands of the selected object in the list's context; false when none.</summary>
-        bool FillCommands()
-        {
-            ContextMenuStrip menu = list.ContextMenuStrip;
-            menu.Items.Clear();
-            var data = list.SelectedItems.Count == 0 ? null : list.SelectedItems[0].Tag as GEst.Common.BaseObject;
-            if (data != null)
-                RaldaVia.Client.Utility.AddCommands(menu.Items, data, Parameters == null ? null : Parameters.Context, CommandsRequestType.ListContextMenu, null);
-            foreach (ToolStripItem item in menu.Items)
-                item.Click += delegate { FillList(); };   // once the command ran: it may have changed its object
-            return menu.Items.Count > 0;
         }
 
         /// <summary>Opens the form of a new object of the entity; with AutoSelectNewObject, the object listed once its form is closed is chosen.</summary>

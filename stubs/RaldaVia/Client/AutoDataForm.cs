@@ -95,14 +95,7 @@ namespace RaldaVia.Client
                 };
                 rows.DoubleClick += (s, e) => { if (rows.SelectedItems.Count > 0) GEst.Processes.UI.OpenFormProcess.Run(rows.SelectedItems[0].Tag, true, Context); fill(); };
                 // a right click: the selected child's commands in the form's context, as a list row's
-                rows.ContextMenuStrip = new ContextMenuStrip();
-                rows.ContextMenuStrip.Opening += (s, e) =>
-                {
-                    rows.ContextMenuStrip.Items.Clear();
-                    if (rows.SelectedItems.Count > 0)
-                        Utility.AddCommands(rows.ContextMenuStrip.Items, (GEst.Common.BaseObject)rows.SelectedItems[0].Tag, Context, GEst.CommandsRequestType.ListContextMenu, null);
-                    e.Cancel = rows.ContextMenuStrip.Items.Count == 0;
-                };
+                Utility.AddContextCommands(rows, () => Context, null);
                 Controls.Add(rows);
                 Controls.Add(create);
                 top += 86;
@@ -112,35 +105,31 @@ namespace RaldaVia.Client
         /// <summary>The object's lists of child objects.</summary>
         static System.Collections.Generic.List<PropertyInfo> ChildLists(object data)
         {
-            var lists = new System.Collections.Generic.List<PropertyInfo>();
-            if (data is GEst.Common.BaseObject)
-                foreach (PropertyInfo property in data.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                    if (property.GetIndexParameters().Length == 0 && property.PropertyType == typeof(GEst.Common.Collections.ChildList))
-                        lists.Add(property);
-            return lists;
+            return PropertiesOf(data as GEst.Common.BaseObject, property => property.PropertyType == typeof(GEst.Common.Collections.ChildList));
         }
 
         /// <summary>The object's settable references to another entity's objects.</summary>
         static System.Collections.Generic.List<PropertyInfo> References(object data)
         {
-            var references = new System.Collections.Generic.List<PropertyInfo>();
-            if (data is GEst.Common.BaseObject)
+            return PropertiesOf(data as GEst.Common.BaseObject, property => property.CanWrite && typeof(GEst.Common.BaseObject).IsAssignableFrom(property.PropertyType) && property.PropertyType.GetField("_Entity") != null);
+        }
+
+        /// <summary>The object's public properties without index parameters that meet the condition (none without an object).</summary>
+        static System.Collections.Generic.List<PropertyInfo> PropertiesOf(object data, System.Predicate<PropertyInfo> which)
+        {
+            var properties = new System.Collections.Generic.List<PropertyInfo>();
+            if (data != null)
                 foreach (PropertyInfo property in data.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                    if (property.CanWrite && property.GetIndexParameters().Length == 0 && typeof(GEst.Common.BaseObject).IsAssignableFrom(property.PropertyType) && property.PropertyType.GetField("_Entity") != null)
-                        references.Add(property);
-            return references;
+                    if (property.GetIndexParameters().Length == 0 && which(property))
+                        properties.Add(property);
+            return properties;
         }
 
         /// <summary>The names of the object's field properties (those with a Value).</summary>
         static System.Collections.Generic.List<string> FieldsOf(object data)
         {
-            var names = new System.Collections.Generic.List<string>();
-            if (data != null)
-                foreach (PropertyInfo property in data.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                    if (property.GetIndexParameters().Length == 0 && DataBinding.Property(property.PropertyType, "Value") != null && property.PropertyType != typeof(string)
-                        && property.PropertyType != typeof(GEst.Common.Collections.ChildList))
-                        names.Add(property.Name);
-            return names;
+            return PropertiesOf(data, property => DataBinding.Property(property.PropertyType, "Value") != null && property.PropertyType != typeof(string)
+                && property.PropertyType != typeof(GEst.Common.Collections.ChildList)).ConvertAll(property => property.Name);
         }
     }
 }

@@ -48,6 +48,25 @@ namespace RaldaVia.Client
                 host.Controls.Add(bar);
         }
 
+        /// <summary>A right click on a row of the list shows the row object's commands in the context (a list window's,
+        /// a form's child list); once one has run, afterRun (if any) follows.</summary>
+        internal static void AddContextCommands(ListView rows, System.Func<string> context, System.Action afterRun)
+        {
+            rows.ContextMenuStrip = new ContextMenuStrip();
+            rows.ContextMenuStrip.Opening += (sender, e) =>
+            {
+                ToolStripItemCollection items = rows.ContextMenuStrip.Items;
+                items.Clear();
+                var data = rows.SelectedItems.Count == 0 ? null : rows.SelectedItems[0].Tag as BaseObject;
+                if (data != null)
+                    AddCommands(items, data, context(), CommandsRequestType.ListContextMenu, null);
+                if (afterRun != null)
+                    foreach (ToolStripItem item in items)
+                        item.Click += delegate { afterRun(); };   // once the command ran: it may have changed its object
+                e.Cancel = items.Count == 0;
+            };
+        }
+
         /// <summary>An item per command of the object in the context, each running its process on the object (a form's
         /// toolbar, a list's context menu): the standard open, new and delete are left out (a list's own buttons open and
         /// create), save is the data form's given.</summary>
