@@ -132,7 +132,7 @@ namespace WELTELIN.Server
                                         weltelinFile.DateLoad.Value = DateTime.Now;
                                         weltelinFile.Save();
 
-                                        using (var stream = new FileStream(System.IO.Path.Combine(paramZip, str), FileMode.Open))
+                                        using (var stream = new FileStream(Directory.GetFiles(paramZip).First(f => System.IO.Path.GetFileName(f).ToUpper() == str), FileMode.Open))
                                         {
                                             using XmlTextReader textReader = new XmlTextReader(stream);
 
@@ -420,7 +420,7 @@ namespace WELTELIN.Server
                         if (filePath == null)
                             break;
                         var garWeltelin = GetGarDictionary();
-                        var filesWeltelin = Directory.GetFiles(filePath, "*.xml", SearchOption.AllDirectories);
+                        var filesWeltelin = Directory.GetFiles(filePath, "*", SearchOption.AllDirectories).Where(f => f.EndsWith(".xml", StringComparison.OrdinalIgnoreCase));
 
                         decimal count = 0;
                         foreach (var fileWeltelin in filesWeltelin)
