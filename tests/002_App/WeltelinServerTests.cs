@@ -93,6 +93,21 @@ namespace Tests.WeltelinServer
         }
 
         [Fact]
+        public void LoadGarFromAFolderFindsFilesNamedAsTheServiceShipsThem()
+        {
+            var version = NewVersion();
+            foreach (string file in Directory.GetFiles(Path.Combine(Data, "GAR")))
+                File.Copy(file, Path.Combine(temp, Path.GetFileNameWithoutExtension(file) + ".XML"));
+
+            var ex = Assert.ThrowsAny<Exception>(() => LoadGar(version, true, temp).Run());
+
+            // The upper-case extension is found too: the files reach the bulk copy, which needs SQL Server.
+            Assert.StartsWith("При загрузке справочников ФИАС произошла ошибка", ex.Message);
+            Assert.Contains("SQL Server", ex.Message);
+            Assert.False(GAR_VERSION.GetInstance(version.PrimaryKey).GarLoaded.Value);
+        }
+
+        [Fact]
         public void LoadGarFromAMissingFolderIsAborted()
         {
             var process = LoadGar(NewVersion(), false, Path.Combine(temp, "none"));
@@ -197,6 +212,22 @@ namespace Tests.WeltelinServer
             Assert.StartsWith("При загрузке справочников ФИАС произошла ошибка", ex.Message);
             var names = Apartment.Root.GetObjects(WELTELIN_FILE._Entity).Cast<WELTELIN_FILE>().Select(f => f.FileName.Value);
             Assert.Equal(new[] { "AS_NORMDOC_20180105_1.XML", "AS_STEAD_20180105_1.XML" }, names.OrderBy(n => n));
+        }
+
+        [Fact]
+        public void LoadWeltelinFilesOpensAFileUnderItsOwnName()
+        {
+            // The old FIAS files' names end in a lower-case GUID; the name is compared and recorded upper-cased.
+            string name = "AS_ADDROBJ_20240105_" + Guid.NewGuid() + ".XML";
+            File.Copy(Path.Combine(Data, "FIAS", "AS_ADDROBJ_20180105_1.XML"), Path.Combine(temp, name));
+
+            var process = new Process("LoadWELTELINFiles");
+            process.SetParameterValue("ParamZip", temp);
+            var ex = Assert.ThrowsAny<Exception>(() => process.Run());
+
+            Assert.StartsWith("При загрузке справочников ФИАС произошла ошибка", ex.Message);
+            Assert.Contains("SQL Server", ex.Message);
+            Assert.Equal(name.ToUpper(), Apartment.Root.GetObjects(WELTELIN_FILE._Entity).Cast<WELTELIN_FILE>().Single().FileName.Value);
         }
     }
 }
