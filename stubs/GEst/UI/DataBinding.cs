@@ -1,8 +1,11 @@
 // Stand-in for the framework's binding of controls to data (GEst.UI): a control's data path names the
-// object's properties step by step ("Link.Field"); a field property is read and written through its Value.
+// object's properties step by step ("Link.Field"), or its attribute of that name where its class has no such
+// property (a history record's fields); a field is read and written through its Value.
 using System;
 using System.ComponentModel;
 using System.Reflection;
+using GEst.Common;
+using GEst.Common.Fields;
 
 namespace GEst.UI
 {
@@ -57,18 +60,24 @@ namespace GEst.UI
             value.SetValue(target, newValue, null);
         }
 
-        /// <summary>The property value at the end of a dotted path, or null where a step is missing.</summary>
+        /// <summary>The property value (or attribute's field) at the end of a dotted path, or null where a step is missing.</summary>
         public static object Resolve(object data, string path)
         {
             object current = data;
             foreach (string step in path.Split('.'))
             {
+                if (current is ParentField)   // a link's object, as a link property gives it
+                    current = ((ParentField)current).Value;
                 if (current == null)
                     return null;
                 PropertyInfo property = Property(current.GetType(), step);
-                if (property == null)
+                IObjectField field;
+                if (property != null)
+                    current = property.GetValue(current, null);
+                else if (current is BaseObject && ((BaseObject)current).Fields.TryGetField(step, out field))
+                    current = field;
+                else
                     return null;
-                current = property.GetValue(current, null);
             }
             return current;
         }

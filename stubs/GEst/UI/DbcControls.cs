@@ -108,10 +108,11 @@ namespace GEst.UI
         }
     }
 
-    /// <summary>Shows a choice or reference field's value; the choices are the values met so far.</summary>
+    /// <summary>Shows a choice field's values by their texts, storing the value chosen; a reference field's, the values met so far.</summary>
     public partial class DbcComboBoxTbl : ComboBox, IDbcControl
     {
         object data;
+        readonly System.Collections.Generic.List<object> values = new System.Collections.Generic.List<object>();   // the value each item stands for
 
         public string DataPath { get; private set; }
 
@@ -127,10 +128,24 @@ namespace GEst.UI
         public void Bind(object data)
         {
             this.data = data;
+            var choice = (DataBinding.Resolve(data, DataPath) as GEst.Common.IObjectField)?.Description as GEst.Description.IChoiceAttribute;
+            if (choice != null)
+            {
+                Items.Clear();
+                values.Clear();
+                for (var pairs = choice.Pairs; pairs.MoveNext();)
+                {
+                    values.Add(pairs.Current.Key);
+                    Items.Add(pairs.Current.Value);
+                }
+            }
             object value = DataBinding.GetValue(data, DataPath);
-            if (value != null && !Items.Contains(value))
+            if (value != null && !values.Contains(value))
+            {
+                values.Add(value);
                 Items.Add(value);
-            SelectedItem = value;
+            }
+            SelectedIndex = values.IndexOf(value);
         }
 
         public void SetReadOnly()
@@ -143,7 +158,7 @@ namespace GEst.UI
             base.OnSelectionChangeCommitted(e);
             if (data == null)
                 return;
-            DataBinding.SetValue(data, DataPath, SelectedItem);
+            DataBinding.SetValue(data, DataPath, SelectedIndex < 0 ? null : values[SelectedIndex]);
             Changed?.Invoke(this, EventArgs.Empty);
         }
     }
