@@ -71,6 +71,26 @@ namespace Tests.ZendatraClient
             Assert.True(form.IsDirty);
         }
 
+        [Fact]
+        public void QueueStateIsChosenAmongItsValuesAndHistoryRecordFieldsAreWritten()
+        {
+            var queue = (INTEGRATION_QUEUE)BaseObject.GetInstance(INTEGRATION_QUEUE._Entity, true);
+            var queueForm = new IntegrationQueueForm { Data = queue };
+            var state = (DbcComboBoxTbl)queueForm.Controls.Find("StateDbcComboBoxTbl", true).Single();
+            Assert.Equal(new object[] { "0", "1" }, state.Items.Cast<object>());
+            state.SelectedIndex = 1;
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(state, new object[] { EventArgs.Empty });
+            Assert.Equal(INTEGRATION_QUEUE._State._1, queue.State.Value);
+
+            // the object 005 registers for the history entity has none of the form's properties: its attributes are bound
+            BaseObject record = BaseObject.GetInstance(INTEGRATION_QUEUE_HISTORY._Entity, true);
+            record.SetAttribute("Name", "Очередь");
+            var historyForm = new IntegrationQueueHistoryForm { Data = record };
+            Assert.Equal("Очередь", historyForm.Controls.Find("NameDbcTextBox", true).Single().Text);
+            historyForm.Controls.Find("TimeOutZENDATRANumBox", true).Single().Text = "30";
+            Assert.Equal(30, record.Fields["TimeOut"].Value);
+        }
+
         [Theory]
         [InlineData("123", "Паттерн прошел проверку.")]
         [InlineData("123a", "Паттерн не прошел проверку.")]
