@@ -1,6 +1,7 @@
 // Stands in for the framework's database behind the shared store (Apartment.Root): the server app keeps the store in
 // the data file its appSettings `DataFile` names (a path against the program's folder), read once the entity types are
-// registered and written when a process that saved or deleted objects commits. A process without the setting (the
+// registered and written when a process that saved or deleted objects commits (not while another run's saves may yet be
+// undone: the last to commit or fail writes it). A process without the setting (the
 // client, the tests' own server) keeps the store in memory only. The file lists the objects as
 // <Object Entity="..."> with one element per field holding a value; a reference holds the other object's key and entity.
 using System;
@@ -28,6 +29,15 @@ namespace GEst.Common
 		internal static void RootChanged()
 		{
 			rootChanged = true;
+		}
+
+		// outermost runs whose changes to the store are neither kept nor undone yet (ServerProcessor): the file waits for them
+		private static int pendingRuns;
+
+		internal static void RunPending(bool pending)
+		{
+			lock (fileSync)
+				pendingRuns += pending ? 1 : -1;
 		}
 
 		/// <summary>Fills the store from the data file (when there is one).</summary>
@@ -70,13 +80,15 @@ namespace GEst.Common
 				}
 		}
 
-		/// <summary>Writes the store into the data file if a save or delete changed it.</summary>
+		/// <summary>Writes the store into the data file if a save or delete changed it and no run's changes are pending.</summary>
 		internal static void WriteDataFile()
 		{
-			if (DataFile == null || !rootChanged)
+			if (DataFile == null)
 				return;
 			lock (fileSync)
 			{
+				if (!rootChanged || pendingRuns > 0)
+					return;
 				rootChanged = false;
 				List<BaseObject> all;
 				lock (root.sync)

@@ -10,8 +10,9 @@ namespace GEst.Common
 {
     /// <summary>
     /// Before: ahead of Prepare; BeforeExecute/AfterExecute: around Execute, in the transaction; Commit: after
-    /// the builders, in the transaction; After: once committed; Notify: after After; End: once the process and its
-    /// child processes ran. The other names are the same stages under the names the handlers use.
+    /// the builders, in the transaction; After: after Commit; Notify: after After; End: once the process and its
+    /// child processes ran (the transaction is committed after End, or rolled back when a stage throws). The other names are
+    /// the same stages under the names the handlers use.
     /// </summary>
     public enum NotifyStage
     {

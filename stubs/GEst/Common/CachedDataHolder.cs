@@ -1,5 +1,6 @@
 // Stand-in for the framework's GEst.Common.CachedDataHolder: a component caching values by key. Load()
-// builds the table in OnLoad and makes it current in OnStart (a reload unloads the last one first); readers take it under a reader lock.
+// builds the table in OnLoad and makes it current in OnStart (a reload unloads the last one first; one in a server run that
+// fails is done again, ServerProcessor); readers take it under a reader lock.
 // (Its process-handling half, as a server component, is not part of this file.)
 using System;
 using System.Collections.Generic;
@@ -26,6 +27,7 @@ namespace GEst.Common
 		/// <summary>Builds a new table and makes it current.</summary>
 		public void Load()
 		{
+			GEst.Server.Processing.ServerProcessor.Reloading(this);
 			var data = new Dictionary<string, object>();
 			// the holder's table so far, for a load that keeps it (SetInnerHashtable)
 			data[HD_innerTable] = innerHashtable;

@@ -1,6 +1,7 @@
 // Stands in for the framework's component holder (RaldaVia.Common.HolderBase): a handler that loads its data
 // when the server starts (OnLoad, then OnStart with the same data), hears OnAfterStart once every handler is
-// started, stops its loop threads (GetThreads) at stop, and unloads and loads anew when its record is refreshed.
+// started, stops its loop threads (GetThreads) at stop, and unloads and loads anew when its record is refreshed (and
+// again when the server run that refreshed it fails, ServerProcessor).
 using System;
 using System.Collections.Generic;
 using GEst.Common;
@@ -42,6 +43,7 @@ namespace RaldaVia.Common
 
         void IReloadableHolder.Load()
         {
+            GEst.Server.Processing.ServerProcessor.Reloading(this);
             OnUnload();
             OnLoad(new Dictionary<string, object>());
         }

@@ -88,6 +88,17 @@ namespace GEst.Common.Fields
 			IsAssigned = true;
 		}
 
+		/// <summary>Puts back a value as it was, with its state (a failed server run's save undone, ServerProcessor).</summary>
+		internal void Restore(object v, bool assigned, bool modified)
+		{
+			if (this is ParentField)
+				SetValue(v);   // the object goes back into its parent's child list
+			else
+				value = v;
+			IsAssigned = assigned;
+			IsModified = modified;
+		}
+
 		/// <summary>Converts a stored or given value to the field's type (numbers, Guid and DateTime from strings).</summary>
 		public static object ConvertTo(object v, Type type)
 		{

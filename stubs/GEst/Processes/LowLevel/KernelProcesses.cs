@@ -2,12 +2,14 @@
 // KernelUpdateProcess, KernelDeleteProcess) and their server handler (GEst.Processes.KernelProcessHandler),
 // which also takes the objects' "Save" and "Delete": a process carrying one object, run on the server, that writes it into the server's store (Apartment.Root,
 // the entity layer's in-memory stand-in for the database, written to the server app's data file when the process commits;
-// a new object enters it only here, with the new objects it carries); handlers keyed on it hear of it (Notify).
+// a new object enters it only here, with the new objects it carries; what it changes there is put back when the run
+// fails, ServerProcessor); handlers keyed on it hear of it (Notify).
 using System.Collections.Generic;
 using System.Linq;
 using GEst.Common;
 using GEst.Common.Collections;
 using GEst.Common.Fields;
+using GEst.Server.Processing;
 using RaldaVia.Common;
 
 namespace GEst.Processes.LowLevel
@@ -64,6 +66,8 @@ namespace GEst.Processes
                 foreach (BaseObject child in children.RemovedItems)
                 {
                     var storedChild = Stored(child);
+                    if (storedChild != null)
+                        ServerProcessor.Changing(storedChild);
                     Apartment.Root.Remove(child);
                     // a child received leaves the stored parent's list
                     if (storedChild != null && storedChild != child)
@@ -76,6 +80,7 @@ namespace GEst.Processes
             {
                 if (stored != null)
                 {
+                    ServerProcessor.Changing(stored);
                     Apartment.Root.Remove(stored);
                     // A deleted object leaves its parents' child lists, as its row leaves the database.
                     foreach (ParentField parent in stored.Fields.OfType<ParentField>().Where(f => f.Value != null).ToList())
@@ -103,6 +108,7 @@ namespace GEst.Processes
                 return target;
             target = Stored(bo) ?? bo;
             done[bo] = target;
+            ServerProcessor.Changing(target);
             if (target == bo && bo.PrimaryKey != null)   // (an object without a key is not kept)
             {
                 bo.IsNew = false;

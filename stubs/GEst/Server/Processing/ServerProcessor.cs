@@ -1,12 +1,17 @@
 // Stands in for the framework's server transaction scope (GEst.Server.Processing.ServerProcessor): one per
 // process run on the server thread (processes run inside it join it); a transaction on the settings' connection string is opened only when a
-// handler asks for one, committed when the run completes and rolled back otherwise;
-// the outermost run's commit writes the store's data file (Apartment.DataFile.cs) after a save or delete.
+// handler asks for one, committed when the run completes and rolled back otherwise. As the store (Apartment.Root) stands in for
+// the database, the outermost run records each object its saves and deletes change there (KernelProcessHandler), as it was:
+// when the run fails they are put back (a new one leaves the store) and the holders it reloaded load again;
+// its commit keeps them and writes the store's data file (Apartment.DataFile.cs).
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Linq;
 using System.Threading;
+using GEst.Common;
+using GEst.Common.Fields;
 
 namespace GEst.Server.Processing
 {
@@ -18,6 +23,10 @@ namespace GEst.Server.Processing
         private readonly ServerProcessor outer;
         private readonly Dictionary<DbProviderFactory, IDbTransaction> transactions = new Dictionary<DbProviderFactory, IDbTransaction>();
         private bool completed;
+        // the outermost run's record: each object as it was before the run changed it in the store (its fields, and whether it was
+        // stored), and the holders the run reloaded
+        private readonly Dictionary<BaseObject, Prior> priors = new Dictionary<BaseObject, Prior>();
+        private readonly List<IReloadableHolder> reloaded = new List<IReloadableHolder>();
 
         public ServerProcessor()
         {
@@ -65,7 +74,35 @@ namespace GEst.Server.Processing
                 transaction.Commit();
             completed = true;
             if (outer == null)
-                GEst.Common.Apartment.WriteDataFile();
+            {
+                if (priors.Count > 0)
+                    Apartment.RunPending(false);
+                priors.Clear();
+                Apartment.WriteDataFile();
+            }
+        }
+
+        /// <summary>A save or delete of the running process is about to change the object in the store.</summary>
+        internal static void Changing(BaseObject bo)
+        {
+            var run = current;
+            while (run?.outer != null)
+                run = run.outer;
+            if (run == null || run.priors.ContainsKey(bo))
+                return;
+            if (run.priors.Count == 0)
+                Apartment.RunPending(true);
+            run.priors[bo] = new Prior(bo);
+        }
+
+        /// <summary>A holder loads its table again while a process runs.</summary>
+        internal static void Reloading(IReloadableHolder holder)
+        {
+            var run = current;
+            while (run?.outer != null)
+                run = run.outer;
+            if (run != null && !run.reloaded.Contains(holder))
+                run.reloaded.Add(holder);
         }
 
         public void Dispose()
@@ -80,6 +117,58 @@ namespace GEst.Server.Processing
             }
             transactions.Clear();
             current = outer;
+            if (outer == null && !completed && priors.Count > 0)
+            {
+                foreach (Prior prior in priors.Values)
+                    prior.Restore();
+                priors.Clear();
+                Apartment.RunPending(false);
+                Apartment.WriteDataFile();
+                foreach (IReloadableHolder holder in reloaded)
+                {
+                    try
+                    {
+                        holder.Load();
+                    }
+                    catch (Exception ex)
+                    {
+                        RaldaVia.Common.TraceWrapper.WriteLine("On reload: " + ex, holder.GetType().Name, RaldaVia.Common.Logging.LogLevel.Error);
+                    }
+                }
+            }
+        }
+
+        /// <summary>An object as it was in the store before the run changed it.</summary>
+        private sealed class Prior
+        {
+            private readonly BaseObject bo;
+            private readonly bool stored;
+            private readonly List<Tuple<ObjectField, object, bool, bool>> fields = new List<Tuple<ObjectField, object, bool, bool>>();
+
+            public Prior(BaseObject bo)
+            {
+                this.bo = bo;
+                stored = bo.PrimaryKey != null && Apartment.Root.Find(bo.Description, bo.PrimaryKey) == bo;
+                foreach (ObjectField field in bo.Fields)
+                    if (!(field is GEst.Common.Collections.ChildList))
+                        fields.Add(Tuple.Create(field, field.RawValue, field.IsAssigned, field.IsModified));
+            }
+
+            public void Restore()
+            {
+                if (!stored)
+                {
+                    // a new one leaves the store and its parents' child lists
+                    if (bo.PrimaryKey != null && Apartment.Root.Find(bo.Description, bo.PrimaryKey) == bo)
+                        Apartment.Root.Remove(bo);
+                    foreach (ParentField parent in bo.Fields.OfType<ParentField>().Where(f => f.RawValue != null).ToList())
+                        parent.Value = null;
+                    return;
+                }
+                foreach (var field in fields)
+                    field.Item1.Restore(field.Item2, field.Item3, field.Item4);
+                Apartment.Root.Add(bo);
+            }
         }
     }
 }

@@ -3,7 +3,7 @@
 // by ProcessKey (and by type rules on its object), builders (ProcessBase) found by process name (a module's builders
 // take no process for another schema's entity), and the run
 // of one process: Notify(Before), Prepare, Execute (in a transaction when asked), builders, Notify(Commit), Notify(After),
-// then its child processes.
+// then its child processes, all in one ServerProcessor: the run commits when they are done, or fails as a whole.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -180,9 +180,14 @@ namespace RaldaVia.Server.BL
                 foreach (var handler in found)
                     if (!process.IsAborted)
                         handler.Prepare(process, output);
-                // aborted, or answered with another process for the client to run first (parameters to collect)
+                // aborted (undone), or answered with another process for the client to run first (parameters to collect, a
+                // message: what Prepare did is kept)
                 if (process.IsAborted || output[process] is Process)
+                {
+                    if (!process.IsAborted)
+                        scope.Complete();
                     return;
+                }
                 foreach (var handler in listeners)
                     handler.Notify(NotifyStage.BeforeExecute, process, output);
                 foreach (var handler in found)
@@ -197,18 +202,19 @@ namespace RaldaVia.Server.BL
                 }
                 foreach (var handler in listeners)
                     handler.Notify(NotifyStage.Commit, process, output);
+                // (a failure in what follows undoes the run too, e.g. a holder's reload after a save that throws)
+                foreach (var handler in listeners)
+                    handler.Notify(NotifyStage.After, process, output);
+                foreach (var handler in listeners)
+                    handler.Notify(NotifyStage.Notify, process, output);
+                foreach (var child in process.Processes.ToList())
+                    Run(child, output);
+                foreach (var handler in found)
+                    handler.PostExecute(process, output);
+                foreach (var handler in listeners)
+                    handler.Notify(NotifyStage.End, process, output);
                 scope.Complete();
             }
-            foreach (var handler in listeners)
-                handler.Notify(NotifyStage.After, process, output);
-            foreach (var handler in listeners)
-                handler.Notify(NotifyStage.Notify, process, output);
-            foreach (var child in process.Processes.ToList())
-                Run(child, output);
-            foreach (var handler in found)
-                handler.PostExecute(process, output);
-            foreach (var handler in listeners)
-                handler.Notify(NotifyStage.End, process, output);
         }
     }
 
