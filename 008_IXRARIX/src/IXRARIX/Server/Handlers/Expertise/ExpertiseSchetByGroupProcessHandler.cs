@@ -55,8 +55,9 @@ namespace IXRARIX.Server.Handlers.Expertise
 					try
 					{
 						process.SetProcesStatus(0, "Подготовка фильтров для проведения МЭК по группам");
-						// A missing or non-boolean ReCreateActParam is treated as false.
-						bool recreate = (process.GetParameterValue("ReCreateActParam") as bool?).GetValueOrDefault();
+						// The client sends ReCreateActParam as the string "true" or "false"; a missing one is treated as false.
+						string reCreateActParam = process.GetParameterValue("ReCreateActParam") as string;
+						bool recreate = reCreateActParam != null && reCreateActParam.Equals("true", StringComparison.InvariantCultureIgnoreCase);
 						// The result of ExpertiseMain goes to the output unchanged.
 						processOutput[process] = ExpertiseMain(schet, process, recreate);
 					}
