@@ -155,6 +155,22 @@ namespace Tests.IesServer
 		}
 
 		[Fact]
+		public void AnObjectSavedByAProcessThatFailsIsNotKept()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			ProcessManager.AddHandler((BaseHandler)Activator.CreateInstance(typeof(CoefficentInfo).Assembly.GetType("IXRARIX.Server.Handlers.SaveNotifyHandler", true), true));
+			Process.Runner = new ApplicationServer(new string[0]);
+			((CachedDataHolder<string, List<EXPERTISE_ERROR>>)Activator.CreateInstance(typeof(CoefficentInfo).Assembly.GetType("IXRARIX.Server.ExpertiseErrorsHolder", true), true)).Load();
+			// saved with its Code left empty: the expertise errors' holder, reloaded after the save, cannot key it
+			var error = EXPERTISE_ERROR.GetInstance(true, new Apartment());
+			error.DateAdd.Value = new DateTime(2024, 1, 1);
+			Assert.Throws<ArgumentNullException>(() => new Process("Save", error).Run());
+			Assert.Empty(Apartment.Root.GetObjects(EXPERTISE_ERROR._Entity));
+		}
+
+		[Fact]
 		public void GosznakFilesGoToTheServerByTheirExtension()
 		{
 			Apartment.ResetRoot();
