@@ -1,6 +1,8 @@
 // Stands in for the framework's server transaction scope (GEst.Server.Processing.ServerProcessor): a scope apart
-// from the running one, on the given connection string, committed when it is closed (Parser.GetConnectionContext).
+// from the running one, on the given connection string, committed when it is closed (Parser.GetConnectionContext): what
+// it saved stays when the running process fails afterwards (ImportDataHandler's load history of a failed import).
 using System;
+using System.Linq;
 
 namespace GEst.Server.Processing
 {
@@ -29,9 +31,14 @@ namespace GEst.Server.Processing
 
             public void Dispose()
             {
+                var kept = scope.priors.Keys.ToList();
                 scope.Complete();
                 scope.Dispose();
                 current = running;
+                var run = running?.Outermost;
+                if (run != null)
+                    foreach (var bo in kept)
+                        run.priors.Remove(bo);
             }
         }
     }

@@ -27,6 +27,7 @@ namespace GEst.Server.Processing
         // stored), and the holders the run reloaded
         private readonly Dictionary<BaseObject, Prior> priors = new Dictionary<BaseObject, Prior>();
         private readonly List<IReloadableHolder> reloaded = new List<IReloadableHolder>();
+        private bool pending;   // the data file waits for the run (Apartment.RunPending)
 
         public ServerProcessor()
         {
@@ -74,33 +75,40 @@ namespace GEst.Server.Processing
                 transaction.Commit();
             completed = true;
             if (outer == null)
-            {
-                if (priors.Count > 0)
-                    Apartment.RunPending(false);
-                priors.Clear();
-                Apartment.WriteDataFile();
-            }
+                Settle();
+        }
+
+        private ServerProcessor Outermost
+        {
+            get { return outer == null ? this : outer.Outermost; }
+        }
+
+        /// <summary>The run's changes to the store are kept or put back: the data file waits for it no more.</summary>
+        private void Settle()
+        {
+            priors.Clear();
+            if (pending)
+                Apartment.RunPending(false);
+            pending = false;
+            Apartment.WriteDataFile();
         }
 
         /// <summary>A save or delete of the running process is about to change the object in the store.</summary>
         internal static void Changing(BaseObject bo)
         {
-            var run = current;
-            while (run?.outer != null)
-                run = run.outer;
+            var run = current?.Outermost;
             if (run == null || run.priors.ContainsKey(bo))
                 return;
-            if (run.priors.Count == 0)
+            if (!run.pending)
                 Apartment.RunPending(true);
+            run.pending = true;
             run.priors[bo] = new Prior(bo);
         }
 
         /// <summary>A holder loads its table again while a process runs.</summary>
         internal static void Reloading(IReloadableHolder holder)
         {
-            var run = current;
-            while (run?.outer != null)
-                run = run.outer;
+            var run = current?.Outermost;
             if (run != null && !run.reloaded.Contains(holder))
                 run.reloaded.Add(holder);
         }
@@ -117,13 +125,11 @@ namespace GEst.Server.Processing
             }
             transactions.Clear();
             current = outer;
-            if (outer == null && !completed && priors.Count > 0)
+            if (outer == null && !completed)
             {
                 foreach (Prior prior in priors.Values)
                     prior.Restore();
-                priors.Clear();
-                Apartment.RunPending(false);
-                Apartment.WriteDataFile();
+                Settle();
                 foreach (IReloadableHolder holder in reloaded)
                 {
                     try
