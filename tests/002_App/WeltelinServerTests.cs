@@ -193,10 +193,12 @@ namespace Tests.WeltelinServer
             process.SetParameterValue("ParamZip", temp);
             var ex = Assert.ThrowsAny<Exception>(() => process.Run());
 
-            // NORMDOC is skipped; STEAD, next in key order, is recorded and then copied, which needs SQL Server.
+            // NORMDOC is skipped; STEAD, next in key order, is recorded and then copied, which needs SQL Server:
+            // the failed run keeps no record of it.
             Assert.StartsWith("При загрузке справочников ФИАС произошла ошибка", ex.Message);
+            Assert.Equal("Обработка XML-файла AS_STEAD_20180105_1.XML...", process.StatusText);
             var names = Apartment.Root.GetObjects(WELTELIN_FILE._Entity).Cast<WELTELIN_FILE>().Select(f => f.FileName.Value);
-            Assert.Equal(new[] { "AS_NORMDOC_20180105_1.XML", "AS_STEAD_20180105_1.XML" }, names.OrderBy(n => n));
+            Assert.Equal(new[] { "AS_NORMDOC_20180105_1.XML" }, names);
         }
     }
 }

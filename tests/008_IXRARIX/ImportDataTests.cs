@@ -109,7 +109,7 @@ namespace Tests.IesServer
 		}
 
 		// A failure in an importer's preparation is written to its load history (result Error, the exception's text)
-		// and thrown again under the process's name.
+		// and thrown again under the process's name; the failed run keeps none of its saves, the history's included.
 		[Fact]
 		public void AFailedImportMarksItsLoadHistoryAsAnError()
 		{
@@ -119,14 +119,16 @@ namespace Tests.IesServer
 				(new ComponentKey("IES", "ImportPackageUnzipProcessHandler"), ServerType("IXRARIX.Server.Handlers.ImportDataHandlers.ImportPackageUnzipProcessHandler")));
 			string notZip = Path.GetTempFileName();
 			File.WriteAllText(notZip, "not an archive");
-			var process = new Process("ImportPackageUnzipProcess", ImportObject("ImportPackageUnzipProcess", "BAD.ZIP", notZip));
+			var pio = ImportObject("ImportPackageUnzipProcess", "BAD.ZIP", notZip);
+			var process = new Process("ImportPackageUnzipProcess", pio);
 
 			var error = Assert.ThrowsAny<Exception>(() => process.Run());
 
 			Assert.Equal("Prepare_ImportPackageUnzipProcess", error.Message);
-			var history = Assert.IsType<LOAD_HISTORY>(Assert.Single(Apartment.Root.GetObjects(LOAD_HISTORY._Entity)));
+			var history = pio.LoadHistory;
 			Assert.Equal((int)LOAD_HISTORY.FileLoadResultS.Error, history.FileLoadResult.Value);
 			Assert.False(history.ErrorDescription.IsNull);
+			Assert.Empty(Apartment.Root.GetObjects(LOAD_HISTORY._Entity));
 			File.Delete(notZip);
 		}
 
