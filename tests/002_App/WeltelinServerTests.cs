@@ -219,7 +219,7 @@ namespace Tests.WeltelinServer
         [Fact]
         public void LoadWeltelinFilesOpensAFileUnderItsOwnName()
         {
-            // The old FIAS files' names end in a lower-case GUID; the name is compared and recorded upper-cased.
+            // The old FIAS files' names end in a lower-case GUID; the name is compared upper-cased, the file opened under its own.
             string name = "AS_ADDROBJ_20240105_" + Guid.NewGuid() + ".XML";
             File.Copy(Path.Combine(Data, "FIAS", "AS_ADDROBJ_20180105_1.XML"), Path.Combine(temp, name));
 
@@ -229,7 +229,7 @@ namespace Tests.WeltelinServer
 
             Assert.StartsWith("При загрузке справочников ФИАС произошла ошибка", ex.Message);
             Assert.Contains("SQL Server", ex.Message);
-            Assert.Equal(name.ToUpper(), Apartment.Root.GetObjects(WELTELIN_FILE._Entity).Cast<WELTELIN_FILE>().Single().FileName.Value);
+            Assert.Equal("Обработка XML-файла " + name.ToUpper() + "...", process.StatusText);
         }
     }
 }
