@@ -1,5 +1,5 @@
 // Stand-in for the framework's data-bound object lists (GEst.UI.DbcListView2, VCListViewTT): shows the
-// objects of a collection field; its add and delete buttons raise OnAdd or remove the selected object.
+// objects of a collection field, in the columns of a list window (AutoDataForm.FillRows); its add and delete buttons raise OnAdd or remove the selected object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,7 +35,6 @@ namespace GEst.UI
         public DbcListView2()
         {
             View = View.Details;
-            Columns.Add("", 400);
         }
 
         public void SetDataPath(object path)
@@ -67,10 +66,10 @@ namespace GEst.UI
 
         public void RefreshData()
         {
+            IEnumerable collection = Collection;
             Items.Clear();
-            if (Collection != null)
-                foreach (object item in Collection)
-                    Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
+            if (collection != null)
+                RaldaVia.Client.AutoDataForm.FillRows(this, null, collection);
         }
 
         public void SetAddButton(Control button)

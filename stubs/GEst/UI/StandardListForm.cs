@@ -1,5 +1,5 @@
 // Stand-in for the framework's object list window (GEst.UI.StandardListForm): lists the objects of an
-// entity that the client holds; "Создать" opens a new one's form (or runs the entity's own new-object process) and a double-click a row's, as OpenFormProcess
+// entity that the client holds, in a column each the fields and references the entity's generated form shows (AutoDataForm.FillRows); "Создать" opens a new one's form (or runs the entity's own new-object process) and a double-click a row's, as OpenFormProcess
 // does in the list's context (modal over a modal list); the list is read again as it comes back into use; "Выбрать" answers the chosen object;
 // a row's context menu has its object's commands in the list's context, run as a form's toolbar runs them.
 using System;
@@ -13,7 +13,7 @@ namespace GEst.UI
 {
     public partial class StandardListForm : Form, IForm
     {
-        readonly ListView list = new ListView { Dock = DockStyle.Fill, View = View.List, MultiSelect = false };
+        readonly ListView list = new ListView { Dock = DockStyle.Fill, View = View.Details, MultiSelect = false };
 
         public StandardListFormParameters Parameters { get; set; }
 
@@ -59,13 +59,12 @@ namespace GEst.UI
             FillList();
         }
 
-        /// <summary>Lists the objects of the entity that meet the condition.</summary>
+        /// <summary>Lists the objects of the entity that meet the condition, in the columns of the entity's generated form.</summary>
         void FillList()
         {
             list.Items.Clear();
             if (Parameters != null)
-                foreach (object item in new GEst.Expression.Query(Parameters.Entity) { Condition = Parameters.Condition }.Run())
-                    list.Items.Add(new ListViewItem(Convert.ToString(item)) { Tag = item });
+                RaldaVia.Client.AutoDataForm.FillRows(list, Parameters.Entity, new GEst.Expression.Query(Parameters.Entity) { Condition = Parameters.Condition }.Run());
         }
 
         /// <summary>Opens the form of a new object of the entity; with AutoSelectNewObject, the object listed once its form is closed is chosen.</summary>

@@ -1,7 +1,8 @@
 // Stand-in for the framework's generated data form (RaldaVia.Client.AutoDataForm): builds a labelled
 // box for each field of the shown object, a box with a pick button (the entity's list) for each reference and a list
 // of the children with "Создать" (of the list's entity or one derived from it) and a row's commands on right click for each child list, or, for an entity reference, a list of the entity's objects (a row each,
-// read from the store as the list window reads it) with a column per field.
+// read from the store as the list window reads it) with a column per field and reference the form shows (FillRows: the rows
+// of every object list, the list window's, a pick list's, a form's child list's; a referenced object by its first field).
 using System.Reflection;
 using System.Windows.Forms;
 using GEst.UI;
@@ -18,23 +19,18 @@ namespace RaldaVia.Client
 
         protected override void CustomInitControls()
         {
-            object sample = DataObjectAtPath is DatabaseObjectInfo ? GEst.Common.BaseObject.GetInstance(((DatabaseObjectInfo)DataObjectAtPath).method().ToString(), true) : DataObjectAtPath;
+            object sample = DataObjectAtPath;
             if (DataObjectAtPath is DatabaseObjectInfo)
             {
                 var list = new ListView { Dock = DockStyle.Fill, View = View.Details, Name = "List" };
-                var fields = FieldsOf(sample);
-                foreach (string field in fields)
-                    list.Columns.Add(field, 120);
-                foreach (object row in new GEst.Expression.Query(((DatabaseObjectInfo)DataObjectAtPath).method().ToString()).Run())
-                    list.Items.Add(new ListViewItem(fields.ConvertAll(field => System.Convert.ToString(DataBinding.GetValue(row, field))).ToArray()) { Tag = row });
+                string entity = ((DatabaseObjectInfo)DataObjectAtPath).method().ToString();
+                FillRows(list, entity, new GEst.Expression.Query(entity).Run());
                 Controls.Add(list);
                 return;
             }
             int top = 8;
-            foreach (string field in FieldsOf(sample))
+            foreach (string field in ShownFields(sample, ShowPrimaryKey))
             {
-                if (!ShowPrimaryKey && sample is GEst.Common.BaseObject && ((GEst.Common.BaseObject)sample).Description?.PrimaryKey?.Name == field)
-                    continue;
                 Controls.Add(new Label { Text = field, Left = 8, Top = top + 3, Width = 150 });
                 var box = new DbcTextBox { Name = field, Left = 160, Top = top, Width = 400 };
                 box.SetDataPath(field);
@@ -66,14 +62,9 @@ namespace RaldaVia.Client
                 // a child list: its objects, each opened in its form by a double-click, and "Создать" for a new child
                 var children = (GEst.Common.Collections.ChildList)property.GetValue(sample, null);
                 Controls.Add(new Label { Text = property.Name, Left = 8, Top = top + 3, Width = 150 });
-                var rows = new ListView { Name = property.Name, Left = 160, Top = top, Width = 370, Height = 80, View = View.List };
+                var rows = new ListView { Name = property.Name, Left = 160, Top = top, Width = 370, Height = 80, View = View.Details };
                 var create = new Button { Text = "Создать", Name = property.Name + "Create", Left = 535, Top = top, Width = 60 };
-                System.Action fill = () =>
-                {
-                    rows.Items.Clear();
-                    foreach (GEst.Common.BaseObject child in children)
-                        rows.Items.Add(new ListViewItem(child.ToString()) { Tag = child });
-                };
+                System.Action fill = () => FillRows(rows, null, children);
                 fill();
                 create.Click += (s, e) =>
                 {
@@ -125,11 +116,51 @@ namespace RaldaVia.Client
             return properties;
         }
 
-        /// <summary>The names of the object's field properties (those with a Value).</summary>
+        /// <summary>The names of the fields the form shows of the object: all but its key, unless the key is asked for.</summary>
+        static System.Collections.Generic.List<string> ShownFields(object data, bool withKey)
+        {
+            var fields = FieldsOf(data);
+            if (!withKey && data is GEst.Common.BaseObject)
+                fields.Remove(((GEst.Common.BaseObject)data).Description?.PrimaryKey?.Name);
+            return fields;
+        }
+
+        /// <summary>Fills a list (a list window's, a pick list, a form's child list) with a row per object, kept as its Tag, and
+        /// a column per field and reference the form shows of the entity's objects (those of a child list, else of the first
+        /// object's, where no entity is named): a field's value, a referenced object's first such field's.</summary>
+        internal static void FillRows(ListView list, string entity, System.Collections.IEnumerable objects)
+        {
+            var rows = new System.Collections.Generic.List<object>();
+            foreach (object row in objects)
+                rows.Add(row);
+            var children = objects as GEst.Common.Collections.ChildList;
+            entity = entity ?? (children?.Description as GEst.Description.IChildAttributeDescription)?.RelatedObjectDescription?.Name;
+            object sample = entity != null ? GEst.Common.BaseObject.GetInstance(entity, false) : rows.Count > 0 ? rows[0] : null;
+            var columns = ShownFields(sample, false);
+            columns.AddRange(References(sample).ConvertAll(reference => reference.Name));
+            list.BeginUpdate();
+            list.FullRowSelect = true;
+            list.Items.Clear();
+            list.Columns.Clear();
+            foreach (string column in columns)
+                list.Columns.Add(column, 120);
+            foreach (object row in rows)
+                list.Items.Add(new ListViewItem(columns.ConvertAll(column => CellText(DataBinding.GetValue(row, column))).ToArray()) { Tag = row });
+            list.EndUpdate();
+        }
+
+        /// <summary>A cell's text: a field's value, a referenced object by its first field the form shows.</summary>
+        static string CellText(object value)
+        {
+            var fields = ShownFields(value as GEst.Common.BaseObject, false);
+            return System.Convert.ToString(fields.Count > 0 ? DataBinding.GetValue(value, fields[0]) : value);
+        }
+
+        /// <summary>The names of the object's field properties (those with a Value; not the object's own PrimaryKeyField, its key again).</summary>
         static System.Collections.Generic.List<string> FieldsOf(object data)
         {
             return PropertiesOf(data, property => DataBinding.Property(property.PropertyType, "Value") != null && property.PropertyType != typeof(string)
-                && property.PropertyType != typeof(GEst.Common.Collections.ChildList)).ConvertAll(property => property.Name);
+                && property.PropertyType != typeof(GEst.Common.Collections.ChildList) && property.DeclaringType != typeof(GEst.Common.BaseObject)).ConvertAll(property => property.Name);
         }
     }
 }
