@@ -60,6 +60,22 @@ namespace Tests.ClientStore
         }
 
         [Fact]
+        public void AListWindowsRowShowsTheSavedWorkersName()
+        {
+            string name = "Иванов " + Guid.NewGuid();
+            var worker = (WORKER)BaseObject.GetInstance(WORKER._Entity, true);
+            worker.LastName.Value = name;
+            worker.Save();
+
+            using (var list = new StandardListForm { Parameters = new StandardListFormParameters { Entity = WORKER._Entity } })
+            {
+                list.Show();
+                var row = list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Single(i => worker.PrimaryKey.Equals(((WORKER)i.Tag).PrimaryKey));
+                Assert.Contains(name, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+            }
+        }
+
+        [Fact]
         public void CloseSchetSentByTheClientClosesTheStoredInvoiceWithItsCloseInfo()
         {
             var schet = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true);
