@@ -1,5 +1,6 @@
 // Stand-in for the framework's data-bound controls (GEst.UI.DbcTextBox, DbcNumBox, DbcCheckBox,
-// DbcComboBoxTbl, DbcLinkBox): each shows the field at its data path and writes the user's edits back.
+// DbcComboBoxTbl, DbcLinkBox): each shows the field at its data path and writes the user's edits back (a link box: the
+// object chosen in its entity's list).
 using System;
 using System.Windows.Forms;
 
@@ -148,7 +149,8 @@ namespace GEst.UI
         }
     }
 
-    /// <summary>Shows the object a link field points to; a double click opens that object's form.</summary>
+    /// <summary>Shows the object a link field points to; its pick button chooses the object from the list of the
+    /// field's entity (the type of the property at the data path), a double click opens the linked object's form.</summary>
     public partial class DbcLinkBox : TextBox, IDbcControl
     {
         object data;
@@ -162,6 +164,35 @@ namespace GEst.UI
         public DbcLinkBox()
         {
             ReadOnly = true;
+            // a label drawn as a button: a button's text does not fit into the box's height
+            var pick = new Label { Text = "...", Name = "Pick", Dock = DockStyle.Right, Width = 22, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
+            pick.Paint += (sender, e) => ControlPaint.DrawBorder3D(e.Graphics, pick.ClientRectangle, Border3DStyle.Raised);
+            pick.Click += delegate { Choose(); };
+            Controls.Add(pick);
+        }
+
+        /// <summary>The condition on the objects the list offers (null: all of the entity's).</summary>
+        protected virtual GEst.Expression.ILexem Condition
+        {
+            get { return null; }
+        }
+
+        /// <summary>Opens the entity's list modally and writes the object chosen there into the link field.</summary>
+        public void Choose()
+        {
+            if (data == null)
+                return;   // a box no object is bound to (IntegrationQueueForm's entity type)
+            int last = DataPath.LastIndexOf('.');
+            object owner = last < 0 ? data : DataBinding.Resolve(data, DataPath.Substring(0, last));
+            var link = owner == null ? null : DataBinding.Property(owner.GetType(), DataPath.Substring(last + 1));
+            if (link == null || !link.CanWrite)
+                return;
+            object chosen = GEst.Processes.UI.OpenListProcess.OpenListModal(new GEst.Common.UI.StandardListFormParameters { Entity = (string)link.PropertyType.GetField("_Entity").GetValue(null), Condition = Condition });
+            if (!link.PropertyType.IsInstanceOfType(chosen))
+                return;
+            link.SetValue(owner, chosen, null);
+            RefreshData();
+            Changed?.Invoke(this, EventArgs.Empty);
         }
 
         public void SetDataPath(object path)

@@ -7,5 +7,10 @@ namespace GEst.UI
     public partial class DbcLinkBox2 : DbcLinkBox
     {
         public ILexem HiddenFilter { get; set; }
+
+        protected override ILexem Condition
+        {
+            get { return HiddenFilter; }
+        }
     }
 }

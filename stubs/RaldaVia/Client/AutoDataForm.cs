@@ -1,5 +1,5 @@
 // Stand-in for the framework's generated data form (RaldaVia.Client.AutoDataForm): builds a labelled
-// box for each field of the shown object, a box with a pick button (the entity's list) for each reference and a list
+// box for each field of the shown object, a link box (DbcLinkBox2: a pick button, the entity's list) for each reference and a list
 // of the children with "Создать" (of the list's entity or one derived from it) and a row's commands on right click for each child list, or, for an entity reference, a list of the entity's objects (a row each,
 // read from the store as the list window reads it) with a column per field.
 using System.Reflection;
@@ -44,21 +44,12 @@ namespace RaldaVia.Client
             }
             foreach (PropertyInfo property in References(sample))
             {
-                // a reference: the object it names, chosen from its entity's list
-                var reference = property;
-                Controls.Add(new Label { Text = reference.Name, Left = 8, Top = top + 3, Width = 150 });
-                var shown = new TextBox { Name = reference.Name, Left = 160, Top = top, Width = 370, ReadOnly = true, Text = System.Convert.ToString(reference.GetValue(sample, null)) };
-                var pick = new Button { Text = "...", Left = 535, Top = top, Width = 25 };
-                pick.Click += (s, e) =>
-                {
-                    object chosen = GEst.Processes.UI.OpenListProcess.OpenListModal(new GEst.Common.UI.StandardListFormParameters { Entity = (string)reference.PropertyType.GetField("_Entity").GetValue(null) });
-                    if (!reference.PropertyType.IsInstanceOfType(chosen))
-                        return;
-                    reference.SetValue(sample, chosen, null);
-                    shown.Text = chosen.ToString();
-                };
-                Controls.Add(shown);
-                Controls.Add(pick);
+                // a reference: a link box, the object it names chosen from its entity's list
+                Controls.Add(new Label { Text = property.Name, Left = 8, Top = top + 3, Width = 150 });
+                var link = new DbcLinkBox2 { Name = property.Name, Left = 160, Top = top, Width = 400 };
+                link.SetDataPath(property.Name);
+                Controls.Add(link);
+                Connect(link);
                 top += 26;
             }
             foreach (PropertyInfo property in ChildLists(sample))
