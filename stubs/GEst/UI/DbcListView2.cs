@@ -1,5 +1,6 @@
 // Stand-in for the framework's data-bound object lists (GEst.UI.DbcListView2, VCListViewTT): shows the
-// objects of a collection field; its add and delete buttons raise OnAdd or remove the selected object.
+// objects of a collection field; its add and delete buttons (a VCListViewTT's own with ExternalButtonsEnable) raise
+// OnAdd or remove the selected object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -113,9 +114,41 @@ namespace GEst.UI
     /// <summary>An object list with its own title and buttons.</summary>
     public partial class VCListViewTT : DbcListView2
     {
+        readonly Panel buttons = new Panel { Name = "Buttons", Size = new Size(150, 22), Visible = false };
+        bool externalButtons;
+
+        public VCListViewTT()
+        {
+            var add = new Button { Text = "Добавить", Name = "Add", Bounds = new Rectangle(0, 0, 75, 22) };
+            var delete = new Button { Text = "Удалить", Name = "Delete", Bounds = new Rectangle(75, 0, 75, 22) };
+            SetAddButton(add);
+            SetDelButton(delete);
+            buttons.Controls.Add(add);
+            buttons.Controls.Add(delete);
+            Controls.Add(buttons);
+        }
+
         public Color BackTitleColor { get; set; }
         public string Description { get; set; }
-        public bool ExternalButtonsEnable { get; set; }
+
+        /// <summary>The list shows its own add and delete buttons (in its top right corner), as SetAddButton/SetDelButton's.</summary>
+        public bool ExternalButtonsEnable
+        {
+            get { return externalButtons; }
+            set
+            {
+                externalButtons = value;
+                buttons.Visible = value;
+                buttons.BringToFront();
+            }
+        }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            buttons.Location = new Point(ClientSize.Width - buttons.Width, 0);
+        }
+
         public bool PrintButtonEnable { get; set; }
         public Color ToolTipBackColor { get; set; }
         public string ToolTipText { get; set; }
