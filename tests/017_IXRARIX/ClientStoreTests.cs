@@ -60,6 +60,33 @@ namespace Tests.ClientStore
         }
 
         [Fact]
+        public void AFilePatternsVerificationPatternPickedInItsLinkBoxIsSavedOnTheServer()
+        {
+            var pattern = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, true);
+            pattern.Save();
+            var file = (FILE_PATTERN)BaseObject.GetInstance(FILE_PATTERN._Entity, true);
+            new Process("COMMAND_OPEN_FORM", file).Run();
+            Form host = Ui.OpenForms().Single(f => f.Controls.OfType<ZENDATRA.Client.FilePatternForm>().Any());
+            var link = (DbcLinkBox)host.Controls.Find("VerificationPatternRaldaViaLinkBox", true).Single();
+            // the user's click on the link box's pick button, then the pattern's row chosen in the list it opens
+            var onClick = typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Ui.CloseWindows(() => onClick.Invoke(link.Controls["Pick"], new object[] { EventArgs.Empty }), f =>
+            {
+                var rows = (f as StandardListForm)?.Controls.OfType<ListView>().Single();
+                rows?.Items.Cast<ListViewItem>().Single(i => ((BaseObject)i.Tag).PrimaryKey.Equals(pattern.PrimaryKey)).Selected = true;
+                (f as StandardListForm)?.Choose();
+                return false;
+            });
+            host.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Сохранить").PerformClick();
+            host.Close();
+
+            var stored = (FILE_PATTERN)BaseObject.GetInstance(FILE_PATTERN._Entity, file.PrimaryKey);
+            Assert.Equal(pattern.PrimaryKey, stored.VerificationPattern.PrimaryKey);
+            var storedPattern = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, pattern.PrimaryKey);
+            Assert.Contains(file.PrimaryKey, storedPattern.FilePatterns.Cast<BaseObject>().Select(p => p.PrimaryKey));
+        }
+
+        [Fact]
         public void CloseSchetSentByTheClientClosesTheStoredInvoiceWithItsCloseInfo()
         {
             var schet = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true);
