@@ -41,7 +41,8 @@ namespace Tests.IesClient
             }
         }
 
-        /// <summary>Takes the saves the modules send to the server.</summary>
+        /// <summary>Takes the saves the modules send to the server, and the call centre's ping (sent by its thread at any
+        /// time, so not recorded).</summary>
         class ServerSide : ClientModuleBase
         {
             public static readonly List<Process> Sent = new List<Process>();
@@ -53,7 +54,8 @@ namespace Tests.IesClient
 
             public override void Prepare(Process process, ProcessOutput processOutput)
             {
-                Sent.Add(process);
+                if (process.Name != "BLANK_PROCESS")
+                    Sent.Add(process);
                 process.SendOnServer = false;
             }
         }
