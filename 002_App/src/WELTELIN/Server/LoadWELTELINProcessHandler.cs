@@ -123,9 +123,8 @@ namespace WELTELIN.Server
                                     QueryResult? result = query.Run();
                                     // A file whose name is already recorded in WELTELIN_FILE is
                                     // skipped, so each file name is loaded once. The record is
-                                    // saved before the copy. A copy that throws fails the run,
-                                    // whose transaction takes the record back: the file is loaded
-                                    // again on a later run.
+                                    // saved before the copy. A file whose copy throws keeps its
+                                    // record and is skipped on later runs.
                                     if (result.Count == 0)
                                     {
                                         WELTELIN_FILE? weltelinFile = (WELTELIN_FILE?)BaseObject.GetInstance("WELTELIN.WELTELIN_FILE", true);

@@ -35,8 +35,7 @@ namespace GEst.Server.Processing
                 scope.Complete();
                 scope.Dispose();
                 current = running;
-                var run = running?.Outermost;
-                if (run != null)
+                for (var run = running; run != null; run = run.outer)
                     foreach (var bo in kept)
                         run.priors.Remove(bo);
             }

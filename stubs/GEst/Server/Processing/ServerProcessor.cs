@@ -1,9 +1,10 @@
 // Stands in for the framework's server transaction scope (GEst.Server.Processing.ServerProcessor): one per
 // process run on the server thread (processes run inside it join it); a transaction on the settings' connection string is opened only when a
 // handler asks for one, committed when the run completes and rolled back otherwise. As the store (Apartment.Root) stands in for
-// the database, the outermost run records each object its saves and deletes change there (KernelProcessHandler), as it was:
-// when the run fails they are put back (a new one leaves the store) and the holders it reloaded load again;
-// its commit keeps them and writes the store's data file (Apartment.DataFile.cs).
+// the database, each run records each object its saves and deletes change there (KernelProcessHandler), as it was:
+// when the run fails they are put back (a new one leaves the store) and the holders it reloaded load again. When it
+// completes, a process around it that needs a transaction (Process.NeedTransaction) takes the record over, to put back
+// if it fails itself; with none around it, what the run changed is kept and the store's data file written (Apartment.DataFile.cs).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -21,16 +22,18 @@ namespace GEst.Server.Processing
         private static ServerProcessor current;
 
         private readonly ServerProcessor outer;
+        private readonly RaldaVia.Common.Process process;   // the process run in this scope (none for an isolated one)
         private readonly Dictionary<DbProviderFactory, IDbTransaction> transactions = new Dictionary<DbProviderFactory, IDbTransaction>();
         private bool completed;
-        // the outermost run's record: each object as it was before the run changed it in the store (its fields, and whether it was
+        // the run's record: each object as it was before the run changed it in the store (its fields, and whether it was
         // stored), and the holders the run reloaded
         private readonly Dictionary<BaseObject, Prior> priors = new Dictionary<BaseObject, Prior>();
         private readonly List<IReloadableHolder> reloaded = new List<IReloadableHolder>();
         private bool pending;   // the data file waits for the run (Apartment.RunPending)
 
-        public ServerProcessor()
+        public ServerProcessor(RaldaVia.Common.Process process = null)
         {
+            this.process = process;
             outer = current;
             current = this;
         }
@@ -74,19 +77,42 @@ namespace GEst.Server.Processing
             foreach (var transaction in transactions.Values)
                 transaction.Commit();
             completed = true;
-            if (outer == null)
+            var keeper = Keeper;
+            if (keeper == null)
+            {
                 Settle();
+                return;
+            }
+            foreach (var prior in priors)
+                if (!keeper.priors.ContainsKey(prior.Key))
+                    keeper.priors.Add(prior.Key, prior.Value);
+            keeper.reloaded.AddRange(reloaded.Except(keeper.reloaded));
+            if (pending && keeper.pending)
+                Apartment.RunPending(false);
+            keeper.pending |= pending;
+            priors.Clear();
+            reloaded.Clear();
+            pending = false;
         }
 
-        private ServerProcessor Outermost
+        /// <summary>The nearest run around this one that keeps its record until it is done itself: a process that needs a
+        /// transaction, or an isolated scope.</summary>
+        private ServerProcessor Keeper
         {
-            get { return outer == null ? this : outer.Outermost; }
+            get
+            {
+                for (var run = outer; run != null; run = run.outer)
+                    if (run.process == null || run.process.NeedTransaction)
+                        return run;
+                return null;
+            }
         }
 
         /// <summary>The run's changes to the store are kept or put back: the data file waits for it no more.</summary>
         private void Settle()
         {
             priors.Clear();
+            reloaded.Clear();
             if (pending)
                 Apartment.RunPending(false);
             pending = false;
@@ -96,7 +122,7 @@ namespace GEst.Server.Processing
         /// <summary>A save or delete of the running process is about to change the object in the store.</summary>
         internal static void Changing(BaseObject bo)
         {
-            var run = current?.Outermost;
+            var run = current;
             if (run == null || run.priors.ContainsKey(bo))
                 return;
             if (!run.pending)
@@ -108,7 +134,7 @@ namespace GEst.Server.Processing
         /// <summary>A holder loads its table again while a process runs.</summary>
         internal static void Reloading(IReloadableHolder holder)
         {
-            var run = current?.Outermost;
+            var run = current;
             if (run != null && !run.reloaded.Contains(holder))
                 run.reloaded.Add(holder);
         }
@@ -125,12 +151,13 @@ namespace GEst.Server.Processing
             }
             transactions.Clear();
             current = outer;
-            if (outer == null && !completed)
+            if (!completed)
             {
                 foreach (Prior prior in priors.Values)
                     prior.Restore();
+                var failed = reloaded.ToList();
                 Settle();
-                foreach (IReloadableHolder holder in reloaded)
+                foreach (IReloadableHolder holder in failed)
                 {
                     try
                     {

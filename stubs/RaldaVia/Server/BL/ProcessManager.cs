@@ -3,7 +3,8 @@
 // by ProcessKey (and by type rules on its object), builders (ProcessBase) found by process name (a module's builders
 // take no process for another schema's entity), and the run
 // of one process: Notify(Before), Prepare, Execute (in a transaction when asked), builders, Notify(Commit), Notify(After),
-// then its child processes, all in one ServerProcessor: the run commits when they are done, or fails as a whole.
+// then its child processes, all in one ServerProcessor: the run commits when they are done, or fails as a whole (what it
+// changed in the store is put back; kept once it completes, unless a process around it needs a transaction).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -175,7 +176,7 @@ namespace RaldaVia.Server.BL
                 handler.Notify(NotifyStage.Before, process, output);
             if (process.StopProcessing)
                 return;
-            using (var scope = new ServerProcessor())
+            using (var scope = new ServerProcessor(process))
             {
                 foreach (var handler in found)
                     if (!process.IsAborted)
