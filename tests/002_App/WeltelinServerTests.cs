@@ -200,20 +200,19 @@ namespace Tests.WeltelinServer
         {
             foreach (string file in Directory.GetFiles(Path.Combine(Data, "FIAS")))
                 File.Copy(file, Path.Combine(temp, Path.GetFileName(file)));
-            var recorded = WELTELIN_FILE.GetInstance(true, null);
-            recorded.FileName.Value = "AS_NORMDOC_20180105_1.XML";
-            recorded.Save();
 
-            var process = new Process("LoadWELTELINFiles");
-            process.SetParameterValue("ParamZip", temp);
-            var ex = Assert.ThrowsAny<Exception>(() => process.Run());
-
-            // NORMDOC is skipped; STEAD, next in key order, is recorded and then copied, which needs SQL Server:
-            // the failed run keeps no record of it.
-            Assert.StartsWith("При загрузке справочников ФИАС произошла ошибка", ex.Message);
-            Assert.Equal("Обработка XML-файла AS_STEAD_20180105_1.XML...", process.StatusText);
+            // NORMDOC, first in key order, is recorded and then copied, which needs SQL Server: the failed run keeps
+            // its record, so the next run skips it and goes on to STEAD.
+            foreach (string name in new[] { "AS_NORMDOC_20180105_1.XML", "AS_STEAD_20180105_1.XML" })
+            {
+                var process = new Process("LoadWELTELINFiles");
+                process.SetParameterValue("ParamZip", temp);
+                var ex = Assert.ThrowsAny<Exception>(() => process.Run());
+                Assert.StartsWith("При загрузке справочников ФИАС произошла ошибка", ex.Message);
+                Assert.Equal("Обработка XML-файла " + name + "...", process.StatusText);
+            }
             var names = Apartment.Root.GetObjects(WELTELIN_FILE._Entity).Cast<WELTELIN_FILE>().Select(f => f.FileName.Value);
-            Assert.Equal(new[] { "AS_NORMDOC_20180105_1.XML" }, names);
+            Assert.Equal(new[] { "AS_NORMDOC_20180105_1.XML", "AS_STEAD_20180105_1.XML" }, names);
         }
 
         [Fact]
