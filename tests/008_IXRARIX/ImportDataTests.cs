@@ -109,7 +109,7 @@ namespace Tests.IesServer
 		}
 
 		// A failure in an importer's preparation is written to its load history (result Error, the exception's text)
-		// and thrown again under the process's name; the failed run keeps none of its saves, the history's included.
+		// and thrown again under the process's name; the history it saved stays in the store (the import asked for no transaction).
 		[Fact]
 		public void AFailedImportMarksItsLoadHistoryAsAnError()
 		{
@@ -119,16 +119,14 @@ namespace Tests.IesServer
 				(new ComponentKey("IES", "ImportPackageUnzipProcessHandler"), ServerType("IXRARIX.Server.Handlers.ImportDataHandlers.ImportPackageUnzipProcessHandler")));
 			string notZip = Path.GetTempFileName();
 			File.WriteAllText(notZip, "not an archive");
-			var pio = ImportObject("ImportPackageUnzipProcess", "BAD.ZIP", notZip);
-			var process = new Process("ImportPackageUnzipProcess", pio);
+			var process = new Process("ImportPackageUnzipProcess", ImportObject("ImportPackageUnzipProcess", "BAD.ZIP", notZip));
 
 			var error = Assert.ThrowsAny<Exception>(() => process.Run());
 
 			Assert.Equal("Prepare_ImportPackageUnzipProcess", error.Message);
-			var history = pio.LoadHistory;
+			var history = Assert.IsType<LOAD_HISTORY>(Assert.Single(Apartment.Root.GetObjects(LOAD_HISTORY._Entity)));
 			Assert.Equal((int)LOAD_HISTORY.FileLoadResultS.Error, history.FileLoadResult.Value);
 			Assert.False(history.ErrorDescription.IsNull);
-			Assert.Empty(Apartment.Root.GetObjects(LOAD_HISTORY._Entity));
 			File.Delete(notZip);
 		}
 
