@@ -118,7 +118,7 @@ namespace RaldaVia.Client
 
         /// <summary>Fills a list (a list window's, a pick list, a form's child list) with a row per object, kept as its Tag, and
         /// a column per field and reference the form shows of the entity's objects (those of a child list, else of the first
-        /// object's, where no entity is named): a field's value, a referenced object's first such field's.</summary>
+        /// object's, where no entity is named or it is abstract): a field's value, a referenced object's first such field's.</summary>
         internal static void FillRows(ListView list, string entity, System.Collections.IEnumerable objects)
         {
             var rows = new System.Collections.Generic.List<object>();
@@ -126,7 +126,7 @@ namespace RaldaVia.Client
                 rows.Add(row);
             var children = objects as GEst.Common.Collections.ChildList;
             entity = entity ?? (children?.Description as GEst.Description.IChildAttributeDescription)?.RelatedObjectDescription?.Name;
-            object sample = entity != null ? GEst.Common.BaseObject.GetInstance(entity, false) : rows.Count > 0 ? rows[0] : null;
+            object sample = entity != null && !GEst.Description.ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity).ObjectType.IsAbstract ? GEst.Common.BaseObject.GetInstance(entity, false) : rows.Count > 0 ? rows[0] : null;
             var columns = ShownFields(sample, false);
             columns.AddRange(References(sample).ConvertAll(reference => reference.Name));
             list.BeginUpdate();
