@@ -154,19 +154,22 @@ namespace Tests.IesServer
 			Assert.Empty(Apartment.Root.GetObjects(F002_SMO._Entity));
 		}
 
+		// a group of saves (as IMPORT_XML's under prUndoSaveAllOnError) whose second fails, run by a process that catches the
+		// failure and completes: the group needs a transaction, so neither save is kept
 		[Fact]
-		public void AnObjectSavedByAProcessThatFailsIsNotKept()
+		public void AGroupOfSavesThatFailsKeepsNoneThoughTheProcessAroundItCompletes()
 		{
 			Apartment.ResetRoot();
 			ProcessManager.Clear();
 			ProcessManager.AddHandler(new KernelProcessHandler());
 			ProcessManager.AddHandler((BaseHandler)Activator.CreateInstance(typeof(CoefficentInfo).Assembly.GetType("IXRARIX.Server.Handlers.SaveNotifyHandler", true), true));
+			ProcessManager.AddHandler(new GroupRunner());
 			Process.Runner = new ApplicationServer(new string[0]);
 			((CachedDataHolder<string, List<EXPERTISE_ERROR>>)Activator.CreateInstance(typeof(CoefficentInfo).Assembly.GetType("IXRARIX.Server.ExpertiseErrorsHolder", true), true)).Load();
-			// saved with its Code left empty: the expertise errors' holder, reloaded after the save, cannot key it
+			// the second saved with its Code left empty: the expertise errors' holder, reloaded after the save, cannot key it
 			var error = EXPERTISE_ERROR.GetInstance(true, new Apartment());
 			error.DateAdd.Value = new DateTime(2024, 1, 1);
-			Assert.Throws<ArgumentNullException>(() => new Process("Save", error).Run());
+			new Process("GroupRunner", new List<BaseObject> { NewError(new Apartment(), "1", new DateTime(2024, 1, 1), null), error }).Run();
 			Assert.Empty(Apartment.Root.GetObjects(EXPERTISE_ERROR._Entity));
 		}
 
@@ -216,6 +219,26 @@ namespace Tests.IesServer
 			{
 				lock (Files)
 					Files.Add(process.Object);
+			}
+		}
+
+		/// <summary>Saves its objects in one group and goes on when the group fails.</summary>
+		private class GroupRunner : BaseHandler
+		{
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				return new List<ProcessKey> { new ProcessKey("GroupRunner", null) };
+			}
+
+			public override void Prepare(Process process, ProcessOutput processOutput)
+			{
+				try
+				{
+					GroupProcess.Run(((List<BaseObject>)process.Object).Select(SaveProcess.Create));
+				}
+				catch (ArgumentNullException)
+				{
+				}
 			}
 		}
 
