@@ -27,6 +27,10 @@ namespace GEst.Common.Fields
 		protected override void SetValue(object newValue)
 		{
 			BaseObject old = value as BaseObject;
+			// a link set to another apartment's object of the key it links to keeps the object it links to, the one of
+			// that key its holder's apartment knows (a client's list reads other copies of the form's object)
+			if (newValue is BaseObject linked && linked.Apartment != Owner.Apartment && linked.EqualsTo(old))
+				newValue = old;
 			base.SetValue(newValue);
 			if (old == newValue)
 				return;
