@@ -129,28 +129,6 @@ namespace Tests.ZendatraClient
         }
 
         [Fact]
-        public void AVerificationPatternListsOwnAddButtonRunsItsOnAdd()
-        {
-            var pattern = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, true);
-            Apartment.Root.Add(pattern);   // a stored pattern
-            ClientModulesProcessor.Run(new RaldaVia.Common.Process("COMMAND_OPEN_FORM", pattern));
-            Form host = Ui.OpenForms().Last();
-            var form = host.Controls.OfType<VerificationPatternForm>().Single();
-            var list = form.Controls.Find("FilePatternsDbcListView2", true).Single();
-            // OnAdd: the pattern chosen in the list it opens gets a new load settings row
-            Ui.CloseWindows(() => ((Button)list.Controls.Find("Add", true).Single()).PerformClick(), f =>
-            {
-                var rows = (f as StandardListForm)?.Controls.OfType<ListView>().Single();
-                rows?.Items.Cast<ListViewItem>().Single(i => i.Tag == pattern).Selected = true;
-                (f as StandardListForm)?.Choose();
-                return false;
-            });
-            host.Dispose();   // unsaved, without the question
-            Assert.Same(pattern, ((LOAD_SETTINGS_PATTERNS)pattern.LoadSettingsPatternss.Single()).VerificationPattern);
-            Assert.True(form.IsDirty);
-        }
-
-        [Fact]
         public void HistoryCommandsShowTheChangesAndOpenTheRecordedObjectsForm()
         {
             var queue = (INTEGRATION_QUEUE)BaseObject.GetInstance(INTEGRATION_QUEUE._Entity, true);

@@ -103,6 +103,29 @@ namespace Tests.ClientStore
         }
 
         [Fact]
+        public void ARowAddedByAVerificationPatternListsOwnAddButtonIsSavedWithThePatternPicked()
+        {
+            var pattern = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, true);
+            pattern.Save();
+            new Process("COMMAND_OPEN_FORM", BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, pattern.PrimaryKey)).Run();
+            Form host = Ui.OpenForms().Single(f => f.Controls.OfType<ZENDATRA.Client.VerificationPatternForm>().Any());
+            var list = host.Controls.Find("FilePatternsDbcListView2", true).Single();
+            // OnAdd: the shown pattern chosen in the list it opens, another copy of it read from the server
+            Ui.CloseWindows(() => ((Button)list.Controls.Find("Add", true).Single()).PerformClick(), f =>
+            {
+                var rows = (f as StandardListForm)?.Controls.OfType<ListView>().Single();
+                rows?.Items.Cast<ListViewItem>().Single(i => ((BaseObject)i.Tag).PrimaryKey.Equals(pattern.PrimaryKey)).Selected = true;
+                (f as StandardListForm)?.Choose();
+                return false;
+            });
+            host.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Сохранить").PerformClick();
+            host.Close();
+
+            var stored = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, pattern.PrimaryKey);
+            Assert.Equal(pattern.PrimaryKey, ((LOAD_SETTINGS_PATTERNS)stored.LoadSettingsPatternss.Single()).VerificationPattern.PrimaryKey);
+        }
+
+        [Fact]
         public void CloseSchetSentByTheClientClosesTheStoredInvoiceWithItsCloseInfo()
         {
             var schet = (OMS_SCHET)BaseObject.GetInstance(OMS_SCHET._Entity, true);
