@@ -49,7 +49,7 @@ namespace RaldaVia.Client
         }
 
         /// <summary>A right click on a row of the list shows the row object's commands in the context (a list window's,
-        /// a form's child list); once one has run, afterRun (if any) follows.</summary>
+        /// a form's child list); once one has run, or failed, afterRun (if any) follows.</summary>
         internal static void AddContextCommands(ListView rows, System.Func<string> context, System.Action afterRun)
         {
             rows.ContextMenuStrip = new ContextMenuStrip();
@@ -59,10 +59,7 @@ namespace RaldaVia.Client
                 items.Clear();
                 var data = rows.SelectedItems.Count == 0 ? null : rows.SelectedItems[0].Tag as BaseObject;
                 if (data != null)
-                    AddCommands(items, data, context(), CommandsRequestType.ListContextMenu, null);
-                if (afterRun != null)
-                    foreach (ToolStripItem item in items)
-                        item.Click += delegate { afterRun(); };   // once the command ran: it may have changed its object
+                    AddCommands(items, data, context(), CommandsRequestType.ListContextMenu, null, afterRun);
                 e.Cancel = items.Count == 0;
             };
         }
@@ -70,7 +67,7 @@ namespace RaldaVia.Client
         /// <summary>An item per command of the object in the context, each running its process on the object (a form's
         /// toolbar, a list's context menu): the standard open, new and delete are left out (a list's own buttons open and
         /// create), save is the data form's given.</summary>
-        internal static void AddCommands(ToolStripItemCollection items, BaseObject data, string context, CommandsRequestType requestType, RaldaViaDataForm dataForm)
+        internal static void AddCommands(ToolStripItemCollection items, BaseObject data, string context, CommandsRequestType requestType, RaldaViaDataForm dataForm, System.Action afterRun = null)
         {
             foreach (Command command in data.GetCommands(context, requestType))
             {
@@ -84,7 +81,8 @@ namespace RaldaVia.Client
                         items.Add(command.Caption, null, delegate { dataForm.Save(); });
                     continue;
                 }
-                items.Add(command.Caption, null, delegate { new Process(processCommand.ProcessName, data).Run(); });
+                // once the command ran, or failed on the server: it may have changed its object
+                items.Add(command.Caption, null, delegate { try { new Process(processCommand.ProcessName, data).Run(); } finally { afterRun?.Invoke(); } });
             }
         }
 
