@@ -86,13 +86,7 @@ namespace Tests.ClientStore
             var link = (DbcLinkBox)host.Controls.Find("VerificationPatternRaldaViaLinkBox", true).Single();
             // the user's click on the link box's pick button, then the pattern's row chosen in the list it opens
             var onClick = typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            Ui.CloseWindows(() => onClick.Invoke(link.Controls["Pick"], new object[] { EventArgs.Empty }), f =>
-            {
-                var rows = (f as StandardListForm)?.Controls.OfType<ListView>().Single();
-                rows?.Items.Cast<ListViewItem>().Single(i => ((BaseObject)i.Tag).PrimaryKey.Equals(pattern.PrimaryKey)).Selected = true;
-                (f as StandardListForm)?.Choose();
-                return false;
-            });
+            Ui.CloseWindows(() => onClick.Invoke(link.Controls["Pick"], new object[] { EventArgs.Empty }), f => ChooseRow(f, pattern.PrimaryKey));
             host.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Сохранить").PerformClick();
             host.Close();
 
@@ -100,6 +94,15 @@ namespace Tests.ClientStore
             Assert.Equal(pattern.PrimaryKey, stored.VerificationPattern.PrimaryKey);
             var storedPattern = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, pattern.PrimaryKey);
             Assert.Contains(file.PrimaryKey, storedPattern.FilePatterns.Cast<BaseObject>().Select(p => p.PrimaryKey));
+        }
+
+        /// <summary>In the pick list that opened, the row of the object of that key chosen.</summary>
+        static bool ChooseRow(Form f, object key)
+        {
+            var rows = (f as StandardListForm)?.Controls.OfType<ListView>().Single();
+            rows?.Items.Cast<ListViewItem>().Single(i => ((BaseObject)i.Tag).PrimaryKey.Equals(key)).Selected = true;
+            (f as StandardListForm)?.Choose();
+            return false;
         }
 
         [Fact]
@@ -111,13 +114,7 @@ namespace Tests.ClientStore
             Form host = Ui.OpenForms().Single(f => f.Controls.OfType<ZENDATRA.Client.VerificationPatternForm>().Any());
             var list = host.Controls.Find("FilePatternsDbcListView2", true).Single();
             // OnAdd: the shown pattern chosen in the list it opens, another copy of it read from the server
-            Ui.CloseWindows(() => ((Button)list.Controls.Find("Add", true).Single()).PerformClick(), f =>
-            {
-                var rows = (f as StandardListForm)?.Controls.OfType<ListView>().Single();
-                rows?.Items.Cast<ListViewItem>().Single(i => ((BaseObject)i.Tag).PrimaryKey.Equals(pattern.PrimaryKey)).Selected = true;
-                (f as StandardListForm)?.Choose();
-                return false;
-            });
+            Ui.CloseWindows(() => ((Button)list.Controls.Find("Add", true).Single()).PerformClick(), f => ChooseRow(f, pattern.PrimaryKey));
             host.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Сохранить").PerformClick();
             host.Close();
 
