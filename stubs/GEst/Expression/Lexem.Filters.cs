@@ -1,5 +1,5 @@
 // Stand-in for the framework's lexem members the saved filters use (GEst.Expression): a lexem's alias, its copy,
-// its XML form (like XmlHRSerializer, the XML form of expressions is not rebuilt) and a criteria's items.
+// its XML form (XmlHRSerializer's) and a criteria's items.
 using System;
 using System.Collections;
 using System.IO;
@@ -14,7 +14,7 @@ namespace GEst.Expression
 
 		public string Xml
 		{
-			get { throw new NotSupportedException("Запись выражений в XML не поддерживается"); }
+			get { return XmlHRSerializer.WriteString(this); }
 		}
 
 		/// <summary>A deep copy: changing it leaves this lexem as it is.</summary>

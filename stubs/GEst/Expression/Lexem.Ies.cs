@@ -1,6 +1,6 @@
 // Stand-in for the framework's expression evaluation (GEst.Expression), members the IES entities (013)
-// call: a path evaluates to the value the object holds along it, a constant to itself; steps here
-// carry no call parameters.
+// call: a path evaluates to the value the object holds along it, a constant to itself, a condition to whether
+// the object meets it; steps here carry no call parameters.
 using System;
 using System.Linq;
 using GEst.Common;
@@ -11,6 +11,8 @@ namespace GEst.Expression
 	{
 		public virtual object Evaluate(object mainObj)
 		{
+			if (this is ICondition condition)
+				return condition.Matches(mainObj as BaseObject);
 			throw new NotSupportedException("Выражение " + GetType().Name + " не вычисляется");
 		}
 	}
@@ -68,18 +70,6 @@ namespace GEst.Expression
 	{
 		public LexemList(params ILexem[] items) : this((System.Collections.Generic.IEnumerable<ILexem>)items)
 		{
-		}
-	}
-
-	/// <summary>
-	/// Stand-in for the framework's human-readable XML form of expressions: the expression language
-	/// is not rebuilt, so stored expression text cannot be read back.
-	/// </summary>
-	public static partial class XmlHRSerializer
-	{
-		public static ILexem ReadString(string text)
-		{
-			throw new NotSupportedException("Чтение выражений из XML не поддерживается");
 		}
 	}
 }

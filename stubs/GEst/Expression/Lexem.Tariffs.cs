@@ -1,7 +1,8 @@
 // Stands in for the framework's expression members that IES.Server's tariff agreements and value groups call
 // (GEst.Expression): the aggregates of a value query (Minimum, Maximum), a sort direction, a path read against
 // an entity and joined to another, variables kept in an evaluation's parameter table, a string-valued
-// evaluation and the caption text of an expression; a paths collection's XML form is not rebuilt (as Lexem.Xml).
+// evaluation and the caption text of an expression; a paths collection's XML form (as Lexem.Xml), read back as a
+// lexem whose value on an object is its paths' values.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,6 +75,16 @@ namespace GEst.Expression
 		}
 	}
 
+	/// <summary>A paths collection read back from its XML form: LexemProcessor.ParseXml gives it as a lexem.</summary>
+	[Serializable]
+	internal partial class PathsLexem : PathsCollection, ILexem
+	{
+		public object Evaluate(object mainObj)
+		{
+			return this.Select(path => path.Evaluate(mainObj)).ToList();
+		}
+	}
+
 	public partial class PathsCollection
 	{
 		public PathsList ToPathsList()
@@ -81,10 +92,10 @@ namespace GEst.Expression
 			return new PathsList(this.Cast<ILexem>().ToArray());
 		}
 
-		/// <summary>The XML form, as Lexem.Xml (not rebuilt).</summary>
+		/// <summary>The XML form, as Lexem.Xml.</summary>
 		public string Xml
 		{
-			get { throw new NotSupportedException("Запись выражений в XML не поддерживается"); }
+			get { return XmlHRSerializer.WriteString(this); }
 		}
 	}
 

@@ -1,7 +1,7 @@
 // Stand-in for the framework's expression language (GEst.Expression: LexemProcessor, UserQueryOperand,
-// LexemExtensions, Lexem.CanEvaluate). A plain stand-in: the language's parser and its stored XML form are
-// not rebuilt (they would outgrow every caller), so ParseXml reads no stored expression, as
-// XmlHRSerializer.ReadString; what works on built expressions (paths, constants, criteria) is real.
+// LexemExtensions, Lexem.CanEvaluate). A plain stand-in: the language's text parser is not rebuilt (it would
+// outgrow every caller); ParseXml reads the stored XML form back (XmlHRSerializer.ReadString); what works on
+// built expressions (paths, constants, criteria) is real.
 using System;
 using System.Collections.Generic;
 using System.Linq;
