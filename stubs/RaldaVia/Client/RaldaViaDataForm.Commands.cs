@@ -55,7 +55,7 @@ namespace RaldaVia.Client
             }
         }
 
-        /// <summary>A window closed with changes asks whether to save them; a save that fails keeps it open.</summary>
+        /// <summary>A window closed with changes asks whether to save them; a save that fails, or throws, keeps it open.</summary>
         void OnHostClosing(object sender, FormClosingEventArgs e)
         {
             if (e.Cancel || !IsDirty || ForceReadOnly || !(Data is BaseObject))
@@ -63,7 +63,15 @@ namespace RaldaVia.Client
             switch (MessageBox.Show(this, "Сохранить изменения?", FindForm().Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
             {
                 case DialogResult.Yes:
-                    e.Cancel = !Save();
+                    try
+                    {
+                        e.Cancel = !Save();
+                    }
+                    catch (Exception ex)
+                    {
+                        e.Cancel = true;
+                        RaldaVia.Logging.RaldaViaLogManager.LogException(ex);
+                    }
                     break;
                 case DialogResult.Cancel:
                     e.Cancel = true;
