@@ -36,6 +36,24 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void AFormWhoseSaveThrowsOnClosingWithYesShowsTheErrorStaysOpenAndAsksAgain()
+        {
+            var form = new CriteriaItemLexemForm { Data = CRITERIA_ITEM_LEXEM.GetInstance(true, new Apartment()) };
+            var host = (Form)RaldaVia.Client.Utility.ShowForm(null, form, null, false);
+            form.Controls.Find("Condition", true).Single().Text = "x";   // a condition its validation cannot read
+            // the window's close, each box it shows answered with the button named
+            List<string> Close(string answer) => Ui.CloseWindows(host.Close, f =>
+            {
+                f.Controls.OfType<Button>().SingleOrDefault(b => b.Text == answer)?.PerformClick();
+                return f.Modal;
+            });
+            Assert.StartsWith("Ошибка|", Close("Yes").Last());   // the question, then the error
+            Assert.True(host.Visible);
+            Assert.Contains("Сохранить изменения?", Assert.Single(Close("No")));   // asked again
+            Assert.False(host.Visible);
+        }
+
+        [Fact]
         public void ButtonsFormAnswersThePlaceOfThePressedButton()
         {
             var form = new ButtonsForm("Формирование акта счёта", "Сформировать новый акт с новым именем",
