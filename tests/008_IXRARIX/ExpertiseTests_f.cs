@@ -187,5 +187,25 @@ namespace Tests.IesServer
 
 			Assert.Same(newer, mo.GetAttribute(F003_MO.sipConract));
 		}
+
+		// The MEK's lexem criterion (ResolversParse makes a LexemResolver of each item): its Condition, written with
+		// Lexem.Xml as a user's stored criterion keeps it, is read back and selects the case whose SL_ID it names only.
+		[Fact]
+		public void ALexemCriterionReadBackFromItsXmlSelectsOnlyTheCaseItNames()
+		{
+			var item = CRITERIA_ITEM_LEXEM.GetInstance(true, new Apartment());
+			item.Condition.Value = new Criterion(new Path(SCHET_SLUCH.siaSL_ID), new ConstOperand("SL-1")).Xml;
+			var resolver = new IXRARIX.Server.Expertise.LexemResolver(item, null);
+			resolver.CollectRequiredAttributes(new PathsCollection(), null);
+			bool Selects(string slId)
+			{
+				var sluch = OMS_SCHET_SLUCH.GetInstance(true, new Apartment());
+				sluch.SL_ID.Value = slId;
+				return resolver.Evaluate(sluch, out _);
+			}
+
+			Assert.True(Selects("SL-1"));
+			Assert.False(Selects("SL-2"));
+		}
 	}
 }
