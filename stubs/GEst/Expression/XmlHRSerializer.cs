@@ -4,7 +4,7 @@
 // by the name and namespace RegisterType gives them, other types outside GEst.Expression by their full name), its
 // fields are attributes (plain values) or child elements (an object, a value of any type, a list's items); a value
 // of any type is an element named by its type (String, Int32, Decimal, DateTime, ...; Array, Null). E.g. SL_ID = '7':
-//   <Criterion Operator="Equal" Not="false"><Left><Path><steps><StepString Name="SL_ID" /></steps></Path></Left>
+//   <Criterion Operator="Eq" Not="False"><Left><Path OwnerQueryLevel="0"><steps><StepString Name="SL_ID" /></steps></Path></Left>
 //   <Right><ConstOperand><Value><String>7</String></Value></ConstOperand></Right></Criterion>
 using System;
 using System.Collections;
