@@ -1,4 +1,5 @@
-// Stand-in for the framework's entity RaldaVia.LEXEM_PARAMETER (Параметр лексемы): the base of named parameters (NSI_UPDATE_PARAMETERS); only the name the project reads.
+// Stand-in for the framework's entity RaldaVia.LEXEM_PARAMETER (Параметр лексемы): the base of named parameters (NSI_UPDATE_PARAMETERS); its key
+// (a parameter a form adds is saved and kept in the store) and only the name the project reads.
 using System;
 using System.Runtime.Serialization;
 using GEst.Common;
@@ -20,6 +21,9 @@ namespace RaldaVia.Entities
 		protected LEXEM_PARAMETER(SerializationInfo info, StreamingContext context) : base(info, context) { }
 		protected override BaseObject KernelGetObject(IObjectDescription od, Apartment apartment, object pkValue) { return new LEXEM_PARAMETER(od, apartment, pkValue); }
 		protected override BaseObject KernelGetObject() { return new LEXEM_PARAMETER(DataName); }
+
+		public const string aLexemParameterID = "LexemParameterID";
+		public GuidField LexemParameterID { get { return (GuidField)Fields[aLexemParameterID]; } }
 
 		public const string aParamName = "ParamName";
 		public static readonly StepString siaParamName = new StepString(aParamName);
