@@ -34,7 +34,7 @@ namespace GEst.Common
 
 			public BaseObject Create(string entity = null)
 			{
-				bool derived = entity != null && ObjectDescriptionHelper.CurrentSet.IsRegistered(entity) && IsInheritedFrom(entity, description.Name, true);
+				bool derived = entity != null && ObjectDescriptionHelper.CurrentSet.IsRegistered(entity) && IsInheritedFrom(description.Name, entity);
 				return (apartment ?? new Apartment()).GetInstance(derived ? entity : description.Name, isNew);
 			}
 		}

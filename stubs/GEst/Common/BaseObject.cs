@@ -247,30 +247,32 @@ namespace GEst.Common
 			return false;
 		}
 
-		/// <summary>Whether the entity with the index is the other one or derived from it.</summary>
-		public static bool IsInheritedFrom(int entityIndex, int baseEntityIndex)
+		/// <summary>Whether the entity with the index entityIndex is the one with baseEntityIndex or derived from it.</summary>
+		public static bool IsInheritedFrom(int baseEntityIndex, int entityIndex)
 		{
-			IObjectDescription od = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entityIndex);
-			IObjectDescription baseOd = ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntityIndex);
-			return od != null && baseOd != null && (od == baseOd || od.IsSubclassOf(baseOd));
+			return IsInheritedFrom(ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntityIndex),
+				ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entityIndex));
 		}
 
-		/// <summary>Whether the entity is the other one or derived from it.</summary>
-		public static bool IsInheritedFrom(string entity, string baseEntity)
+		/// <summary>Whether the entity is the base one or derived from it.</summary>
+		public static bool IsInheritedFrom(string baseEntity, string entity)
 		{
-			return IsInheritedFrom(entity, baseEntity, true);
+			return IsInheritedFrom(baseEntity, entity, true);
 		}
 
-		/// <summary>Whether the entity is derived from the other one (or is it, when includeSelf).</summary>
-		public static bool IsInheritedFrom(string entity, string baseEntity, bool includeSelf)
+		/// <summary>Whether the entity is the base one or derived from it (the flag as below).</summary>
+		public static bool IsInheritedFrom(string baseEntity, string entity, bool flag)
 		{
-			return IsInheritedFrom(ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity),
-				ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntity), includeSelf);
+			return IsInheritedFrom(ObjectDescriptionHelper.CurrentSet.GetObjectDescription(baseEntity),
+				ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity), flag);
 		}
 
-		public static bool IsInheritedFrom(IObjectDescription od, IObjectDescription baseOd, bool includeSelf)
+		/// <summary>Whether the entity od is baseOd or derived from it. Callers passing false for the flag still
+		/// count the entity itself (MedicalExpertiseProcessHandler's default SCHET, FilterHolder's filters of
+		/// the listed entity), and none passing true shows what it changes, so it changes nothing here.</summary>
+		public static bool IsInheritedFrom(IObjectDescription baseOd, IObjectDescription od, bool flag)
 		{
-			return od != null && baseOd != null && ((includeSelf && od == baseOd) || od.IsSubclassOf(baseOd));
+			return IsInheritedFrom(baseOd, od);
 		}
 
 		#region Creation

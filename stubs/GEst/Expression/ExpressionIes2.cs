@@ -53,7 +53,7 @@ namespace GEst.Expression
 		public bool Matches(BaseObject bo)
 		{
 			return Not != Operand.Values(bo, Path).OfType<BaseObject>().Any(child =>
-				(EntityName == null || BaseObject.IsInheritedFrom(child.DataName, EntityName, true)) && Operand.Matches(Condition, child));
+				(EntityName == null || BaseObject.IsInheritedFrom(EntityName, child.DataName)) && Operand.Matches(Condition, child));
 		}
 	}
 }

@@ -39,7 +39,7 @@ namespace GEst.Expression
 
 		public bool Matches(BaseObject bo)
 		{
-			return ((EntityName == null || BaseObject.IsInheritedFrom(bo.DataName, EntityName, true))
+			return ((EntityName == null || BaseObject.IsInheritedFrom(EntityName, bo.DataName))
 				&& Operand.Matches(Condition, bo)) != Not;
 		}
 	}
