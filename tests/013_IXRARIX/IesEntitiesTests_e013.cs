@@ -98,6 +98,29 @@ namespace Tests.IesEntities
 		}
 	
 		[Fact]
+		public void CriteriaGroupOnInvoicesIsRefusedWithoutCaseItems()
+		{
+			var apartment = new Apartment();
+			var schema = RaldaVia.Entities.SCHEMAS.GetInstance(true, apartment);
+			schema.Name.Value = "IES";
+			RaldaVia.Entities.ENTITIES Entity(string name)
+			{
+				var entity = RaldaVia.Entities.ENTITIES.GetInstance(true, apartment);
+				entity.EntName.Value = name;
+				entity.Schema = schema;
+				return entity;
+			}
+			CRITERIA_GROUP group = CRITERIA_GROUP.GetInstance(true, apartment);
+			group.Entities = Entity("OMS_SCHET");
+
+			group.ItemEntity = Entity("OMS_SCHET_ZAP");
+			Assert.Equal("Сущность метаданных элементов должна соответствовать сущности метаданных",
+				group.Validate(new ValidationContext())[group, CRITERIA_GROUP.sipItemEntity]);
+			group.ItemEntity = Entity("OMS_SCHET_SLUCH");
+			Assert.Null(group.Validate(new ValidationContext())[group, CRITERIA_GROUP.sipItemEntity]);
+		}
+	
+		[Fact]
 		public void TimestampsConvertToUnixTimeAndBack()
 		{
 			var timestamp = new IXRARIX.Expression.UnixTimeToTimestamp(new GEst.Expression.LexemList(new GEst.Expression.ConstOperand(0L))).Evaluate(null);
