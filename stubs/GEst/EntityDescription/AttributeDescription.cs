@@ -45,6 +45,8 @@ namespace GEst.EntityDescription
 		}
 
 		private static readonly string[] prefixes = { "ch", "a", "p", "c", "l" };
+		private static readonly Type[] valueFields = { typeof(GuidField), typeof(IntField), typeof(ShortField), typeof(ByteField),
+			typeof(LongField), typeof(BoolField), typeof(DateTimeField), typeof(DecimalField), typeof(DoubleField) };
 
 		/// <summary>The description of the attribute a constant names, e.g. aName = "Name" (null if it names none).</summary>
 		internal static AttributeDescription FromConstant(ObjectDescription owner, FieldInfo fi)
@@ -85,6 +87,10 @@ namespace GEst.EntityDescription
 						return new ParentAttributeDescription(owner, value, propertyType);
 					Type fieldType = propertyType != null && typeof(ObjectField).IsAssignableFrom(propertyType) && !propertyType.IsAbstract
 						&& !typeof(ChildList).IsAssignableFrom(propertyType) ? propertyType : typeof(StringField);
+					// one read by a plain value property (int? IDCASE) holds that type's field (IntField)
+					Type valueType = propertyType == null ? null : Nullable.GetUnderlyingType(propertyType) ?? propertyType;
+					if (valueType != null && valueType.IsValueType)
+						fieldType = valueFields.FirstOrDefault(t => t.BaseType.GetGenericArguments()[0] == valueType) ?? fieldType;
 					if (fieldType == typeof(ChoiceField))
 						return new ChoiceAttributeDescription(owner, value);
 					return new ValueAttributeDescription(owner, value, fieldType) { IsLexem = prefix == "l" };
