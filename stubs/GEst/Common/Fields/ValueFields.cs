@@ -1,6 +1,7 @@
 // Stand-ins for the framework's typed fields (GEst.Common.Fields): one class per attribute type,
 // each keeping its value on the object; ParentField holds a link to another object.
 using System;
+using System.Linq;
 using GEst.Common.Collections;
 
 namespace GEst.Common.Fields
@@ -41,7 +42,13 @@ namespace GEst.Common.Fields
 			if (old != null && old.Fields.Contains(childName))
 				((ChildList)old.Fields[childName]).RemoveQuiet(Owner);
 			if (newValue is BaseObject parent && parent.Fields.Contains(childName))
-				((ChildList)parent.Fields[childName]).AddQuiet(Owner);
+			{
+				// a copy of this stored object read with the parent (a client's reads are copies) gives way to it
+				var children = (ChildList)parent.Fields[childName];
+				foreach (BaseObject copy in children.Where(c => c != Owner && !Owner.IsNew && c.EqualsTo(Owner)))
+					children.RemoveQuiet(copy);
+				children.AddQuiet(Owner);
+			}
 		}
 	}
 
