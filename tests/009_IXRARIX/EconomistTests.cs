@@ -176,6 +176,20 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void AnActItemOpensItsCaseWhoseRecordsListShowsTheirIdcase()
+        {
+            var item = Stored<SCHET_ACT_ITEM>(SCHET_ACT_ITEM._Entity, Guid.NewGuid());
+            item.SchetSluchAccomplished = Stored<SCHET_SLUCH_ACCOMPLISHED>(SCHET_SLUCH_ACCOMPLISHED._Entity, Guid.NewGuid());
+            var sluch = Stored<OMS_SCHET_SLUCH>(OMS_SCHET_SLUCH._Entity, Guid.NewGuid());
+            sluch.SchetSluchAccomplished = item.SchetSluchAccomplished;
+            sluch.SetAttribute(SCHET_SLUCH.aIDCASE, 1);
+            ListView rows = null;
+            Ui.CloseWindows(() => new Process("COMMAND_OPEN_FORM", item).Run(), form => (rows = rows ?? form.Controls.Find("SchetSluchs", true).OfType<ListView>().FirstOrDefault()) != null || form.Modal);
+            var column = rows.Columns.Cast<ColumnHeader>().Single(c => c.Text == "IDCASE").Index;
+            Assert.Equal("1", rows.Items.Cast<ListViewItem>().Single().SubItems[column].Text);
+        }
+
+        [Fact]
         public void IncomingMtrInvoicesFromMedicalOrganisationsListOnlyThoseNotWithheld()
         {
             var invoices = Enumerable.Range(0, 3).Select(i => MTR_SCHET_LPU.GetInstance(true)).ToList();
