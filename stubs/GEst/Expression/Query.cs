@@ -104,8 +104,9 @@ namespace GEst.Expression
 					result = left.Any(l => right.Any(r => Operand.Compare(l, r) == 0));
 					break;
 				case CriterionOperator.IsObjectType:
-					result = left.OfType<BaseObject>().Any(l => right.Any(r => l.DataName == Convert.ToString(r)
-						|| (l.Description?.IsSubclassOf(ObjectDescriptionHelper.CurrentSet.GetObjectDescription(Convert.ToString(r))) ?? false)));
+					// the left side is an object or its entity's name (the step BaseObject.SSObjectTypeID)
+					result = left.Any(l => right.Any(r => ((l as BaseObject)?.DataName ?? l as string) == Convert.ToString(r)
+						|| (((l as BaseObject)?.Description ?? ObjectDescriptionHelper.CurrentSet.GetObjectDescription(l as string))?.IsSubclassOf(ObjectDescriptionHelper.CurrentSet.GetObjectDescription(Convert.ToString(r))) ?? false)));
 					break;
 				case CriterionOperator.Like:
 					result = left.Any(l => right.Any(r => Operand.Like(Convert.ToString(l), Convert.ToString(r))));
