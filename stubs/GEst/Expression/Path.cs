@@ -121,11 +121,11 @@ namespace GEst.Expression
 			this.Add(other);
 		}
 
-		/// <summary>A collection holding one path made of the steps.</summary>
+		/// <summary>A collection holding one path made of the steps (a path given among them gives its steps).</summary>
 		public PathsCollection(params ILexem[] steps) : this()
 		{
 			if (steps.Length > 0)
-				Add(new Path(steps));
+				Add(new Path(steps.SelectMany(step => step as Path ?? (IEnumerable<ILexem>)new[] { step })));
 		}
 
 		private PathsCollection(List<Path> paths, ILexem[] prefix)
