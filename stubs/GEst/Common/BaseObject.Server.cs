@@ -38,14 +38,16 @@ namespace GEst.Common
             var stored = PrimaryKey == null ? null : Apartment.Root.Find(Description, PrimaryKey);
             if (stored == null || stored == this)
                 return;
+            // a path names the attribute of its first step (after the entity casts): the objects it leads to are the store's own
+            bool named(ObjectField field, Path p) => p.SkipWhile(s => s is StepAs).FirstOrDefault()?.ToString() == field.Name;
             foreach (ObjectField field in stored.Fields)
             {
-                if (field is ChildList children && FetchAttributes.Any(p => p.ToString() == field.Name))
+                if (field is ChildList children && FetchAttributes.Any(p => named(field, p)))
                     foreach (BaseObject child in children)
                         ((ChildList)Fields[field.Name]).AddQuiet(child);
                 if (field is ChildList || !field.IsAssigned)
                     continue;
-                if (FetchAttributes.Count > 0 && !FetchAttributes.Any(p => p.ToString() == field.Name || p.ToString() == Step.All.Name))
+                if (FetchAttributes.Count > 0 && !FetchAttributes.Any(p => named(field, p) || p.ToString() == Step.All.Name))
                     continue;
                 if (refresh || !Fields[field.Name].IsAssigned)
                     Fields[field.Name].Value = field.Value;
