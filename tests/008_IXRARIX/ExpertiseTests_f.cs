@@ -170,6 +170,65 @@ namespace Tests.IesServer
 			Assert.Contains(check.innerListItem, i => i.Name == "КУС" && i.StepValue == 1115.00m.ToString());
 		}
 
+		/// <summary>A case's cost (ExpertiseOneSluchProcess, the case sent by its key as the client sends it) runs the
+		/// stored value group of its tariff check only for the case that meets the group's condition, kept with Lexem.Xml.</summary>
+		[Fact]
+		public void ACaseCostRunsTheStoredValueGroupWhoseConditionTheCaseMeets()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			var store = new Apartment();
+			var agreement = (TARIFF_AGREEMENT)store.GetInstance(TARIFF_AGREEMENT._Entity, true);
+			agreement.DateBegin.Value = new DateTime(2026, 1, 1);
+			agreement.ConfigurationType.Value = 1;
+			agreement.TariffSection = (TARIFF_SECTION)store.GetInstance(TARIFF_SECTION._Entity, true);
+			var group = (TARIFF_VALUE_GROUP)store.GetInstance(TARIFF_VALUE_GROUP._Entity, true);
+			group.TariffAgreement = agreement;
+			group.Name.Value = "Base";
+			group.Priority.Value = 1;
+			group.Entities = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, store);
+			group.CalcLexem.Value = new Path(SCHET_SLUCH.siaSUMV).Xml;
+			group.ConditionLexem.Value = new Criterion(new Path(SCHET_SLUCH.siaKD), new ConstOperand(0), CriterionOperator.More).Xml;
+			group.TariffParameters.Value = new LexemList(new UserQueryOperand(DataType.Xml) { Name = "KOEF", Value = new Path(SCHET_SLUCH.siaKD) }).Xml;
+			group.ParametersPaths.Value = new PathsCollection(SCHET_SLUCH.siaKD).Xml;
+			var criteria = (CRITERIA_GROUP)store.GetInstance(CRITERIA_GROUP._Entity, true);
+			criteria.IsActive.Value = true;
+			criteria.ExpertiseType.Value = (int)IXRARIX.Server.Expertise.ExpertiseType.Material;
+			criteria.Entities = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription("IES.SCHET").Index, store);
+			var item = (CRITERIA_ITEM_TARIFF)store.GetInstance(CRITERIA_ITEM_TARIFF._Entity, true);
+			item.CriteriaGroup = criteria;
+			item.TariffAgreement = agreement;
+			var zap = (OMS_SCHET_ZAP)store.GetInstance(OMS_SCHET_ZAP._Entity, true);
+			zap.Schet = (OMS_SCHET)store.GetInstance(OMS_SCHET._Entity, true);
+			Guid Case(int kd)
+			{
+				var sluch = (SCHET_SLUCH)store.GetInstance(OMS_SCHET_SLUCH._Entity, true);
+				sluch.SchetZap = zap;
+				sluch.KD.Value = kd;
+				return sluch.SchetSluchID.Value;
+			}
+			Guid days = Case(3), none = Case(0);
+			store.Commit();
+			var starter = new ModuleStarter();
+			var server = typeof(IXRARIX.Server.Expertise.IResolver).Assembly;
+			starter.AddComponent(new ComponentKey("IES", "TariffValueGroupsHolder"), server.GetType("IXRARIX.Server.Holders.TariffValueGroupsHolder", true));
+			starter.AddComponent(new ComponentKey("IES", "ExpertiseOneSluchProcessHandler"), server.GetType("IXRARIX.Server.ExpertiseOneSluchProcessHandler", true));
+			starter.StartSchemas();
+			ProcessManager.Start();
+			Process.Runner = new ApplicationServer(new string[0]);
+			System.Collections.Generic.List<TariffItem> Cost(Guid key)
+			{
+				var sluch = new OMS_SCHET_SLUCH();
+				sluch.SchetSluchID.Value = key;
+				return IXRARIX.Processes.ExpertiseOneSluchProcess.Run(sluch);
+			}
+
+			Assert.Equal("Base", Assert.Single(Cost(days)).Name);
+			Assert.Empty(Cost(none));
+			ProcessManager.Stop();
+		}
+
 		// The MO's contract in force today (F003_MO's calculated Conract, as the expertise reads it): its contracts are
 		// sorted by their start through a LexemList of the attribute's step.
 		[Fact]
