@@ -19,7 +19,12 @@ namespace GEst.Expression
 
 		public override object Evaluate(object mainObj)
 		{
-			object value = (Lexem as Lexem)?.Evaluate(mainObj).AsValue();
+			return Evaluate(mainObj, null);
+		}
+
+		public override object Evaluate(object mainObj, System.Collections.Hashtable parameters)
+		{
+			object value = (Lexem as Lexem)?.Evaluate(mainObj, parameters).AsValue();
 			if (value == null)
 				return null;
 			switch (Type)

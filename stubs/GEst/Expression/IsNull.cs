@@ -21,9 +21,14 @@ namespace GEst.Expression
 
 		public override object Evaluate(object mainObj)
 		{
+			return Evaluate(mainObj, null);
+		}
+
+		public override object Evaluate(object mainObj, System.Collections.Hashtable parameters)
+		{
 			foreach (ILexem item in items)
 			{
-				object value = (item as Lexem)?.Evaluate(mainObj).AsValue();
+				object value = (item as Lexem)?.Evaluate(mainObj, parameters).AsValue();
 				if (value != null)
 					return value;
 			}

@@ -4,6 +4,7 @@ using System;
 
 namespace GEst.Expression
 {
+	[Serializable]
 	public partial class MathOperator : Lexem
 	{
 		public string Sign { get; set; }
@@ -12,7 +13,12 @@ namespace GEst.Expression
 
 		public override object Evaluate(object mainObj)
 		{
-			object left = Operand1.Evaluate(mainObj).AsValue(), right = Operand2.Evaluate(mainObj).AsValue();
+			return Evaluate(mainObj, null);
+		}
+
+		public override object Evaluate(object mainObj, System.Collections.Hashtable parameters)
+		{
+			object left = Operand1.Evaluate(mainObj, parameters).AsValue(), right = Operand2.Evaluate(mainObj, parameters).AsValue();
 			if (left == null || right == null)
 				return null;
 			if (Sign == "+" && (left is string || right is string))

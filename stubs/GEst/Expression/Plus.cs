@@ -18,7 +18,12 @@ namespace GEst.Expression
 
 		public override object Evaluate(object mainObj)
 		{
-			object left = Left.Evaluate(mainObj).AsValue(), right = Right.Evaluate(mainObj).AsValue();
+			return Evaluate(mainObj, null);
+		}
+
+		public override object Evaluate(object mainObj, System.Collections.Hashtable parameters)
+		{
+			object left = Left.Evaluate(mainObj, parameters).AsValue(), right = Right.Evaluate(mainObj, parameters).AsValue();
 			return left == null || right == null ? null : (object)(Convert.ToDecimal(left) + Convert.ToDecimal(right));
 		}
 	}

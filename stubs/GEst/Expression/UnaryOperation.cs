@@ -87,6 +87,11 @@ namespace GEst.Expression
 			return InternalEvaluate(mainObj, null);
 		}
 
+		public override object Evaluate(object mainObj, Hashtable parameters)
+		{
+			return InternalEvaluate(mainObj, parameters);
+		}
+
 		/// <summary>Writes the arguments (as their text) inside the function's element.</summary>
 		public virtual void ToXML(XMLWriter writer)
 		{
