@@ -171,7 +171,8 @@ namespace Tests.IesServer
 		}
 
 		/// <summary>A case's cost (ExpertiseOneSluchProcess, the case sent by its key as the client sends it) runs the
-		/// stored value group of its tariff check only for the case that meets the group's condition, kept with Lexem.Xml.</summary>
+		/// stored value group of its tariff check only for the case that meets the group's condition, kept with Lexem.Xml;
+		/// the group's formula reads its parameter (KOEF) as a variable.</summary>
 		[Fact]
 		public void ACaseCostRunsTheStoredValueGroupWhoseConditionTheCaseMeets()
 		{
@@ -188,7 +189,7 @@ namespace Tests.IesServer
 			group.Name.Value = "Base";
 			group.Priority.Value = 1;
 			group.Entities = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, store);
-			group.CalcLexem.Value = new Path(SCHET_SLUCH.siaSUMV).Xml;
+			group.CalcLexem.Value = new MathOperator { Sign = "*", Operand1 = new Path(SCHET_SLUCH.siaSUMV), Operand2 = new VariableLexem("KOEF") }.Xml;
 			group.ConditionLexem.Value = new Criterion(new Path(SCHET_SLUCH.siaKD), new ConstOperand(0), CriterionOperator.More).Xml;
 			group.TariffParameters.Value = new LexemList(new UserQueryOperand(DataType.Xml) { Name = "KOEF", Value = new Path(SCHET_SLUCH.siaKD) }).Xml;
 			group.ParametersPaths.Value = new PathsCollection(SCHET_SLUCH.siaKD).Xml;
