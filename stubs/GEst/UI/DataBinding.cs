@@ -37,12 +37,12 @@ namespace GEst.UI
 
     public static partial class DataBinding
     {
-        /// <summary>The value at a path: a field gives its Value, anything else itself.</summary>
+        /// <summary>The value at a path: a field gives its Value (a null field null, not its type's default), anything else itself.</summary>
         public static object GetValue(object data, string path)
         {
             object target = Resolve(data, path);
             PropertyInfo value = ValueProperty(target);
-            return value == null ? target : value.GetValue(target, null);
+            return value == null ? target : (target as IObjectField)?.IsNull == true ? null : value.GetValue(target, null);
         }
 
         /// <summary>Writes a field's Value, converting the text or value to the field's type.</summary>
