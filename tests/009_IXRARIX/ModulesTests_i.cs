@@ -122,6 +122,7 @@ namespace Tests.IesClient
             Assert.False(process.SendOnServer);
             var form = Assert.IsType<AutoDataForm>(process.Processes.Single().Object);
             Assert.Same(survey, form.Data);
+            Assert.Equal("", form.Controls.Find("DateCreate", true).Single().Text);   // unset: empty, not the type's default
         }
 
         static ToolStripMenuItem Menu(string text)
