@@ -1,5 +1,6 @@
 // Stand-in for the framework's client process pipeline (GEst.Client.ClientModules.ClientModulesProcessor):
-// keeps the loaded client modules by key, runs a process through the modules that take part in it,
+// keeps the loaded client modules by key, runs a process through the modules that take part in it (an open-form
+// kept on the client by a module that opened nothing goes to no further module),
 // sends it to the server app unless a module kept it on the client (and takes the server's answer), then runs the
 // processes it added.
 using System.Collections.Generic;
@@ -83,6 +84,10 @@ namespace GEst.Client.ClientModules
                 {
                     preparing.RemoveAt(preparing.Count - 1);
                 }
+                // a module that took an open-form, kept it on the client and opened nothing (a new invoice loads a file
+                // instead) opens nothing: another module's form of the object is not opened
+                if (process.Name == "COMMAND_OPEN_FORM" && !process.SendOnServer && !System.Linq.Enumerable.Any(process.Processes, p => p.Object is GEst.UI.Common.IForm))
+                    break;
             }
             foreach (var module in modules.ToArray())
                 if (module.GetClientUpdateMessagesToReceive().Exists(d => d.Matches(process)))
