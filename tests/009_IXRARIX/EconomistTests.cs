@@ -132,6 +132,14 @@ namespace Tests.IesClient
             Assert.Same(period, form.Data);
         }
 
+        [Fact]
+        public void LoadingAnOmsInvoiceWithTheFileChoiceCancelledOpensNoForm()
+        {
+            // the toolbar's "Загрузить счёт ОМС": EconomistOMS loads a file for the new invoice and ViewForForeignSMO opens no form of it
+            Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("DoNewRegistrMain")));
+            Assert.Empty(MainForm.Form.MdiChildren);
+        }
+
         /// <summary>The rows of the territorial invoices' list, opened from its menu.</summary>
         static ListView TerritorialInvoices()
         {
