@@ -47,7 +47,12 @@ namespace GEst.Common
 				return;
 			var rows = new List<KeyValuePair<XElement, BaseObject>>();
 			unknownRows = new List<XElement>();
-			foreach (XElement row in XDocument.Load(DataFile).Root.Elements("Object"))
+			XElement store = XDocument.Load(DataFile).Root;
+			// an entity no plug-in registers takes its index (the key of its ENTITIES, which rows hold) when first met:
+			// the file's entities are met in one order, so that the order of its rows does not change the indexes
+			foreach (string entity in store.Descendants().Select(e => (string)e.Attribute("Entity")).Distinct().OrderBy(e => e, StringComparer.Ordinal))
+				ObjectDescriptionHelper.CurrentSet.GetObjectDescription(entity);
+			foreach (XElement row in store.Elements("Object"))
 			{
 				IObjectDescription od = ObjectDescriptionHelper.CurrentSet.GetObjectDescription((string)row.Attribute("Entity"));
 				string key = od?.PrimaryKey == null ? null : (string)row.Element(od.PrimaryKey.Name);
