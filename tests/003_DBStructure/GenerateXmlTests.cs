@@ -11,7 +11,8 @@ using Xunit;
 namespace Tests.DBStructure
 {
   /// <summary>
-  /// GenerateXml on the ZENDATRA entities as their package registers them: the change XML, turned
+  /// GenerateXml on the ZENDATRA entities as their package registers them, with IES's entities derived from
+  /// them (IES.LOAD_SETTINGS, IES.INTEGRATION_QUEUE) registered as 014 registers both: the change XML, turned
   /// into a script by 001's POSTGRE dialect, run on the PostgreSQL that .ci/run starts.
   /// </summary>
   public class GenerateXmlTests
@@ -19,6 +20,14 @@ namespace Tests.DBStructure
     static GenerateXmlTests()
     {
       SchemaEntities.RegisterObjectTypes(new Starter());
+      IXRARIX.Entities.SchemaEntities.RegisterObjectTypes(new Starter());
+    }
+
+    /// <summary>The framework's table of entities, which a base table's type_ column refers to.</summary>
+    static void CreateEntitiesTable(IDbCommand command)
+    {
+      command.CommandText = "create schema \"RaldaVia\"; create table \"RaldaVia\".\"T_ENTITIES\" (\"EntityID\" int primary key); insert into \"RaldaVia\".\"T_ENTITIES\" values (1)";
+      command.ExecuteNonQuery();
     }
 
     static void Run(DBDialectBase dialect, IDbCommand command, System.Xml.XmlDocument changes)
@@ -39,6 +48,7 @@ namespace Tests.DBStructure
       var dialect = DBDialectBase.Create(DBDialectBase.POSTGRE);
       ModelScriptTests.WithDatabase(dialect, command =>
       {
+        CreateEntitiesTable(command);
         foreach (string entity in new[] { LOAD_SETTINGS._Entity, VERIFICATION_PATTERN._Entity, FILE_PATTERN._Entity,
           LOAD_SETTINGS_PATTERNS._Entity, INTEGRATION_QUEUE._Entity })
           Run(dialect, command, GenerateXml.GetCreateTableXml(entity));
@@ -46,7 +56,7 @@ namespace Tests.DBStructure
         Assert.Equal(5L, Scalar(command, "select count(*) from information_schema.tables where table_schema = 'ZENDATRA'"));
         Assert.Equal("uuid", Scalar(command, "select data_type from information_schema.columns where table_name = 'T_INTEGRATION_QUEUE' and column_name = 'LoadSettings'"));
         Assert.Equal("T_LOAD_SETTINGS", Scalar(command, "select ccu.table_name from information_schema.table_constraints tc join information_schema.constraint_column_usage ccu"
-          + " on ccu.constraint_name = tc.constraint_name where tc.table_name = 'T_INTEGRATION_QUEUE' and tc.constraint_type = 'FOREIGN KEY'"));
+          + " on ccu.constraint_name = tc.constraint_name where tc.table_name = 'T_INTEGRATION_QUEUE' and tc.constraint_type = 'FOREIGN KEY' and ccu.table_schema = 'ZENDATRA'"));
         Assert.Equal("LoadSettingsID", Scalar(command, "select kcu.column_name from information_schema.table_constraints tc join information_schema.key_column_usage kcu"
           + " on kcu.constraint_name = tc.constraint_name where tc.table_name = 'T_LOAD_SETTINGS' and tc.constraint_type = 'PRIMARY KEY'"));
         // a child list is one-to-many: its parent column gets no unique constraint
@@ -61,19 +71,20 @@ namespace Tests.DBStructure
       const string columns = "select string_agg(column_name, ',' order by ordinal_position) from information_schema.columns where table_name = 'T_LOAD_SETTINGS'";
       ModelScriptTests.WithDatabase(dialect, command =>
       {
+        CreateEntitiesTable(command);
         Run(dialect, command, GenerateXml.GetCreateTableXml(LOAD_SETTINGS._Entity));
         var attributes = new[] { LOAD_SETTINGS.aName, LOAD_SETTINGS.aIsBulk };
 
         Run(dialect, command, GenerateXml.GetUpdateAttributesXml(LOAD_SETTINGS._Entity, attributes, AttributeUpdType.DropAttribute, CharacterSet.Default));
-        Assert.Equal("LoadSettingsID,CreateData,IsAdditional", Scalar(command, columns));
+        Assert.Equal("LoadSettingsID,CreateData,IsAdditional,type_", Scalar(command, columns));
 
         Run(dialect, command, GenerateXml.GetUpdateAttributesXml(LOAD_SETTINGS._Entity, attributes, AttributeUpdType.AddAttribute, CharacterSet.Default));
         Run(dialect, command, GenerateXml.GetUpdateAttributesXml(LOAD_SETTINGS._Entity, attributes, AttributeUpdType.AlterAttribute, CharacterSet.Default));
-        Assert.Equal("LoadSettingsID,CreateData,IsAdditional,Name,IsBulk", Scalar(command, columns));
+        Assert.Equal("LoadSettingsID,CreateData,IsAdditional,type_,Name,IsBulk", Scalar(command, columns));
         Assert.Equal(255, Scalar(command, "select character_maximum_length from information_schema.columns where table_name = 'T_LOAD_SETTINGS' and column_name = 'Name'"));
 
         Run(dialect, command, GenerateXml.GetUpdateAttributesXml(LOAD_SETTINGS._Entity, attributes, AttributeUpdType.CreateUniqueIndex, CharacterSet.Default, true));
-        command.CommandText = "insert into \"ZENDATRA\".\"T_LOAD_SETTINGS\" (\"LoadSettingsID\", \"Name\", \"IsBulk\") values (gen_random_uuid(), 'a', true)";
+        command.CommandText = "insert into \"ZENDATRA\".\"T_LOAD_SETTINGS\" (\"LoadSettingsID\", \"Name\", \"IsBulk\", \"type_\") values (gen_random_uuid(), 'a', true, 1)";
         command.ExecuteNonQuery();
         Assert.ThrowsAny<System.Exception>(() => command.ExecuteNonQuery());
       });
