@@ -105,8 +105,8 @@ namespace GEst.Expression
 					break;
 				case CriterionOperator.IsObjectType:
 					// the left side is an object or its entity's name (the step BaseObject.SSObjectTypeID)
-					result = left.Any(l => right.Any(r => ((l as BaseObject)?.DataName ?? l as string) == Convert.ToString(r)
-						|| (((l as BaseObject)?.Description ?? ObjectDescriptionHelper.CurrentSet.GetObjectDescription(l as string))?.IsSubclassOf(ObjectDescriptionHelper.CurrentSet.GetObjectDescription(Convert.ToString(r))) ?? false)));
+					result = left.Select(l => (l as BaseObject)?.DataName ?? l as string)
+						.Any(name => right.Any(r => name == Convert.ToString(r) || BaseObject.IsInheritedFrom(Convert.ToString(r), name)));
 					break;
 				case CriterionOperator.Like:
 					result = left.Any(l => right.Any(r => Operand.Like(Convert.ToString(l), Convert.ToString(r))));
