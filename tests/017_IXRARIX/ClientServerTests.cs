@@ -54,9 +54,10 @@ namespace Tests.Launcher
             OpenFormProcess.Run(range, false);
             Form host = Ui.OpenForms().Single(f => f.Controls.OfType<AutoDataForm>().Any(form => form.Data == range));
             ToolStripItem save = host.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Сохранить");
+            host.Controls.Find("StartsOn", true).Single().Text = "0300";
             host.Controls.Find("EndsOn", true).Single().Text = "0200";
             int before = Saves;
-            Assert.Contains("StartsOn: Обязательное поле", Assert.Single(Ui.CloseWindows(() => save.PerformClick())));
+            Assert.Contains("Период задан не верно", Assert.Single(Ui.CloseWindows(() => save.PerformClick())));
             host.Controls.Find("StartsOn", true).Single().Text = "0100";
             save.PerformClick();
             SpinWait.SpinUntil(() => Saves > before, 10000);

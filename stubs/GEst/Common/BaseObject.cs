@@ -427,21 +427,11 @@ namespace GEst.Common
 			return Apartment.Prototype(entity).GetRequiredAttributes(context);
 		}
 
-		/// <summary>Checks the object; the base rule refuses every attribute the validation requires left empty (those an
-		/// entity requires in every context, e.g. INSURED_RIGTH_PROTECT's UserClosingDate, are only loaded with it).</summary>
+		/// <summary>Checks the object; the base rule refuses nothing: each entity's own InternalValidate decides (the attributes
+		/// it requires for a ValidationContext are only loaded for its checks).</summary>
 		protected virtual ValidateErrorsCollection InternalValidate(ValidationContext context)
 		{
-			var result = new ValidateErrorsCollection();
-			PathsCollection loaded = GetRequiredAttributes(new RequiredAttributeContext());
-			foreach (Path path in GetRequiredAttributes(context))
-			{
-				if (path.Count != 1 || !(path[0] is StepString step) || !Description.Attributes.Contains(step.Name) || loaded.Contains(path))
-					continue;
-				ObjectField field = Fields[step.Name];
-				if (field is ChildList ? ((ChildList)field).Count == 0 : field.IsNull)
-					result[this, step] = "Обязательное поле";
-			}
-			return result;
+			return new ValidateErrorsCollection();
 		}
 
 		public ValidateErrorsCollection Validate(ValidationContext context)
