@@ -119,6 +119,16 @@ namespace Tests.IesEntities
 			group.ItemEntity = Entity("OMS_SCHET_SLUCH");
 			Assert.Null(group.Validate(new ValidationContext())[group, CRITERIA_GROUP.sipItemEntity]);
 		}
+
+		[Fact]
+		public void CriteriaGroupNeedsAControlTypeOnlyForExpertiseType5()
+		{
+			CRITERIA_GROUP group = CRITERIA_GROUP.GetInstance(true, new Apartment());
+			group.ExpertiseType.Value = CRITERIA_GROUP._ExpertiseType._1;
+			Assert.Null(group.Validate(new ValidationContext())[group, CRITERIA_GROUP.sipF006ControlType]);
+			group.ExpertiseType.Value = CRITERIA_GROUP._ExpertiseType._5;
+			Assert.Equal("Обязательное поле", group.Validate(new ValidationContext())[group, CRITERIA_GROUP.sipF006ControlType]);
+		}
 	
 		[Fact]
 		public void TimestampsConvertToUnixTimeAndBack()
