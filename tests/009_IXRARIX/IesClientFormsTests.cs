@@ -36,6 +36,15 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void ADateBoxClearedEmptiesItsField()
+        {
+            var act = MEDICAL_ACT.GetInstance(true, new Apartment());
+            act.DateOfPay.Value = new System.DateTime(2026, 2, 10);
+            DataBinding.SetValue(act, MEDICAL_ACT.aDateOfPay, "");   // the box's text erased
+            Assert.True(act.DateOfPay.IsNull);   // not 0001-01-01, which the act's date order rule compares
+        }
+
+        [Fact]
         public void AFormWhoseSaveThrowsOnClosingWithYesShowsTheErrorStaysOpenAndAsksAgain()
         {
             var form = new CriteriaItemLexemForm { Data = CRITERIA_ITEM_LEXEM.GetInstance(true, new Apartment()) };

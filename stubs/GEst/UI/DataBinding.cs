@@ -57,7 +57,10 @@ namespace GEst.UI
                 newValue = null;
             else if (newValue != null && type != typeof(object) && !type.IsInstanceOfType(newValue))
                 newValue = TypeDescriptor.GetConverter(type).ConvertFrom(null, System.Globalization.CultureInfo.CurrentCulture, newValue.ToString());
-            value.SetValue(target, newValue, null);
+            if (newValue == null && target is IObjectField)
+                ((IObjectField)target).IsNull = true;   // a typed Value (DateTime, int) would take null as its default
+            else
+                value.SetValue(target, newValue, null);
         }
 
         /// <summary>The property value (or attribute's field) at the end of a dotted path, or null where a step is missing.</summary>
