@@ -45,6 +45,20 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void ADateClearedTravelsToTheServerAsCleared()
+        {
+            var act = MEDICAL_ACT.GetInstance(true, new Apartment());
+            act.DateOfPay.Value = new System.DateTime(2026, 2, 10);
+            act.DateOfPay.IsNull = true;
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            var stream = new System.IO.MemoryStream();
+            formatter.Serialize(stream, act);
+            stream.Position = 0;
+            var sent = (MEDICAL_ACT)formatter.Deserialize(stream);
+            Assert.True(sent.DateOfPay.IsAssigned && sent.DateOfPay.IsNull);   // the stored act's date is cleared by its Save
+        }
+
+        [Fact]
         public void AFormWhoseSaveThrowsOnClosingWithYesShowsTheErrorStaysOpenAndAsksAgain()
         {
             var form = new CriteriaItemLexemForm { Data = CRITERIA_ITEM_LEXEM.GetInstance(true, new Apartment()) };

@@ -100,7 +100,7 @@ namespace GEst.Common
 					children.Add(list.ToArray());
 					removed.Add(list.RemovedItems.ToArray());
 				}
-				else if (field.IsAssigned && field.RawValue != null)
+				else if (field.IsAssigned && (field.RawValue != null || field.IsModified))   // a value cleared travels as null
 				{
 					names.Add(field.Name);
 					values.Add(field.RawValue);
