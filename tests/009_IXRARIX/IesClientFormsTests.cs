@@ -36,6 +36,29 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void ADateBoxClearedEmptiesItsField()
+        {
+            var act = MEDICAL_ACT.GetInstance(true, new Apartment());
+            act.DateOfPay.Value = new System.DateTime(2026, 2, 10);
+            DataBinding.SetValue(act, MEDICAL_ACT.aDateOfPay, "");   // the box's text erased
+            Assert.True(act.DateOfPay.IsNull);   // not 0001-01-01, which the act's date order rule compares
+        }
+
+        [Fact]
+        public void ADateClearedTravelsToTheServerAsCleared()
+        {
+            var act = MEDICAL_ACT.GetInstance(true, new Apartment());
+            act.DateOfPay.Value = new System.DateTime(2026, 2, 10);
+            act.DateOfPay.IsNull = true;
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            var stream = new System.IO.MemoryStream();
+            formatter.Serialize(stream, act);
+            stream.Position = 0;
+            var sent = (MEDICAL_ACT)formatter.Deserialize(stream);
+            Assert.True(sent.DateOfPay.IsAssigned && sent.DateOfPay.IsNull);   // the stored act's date is cleared by its Save
+        }
+
+        [Fact]
         public void AFormWhoseSaveThrowsOnClosingWithYesShowsTheErrorStaysOpenAndAsksAgain()
         {
             var form = new CriteriaItemLexemForm { Data = CRITERIA_ITEM_LEXEM.GetInstance(true, new Apartment()) };
