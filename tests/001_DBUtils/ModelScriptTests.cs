@@ -160,5 +160,19 @@ insert into s.""T"" values (1, 'open', null, 0), (2, 'closed', 3, 0), (3, 'open'
       Assert.Contains("CREATE TABLE [A] (\n  [C] nvarchar(5) NULL\n);", script);
       Assert.Contains("CREATE TABLE [B] (\n  [C] varchar(5) NULL\n);", script);
     }
+
+    [Fact]
+    public void DatabaseAttributesReachEveryDatabase()
+    {
+      var dialect = DBDialectBase.Create(DBDialectBase.MSSQL2000, new Dictionary<string, string> { { "CharacterSet", "Unicode" } });
+      var doc = new XmlDocument();
+      doc.LoadXml("<Databases><Database><Tables><Table Name='A'><Columns><Column Name='C' Type='string' Length='5' IsNullable='1'/></Columns></Table></Tables></Database>"
+        + "<Database><Tables><Table Name='B'><Columns><Column Name='C' Type='string' Length='5' IsNullable='1'/></Columns></Table></Tables></Database></Databases>");
+
+      var script = dialect.DoModelTransform(doc);
+
+      Assert.Contains("CREATE TABLE [A] (\n  [C] nvarchar(5) NULL\n);", script);
+      Assert.Contains("CREATE TABLE [B] (\n  [C] nvarchar(5) NULL\n);", script);
+    }
   }
 }

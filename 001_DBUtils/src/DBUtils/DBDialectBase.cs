@@ -197,7 +197,7 @@ namespace DBUtils
             // second element moves it off the first.
             if (node.Attributes.GetNamedItem(att.Name) == null)
             {
-              node.Attributes.Append(att);
+              node.Attributes.Append((XmlAttribute)att.CloneNode(true));
             }
           }
         }
