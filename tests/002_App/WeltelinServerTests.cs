@@ -108,6 +108,17 @@ namespace Tests.WeltelinServer
         }
 
         [Fact]
+        public void LoadGarReadsAFileAnotherReaderHasOpen()
+        {
+            string file = Path.Combine(temp, "AS_ADDR_OBJ_TYPES_20210105_1.xml");
+            File.Copy(Path.Combine(Data, "GAR", Path.GetFileName(file)), file);
+
+            // The load only reads its files: one that another reader holds open still reaches the bulk copy.
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Contains("SQL Server", Assert.ThrowsAny<Exception>(() => LoadGar(NewVersion(), true, temp).Run()).Message);
+        }
+
+        [Fact]
         public void LoadGarFromAMissingFolderIsAborted()
         {
             var process = LoadGar(NewVersion(), false, Path.Combine(temp, "none"));

@@ -90,7 +90,7 @@ namespace WeltelinImport
                 {
                     try
                     {
-                        using (FileStream fs = new FileStream(file, FileMode.Open))
+                        using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                         using (XmlTextReader reader = new XmlTextReader(fs))
                         using (var sbulk = new SqlBulkCopy(WELTELINConnection.SqlConnectionString, SqlBulkCopyOptions.TableLock))
                         {

@@ -202,7 +202,7 @@ namespace WeltelinImport
                     FileImportState state = new FileImportState();
                     state.Context = context;
                     state.FilePath = enumerator.Current;
-                    using (FileStream fileStream = new FileStream(state.FilePath, FileMode.Open))
+                    using (FileStream fileStream = new FileStream(state.FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         using (XmlTextReader input = new XmlTextReader((Stream)fileStream))
                         {

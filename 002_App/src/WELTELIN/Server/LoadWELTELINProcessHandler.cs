@@ -132,7 +132,7 @@ namespace WELTELIN.Server
                                         weltelinFile.DateLoad.Value = DateTime.Now;
                                         weltelinFile.Save();
 
-                                        using (var stream = new FileStream(Directory.GetFiles(paramZip).First(f => System.IO.Path.GetFileName(f).ToUpper() == str), FileMode.Open))
+                                        using (var stream = new FileStream(Directory.GetFiles(paramZip).First(f => System.IO.Path.GetFileName(f).ToUpper() == str), FileMode.Open, FileAccess.Read, FileShare.Read))
                                         {
                                             using XmlTextReader textReader = new XmlTextReader(stream);
 
@@ -519,7 +519,7 @@ namespace WELTELIN.Server
         {
             foreach (var fileName in content.Value)
             {
-                using var stream = new FileStream(fileName, FileMode.Open);
+                using var stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 using var textReader = new XmlTextReader(stream);
                 using var bulkCopy = GetSqlBulkCopy(sqlTransaction);
                 // Timeout in seconds. Larger batches than in the old format: 10000 rows are sent
