@@ -333,15 +333,15 @@ namespace WeltelinImport
             List<string> values = new List<string>();
             foreach (ColumnInfo column in tableStructure.Columns)
             {
-                if (column.IsPrimaryKey && !column.HaveDefaultValue && !column.IsIdentity)
+                if (!column.HaveDefaultValue && !column.IsIdentity)
                 {
                     switch (type)
                     {
                         case 1:
-                            // Unique-key columns are left out of the SET list; the join in
+                            // Key and unique-key columns are left out of the SET list; the join in
                             // BuildMergeSql matches on the key, so assigning it would change
                             // nothing.
-                            if (!column.IsUniqueKey)
+                            if (!column.IsPrimaryKey && !column.IsUniqueKey)
                             {
                                 values.Add(string.Format("t.[{0}] = s.[{0}]", (object)column.ColumnSystemId));
                                 continue;
