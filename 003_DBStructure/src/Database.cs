@@ -262,7 +262,7 @@ namespace DBStructure
 
 		public bool IsEqualTo(Database db)
 		{
-			return IsEqualTo(db.Server, db.Name);
+			return IsEqualTo(db.Name, db.Server);
 		}
 
 		/// <summary>
