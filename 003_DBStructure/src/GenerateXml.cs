@@ -301,7 +301,7 @@ namespace DBStructure
                 }
                 else if (attr.IsChoice && !columnExists)
                 {
-                    Column column = new Column(attr, updType, null, false);
+                    Column column = new Column(attr, updType, null, checkExisting);
                     if (updType == AttributeUpdType.CreateTable)
                     {
                         t.Columns.Add(column);
