@@ -95,6 +95,9 @@ namespace DBStructure
                 string unique = GetNodeAttributeValue(indNode, TagatUnique);
                 if (unique != null && unique.Length > 0)
                     result.Unique = int.Parse(unique);
+                string concurently = GetNodeAttributeValue(indNode, TagatConcurently);
+                if (concurently != null && concurently.Length > 0)
+                    result.Concurently = int.Parse(concurently);
 
                 // IndexColumns
                 foreach (XmlNode columnNode in indNode.SelectNodes(DBObject.MapColumn))

@@ -79,6 +79,14 @@ namespace Tests.DBStructure
     }
 
     [Fact]
+    public void ConcurrentIndexIsReadBackConcurrent()
+    {
+      var xml = Read("<Databases><Database><Tables><Table Name='T'><Indexes><Index Concurrently='1'><Column Name='A' /></Index></Indexes></Table></Tables></Database></Databases>").GetXml();
+
+      Assert.Equal("1", xml.SelectSingleNode("//Index/@Concurrently").Value);
+    }
+
+    [Fact]
     public void ConcatenateXmlsAddsWhatTheSecondLacks()
     {
       var first = Read("<Databases><Database><Tables><Table Name='A' Schema='s'><Columns><Column Name='X' /></Columns></Table><Table Name='B' Schema='s' /></Tables></Database></Databases>").GetXml();
