@@ -57,9 +57,16 @@ namespace App.About
             lblSystem.Text = "Дополнительная информация.";
             lblCopyright.Text = "Программа защищена законами и международными соглашениями об авторских правах. Полное или частичное копирование и распространение продукта любыми средствами запрещено без особого разрешения компании ЗАО «Raltavio» и будет преследоваться по всей строгости международных законов.";
             
-            // Overwrites the placeholder set above, and unlike the server version it is not
-            // guarded, so an exception here escapes the Load handler.
-            lblSystem.Text = RaldaVia.Client.Utility.ServerSystemVersion;
+            // Overwrites the placeholder set above, and like the server version it is
+            // guarded, so a failure shows the "server unavailable" text.
+            try
+            {
+                lblSystem.Text = RaldaVia.Client.Utility.ServerSystemVersion;
+            }
+            catch
+            {
+                lblSystem.Text = "Сервер недоступен";
+            }
         }
 
         private void AboutForm_KeyDown(object sender, KeyEventArgs e)
