@@ -82,11 +82,11 @@ namespace App.Reports
         }
         internal static void ShowReportFetch(Object context, String template, Boolean needFetch)
         {
-            ReportService.ProcessReports(context, template, true, false, needFetch, false);
+            ReportService.ProcessReports(context, template, needFetch, false, true, false);
         }
         internal static void ShowReportWithOptions(Object context, String template, Boolean needFetch, Boolean smartFetch)
         {
-            ReportService.ProcessReports(context, template, true, false, needFetch, smartFetch);
+            ReportService.ProcessReports(context, template, needFetch, smartFetch, true, false);
         }
         /// <summary>
         /// Every result the server returns gets its own preview window, in the order the collection
@@ -94,9 +94,8 @@ namespace App.Reports
         /// </summary>
         internal static void ProcessReports(Object context, String template, Boolean needFetch, bool smartFetch, Boolean isPrintable, Boolean force)
         {
-            // Arguments three and four here are needFetch and smartFetch, but callers pass (true,
-            // false, needFetch, smartFetch) in that position order; keep argument order in mind
-            // when adding callers.
+            // Arguments three and four here are needFetch and smartFetch, followed by isPrintable
+            // and force; keep argument order in mind when adding callers.
             ReportResults rc = ReportService.CreateDocument(context, template, needFetch, smartFetch);
             // Each preview uses isPrintable from the caller, and force is not forwarded.
             foreach (ReportResult result in rc) ReportService.PrintReport(result, isPrintable);
