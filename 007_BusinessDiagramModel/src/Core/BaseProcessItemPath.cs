@@ -137,9 +137,9 @@ namespace BusinessDiagramModel.Core
             this()
         {
             ID = other.ID;
-            From = other.From;
+            _from = other.From;
             FromID = other.FromID;
-            To = other.To;
+            _to = other.To;
             ToID = other.ToID;
             Condition = other.Condition;
             SharedCondition = other.SharedCondition;
