@@ -194,6 +194,9 @@ namespace BusinessDiagramModel.Core
                 // Получаем тип обобщения из тех, что считаем правильными.
                 SystemType = SystemType.BaseType;
 
+                if (dic == null)
+                    return;
+
 
                 // Создаем экземпляр того типа, который еще не актуализировался
                 // и поэтому не имеет нужных параметров (пока что).
