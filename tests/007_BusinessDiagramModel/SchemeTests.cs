@@ -95,6 +95,18 @@ namespace Tests.BusinessDiagram
         }
 
         [Fact]
+        public void RawXmlKeepsEveryChildAndText()
+        {
+            var raw = new RawXml();
+            using (var reader = System.Xml.XmlReader.Create(new StringReader("<condition><a/><b/>c</condition>")))
+            {
+                reader.MoveToContent();
+                raw.ReadXml(reader);
+            }
+            Assert.Equal("<a /><b />c", raw.Xml);
+        }
+
+        [Fact]
         public void ParameterWithUnknownTypeFailsToLoad()
         {
             var item = new BaseProcessItem { SharedParameters = { new ProcessItemParameter { Name = "X", SharedSystemType = "No.Such.Type" } } };

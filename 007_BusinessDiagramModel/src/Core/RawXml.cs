@@ -45,19 +45,23 @@ namespace BusinessDiagramModel.Core
 
             // Child elements are kept as full markup, and text and CDATA are kept as their values.
             // The loop stops at the closing tag, which is then consumed.
-            while (reader.NodeType != XmlNodeType.EndElement && reader.Read())
+            reader.Read();
+
+            while (reader.NodeType != XmlNodeType.EndElement && !reader.EOF)
             {
                 switch (reader.NodeType)
                 {
                     case XmlNodeType.Element:
                         builder.Append(reader.ReadOuterXml());
-                        break;
+                        continue;
 
                     case XmlNodeType.CDATA:
                     case XmlNodeType.Text:
                         builder.Append(reader.Value);
                         break;
                 }
+
+                reader.Read();
             }
 
             reader.ReadEndElement();
