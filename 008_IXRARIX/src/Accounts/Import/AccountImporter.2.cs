@@ -52,7 +52,9 @@ namespace Accounts.Import {
                             AppServices.MessageBinder.Attach(group, new MessageList());
                             AppServices.IncludeList.Add(AppServices.EntityIncludes.GetIncludes(group), new ConditionGroup(new Condition[] {
                                         ActGroup.Entries,
-                                        AccountLink.Owner}));
+                                        AccountLink.Owner,
+                                        new ContextKey("IES.MTR_SCHET_IN"),
+                                        AccountEntity.CorrectedAccounts}));
                             AppServices.IncludeList.Add(AppServices.EntityIncludes.GetIncludes(group), new ConditionGroup(new Condition[] {
                                         ActGroup.Record,
                                         ReportItem.Details}));

@@ -810,7 +810,8 @@ namespace IXRARIX.Server
 				};
 				PathsCollection pathsSSA = new PathsCollection()
 				{
-					new Path(SCHET_SLUCH_ACCOMPLISHED.sipSchetZap, SCHET_ZAP.sipSchet),
+					new Path(SCHET_SLUCH_ACCOMPLISHED.sipSchetZap, SCHET_ZAP.sipSchet,
+						new StepAs("IES.MTR_SCHET_IN"), SCHET.sicCorrectSchets),
 					new Path(SCHET_SLUCH_ACCOMPLISHED.sicSchetActItems, SCHET_ACT_ITEM.siaIsAddToAct),
 				};
 				var obj = process.Object as SCHET_SLUCH;
