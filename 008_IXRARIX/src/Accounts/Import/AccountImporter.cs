@@ -270,10 +270,12 @@ namespace Accounts.Import {
                         cursor = AppServices.Enumerators.Get(AppServices.GroupMembers.Cases(group));
                         try {
                             while (AppServices.CursorSteps.Next(cursor)) {
-                                CaseRecord sourceRecord = (CaseRecord)AppServices.EntityRefs.Of(
-                                    AppServices.InvoiceCaseLinks.SourceCase((InvoiceCase)cursor.Current));
-                                AppServices.CaseRecordLinks.SetInvoiceCase(sourceRecord, null);
-                                AppServices.ProcessQueue.Enqueue(batch, AppServices.Operations.Update(sourceRecord));
+                                if (AppServices.InvoiceCaseLinks.SourceCase((InvoiceCase)cursor.Current) != null) {
+                                    CaseRecord sourceRecord = (CaseRecord)AppServices.EntityRefs.Of(
+                                        AppServices.InvoiceCaseLinks.SourceCase((InvoiceCase)cursor.Current));
+                                    AppServices.CaseRecordLinks.SetInvoiceCase(sourceRecord, null);
+                                    AppServices.ProcessQueue.Enqueue(batch, AppServices.Operations.Update(sourceRecord));
+                                }
                             }
                         }
                         finally {
