@@ -46,11 +46,13 @@ namespace IXRARIX.Server
                 DateTime birhday = (DateTime)process.GetParameterValue("Birhday");
 
                 List<PolicyItem> items = new List<PolicyItem>();
+                ChannelFactory<IMsgService> factory = null;
                 try
                 {
                     // A channel is created on every call from the "CheckPolicyService" endpoint
-                    // configuration and is never closed here.
-                    IMsgService numberService = new ChannelFactory<IMsgService>("CheckPolicyService").CreateChannel();
+                    // configuration; its factory is closed when the call ends.
+                    factory = new ChannelFactory<IMsgService>("CheckPolicyService");
+                    IMsgService numberService = factory.CreateChannel();
                     MsgRequest request = new MsgRequest();
                     request.Name = "GetPolicys";
                     MsgResponse response;
@@ -105,6 +107,19 @@ namespace IXRARIX.Server
                 catch (Exception ex)
                 {
                     Log.Error(ex.ToString());
+                }
+                finally
+                {
+                    if (factory != null)
+                    {
+                        if (factory.State == CommunicationState.Faulted)
+                            factory.Abort();
+                        else
+                        {
+                            try { factory.Close(); }
+                            catch { factory.Abort(); }
+                        }
+                    }
                 }
 
                 callback.SetResult(process, items);

@@ -26,10 +26,11 @@ namespace App.Billing.PolicyHistory
 				DateTime birhday = (DateTime)process.GetInputParam("Birhday");
 
 				List<PolicyItem> policyItems = new List<PolicyItem>();
+				ChannelFactory<RaldaVia.Communication.IMsgService> sl = null;
 
 				try
 				{
-					var sl = new ChannelFactory<RaldaVia.Communication.IMsgService>("CheckPolicyService");
+					sl = new ChannelFactory<RaldaVia.Communication.IMsgService>("CheckPolicyService");
 					IMsgService msgService = sl.CreateChannel();
 					MsgRequest request = new MsgRequest();
 					request.Name = "GetPolicys";
@@ -84,6 +85,19 @@ namespace App.Billing.PolicyHistory
 				catch (Exception ex)
 				{
 					Log.Error(ex.ToString());
+				}
+				finally
+				{
+					if (sl != null)
+					{
+						if (sl.State == CommunicationState.Faulted)
+							sl.Abort();
+						else
+						{
+							try { sl.Close(); }
+							catch { sl.Abort(); }
+						}
+					}
 				}
 
 				eventTarget.AddOutputParam(process, policyItems);
