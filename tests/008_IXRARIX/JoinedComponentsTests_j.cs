@@ -51,6 +51,22 @@ namespace Tests.IesServer
 			Assert.Contains("MedicalRequestsProcessHandler.Notify", error.ToString());
 		}
 	
+		// Sent to the GIS again: the stored archive goes as it is, not packed once more.
+		[Fact]
+		public void AnInvoiceSentToTheGisAgainGoesAsItsStoredZip()
+		{
+			var schet = (MTR_SCHET_LPU)BaseObject.GetInstance("IES.MTR_SCHET_LPU");
+			schet.UnloadedFileToGIS = RaldaVia.Entities.FILE.GetInstance(true);
+			schet.UnloadedFileToGIS.Name.Value = "HM150007T45_2603.zip";
+			var stored = new byte[] { 80, 75, 5, 6, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
+			schet.UnloadedFileToGIS.SetContent(stored);
+			var files = new System.Collections.Generic.Dictionary<string, byte[]>();
+
+			IXRARIX.Server.Handlers.UnloadSchetToGISProcessHandler.BuildUnloadArchive(schet, files, "Again");
+
+			Assert.Equal(stored, files["HM150007T45_2603.zip"]);
+		}
+
 		[Fact]
 		public void APolicyPackRecheckReplacesItsLinksOldErrors()
 		{

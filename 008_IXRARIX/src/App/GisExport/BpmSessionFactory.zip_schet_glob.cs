@@ -72,17 +72,14 @@ namespace App.GisExport
             if (schet.UnloadedFileToGIS != null && "Again".Equals(again))
             {
                 string sname = System.IO.Path.GetFileNameWithoutExtension(schet.UnloadedFileToGIS.Name.ToString());
-                // The stored blob is packed under its base name with an .XML extension, whatever
-                // extension the stored name carried.
-                PackageFile byteDataItem = new PackageFile(sname + ".XML", BlobData.GetBuffer(schet.UnloadedFileToGIS));
-                ProcessFileCollection arrayOfByteData = new ProcessFileCollection();
-                arrayOfByteData.Files.Add(byteDataItem);
+                // The stored blob already holds the zipped archive and is sent under its base name
+                // with a .zip extension.
 
                 // Archive names are keys across the whole batch; a second account producing the
                 // same name stops the run with an exception rather than overwriting the first.
                 if (!result.ContainsKey(sname + ".zip"))
                 {
-                    result.Add(sname + ".zip", DataTool.Compress(arrayOfByteData));
+                    result.Add(sname + ".zip", BlobData.GetBuffer(schet.UnloadedFileToGIS));
                 }
                 else
                 {
@@ -170,7 +167,7 @@ namespace App.GisExport
                 throw new Exception("Процедура выгрузки МТР от МО в ГИС вернула дублирующее имя файла " + listArrayMap.Name);
             }
             // The new file object stores the zipped archive, not the bare XML. A later "Again" run
-            // wraps that stored content in a second archive under an .XML name.
+            // sends that stored archive as is.
             var fileStream = (RaldaVia.Entities.FILE)schet.Session.CreateObject("RaldaVia.FILE", true);
             fileStream.Name.Value = listArrayMap.Name;
             fileStream.FileBlob.Set(DataTool.Compress(listArrayMap));

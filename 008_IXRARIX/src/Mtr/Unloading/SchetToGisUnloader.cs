@@ -73,20 +73,15 @@ namespace IXRARIX.Server.Handlers
 		}
 		public static void BuildUnloadArchive(MTR_SCHET_LPU schet, Dictionary<string, byte[]> dictionary, string flag = null)
 		{
-			// With flag "Again" and a file already saved, the stored content is zipped again and
+			// With flag "Again" and a file already saved, the stored zip is sent as it is and
 			// the procedure is not run.
 			if (schet.UnloadedFileToGIS != null && flag == "Again")
 			{
 				var file = System.IO.Path.GetFileNameWithoutExtension(
 					MTR_SCHET_LPU.FormatMtrOtMoGISFilenameToXmlFilename(schet.UnloadedFileToGIS.Name.Value));
-				// The XML inside the zip is named from the stored file name after
-				// FormatMtrOtMoGISFilenameToXmlFilename, with ".XML" added.
-				var xmlFile = new IXRARIX.Server.File(file + ".XML", schet.UnloadedFileToGIS.Content.Value);
-				var zip = new FileZip();
-				zip.Files.Add(xmlFile);
 
 				if (!dictionary.ContainsKey(file + ".zip"))
-					dictionary.Add(file + ".zip", zip.GetContent());
+					dictionary.Add(file + ".zip", schet.UnloadedFileToGIS.Content.Value);
 				else
 					throw new Exception("Процедура выгрузки МТР от МО в ГИС вернула дублирующее имя файла " + file + ".zip");
 			}
