@@ -148,9 +148,20 @@ namespace App.Identification
 						{
 							ExpertiseSchet.Start(new Process("ExpertiseSchet", oTempSchet));
 						}
-						// folderQueue is null when the queue for gOutPath is not a FOLDER_QUEUE,
-						// and this line then throws.
-						SchetDomain.SendResult(oTempSchet, folderQueue.OutputPath.ToString(), gOutPath);
+						// folderQueue is null when the queue for gOutPath is not a FOLDER_QUEUE;
+						// a RABBIT_QUEUE then gets the result published instead.
+						if (folderQueue != null)
+						{
+							SchetDomain.SendResult(oTempSchet, folderQueue.OutputPath.ToString(), gOutPath);
+						}
+						else
+						{
+							RABBIT_QUEUE rabbitQueue = company_settings.GetIntegrationQueue(gOutPath) as RABBIT_QUEUE;
+							if (rabbitQueue != null)
+							{
+								RabbitPublisher.Publish(MessageKind.Result, oTempSchet, rabbitQueue, routingKey, null, "SchetResult", null);
+							}
+						}
 						return;
 					}
 				}
@@ -343,6 +354,24 @@ namespace App.Identification
 				context.Schet.LoadPaths.Add(new Path(new PathSegment[] { new EntityPathSegment("IES.TEMP_SCHET"), OMS_SCHET.sipCODE_MO, F003_MO.siaMCOD }));
 				context.Schet.Load();
 				Identify(context.Schet, context.FolderQueue2, context.RoutingKey);
+			}
+			catch (Exception ex)
+			{
+				LogServerInstance.WriteMessageInLog(Convert.ToString(ex));
+				IdentificationContext failedContext = obj as IdentificationContext;
+				if (failedContext != null && failedContext.Schet != null)
+				{
+					try
+					{
+						failedContext.Schet.siSCHET_STATE = 5;
+						failedContext.Schet.FinalUpdate();
+					}
+					catch (Exception updateEx)
+					{
+						LogServerInstance.WriteMessageInLog(Convert.ToString(updateEx));
+					}
+					LogLoadError(failedContext.Schet.SchetID.Value, Convert.ToString(ex));
+				}
 			}
 			finally
 			{
