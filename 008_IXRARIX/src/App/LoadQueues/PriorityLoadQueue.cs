@@ -181,8 +181,10 @@ namespace App.LoadQueues
                     {
                         if (this.innerHashtable != null)
                         {
-                            // Indexing [0] on an empty queue throws, so callers must have queued
-                            // one_of first.
+                            // An order no longer in its queue (cleared or aborted) ends the wait
+                            // without loading, so an empty queue is never indexed.
+                            if (!this.innerHashtable[almost].Contains(one_of))
+                                break;
                             if (this.innerHashtable[almost][0] == one_of)
                             {
                                 if (almost == "HighLevelPriorityLoadQueue" || this.innerHashtable["HighLevelPriorityLoadQueue"].Count == 0)
