@@ -881,6 +881,16 @@ public override void ExecuteAction(RaldaVia.Common.Process process, RaldaVia.Com
 
                             IXRARIX.Entities.EXPERTISE_ERROR expertiseError = (IXRARIX.Entities.EXPERTISE_ERROR)DenialServices.akj.iut(process,"IES.EXPERTISE_ERROR");
 
+                            if(actItem==null)
+                            {
+                                throw new RaldaVia.Exceptions.ClientInformationException(
+                                    "Не выбран элемент акта",
+                                    "Изменение причины вручную",
+                                    RaldaVia.Exceptions.IssueType.USER,
+                                    null,
+                                    null);
+                            }
+
                             DenialServices.yn.fzw(DenialServices.akg.iuj(actItem), new FieldSelectorFactory.FieldList((ReflectionRoot.FieldReference)IXRARIX.Entities.SCHET_ACT_ITEM.sicActItemErrors));
                             DenialServices.yn.fzw(DenialServices.akg.iuj(actItem), new FieldSelectorFactory.FieldList((ReflectionRoot.FieldReference)IXRARIX.Entities.SCHET_ACT_ITEM.silItemChangeReasonByHand));
                             DenialServices.f14992b96563406c908a1277beabf03d.ikn(actItem);
@@ -942,6 +952,16 @@ public override void ExecuteAction(RaldaVia.Common.Process process, RaldaVia.Com
                             "AddReasonByHand" 
                             )) // Дополнение причины вручную
                         {
+
+                            if(actItem==null)
+                            {
+                                throw new RaldaVia.Exceptions.ClientInformationException(
+                                    "Не выбран элемент акта",
+                                    "Дополнение причины вручную",
+                                    RaldaVia.Exceptions.IssueType.USER,
+                                    null,
+                                    null);
+                            }
 
                             DenialServices.yn.fzw(DenialServices.akg.iuj(actItem), new FieldSelectorFactory.FieldList((ReflectionRoot.FieldReference)IXRARIX.Entities.SCHET_ACT_ITEM.silItemAddReasonByHand));
 

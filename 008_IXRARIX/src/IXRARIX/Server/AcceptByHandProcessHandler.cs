@@ -712,6 +712,10 @@ namespace IXRARIX.Server
 					var expertiseError = (EXPERTISE_ERROR)process.GetParameterValue("IES.EXPERTISE_ERROR");
 					// Requires an act item, which comes from the process object or from the
 					// IES.SCHET_ACT_ITEM parameter.
+					if (schetActItem == null)
+					{
+						throw new ClientInformationException("Не выбран элемент акта", "Изменение причины вручную");
+					}
 					schetActItem.FetchAttributes.Add(new Path(SCHET_ACT_ITEM.sicActItemErrors));
 					schetActItem.FetchAttributes.Add(new Path(SCHET_ACT_ITEM.silItemChangeReasonByHand));
 					schetActItem.Fetch();
@@ -744,6 +748,10 @@ namespace IXRARIX.Server
 				{
 					// Unlike ChangeReasonByHand, existing reasons are kept and one more is added.
 					// ItemAddReasonByHand only holds the latest added reason.
+					if (schetActItem == null)
+					{
+						throw new ClientInformationException("Не выбран элемент акта", "Дополнение причины вручную");
+					}
 					schetActItem.FetchAttributes.Add(new Path(SCHET_ACT_ITEM.silItemAddReasonByHand));
 					schetActItem.Fetch();
 
