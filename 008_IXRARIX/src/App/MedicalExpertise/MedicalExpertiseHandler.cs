@@ -778,8 +778,14 @@ namespace App.MedicalExpertise
                                         AppServices.ServiceLineCases.SetCase(line, (ExpertiseCase)AppServices.EntityCache.Resolve(ExpertiseCases[AppServices.GuidValues.GetValue(AppServices.GroupIds.GetId(AppServices.ActGroups.GetGroup(act)))]));
                                     }
                                     AppServices.ServiceLineGroups.SetGroup(line, (ActGroup)AppServices.EntityCache.Resolve(AppServices.ActGroups.GetGroup(act)));
-                                    Outputs.Enqueue(AppServices.SaveCommands.Insert(line));
-                                    ServiceLines.TryAdd((Guid)AppServices.EntityKeys.GetIdValue(AppServices.ServiceLineLinks.GetGroup(line)), line);
+                                    if (ServiceLines.TryAdd((Guid)AppServices.EntityKeys.GetIdValue(AppServices.ServiceLineLinks.GetGroup(line)), line))
+                                    {
+                                        Outputs.Enqueue(AppServices.SaveCommands.Insert(line));
+                                    }
+                                    else
+                                    {
+                                        line = ServiceLines[(Guid)AppServices.EntityKeys.GetIdValue(AppServices.ServiceLineLinks.GetGroup(line))];
+                                    }
                                 }
                                 foreach (Tuple<string, string> item in found)
                                 {
