@@ -45,12 +45,14 @@ namespace App.Remote.Lookup
 
             int recbytes = 0;
             bha.moh(sender, 6000);
-            // Only one receive is made into a 64 KB buffer, so any part of a reply beyond what
-            // that call returns is not read.
+            // Receives into a 64 KB buffer repeatedly until the peer closes the connection,
+            // collecting every part of the reply.
             byte[] recsbuff = new byte[65536];
-            recbytes = ae860c93e6d14b6f9d8d35748d88ff3a.ddbffc2fbbe94162bdf97bd3f67823a9(sender, recsbuff, recsbuff.Length, SocketFlags.None);
+            MemoryStream received = new MemoryStream();
+            while ((recbytes = ae860c93e6d14b6f9d8d35748d88ff3a.ddbffc2fbbe94162bdf97bd3f67823a9(sender, recsbuff, recsbuff.Length, SocketFlags.None)) > 0)
+                received.Write(recsbuff, 0, recbytes);
 
-            string message1 = f9fc9b412f5045c4bbcb005d6337ff02.frb(c392037a16a2417387d413b43a5b85d3.ff058ccc7f634fef978ce3036f147ad7(), recsbuff, 0, recbytes);
+            string message1 = f9fc9b412f5045c4bbcb005d6337ff02.frb(c392037a16a2417387d413b43a5b85d3.ff058ccc7f634fef978ce3036f147ad7(), received.GetBuffer(), 0, (int)received.Length);
             //закрывает сокет
             bhc.c48deb2bac4e46e3b9afb7e475f8c8ba(sender);
             return message1;
