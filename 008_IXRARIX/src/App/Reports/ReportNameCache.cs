@@ -28,7 +28,8 @@ namespace App.Reports {
                 // Both the key as given and its transformed form are checked, so either form finds
                 // the entry; a key found under neither is returned unchanged.
                 if (base.__na34b3d1b1c6c71dfedef5d48(key) || base.__na34b3d1b1c6c71dfedef5d48(ap.rz.exx(key))) {
-                    Lexem lexem = (Lexem)ap.ajf.imj(ap.za.f04ab8f3924e42e5be26b195a44d9429(ap.byz.ohu(((IEntityLookup<string, REPORT_NAME>)this).cd42d06c04fd4ad187c0140bfc4dbf08(key))));
+                    string lookupKey = base.__na34b3d1b1c6c71dfedef5d48(key) ? key : ap.rz.exx(key);
+                    Lexem lexem = (Lexem)ap.ajf.imj(ap.za.f04ab8f3924e42e5be26b195a44d9429(ap.byz.ohu(((IEntityLookup<string, REPORT_NAME>)this).cd42d06c04fd4ad187c0140bfc4dbf08(lookupKey))));
                     // Parameters are fresh for each call, so values from one rendering never carry
                     // into the next.
                     QueryParameters parameters = new QueryParameters();
