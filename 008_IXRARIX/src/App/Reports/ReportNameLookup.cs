@@ -27,9 +27,8 @@ namespace App.Reports {
             RaldaViaRuntime.Functions.EnterFunction(this);
             try {
                 if ((base.ContainsKey(a) || base.ContainsKey(RaldaViaRuntime.Names.Normalize(a)))) {
-                    // FindByKey is passed the raw name even when only the normalized form matched,
-                    // so that case depends on how the lookup resolves keys.
-                    GEst.Expression.Lexem s = ((GEst.Expression.Lexem)(RaldaViaRuntime.Expressions.Parse(RaldaViaRuntime.Strings.ToStr(RaldaViaRuntime.ReportNameFields.GetExpression(((App.Lookups.Contracts.IKeyLookup<string, IXRARIX.Entities.REPORT_NAME>)this).FindByKey(a))))));
+                    // FindByKey is passed the raw name when it matched, otherwise the normalized form.
+                    GEst.Expression.Lexem s = ((GEst.Expression.Lexem)(RaldaViaRuntime.Expressions.Parse(RaldaViaRuntime.Strings.ToStr(RaldaViaRuntime.ReportNameFields.GetExpression(((App.Lookups.Contracts.IKeyLookup<string, IXRARIX.Entities.REPORT_NAME>)this).FindByKey(base.ContainsKey(a) ? a : RaldaViaRuntime.Names.Normalize(a)))))));
                     App.Data.Query d = new App.Data.Query();
                     RaldaViaRuntime.Lexems.ApplyLexem(s, d);
                     RaldaViaRuntime.Contexts.SetQuery(c, d);
