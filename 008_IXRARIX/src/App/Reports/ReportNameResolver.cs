@@ -30,10 +30,10 @@ namespace App.Reports {
             // finally block releases it even when evaluation throws.
             CMonitor.Enter(this);
             try {
-                // The key check also accepts the STARTupper form of text, but the item is then
-                // still fetched with the unchanged text.
+                // The key check also accepts the STARTupper form of text, and the item is then
+                // fetched with whichever form matched.
                 if (containsKey(text) || containsKey(CSD.STARTupper(text))) {
-                    Lexem lexem = (Lexem)CSD.parseConstant(CStrEx.AnsiToOem(itemByKey(text).RPNF_REPORT));
+                    Lexem lexem = (Lexem)CSD.parseConstant(CStrEx.AnsiToOem(itemByKey(containsKey(text) ? text : CSD.STARTupper(text)).RPNF_REPORT));
                     var body = new EvaluationState();
                     CTask.execTask(lexem, body);
                     context.bodySettings = body;
