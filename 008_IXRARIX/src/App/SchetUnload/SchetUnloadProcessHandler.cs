@@ -146,9 +146,9 @@ new ProcessRegister("UnloadSchetProcess", null), new ProcessRegister("UnloadActs
             }
             if (process.Name == "UnloadActsProcess")
             {
-                // The act format is read from the first cached settings entry and not from the
-                // current organization's entry, unlike the data bus send above.
-                COMPANY_SETTINGS coMPANY_SETTINGS = ((CachedDictionary<string, COMPANY_SETTINGS>)CompanySettingsHolder.CurrentHolder).GetValues()[0];
+                // The act format is read from the current organization's cached settings entry,
+                // as in the data bus send above.
+                COMPANY_SETTINGS coMPANY_SETTINGS = ((CachedDictionary<string, COMPANY_SETTINGS>)CompanySettingsHolder.CurrentHolder)[UserContext.Current.Organization.Code];
                 process.SetProgress(0, "Выгрузка актов...");
                 DateTime dateTime = (DateTime)process.GetParameter("DateBegin");
                 DateTime dateTime2 = (DateTime)process.GetParameter("DateEnd");
