@@ -135,6 +135,29 @@ namespace Tests.IesServer
 			Assert.Equal(("HM" + inPeriod.SchetID.Value + ".zip", 1), ((string)zip.Key, files.Count));
 		}
 
+		// The register XML in an unloaded zip declares the encoding its bytes are in, so an XML reader loads it.
+		[Fact]
+		public void AnUnloadedRegisterXmlLoadsInTheEncodingItDeclares()
+		{
+			StartServer();
+			var apartment = new Apartment();
+			var schet = Schet(apartment, "HM150007S45001_2603", "150007", new DateTime(2026, 3, 31));
+			apartment.Commit();
+			var process = new Process("UnloadSchetsProcess");
+			process.SetParameterValue("DateBegin", new DateTime(2026, 3, 1));
+			process.SetParameterValue("DateEnd", new DateTime(2026, 3, 31));
+
+			var files = (System.Collections.Hashtable)((System.Collections.Hashtable)((System.Collections.Hashtable)process.Run()[process])["45001"])["FILES"];
+
+			var zip = Assert.Single((List<System.Collections.DictionaryEntry>)files["150007"]);
+			using (var archive = new ZipArchive(new MemoryStream((byte[])zip.Value)))
+			{
+				var xml = new System.Xml.XmlDocument();
+				xml.Load(archive.Entries.Single().Open());
+				Assert.Equal(schet.SchetID.Value.ToString(), xml.SelectSingleNode("ZL_LIST/SCHET").InnerText);
+			}
+		}
+
 		// One invoice sent to the fund's integration bus (the local broker, .ci/run starts it): its register zip, to the
 		// exchange of the company settings' IntegrationBusQueue, under the insurer's code.
 		[Fact]

@@ -229,19 +229,20 @@ namespace App.Unloading
 									{
 										toWrite.Load(toRead);
 
-										StringBuilder sb = new StringBuilder();
+										MemoryStream sb = new MemoryStream();
 
 										XmlWriterSettings settings = new XmlWriterSettings();
 										settings.Indent = true;
+										settings.Encoding = Encoding.GetEncoding("Windows-1251");
 									
 										using(XmlWriter writer = XmlWriter.Create(sb, settings))
 										{
 											toWrite.WriteTo(writer);
 										}
 
-										// The StringBuilder writer declares UTF-16 in the XML
-										// header while the bytes are encoded as Windows-1251.
-										curSchetUnloader.Archive.Files.Add(new ExportFiles.ExportFile(fileNameForSend, Encoding.GetEncoding("Windows-1251").GetBytes(sb.ToString())));
+										// The stream writer declares Windows-1251 in the XML
+										// header and encodes the bytes as Windows-1251.
+										curSchetUnloader.Archive.Files.Add(new ExportFiles.ExportFile(fileNameForSend, sb.ToArray()));
 									}
 								}
 

@@ -480,14 +480,13 @@ internal class SchetReestrProcessHandler : BaseHandler
         // The XML is parsed and rewritten, so malformed XML from the procedure throws XmlException
         // here. The output is indented and declared as Windows-1251.
         xmlDocument.LoadXml(securityXml);
-        StringBuilder sb = new StringBuilder();
+        System.IO.MemoryStream sb = new System.IO.MemoryStream();
         using (XmlWriter xmlWriter = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true, Encoding = IesConst.Encoding.Windows1251 }))
         {
             xmlDocument.WriteTo(xmlWriter);
         }
-        // The bytes are encoded with Windows-1251 to match the declared encoding. Characters
-        // outside that code page are substituted by the encoder.
-        return new(fileName, IesConst.Encoding.Windows1251.GetBytes(sb.ToString()));
+        // The writer encodes the bytes with Windows-1251, the encoding it declares.
+        return new(fileName, sb.ToArray());
     }
 
     /// <summary>
