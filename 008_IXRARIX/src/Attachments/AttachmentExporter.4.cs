@@ -30,7 +30,7 @@ namespace IXRARIX.Server
             js.MaxJsonLength = 20971520;
             // The body is decoded as UTF-8 and must be a JSON object; any other top-level value
             // fails the cast and goes to the error reply.
-            IDictionary<string, object> data = (IDictionary<string, object>)js.DeserializeObject(Encoding.UTF8.GetString(pbuff));
+            IDictionary<string, object> data = null;
             List<IQueueItem> retList = new List<IQueueItem>();
 
             // This is the identifier the sender sees on a confirmation or an error. It starts as
@@ -43,6 +43,7 @@ namespace IXRARIX.Server
             ImportScope.SetActive(true);
             try
             {
+                data = (IDictionary<string, object>)js.DeserializeObject(Encoding.UTF8.GetString(pbuff));
                 string messType = pio.MessageType.Value;
 
                 switch (messType)
