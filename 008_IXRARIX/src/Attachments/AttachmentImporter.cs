@@ -32,13 +32,7 @@ namespace Attachments
             // The message is decoded with the default text encoding. Outgoing files are encoded
             // the same way, so stored incoming and outgoing files share one encoding.
             global::System.Collections.Generic.IDictionary<string, object>
-                values
-                    = (global::System.Collections.Generic.IDictionary<
-                        string, object>)
-                        AppServices.JsonReader.Deserialize(
-                            serializer,
-                            AppServices.TextDecoding.GetString(
-                                AppServices.TextEncodings.GetDefault(), content));
+                values;
             // Each branch adds its replies and notices here in order. The catch block replaces the
             // whole content with a single error record.
             global::System.Collections.Generic.List<ProcessItem2> result
@@ -56,6 +50,13 @@ namespace Attachments
             AppServices.ImportContext.SetImporting(true);
             try
             {
+                values
+                    = (global::System.Collections.Generic.IDictionary<
+                        string, object>)
+                        AppServices.JsonReader.Deserialize(
+                            serializer,
+                            AppServices.TextDecoding.GetString(
+                                AppServices.TextEncodings.GetDefault(), content));
                 string objectType
                     = AppServices.FieldValues.AsString(
                         AppServices.ImportObjectFields.ObjectType(importObject));
@@ -1226,9 +1227,12 @@ namespace Attachments
                                     // order, with no filtering by kind or date.
                                     AppServices.AttachmentRecordOptionalNumberSetters.SetAreaId(
                                         item,
-                                        new global::System.Nullable<int>(
-                                            AppServices.ReferenceValues.GetId(
-                                                AppServices.AttachmentReferenceFields.Area(attachment))));
+                                        AppServices.FieldChecks.IsNull(
+                                            AppServices.AttachmentReferenceFields.Area(attachment))
+                                            ? (global::System.Nullable<int>)null
+                                            : new global::System.Nullable<int>(
+                                                AppServices.ReferenceValues.GetId(
+                                                    AppServices.AttachmentReferenceFields.Area(attachment))));
                                     AppServices.AttachmentRecordNumberSetters.SetAttachmentKind(
                                         item,
                                         AppServices.NumberFieldReaders.GetValue(
