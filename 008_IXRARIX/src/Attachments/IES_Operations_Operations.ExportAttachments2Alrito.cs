@@ -236,7 +236,7 @@ namespace Attachments
                 // so the worst case is about twice the timeout.
                 if (WaitForFile(lWinWoMuAts, lWaitTimeOut))
                 {
-                    File.Copy(lWinWoMuAts, lRepFileWoMuRespFile);
+                    File.Copy(lWinWoMuAts, lRepFileWoMuRespFile, true);
                     // The second reply name uses type[2] and drops the extension. Type must
                     // therefore have at least three characters.
                     string lRepFileWoGuid = Path.GetFileNameWithoutExtension(lDataFileSW).Replace(type.Substring(0, 1), type.Substring(2, 1));
@@ -245,7 +245,7 @@ namespace Attachments
 
                     if (WaitForFile(lWinWoGuidAts, lWaitTimeOut))
                     {
-                        File.Copy(lWinWoGuidAts, lRepFileWoGuidRespFile);
+                        File.Copy(lWinWoGuidAts, lRepFileWoGuidRespFile, true);
                     }
                     else
                     {
