@@ -286,10 +286,10 @@ namespace Billing.Accomplished
                 }
                 SCHET_SLUCH_SANK __schet_sluch_sank_l = (SCHET_SLUCH_SANK)Expr.Inhgt(__schet_sluch_sank, new AttributeList(ExpressionRoot.PathSegment.All), _this, 0, "IES.SCHET_SLUCH_SANK", false);
                 __schet_sluch_sank_l.mtr_schet_sluch = __mtr_schet_sluch;
-                // The accomplished link is set from the new record's ID, not from the accomplished
-                // case chosen at the top. This keeps every copied sanction pointing at the record
-                // it was attached to just above.
-                __schet_sluch_sank_l.schet_sluch_accomplished = ResultModel.EntityCast.OrCast<SCHET_SLUCH_ACCOMPLISHED>(RaldaVia.Expressions.Entity.ID(__mtr_schet_sluch), null);
+                // The accomplished link is set from the accomplished case chosen at the top, as
+                // held on the new record. This keeps every copied sanction pointing at the same
+                // accomplished case as the record it was attached to just above.
+                __schet_sluch_sank_l.schet_sluch_accomplished = ResultModel.EntityCast.OrCast<SCHET_SLUCH_ACCOMPLISHED>(__mtr_schet_sluch.schet_sluch_accomplished, null);
                 if (__medical_act != null)
                 {
                     // The control type is replaced only when the act's monitoring and its
@@ -363,7 +363,7 @@ namespace Billing.Accomplished
                     // use _CreateWithProcess or Expr.Inhgt. It is tied to the record by hand on
                     // the next two lines before it is queued.
                     SCHET_SLUCH_SANK __schet_sluch_sank_l = (SCHET_SLUCH_SANK)Entity.Create("IES.SCHET_SLUCH_SANK", true);
-                    __schet_sluch_sank_l.schet_sluch_accomplished = ResultModel.EntityCast.OrCast<SCHET_SLUCH_ACCOMPLISHED>(RaldaVia.Expressions.Entity.ID(__mtr_schet_sluch), null);
+                    __schet_sluch_sank_l.schet_sluch_accomplished = ResultModel.EntityCast.OrCast<SCHET_SLUCH_ACCOMPLISHED>(__mtr_schet_sluch.schet_sluch_accomplished, null);
                     __schet_sluch_sank_l.mtr_schet_sluch = __mtr_schet_sluch;
                     __schet_sluch_sank_l.F002_ID = 0M;
                     __schet_sluch_sank_l.F014_DENY_REASON = ResultModel.EntityCast.OrCast<IXRARIX.Entities.F014_DENY_REASON>(
