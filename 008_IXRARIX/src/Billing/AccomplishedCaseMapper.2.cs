@@ -179,9 +179,9 @@ namespace Billing
             {
                 MEDICAL_EXPERTISE_ITEM eeExpertise = (MEDICAL_EXPERTISE_ITEM)ee.Copy();
 
-                // Each child gets its own Copy of the new case rather than the shared instance, so
-                // every saved child points at a separate copy object.
-                eeExpertise.SCHET_SLUCH = (SCHET_SLUCH_ACCOMPLISHED)copy.Copy();
+                // Each child is linked to the shared instance of the new case, so every saved child
+                // points at the queued case object.
+                eeExpertise.SCHET_SLUCH = copy;
 
                 processContext.AddCommitObject(AS.Save(eeExpertise));
             }
@@ -190,7 +190,7 @@ namespace Billing
             {
                 MEDICAL_REQUEST_ITEM sluchCopyItem = (MEDICAL_REQUEST_ITEM)sluchItem.Copy();
 
-                sluchCopyItem.SCHET_SLUCH = (SCHET_SLUCH_ACCOMPLISHED)copy.Copy();
+                sluchCopyItem.SCHET_SLUCH = copy;
 
                 processContext.AddCommitObject(AS.Save(sluchCopyItem));
 
@@ -200,7 +200,7 @@ namespace Billing
                 {
                     MEDICAL_ERROR errorCopyItem = (MEDICAL_ERROR)errorItem.Copy();
 
-                    errorCopyItem.SCHET_SLUCH = (SCHET_SLUCH_ACCOMPLISHED)copy.Copy();
+                    errorCopyItem.SCHET_SLUCH = copy;
 
                     processContext.AddCommitObject(AS.Save(errorCopyItem));
                 }
