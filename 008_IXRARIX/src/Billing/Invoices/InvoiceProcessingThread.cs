@@ -269,7 +269,7 @@ namespace Billing.Invoices {
                 }
                 else {
                     // Ordinary invoices only run sp_AfterALRITOCheck and set status 1. The status
-                    // is not saved in this branch, and no export happens.
+                    // is saved in this branch, and no export happens.
                     if ((this.account is Invoice)) {
                         System.Collections.Hashtable param = new System.Collections.Hashtable();
                         AppServices.HashtableValues.Set(param, "SchetID", AppServices.EntityKeys.GetKey(this.account));
@@ -279,6 +279,7 @@ namespace Billing.Invoices {
                         AppServices.StatusValues.Set(
                             AppServices.InvoiceStatuses.Get(((Invoice)(this.account))), 
                             1);
+                        AppServices.EntityStore.Save(((Invoice)(this.account)));
                     }
                 }
             }
@@ -316,8 +317,9 @@ namespace Billing.Invoices {
             InsuranceSource.Settings dss = ((RecordCacheBase<string, InsuranceSource.Settings>)(InsuranceSourceCache.EmptyCast)).GetValues()[0];
             FileExchangeChannel jour_ = (AppServices.ChannelLookup.Find(dss, rsreestrId) as FileExchangeChannel);
             // Before any subfolder is chosen, files go to the channel root.
-            string ppd = AppServices.Strings.ToText(AppServices.ChannelPaths.GetPath(jour_));
-            if (((AppServices.NullChecks.IsNull(AppServices.FileChannelFlags.GetUseSubfolders(jour_)) != true) 
+            string ppd = ((jour_ != null) ? AppServices.Strings.ToText(AppServices.ChannelPaths.GetPath(jour_)) : null);
+            if (((jour_ != null) 
+                        && (AppServices.NullChecks.IsNull(AppServices.FileChannelFlags.GetUseSubfolders(jour_)) != true) 
                         && (AppServices.BooleanValues.IsTrue(AppServices.FileChannelFlags.GetUseSubfolders(jour_)) 
                         == true))) {
                 // Only one of these gets a value: the sender code for an Invoice, or the sender
