@@ -238,6 +238,7 @@ namespace Billing
                 ExtensionsMethods.StartStoredProcess(__AfterALRITOCheckStoredProcess, true);
                 TFOMS_Lib.Tools.AddStoredProcessInfo(__AfterALRITOCheckStoredProcess);
                 ((OMS_SCHET)schet).ALRITOCheckStatusOMS.SetValue(1);
+                TFOMS_Lib.Tools.SaveSchet((OMS_SCHET)schet);
                 #endregion
             }
             // Every bill that gets this far is passed to the identification handler.

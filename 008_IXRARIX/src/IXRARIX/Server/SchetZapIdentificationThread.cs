@@ -259,8 +259,9 @@ namespace IXRARIX.Server
 
                     OMS_SCHET omssch = (OMS_SCHET)Schet;
 
-                    // This status is set only in memory and not saved here.
+                    // The status is saved, so the check no longer finds the invoice at status 2.
                     omssch.ALRITOCheckStatusOMS.Value = 1;
+                    KernelUpdateProcess.Create(omssch).Run();
                 }
 
                 // Removing the thread also stops it; returning false then ends this iteration.
