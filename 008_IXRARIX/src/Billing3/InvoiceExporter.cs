@@ -105,7 +105,7 @@ namespace Billing3 {
                         AppServices.TextValues.Get(AppServices.PolicyFields.Number(AppServices.PolicyData.GetPolicy(source))));
                 }
                 else if (TextMatcher.IsMatch(AppServices.TextValues.Get(AppServices.PolicyFields.Kind(AppServices.PolicyData.GetPolicy(source))), "В") &&
-                         AppServices.Parsing.ToInt(AppServices.TextValues.Get(AppServices.PolicyFields.Number(AppServices.PolicyData.GetPolicy(source)))) == 9) {
+                         AppServices.TextValues.Get(AppServices.PolicyFields.Number(AppServices.PolicyData.GetPolicy(source))).Length == 9) {
                     AppServices.PolicyTypeAssignment.Set(record, (PolicyKinds.PolicyType) AppServices.Lookups.Find("IES.F008_OMS_TYPE", 2));
                     AppServices.TextFields.Set(AppServices.RecordFields.PolicyNumber(record),
                         AppServices.TextValues.Get(AppServices.PolicyFields.Number(AppServices.PolicyData.GetPolicy(source))));
