@@ -282,10 +282,12 @@ namespace Calendar {
             while (current <= end) {
                 try {
                     _rwLocker.AcquireWriterLock(LockEvent.Timeout);
-                    // Any mark on the date counts as non-working, even a working-day mark (false),
-                    // since only presence is checked.
-                    if (calendar.holidays.ContainsKey(current)) {
-                        count = (count + 1);
+                    // A marked date counts only when its mark is true; a false mark is not counted.
+                    Hashtable day;
+                    if (calendar.holidays.TryGetValue(current, out day)) {
+                        if (day[string.Empty] == null || (bool)day[string.Empty]) {
+                            count = (count + 1);
+                        }
                     } else {
                         switch (current.DayOfWeek) {
                             case (DayOfWeek.Friday):

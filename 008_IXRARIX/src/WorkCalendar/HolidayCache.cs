@@ -311,10 +311,14 @@ namespace WorkCalendar
                 try
                 {
                     syncLock.AcquireReaderLock(ServiceBase.LockTimeout);
-                    // Any mark on the date counts, whether its value is true or false.
-                    if (cache.isWorkDays.ContainsKey(startDate))
+                    // A marked date counts only when its mark is true; a false mark is not counted.
+                    Hashtable day;
+                    if (cache.isWorkDays.TryGetValue(startDate, out day))
                     {
-                        ++cnt;
+                        if (day[string.Empty] == null || (bool)day[string.Empty])
+                        {
+                            ++cnt;
+                        }
                     }
                     else
                     {
