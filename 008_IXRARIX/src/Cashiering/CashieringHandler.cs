@@ -320,7 +320,7 @@ namespace Cashiering
                                     AppServices.ActLinks.Set(updated_mkt_LPU, (DataSource)AppServices.References.Of(act));
                                     AppServices.ProcessItems.Add(updateProcess, AppServices.ActionItems.ForNew(act));
                                 }
-                                AttachRecord(record, updated_mkt_LPU, updateProcess, hasErrors);
+                                AttachRecord(record, updated_mkt_LPU, updateProcess, !hasErrors);
                             }
                             else if (organization != null && !AppServices.TerritoryCheck.IsHome(AppServices.OrganizationInfo.GetTerritory(organization))
                                 || organization == null
@@ -344,7 +344,7 @@ namespace Cashiering
                                     AppServices.ActLinks.Set(mkt_mtr_lpu, (DataSource)AppServices.References.Of(act));
                                     AppServices.ProcessItems.Add(updateProcess, AppServices.ActionItems.ForNew(act));
                                 }
-                                AttachRecord(record, mkt_mtr_lpu, updateProcess, hasErrors);
+                                AttachRecord(record, mkt_mtr_lpu, updateProcess, !hasErrors);
                             }
                         }
                         // Every queued creation and relink is applied here. Recalculation must
