@@ -314,10 +314,9 @@ namespace Cashiering
                             // affiliation or it has no insurer.
                             var smo = s.LastInsuranceAffilatiion != null && s.LastInsuranceAffilatiion.SMO != null ? s.LastInsuranceAffilatiion.SMO : s.GetMyF002_SMO();
 
-                            // IsActive.Value is read without a null check, unlike the other two
-                            // branches. An active insurer with a null flag throws here instead of
-                            // being skipped.
-                            if (smo != null && smo.IsActive.Value)
+                            // An insurer with a null active flag is not taken as active, as in the
+                            // other two branches; here its records go to the out-of-region bill.
+                            if (smo != null && !smo.IsActive.IsNull && smo.IsActive.Value)
                             {
                                 OMS_SCHET smoOmsSchet = null;
                                 if (!newSmoSchets.TryGetValue(SmoSchema.GetSmoCode(smo), out smoOmsSchet))
@@ -341,7 +340,7 @@ namespace Cashiering
                                 CashieringOmsSchetZapOnSmoOmsSchet(s, smoOmsSchet, process_2, isManual);
                             }
                             else
-                            if ((smo != null && !smo.IsActive.Value) || (smo == null && !s.ST_OKATO.IsNull && companySettings.CurrentLpu != null && companySettings.CurrentLpu.Region != null && !companySettings.CurrentLpu.Region.OKATO.IsNull && companySettings.CurrentLpu.Region.OKATO.Value != s.ST_OKATO.Value))
+                            if ((smo != null && (smo.IsActive.IsNull || !smo.IsActive.Value)) || (smo == null && !s.ST_OKATO.IsNull && companySettings.CurrentLpu != null && companySettings.CurrentLpu.Region != null && !companySettings.CurrentLpu.Region.OKATO.IsNull && companySettings.CurrentLpu.Region.OKATO.Value != s.ST_OKATO.Value))
                             {
                                 // The out-of-region bill is created lazily on the first matching
                                 // record, so it exists only if at least one record qualifies. Its
