@@ -457,7 +457,7 @@ namespace ClientMessaging
                                 result.Add((ReportItem)smoNotice);
                             }
                         }
-                        else if (cancelledAttachment == null)
+                        else if (cancelledAttachment != null)
                         {
                             var cancelInfo = (CancelAttachmentInfo)EntityFactory.Create("IES.CANCEL_ATTACHMENT_INFO", true);
                             cancelInfo.CancelDate.Value = cancelData.CancelDate;
