@@ -74,10 +74,11 @@ namespace Communication
                             // An existing file with the same name in the target folder is
                             // overwritten.
                             System.IO.File.WriteAllBytes(System.IO.Path.Combine(info.TargetPath.ToString(), currentResult.File.Name.ToString()), (byte[])currentResult.File.Content.Value);
-                            // Sent is set only after the write succeeds, so an I/O failure leaves
+                            // Sent and Exported are set only after the write succeeds, so an I/O failure leaves
                             // this invoice pending. Invoices already written earlier in the loop
                             // are still counted.
                             currentResult.Sent.SetValue(true);
+                            currentResult.Exported.SetValue(true);
                             currentResult.Update();
                             exportedCount++;
                         }
