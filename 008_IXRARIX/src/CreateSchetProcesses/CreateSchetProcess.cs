@@ -110,7 +110,7 @@ namespace CreateSchetProcesses
                                         // the control case is 3 or lower; with the values above
                                         // that holds for 0 and 1 but not for 28.
                                         Process proc = proc_import.SyncCasePostStep(isFull);
-                                        Processes.StartAndExecute(proc, true, true, true, 100, "Загрузка счета реестра...");
+                                        proc.SetIndicationMode(true, true, true, 100, "Загрузка счета реестра...");
                                         Processes.Execute(
                                             proc,
                                             null,
