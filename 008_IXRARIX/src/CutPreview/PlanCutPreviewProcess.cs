@@ -131,7 +131,7 @@ namespace CutPreview
                     pos.FactIndex = DenialServices.aix.imk(planIndex);
                     var item_fact = DenialServices.cje.psk(this, new FieldSelectorFactory.FieldList(new FieldRef[]
                     {
-                        PLAN_CLASSIFICATION.silItemPlan,
+                        PLAN_CLASSIFICATION.silItemFact,
                         new d87e98f771d94cbaaff0879e8fb94114.__nc93df9a5c02391f9b8c3e1f6(DenialServices.fa56a84a8f6e410383ab1cc9e73d70b4.ccbcccc51b40493c8c2bd2e5e3069733(pos))
                     }));
                     // The rest expression uses the position's field name with "Rest" appended,
