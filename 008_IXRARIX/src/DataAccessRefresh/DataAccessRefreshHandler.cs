@@ -17,7 +17,7 @@ namespace DataAccessRefresh
 
         public override void HandleProcessOutput(IXRARIX.Common.RenderAction ra, RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput po)
         {
-            if (ra == IXRARIX.Common.RenderAction.ContinueInvokeHandlerPreMethod)
+            if (ra == IXRARIX.Common.RenderAction.ContinueInvokeHandlerPostMethod)
             {
                 if ((process.Information.MethodName == "Save" ||
                     process.Information.MethodName == "Delete")
