@@ -68,6 +68,7 @@ internal class PostponedDeleteHandler : ValidationCore.ProcessBase
 					sb.AppendLine("UPDATE t0\r\nSET " + SqlSyntax.QuoteName(structure.DeleteFlag.ColumnName) + " = 1\r\n" + compiled.Command.CommandText.Substring(compiled.Command.CommandText.IndexOf("FROM")));
 				}
 			}
+			if (sb.Length == 0) return;
 			// All statements share the same three parameters, which are added once to the single
 			// command.
 			System.Data.IDbCommand command = Tools.Tools.DefaultDatabase.CreateCommand();
@@ -76,8 +77,7 @@ internal class PostponedDeleteHandler : ValidationCore.ProcessBase
 			command.Parameters.Add(p_parameter);
 			command.Parameters.Add(type_parameter);
 			command.Parameters.Add(flag_parameter);
-			// If no table references the entity, the command text is empty but the command is
-			// still stored.
+			// The command is stored only when at least one table references the entity.
 			p.SetOutput("UpdateIsDeleteCommand", command);
 		}
 	}
