@@ -281,7 +281,8 @@ namespace DenyReasonProcessing
                                 var __similarError = ((System.Collections.IEnumerable)Services2.efc.syh(Services2.ErrorListQuery.feb750e0a2034e6cb0ac8ed1ce49535e(__item)))
                                     .Cast<IXRARIX.Entities.MEDICAL_ERROR>()
                                     .Where(__other =>
-                                        Services2.FileExistenceChecker.kpz(Services2.cuk.b2be1d53afb7450b80744e461428d8a3(__other)) == Services2.FileExistenceChecker.kpz(Services2.cuk.b2be1d53afb7450b80744e461428d8a3(__error))
+                                        !object.ReferenceEquals(__other, __error)
+                                        && Services2.FileExistenceChecker.kpz(Services2.cuk.b2be1d53afb7450b80744e461428d8a3(__other)) == Services2.FileExistenceChecker.kpz(Services2.cuk.b2be1d53afb7450b80744e461428d8a3(__error))
                                         && Services2.bmq.muq(Services2.cvn.pzc(__other), Services2.cvn.pzc(__error))
                                         && Services2.bmq.muq(Services2.efg.syq(__other), Services2.efg.syq(__error)))
                                     .FirstOrDefault();
