@@ -129,10 +129,18 @@ namespace Expertise.OneSluchTariff
                                         pars.IncludeDebugInformation = true;
                                         pars.GenerateExecutable = false;
                                         pars.GenerateInMemory = true;
-                                        // Each code criterion is compiled into its own in-memory
-                                        // assembly on every run, so the cost grows with the number
-                                        // of matching code items per case.
-                                        CompilerResults cr = cc.CompileAssemblyFromSource(pars, ((CRITERIA_ITEM_CODE)criteria).Content);
+                                        // Each distinct code criterion source is compiled into its
+                                        // own in-memory assembly once per process and the result is
+                                        // reused for later cases.
+                                        CompilerResults cr;
+                                        lock (compiledCriteriaCache)
+                                        {
+                                            if (!compiledCriteriaCache.TryGetValue(((CRITERIA_ITEM_CODE)criteria).Content, out cr))
+                                            {
+                                                cr = cc.CompileAssemblyFromSource(pars, ((CRITERIA_ITEM_CODE)criteria).Content);
+                                                compiledCriteriaCache[((CRITERIA_ITEM_CODE)criteria).Content] = cr;
+                                            }
+                                        }
                                         // Errors may include warnings; only non-warning entries
                                         // count, and the step throws only when at least one real
                                         // error exists.
@@ -310,6 +318,11 @@ namespace Expertise.OneSluchTariff
         /// Read once per process when the type is initialised; the default is off.
         /// </summary>
         readonly static bool OneSluchTariffCheckLogEnabled = OT.Settings.AddDefaultBool("OneSluchTariffCheckLogEnabled", "Логирование расчета справки о стоимости", false);
+
+        /// <summary>
+        /// Compilation results of code criteria, keyed by their source text.
+        /// </summary>
+        private static readonly Dictionary<string, CompilerResults> compiledCriteriaCache = new Dictionary<string, CompilerResults>();
 
         /// <summary>
         /// Builds the same sibling-folder path as the log code above, for any sub-folder name.

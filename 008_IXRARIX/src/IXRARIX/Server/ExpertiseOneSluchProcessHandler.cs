@@ -31,6 +31,7 @@ namespace IXRARIX.Server
 	class ExpertiseOneSluchProcessHandler : BaseHandler
 	{
 		static BooleanSwitch OneSluchTariffCalculateLog = BooleanSwitchHolder.Create("OneSluchTariffCheckLogEnabled", "Логирование расчета справки о стоимости", "0");
+		static readonly Dictionary<string, System.CodeDom.Compiler.CompilerResults> compiledCriteria = new Dictionary<string, System.CodeDom.Compiler.CompilerResults>();
 
 		ComponentInfo _tariffHolderInfo;
 
@@ -175,7 +176,16 @@ namespace IXRARIX.Server
 									cp.GenerateExecutable = false;
 									cp.IncludeDebugInformation = true;
 
-									System.CodeDom.Compiler.CompilerResults cr = pcp.CompileAssemblyFromSource(cp, (item as CRITERIA_ITEM_CODE).Source.Value);
+									// Each distinct source is compiled once and its assembly reused for later cases.
+									System.CodeDom.Compiler.CompilerResults cr;
+									lock (compiledCriteria)
+									{
+										if (!compiledCriteria.TryGetValue((item as CRITERIA_ITEM_CODE).Source.Value, out cr))
+										{
+											cr = pcp.CompileAssemblyFromSource(cp, (item as CRITERIA_ITEM_CODE).Source.Value);
+											compiledCriteria[(item as CRITERIA_ITEM_CODE).Source.Value] = cr;
+										}
+									}
 
 									if (cr.Errors.Count > 0)
 									{
