@@ -113,7 +113,7 @@ namespace Expertise.Policy
                     param.GenerateInMemory = true;
                     param.IncludeDebugInformation = false;
                     // Compilation stops on real errors only. Warnings are ignored.
-                    param.GenerateExecutable = true;
+                    param.GenerateExecutable = false;
 
                     var compRes = emptyProvider.CompileAssemblyFromSource(param, ((ScriptCriterion)res).Script.ToString());
 
@@ -291,10 +291,13 @@ namespace Expertise.Policy
           PolicyLinkRecord doc = (PolicyLinkRecord)rsltCrt[j];
 
           // Earlier errors on the link are queued for deletion before new ones are added. The call
-          // is not under protocolLock, unlike the other adds to checkProcess.
+          // is under protocolLock, like the other adds to checkProcess.
           foreach (ErrorRecord rz in doc.Errors)
           {
-            checkProcess.Add(EntityProcess.Delete(rz));
+            lock (protocolLock)
+            {
+              checkProcess.Add(EntityProcess.Delete(rz));
+            }
           }
 
           foreach (ResolverGroup resolvers in resolversList.Values)
