@@ -121,9 +121,9 @@ namespace Expertise.TariffCalculation
 											}
 											if (obret is ScriptCriterion)
 											{
-												// A new provider and an in-memory assembly are made
-												// for every script item on every call; each compiled
-												// assembly stays loaded in the domain.
+												// Each distinct script source is compiled once into an
+												// in-memory assembly that is reused on later calls; each
+												// compiled assembly stays loaded in the domain.
 												CSharpCodeProvider compiler = new CSharpCodeProvider();
 												try
 												{
@@ -142,7 +142,16 @@ namespace Expertise.TariffCalculation
 													parameters.GenerateInMemory = true;
 													parameters.GenerateExecutable = false;
 													parameters.IncludeDebugInformation = true;
-													CompilerResults compilerResults = compiler.CompileAssemblyFromSource(parameters, new string[] { source });
+													CompilerResults compilerResults;
+													lock (compiledScripts)
+													{
+														if (!compiledScripts.TryGetValue(source, out compilerResults))
+														{
+															compilerResults = compiler.CompileAssemblyFromSource(parameters, new string[] { source });
+															if (!compilerResults.Errors.HasErrors)
+																compiledScripts.Add(source, compilerResults);
+														}
+													}
 													// Warnings alone do not stop the script; only errors
 													// are counted and reported with line and column.
 													if (compilerResults.Errors.Count > 0)
@@ -321,6 +330,8 @@ namespace Expertise.TariffCalculation
 			return Path.Combine(
 				Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), fileName);
 		}
+
+		private static readonly Dictionary<string, CompilerResults> compiledScripts = new Dictionary<string, CompilerResults>();
 
 		public TariffCalculator()
 		{
