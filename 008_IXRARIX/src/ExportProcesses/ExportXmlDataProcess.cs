@@ -137,8 +137,8 @@ namespace ExportProcesses
                                             {
                                                 XmlDocument xmlDoc = new XmlDocument();
                                                 xmlDoc.LoadXml(xml);
-                                                StringBuilder stringBuilder = new StringBuilder();
-                                                using (XmlWriter xmlWriter = XmlWriter.Create(stringBuilder, new XmlWriterSettings
+                                                MemoryStream memoryStream = new MemoryStream();
+                                                using (XmlWriter xmlWriter = XmlWriter.Create(memoryStream, new XmlWriterSettings
                                                 {
                                                     Indent = true,
                                                     Encoding = Encoding.GetEncoding(1251)
@@ -147,7 +147,7 @@ namespace ExportProcesses
                                                     xmlDoc.WriteContentTo(xmlWriter);
                                                 }
 
-                                                xmlPocedureSet.Add(new FileAttachment(file_name, Encoding.GetEncoding("Windows-1251").GetBytes(stringBuilder.ToString())));
+                                                xmlPocedureSet.Add(new FileAttachment(file_name, memoryStream.ToArray()));
                                             }
 
                                         }
