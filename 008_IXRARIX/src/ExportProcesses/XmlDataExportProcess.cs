@@ -87,8 +87,8 @@ namespace ExportProcesses
                                                 }
                                                 XmlDocument @if = new XmlDocument();
                                                 @if.LoadXml(id);
-                                                StringBuilder @in = new StringBuilder();
-                                                StringBuilder pa = @in;
+                                                System.IO.MemoryStream @in = new System.IO.MemoryStream();
+                                                System.IO.MemoryStream pa = @in;
                                                 XmlWriterSettings pc = new XmlWriterSettings();
                                                 pc.Indent = true;
                                                 pc.Encoding = Encoding.GetEncoding(1251);
@@ -96,7 +96,7 @@ namespace ExportProcesses
                                                 {
                                                     @if.Save(ip);
                                                 }
-                                                cs.Add(new ExportFiles.ExportFile(fq, Encoding.GetEncoding("Windows-1251").GetBytes(@in.ToString())));
+                                                cs.Add(new ExportFiles.ExportFile(fq, @in.ToArray()));
                                             }
                                         }
                                     }

@@ -480,13 +480,13 @@ internal class SchetReestrProcessHandler : BaseHandler
         // The XML is parsed and rewritten, so malformed XML from the procedure throws XmlException
         // here. The output is indented and declared as Windows-1251.
         xmlDocument.LoadXml(securityXml);
-        System.IO.MemoryStream sb = new System.IO.MemoryStream();
-        using (XmlWriter xmlWriter = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true, Encoding = IesConst.Encoding.Windows1251 }))
+        System.IO.MemoryStream ms = new System.IO.MemoryStream();
+        using (XmlWriter xmlWriter = XmlWriter.Create(ms, new XmlWriterSettings() { Indent = true, Encoding = IesConst.Encoding.Windows1251 }))
         {
             xmlDocument.WriteTo(xmlWriter);
         }
         // The writer encodes the bytes with Windows-1251, the encoding it declares.
-        return new(fileName, sb.ToArray());
+        return new(fileName, ms.ToArray());
     }
 
     /// <summary>
@@ -542,8 +542,8 @@ internal class SchetReestrProcessHandler : BaseHandler
                                 }
                                 XmlDocument xmlDocument = new XmlDocument();
                                 xmlDocument.LoadXml(schetActXmlStr);
-                                StringBuilder sb = new StringBuilder();
-                                using (XmlWriter xmlWriter = XmlWriter.Create(sb, new XmlWriterSettings()
+                                System.IO.MemoryStream ms = new System.IO.MemoryStream();
+                                using (XmlWriter xmlWriter = XmlWriter.Create(ms, new XmlWriterSettings()
                                 {
                                     Indent = true,
                                     Encoding = IesConst.Encoding.Windows1251
@@ -551,7 +551,7 @@ internal class SchetReestrProcessHandler : BaseHandler
                                 {
                                     xmlDocument.WriteTo(xmlWriter);
                                 }
-                                retVal = new(schetActFilename, IesConst.Encoding.Windows1251.GetBytes(sb.ToString()));
+                                retVal = new(schetActFilename, ms.ToArray());
                             }
                             break;
                         default:
@@ -567,8 +567,8 @@ internal class SchetReestrProcessHandler : BaseHandler
                                 }
                                 XmlDocument xmlDocument = new XmlDocument();
                                 xmlDocument.LoadXml(schetActXmlStr);
-                                StringBuilder sb = new StringBuilder();
-                                using (XmlWriter xmlWriter = XmlWriter.Create(sb, new XmlWriterSettings()
+                                System.IO.MemoryStream ms = new System.IO.MemoryStream();
+                                using (XmlWriter xmlWriter = XmlWriter.Create(ms, new XmlWriterSettings()
                                 {
                                     Indent = true,
                                     Encoding = IesConst.Encoding.Windows1251
@@ -576,7 +576,7 @@ internal class SchetReestrProcessHandler : BaseHandler
                                 {
                                     xmlDocument.WriteTo(xmlWriter);
                                 }
-                                retVal = new(schetActFilename, IesConst.Encoding.Windows1251.GetBytes(sb.ToString()));
+                                retVal = new(schetActFilename, ms.ToArray());
                             }
                             else
                             {
