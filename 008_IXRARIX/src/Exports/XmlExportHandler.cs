@@ -136,13 +136,13 @@ namespace Exports
                                                     XmlDocument firstXml = new XmlDocument();
                                                     firstXml.LoadXml(xmlDoc);
 
-                                                    StringBuilder stringBuilder = new StringBuilder();
+                                                    MemoryStream memoryStream = new MemoryStream();
 
-                                                    using (XmlWriter xw = XmlWriter.Create(stringBuilder, new XmlWriterSettings { Indent = true, Encoding = Encoding.GetEncoding(1251) }))
+                                                    using (XmlWriter xw = XmlWriter.Create(memoryStream, new XmlWriterSettings { Indent = true, Encoding = Encoding.GetEncoding(1251) }))
                                                     {
                                                         firstXml.Save(xw);
                                                     }
-                                                    outputValues.Add(new PackageFile(fileName, Encoding.GetEncoding("Windows-1251").GetBytes(stringBuilder.ToString())));
+                                                    outputValues.Add(new PackageFile(fileName, memoryStream.ToArray()));
                                                 }
                                             }
 
