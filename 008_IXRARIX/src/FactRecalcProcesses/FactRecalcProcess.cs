@@ -58,7 +58,7 @@ namespace FactRecalcProcesses
                             // The new process receives every ObjectId that was collected. It is
                             // created only when the search found at least one row.
                             Process newProcess = ProcessManager.CreateProcess(factCalcSetting.Value.Id, lstProcessed, true);
-                            ProcessXmlHelper.SetProcessName(newProcess, "ProcessFactRecalcInfo", "ProcessFactRecalcInfo");
+                            ProcessXmlHelper.SetProcessName(newProcess, "RefreshFactCalcSettingHolder", "RefreshFactCalcSettingHolder");
                             ProcessXmlHelper.AddLinkedProcess(process, newProcess);
                         }
                     }
