@@ -59,11 +59,11 @@ namespace FileNameRule
 
             try
             {
-                // The uppercase form is also checked, but GetValue below is called with RepName as
-                // passed.
+                // The uppercase form is also checked, and GetValue below uses whichever form is
+                // present.
                 if (this.ContainsKey(RepName) || this.ContainsKey(RepName.ToUpper()))
                     {
-					Lexem aDictName = (Lexem)LexemParser.ParseExpression(GetValue(RepName).NAME);
+					Lexem aDictName = (Lexem)LexemParser.ParseExpression(GetValue(this.ContainsKey(RepName) ? RepName : RepName.ToUpper()).NAME);
 
                     ExpressionContext aContext = new ExpressionContext();
 
