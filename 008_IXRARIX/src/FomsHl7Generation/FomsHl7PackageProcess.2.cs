@@ -272,7 +272,7 @@ namespace FomsHl7Generation
                 {
                     if ($"{obj.SubjectInsurance().Npolis()}" != "")
                     {
-                        switch ((int)obj.SubjectInsurance().Type().InsuranceType())
+                        switch ((int?)obj.SubjectInsurance().Type().InsuranceType())
                         {
                             case 1:
                                 #region Тип - полис ОМС старого образца
