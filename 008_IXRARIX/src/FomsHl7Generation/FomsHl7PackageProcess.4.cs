@@ -63,7 +63,7 @@ namespace FomsHl7Generation
                     //заполенение полей идентификатора: PEN, Тип, Значение
                     MP.IdentificatorsList.Add(new Identificators { identificatorType = "PEN", identificator = SS.IC.ToString(), enp = null });
                     //Заполняем полную информацию по пациенту, так как в нашем случае эта информация пришла
-                    MP.FioList.Add(new Fio(new Surname(SS.OKATO.ToString()), SS.FAM.ToString(), SS.IM.ToString(), "L"));
+                    MP.FioList.Add(new Fio(new Surname(SS.FAM.ToString()), SS.IM.ToString(), SS.OT.ToString(), "L"));
                     MP.Nationality = null; //В нашем случае поле Nationality не нужно, на момент последних редакций спецификации, хоть и обязательное поле
                     zpi_zwi.PidList.Add(MP);
                 }
