@@ -889,7 +889,7 @@ namespace FomsHl7Processing
 							// single returned row compare equal: all packs of the operation
 							// against those with an answer-file link. Until then it sleeps five
 							// seconds and rebuilds every query, so each pass reads fresh counts.
-							if (dataRecordsSet.GetValue(0, 0) != dataRecordsSet.GetValue(0, 1))
+							if (!object.Equals(dataRecordsSet.GetValue(0, 0), dataRecordsSet.GetValue(0, 1)))
 							{
 								Thread.Sleep(5000);
 							}
