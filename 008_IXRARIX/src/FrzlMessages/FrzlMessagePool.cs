@@ -49,6 +49,8 @@ namespace FrzlMessages
                 if (string.IsNullOrEmpty(schetSettings.FrzlToken))
                     throw new ClientInformationException("FrzlToken не заполнен! Отправка пакетов в ФРЗЛ не возможна!");
                 ChannelFactory<TFOMS_PortType3> myChannelFactory = new ChannelFactory<TFOMS_PortType3>("TFOMS_Port3");
+                try
+                {
                 // A configured URL overrides the address from the "TFOMS_Port3" endpoint
                 // configuration; otherwise the configured one is used.
                 if (!String.IsNullOrEmpty(schetSettings.FrzlUrl))
@@ -67,6 +69,11 @@ namespace FrzlMessages
                     {
                         EntityConverter.Convert<FRZL_MESSAGE>(package, null).SetResponse(client.getPersonDataHistory(new getPersonDataHistoryRequest1((getPersonDataHistoryRequest)ob)));
                     }
+                }
+                }
+                finally
+                {
+                    myChannelFactory.Abort();
                 }
             }
         }
