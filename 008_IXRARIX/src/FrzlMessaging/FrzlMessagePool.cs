@@ -52,9 +52,10 @@ namespace FrzlMessaging
                     FFrzlClientFactoryContainer.Value.Endpoint.Address = new EndpointAddress(companySettings.FrzlURL);
                 }
 
+                TFOMS_PortType6 tFOMS_PortType = null;
                 try
                 {
-                    TFOMS_PortType6 tFOMS_PortType = FFrzlClientFactoryContainer.Value.CreateChannel();
+                    tFOMS_PortType = FFrzlClientFactoryContainer.Value.CreateChannel();
                     using (OperationContextScope contextScope = new OperationContextScope((IContextChannel)tFOMS_PortType))
                     {
                         System.ServiceModel.Channels.HttpRequestMessageProperty httpRequestProperty = new System.ServiceModel.Channels.HttpRequestMessageProperty();
@@ -73,6 +74,24 @@ namespace FrzlMessaging
                 {
                     FFrzlClientFactoryContainer = null;
                     throw sockeExc;
+                }
+                finally
+                {
+                    IClientChannel clientChannel = tFOMS_PortType as IClientChannel;
+                    if (clientChannel != null)
+                    {
+                        try
+                        {
+                            if (clientChannel.State == CommunicationState.Faulted)
+                                clientChannel.Abort();
+                            else
+                                clientChannel.Close();
+                        }
+                        catch (Exception)
+                        {
+                            clientChannel.Abort();
+                        }
+                    }
                 }
             }
         }
