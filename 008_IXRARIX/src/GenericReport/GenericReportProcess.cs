@@ -34,6 +34,8 @@ namespace GenericReport
         }
         // The endpoint is taken from the "RaldaVia.MsgService" client configuration entry.
         ChannelFactory<IMsgService> myChannelFactory = new ChannelFactory<IMsgService>("RaldaVia.MsgService");
+        try
+        {
         // The request travels as Base64 XML in the shared encoding, and the reply data is decoded
         // and encoded again with that same encoding.
         Process resultProcess =
@@ -47,6 +49,13 @@ namespace GenericReport
             )
           );
         AppServices.ResponseWriter.Send(processOutput, process, resultProcess);
+        }
+        finally
+        {
+          // Closing the factory also closes the channel it created.
+          try { myChannelFactory.Close(); }
+          catch { myChannelFactory.Abort(); }
+        }
       }
     }
   }
