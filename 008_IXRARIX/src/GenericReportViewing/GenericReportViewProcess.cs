@@ -30,15 +30,25 @@ namespace GenericReportViewing
                 }
 
                 // The channel factory reads endpoint configuration named "RaldaVia.MsgService";
-                // neither the factory nor the channel is closed here.
+                // the factory, and with it the channel, is closed after the call, or aborted on failure.
                 ChannelFactory<RaldaVia.Communication.IMsgService> wsMsgChannelFactory = new ChannelFactory<RaldaVia.Communication.IMsgService>("RaldaVia.MsgService");
-                XmlDocumentModel reportResult = XmlDocumentLoader.Load(
-                    MsgServiceCalls.ProcessRequest(wsMsgChannelFactory.CreateChannel(),
-                        new RaldaVia.Communication.MsgRequest()
-                        {
-                            Name = "process_central_server",
-                            XML = XmlDocumentWriter.ToXml(reportRequest, XmlDocumentModel.SaveFormat.Default)
-                        }).Data, XmlDocumentModel.SaveFormat.Default);
+                XmlDocumentModel reportResult;
+                try
+                {
+                    reportResult = XmlDocumentLoader.Load(
+                        MsgServiceCalls.ProcessRequest(wsMsgChannelFactory.CreateChannel(),
+                            new RaldaVia.Communication.MsgRequest()
+                            {
+                                Name = "process_central_server",
+                                XML = XmlDocumentWriter.ToXml(reportRequest, XmlDocumentModel.SaveFormat.Default)
+                            }).Data, XmlDocumentModel.SaveFormat.Default);
+                    wsMsgChannelFactory.Close();
+                }
+                catch
+                {
+                    wsMsgChannelFactory.Abort();
+                    throw;
+                }
 
                 Process files = new Process("ViewGenericReportFromVCRS", XmlDocumentWriter.ToXml(reportResult, XmlDocumentModel.SaveFormat.Default));
 
