@@ -34,9 +34,19 @@ namespace GenericReports
                 }
 
                 // The endpoint is taken from the client configuration named RaldaVia.MsgService. A
-                // new factory is made on every call and never closed.
+                // new factory is made on every call and closed once the answer is received.
                 System.ServiceModel.ChannelFactory<RaldaVia.Communication.IMsgService> _channelFactory = new System.ServiceModel.ChannelFactory<RaldaVia.Communication.IMsgService>("RaldaVia.MsgService");
-                PackType responsePack = Services2.PackParser.Parse(Services2.MsgServiceCaller.ProcessZip(_channelFactory.CreateChannel(), new RaldaVia.Communication.MsgRequest() { Name = "process_central_server", XML = Services2.PackSerializer.Serialize(reportPack, PackType.PackEncoding.None) }).Data, PackType.PackEncoding.None);
+                PackType responsePack;
+                try
+                {
+                    responsePack = Services2.PackParser.Parse(Services2.MsgServiceCaller.ProcessZip(_channelFactory.CreateChannel(), new RaldaVia.Communication.MsgRequest() { Name = "process_central_server", XML = Services2.PackSerializer.Serialize(reportPack, PackType.PackEncoding.None) }).Data, PackType.PackEncoding.None);
+                    _channelFactory.Close();
+                }
+                catch
+                {
+                    _channelFactory.Abort();
+                    throw;
+                }
                 RaldaVia.Common.Process _process_R = new Process("ViewGenericReportFromVCRS", Services2.PackSerializer.Serialize(responsePack, PackType.PackEncoding.None));
                 Services2.ProcessResponder.SetResult(_po, _process, _process_R);
             }
