@@ -337,6 +337,7 @@ namespace GosznakProcessing {
 
                         if (!iList.ContainsKey(entity.GosznakMessagePack.GosznakMessagePackID.Value)) {
                             entity.GosznakMessagePack.Ordak2 = GosznakOrdak2;
+                            entity.GosznakMessagePack.Save();
 
                             iList.Add(entity.GosznakMessagePack.GosznakMessagePackID.Value, true);
                         }
@@ -350,8 +351,9 @@ namespace GosznakProcessing {
                         else
                             entity.InsuredPolicy.ПризнакВГисполиса.Value = 3;
 
-                        // No Save is called in this branch. Any persisting of these changes is
-                        // left to the caller.
+                        // Each matched message and its policy are saved here.
+                        entity.InsuredPolicy.Save();
+                        entity.Save();
                         prc.WriteLog(entity.LogText);
                     }
                 }
@@ -652,9 +654,12 @@ namespace GosznakProcessing {
 
                     if (!iList.ContainsKey(entity.GosznakMessagePack.GosznakMessagePackID.Value)) {
                         entity.GosznakMessagePack.Ordmes = GosznakOrdmes;
+                        entity.GosznakMessagePack.Save();
                         iList.Add(entity.GosznakMessagePack.GosznakMessagePackID.Value, true);
                     }
 
+                    entity.InsuredPolicy.Save();
+                    entity.Save();
                     prc.WriteLog(entity.LogText);
                 }
             }
@@ -735,11 +740,12 @@ namespace GosznakProcessing {
             {
                 // An ENP is generated only when it is empty. The value is the next auto number
                 // plus a check digit computed over that number with "0" appended. The new ENP is
-                // set on the entity, and this method does not save it.
+                // set on the entity and saved.
                 if (entityInsPolicy.Insured.ENP.IsEmpty)
                 {
                     string enpNumber = IXRARIX.Generators.AutoNumberGenerator.GetNextNumber("IES.INSURED", "{0}{1}", "{1}{2}{0:00000}", new object[] { CompSett.MO.TF_OKATO.CODE.Value, entityInsPolicy.Insured.AreaCode });
                     entityInsPolicy.Insured.ENP.Value = string.Format("{0}{1}", enpNumber, IXRARIX.Generators.AutoNumberGenerator.GetCheckDigit(enpNumber + "0"));
+                    entityInsPolicy.Insured.Save();
                 }
 
                 templatePers.In1.CodeOfRegion = entityInsPolicy.RetSMO.TF_OKATO.Value;
