@@ -38,7 +38,7 @@ namespace Hl7Messaging
 
 
                     __nc71d2f65224ae68d3ccae2a8.ConditionGroup searchConditions = new __nc71d2f65224ae68d3ccae2a8.ConditionGroup();
-                    searchConditions.addCondition(new FilterModel.FilterCondition(new Path(SCHET_ZAP.sipSchet, SCHET.siaSchetID), new ValueModel.ConstantValue(processSchet.SCHET.CASE.GetID())));
+                    searchConditions.addCondition(new FilterModel.FilterCondition(new Path(SCHET_ZAP.sipSchet, SCHET.siaSchetID), new ValueModel.ConstantValue(processSchet.SCHET.GetID())));
                     // A record passes only if FAM or FAM_P is non-null, the true flag negating the
                     // null comparison.
                     __nc71d2f65224ae68d3ccae2a8.ConditionGroup fioConditions = new __nc71d2f65224ae68d3ccae2a8.ConditionGroup(ConditionType.OR);
