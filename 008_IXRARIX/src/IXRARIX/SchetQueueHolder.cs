@@ -164,7 +164,7 @@ namespace IXRARIX
                         }
                         break;
                     // Clearing the lists does not wake callers already in WaitingLoad; their next
-                    // front-of-list check can throw once the list is empty.
+                    // check finds their name gone and ends the wait without loading.
                     case ClearAll:
                         {
                             AcquireWriterLock();
@@ -193,12 +193,15 @@ namespace IXRARIX
                     EnterUpgradeableReadLock();
                     try
                     {
+                        // A name no longer in its list (cleared or aborted) ends the wait
+                        // without loading.
+                        if (innerHashtable != null && !innerHashtable[queue].Contains(name))
+                            break;
                         if (!IsLoading)
                         {
                             if (innerHashtable != null)
                             {
-                                // An empty list here throws ArgumentOutOfRangeException, which
-                                // ends the wait with an exception.
+                                // The list still holds this name here, so it is not empty.
                                 if (innerHashtable[queue][0] == name)
                                 {
                                     if (queue == HighLevelPriorityLoadQueue || innerHashtable[HighLevelPriorityLoadQueue].Count == 0)
