@@ -381,12 +381,11 @@ namespace AcceptByHandProcesses
                                         Services2.DecimalWriter.lps(Services2.bby.lsg(schetOut), Services2.DecimalOps.lsz(Services2.NullCheck.itq(Services2.bby.lsg(schetOut)) ? decimal.Zero : Services2.DecimalConverter.jjo(Services2.bby.lsg(schetOut)), Services2.NullCheck.itq(Services2.SumQuery.lsr(schetSluchAccomplished)) ? decimal.Zero : Services2.DecimalConverter.jjo(Services2.SumQuery.lsr(schetSluchAccomplished))));
                                         Services2.ProcessLog.lov(bigProcess, Services2.ProcessLogMessages.lom(schetOut));
                                         Hashtable parameters = new Hashtable();
-                                        // Both ids go to sp_DeleteFreeMTRIds. This command is
-                                        // logged on the original process, not on bigProcess, so it
-                                        // is not part of the batch run at the end of the method.
+                                        // Both ids go to sp_DeleteFreeMTRIds, run in the batch at
+                                        // the end of the method.
                                         Services2.HashtableAdder.lte(parameters, "MtrSchetLpuId", (object)Services2.aia.isv(Services2.alj.cbb2e8c656a34d3b82c3ce5468fbf45f(schet)));
                                         Services2.HashtableAdder.lte(parameters, "MtrSchetOutId", (object)Services2.aia.isv(Services2.alj.cbb2e8c656a34d3b82c3ce5468fbf45f(schetOut)));
-                                        Services2.ProcessLog.lov(process, Services2.StoredProcCommandBuilder.lth("sp_DeleteFreeMTRIds", parameters));
+                                        Services2.ProcessLog.lov(bigProcess, Services2.StoredProcCommandBuilder.lth("sp_DeleteFreeMTRIds", parameters));
                                     } else {
                                         Services2.ProcessLog.lov(bigProcess, Services2.ProcessLogMessages.lon(schetOut));
                                     }

@@ -368,10 +368,7 @@ namespace ManualActProcessing
                                     MedicalServices.ParameterTable.Add(parameters, "MtrSchetLpuId", MedicalServices.GuidText.Format(MedicalServices.EntityKeys.Get(schet)));
                                     MedicalServices.ParameterTable.Add(parameters, "MtrSchetOutId", MedicalServices.GuidText.Format(MedicalServices.EntityKeys.Get(outSchet)));
 
-                                    // This stored procedure call goes into the calling process,
-                                    // not into the changes batch, so it is not part of the run at
-                                    // the end.
-                                    MedicalServices.ProcessItems.Add(process, MedicalServices.StoredProcedures.Call("sp_DeleteFreeMTRIds", parameters));
+                                    MedicalServices.ProcessItems.Add(changes, MedicalServices.StoredProcedures.Call("sp_DeleteFreeMTRIds", parameters));
                                 }
                                 else
                                 {

@@ -467,7 +467,7 @@ namespace Accounts.Import {
                                             AppServices.SqlValues.From(AppServices.EntityKeys.Get(account)));
                                         AppServices.Tables.Add(parameters, "MtrSchetOutId",
                                             AppServices.SqlValues.From(AppServices.EntityKeys.Get(outgoingAccount)));
-                                        AppServices.ProcessQueue.Enqueue(process,
+                                        AppServices.ProcessQueue.Enqueue(batch,
                                             AppServices.StoredProcedures.Call("sp_DeleteFreeMTRIds", parameters));
                                     }
                                     else {

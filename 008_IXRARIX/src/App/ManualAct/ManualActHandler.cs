@@ -423,10 +423,7 @@ public override void ExecuteAction(RaldaVia.Common.Process process, RaldaVia.Com
                                             parameters.Add("MtrSchetLpuId", DenialServices.yr.gai(DenialServices.aav.fd36702ae7f048a8a3c150c865386f34(schet)));
                                             parameters.Add("MtrSchetOutId", DenialServices.yr.gai(DenialServices.aav.fd36702ae7f048a8a3c150c865386f34(outSchet)));
 
-                                            // This command is added to the incoming process, not
-                                            // to saveProcess, so it is not part of the final save
-                                            // call below.
-                                            DenialServices.akl.ivn(process, DenialServices.alk.e685e27b8d23478b9cf9fa430e96484e("sp_DeleteFreeMTRIds", parameters));
+                                            DenialServices.akl.ivn(saveProcess, DenialServices.alk.e685e27b8d23478b9cf9fa430e96484e("sp_DeleteFreeMTRIds", parameters));
                                         } 
                                         else
                                         {

@@ -432,12 +432,11 @@ namespace Billing.ActProcessing
                                     BillingServices.ProcessItemAdder.e863202c5e774891b9a0e288b54f16db(batch, BillingServices.TaskItemConverter.bb5d91022e6c4bc1ba0f8bfbfa4c1bc7(outSchet));
                                     Hashtable parameters = new Hashtable();
                                     // Both ids are passed to the stored procedure as strings. That
-                                    // call is attached to the incoming process, not to the batch,
-                                    // so it runs as part of that process and not when the batch is
+                                    // call is added to the batch, so it runs when the batch is
                                     // completed.
                                     BillingServices.aoi.jkx(parameters, "MtrSchetLpuId", BillingServices.c41876e1669145d8b022fbb2ed1176f4.e76933248b244d89b994eb4b84edf4b4(BillingServices.ca1685429c86402581208ead09b64422.hau(schet)));
                                     BillingServices.aoi.jkx(parameters, "MtrSchetOutId", BillingServices.c41876e1669145d8b022fbb2ed1176f4.e76933248b244d89b994eb4b84edf4b4(BillingServices.ca1685429c86402581208ead09b64422.hau(outSchet)));
-                                    BillingServices.ProcessItemAdder.e863202c5e774891b9a0e288b54f16db(process, BillingServices.aoj.jkz("sp_DeleteFreeMTRIds", parameters));
+                                    BillingServices.ProcessItemAdder.e863202c5e774891b9a0e288b54f16db(batch, BillingServices.aoj.jkz("sp_DeleteFreeMTRIds", parameters));
                                 }
                                 else
                                 {

@@ -364,7 +364,7 @@ namespace IXRARIX.Server
 								parameters["MtrSchetLpuId"] = schet.SchetID.Value;
 								parameters["MtrSchetOutId"] = mtrSchetOut.SchetID.Value;
 
-								process.Add(ExecStoredProcedureProcess.Create("sp_DeleteFreeMTRIds", parameters));
+								process2.Add(ExecStoredProcedureProcess.Create("sp_DeleteFreeMTRIds", parameters));
 							}
 							else
 							{
