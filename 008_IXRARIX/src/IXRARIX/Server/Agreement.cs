@@ -447,6 +447,10 @@ namespace IXRARIX.Server
             {
                 if (!tariff_hash.TryGetValue(key, out ti))
                 {
+                    ti = new TariffInfo()
+                    {
+                        TarifAgrementName = agreement.Name.Value
+                    };
                     foreach (IXRARIX.Common.Node<AgreementData<BaseObject>> tariffGroup in groupss)
                     {
                         TARIFF_GROUP bas_tariffGroup = (TARIFF_GROUP)tariffGroup.Data.Value;
@@ -699,10 +703,10 @@ namespace IXRARIX.Server
             List<CoefficentInfo> infos;
 
             PathsList pl;
-            // When coefficients exist but none is for this object's root entity, this throws
-            // rather than returning an empty list.
+            // When coefficients exist but none is for this object's root entity, an empty list
+            // is returned.
             if (!coeffspaths.TryGetValue(item.Description.RootDescription.Index, out pl))
-                throw new Exception("Не возможно получить коллекцию путей!");
+                return new List<CoefficentInfo>();
 
             var key = Key.GetKey(item, pl);
 
@@ -714,11 +718,13 @@ namespace IXRARIX.Server
                 {
                     infos = new List<CoefficentInfo>();
 
-                    // This path checks only the conditions, not the entity ID, unlike
+                    // Entity match uses either description index, as in
                     // GetCoefficientsSimple.
                     foreach (AgreementData<AGREEMENT_COEFFICIENT> ag in coeffs)
                     {
-                        if (ag.Evaluate(item))
+                        if ((ag.Value.Entities.EntityID.Value == item.Description.Index ||
+                            ag.Value.Entities.EntityID.Value == item.Description.RootDescription.Index) &&
+                            ag.Evaluate(item))
                         {
                             // A null Coefficient becomes 1 and is flagged for calculation, so the
                             // real value comes from CalcCoefficient.
