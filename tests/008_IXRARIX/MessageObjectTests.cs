@@ -27,5 +27,17 @@ namespace Tests.IesServer
 			var second = received.AttachmentsList[1];
 			Assert.Equal(("Петрова", new DateTime(2021, 6, 1), null, "420002"), (second.LastName, second.AttachDate, second.Area, second.MoCode));
 		}
+
+		[Fact]
+		public void AnAttachmentWithoutItsIdComesBackFromItsJson()
+		{
+			var sent = new Attachments { AttachmentsList = new List<Attachment> {
+				new Attachment { LastName = "Иванов", FirstName = "Пётр", Birthday = new DateTime(1980, 3, 5), Sex = 1, MoCode = "420001", MoType = 2, Cause = 3, AttachmentType = 1 } } };
+
+			var received = new Attachments();
+			received.FillFromJsonObject(JsonConvert.DeserializeObject<IDictionary<string, object>>(JsonConvert.SerializeObject(sent.GetJsonObject())));
+
+			Assert.Null(Assert.Single(received.AttachmentsList).AttachmentID);
+		}
 	}
 }

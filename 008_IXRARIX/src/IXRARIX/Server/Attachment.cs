@@ -220,7 +220,7 @@ namespace IXRARIX.Server
 
         /// <summary>
         /// Keys read without a check (LastName, FirstName, Birthday, Sex, MoCode, MoType, Cause,
-        /// AttachmentType, AttachmentID) throw KeyNotFoundException when absent, and the int casts
+        /// AttachmentType) throw KeyNotFoundException when absent, and the int casts
         /// throw if the value was boxed as another numeric type.
         /// </summary>
         public void FillFromJsonObject(IDictionary<string, object> obj)
@@ -274,10 +274,10 @@ namespace IXRARIX.Server
             MoType = (int)obj["MoType"];
             Cause = (int)obj["Cause"];
             AttachmentType = (int)obj["AttachmentType"];
-            // AttachmentID is read without a key check, yet GetJsonObject leaves it out when it is
-            // empty, so an attachment with no AttachmentID cannot be read back from its own
-            // output.
-            AttachmentID = (string)obj["AttachmentID"];
+            // GetJsonObject leaves AttachmentID out when it is empty, so it is read only when
+            // present.
+            if (obj.ContainsKey("AttachmentID"))
+                AttachmentID = (string)obj["AttachmentID"];
 
             if (obj.ContainsKey("DetachedID"))
                 DetachedID = (string)obj["DetachedID"];
