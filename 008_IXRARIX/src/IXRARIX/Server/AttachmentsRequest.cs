@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using IXRARIX.Server.AMPQ.Extensions;
 
 namespace IXRARIX.Server
@@ -98,9 +99,9 @@ namespace IXRARIX.Server
             if (obj.ContainsKey("FatherName"))
                 FatherName = (string)obj["FatherName"];
             
-            // Uses DateTime.Parse, which depends on the current culture, to read back the
+            // Uses DateTime.ParseExact with the invariant culture to read back the
             // "dd.MM.yyyy" text written above.
-            Birthday = DateTime.Parse((string)obj["Birthday"]);
+            Birthday = DateTime.ParseExact((string)obj["Birthday"], "dd.MM.yyyy", CultureInfo.InvariantCulture);
 
             if (obj.ContainsKey("SNILS"))
                 SNILS = (string)obj["SNILS"];
