@@ -76,7 +76,7 @@ namespace Tests.IesServer
 		}
 	
 		// Cashiering by insurer: the records of an active insurer move, with their accomplished cases, to a new invoice of
-		// that insurer (one of an inactive insurer does not move), the original is deleted and the new invoice recalculated.
+		// that insurer (one of an inactive insurer does not move), the original keeps that one and both are recalculated.
 		[Fact]
 		public void EconomistCashieringSplitsAnInvoiceByInsurer()
 		{
@@ -114,11 +114,12 @@ namespace Tests.IesServer
 			// (other tests leave data access rules on these entities)
 			using (RaldaVia.Server.Holders.DataAccessEntryHolder.BypassDataAccessSection())
 			{
-				var split = Assert.Single(new GEst.Expression.Query("IES.OMS_SCHET").Run().Cast<OMS_SCHET>());
-				Assert.NotEqual(schet.SchetID.Value, split.SchetID.Value);
+				var schets = new GEst.Expression.Query("IES.OMS_SCHET").Run().Cast<OMS_SCHET>().ToList();
+				Assert.Contains(schets, s => s.SchetID.Value == schet.SchetID.Value);
+				var split = Assert.Single(schets, s => s.SchetID.Value != schet.SchetID.Value);
 				Assert.StartsWith("HM150007S", split.FILENAME.Value);
 				Assert.Equal(2, new GEst.Expression.Query("IES.OMS_SCHET_ZAP").Run().Cast<OMS_SCHET_ZAP>().Count(z => z.Schet == split && z.SchetSluchAccomplished.Schet == split));
-				Assert.Equal(new object[] { split.SchetID.Value }, recalc.Objects.ToArray());
+				Assert.Equal(new object[] { schet.SchetID.Value, split.SchetID.Value }, recalc.Objects.ToArray());
 			}
 		}
 

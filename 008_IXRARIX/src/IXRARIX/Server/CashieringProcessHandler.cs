@@ -72,11 +72,15 @@ namespace IXRARIX.Server
 					// Keyed by insurer primary key, so each active insurer gets exactly one new
 					// invoice.
 					var smoSchetList = new Dictionary<string,OMS_SCHET>();
+					bool keptOnSource = false;
 					foreach (OMS_SCHET_ZAP sz in schet.SchetZaps)
 					{
 						// Records with act item errors stay on the original invoice.
 						if (sz.HavingActItemError())
+						{
+							keptOnSource = true;
 							continue;
+						}
 
 						var smo = sz.SMO;
 						if (smo != null && !smo.IsActive.IsNull && smo.IsActive.Value)
@@ -94,6 +98,10 @@ namespace IXRARIX.Server
 							sz.Schet = smoSchet;
 							p.Add(KernelUpdateProcess.Create(sz));
 						}
+						else
+						{
+							keptOnSource = true;
+						}
 
 						sz.SchetSluchAccomplished.Schet = sz.Schet;
 						p.Add(KernelUpdateProcess.Create(sz.SchetSluchAccomplished));
@@ -110,11 +118,14 @@ namespace IXRARIX.Server
 					}
 
 					// The original is marked Source and saved in the transaction, then deleted
-					// once the transaction has run.
+					// once the transaction has run unless records remain on it.
 					schet.Status.Value = SchetKind.Source;
 					p.Add(KernelUpdateProcess.Create(schet));
 					p.Run();
-					schet.Delete();
+					if (keptOnSource)
+						SchetRecalcProcess.Run(schet.SchetID.Value, process.Name);
+					else
+						schet.Delete();
 
 					// Totals are recalculated only after the transaction has committed, so they
 					// see the moved records.
@@ -238,7 +249,7 @@ namespace IXRARIX.Server
 							continue;
 
 						var smo = sz.SMO;
-						if (smo!=null && smo.IsActive.Value)
+						if (smo!=null && !smo.IsActive.IsNull && smo.IsActive.Value)
 						{
 							OMS_SCHET smoSchet;
 							if (!smoSchetList.TryGetValue(smo.PrimaryKeyAsString, out smoSchet))
@@ -264,7 +275,7 @@ namespace IXRARIX.Server
 							// are being copied, its insurer is inactive, or it has no insurer and
 							// its ST_OKATO differs from the company's TF_OKATO. A record with no
 							// insurer and no usable territory code stays on the original.
-							if (copyErrors || (smo!=null && !smo.IsActive.Value) || (smo==null && !sz.ST_OKATO.IsNull && compSettings.Company!=null && compSettings.Company.Tfoms!=null && !compSettings.Company.Tfoms.TF_OKATO.IsNull && compSettings.Company.Tfoms.TF_OKATO.Value != sz.ST_OKATO.Value))
+							if (copyErrors || (smo!=null && (smo.IsActive.IsNull || !smo.IsActive.Value)) || (smo==null && !sz.ST_OKATO.IsNull && compSettings.Company!=null && compSettings.Company.Tfoms!=null && !compSettings.Company.Tfoms.TF_OKATO.IsNull && compSettings.Company.Tfoms.TF_OKATO.Value != sz.ST_OKATO.Value))
 							{
 								// The separate invoice is created lazily, so it exists only when
 								// at least one record needs it.
