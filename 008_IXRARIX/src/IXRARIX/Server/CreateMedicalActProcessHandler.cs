@@ -223,10 +223,12 @@ namespace IXRARIX.Server
                 {
                     // Only unconfirmed acts of the same type are reused. Their key is
                     // type_invoiceKey_description, e.g. type 0, invoice key 15 and description "A"
-                    // give "0_15_A".
+                    // give "0_15_A", or "0_A" without invoice grouping, as the records' keys below.
                     if (actFromRequest.MedicalActType.Value == medicalActType && !actFromRequest.IsConfirm.Value) //установка акта по умолчанию для записи
                     {
-                        string keyActsFromRequest = $"{medicalActType}_{actFromRequest.Schet?.PrimaryKeyAsString}_{(actFromRequest.Description.IsNull ? string.Empty : actFromRequest.Description.Value)}";
+                        string keyActsFromRequest = CompanySettingsProcess.GetBoolParamValue("IsGroupMedAct")
+                            ? $"{medicalActType}_{actFromRequest.Schet?.PrimaryKeyAsString}_{(actFromRequest.Description.IsNull ? string.Empty : actFromRequest.Description.Value)}"
+                            : $"{medicalActType}_{(actFromRequest.Description.IsNull ? string.Empty : actFromRequest.Description.Value)}";
                         if (!actsDic.ContainsKey(keyActsFromRequest))
                             actsDic.Add(keyActsFromRequest, actFromRequest);
                     }
@@ -258,7 +260,7 @@ namespace IXRARIX.Server
                             schet = item.SchetSluchAccomplished.SchetZap.Schet;
                         else if (item.SchetSluchAccomplished.SchetSluchs.Count > 0)
                             schet = ((SCHET_SLUCH)item.SchetSluchAccomplished.SchetSluchs[0]).SchetZap.Schet;
-                        keyByType = $"{medicalActType}_{schet.PrimaryKeyAsString}";
+                        keyByType = $"{medicalActType}_{schet?.PrimaryKeyAsString}";
                     }
                     else
                     {
