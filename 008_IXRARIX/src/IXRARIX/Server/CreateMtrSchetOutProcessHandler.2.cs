@@ -151,13 +151,13 @@ namespace IXRARIX.Server
 							new ChoiceOperand(11, "IES.SCHET", "MONTH"),CriterionOperator.More ));
 						expCriteria.Add(expCriteria23);
 						//после или равно 23 году 
-						expCriteria.Add(new Criterion(new Path(SCHET_ZAP.sipSchet, SCHET.siaYEAR), new ConstOperand(2023), CriterionOperator.More));
+						expCriteria.Add(new Criterion(new Path(SCHET_ZAP.sipSchet, SCHET.siaYEAR), new ConstOperand(2022), CriterionOperator.More));
 						criteria.Add(expCriteria);
-						// Records whose account's object type is IES.MTR_SCHET_LPU are excluded by
-						// type. The IsHold group below still reads through the MTR_SCHET_LPU alias
+						// Only records whose account's object type is IES.MTR_SCHET_LPU are taken by
+						// type. The IsHold group below also reads through the MTR_SCHET_LPU alias
 						// on the same account.
 						criteria.Add(new Criterion(new Path(SCHET_ZAP.sipSchet, BaseObject.SSObjectTypeID),
-							new ConstOperand("IES.MTR_SCHET_LPU"), CriterionOperator.NotEqual));
+							new ConstOperand("IES.MTR_SCHET_LPU")));
 						
 						Criteria MTRSchetOk = new Criteria(ConditionType.Or);
 						//Для 2.1 проверку только на словник, текущего СМО нет (не заполняется)
@@ -1082,7 +1082,8 @@ namespace IXRARIX.Server
 															omsZap.SMO = copyZap.SMO.GetTheSame<F002_SMO>();
 														}
 														omsZap.VPOLIS = copyZap.VPOLIS.GetTheSame<F008_OMS_TYPE>();
-														omsZap.W = copyZap.W.GetTheSame<V005_SEX>();
+														if (copyZap.W != null)
+															omsZap.W = copyZap.W.GetTheSame<V005_SEX>();
 														if (copyZap.W_P != null)
 														{
 															omsZap.W_P = copyZap.W_P.GetTheSame<V005_SEX>();
@@ -1445,6 +1446,7 @@ namespace IXRARIX.Server
 				if (zap.MtrSchetOutZap != null)
 				{
 					zap.MtrSchetOutZap.Schet = schetOut;
+					KernelUpdateProcess.Create(zap.MtrSchetOutZap).Run();
 				}
 				else
 				{
