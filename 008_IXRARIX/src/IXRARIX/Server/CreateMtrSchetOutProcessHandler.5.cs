@@ -212,6 +212,7 @@ namespace IXRARIX.Server
 					// recorded as 7 and its number and date are taken from the act. The medical
 					// error is cleared so that the act alone is the basis.
 					MEDICAL_ACT_SANKS medicalActSanks = MEDICAL_ACT_SANKS.GetInstance(true, iusl.Apartment);
+					p.Add(KernelInsertProcess.Create(medicalActSanks));
 					medicalActSanks.MedicalAct = medicalAct.GetTheSame();
 					medicalActSanks.SchetSluchSanks = iusl.GetTheSame();
 					iusl.S_IST.Value = 7; //7 - Отрицательный результат ведомственного контроля организаций государственных и муниципальных систем здравоохранения 
