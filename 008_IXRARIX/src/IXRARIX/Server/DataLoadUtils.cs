@@ -384,7 +384,7 @@ namespace IXRARIX.Server
                                 // as binary DER.
                                 if (signed == null)
                                 {
-                                    signed = Encoding.ASCII.GetBytes(sg);
+                                    signed = System.IO.File.ReadAllBytes(current.Value);
                                 }
 
                                 // The signed document is the entry with the same name minus
