@@ -57,6 +57,26 @@ namespace Tests.IesServer
 		}
 
 		[Fact]
+		public void AnMtrInvoiceWithClosedDerivedInvoicesIsNotDeleted()
+		{
+			var handler = Handler("IXRARIX.Server.DeleteNotifyHandler");
+			var apartment = new Apartment();
+			var lpu = MTR_SCHET_LPU.GetInstance(true, apartment);
+			lpu.SchetID.Value = Guid.NewGuid();
+			for (int i = 0; i < 2; i++)
+			{
+				var derived = OMS_SCHET.GetInstance(true, apartment);
+				derived.SchetID.Value = Guid.NewGuid();
+				derived.SchetMain = lpu;
+				derived.Status.Value = 1;
+			}
+			apartment.Commit();
+
+			var refused = Assert.Throws<ClientInformationException>(() => handler.Notify(NotifyStage.ParametersChecking, new Process("Delete", lpu), new ProcessOutput()));
+			Assert.Contains("закрытые территориальные счета", refused.Message);
+		}
+
+		[Fact]
 		public void ASavedRequestCountsItsItemsAgain()
 		{
 			var handler = Handler("IXRARIX.Server.Handlers.SaveNotifyHandler");

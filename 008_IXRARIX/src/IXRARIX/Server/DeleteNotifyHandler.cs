@@ -608,11 +608,11 @@ namespace IXRARIX.Server {
                                 Criteria omsCriteria = new Criteria();
                                 omsCriteria.Add(new Criterion(SCHET.sipSchetMain, new BaseObjectOperand(bo)));
                                 omsCriteria.Add(new Criterion(SCHET.sichStatus, new ConstOperand(1)));
-                                // This query has no Top, so the "Count == 1" test fires only when
-                                // exactly one closed derived OMS bill exists.
+                                // This query has no Top, so the "Count > 0" test fires when any
+                                // closed derived OMS bill exists.
                                 Query omsQuery = new Query("IES.OMS_SCHET", omsCriteria);
                                 QueryResult omsResult = omsQuery.Run();
-                                if (omsResult.Count == 1) {
+                                if (omsResult.Count > 0) {
                                     throw new RaldaVia.Exceptions.ClientInformationException("Удаление счета невозможно!\r\nСуществуют закрытые территориальные счета, в которые вошли записи из данного реестра.", "Удаление счёта МТР от МО", MessageBoxIcon.Exclamation);
                                 }
                             }
