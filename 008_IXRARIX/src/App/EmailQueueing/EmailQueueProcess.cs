@@ -50,6 +50,7 @@ namespace App.EmailQueueing
                     object existing;
                     if (innerHashtable.TryGetValue(BillingServices.c41876e1669145d8b022fbb2ed1176f4.e76933248b244d89b994eb4b84edf4b4(BillingServices.ajs.imv(entity)), out existing))
                     {
+                        BillingServices.dcbec1ace35d4d199031adeb44365f20.ovv((al.jo)existing);
                         innerHashtable.Remove(BillingServices.c41876e1669145d8b022fbb2ed1176f4.e76933248b244d89b994eb4b84edf4b4(BillingServices.ajs.imv(entity)));
                     }
                     al.jo adapter = new al.jo(entity);

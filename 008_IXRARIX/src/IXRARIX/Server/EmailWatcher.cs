@@ -305,6 +305,7 @@ namespace IXRARIX.Server
                     object item;
                     if (innerHashtable.TryGetValue(emailQueue.IntegrationQueueID.Value, out item))
                     {
+                        ((EmailWatcher)item).Stop();
                         innerHashtable.Remove(emailQueue.IntegrationQueueID.Value);
                     }
                     var emailWatcher = new EmailWatcher(emailQueue);
