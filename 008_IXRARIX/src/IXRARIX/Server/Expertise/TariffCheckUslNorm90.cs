@@ -90,7 +90,7 @@ public class TariffCheckUslNorm90 : TariffCheckBase
                             process.Add(GEst.Processes.LowLevel.KernelUpdateProcess.Create(schetUsl));
                         }
                     }
-                    summa += uslPrice;
+                    summa += Math.Round(uslPrice, 2, MidpointRounding.AwayFromZero);
                     // The first service opens the formula text; later ones are joined with "+".
                     sbfinal.AppendFormat(sbfinal.Length == 0 ? "({0})" : "+ ({0})", sb.ToString());
                     foreach (CoefficentInfo ci in listCoefficient1)

@@ -83,7 +83,7 @@ public class TariffCheckUslNormZaporoje : TariffCheckBase
                             process.Add(GEst.Processes.LowLevel.KernelUpdateProcess.Create(schetUsl));
                         }
                     }
-                    summa += uslPrice;
+                    summa += Math.Round(uslPrice, 2, MidpointRounding.AwayFromZero);
                     sbfinal.AppendFormat(sbfinal.Length == 0 ? "({0})" : "+ ({0})", sb.ToString());
                     foreach (CoefficentInfo ci in listCoefficient1)
                     {
