@@ -287,14 +287,14 @@ namespace IXRARIX.Server
 
 				xmlDocument.LoadXml(xml);
 
-				StringBuilder sb = new StringBuilder();
+				MemoryStream ms = new MemoryStream();
 
-				using (XmlWriter writer = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true, Encoding = encoding }))
+				using (XmlWriter writer = XmlWriter.Create(ms, new XmlWriterSettings() { Indent = true, Encoding = encoding }))
 				{
 					xmlDocument.WriteTo(writer);
 				}
 
-				return new List< File>(1) { new File(fileName, encoding.GetBytes(sb.ToString())) };
+				return new List< File>(1) { new File(fileName, ms.ToArray()) };
 			}
 			else
 			{
