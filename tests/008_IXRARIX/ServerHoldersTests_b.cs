@@ -124,6 +124,29 @@ namespace Tests.IesServer
 			Assert.Single(check("<ZL_LIST><ZAP><SUMV>1</SUMV></ZAP><NSCHET>7</NSCHET></ZL_LIST>"));
 		}
 
+		// An XSD loaded as an FLK schema (LOAD_FLK_SCHEMA) keeps a group used before its definition, a simple type
+		// declared after its use, and its enumeration joined without an empty alternative.
+		[Fact]
+		public void AnFlkSchemaIsLoadedWithItsGroupsAndTypesDeclaredLater()
+		{
+			StartServer();
+			string xsd = Path.Combine(Path.GetTempPath(), "FLK" + Guid.NewGuid().ToString("N") + ".xsd");
+			System.IO.File.WriteAllText(xsd, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\">"
+				+ "<xs:element name=\"ROOT\"><xs:complexType><xs:sequence><xs:group ref=\"G\" /><xs:element name=\"CODE\" type=\"T_CODE\" />"
+				+ "</xs:sequence></xs:complexType></xs:element>"
+				+ "<xs:group name=\"G\"><xs:sequence><xs:element name=\"N\" type=\"xs:string\" /></xs:sequence></xs:group>"
+				+ "<xs:simpleType name=\"T_CODE\"><xs:restriction base=\"xs:string\"><xs:enumeration value=\"A\" /><xs:enumeration value=\"B\" />"
+				+ "<xs:maxLength value=\"1\" /></xs:restriction></xs:simpleType></xs:schema>");
+
+			new FlkSettingsHolder().Prepare(new RaldaVia.Common.Process("LOAD_FLK_SCHEMA", xsd), new RaldaVia.Common.ProcessOutput());
+
+			var schema = (FLK_SCHEMA)Assert.Single(Apartment.Root.GetObjects(FLK_SCHEMA._Entity));
+			var items = schema.FlkSchemaItem.FlkSchemaItems.Cast<FLK_SCHEMA_ITEM>().ToList();
+			Assert.Equal(new[] { "N", "CODE" }, items.Select(i => i.Name.Value));
+			Assert.Equal("A|B", items[1].FlkSchemaType.Valid.Value);
+			System.IO.File.Delete(xsd);
+		}
+
 		[Fact]
 		public void AnExportAsksForTheUserQueriesOfItsParameters()
 		{

@@ -352,8 +352,8 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
         if (flkInfo.Element is XmlSchemaGroupRef)
         {
             var item = (XmlSchemaGroupRef)flkInfo.Element;
-            // The first use of a group ref loads the group definition into Groups. Later uses
-            // attach deep copies of its children to the current parent.
+            // The first use of a group ref loads the group definition into Groups. Every use
+            // attaches deep copies of its children to the current parent.
             if (!flkInfo.Groups.ContainsKey(item.RefName.Name))
             {
                 // First throws if no group with that name exists in the current file.
@@ -363,9 +363,8 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
                     Element = child,
                 });
             }
-            else
             {
-                // The Apartment created here is not used by this branch.
+                // The Apartment created here is not used by this block.
                 Apartment a = new Apartment();
                 foreach (FLK_SCHEMA_ITEM childItem in flkInfo.Groups[item.RefName.Name].FlkSchemaItems)
                 {
@@ -388,6 +387,7 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
                 if (simpleRestriction != null)
                 {
                     CheckType(type, simpleRestriction.BaseTypeName.Name);
+                    bool validStarted = false;
                     for (int i = 0; i < simpleRestriction.Facets.Count; i++)
                     {
                         XmlSchemaFacet facet = (XmlSchemaFacet)simpleRestriction.Facets[i];
@@ -412,27 +412,16 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
                         else if (facet is XmlSchemaEnumerationFacet || facet is XmlSchemaPatternFacet)
                         {
                             // Enumeration and pattern values are joined with "|". Facets A, B, C
-                            // give "A|B|C". Whether a separator is added depends on the facet's
-                            // index among all facets of the restriction, not just the enumeration
-                            // ones.
-                            if (i == 0)
+                            // give "A|B|C", whatever other facets of the restriction come between
+                            // or after them.
+                            if (!validStarted)
                             {
-                                if (simpleRestriction.Facets.Count > 1)
-                                {
-                                    type.Valid.Value = facet.Value + "|";
-                                }
-                                else
-                                {
-                                    type.Valid.Value = facet.Value;
-                                }
-                            }
-                            else if (i != simpleRestriction.Facets.Count - 1)
-                            {
-                                type.Valid.Value += facet.Value + "|";
+                                type.Valid.Value = facet.Value;
+                                validStarted = true;
                             }
                             else
                             {
-                                type.Valid.Value += facet.Value;
+                                type.Valid.Value += "|" + facet.Value;
                             }
                         }
                         else if (facet is XmlSchemaFractionDigitsFacet)
@@ -490,10 +479,9 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
                                 Parent = child,
                             });
                         }
-                        // Only complex definitions are cached. A ref to a simple element is not
-                        // added to Groups, so the lookup at 405 throws KeyNotFoundException.
-                        flkInfo.Groups.Add(element.Name, child);
                     }
+                    // The definition is cached whatever its type, so every ref finds it below.
+                    flkInfo.Groups.Add(element.Name, child);
                 }
                 group = CopyObject(flkInfo.Groups[item.RefName.Name]);
                 group.FlkSchemaItem = flkInfo.Parent;
@@ -506,12 +494,12 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
                 if (type is XmlSchemaComplexType)
                 {
                     XmlSchemaComplexType xmlSchemaComplexType = (XmlSchemaComplexType)type;
-                    // Registered before its children are loaded. A later element with the same
-                    // name and an inline complex type returns early and is not attached to any
-                    // parent.
-                    if (!flkInfo.Groups.ContainsKey(item.Name))
+                    // Registered before its children are loaded. A later top-level element with
+                    // the same name and an inline complex type returns early and is not attached.
+                    if (!flkInfo.Groups.ContainsKey(item.Name) || flkInfo.Parent != null)
                     {
-                        flkInfo.Groups.Add(item.Name, child);
+                        if (!flkInfo.Groups.ContainsKey(item.Name))
+                            flkInfo.Groups.Add(item.Name, child);
                         if (xmlSchemaComplexType.Particle != null)
                         {
                             var particle = xmlSchemaComplexType.Particle;
@@ -545,8 +533,20 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
                 }
                 else if (!item.SchemaTypeName.IsEmpty)
                 {
-                    // A named type not seen before must be a built-in that CheckType knows.
-                    // Otherwise this throws ImportSettingsException.
+                    // A named type not seen before is loaded from a simple type of this file, or
+                    // else must be a built-in that CheckType knows. Otherwise this throws
+                    // ImportSettingsException.
+                    if (!flkInfo.Types.ContainsKey(item.SchemaTypeName.Name))
+                    {
+                        XmlSchemaSimpleType simpleType = flkInfo.Schema.Items.OfType<XmlSchemaSimpleType>().FirstOrDefault(p => p.Name == item.SchemaTypeName.Name);
+                        if (simpleType != null)
+                        {
+                            LoadElement(new FlkInfo(flkInfo)
+                            {
+                                Element = simpleType,
+                            });
+                        }
+                    }
                     if (!flkInfo.Types.ContainsKey(item.SchemaTypeName.Name))
                     {
                         FLK_SCHEMA_TYPE type1 = (FLK_SCHEMA_TYPE)BaseObject.GetInstance("IES.FLK_SCHEMA_TYPE");
@@ -724,9 +724,8 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
             // the catch below wraps the error with the element's XML.
             FLK_SCHEMA_ITEM flkItem = (FLK_SCHEMA_ITEM)root.FlkSchemaItems.First(x => ((FLK_SCHEMA_ITEM)x).Name.Value == element.Attribute("type").Value);
             attrWithException = element.Attribute("type").Value;
-            // First throws when the element has children but none is a "relationship", so only
-            // elements with that child, or with no children at all, get past this check.
-            if (element.HasElements && element.Elements().First(x => x.Name.LocalName == "relationship") != null)
+            // Only elements with a "relationship" child get past this check.
+            if (element.HasElements && element.Elements().FirstOrDefault(x => x.Name.LocalName == "relationship") != null)
             {
                 XElement keyRelation = element.Elements().First(x => x.Name.LocalName == "relationship");
                 flkItem.keyRelation.Value = keyRelation.Attribute("key-relation").Value;
@@ -908,7 +907,7 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
             FLK_SCHEMA_ITEM flkItem = (FLK_SCHEMA_ITEM)root.FlkSchemaItems.AddNewChild();
             // Every item built from a mapping is optional and repeating, Condition 2.
             flkItem.Condition.Value = 2;
-            if (element.HasElements && element.Elements().First(x => x.Name.LocalName == "relationship") != null)
+            if (element.HasElements && element.Elements().FirstOrDefault(x => x.Name.LocalName == "relationship") != null)
             {
                 XElement keyRelation = element.Elements().First(x => x.Name.LocalName == "relationship");
                 flkItem.keyRelation.Value = keyRelation.Attribute("key-relation").Value;
@@ -917,16 +916,17 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
             }
             if (element.Attribute("type") != null && doc.Root.Elements().First(x => x.Attribute("name") != null) != null)
             {
-                element = doc.Root.Elements().First(x => (x.Attribute("name") != null && x.Attribute("name").Value == element.Attribute("type").Value));
-                flkItem.Name.Value = element.Attribute("type").Value;
+                string typeName = element.Attribute("type").Value;
+                element = doc.Root.Elements().First(x => (x.Attribute("name") != null && x.Attribute("name").Value == typeName));
+                flkItem.Name.Value = typeName;
                 // The condition tests the referencing element's own name, not the candidate's.
-                XElement type = doc.Root.Elements().First(x => (x.Attribute("name") != null && x.Attribute("name").Value == element.Attribute("type").Value) && element.Name.LocalName == "AttributeType");
+                XElement type = doc.Root.Elements().FirstOrDefault(x => (x.Attribute("name") != null && x.Attribute("name").Value == typeName) && element.Name.LocalName == "AttributeType");
                 if (type != null)
                 {
-                    if (!bulkTypes.ContainsKey(element.Attribute("type").Value))
+                    if (!bulkTypes.ContainsKey(typeName))
                     {
                         FLK_SCHEMA_TYPE flkType = (FLK_SCHEMA_TYPE)BaseObject.GetInstance("IES.FLK_SCHEMA_TYPE");
-                        flkType.Name.Value = element.Attribute("type").Value;
+                        flkType.Name.Value = typeName;
                         if (type.Attribute(sql + "datatype") != null)
                         {
                             CheckType(flkType, type.Attribute(sql + "datatype").Value);
@@ -950,7 +950,7 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
                     {
                         // The stored type is attached only when it already exists. A type created
                         // on this pass is not attached to the item.
-                        flkItem.FlkSchemaType = bulkTypes[element.Attribute("type").Value];
+                        flkItem.FlkSchemaType = bulkTypes[typeName];
                     }
                 }
             }
