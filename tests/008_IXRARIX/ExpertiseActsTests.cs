@@ -240,5 +240,36 @@ namespace Tests.IesServer
 			process.SetParameterValue("RequestItemsParam", new[] { item.KernelId });
 			process.Run();
 		}
+
+		// A selection by filter of plain cases takes a case that has no accomplished case under its own invoice.
+		[Fact]
+		public void ASelectionOfCasesTakesACaseWithoutAnAccomplishedOne()
+		{
+			StartServer(typeof(CreateMedicalExpertiseByFilterProcessHandler));
+			ProcessManager.AddHandler(new GEst.Processes.GenerateNumberHandler());
+			var apartment = new Apartment();
+			var settings = COMPANY_SETTINGS.GetInstance(true, apartment);
+			settings.Company = COMPANY.GetInstance(true, apartment);
+			settings.Company.CompanyType.Value = (int)ME_COMPANY_TYPE.Mee;
+			var error = EXPERTISE_ERROR.GetInstance(true, apartment);
+			error.Code.Value = "426";
+			error.DateAdd.Value = new DateTime(2020, 1, 1);
+			var zap = OMS_SCHET_ZAP.GetInstance(true, apartment);
+			zap.Schet = OMS_SCHET.GetInstance(true, apartment);
+			var sluch = OMS_SCHET_SLUCH.GetInstance(true, apartment);
+			sluch.SchetZap = zap;
+			var folder = MEDICAL_EXPERTISE_FOLDER.GetInstance(true, apartment);
+			folder.FolderType.Value = (int)ME_FOLDER_TYPE_VALUE.Expertise;
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			((CachedDataHolder<string, List<EXPERTISE_ERROR>>)Activator.CreateInstance(typeof(IXRARIX.Server.CoefficentInfo).Assembly.GetType("IXRARIX.Server.ExpertiseErrorsHolder", true), true)).Load();
+			var process = new Process("CreateMedicalExpertiseByFilter", folder);
+			process.SetParameterValue("SelectionEntity", SCHET_SLUCH._Entity);
+
+			var expertise = (MEDICAL_EXPERTISE)process.Run()[process];
+
+			var item = (MEDICAL_EXPERTISE_ITEM)Assert.Single(((MEDICAL_EXPERTISE_SCHET)Assert.Single(expertise.MedicalExpertiseSchets)).MedicalExpertiseItems);
+			Assert.Equal(sluch.PrimaryKey, ((MEDICAL_EXPERTISE_ERROR)Assert.Single(item.MedicalExpertiseErrors)).SchetSluch.PrimaryKey);
+		}
 	}
 }

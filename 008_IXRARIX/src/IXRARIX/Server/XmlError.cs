@@ -18,8 +18,9 @@ namespace IXRARIX.Server
 {
     /// <summary>
     /// Groups an accomplished case with one invoice case and one act item; equality and hash use
-    /// only the accomplished case, so two values with the same accomplished case count as
-    /// duplicates in sets and dictionaries whatever their other fields hold.
+    /// only the accomplished case (the invoice case when there is none), so two values with the
+    /// same accomplished case count as duplicates in sets and dictionaries whatever their other
+    /// fields hold.
     /// </summary>
     struct SchetSluchAct
     {
@@ -53,7 +54,7 @@ namespace IXRARIX.Server
             {
                 _smoActItem = ss.SchetSluchSanks.Count > 0 ? ((SCHET_SLUCH_SANK)ss.SchetSluchSanks[0]).SmoActItem : null;
             }
-            _smoActItem = (ssa.SmoActItems.Count > 0) && (_smoActItem is null) ? (SMO_ACT_ITEM)ssa.SmoActItems[0] : _smoActItem;
+            _smoActItem = (ssa != null && ssa.SmoActItems.Count > 0) && (_smoActItem is null) ? (SMO_ACT_ITEM)ssa.SmoActItems[0] : _smoActItem;
         }
         public SchetSluchAct(SCHET_SLUCH_ACCOMPLISHED ssa, bool fromSank)
         {
@@ -76,16 +77,15 @@ namespace IXRARIX.Server
         {
             if (obj is SchetSluchAct s)
             {
-                // Throws NullReferenceException when the accomplished case is null, for example in
-                // a default(SchetSluchAct).
-                return _schetSluchAccomplished.Equals(s._schetSluchAccomplished);
+                // Without an accomplished case the invoice case is compared instead.
+                return Equals(_schetSluchAccomplished ?? (object)_schetSluch, s._schetSluchAccomplished ?? (object)s._schetSluch);
             }
             return false;
         }
 
         public override int GetHashCode()
         {
-            return _schetSluchAccomplished.GetHashCode();
+            return (_schetSluchAccomplished ?? (object)_schetSluch).GetHashCode();
         }
     }
     [Net.Obfuscator.ProtectionSettings(RenameClass = false, RenameClassMembers = false)]

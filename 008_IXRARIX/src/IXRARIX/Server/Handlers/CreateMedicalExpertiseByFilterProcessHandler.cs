@@ -223,10 +223,9 @@ namespace IXRARIX.Server.Handlers
                             foreach (SCHET_SLUCH sl in queryResult) {
                                 // Здесь каждый СЛ либо в СЗ счёта, либо в СЗ связанного с ним Оказанного, в зависимости от того, что было заполнено
                                 SchetSluchAct ssAct = new SchetSluchAct(sl.SchetSluchAccomplished, sl, fillFromSank);
-                                // This reads sl.SchetSluchAccomplished without a null check, so
-                                // every selected case is expected to have an accomplished case
-                                // loaded.
-                                if (sl.SchetSluchAccomplished.SchetZap != null) {
+                                // A case without a linked accomplished case, or whose accomplished
+                                // case has no invoice record, is grouped by its own invoice record.
+                                if (sl.SchetSluchAccomplished != null && sl.SchetSluchAccomplished.SchetZap != null) {
                                     if (!dict.TryGetValue(sl.SchetSluchAccomplished.SchetZap.Schet, out HashSet<SchetSluchAct> hash)) {
                                         hash = new HashSet<SchetSluchAct>();
                                         hash.Add(ssAct);
