@@ -1078,10 +1078,9 @@ namespace IXRARIX.Server
                             bool isExist = false;
                             foreach (MEDICAL_EXPERTISE_FOLDER item in qxQr)
                             {
-                                // A folder counts as present when its caption merely contains the
-                                // control-type code, so a code such as "1" also matches captions
-                                // containing "12".
-                                if (item.Caption.Value.Contains(folderConxt))
+                                // A folder counts as present when its caption contains the
+                                // control-type code in parentheses, as given to new folders below.
+                                if (item.Caption.Value.Contains("(" + folderConxt + ")"))
                                 {
                                     isExist = true;
                                     break;
@@ -1591,6 +1590,7 @@ namespace IXRARIX.Server
                         logContext.LogTrace($"Выполнено создание повторного МЭК по случаю. Затраченное время {sw.Elapsed}");
                         sw.Reset();
                     }
+                    bool reusedActItem = saItem != null;
                     if (saItem == null)
                     {
                         // When an act item exists but the act is not rebuilt, saItem stays null
@@ -1636,6 +1636,10 @@ namespace IXRARIX.Server
                     {
                         saItem.ExpertiseType.IsNull = true;
                     }
+                    if (reusedActItem && saItem.IsModified())
+                    {
+                        processes.Enqueue(KernelUpdateProcess.Create(saItem));
+                    }
 
                     foreach (var actItemError in actItemErrors)
                     {
@@ -1676,12 +1680,16 @@ namespace IXRARIX.Server
                         }
                     }
 
-                    // A case with errors loses its accepted-result link, so a later invoice can
+                    // A case with errors loses its own accepted-result link, so a later invoice can
                     // claim it.
                     if (typeSet.Contains(1) && item.SchetZap.Schet is MTR_SCHET && isMtrResultsCheck)
                     {
-                        SCHET_RESULTS schetRes = GetResult(item, results, logContext).GetTheSame<SCHET_RESULTS>();
-                        schetRes.SchetSluchAccepted = null;
+                        SCHET_RESULTS found = GetResult(item, results, logContext);
+                        SCHET_RESULTS schetRes = found.GetTheSame<SCHET_RESULTS>();
+                        if (found.SchetSluchAccepted == null || found.SchetSluchAccepted.PrimaryKey.Equals(item.PrimaryKey))
+                        {
+                            schetRes.SchetSluchAccepted = null;
+                        }
                         if (schetRes.IsModified())
                         {
                             processes.Enqueue(KernelUpdateProcess.Create(schetRes));

@@ -514,8 +514,8 @@ namespace IXRARIX.Server.Handlers.Expertise
                             foreach (MEDICAL_EXPERTISE_FOLDER medFolder in medFolders)
                             {
                                 // A folder counts as present when its caption contains the value
-                                // anywhere as a substring.
-                                if (medFolder.Caption.Value.Contains(folder))
+                                // in parentheses, as given to new folders below.
+                                if (medFolder.Caption.Value.Contains("(" + folder + ")"))
                                 {
                                     containsFolder = true;
                                     break;
@@ -998,6 +998,7 @@ namespace IXRARIX.Server.Handlers.Expertise
 
                     // No new act item when an existing one was reused. The description and
                     // IsAddToAct are set only on new items.
+                    bool reusedActItem = saItem != null;
                     if (saItem == null && (createNewAct || item.SchetActItem == null))
                     {
                         context.LogTrace("Выполняется создание новой записи акта по случаю");
@@ -1050,6 +1051,10 @@ namespace IXRARIX.Server.Handlers.Expertise
                         saItem.ExpertiseType.Value = expTypes.Min();
                     }
                     else saItem.ExpertiseType.IsNull = true;
+                    if (reusedActItem && saItem.IsModified())
+                    {
+                        processes.Enqueue(KernelUpdateProcess.Create(saItem));
+                    }
 
                     foreach (Tuple<string, string> er in errorCodes)
                     {
@@ -1083,12 +1088,16 @@ namespace IXRARIX.Server.Handlers.Expertise
                             processes.Enqueue(KernelInsertProcess.Create(remek_ItemErr));
                         }
                     }
-                    // A type 1 finding on an MTR invoice clears the accepted case in its result
-                    // record.
+                    // A type 1 finding on an MTR invoice clears this case's acceptance in its
+                    // result record.
                     if (expTypes.Contains(1) && item.SchetZap.Schet is MTR_SCHET && isMtrResultsCheck)
                     {
-                        SCHET_RESULTS res = getResult(item, results, context).GetTheSame();
-                        res.SchetSluchAccepted = null;
+                        SCHET_RESULTS found = getResult(item, results, context);
+                        SCHET_RESULTS res = found.GetTheSame();
+                        if (found.SchetSluchAccepted == null || found.SchetSluchAccepted.PrimaryKey.Equals(item.PrimaryKey))
+                        {
+                            res.SchetSluchAccepted = null;
+                        }
                         if (res.IsModified())
                         {
                             processes.Enqueue(KernelUpdateProcess.Create(res));
