@@ -70,7 +70,7 @@ namespace IXRARIX.Server.Handlers.FactCalculation
                     // missing dictionary leaves Full alone.
                     if (setting.PlanCutDictionary?.Status.Value == 2)
                         flags |= GroupingFlags.NoTransitions;
-                    GroupAndConnectPlanFactProcess.Create(setting, flags, inclusivePeriod).Run();
+                    processOutput.Merge(GroupAndConnectPlanFactProcess.Create(setting, flags, inclusivePeriod).Run());
                     break;
             }
             base.PostExecute(process, processOutput);
