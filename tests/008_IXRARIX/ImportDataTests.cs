@@ -108,6 +108,33 @@ namespace Tests.IesServer
 			Assert.Single(Apartment.Root.GetObjects(LOAD_HISTORY._Entity));
 		}
 
+		// A file of an integration queue that the company settings no longer hold is imported, its file kept in its load history.
+		[Fact]
+		public void AFileOfAQueueNoLongerSetIsImportedWithItsFile()
+		{
+			StartComponents(
+				(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(RaldaVia.Server.Holders.TempFileHolder)),
+				(new ComponentKey("IES", "UnZipFilesProcessHandler"), ServerType("IXRARIX.Server.Handlers.UnZipFilesProcessHandler")),
+				(new ComponentKey("IES", "ImportPackageUnzipProcessHandler"), ServerType("IXRARIX.Server.Handlers.ImportDataHandlers.ImportPackageUnzipProcessHandler")),
+				(new ComponentKey("IES", "TempFileRepairingHandler"), ServerType("IXRARIX.Server.Handlers.TempFileRepairingHandler")));
+			var apartment = new Apartment();
+			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			string zip = Path.GetTempFileName();
+			using (var archive = ZipFile.Open(zip, ZipArchiveMode.Update))
+			using (var writer = new StreamWriter(archive.CreateEntry("HM42.XML").Open()))
+				writer.Write("<ZL_LIST/>");
+			var pio = ImportObject("ImportPackageUnzipProcess", "PACK42.ZIP", zip);
+			pio.IntegrationQueueKey.Value = Guid.NewGuid();
+			var process = new Process("ImportPackageUnzipProcess", pio);
+
+			Assert.Empty(process.Run().Errors);
+			var history = Assert.IsType<LOAD_HISTORY>(Assert.Single(Apartment.Root.GetObjects(LOAD_HISTORY._Entity)));
+			Assert.NotNull(history.FileLoadHistory);
+			File.Delete(zip);
+		}
+
 		// A failure in an importer's preparation is written to its load history (result Error, the exception's text)
 		// and thrown again under the process's name; the history it saved stays in the store (the import asked for no transaction).
 		[Fact]

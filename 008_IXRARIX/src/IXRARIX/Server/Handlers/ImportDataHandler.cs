@@ -188,7 +188,7 @@ namespace IXRARIX.Server.Handlers
 
                 // The source file is kept in the history unless the integration queue says to keep
                 // no file.
-                if (loadHistory.IntegrationQueue.SaveFileLocation.Value != (int)INTEGRATION_QUEUE.SaveFileLocationS.NoFile)
+                if (loadHistory.IntegrationQueue == null || loadHistory.IntegrationQueue.SaveFileLocation.Value != (int)INTEGRATION_QUEUE.SaveFileLocationS.NoFile)
                     CreateLoadHistoryFile(pio, loadHistory);
             }
         }
