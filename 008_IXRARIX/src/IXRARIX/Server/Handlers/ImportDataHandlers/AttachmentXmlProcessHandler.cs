@@ -103,7 +103,6 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                                         answer.Tag = xmlResult;
                                         processOutput[process] = answer;
                                     }
-                                    reader.NextResult();
                                 }
 
                                 return ExecStoredProcedureProcess.Next.NextReader;
