@@ -162,10 +162,13 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 if (loadFrom == ImportDataProcess.LoadFrom.SdRouting)
                 {
                     QueueResult res = new QueueResult(lh.KernelId);
-                    res.Files.Add(pio.Filename.Value, new SingleResult(DataLoadUtils.GetOmsSchetContent((OMS_SCHET)schet), SingleResult.SRType.OmsSchetXML));
-                    // For SD routing the bill content is returned to the caller and the saved bill
-                    // is deleted, so nothing stays stored.
-                    schet.Delete();
+                    if (schet != null)
+                    {
+                        res.Files.Add(pio.Filename.Value, new SingleResult(DataLoadUtils.GetOmsSchetContent((OMS_SCHET)schet), SingleResult.SRType.OmsSchetXML));
+                        // For SD routing the bill content is returned to the caller and the saved bill
+                        // is deleted, so nothing stays stored.
+                        schet.Delete();
+                    }
                     processOutput[process] = res;
                     return;
                 }
@@ -214,9 +217,9 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                             OMS_SCHET oms = (OMS_SCHET)schet;
                             oms.ALRITOCheckStatusOMS.Value = 3;
                             oms.Save();
-                            // "throw ex" resets the stack trace to this line.
-                            throw ex;
                         }
+                        // "throw ex" resets the stack trace to this line.
+                        throw ex;
                     }
 
                 }
