@@ -108,6 +108,23 @@ namespace Tests.IesServer
 			Assert.Single(Apartment.Root.GetObjects(LOAD_HISTORY._Entity));
 		}
 
+		// Loaded by its settings record's ID (OuterID), a federal reference that no record has is answered with its FLK protocol.
+		[Fact]
+		public void AFederalReferenceOfAnUnknownSettingsIdIsAnsweredWithItsProtocol()
+		{
+			StartComponents(
+				(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(RaldaVia.Server.Holders.TempFileHolder)),
+				(new ComponentKey("IES", "DownloadFederalReferenceProcessHandler"), ServerType("IXRARIX.Server.Handlers.ImportDataHandlers.DownloadFederalReferenceProcessHandler")));
+			var pio = ImportObject("DownloadFederalReference", "SPR01.XML", null);
+			pio.LoadFrom.Value = 0;
+			pio.OuterID.Value = Guid.NewGuid().ToString();
+			var process = new Process("DownloadFederalReference", pio);
+
+			var answer = Assert.IsType<QueueResult>(process.Run()[process]);
+
+			Assert.Contains("Не найдена запись с настройками обновлений для идентификатора " + pio.OuterID.Value, System.Text.Encoding.GetEncoding(1251).GetString(answer.Files["FLK_SPR01.XML"].FileContent));
+		}
+
 		// A file of an integration queue that the company settings no longer hold is imported, its file kept in its load history.
 		[Fact]
 		public void AFileOfAQueueNoLongerSetIsImportedWithItsFile()

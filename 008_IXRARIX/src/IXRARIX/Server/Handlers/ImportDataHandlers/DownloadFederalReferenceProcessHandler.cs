@@ -119,14 +119,20 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             {
                 Query q = new Query("IES.NSI_UPDATE");
                 q.ReturnAttributes = attrs;
-                // Guid.Parse throws if OuterID is not a valid Guid. A missing record leaves nu
-                // null and produces no error report.
+                // Guid.Parse throws if OuterID is not a valid Guid. A missing record produces an
+                // error report.
                 q.Condition = new Criterion(NSI_UPDATE.siaNsiUpdateID, new ConstOperand(Guid.Parse(pio.OuterID.Value)));
                 q.Top = 1;
                 QueryResult qr = q.Run();
                 if (qr.Count > 0)
                 {
                     nu = (NSI_UPDATE)qr[0];
+                }
+                else
+                {
+                    loadErrors = DataLoadUtils.ExceptionToFlk(
+                        "Не найдена запись с настройками обновлений для идентификатора " + pio.OuterID.Value,
+                        DataLoadUtils.GetFLKfileName("IES.NSI_UPDATE", dictionary_name, pio));
                 }
             }
             else
@@ -242,10 +248,11 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                             // A null resolver stops the document from fetching external entities
                             // or DTDs while loading.
                             doc.XmlResolver = null;
-                            // The document is read from pio.FilePath, not from this archive
-                            // entry's bytes, so for an archive it is the uploaded file that gets
-                            // loaded.
-                            doc.Load(pio.FilePath.Value);
+                            // The document is read from this archive entry's bytes.
+                            using (var ms = new MemoryStream(file.Value))
+                            {
+                                doc.Load(ms);
+                            }
                             if (isLoadToHistory)
                             {
                                 tempfile = file.Key;
