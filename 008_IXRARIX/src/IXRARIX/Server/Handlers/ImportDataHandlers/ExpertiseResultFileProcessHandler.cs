@@ -60,6 +60,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
             Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
             int num_act = 0;
+            Dictionary<string, string> file_exts = new Dictionary<string, string>();
             // Each archive entry becomes a stored request file and a staging table ACT0, ACT1 and
             // so on, in the order they were unpacked.
             if (string.Equals(file_ext, ".ZIP", StringComparison.InvariantCultureIgnoreCase))
@@ -74,6 +75,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                         erf.Name.Value = item.Key;
                         erf.SetContent(file_content, null);
                         files.Add($"ACT{num_act}", file_content);
+                        file_exts.Add($"ACT{num_act}", Path.GetExtension(item.Key).ToUpper());
                         num_act++;
                     }
                 }
@@ -85,6 +87,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 erf.SetContent(content, null);
                 // A single file always goes into table ACT0.
                 files.Add($"ACT{num_act}", content);
+                file_exts.Add($"ACT{num_act}", file_ext);
             }
 
             Process pr = new Process("BLANK_PROCESS");
@@ -102,9 +105,10 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 };
 
                 FileToSQLItem fts = new FileToSQLItem(null, item.Key, null);
-                // Only XLS and XLSX are loaded. Other extensions, including ZIP, add no steps, so
-                // the tables stay empty and the result comes only from the procedure.
-                switch (file_ext)
+                // Only XLS and XLSX are loaded, chosen by each file's own extension. Other
+                // extensions add no steps, so the tables stay empty and the result comes only from
+                // the procedure.
+                switch (file_exts[item.Key])
                 {
                     case ".XLS":
                         pr.Add(XLSLoadProcess.Create(new XLSConverterParam(cp), new[] { (fts, item.Value) }));
