@@ -108,6 +108,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                     if (!beforeHash.Contains(tracker))
                     {
                         // новая запись должна быть вставлена в историю
+                        beforeHash.RemoveWhere(t => t.KernelId.Equals(tracker.KernelId));
                         var p = KernelInsertProcess.Create(BaseObject.GetInstance(entKey, tracker.KernelId.ObjectId));
                         p.SetDataValue(IsImportHistoryDictionary, true);
                         nestedList.Add(p);
@@ -163,7 +164,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
         public ObjectChangeTracker(object[] row)
         {
-            // Expects the row as key, type ID, hash; a null hash would make Equals throw.
+            // Expects the row as key, type ID, hash; the hash may be null.
             var description = BaseObject.GetObjectDescription((int)row[1]);
             this.KernelId = new KernelId(description, row[0]);
             Hash = (string)row[2];
@@ -180,7 +181,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
         public bool Equals(ObjectChangeTracker obc)
         {
-            return (this.KernelId.Equals(obc.KernelId) && this.Hash.Equals(obc.Hash));
+            return (this.KernelId.Equals(obc.KernelId) && string.Equals(this.Hash, obc.Hash));
         }
 
         public override int GetHashCode()
