@@ -55,8 +55,8 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 var qr = new QueueResult(lh.KernelId);
 
                 // Severity 16 means the file was not loaded and a check report is built; severity
-                // 15 means it loaded with a warning message. Any other SqlException gives a result
-                // with neither.
+                // 15 means it loaded with a warning message. Any other SqlException is rethrown
+                // to the caller.
                 if (sqlException.Class == 16)
                 {
                     var flkfile = Path.GetFileNameWithoutExtension(pio.Filename.Value);
@@ -66,6 +66,10 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 else if (sqlException.Class == 15)
                 {
                     qr.Tag = $"Файл ошибок загружен. {sqlException.Message}";
+                }
+                else
+                {
+                    throw;
                 }
 
                 // Only SqlException is caught; other exceptions propagate to the caller.
