@@ -110,12 +110,12 @@ internal class RfSchetProcessHandler : ImportDataHandler
 
         QueryResult result = query.Run();
 
+        RF_SCHET_FILE existFile = null;
         if (result.Count != 0)
         {
-            RF_SCHET_FILE existFile = (RF_SCHET_FILE)result[0];
-            // The old file is deleted before the new one is saved, and before its rows load. If
-            // the load then fails, the old version is already gone.
-            existFile.Delete();
+            existFile = (RF_SCHET_FILE)result[0];
+            // The old file is deleted only after the new one is saved and its rows load without
+            // format-check errors, so a failed load keeps the old version.
         }
 
         file.FileName.Value = pio.Filename.Value;
@@ -161,6 +161,10 @@ internal class RfSchetProcessHandler : ImportDataHandler
         }
         else
         {
+            if (existFile != null)
+            {
+                existFile.Delete();
+            }
             processOutput[process] = new QueueResult(lh.KernelId) { obj = file };
             process.SetProcesStatus(100, "Готово...");
         }
