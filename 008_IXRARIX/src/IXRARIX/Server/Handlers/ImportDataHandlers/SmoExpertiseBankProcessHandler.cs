@@ -16,8 +16,8 @@ using BaseObject = GEst.Common.BaseObject;
 namespace IXRARIX.Server.Handlers.ImportDataHandlers
 {
     /// <summary>
-    /// Imports an expertise-results bank file. Any earlier load of a file with the same name is
-    /// deleted, then each part of the file is loaded through its own procedure.
+    /// Imports an expertise-results bank file. Each part of the file is loaded through its own
+    /// procedure, then any earlier load of a file with the same name is deleted.
     /// </summary>
     internal class SmoExpertiseBankProcessHandler : ImportDataHandler
     {
@@ -90,7 +90,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
             var statusSender = GetStatusSender(process);
 
-            //Если в списке загрузок в списке есть запись с более старой загрузкой то - сперва чистим
+            //Если в списке загрузок в списке есть запись с более старой загрузкой то - чистим после успешной загрузки
             var q = new Query(SMO_EXPERTISE_BANK_FILE._Entity);
 
             // An earlier load is found by file name alone, so reloading a file with the same name
@@ -106,9 +106,10 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
             var fileResult = q.Run();
 
+            Process p3 = null;
             if (fileResult.Count > 0)
             {
-                var p3 = new Process("BLANK_PROCESS");
+                p3 = new Process("BLANK_PROCESS");
                 p3.NeedTransaction = true;
                 p3.DisableSorting = true;
                 p3.DisableMoving = true;
@@ -162,8 +163,6 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
                     p3.Add(DeleteProcess.Create(seb2));
                 }
-
-                p3.Run();
             }
 
 
@@ -208,6 +207,9 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
             // The bank file is saved only after every part has loaded without error.
             smoExpertiseBankFile.Save();
+
+            if (p3 != null)
+                p3.Run();
 
             processOutput[process] = FillAnswer(new QueueResult(lh.KernelId), records);
 
