@@ -219,9 +219,8 @@ namespace IXRARIX.Server.Handlers
                             else if (responsibleSank != null && mainError != null)
                             {
                                 // When both exist and their reasons match, the result is 1; when
-                                // they differ, it is 4. This expects the penalty to have a reason
-                                // with an id.
-                                if (responsibleSank.S_OSN.F014DenyReasonID.Value == mainError.DenyReason.F014DenyReasonID.Value)
+                                // they differ, or the penalty has no reason, it is 4.
+                                if (responsibleSank.S_OSN != null && responsibleSank.S_OSN.F014DenyReasonID.Value == mainError.DenyReason.F014DenyReasonID.Value)
                                     object_.ReExpCompareResult.Value = 1;
                                 // Отличается основание сущ.санкции и предлагаемой.
                                 else
