@@ -82,13 +82,13 @@ namespace IXRARIX.Server.Handlers.ReportUnload
             {
                 foreach (ReportResult result in reportResults)
                 {
-                    // The template is processed against each result and written back into the
-                    // report, so later results see the already processed template.
-                    report.FileName.Value = new InjectedLexemString(report.FileName.Value).Process(result);
+                    // The template is processed against each result into a local copy, so the
+                    // report itself keeps the original template.
+                    string fileNameTemplate = new InjectedLexemString(report.FileName.Value).Process(result);
                     // "{name}" becomes the result's own file name, then numbered placeholders take
                     // the group values, for example "{0}_{name}" with group "A" and name
                     // "rep.xlsx" gives "A_rep.xlsx".
-                    result.FileName = string.Format(report.FileName.Value.Replace("{name}", result.FileName), groups);
+                    result.FileName = string.Format(fileNameTemplate.Replace("{name}", result.FileName), groups);
                     // Characters not allowed in file names, plus brackets, are replaced by spaces
                     // after formatting because group values can contain them.
                     foreach (char symbol in new[] { '[', '/', ':', '*', '?', '"', '<', '>', '|', ']' })
