@@ -101,6 +101,17 @@ namespace Tests.IesServer
 		}
 
 		[Fact]
+		public void APercentFineWithNoRateInForceOnTheCasesEndIsCleared()
+		{
+			StartServer(typeof(SetSmoErrorProcessHandler));
+			var item = ItemOfCaseEnding(new DateTime(2024, 3, 10));
+			var later = new StrafeInfoList(new List<StrafeInfo> { new StrafeInfo(new DateTime(2024, 6, 1), 1000m, 1) });
+			SetSmoErrorProcess.Create(new BaseObject[] { item }, SmoError("5.3.1", StrafeType.Процент, 30m), true, later).Run();
+			Assert.Equal("5.3.1", Stored(item).SmoStrafOsn.Value);
+			Assert.True(Stored(item).SMOFineSum.IsNull);
+		}
+
+		[Fact]
 		public void AnExpertMarksAndUnmarksTheMainCasesOfAMultidisciplinaryReview()
 		{
 			StartServer(typeof(SetMultipleMdeEkmpFactHandler), typeof(UnsetMultipleMdeEkmpFactHandler));

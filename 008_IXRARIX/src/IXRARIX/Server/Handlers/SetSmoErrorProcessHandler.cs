@@ -108,7 +108,7 @@ namespace IXRARIX.Server.Handlers
 					// The first entry dated on or before the case end date is taken, so the list
 					// order decides which rate applies when several qualify.
 					var fine = strafeInfos?.FirstOrDefault(si => si.DateBegin <= mri.SchetSluchAccomplished.DATE_Z_2.Value);
-					if (fine != null)
+					if (fine != null && strafeInfos?.Any(si => si.DateBegin <= mri.SchetSluchAccomplished.DATE_Z_2.Value) == true)
 						fineSum = ExpertiseHelper.CalcSmoFineSum(se.StrafeType.Value, se.StrafeValue.Value, fine.Value.Fine);
 					break;
 				case StrafeType.СкриптСумма:
