@@ -118,7 +118,6 @@ internal class PlanFactCalculationProcess : PlanFactProcessBase
                                 wrappedCriterion.Add(criterion);
                                 criterion = wrappedCriterion;
                                 DynamicStatement factSubQueryStatement = new DynamicStatement();
-                                factSubQueryStatement.Add(new ASTCompare(new Path(SCHET_ITEM_FAKT.siaCalcDate), new Constant(date), ComparisonOperator.GreaterOrEqual));
                                 factSubQueryStatement.Add(new ASTCompare(new Path(SCHET_ITEM_FAKT.siaIsFull), new Constant(true)));
                                 ASTNestedQuery existingFactQuery = new ASTNestedQuery("IES.SCHET_ITEM_FAKT", new Path(SCHET_SLUCH.sicSchetItemFakts), factSubQueryStatement);
                                 existingFactQuery.IsNegated = true;
@@ -500,6 +499,10 @@ internal class PlanFactCalculationProcess : PlanFactProcessBase
                 case "GroupAndConnectPlanFactProcess":
                     {
                         PlanFactCalculationInfo generator = (PlanFactCalculationInfo)process.GetValue("CLASSIFICATION_SCRIPTS_GENERATOR");
+                        if (generator == null)
+                        {
+                            break;
+                        }
                         ClassificationScriptWriter.Write(generator.FactScripts, generator.Settings);
                         ClassificationScriptWriter.Write(generator.PlanScripts, generator.Settings);
                         if (((process.GetParameter("GroupingFlagsParam") as int?).GetValueOrDefault() & 2) != 2)

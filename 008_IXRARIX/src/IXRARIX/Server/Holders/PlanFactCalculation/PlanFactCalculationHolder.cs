@@ -176,11 +176,10 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
                                     sluchsC = sluchsNonCalculatedC;
 
                                     var calculatedItemsC = new Criteria();
-                                    calculatedItemsC.Add(new Criterion((new Path(SCHET_ITEM_FAKT.siaCalcDate)), new ConstOperand(now), CriterionOperator.GET));
                                     calculatedItemsC.Add(new Criterion((new Path(SCHET_ITEM_FAKT.siaIsFull)), new ConstOperand(true)));
                                     // The subquery links back to the outer case query through
                                     // OwnerQueryLevel = 1, so only cases that already have a full
-                                    // fact record calculated at or after now are excluded.
+                                    // fact record are excluded.
                                     calculatedItemsC.Add(new Criterion(new Path(SCHET_ITEM_FAKT.siaObjectID), new Path(SCHET_SLUCH.siaSchetSluchID) { OwnerQueryLevel = 1 })); // правило по совпадению ID случая и записи факта
 
                                     sluchsC.Add(new CriterionExists(SCHET_ITEM_FAKT.EntityName, calculatedItemsC) { Not = true });
@@ -519,7 +518,7 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
                             DatesQueryGenerator sqGen = new DatesQueryGenerator(factQv, null);
                             DateTime now = LocalConfiguration.GetDateTime();
                             // When no date range is found, no generators are stored, and Execute
-                            // would then fail with a null generator.
+                            // then skips grouping.
                             if (sqGen.TryGetCalculationDates(out var dateMin, out var dateMax))
                             {
                                 var classifiers = collectClassifiers((dateMin ?? now), (dateMax ?? now), ClassifiersRequestType.Group, plans, out var requiredAttributes);
@@ -706,6 +705,8 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
                         {
                             // группировка плановых показателей
                             PlanFactScriptsGenerator scriptsGenerator = (PlanFactScriptsGenerator)process.GetDataValue("CLASSIFICATION_SCRIPTS_GENERATOR");
+                            if (scriptsGenerator == null)
+                                break;
 
                             // группировка записей факта
                             process.Add(ExecuteRawSqlCommandProcess.Create(scriptsGenerator.GenFactGroupingScript(), scriptsGenerator.GetSqlParameters()));
