@@ -114,9 +114,8 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
             var valueAd = subItemOd.Attributes[nameof(TAbstractValueItem.Value)];
             if (_force)
             {
-                // Only the closing parenthesis lines for month or quarter end the exists subquery,
-                // so with both _month and _quarter at zero the emitted statement is left
-                // unterminated; when both are positive the subquery closes twice.
+                // The exists subquery is closed once, after the optional month and quarter
+                // filters.
                 string g = getPeriodSign(subItemOd, "<=");
                 groupFactScript.AppendLine(
 $@"update {itemOd.MappingInfo.DefaultTable.Name}
@@ -130,15 +129,17 @@ where exists
                 if (_month > 0)
                 {
                     groupFactScript.AppendLine(
-$@"        and pm.{subItemOd.Attributes[nameof(TItemPlanModification.PlanMonth)].MappingInfo.WrappedName} {g} {_month} );");
+$@"        and pm.{subItemOd.Attributes[nameof(TItemPlanModification.PlanMonth)].MappingInfo.WrappedName} {g} {_month}");
                 }
 
                 if (_quarter > 0)
                 {
                     groupFactScript.AppendLine(
-$@"        and pm.{subItemOd.Attributes[nameof(TItemPlanModification.PlanQuarter)].MappingInfo.WrappedName} {g} {_quarter} );");
+$@"        and pm.{subItemOd.Attributes[nameof(TItemPlanModification.PlanQuarter)].MappingInfo.WrappedName} {g} {_quarter}");
                 }
 
+                groupFactScript.AppendLine(
+$@"    );");
                 groupFactScript.AppendLine();
             }
             groupFactScript.AppendLine(
@@ -158,15 +159,19 @@ $@"       SUM(case when si.{item.Parent} = {pref}p{i++} then si.{valueAd.Mapping
             }
             groupFactScript.Append(
 @"       ");
-            // Required and nullable sections are written in separate passes, and each pass only
-            // adds its leading ", " when it has columns, so the select list keeps valid commas for
-            // any mix of sections.
+            // Required and nullable sections are written in separate passes, and the nullable pass
+            // only adds its leading ", " after a written required column, so the select list keeps
+            // valid commas for any mix of sections.
+            var selectStart = groupFactScript.Length;
             generateForSections(_required, ClassificationOd, () => groupFactScript.Append(", "),
                                                              (pa, ph) => groupFactScript.Append($"si.{pa.MappingInfo.WrappedName}"));
 
             if (_nullable.Length > 0)
             {
-                groupFactScript.Append(", ");
+                if (groupFactScript.Length > selectStart)
+                {
+                    groupFactScript.Append(", ");
+                }
                 generateForSections(_nullable, ClassificationOd, () => groupFactScript.Append(", "),
                                                                  (pa, ph) => groupFactScript.Append($"{ISNULL}(si.{pa.MappingInfo.WrappedName}, {ph}) {pa.MappingInfo.WrappedName}"));
             }
@@ -177,11 +182,15 @@ INTO_GROUPED);
 $@"from {subItemOd.MappingInfo.DefaultTable.Name} si");
             groupFactScript.AppendLine(
 $@"       left join {ClassificationOd.MappingInfo.DefaultTable.Name} pc on ");
+            var joinStart = groupFactScript.Length;
             generateForSections(_required, ClassificationOd, () => groupFactScript.AppendLine(" and"),
                                                              (pa, ph) => groupFactScript.Append($"                                       pc.{pa.MappingInfo.WrappedName} = si.{pa.MappingInfo.WrappedName}"));
             if (_nullable.Length > 0)
             {
-                groupFactScript.AppendLine(" and");
+                if (groupFactScript.Length > joinStart)
+                {
+                    groupFactScript.AppendLine(" and");
+                }
                 generateForSections(_nullable, ClassificationOd, () => groupFactScript.AppendLine(" and"),
                                                                  (pa, ph) => groupFactScript.Append($"                                       pc.{pa.MappingInfo.WrappedName} = {ISNULL}(si.{pa.MappingInfo.WrappedName}, {ph})"));
             }
@@ -191,12 +200,14 @@ $@"       left join {ClassificationOd.MappingInfo.DefaultTable.Name} pc on ");
 $@"        left join {itemOd.MappingInfo.DefaultTable.Name} p on p.{itemOd.Attributes[nameof(TItemPlan.PlanClassificationNoFk)].MappingInfo.WrappedName} = pc.{ClassificationOd.PrimaryKey.MappingInfo.WrappedName}");
             groupFactScript.AppendLine(
 $@"where");
+            var whereStart = groupFactScript.Length;
             generateForSections(_required, ClassificationOd, () => groupFactScript.AppendLine(" and"),
                                                              (pa, ph) => groupFactScript.Append($"    si.{pa.MappingInfo.WrappedName} is not null"));
             // Only subitems not yet linked to a plan item are grouped, so rerunning the script
             // does not regroup already linked rows.
+            var whereJoin = groupFactScript.Length > whereStart ? " and" : "   ";
             groupFactScript.AppendLine(
-$@" and si.{itemAd.MappingInfo.WrappedName} is null");
+$@"{whereJoin} si.{itemAd.MappingInfo.WrappedName} is null");
             // Fact rows flagged IsMek are excluded; plan modification rows have no such attribute,
             // hence the check on the object name.
             if (subItemOd.Name == "IES.SCHET_ITEM_FAKT")
@@ -243,24 +254,32 @@ $@"group by ");
 $@"INSERT INTO {ClassificationOd.MappingInfo.DefaultTable.Name} (");
             groupFactScript.Append(
 $@"{ClassificationOd.PrimaryKey.MappingInfo.WrappedName}, ");
+            var insertStart = groupFactScript.Length;
             generateForSections(_required, ClassificationOd, () => groupFactScript.Append(", "),
                                                              (pa, ph) => groupFactScript.Append($"{pa.MappingInfo.WrappedName}"));
 
             if (_nullable.Length > 0)
             {
-                groupFactScript.Append(", ");
+                if (groupFactScript.Length > insertStart)
+                {
+                    groupFactScript.Append(", ");
+                }
                 generateForSections(_nullable, ClassificationOd, () => groupFactScript.Append(", "),
                                                                  (pa, ph) => groupFactScript.Append($"{pa.MappingInfo.WrappedName}"));
             }
             // NEWID is evaluated per grouped row in step 2, so each new group carries its own
             // fresh key into this insert.
             groupFactScript.Append($") SELECT g.New{ClassificationOd.PrimaryKey.MappingInfo.Name}, ");
+            var insertSelectStart = groupFactScript.Length;
             generateForSections(_required, ClassificationOd, () => groupFactScript.Append(", "),
                                                              (pa, ph) => groupFactScript.Append($"{pa.MappingInfo.WrappedName}"));
 
             if (_nullable.Length > 0)
             {
-                groupFactScript.Append(", ");
+                if (groupFactScript.Length > insertSelectStart)
+                {
+                    groupFactScript.Append(", ");
+                }
                 generateForSections(_nullable, ClassificationOd, () => groupFactScript.Append(", "),
                                                                  (pa, ph) => groupFactScript.Append($"{ISNULL}({pa.MappingInfo.WrappedName}, {ph})"));
             }
