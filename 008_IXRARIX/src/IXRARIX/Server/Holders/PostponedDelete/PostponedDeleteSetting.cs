@@ -42,7 +42,7 @@ namespace IXRARIX.Server.Holders.PostponedDelete
             var dependents = new List<Guid>();
             // Built lazily because it reads the other settings in the shared dictionary, which may
             // not all exist yet while settings are being constructed.
-            _allTriggers = new Lazy<Dictionary<int, List<Path>>>(() =>
+            _dependentsCollected = new Lazy<bool>(() =>
             {
                 if (dependentTriggers != null)
                 {
@@ -58,8 +58,9 @@ namespace IXRARIX.Server.Holders.PostponedDelete
                     }
                 }
 
-                return combineTriggers(entity.PostponedDeleteEntityID.Value, settings);
-            }, System.Threading.LazyThreadSafetyMode.PublicationOnly);
+                return true;
+            });
+            _allTriggers = new Lazy<Dictionary<int, List<Path>>>(() => combineTriggers(entity.PostponedDeleteEntityID.Value, settings), System.Threading.LazyThreadSafetyMode.PublicationOnly);
             _dependents = dependents;
             _currentTriggers = getTriggers(entity.ParentTriggerPathsList.OfType<Path>(), description);
         }
@@ -74,6 +75,7 @@ namespace IXRARIX.Server.Holders.PostponedDelete
         public readonly int Order;
 
         private readonly List<Guid> _dependents;
+        private readonly Lazy<bool> _dependentsCollected;
 
         private readonly Dictionary<int, List<Path>> _currentTriggers;
         private readonly Lazy<Dictionary<int, List<Path>>> _allTriggers;
@@ -146,13 +148,21 @@ namespace IXRARIX.Server.Holders.PostponedDelete
                 return new Dictionary<int, List<Path>>();
             }
 
+            _ = current._dependentsCollected.Value;
+
             current._collectingTriggers = true;
 
             var dictionary = new Dictionary<int, List<Path>>();
 
             foreach (var trigger in current._currentTriggers)
             {
-                dictionary.Add(trigger.Key, new List<Path>(trigger.Value));
+                if (!dictionary.TryGetValue(trigger.Key, out var currentPaths))
+                {
+                    currentPaths = new List<Path>();
+                    dictionary.Add(trigger.Key, currentPaths);
+                }
+
+                currentPaths.AddRange(trigger.Value);
 
                 foreach (var dependentKey in current._dependents)
                 {
@@ -163,7 +173,7 @@ namespace IXRARIX.Server.Holders.PostponedDelete
                         {
                             if (!dictionary.TryGetValue(dependentTrigger.Key, out var triggers))
                             {
-                                triggers = new List<Path>(dependentTrigger.Value);
+                                triggers = new List<Path>();
                                 dictionary.Add(dependentTrigger.Key, triggers);
                             }
 
