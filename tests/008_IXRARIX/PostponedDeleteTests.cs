@@ -62,5 +62,37 @@ namespace Tests.IesServer
 			Assert.Equal("DeleteEntityByOrderProcess", queued.Name);
 			Assert.Equal(schet.KernelId, queued.GetParameterValue("PostponedDeleteEntityKernelId"));
 		}
+
+		[Fact]
+		public void AnEntityWithNoActiveSettingLosesOnlyItsIsDeleteRule()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			Process.Runner = new ApplicationServer(new string[0]);
+			Starter.CurrentStarter.RegisterObjectType(ENTITIES._Entity, typeof(ENTITIES));
+			Starter.CurrentStarter.RegisterObjectType(DATA_ACCESS._Entity, typeof(DATA_ACCESS));
+			var entity = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, new Apartment());
+			KernelInsertProcess.Create(entity).Run();
+			DATA_ACCESS Rule(string name)
+			{
+				var rule = DATA_ACCESS.GetInstance((object)Guid.NewGuid(), new Apartment());
+				rule.Name.Value = name;
+				rule.Entities = entity;
+				KernelInsertProcess.Create(rule).Run();
+				return rule;
+			}
+			var isDelete = Rule("IsDelete");
+			Rule("Region");
+			new IXRARIX.Server.Holders.DataAccessEntryHolder().Load();
+
+			var holder = (BaseHandler)Activator.CreateInstance(Server.GetType("IXRARIX.Server.Holders.PostponedDeleteEntityHolder", true));
+			typeof(BaseHandler).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(holder, null);
+			var process = new Process("PostponedDeleteEntityProcess");
+			holder.Prepare(process, null);
+			// the entity's other access rule stays
+			var deleted = Assert.Single(process.Processes);
+			Assert.Equal(isDelete.PrimaryKey, ((BaseObject)deleted.Object).PrimaryKey);
+		}
 	}
 }

@@ -188,7 +188,7 @@ namespace PostponedDeleteHolders
                 {
                     // Settings whose class id was collected above are skipped, so only objects of
                     // classes outside the pending list get a delete entry.
-                    foreach (PostponedDeleteSettings setting in attributes.Values.Where(item => !deletedIds.Contains(HoldersHelper.GetInt(item.ClassId))))
+                    foreach (PostponedDeleteSettings setting in new[] { attributes["IsDelete"] }.Where(item => !deletedIds.Contains(HoldersHelper.GetInt(item.ClassId))))
                     {
                         DATA_ACCESS forDelete = DATA_ACCESS.Select(setting.ObjectId, null);
                         Common.AddDataAccess(process, DataAccessEntry.CreateDelete(forDelete));

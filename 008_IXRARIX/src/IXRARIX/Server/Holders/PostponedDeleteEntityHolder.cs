@@ -182,7 +182,7 @@ class PostponedDeleteEntityHolder : HolderBase, RaldaVia.Common.Holders.ICompone
                 var sd = DataAccessEntryHolder.CurrentHolder.GetValues().Where(v => v.ContainsKey("IsDelete"));
                 foreach (var dv in sd)
                 {
-                    var aa = dv.Values.Where(x => !hs.Contains(x.From.Index));
+                    var aa = new[] { dv["IsDelete"] }.Where(x => !hs.Contains(x.From.Index));
 
                     foreach (var o in aa)
                     {
