@@ -58,10 +58,10 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
         #region Ctrl
 
         /// <summary>
-        /// Static, so it is shared by every instance; OnStop nulls it, and Prepare after a stop
-        /// would fail on its Token.
+        /// One per instance; OnStop cancels and nulls it, and Prepare ignores reload requests
+        /// while it is null.
         /// </summary>
-        private static CancellationTokenSource _cancellationTokenSource;
+        private CancellationTokenSource _cancellationTokenSource;
 
         protected override void OnStart(Dictionary<string, object> data)
         {
@@ -161,7 +161,9 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                             string input = queue.Input.Value;
                             string filePath = Path.Combine(input, fileName);
 
-                            var resetFileTask = ResetFile(obj.GetID(), file, filePath, _cancellationTokenSource.Token);
+                            var cts = _cancellationTokenSource;
+                            if (cts == null) break;
+                            var resetFileTask = ResetFile(obj.GetID(), file, filePath, cts.Token);
                             // A newer reload of the same file name replaces the older task in the
                             // register; the older task still runs.
                             _tasksRegister.AddOrUpdate(fileName, resetFileTask, (string key, Task oldValue) => resetFileTask);
