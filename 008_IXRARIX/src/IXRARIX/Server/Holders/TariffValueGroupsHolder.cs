@@ -216,6 +216,7 @@ namespace IXRARIX.Server.Holders
 								// head process does not apply it a second time.
 								headProcess.SetDataValue("AGREEMENT_KEY", null);
 								value = headProcess.GetDataValue("AGREEMENT_ID");
+								headProcess.SetDataValue("AGREEMENT_ID", null);
 								if (value is Guid)
 								{
 									agreementId = (Guid)value;
