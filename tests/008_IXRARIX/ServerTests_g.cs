@@ -54,8 +54,8 @@ namespace Tests.IesServer
 			// the default calendar (Saturday and Sunday off): the listed Monday and Tuesday and the Sunday; the Saturday is worked instead of the Tuesday
 			Assert.Equal(3, count.Invoke(holder, new object[] { monday, monday.AddDays(6), "", "D1" }));
 			Assert.Equal(0, count.Invoke(holder, new object[] { monday, monday.AddDays(6), "M2", "" }));
-			// working days, either order of the dates: Monday to Saturday (a listed date counts as worked), the Sunday off
-			Assert.Equal(6, type.GetMethod("GetWorkDaysCount").Invoke(holder, new object[] { monday.AddDays(6), monday.AddDays(-1) }));
+			// working days, either order of the dates: Wednesday to Friday and the worked Saturday; the listed Monday and Tuesday and the Sunday off
+			Assert.Equal(4, type.GetMethod("GetWorkDaysCount").Invoke(holder, new object[] { monday.AddDays(6), monday.AddDays(-1) }));
 		}
 	}
 }

@@ -302,10 +302,11 @@ namespace IXRARIX.Server
                 try
                 {
                     rwl.AcquireReaderLock(RaldaVia.Common.HolderBase.lockTimeout);
-                    // Any listed date counts as a working day, whatever its flag.
+                    // A listed date counts as a working day only when its flag is true.
                     if (lhd.Holidays.ContainsKey(dt))
                     {
-                        workdays++;
+                        if ((bool)lhd.Holidays[dt][string.Empty])
+                            workdays++;
                     }
                     else
                     {
