@@ -247,5 +247,25 @@ namespace Tests.IesServer
 				File.Delete(DataLoadUtils.GetXmlFileNameWithPath("stoplist.xsd"));
 			}
 		}
+
+		// A report list uploaded as its F file alone (the records the check refused) loads that file.
+		[Fact]
+		public void AReportListOfAnFFileAloneLoadsIt()
+		{
+			StartServer("IXRARIX.Server.ImportTFOMSXmlFilesProcessHandler");
+			var procedures = new ProcedureCalls();
+			ProcessManager.AddHandler(procedures);
+			var replist = (REP_LIST)new Apartment().GetInstance("IES.REP_LIST", true);
+
+			var process = new Process("ImportTFOMSXmlFilesProcess", replist);
+			process.SetParameterValue("FileToLoad", Encoding.UTF8.GetBytes("<FLK_P><PR /></FLK_P>"));
+			process.SetParameterValue("IsArchive", false);
+			process.SetParameterValue("FileName", "F450001_240101.xml");
+			process.Run();
+
+			var call = Assert.Single(procedures.Calls);
+			Assert.Equal("sp_FlkListLoad", call.Key);
+			Assert.Equal("<FLK_P><PR /></FLK_P>", call.Value["replistxml"]);
+		}
 	}
 }

@@ -70,7 +70,7 @@ namespace IXRARIX.Server
                         XmlSchema xmlSchema = null;
                         using (FileStream fs =
                             new FileStream(DataLoadUtils.GetXmlFileNameWithPath("stoplist.xsd"),
-                                                    FileMode.Open))
+                                                    FileMode.Open, FileAccess.Read, FileShare.Read))
                         {
                             // Errors in the schema file itself go into the same buffer, so a
                             // broken stoplist.xsd is reported the same way as a broken input file.
@@ -249,10 +249,9 @@ namespace IXRARIX.Server
                                 }
                                 else if (file.Name.Substring(0, 1) == "F" && is_it_1st_load)
                                 {
-                                    // This condition is always true here because the branch
-                                    // already required it, so sp_FlkListLoad is only ever created,
-                                    // never run directly.
-                                    if (is_it_1st_load)
+                                    // Before the P file has loaded, sp_FlkListLoad is created and
+                                    // deferred. After it has loaded, the procedure runs directly.
+                                    if (is_it_1st_file)
                                     {
                                         flk_process = ExecStoredProcedureProcess
                                                         .Create("sp_FlkListLoad", hashtable);
@@ -270,6 +269,10 @@ namespace IXRARIX.Server
                                     // undone here.
                                     throw new Exception("Не верное содержимое файла!");
                                 }
+                            }
+                            if (flk_process != null && is_it_1st_file)
+                            {
+                                flk_process.Run();
                             }
                         }
 
