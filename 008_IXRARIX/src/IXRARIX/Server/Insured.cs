@@ -248,6 +248,7 @@ namespace IXRARIX.Server
 				paths.Add(new Path(INSURED_POLICY.sipDocument, DOCUMENT.siaDocNumber));
                 paths.Add(new Path(INSURED_POLICY.sipDocument, DOCUMENT.siaDocSeries));
                 paths.Add(new Path(INSURED_POLICY.sipDocument, DOCUMENT.sipDocumentType, F011_DOCUMENT_TYPE.siaDOCNAME));
+                paths.Add(new Path(INSURED_POLICY.sipDocument, DOCUMENT.sipDocumentType, F011_DOCUMENT_TYPE.siaIDDOC));
 				paths.Add(new Path(INSURED_POLICY.sipDocument, DOCUMENT.siaDocDate));
 				paths.Add(new Path(INSURED_POLICY.sipPolicy, POLICY.siaSeries));
 				paths.Add(new Path(INSURED_POLICY.sipPolicy, POLICY.siaNumber));
@@ -268,6 +269,7 @@ namespace IXRARIX.Server
 				paths.Add(new Path(INSURED_POLICY.sipADDRES_P, ADDRESS.sipCity, CITY.sipRegion, REGION.siaCode));
                 paths.Add(new Path(INSURED_POLICY.sipADDRES_P, ADDRESS.sipCity, CITY.sipRegion, REGION.siaName));
 				
+				paths.Add(new Path(INSURED_POLICY.sipADDRES_G, ADDRESS.siaAddress));
 				paths.Add(new Path(INSURED_POLICY.sipADDRES_G, ADDRESS.siaHouse));
 				paths.Add(new Path(INSURED_POLICY.sipADDRES_G, ADDRESS.siaBlock));
 				paths.Add(new Path(INSURED_POLICY.sipADDRES_G, ADDRESS.siaFlat));
