@@ -517,6 +517,8 @@ namespace IXRARIX.Server
                     case "PlanFinalCutProcess":
                         {
                             var sg = (PlanFactScriptsGenerator)process.GetDataValue("CLASSIFICATION_SCRIPTS_GENERATOR");
+                            if (sg == null)
+                                break;
                             // Plan sums are recalculated before the rejection procedure runs.
                             ExecuteRawSqlCommandProcess.Run(sg.GenPlanCutScript(), sg.GetSqlParameters());
 
