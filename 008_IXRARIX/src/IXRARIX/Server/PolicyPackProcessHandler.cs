@@ -499,7 +499,7 @@ namespace IXRARIX.Server
                         link.Apartment.GetInstance("IES.F008_OMS_TYPE", 2)))
                 {
                     // The number comes from GenTempCertProcess by policy ID. The dates below are
-                    // set on the in-memory object only, and this method does not save them.
+                    // set on the temporary policy, which is then saved.
                     GenTempCertProcess.Run(link.TempInsuredPolicy.Policy.PolicyID.Value);
                     link.TempInsuredPolicy.DateBegin.Value = LocalConfiguration.GetDateTime().Date;
                     // The temporary certificate runs 42 days from today, and DateEnd and DateStop
@@ -507,6 +507,7 @@ namespace IXRARIX.Server
                     // both.
                     link.TempInsuredPolicy.DateEnd.Value = link.TempInsuredPolicy.DateBegin.Value.AddDays(42);
                     link.TempInsuredPolicy.DateStop.Value = link.TempInsuredPolicy.DateBegin.Value.AddDays(42);
+                    link.TempInsuredPolicy.Save();
                 }
             }
         }
@@ -975,7 +976,7 @@ namespace IXRARIX.Server
 
                 foreach (XmlError error in validationWarnings)
                 {
-                    XmlElement childElement = null;
+                    XmlElement childElement = resultErrorDocument.CreateElement("PR");
 
                     attr = resultErrorDocument.CreateAttribute("validationWarning");
                     attr.Value = error.COMMENT;
