@@ -80,17 +80,21 @@ namespace IXRARIX.Server
         }
 
         /// <summary>
-        /// Does nothing for an ID without a running thread. The lookup key here is the same
-        /// dictionary key used for company IDs, and the new thread takes fresh settings from
+        /// Does nothing for an ID without a running thread. The settings ID is mapped to its
+        /// company ID, the dictionary key, and the new thread takes fresh settings from
         /// CompanySettingsHolder.
         /// </summary>
         public void RestartThread(Guid companySettingsID)
         {
-            if (holderThreads.ContainsKey(companySettingsID))
+            var cs = Entities.CompanySettingsHolder.CurrentHolder[companySettingsID];
+            if (cs == null)
+                return;
+            var companyID = cs.Company.CompanyID.Value;
+            if (holderThreads.ContainsKey(companyID))
             {
-                holderThreads[companySettingsID].Stop();
-                holderThreads[companySettingsID] = new PolicyPackSendHolderThread("PolicyPackSendHolderThread", Entities.CompanySettingsHolder.CurrentHolder[companySettingsID]);
-                holderThreads[companySettingsID].Start();
+                holderThreads[companyID].Stop();
+                holderThreads[companyID] = new PolicyPackSendHolderThread("PolicyPackSendHolderThread", cs);
+                holderThreads[companyID].Start();
             }
         }
 
