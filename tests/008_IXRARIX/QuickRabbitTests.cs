@@ -63,5 +63,16 @@ namespace Tests.IesServer
 			var logs = Apartment.Root.GetObjects("IES.LOG_ROW_DATA_BUS").Cast<LOG_ROW_DATA_BUS>().Where(l => l.QueueName.Value == "127.0.0.1:ies.quick-rabbit").ToList();
 			Assert.Equal(new[] { "420001", "ACT_420001.xml" }, logs.Select(l => l.RoutingKey.Value).OrderBy(k => k, StringComparer.Ordinal).ToArray());
 		}
+
+		// A message sent as XML is read from its bytes by an XML reader (its declaration names the bytes' encoding).
+		[Fact]
+		public void AnXmlMessageIsReadFromItsBytes()
+		{
+			byte[] body = RabbitClient.GetContent(new ErrorPacket("OmsSchetImport", false) { ID = "S1", Error = "нет полиса" }.GetJsonObject(), ContentType.XML);
+
+			var doc = new System.Xml.XmlDocument();
+			doc.Load(new System.IO.MemoryStream(body));
+			Assert.Contains("нет полиса", doc.DocumentElement.InnerText);
+		}
 	}
 }

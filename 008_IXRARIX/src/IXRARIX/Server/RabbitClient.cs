@@ -149,12 +149,14 @@ namespace IXRARIX.Server
                     // The serializer is built for XmlSerializableDictionary, so dict must be that
                     // type at run time or Serialize throws.
                     System.Xml.Serialization.XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlSerializableDictionary<string, object>));
-                    StringBuilder sb = new StringBuilder();
-                    using (StringWriter textWriter = new StringWriter(sb))
+                    using (MemoryStream stream = new MemoryStream())
                     {
-                        ser.Serialize(textWriter, dict);
+                        using (StreamWriter textWriter = new StreamWriter(stream, new UTF8Encoding(false)))
+                        {
+                            ser.Serialize(textWriter, dict);
+                        }
+                        res = Encoding.UTF8.GetString(stream.ToArray());
                     }
-                    res = sb.ToString();
                     break;
             }
             if (res != null)
