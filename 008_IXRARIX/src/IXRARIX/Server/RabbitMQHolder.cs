@@ -61,10 +61,11 @@ namespace IXRARIX.Server
 
                         object tmp;
 
-                        // Removing without stopping is needed before the Add in _AddQueue, which
-                        // would otherwise throw on the duplicate key.
+                        // An existing entry is stopped and removed before the Add in _AddQueue,
+                        // which would otherwise throw on the duplicate key.
                         if (innerHashtable.TryGetValue(tmpKey, out tmp))
                         {
+                            ((QueueFactory)tmp).TryStop(TimeSpan.FromSeconds(15));
                             innerHashtable.Remove(tmpKey);
                         }
                         
@@ -82,10 +83,10 @@ namespace IXRARIX.Server
 
                     object tmp2;
 
-                    // The old entry is only removed from the map and is not stopped here, so a
-                    // consumer that is still running under this key keeps running untracked.
+                    // An existing entry is stopped before it is removed from the map.
                     if (innerHashtable.TryGetValue(rq.IntegrationQueueID.Value.ToString(), out tmp2))
                     {
+                        ((QueueFactory)tmp2).TryStop(TimeSpan.FromSeconds(15));
                         innerHashtable.Remove(rq.IntegrationQueueID.Value.ToString());
                     }
                     
@@ -127,10 +128,10 @@ namespace IXRARIX.Server
 
                     object tmp;
 
-                    // An existing entry is dropped without calling TryStop, so restarting a queue
-                    // that is already running leaves the old consumer untracked.
+                    // An existing entry is stopped before it is removed from the map.
                     if (innerHashtable.TryGetValue(tmpKey, out tmp))
                     {
+                        ((QueueFactory)tmp).TryStop(TimeSpan.FromSeconds(15));
                         innerHashtable.Remove(tmpKey);
                     }
 
@@ -235,13 +236,10 @@ namespace IXRARIX.Server
 
             QueryResult queryResult = query.Run();
 
-            // StartQueue(rq,false) already starts ThreadCount consumers, and this loop calls it
-            // ThreadCount times. With ThreadCount 3 it runs 3 times, and each run replaces the
-            // keys "X_0" to "X_2" without stopping the previous consumers, so 9 consumers start
-            // while only the last 3 stay in the map.
+            // StartQueue(rq,false) already starts ThreadCount consumers, so it is called once
+            // per queue.
             foreach (RABBIT_QUEUE rq in queryResult)
-                for (int i = 0; i < rq.ThreadCount.Value; i++)
-                    StartQueue(rq,false);
+                StartQueue(rq,false);
         }
 
         /// <summary>
@@ -297,10 +295,11 @@ namespace IXRARIX.Server
                         {
                             RABBIT_QUEUE rq = (RABBIT_QUEUE)process.Object;
 
-                            // Stops only the numbered keys. A Main consumer stored under the bare
-                            // queue ID is not stopped here.
+                            // Stops the numbered keys and a Main consumer stored under the bare
+                            // queue ID.
                             for (int i = 0; i < rq.ThreadCount.Value; i++)
                                 StopQueue(String.Format("{0}_{1}", rq.IntegrationQueueID.Value, i));
+                            StopQueue(rq.IntegrationQueueID.Value.ToString());
                                  
                             processOutput[process] = true;
                             break;
@@ -399,11 +398,10 @@ namespace IXRARIX.Server
                                     {
                                         if (outerSchet.SchetKind.Value == (int)SCHET.TSchetKind.Parent)
                                         {
-                                            // This cast throws if OmsSchetSluch is null. The
-                                            // condition above also admits cases where only
-                                            // SchetSluchMain is set, so in that situation the
-                                            // outer catch records the failure for the whole
-                                            // process.
+                                            // The condition above also admits cases where only
+                                            // SchetSluchMain is set; such cases are skipped here.
+                                            if (mtrSluch.OmsSchetSluch == null)
+                                                continue;
                                             MTR_SCHET_LPU schet = (MTR_SCHET_LPU)mtrSluch.OmsSchetSluch.SchetZap.Schet;
                                             if (!groupedSchets.ContainsKey(schet.SchetID.Value))
                                             {
@@ -414,6 +412,8 @@ namespace IXRARIX.Server
                                         else
                                         {
                                             MTR_SCHET_SLUCH mainSluch = (MTR_SCHET_SLUCH)mtrSluch.SchetSluchMain;
+                                            if (mainSluch == null)
+                                                continue;
                                             MTR_SCHET_LPU schet = (MTR_SCHET_LPU)mainSluch.OmsSchetSluch.SchetZap.Schet;
                                             if (!groupedSchets.ContainsKey(schet.SchetID.Value))
                                             {
@@ -541,23 +541,23 @@ namespace IXRARIX.Server
                                     }
 
                                     string routingKey = msg.GetAttributeAsString(new Path(new ILexem[] { SIGNED_MESSAGE.sipSchetAct, SCHET_ACT.sipSchet, new StepAs("IES.MTR_SCHET_LPU"), OMS_SCHET.sipCODE_MO, F003_MO.siaMCOD }));
-                                    // DateSend is set before sending and saved in the finally
-                                    // block, so it is stored even when the send throws, and the
-                                    // process still reports true.
-                                    msg.DateSend.Value = DateTime.Now;
+                                    // DateSend is set only after a successful send and saved in
+                                    // the finally block; a failed send reports false.
                                     try
                                     {
                                         SendToRabbit((MTR_SCHET_LPU)msg.SchetAct.Schet, queue, routingKey, signedInfo, "SchetResult(ByHand)");
+                                        msg.DateSend.Value = DateTime.Now;
+                                        processOutput[process] = true;
                                     }
                                     catch (Exception exc)
                                     {
                                         TraceWrapper.WriteLine(exc.ToString());
+                                        processOutput[process] = false;
                                     }
                                     finally
                                     {
                                         msg.Save();
                                     }
-                                    processOutput[process] = true;
                                 }
                                 else
                                 {
