@@ -87,6 +87,9 @@ namespace IXRARIX.Server
 
                     // The status toggles between 0 (Wait) and 2 (Canceled); a name not yet present
                     // in the map makes the indexer throw, which the catch reports as an error.
+                    AcquireWriterLock();
+                    try
+                    {
                     if (innerHashtable.TryGetValue(rblKeyToChange, out dictKeyToChange))
                     { 
                         if (dictKeyToChange[name] == 0)
@@ -99,6 +102,8 @@ namespace IXRARIX.Server
                     {
                         processOutput["error"] = "Не найдено этой очереди среди запущенных";
                     }
+                    }
+                    finally { ReleaseWriterLock(); }
                     processOutput[process] = dictKeyToChange;
 
 
@@ -109,6 +114,9 @@ namespace IXRARIX.Server
 
                     // Purge forgets every tracked item status but keeps the queue registered as
                     // running.
+                    AcquireWriterLock();
+                    try
+                    {
                     if (innerHashtable.TryGetValue(rblKeyToPurge, out dictKeyToPurge))
                     {
                         dictKeyToPurge.Clear();
@@ -117,6 +125,8 @@ namespace IXRARIX.Server
                     {
                         processOutput["error"] = "Не найдено этой очереди среди запущенных";
                     }
+                    }
+                    finally { ReleaseWriterLock(); }
 
                         break;
 
