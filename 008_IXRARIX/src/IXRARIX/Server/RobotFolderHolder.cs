@@ -62,8 +62,12 @@ namespace IXRARIX.Server
             AcquireWriterLock();
             try
             {
-                // Removes any earlier watcher for this queue without stopping it, so calling start
-                // twice leaves the old watcher running but no longer tracked.
+                // Stops and removes any earlier watcher for this queue before starting a new one.
+                object old;
+                if (innerHashtable.TryGetValue(folderQueue.IntegrationQueueID.Value, out old))
+                {
+                    ((SchetWatcher)old).Stop();
+                }
                 innerHashtable.Remove(folderQueue.IntegrationQueueID.Value);
                 _AddQueue(folderQueue).Start();
                 TraceWrapper.WriteLine("Очередь " + folderQueue.Input.Value + " запущена", "Очередь робота папки", LogLevel.Information);
