@@ -147,6 +147,18 @@ namespace Tests.IesServer
 			System.IO.File.Delete(xsd);
 		}
 
+		// A field of type code 4 (an identifier) is restricted to a type the XSD language has.
+		[Fact]
+		public void AnIdentifierFieldGivesAnXsdThatCompiles()
+		{
+			StartServer();
+			string type = new SchemaSettings(FLK_SETTINGS.GetInstance(true, new Apartment())).CaseDataType(4);
+
+			var schemas = new XmlSchemaSet();
+			schemas.Add(null, XmlReader.Create(new StringReader("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:simpleType name='T_ID'><xs:restriction base='xs:" + type + "' /></xs:simpleType></xs:schema>")));
+			schemas.Compile();
+		}
+
 		[Fact]
 		public void AnExportAsksForTheUserQueriesOfItsParameters()
 		{

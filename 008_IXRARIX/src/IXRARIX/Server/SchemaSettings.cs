@@ -145,8 +145,12 @@ namespace IXRARIX.Server
                         {
                             // Leaf element types go to the shared sbTypes buffer rather than into
                             // this ElementType.
-                            this.sbTypes.AppendLine("<ElementType name=\"" + child.FlkSchemaType.Name.Value + "\" "
-                                + "sql:datatype=\"" + this.BulkDataType(child.FlkSchemaType) + "\" />");
+                            if (!(this.ListType.Contains(child.FlkSchemaType)))
+                            {
+                                this.ListType.Add(child.FlkSchemaType);
+                                this.sbTypes.AppendLine("<ElementType name=\"" + child.FlkSchemaType.Name.Value + "\" "
+                                    + "sql:datatype=\"" + this.BulkDataType(child.FlkSchemaType) + "\" />");
+                            }
                             if (child.keyRelation != null)
                             {
                                 sb.AppendLine("<element type=\"" + child.FlkSchemaType.Name.Value + "\" "
@@ -357,7 +361,7 @@ namespace IXRARIX.Server
                     strReturn = "date";
                     break;
                 case 4:
-                    strReturn = "uniqueidentifier";
+                    strReturn = "string";
                     break;
             }
             return strReturn;
