@@ -357,8 +357,8 @@ internal class SchetReestrProcessHandler : BaseHandler
                 new ExecStoredProcedureProcess.ResultHandler((p, po, reader) =>
                 {
                     List<File> files = new List<File>();
-                    // isFirst is a local passed by value to GetFile. Its reset inside GetFile does
-                    // not return here, so every file is treated as first.
+                    // isFirst is a local passed by value to GetFile, so it is cleared here once
+                    // the first file name has set the container name.
                     bool isFirst = true;
                     switch (Configuration.SqlDialect)
                     {
@@ -384,6 +384,12 @@ internal class SchetReestrProcessHandler : BaseHandler
                                     if (string.IsNullOrEmpty(xmlString))
                                     {
                                         return ExecStoredProcedureProcess.Next.CONTINUE;
+                                    }
+                                    if (useFirstFileNameAsContainerName && isFirst)
+                                    {
+                                        isFirst = false;
+                                        fileNameOrPrefix = GetFirstFileName(fileNameOrPrefix, filesContainerName!);
+                                        filesContainerName = System.IO.Path.GetFileNameWithoutExtension(fileNameOrPrefix);
                                     }
                                     files.Add(GetFile(fileNameOrPrefix, xmlString, isFirst, filesContainerName!, useFirstFileNameAsContainerName));
                                 }
@@ -411,6 +417,12 @@ internal class SchetReestrProcessHandler : BaseHandler
                                 {
                                     return ExecStoredProcedureProcess.Next.CONTINUE;
                                 }
+                                if (useFirstFileNameAsContainerName && isFirst)
+                                {
+                                    isFirst = false;
+                                    fileNameOrPrefix = GetFirstFileName(fileNameOrPrefix, filesContainerName!);
+                                    filesContainerName = System.IO.Path.GetFileNameWithoutExtension(fileNameOrPrefix);
+                                }
                                 files.Add(GetFile(fileNameOrPrefix, xmlString, isFirst, filesContainerName!, useFirstFileNameAsContainerName));
                             }
                             break;
@@ -437,6 +449,19 @@ internal class SchetReestrProcessHandler : BaseHandler
             Value = DBNull.Value
         };
         spParams.Add("result", resultParam);
+    }
+
+    private static string GetFirstFileName(string fileNameOrPrefix, string filesContainerName)
+    {
+        if (string.IsNullOrEmpty(fileNameOrPrefix))
+        {
+            return $"{Guid.NewGuid()}.xml";
+        }
+        if (fileNameOrPrefix.Length == 1)
+        {
+            return $"{fileNameOrPrefix}{filesContainerName.Substring(1)}.xml";
+        }
+        return fileNameOrPrefix;
     }
 
     /// <summary>
