@@ -167,8 +167,11 @@ namespace IXRARIX.Server
                     os.ALRITOCheckStatusOMS.Value = 1;
                     KernelUpdateProcess.Create(os).Run();
 
-                    // Queue is dereferenced here; the holder passes null to StartResultsWaiting.
-                    UnLoadResult(os, Queue.IntegrationQueueID.Value);
+                    // Queue may be null here; the holder passes null to StartResultsWaiting.
+                    if (Queue != null)
+                    {
+                        UnLoadResult(os, Queue.IntegrationQueueID.Value);
+                    }
                 }
                 else if (Schet is MTR_SCHET_LPU)
                 {
