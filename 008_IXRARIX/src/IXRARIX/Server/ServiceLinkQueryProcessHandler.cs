@@ -216,10 +216,12 @@ internal class ServiceLinkQueryProcessHandler : BaseHandler
                                     item.uIRQueryResponse.insurance.insRegion == null
                                         ? "Не указано"
                                         : item.uIRQueryResponse.insurance.insRegion);
-                                // startDate is read through .Value with no null check, unlike the
+                                // startDate is read through .Value only when present, like the
                                 // other fields.
                                 response1.Add("startDateField",
-                                    item.uIRQueryResponse.insurance.startDate.Value.ToString());
+                                    item.uIRQueryResponse.insurance.startDate == null
+                                        ? "Не указано"
+                                        : item.uIRQueryResponse.insurance.startDate.Value.ToString());
                                 response1.Add("insTypeField",
                                     item.uIRQueryResponse.insurance.insType == null
                                         ? "Не указано"
