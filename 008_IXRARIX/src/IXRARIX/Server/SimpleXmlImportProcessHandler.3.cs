@@ -103,7 +103,7 @@ namespace IXRARIX.Server
       // Processes of any other type fall through and do nothing.
       if (processType != null && processType.EqualsTo("SIMPLE_XML_IMPORT"))
       {
-        base.HandleProcess(a, c);
+        ImportPersonalData(a, c);
         return;
       }
     }
