@@ -127,9 +127,9 @@ namespace IXRARIX.Server
 				case NotifyStage.Before:
 					switch (process.Name)
 					{
-						// Only an edit to the configuration type marks the save for a refresh,
-						// because that field decides whether an agreement belongs in this cache.
-						case "Save" when process.Object is TARIFF_AGREEMENT ta && ta.ConfigurationType.WasEdited:
+						// Every agreement save marks a refresh, because the type, active flag, start
+						// date and section all decide which agreements this cache holds.
+						case "Save" when process.Object is TARIFF_AGREEMENT:
 							process.SetDataValue("REQUIRE_TARIFF_HOLDER_REFRESH", true);
 							break;
 					}
