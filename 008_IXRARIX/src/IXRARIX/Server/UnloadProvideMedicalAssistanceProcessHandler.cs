@@ -161,7 +161,8 @@ namespace IXRARIX.Server
                                         // is Windows-1251 whatever the source declared.
                                         writer.WriteStartDocument();
                                         writer.Formatting = Formatting.Indented;
-                                        while (reader2.Read()) { writer.WriteNode(reader2, true); }
+                                        reader2.Read();
+                                        while (!reader2.EOF) { if (reader2.NodeType == XmlNodeType.XmlDeclaration) reader2.Read(); else writer.WriteNode(reader2, true); }
                                     }
                                 }
 
