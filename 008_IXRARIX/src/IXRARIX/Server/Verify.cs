@@ -229,7 +229,7 @@ namespace IXRARIX.Server
 				DateTime end = item.DATE_2.Value;
 				end = end.AddDays(1);
 				DateTime begin = item.DATE_1.Value;
-				while (end >= begin)
+				while (end > begin)
 				{
 					end = end.AddDays(-1);
 					Agreement hash = GetAgreement(end);
