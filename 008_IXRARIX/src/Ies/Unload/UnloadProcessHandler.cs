@@ -272,8 +272,8 @@ namespace Ies.Unload
                         unloads.ID_LPU = Convert.ToString(MisLpu.GetMisLpuCodeByOID(card.MisLpuOID));
                         // The name lookup is called twice, once for the null test and once for the
                         // value.
-                        if (MisLpu.GetMisLpuNameByMisLpuCode(card.MisLpuOID) != null)
-                            unloads.LPU_name = MisLpu.GetMisLpuNameByMisLpuCode(card.MisLpuOID).ToString();
+                        if (MisLpu.GetMisLpuNameByMisLpuCode(MisLpu.GetMisLpuCodeByOID(card.MisLpuOID)) != null)
+                            unloads.LPU_name = MisLpu.GetMisLpuNameByMisLpuCode(MisLpu.GetMisLpuCodeByOID(card.MisLpuOID)).ToString();
                     }
 
                     unloads.DispCat = Convert.ToString(card.Sora);
