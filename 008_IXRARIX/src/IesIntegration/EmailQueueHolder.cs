@@ -94,6 +94,7 @@ namespace IesIntegration
                     // thread is added, so Add below never meets a duplicate key.
                     if (innerHashtable.TryGetValue(KeyProvider.Key(eq.GetID()), out obj))
                     {
+                        HolderInternalQueue.Stop((FOMSEmailImportThread)obj);
                         innerHashtable.Remove(KeyProvider.Key(eq.GetID()));
                     }
 
