@@ -106,10 +106,11 @@ namespace IesSchetProcesses
 					if ( Services2.IntConverter.ToInt ( Services2.SchetStatusReader.GetStatus ( schet ) ) == 0 )
 					return;
 					// Opening drops the link to the close info without deleting that record, and
-					// this branch only writes a log entry rather than committing.
+					// this branch writes a log entry and commits the invoice.
 					Services2.ReestrCloseInfoWriter.SetCloseInfo ( schet , null ) ;
 					Services2.IntWriter.SetValue ( Services2.SchetStatusReader.GetStatus ( schet ) , 0 ) ;
 					Services2.ProcessLog.Write ( p , Services2.ProcessLogMessages.GetMessage ( schet ) ) ;
+					Services2.ResponseCommitter.Commit ( schet ) ;
 					break;
 				} 
 				case "SchetRecalc" :
@@ -430,7 +431,7 @@ namespace IesSchetProcesses
 				// is not a string, the method returns null.
 				if ( Services2.DataReaderOps.Read ( reader ) )
 				{
-					_result = ( string ) Services2.DataReaderValues.GetValue ( reader , 0 ) ;
+					_result = Services2.DataReaderValues.GetValue ( reader , 0 ) as string ;
 				} else
 				return DataLayer.DbQuery.ReaderResult.Handled;
 				Services2.ProcessOutputWriter.SetResult ( processOutput , proc , _result );
