@@ -201,8 +201,8 @@ namespace Import
                                     Foms.ExecuteProc("sp_RepListLoad", pars);
                                     // The F load is only run after sp_RepListLoad. If the F file
                                     // comes before the P file, its process waits in update_rep
-                                    // until then. If the F file comes after, or there is no P
-                                    // file, the FLK load never runs.
+                                    // until then. If the F file comes after, it runs at once, and
+                                    // with no P file it runs after all files are read.
                                     if (!(update_rep is null))
                                         Foms.Message(update_rep);
                                     REESTR.FILE = (FILE)Registry.GetObject("RaldaVia.FILE", true);
@@ -220,6 +220,8 @@ namespace Import
                                 {
                                     update_rep = Foms.CreateProcess("sp_FlkListLoad", pars);
                                     IMPORT_STATUS = false;
+                                    if (!REESTR_STATUS)
+                                        Foms.Message(update_rep);
                                 }
                                 else
                                 {
@@ -228,6 +230,8 @@ namespace Import
                                     throw new Exception("Не верное содержимое файла!");
                                 }
                             }
+                            if (REESTR_STATUS && !(update_rep is null))
+                                Foms.Message(update_rep);
                         }
 
                         EntityDescriptors.EntityDescriptor xdic = XDataDictionary.Current.GetXDictionary("IES.REP_LIST").Descriptor;
