@@ -194,8 +194,7 @@ namespace Import
                                 pars.Put("RepListID", REESTR.GetID());
                                 pars.Put("replistxml", doc.OuterXml.GetBase64Sting());
 
-                                // P matches in either case, but F only matches uppercase. A
-                                // lowercase "f" file is rejected.
+                                // P and F match in either case.
                                 if (f.FileName.Substring(0, 1).Equals("P", StringComparison.InvariantCultureIgnoreCase) && REESTR_STATUS)
                                 {
                                     Foms.ExecuteProc("sp_RepListLoad", pars);
@@ -216,7 +215,7 @@ namespace Import
                                     REESTR_STATUS = false;
 
                                 }
-                                else if (f.FileName.Substring(0, 1).Equals("F") && IMPORT_STATUS)
+                                else if (f.FileName.Substring(0, 1).Equals("F", StringComparison.InvariantCultureIgnoreCase) && IMPORT_STATUS)
                                 {
                                     update_rep = Foms.CreateProcess("sp_FlkListLoad", pars);
                                     IMPORT_STATUS = false;

@@ -49,7 +49,7 @@ namespace ImportProcesses
                         // The schema is resolved against the process working directory, so
                         // stoplist.xsd must sit there or FileMode.Open throws before anything
                         // loads.
-                        using (FileStream stoplistxsd = new FileStream(Path.GetFullPath("stoplist.xsd"), FileMode.Open))
+                        using (FileStream stoplistxsd = new FileStream(Path.GetFullPath("stoplist.xsd"), FileMode.Open, FileAccess.Read, FileShare.Read))
                         {
                             xmlSchema = System.Xml.Schema.XmlSchema.Read(stoplistxsd, eventHendler);
                         }
@@ -198,7 +198,7 @@ namespace ImportProcesses
                                     process.AddItem(sel.OriginalProcess());
                                     isFirstPLoaded = false;
                                 }
-                                else if (mf.xBLName.Substring(0, 1) == "F")
+                                else if (string.Equals(mf.xBLName.Substring(0, 1), "F", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     if (isFirstFLoaded)
                                     {

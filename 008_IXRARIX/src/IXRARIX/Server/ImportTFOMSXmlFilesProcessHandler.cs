@@ -247,7 +247,7 @@ namespace IXRARIX.Server
                                     process.Add(SaveProcess.Create(replist));
                                     is_it_1st_file = false;
                                 }
-                                else if (file.Name.Substring(0, 1) == "F" && is_it_1st_load)
+                                else if (file.Name.Substring(0, 1).Equals("F", StringComparison.InvariantCultureIgnoreCase) && is_it_1st_load)
                                 {
                                     // Before the P file has loaded, sp_FlkListLoad is created and
                                     // deferred. After it has loaded, the procedure runs directly.

@@ -175,9 +175,8 @@ namespace Stoplist.Import
                         if (fmFMRZ.Files.Count > 0)
                         {
                             // Only the first P file and the first F file are loaded. A second file
-                            // of either kind, or a name starting with any other letter, throws. A
-                            // P match ignores case, but an F match uses the default comparison of
-                            // Eq.
+                            // of either kind, or a name starting with any other letter, throws. P
+                            // and F matches ignore case.
                             bool isForeign = true;
                             bool isProcess = true;
                             Process procFORL = null;
@@ -203,7 +202,7 @@ namespace Stoplist.Import
                                     process.PerformSubProcess(rep_list.GetEntityProcess());
                                     isProcess = false;
                                 }
-                                else if (fi.FileName.Substring(0, 1).Eq("F") && isForeign)
+                                else if (fi.FileName.Substring(0, 1).Eq("F", StringComparison.InvariantCultureIgnoreCase) && isForeign)
                                 {
                                     // The F file is started through PerformStoredProcedure and its
                                     // process is kept, unlike the P file, which is loaded through
