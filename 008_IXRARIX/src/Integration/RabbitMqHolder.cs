@@ -96,6 +96,10 @@ namespace Integration
 					object existing;
 					if (innerHashtable.TryGetValue(key, out existing))
 						{
+						if (!AppServices.ReceiverStops.TryStop((QueueReceiver)existing, TimeSpan.FromSeconds(15)))
+							{
+							AppServices.Log.Error("RabbitMQHolder: Restart. MessageReceiveThread exit timeout.");
+							}
 						innerHashtable.Remove(key);
 						}
 
@@ -180,10 +184,7 @@ namespace Integration
 
 			foreach (SmevLibExchanger exchanger in AppServices.Queries.Run(query))
 				{
-				for (int i = 0; i < AppServices.Numbers.ToInt(AppServices.PacketCounts.Get(exchanger)); i++)
-					{
-					UpdateMessageStatus(exchanger, false);
-					}
+				UpdateMessageStatus(exchanger, false);
 				}
 			}
 
@@ -407,26 +408,20 @@ namespace Integration
 								}
 
 							string recipient = AppServices.PathValues.Get(account, new ConditionGroup(new Condition[] { PaymentAccount.Sources, DataSource.Account, new ContextKey("IES.MTR_SCHET_LPU"), Invoice.Provider, DoctorRef.Doctor }));
-							// The sent date is stamped before publishing and saved in finally, so
-							// it is stored even when publishing throws.
-							AppServices.DateValues.Set(AppServices.AccountDates.Sent(account), AppServices.Clock.Now());
-
+							// The sent date is stamped only after publishing succeeds.
 							try
 								{
 								PublishMessage((OutgoingInvoice)AppServices.Documents.Parse(AppServices.AccountMessages.First(account)), exchanger, recipient, files, "SchetResult(ByHand)", null);
+								AppServices.DateValues.Set(AppServices.AccountDates.Sent(account), AppServices.Clock.Now());
+								AppServices.Persistence.Save(account);
+								AppServices.ResponseWriter.Write(output, process, true);
 								}
 							catch (Exception ex)
 								{
 								AppServices.Log.Error(AppServices.VersionFormatter.Format(ex));
-								}
-							finally
-								{
-								AppServices.Persistence.Save(account);
-								}
 
-							// This reports success even if publishing failed, because that
-							// exception is caught and only logged above.
-							AppServices.ResponseWriter.Write(output, process, true);
+								AppServices.ResponseWriter.Write(output, process, false);
+								}
 							}
 						else
 							{
