@@ -58,6 +58,11 @@ namespace IntegrationQueues
             {
                 // Any entry under this ID is dropped first, so Add in CreateQueueHolder does not
                 // throw on a restart.
+                object aOld;
+                if (innerHashtable.TryGetValue(aQueue.ID, out aOld))
+                {
+                    ((QueueHolder)aOld).StopRun();
+                }
                 innerHashtable.Remove(aQueue.ID);
                 CreateQueueHolder(aQueue).StartRun();
                 Log.Error(ES.Ext("Очередь ", aQueue.NAME, " запущена"), "Очередь робота папки", LogLevel.VERBOSE);
