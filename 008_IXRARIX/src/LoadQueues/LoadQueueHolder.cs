@@ -217,11 +217,17 @@ namespace LoadQueues
                                     // Marks the prefix as processing and removes it from the queue
                                     // in one write-locked step; the break leaves the loop without
                                     // sleeping.
-                                    current_processing = true;
-                                    current_processing_riprefix = innerHashtable[queueName][0];
+                                    // The upgrade can let other writers in first, so the state is
+                                    // checked again under the writer lock.
+                                    if (current_processing == false && innerHashtable[queueName].Count > 0 && innerHashtable[queueName][0] == messageName
+                                        && (queueName.Equals("HighLevelPriorityLoadQueue") || innerHashtable["HighLevelPriorityLoadQueue"].Count == 0))
+                                    {
+                                        current_processing = true;
+                                        current_processing_riprefix = innerHashtable[queueName][0];
 
-                                    innerHashtable[queueName].RemoveAt(0);
-                                    break;
+                                        innerHashtable[queueName].RemoveAt(0);
+                                        break;
+                                    }
                                 }
                                 finally
                                 {
