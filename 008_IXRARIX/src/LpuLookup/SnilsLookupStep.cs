@@ -72,6 +72,7 @@ namespace LpuLookup
                 catch (SocketException socketException)
                 {
                     AppServices.ResponseWriter.Write(output, "Fault", new Exception(AppServices.SocketErrors.Describe(socketException), socketException));
+                    return;
                 }
                 catch (Exception ex)
                 {
@@ -82,8 +83,8 @@ namespace LpuLookup
                     AppServices.XmlOutput.WriteText(writer, AppServices.VersionFormatter.Format(ex));
                     AppServices.XmlClose.EndElement(writer);
                 }
-                // Closes Response on every path, including after a caught error, so the document
-                // stays balanced.
+                // Closes Response after a result or an Error element, so the document stays
+                // balanced; a socket fault has returned with its Fault alone.
                 AppServices.XmlClose.EndElement(writer);
             }
             AppServices.ResponseWriter.Write(output, process, AppServices.VersionFormatter.Format(builder));
