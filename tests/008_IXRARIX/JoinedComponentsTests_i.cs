@@ -99,6 +99,50 @@ namespace Tests.IesServer
 			Assert.Equal("Москва", payment.PayerData.Address.Value);
 		}
 
+		/// <summary>sp_GetMedicalActXml on this machine: one act XML with Cyrillic text.</summary>
+		private class ActXmlProcedure : BaseHandler
+		{
+			public override System.Collections.Generic.List<ProcessKey> GetProcessKeys()
+			{
+				var keys = base.GetProcessKeys();
+				keys.Add(new ProcessKey(GEst.Processes.ExecStoredProcedureProcess.Name, null));
+				return keys;
+			}
+
+			public override void Execute(Process process, ProcessOutput processOutput)
+			{
+				var table = new System.Data.DataTable();
+				table.Columns.Add("xml");
+				table.Rows.Add("<ACT>Акт</ACT>");
+				var handlers = (GEst.Processes.ExecStoredProcedureProcess.ResultHandler[])process.GetParameterValue("ResultHandlers");
+				handlers[0](process, processOutput, table.CreateDataReader());
+			}
+		}
+
+		// An invoice's acts as XML (GetMedicalActXmlProcess, as the expertise module asks them): the file in the archive
+		// declares the code page its bytes are in, so it reads back.
+		[Fact]
+		public void MedicalActXmlDeclaresTheEncodingOfItsBytes()
+		{
+			StartServer(IXRARIX.Server.GetMedicalActXmlProcessHandler.Key, typeof(IXRARIX.Server.GetMedicalActXmlProcessHandler));
+			ProcessManager.AddHandler(new ActXmlProcedure());
+			var apartment = new Apartment();
+			var schet = OMS_SCHET.GetInstance(true, apartment);
+			schet.SchetID.Value = Guid.NewGuid();
+			schet.NSCHET.Value = "7";
+			schet.DSCHET.Value = new DateTime(2024, 3, 5);
+			schet.CODE_MO = F003_MO.GetInstance(true, apartment);
+			schet.PLAT = F002_SMO.GetInstance(true, apartment);
+			apartment.Commit();
+
+			var process = new Process("GetMedicalActXmlProcess", schet);
+			var archive = new ZipArchive(new MemoryStream((byte[])process.Run()[process]));
+
+			var act = new System.Xml.XmlDocument();
+			act.Load(Assert.Single(archive.Entries).Open());
+			Assert.Equal("Акт", act.DocumentElement.InnerText);
+		}
+
 		// The SSTU unload: each card the condition selects becomes one JSON file in the archive, its two attachments
 		// packed into one base64 zip attach, the health mark's view sent as Eview, and its export counter starts at 1;
 		// a card the condition leaves out keeps its counter.

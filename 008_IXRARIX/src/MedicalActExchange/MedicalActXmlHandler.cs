@@ -91,9 +91,10 @@ namespace MedicalActExchange
                         using (StringReader stringReader = new StringReader(xml))
                         {
                             xmlDocument.Load(stringReader);
-                            StringBuilder builder = new StringBuilder();
+                            MemoryStream builder = new MemoryStream();
                             XmlWriterSettings writerSettings = new XmlWriterSettings();
                             writerSettings.Indent = true;
+                            writerSettings.Encoding = Encoding.GetEncoding("Windows-1251");
                             // The document is re-saved through an indenting writer so the stored
                             // XML comes out formatted.
                             using (XmlWriter writer = XmlWriter.Create(builder, writerSettings))
@@ -102,9 +103,9 @@ namespace MedicalActExchange
                             }
                             ExportFile exportFile = new ExportFile();
                             exportFile.FileName = medicalActXmlName;
-                            // Bytes are encoded as Windows-1251; characters outside that code page
-                            // do not survive the conversion.
-                            exportFile.Content = Encoding.GetEncoding("Windows-1251").GetBytes(builder.ToString());
+                            // Bytes are encoded as Windows-1251 by the writer, matching the
+                            // declared encoding.
+                            exportFile.Content = builder.ToArray();
                             fileSet.Files.Add(exportFile);
                         }
                     }
@@ -121,9 +122,8 @@ namespace MedicalActExchange
                 ActTask actTask = new ActTask();
                 actTask.TaskType = "SMOUnloadAct";
                 actTask.Files = fileSet;
-                // The archive name uses the raw account number, unlike the XML file name, so
-                // invalid file-name characters are kept here.
-                actTask.Files.ArchiveName = string.Format("RS{0}M{1}_{2:yyMMdd}{3}.zip", renga.Smo.Id, renga.Mo.Id, renga.InvoiceDate.Value, renga.Number.ToString());
+                // The archive name uses the sanitized account number, like the XML file name.
+                actTask.Files.ArchiveName = string.Format("RS{0}M{1}_{2:yyMMdd}{3}.zip", renga.Smo.Id, renga.Mo.Id, renga.InvoiceDate.Value, accountNumber);
                 new ExportRequest().Send(insuranceCompany.ExchangeAddress.ToString(), ServerInfo.Current.NodeCode.ToString(), actTask, "SMOAct", true, DeliveryMode.Default);
             }
         }

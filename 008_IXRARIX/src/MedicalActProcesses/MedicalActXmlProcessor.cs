@@ -104,17 +104,20 @@ namespace IXRARIX.Server
                             {
                                 doc_data.Load(sr_data);
 
-                                StringBuilder sb_data = new StringBuilder();
+                                MemoryStream ms_data = new MemoryStream();
                                 XmlWriterSettings settings = new XmlWriterSettings();
                                 settings.Indent = true;
-                                using (XmlWriter xwSourceDocument_data = XmlWriter.Create(sb_data, settings))
+                                settings.Encoding = Encoding.GetEncoding("Windows-1251");
+                                // Saved, not written node by node, so the declaration names the
+                                // writer's encoding, the one the bytes are in.
+                                using (XmlWriter xwSourceDocument_data = XmlWriter.Create(ms_data, settings))
                                 {
-                                    doc_data.WriteTo(xwSourceDocument_data);
+                                    doc_data.Save(xwSourceDocument_data);
                                 }
 
                                 // Every row gets the same fileName, so a procedure that returns
                                 // several rows yields several archive entries with one name.
-                                ftrs.Files.Add(new File(fileName, Encoding.GetEncoding("Windows-1251").GetBytes(sb_data.ToString())));
+                                ftrs.Files.Add(new File(fileName, ms_data.ToArray()));
                             }
                         }
                         return ExecStoredProcedureProcess.Next.Stop;
@@ -134,13 +137,12 @@ namespace IXRARIX.Server
                 ExportRequest task = new ExportRequest();
                 task.Action = "SMOUnloadAct";
                 task.AdditionalInfo = new ExportAttachment { Content = ftrs.GetContent() };
-                // The archive name is built from the raw NSCHET, not the sanitised nSchet, so it
-                // can hold characters that are invalid in a file name.
+                // The archive name uses the sanitised nSchet, like the XML file name.
                 task.AdditionalInfo.Comment = string.Format("RS{0}M{1}_{2:yyMMdd}{3}.zip",
                                             ((OMS_SCHET)schet).CODE_MO.PrimaryKey,
                                             ((OMS_SCHET)schet).PLAT.PrimaryKey,
                                             Convert.ToDateTime(schet.DSCHET.Value),
-                                            schet.NSCHET.Value);
+                                            nSchet);
 
                 // Each task is stored under a new GUID, so running the export again queues another
                 // copy rather than replacing the earlier one.
