@@ -80,6 +80,7 @@ namespace MedicalActExpertise
 					loadConditions.Add(new ConditionGroup(MedicalAct.MainActsLink, MainMedicalAct.ClosedField));
 					loadConditions.Add(new ConditionGroup(MedicalAct.ActsLink, MedicalActRequestTypes.MedicalAct.TypeField));
 					loadConditions.Add(new ConditionGroup(MedicalAct.ActsLink, MedicalActRequestTypes.MedicalAct.GroupingField));
+					loadConditions.Add(new ConditionGroup(MedicalAct.ActsLink, MedicalActRequestTypes.MedicalAct.ClosedField));
 					loadConditions.Add(new ConditionGroup(MedicalAct.ActsLink, MedicalActRequestTypes.MedicalAct.SumField));
 					loadConditions.Add(new ConditionGroup(MedicalAct.ActsLink, MedicalActRequestTypes.MedicalAct.AccountLink, MedicalActResultTypes.AccountEntity.NumberField));
 					loadConditions.Add(new ConditionGroup(MedicalAct.ActsLink, MedicalActRequestTypes.MedicalAct.MainActLink));
@@ -137,9 +138,12 @@ namespace MedicalActExpertise
 							accountText = childAccount.ToString();
 						}
 						// The key must have the same shape as the one built for each case further
-						// down, type, account text and grouping joined by "_", or an open act will
-						// not be found again and a second act is created for the same group.
-						string key = string.Format("{0}_{1}_{2}", num, accountText, child.Grouping.IsNull ? string.Empty : child.Grouping.Value);
+						// down, type, account text (only when grouping by account) and grouping joined
+						// by "_", or an open act will not be found again and a second act is created
+						// for the same group.
+						string key = !settings.GroupByAccount.IsNull && settings.GroupByAccount.Value
+							? string.Format("{0}_{1}_{2}", num, accountText, child.Grouping.IsNull ? string.Empty : child.Grouping.Value)
+							: string.Format("{0}_{1}", num, child.Grouping.IsNull ? string.Empty : child.Grouping.Value);
 						// When two open acts share a key, the first one met is kept and the others
 						// get no new cases.
 						if (!existingActs.ContainsKey(key))
