@@ -621,7 +621,7 @@ namespace MedicalActProcessing
                         }
                         else
                         {
-                            actKey = string.Format("{0}", expertiseType);
+                            actKey = string.Format("{0}_", expertiseType);
                         }
 
                         // определение ключа для группировки по семантическому условию
@@ -664,7 +664,7 @@ namespace MedicalActProcessing
                         }
 
                         // Without rules groupingText is empty, so the key ends in "_" (for example
-                        // "1_"). A new act stores that empty text in Description.
+                        // "1__"). A new act stores that empty text in Description.
                         actKey = string.Format("{0}_{1}", actKey, groupingText);
 
                         // поиск уже созданного медактс по определенному условию
@@ -672,7 +672,7 @@ namespace MedicalActProcessing
                         MEDICAL_ACT act;
 
                         // The key of a new act is built differently from the key of a loaded act
-                        // (loaded: "type_signature_description"; new: "type" or "type_signature"
+                        // (loaded: "type_signature_description"; new: "type_" or "type_signature"
                         // followed by "_grouping"), so a loaded act is found here only when both
                         // layouts give the same string. Example: type 1, invoice grouping on, no
                         // grouping rules, signature S gives "1_S_" from both sides.
