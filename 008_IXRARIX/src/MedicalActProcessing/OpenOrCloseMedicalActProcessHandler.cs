@@ -264,9 +264,10 @@ namespace MedicalActProcessing
                                         schetSluchAccomplishedPatientLPU.SANK_MEK.DecimalVal = totalSum;
                                         if (primaryCompanySettingsRecord.TFOMS_RESOURCE.BoolVal)
                                         {
-                                            // Every LPU case is zeroed whenever TFOMS_RESOURCE is
-                                            // set, regardless of the patient-side SUMP.
+                                            // Every LPU case is zeroed when TFOMS_RESOURCE is
+                                            // set and the patient-side SUMP is 0.
                                             schetSluchAccomplishedPatientLPU.SUMP.DecimalVal = schetSluchAccomplishedPatient.SUMP.DecimalVal;
+                                            if (schetSluchAccomplishedPatient.SUMP.DecimalVal == 0)
                                             foreach (SCHET_SLUCH schetSluch in schetSluchAccomplishedPatientLPU.SchetSluchs)
                                             {
                                                 schetSluch.SUMP.DecimalVal = 0;
@@ -328,7 +329,7 @@ namespace MedicalActProcessing
                                     schetSluchAccomplishedPatient.SANK_IT.DecimalVal = 0;
                                     if (schetSluchAccomplishedPatientLPU != null)
                                     {
-                                        schetSluchAccomplishedPatientLPU.SANK_MEK_POVT.DecimalVal = 0;
+                                        schetSluchAccomplishedPatientLPU.SANK_MEK.DecimalVal = 0;
                                         schetSluchAccomplishedPatientLPU.SUMP.DecimalVal = schetSluchAccomplishedPatient.SUMP.DecimalVal;
                                         schetSluchAccomplishedPatientLPU.SANK_IT.DecimalVal = 0;
                                     }
@@ -523,7 +524,12 @@ namespace MedicalActProcessing
                 bool? isMarked = item.GetAttributeValue(type.GetExpertiseTypeDependentAttribute()) as bool?;
                 if (isMarked.GetValueOrDefault())
                 {
+                    List<SCHET_SLUCH_SANK> patientSanctions = new List<SCHET_SLUCH_SANK>();
                     foreach (SCHET_SLUCH_SANK sanction in patient.SchetSluchSanks)
+                    {
+                        patientSanctions.Add(sanction);
+                    }
+                    foreach (SCHET_SLUCH_SANK sanction in patientSanctions)
                     {
                         MEDICAL_ACT_SANKS sankInfo = sanction.MedicalActSanks;
                         MEDICAL_ACT sanctionAct;

@@ -536,7 +536,8 @@ namespace IXRARIX.Server
 
 		/// <summary>
 		/// Deletes only the sanctions linked to this act through MEDICAL_ACT_SANKS, so sanctions
-		/// from other acts stay. The expert rows are removed before the sanction itself.
+		/// from other acts stay. The expert rows are removed before the sanction itself. The list is
+		/// copied first, as a deleted sanction leaves it.
 		/// </summary>
 		private static void removeExpertSanks(SCHET_SLUCH_ACCOMPLISHED ssa, MEDICAL_ACT act)
 		{
@@ -550,7 +551,7 @@ namespace IXRARIX.Server
 				throw new ArgumentNullException("ssa", "Законченный случай пустой!");
 			}
 
-			foreach (SCHET_SLUCH_SANK sss in ssa.SchetSluchSanks)
+			foreach (SCHET_SLUCH_SANK sss in ssa.SchetSluchSanks.ToList())
 			{
 				if (BaseObject.Equals(sss.MedicalActSanks?.MedicalAct, act))
 				{
