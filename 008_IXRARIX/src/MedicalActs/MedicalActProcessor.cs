@@ -332,16 +332,16 @@ namespace MedicalActs
                                         AppServices.FieldWriter.Set( AppServices.GroupAmounts.Deducted( group ), decimal.Zero );
                                         if ( targetGroup != null )
                                         {
-                                            AppServices.FieldWriter.Set( AppServices.GroupAmounts.AcceptedTotal( targetGroup ), decimal.Zero );
+                                            AppServices.FieldWriter.Set( AppServices.GroupAmounts.Accepted( targetGroup ), decimal.Zero );
                                             AppServices.FieldWriter.Set( AppServices.GroupAmounts.Paid( targetGroup ), AppServices.DecimalValues.Read( AppServices.GroupAmounts.Paid( group ) ) );
                                             AppServices.FieldWriter.Set( AppServices.GroupAmounts.Deducted( targetGroup ), decimal.Zero );
                                         }
 
                                         var entry = ( (IEnumerable<ActEntry>) AppServices.CaseEntries.Of( caseData ) ).FirstOrDefault( x =>
                                             AppServices.Flags.IsTrue( AppServices.EntryStates.IsActive( (CaseEntry) x ) ) && AppServices.Numbers.ToInt( AppServices.EntryOperations.Of( (CaseEntry) x ) ) == 0 ) as CaseEntry;
-                                        // The record reset here checks only the entry, not that
+                                        // The record reset here checks both the entry and that
                                         // the entry has a record.
-                                        if ( entry != null )
+                                        if ( entry != null && AppServices.EntryRecords.Of( entry ) != null )
                                         {
                                             AppServices.FieldWriter.Set( AppServices.RecordAmounts.Accepted( AppServices.EntryRecords.Of( entry ) ), decimal.Zero );
                                             AppServices.FieldWriter.Set( AppServices.RecordAmounts.Paid( AppServices.EntryRecords.Of( entry ) ), AppServices.DecimalValues.Read( AppServices.RecordAmounts.Invoiced( AppServices.EntryRecords.Of( entry ) ) ) );
