@@ -135,13 +135,13 @@ namespace MedicalActs
 			int sgn = isOpenMode ? -1 : 1;
 			decimal chkslu = SumA(medicalRequestItem, ExpertiseHelper.GetExpertiseCostRelation(ExpertiseHelper.ExpertiseType.MEK));
 
-			// A null SanMek or SanIt is set to zero and the cost is not applied to it.
-			toAdjustAsMaster.SanMek.Value = toAdjustAsMaster.SanMek.IsNull ? decimal.Zero : toAdjustAsMaster.SanMek.Value + chkslu * sgn;
-			toAdjustAsMaster.SanIt.Value = toAdjustAsMaster.SanIt.IsNull ? decimal.Zero : toAdjustAsMaster.SanIt.Value + chkslu * sgn;
+			// A null SanMek or SanIt counts as zero before the cost is applied to it.
+			toAdjustAsMaster.SanMek.Value = (toAdjustAsMaster.SanMek.IsNull ? decimal.Zero : toAdjustAsMaster.SanMek.Value) + chkslu * sgn;
+			toAdjustAsMaster.SanIt.Value = (toAdjustAsMaster.SanIt.IsNull ? decimal.Zero : toAdjustAsMaster.SanIt.Value) + chkslu * sgn;
 
 			if (toAdjustSumP)
 			{
-				toAdjustAsMaster.SumP.Value = toAdjustAsMaster.SumV.Value - chkslu * sgn;
+				toAdjustAsMaster.SumP.Value = isOpenMode ? toAdjustAsMaster.SumV.Value : toAdjustAsMaster.SumV.Value - chkslu;
 			}
 
 			foreach (SCHET_SLUCH schetSluch in toAdjustAsMaster.SchetSluchs)
@@ -162,12 +162,12 @@ namespace MedicalActs
 				else
 				{
 					// On close each case's full accepted sum becomes its MEK sanction, so with
-					// toAdjustSumP the SumP assignment below keeps that same value.
+					// toAdjustSumP the SumP assignment below sets it to zero.
 					schetSluch.SanMek.Value = schetSluch.SumP.Value;
 					schetSluch.SanIt.Value = schetSluch.SumP.Value;
 					if (toAdjustSumP)
 					{
-						schetSluch.SumP.Value = schetSluch.SanMek.IsNull ? decimal.Zero : schetSluch.SanMek.Value;
+						schetSluch.SumP.Value = decimal.Zero;
 						if (toUpdatePayment)
 						{
 							schetSluch.Oplata.Value = 2;
