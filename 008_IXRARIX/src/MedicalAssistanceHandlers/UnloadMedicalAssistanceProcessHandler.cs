@@ -96,9 +96,13 @@ namespace MedicalAssistanceHandlers
                                 {
                                     Services2.XmlWriterStarter.WriteStartDocument(xmlWriter);
                                     Services2.XmlWriterFormatting.Set(xmlWriter, System.Xml.Formatting.Indented);
-                                    while (Services2.XmlReaderOps.Read(xmlReader))
+                                    Services2.XmlReaderOps.Read(xmlReader);
+                                    while (!xmlReader.EOF)
                                     {
-                                        Services2.XmlNodeCopier.WriteNode(xmlWriter, xmlReader, true);
+                                        if (xmlReader.NodeType == System.Xml.XmlNodeType.XmlDeclaration)
+                                            Services2.XmlReaderOps.Read(xmlReader);
+                                        else
+                                            Services2.XmlNodeCopier.WriteNode(xmlWriter, xmlReader, true);
                                     }
                                 }
                                 Services2.ProgressReporter.Report(_process, 75, "Выгрузка сведений об оказанной медпомощи...");
