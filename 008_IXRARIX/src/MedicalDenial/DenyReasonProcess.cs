@@ -106,7 +106,7 @@ namespace MedicalDenial
                 // Errors of the item are loaded in update mode, so changes to them, including
                 // removals, are tracked for saving.
                 LoadPlan pathToMedErrorOfMedRequestItem = path.Subpath(MEDICAL_REQUEST_ITEM.sicMedicalErrors);
-                pathToMedErrorOfMedRequestItem.Add(LoadPlan.ForClass("IES.MEDICAL_REQUEST_ITEM", updateOptions));
+                pathToMedErrorOfMedRequestItem.Add(LoadPlan.ForClass("IES.MEDICAL_ERROR", updateOptions));
                 pathToMedErrorOfMedRequestItem.Add(MEDICAL_ERROR.sipSchetSluch);
                 pathToMedErrorOfMedRequestItem.Add(MEDICAL_ERROR.sipMedicalRequestExpert);
                 pathToMedErrorOfMedRequestItem.Add(new Path(MEDICAL_ERROR.sipDenyReason, F014_DENY_REASON.siaOsn));
