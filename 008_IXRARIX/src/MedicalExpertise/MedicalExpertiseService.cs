@@ -863,6 +863,7 @@ namespace MedicalExpertise
                 var MODE = (bool)process.Options["MODE"];
 
                 medicalExpertise.MakeShallow(new AttributeList(MEDICAL_EXPERTISE.siaIsReexpertise));
+                medicalExpertise.ShallowAttributes.Add(MEDICAL_EXPERTISE.siaSubjectAsSchet);
                 // The first refresh loads only the flags needed to choose the column set below.
                 // SubjectAsSchet must be known before the full query is built.
                 await medicalExpertise.RefreshAsync(true, true, _isolationLevel, ct).ConfigureAwait(false);
@@ -1214,6 +1215,8 @@ namespace MedicalExpertise
                             // Only one expertise item is kept per accomplished case. An item that
                             // already existed before this run, or was created by another case of
                             // the same accomplished case, is reused.
+                            lock (ExistingErrors)
+                            {
                             if (!ExistingErrors.TryGetValue(schet_sluch.GetSchetSluchAccomplished().ID, out medicalExpertiseItem))
                             {
                                 medicalExpertiseItem = (MEDICAL_EXPERTISE_ITEM)ObjectSpace.New("IES.MEDICAL_EXPERTISE_ITEM", true);
@@ -1227,6 +1230,7 @@ namespace MedicalExpertise
                                 medicalExpertiseItem.SchetSluchAccomplished = ReferenceFactory.Create<SCHET_SLUCH_ACCOMPLISHED>(schet_sluch.GetSchetSluchAccomplished(), null);
                                 RabbitMessages.Enqueue(ComDispatcher.InsertProcess(medicalExpertiseItem));
                                 ExistingErrors.TryAdd(medicalExpertiseItem.GetSchetSluchAccomplished().ID, medicalExpertiseItem);
+                            }
                             }
                             foreach (Tuple<string, string> error in found)
                             {
@@ -1311,7 +1315,7 @@ namespace MedicalExpertise
                     medicalExpertise.Status.Value = 1;
                 }
 
-                RabbitMessages.Enqueue(ComDispatcher.RefreshProcess(medicalExpertise));
+                RabbitMessages.Enqueue(ComDispatcher.UpdateProcess(medicalExpertise));
 
                 var mark = new Process("BLANK_PROCESS");
                 if (!subject_as_schet)
