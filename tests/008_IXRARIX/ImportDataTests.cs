@@ -241,16 +241,18 @@ namespace Tests.IesServer
 		}
 
 		// An expertise the web API initialises in a folder of a re-expertise type (not 0), as the folder holder has it,
-		// is a re-expertise.
-		[Fact]
-		public void AWebExpertiseInAReexpertiseFolderIsAReexpertise()
+		// is a re-expertise; in an inactive folder, which the folder holder does not keep, it is left as it is.
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void AWebExpertiseInAReexpertiseFolderIsAReexpertise(bool folderIsActive)
 		{
 			StartComponents(
 				(IXRARIX.Entities.Holders.MedicalExpertiseFolderHolder.Key, typeof(IXRARIX.Entities.Holders.MedicalExpertiseFolderHolder)),
 				(new ComponentKey("IES", "MedicalExpertiseInitializer"), ServerType("IXRARIX.Server.Handlers.WebExpertise.MedicalExpertiseInitializer")));
 			var apartment = new Apartment();
 			var folder = (MEDICAL_EXPERTISE_FOLDER)apartment.GetInstance(MEDICAL_EXPERTISE_FOLDER._Entity, true);
-			folder.IsActive.Value = true;
+			folder.IsActive.Value = folderIsActive;
 			folder.FolderType.Value = 1;
 			apartment.Commit();
 			ProcessManager.Handlers.OfType<IXRARIX.Entities.Holders.MedicalExpertiseFolderHolder>().Single().Load();
@@ -260,7 +262,7 @@ namespace Tests.IesServer
 
 			new Process("WebInitObjectProcess", expertise).Run();
 
-			Assert.True(expertise.IsReexpertise.Value);
+			Assert.Equal(folderIsActive, expertise.IsReexpertise.Value);
 		}
 
 		/// <summary>The import record's process: keeps the load objects handed to it.</summary>

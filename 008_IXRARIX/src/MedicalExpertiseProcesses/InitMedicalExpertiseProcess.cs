@@ -27,13 +27,14 @@ namespace MedicalExpertiseProcesses
 				MEDICAL_EXPERTISE a = p.getObjectWoNull() as MEDICAL_EXPERTISE;
                 if (a != null)
                 {
-                    if (a.ExpertOrgInfo != null)
+                    if (a.ExpertOrgInfo != null && a.ExpertOrgInfo.FolderID.HasValue)
                     {
-                        // FolderID.Value throws when the folder id is empty, and a folder missing
-                        // from the holder leaves folder null, so the next call throws on null.
+                        // Only a set folder id is read, and a folder missing from the holder
+                        // leaves folder null, in which case the flag is not copied.
                         MEDICAL_EXPERTISE_FOLDER folder = MedicalExpertiseFolderHolder.Current[a.ExpertOrgInfo.FolderID.Value];
                         folder = folder?.Load(new DiagramContext(MEDICAL_EXPERTISE_FOLDER.siaIsReexpertise), null);
-                        a.setReexpertise(folder.isReexpertise());
+                        if (folder != null)
+                            a.setReexpertise(folder.isReexpertise());
                     }
                 }
 			}

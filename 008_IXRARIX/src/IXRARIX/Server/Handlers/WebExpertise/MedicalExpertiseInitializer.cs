@@ -54,12 +54,12 @@ namespace IXRARIX.Server.Handlers.WebExpertise {
 				case "WebInitObjectProcess":
 					if (medicalExpertise.MedicalExpertiseFolder != null) {
 						var medicalExpertiseFolderHolder = _medicalExpertiseFolderHolder.Get<MedicalExpertiseFolderHolder>();
-						// Assumes the folder id is present and the holder knows the folder; if the
-						// lookup yields null, the FolderType read below throws.
+						// A folder the holder does not know leaves the expertise unchanged.
 						var medicalExpertiseFolder = medicalExpertiseFolderHolder[medicalExpertise.MedicalExpertiseFolder.MedExpFolderId.Value]
 							?.GetTheSame<MEDICAL_EXPERTISE_FOLDER>(new PathsCollection(MEDICAL_EXPERTISE_FOLDER.sichFolderType));
 						// Any folder type other than zero marks the expertise as a re-expertise.
-						medicalExpertise.IsReexpertise.Value = medicalExpertiseFolder.FolderType.Value != 0;
+						if (medicalExpertiseFolder != null)
+							medicalExpertise.IsReexpertise.Value = medicalExpertiseFolder.FolderType.Value != 0;
 					}
 					break;
 			}
