@@ -43,7 +43,10 @@ namespace MedicalExpertiseProcesses
 						// Searches the commission's folder tree with the siaIsReexpertise path
 						// selector. The confirmed folder is the parent of the node found there.
 						MEDICAL_EXPERTISE_FOLDER medicalExpertiseFolder2 = ((medicalExpertiseFolder != null) ? medicalExpertiseFolder.FindInTree(new PathSelector(MEDICAL_EXPERTISE_FOLDER.siaIsReexpertise), null) : null);
-						medicalExpertise[PLAN_GROUPING_ITEM.siaConfirmedExpertFolderId] = medicalExpertiseFolder2.PARENT_OBJECT;
+						if (medicalExpertiseFolder2 != null)
+						{
+							medicalExpertise[PLAN_GROUPING_ITEM.siaConfirmedExpertFolderId] = medicalExpertiseFolder2.PARENT_OBJECT;
+						}
 					}
 				}
 			}
