@@ -215,7 +215,7 @@ namespace MedicalRequestDenial
                     {
                         case ExpertiseType.MEK:
                             if ((!currentMedicalRequestItem.MEKcost.IsNullOrEmpty() &&
-                                 Convert.ToDecimal(currentMedicalRequestItem.MEKcost).EqualTo(Decimal.Zero)))
+                                 !Convert.ToDecimal(currentMedicalRequestItem.MEKcost).EqualTo(Decimal.Zero)))
                                 throw new ClientInformationException("Сумма уже удержана по п.МЭК.", "Выставление причины отказа");
                             else if (!currentMedicalRequestItem.IsMEE.EqualTo(true))
                                 throw new ClientInformationException("На записи отсутствует факт проведения МЭЭ", "Выставление причины отказа");
