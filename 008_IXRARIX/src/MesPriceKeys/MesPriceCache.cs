@@ -1,5 +1,6 @@
 using IXRARIX.Entities;
 using System;
+using System.Globalization;
 using RaldaVia.Server;
 
 namespace MesPriceKeys
@@ -20,9 +21,9 @@ namespace MesPriceKeys
         }
         protected override string BuildKey(IXRARIX.Entities.MES_PRICE price)
         {
-            // For a price running 2020-2021 with codes 5 and none, the key is "2020-2021-5-".
-            // Prices that share these years and codes collide.
-            return string.Format("{0}-{1}-{2}-{3}", price.DateBegin.Year, price.DateEnd.Year, Convert.ToString(price.fi_MkbId1), price.fi_MkbId2 == null ? string.Empty : price.fi_MkbId2.ToString());
+            // For a price running 2020-01-01 to 2021-12-31 with codes 5 and none, the key is "2020-01-01-2021-12-31-5-".
+            // Prices that share these dates and codes collide.
+            return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd}-{1:yyyy-MM-dd}-{2}-{3}", price.DateBegin, price.DateEnd, Convert.ToString(price.fi_MkbId1), price.fi_MkbId2 == null ? string.Empty : price.fi_MkbId2.ToString());
         }
     }
 }
