@@ -27,6 +27,7 @@ namespace PatientLookup
             catch (Exception ex)
             {
                 AppServices.LogWriter.Write(AppServices.MessageJoin.Join("ITI_18 Exception: ", AppServices.VersionFormatter.Format(ex)), "ITI_18", LogLevel.Обработанное_исключение);
+                throw;
             }
         }
     }
