@@ -330,6 +330,12 @@ namespace PaymentProcessing
             Path oktmoPath = new Path(PAYMENT_DATA.siaOKTMO);
             oktmoPath.Level = 1;
             requisites.Add(new FieldCondition(new Path(F001_TFOMS.siaOKTMO), oktmoPath));
+            Path kppPath = new Path(PAYMENT_DATA.siaKPP);
+            kppPath.Level = 1;
+            requisites.Add(new FieldCondition(new Path(Ismo ? F001_TFOMS.siaKPP : F001_TFOMS.siaKPP453), kppPath));
+            Path namePath = new Path(PAYMENT_DATA.siaNamePay);
+            namePath.Level = 1;
+            requisites.Add(new FieldCondition(new Path(Ismo ? F001_TFOMS.siaName : F001_TFOMS.siaName453), namePath));
 
             inner.Add(requisites);
             expression.Condition = inner;
@@ -338,7 +344,7 @@ namespace PaymentProcessing
             query.Top = 1;
             TRANSFERRED_ENTITYLIST list = Enviroment.ObjectProcessWaiter.ExecutePerssibleQuery(query);
             // Top = 1 caps the result, so Count is 0 or 1; an existing record is reused only when
-            // INN, BIC and OKTMO all match the directory entry for this fund code.
+            // INN, BIC, OKTMO, KPP and payee name all match the directory entry for this fund code.
             if (list.Count == 1)
             {
                 return (PAYMENT_DATA)list[0];
