@@ -87,7 +87,6 @@ namespace PlanClassification
 				if (Attr == null)
 					continue;
 				
-				sbFields.Clear();
 				sbFields.Append(string.Concat("    ", Attr.Column.DbNameWithBrackets, " ASC,"));
 				string FactTable = Attr.Reference.Target.Column.Table.DbNameWithBrackets;
 				string FactColumn = Attr.Reference.Target.Column.DbNameWithBrackets;
@@ -122,10 +121,10 @@ namespace PlanClassification
 				}
 			}
 
-			// sbFields is cleared for each section that has a classification item, so the index
-			// holds only the column of the last such section. The final character, the trailing
-			// comma, is cut off; with no matching section sbFields is empty and the length of -1
-			// throws.
+			// sbFields holds the column of each section that has a classification item. The
+			// final character, the trailing comma, is cut off; with no matching section
+			// sbFields is empty and no index is created.
+			if (sbFields.Length > 0)
 			sb.AppendFormat("CREATE UNIQUE INDEX UIX_{0}_ActiveSections ON {1} ({2});",
 			                PLANCLASSIFICATION.Meta.Table.DbName,
 			                PLANCLASSIFICATION.Meta.Table.DbNameWithBrackets,
