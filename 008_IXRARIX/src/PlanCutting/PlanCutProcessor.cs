@@ -210,6 +210,9 @@ namespace PlanCutting {
                                 HashSet<string> hashSet = new HashSet<string>();
                                 foreach (ColumnSlot item3 in list) {
                                     string ksgCode = array[item3.Index] as string;
+                                    if (ksgCode == null) {
+                                        continue;
+                                    }
                                     bool belongAdultException = (bool)array[item3.Index + 1];
                                     // Throws KeyNotFoundException when a KSG code read from the
                                     // row has no matching active ITEM_FACT slot in the dictionary.
