@@ -364,7 +364,8 @@ namespace Planning
                     SiaTable planClassificationTable = planClassificationDef.GetSiaClass().GetTable();
 
                     // Убираем последний разделитель
-                    preparedProccessCommand.AppendFormat(indexPlanClsAttrsTemplate, planClassificationTable.GetShortTableName(), planClassificationTable.GetTableName(), plcClassificationAttributesBuilder.Remove(plcClassificationAttributesBuilder.Length - 1, 1));
+                    if (plcClassificationAttributesBuilder.Length > 0)
+                        preparedProccessCommand.AppendFormat(indexPlanClsAttrsTemplate, planClassificationTable.GetShortTableName(), planClassificationTable.GetTableName(), plcClassificationAttributesBuilder.Remove(plcClassificationAttributesBuilder.Length - 1, 1));
 
                     ProcessUtils.SetParameterValue(proc, "PREPARED_PLAN_STRUCTURE_COMMAND", preparedProccessCommand.ToString());
                     break;
