@@ -357,8 +357,8 @@ internal class SchetReestrProcessHandler : BaseHandler
                 new ExecStoredProcedureProcess.ResultHandler((p, po, reader) =>
                 {
                     List<File> files = new List<File>();
-                    // isFirst is a local passed by value to GetFile, so it is cleared here once
-                    // the first file name has set the container name.
+                    // isFirst is passed by reference to GetFile, which clears it once the first
+                    // file name has set the container name.
                     bool isFirst = true;
                     switch (Configuration.SqlDialect)
                     {
@@ -385,13 +385,7 @@ internal class SchetReestrProcessHandler : BaseHandler
                                     {
                                         return ExecStoredProcedureProcess.Next.CONTINUE;
                                     }
-                                    if (useFirstFileNameAsContainerName && isFirst)
-                                    {
-                                        isFirst = false;
-                                        fileNameOrPrefix = GetFirstFileName(fileNameOrPrefix, filesContainerName!);
-                                        filesContainerName = System.IO.Path.GetFileNameWithoutExtension(fileNameOrPrefix);
-                                    }
-                                    files.Add(GetFile(fileNameOrPrefix, xmlString, isFirst, filesContainerName!, useFirstFileNameAsContainerName));
+                                    files.Add(GetFile(fileNameOrPrefix, xmlString, ref isFirst, ref filesContainerName, useFirstFileNameAsContainerName));
                                 }
                             }
                             break;
@@ -417,13 +411,7 @@ internal class SchetReestrProcessHandler : BaseHandler
                                 {
                                     return ExecStoredProcedureProcess.Next.CONTINUE;
                                 }
-                                if (useFirstFileNameAsContainerName && isFirst)
-                                {
-                                    isFirst = false;
-                                    fileNameOrPrefix = GetFirstFileName(fileNameOrPrefix, filesContainerName!);
-                                    filesContainerName = System.IO.Path.GetFileNameWithoutExtension(fileNameOrPrefix);
-                                }
-                                files.Add(GetFile(fileNameOrPrefix, xmlString, isFirst, filesContainerName!, useFirstFileNameAsContainerName));
+                                files.Add(GetFile(fileNameOrPrefix, xmlString, ref isFirst, ref filesContainerName, useFirstFileNameAsContainerName));
                             }
                             break;
                     }
@@ -451,25 +439,12 @@ internal class SchetReestrProcessHandler : BaseHandler
         spParams.Add("result", resultParam);
     }
 
-    private static string GetFirstFileName(string fileNameOrPrefix, string filesContainerName)
-    {
-        if (string.IsNullOrEmpty(fileNameOrPrefix))
-        {
-            return $"{Guid.NewGuid()}.xml";
-        }
-        if (fileNameOrPrefix.Length == 1)
-        {
-            return $"{fileNameOrPrefix}{filesContainerName.Substring(1)}.xml";
-        }
-        return fileNameOrPrefix;
-    }
-
     /// <summary>
     /// File name rules: a null or empty name gives "&lt;guid&gt;.xml". A one-character name
     /// replaces the first character of the container name, so "H" with container "LM123" gives
     /// "HM123.xml". A longer name is used exactly as given, without adding an extension.
     /// </summary>
-    private static File GetFile(string fileNameOrPrefix, string xmlString, bool isFirst, string filesContainerName,
+    private static File GetFile(string fileNameOrPrefix, string xmlString, ref bool isFirst, ref string filesContainerName,
         bool useFirstFileNameAsContainerName)
     {
         string securityFileName = fileNameOrPrefix;
@@ -490,8 +465,8 @@ internal class SchetReestrProcessHandler : BaseHandler
         {
             fileName = $"{securityFileName}";
         }
-        // filesContainerName and isFirst are value parameters, so these assignments have no effect
-        // outside this method.
+        // filesContainerName and isFirst are passed by reference, so the first file's name stays
+        // the container name for the files after it.
         if (useFirstFileNameAsContainerName)
         {
             if (isFirst)
