@@ -30,10 +30,11 @@ namespace PolicyHistory
                 DateTime birthday = (DateTime)process.Parameters["Birhday"];
 
                 List<PolicyRecord> policyParamses = new List<PolicyRecord>();
+                ChannelFactory<IMsgService> channelFactory = null;
 
                 try
                 {
-                    ChannelFactory<IMsgService> channelFactory = new ChannelFactory<IMsgService>("CheckPolicyService");
+                    channelFactory = new ChannelFactory<IMsgService>("CheckPolicyService");
                     IMsgService msgPolicyService = channelFactory.CreateChannel();
                     MsgRequest msgRequest = new MsgRequest { Name = "GetPolicys" };
                     MsgResponse msgResponse;
@@ -86,6 +87,14 @@ namespace PolicyHistory
                 catch (Exception ex)
                 {
                     UserInfo.Log(ex.ToString());
+                }
+                finally
+                {
+                    if (channelFactory != null)
+                    {
+                        try { channelFactory.Close(); }
+                        catch { channelFactory.Abort(); }
+                    }
                 }
 
                 processOutput(process, policyParamses);
