@@ -143,6 +143,58 @@ namespace Tests.IesServer
 			Assert.Equal("Акт", act.DocumentElement.InnerText);
 		}
 
+		/// <summary>sp_CreateAllPolicyPacks on this machine: the packs are already made.</summary>
+		private class PacksMade : BaseHandler
+		{
+			public override System.Collections.Generic.List<ProcessKey> GetProcessKeys()
+			{
+				var keys = base.GetProcessKeys();
+				keys.Add(new ProcessKey(GEst.Processes.ExecStoredProcedureProcess.Name, null));
+				return keys;
+			}
+
+			public override void Execute(Process process, ProcessOutput processOutput)
+			{
+			}
+		}
+
+		// The policy pack unload (UnloadPolicyPackStartProcess) into a folder that cannot be made: the pack whose file was
+		// not written stays unfinished, so a later pass writes it.
+		[Fact]
+		public void APackWhoseFileWasNotWrittenStaysUnfinished()
+		{
+			StartServer(new ComponentKey("IES", "UnloadPolicyPackProcessHandler"), typeof(IXRARIX.Server.GetMedicalActXmlProcessHandler).Assembly.GetType("IXRARIX.Server.UnloadPolicyPackProcessHandler", true));
+			ProcessManager.AddHandler(new PacksMade());
+			// a file stands where the folder's parent should be
+			string blocker = System.IO.Path.GetTempFileName();
+			var apartment = new Apartment();
+			var folder = COMPANY_SETTINGS_PARAMETER.GetInstance(true, apartment);
+			folder.ParamKey.Value = "UnloadPolicyPackHolder2UnloadPathParametr";
+			folder.ParamValue.Value = System.IO.Path.Combine(blocker, "packs");
+			var delay = COMPANY_SETTINGS_PARAMETER.GetInstance(true, apartment);
+			delay.ParamKey.Value = "UnloadPolicyPackHolder2UDelayTimeParametr";
+			delay.ParamValue.Value = "1";
+			var pack = POLICY_PACK.GetInstance(true, apartment);
+			pack.IsFinished.Value = false;
+			pack.PackFileXml = PACK_FILE_XML.GetInstance(true, apartment);
+			pack.PackFileXml.Name.Value = "pack.xml";
+			pack.PackFileXml.Content.Value = Encoding.UTF8.GetBytes("<PACK/>");
+			apartment.Commit();
+
+			try
+			{
+				new Process("UnloadPolicyPackStartProcess", null).Run();
+				System.Threading.Thread.Sleep(3000);
+			}
+			finally
+			{
+				new Process("UnloadPolicyPackStopProcess", null).Run();
+				File.Delete(blocker);
+			}
+
+			Assert.False(Apartment.Root.GetObjects(POLICY_PACK._Entity).Cast<POLICY_PACK>().Single().IsFinished.Value);
+		}
+
 		// The SSTU unload: each card the condition selects becomes one JSON file in the archive, its two attachments
 		// packed into one base64 zip attach, the health mark's view sent as Eview, and its export counter starts at 1;
 		// a card the condition leaves out keeps its counter.

@@ -36,17 +36,17 @@ namespace PolicyPackUnload
 
     private void UnloadPackProcess()
     {
-      // Runs until the thread is stopped; an exception in one pass is logged and the loop starts
-      // again right away, skipping that pass's sleep.
+      // Runs until the thread is stopped; an exception in one pass is logged and the loop waits
+      // the same pause before starting again.
       while (true)
       {
+        // Default pause of one hour, used when the delay parameter is absent; a non-numeric
+        // value throws and that pass is lost.
+        int DelayTime = 3600;
         try
         {
           LogWriter.SwitchLog(true);
           string UnloadPath = "";
-          // Default pause of one hour, used when the delay parameter is absent; a non-numeric
-          // value throws and that pass is lost.
-          int DelayTime = 3600;
           string PathParameter = "UnloadPolicyPackHolder2UnloadPathParametr";
           string DelayTimeParameter = "UnloadPolicyPackHolder2UDelayTimeParametr";
           EntityQuery settingsQuery = new EntityQuery("IES.COMPANY_SETTINGS_PARAMETER");
@@ -91,12 +91,8 @@ namespace PolicyPackUnload
             {
               foreach (PolicyPack policyPack in policyPacks)
               {
-                // The pack is saved with its unload date before its file is written, so a failed
-                // write leaves it out of later passes.
-                ServerPersistenceSession.AcceptChanges(policyPack.PolicyPackAsObject, true);
-                ServerPersistenceSession.SetModified(policyPack);
-                policyPack.ChangedFields.Add(PolicyPack.UnloadDate);
-                IESServerPersistenceSession.Save(policyPack, false);
+                // The pack is saved with its unload date only after its file is written, so a failed
+                // write leaves it for later passes.
                 FOMServerBinaryData data = IESServerAlgorithms.GetBinaryData(policyPack);
                 string PacokName = UnloadPath;
 
@@ -119,6 +115,10 @@ namespace PolicyPackUnload
                     ((IDisposable)fs).Dispose();
                   }
                 }
+                ServerPersistenceSession.AcceptChanges(policyPack.PolicyPackAsObject, true);
+                ServerPersistenceSession.SetModified(policyPack);
+                policyPack.ChangedFields.Add(PolicyPack.UnloadDate);
+                IESServerPersistenceSession.Save(policyPack, false);
               }
             }
           }
@@ -133,6 +133,10 @@ namespace PolicyPackUnload
         catch (Exception ex)
         {
           IESServerLog.WriteLog(String.Format("Выгрузка пакета полисов. Произошла ОШИБКА!!! {0}", AppServices.VersionFormatter.GetSourceMessage(ex)));
+          if (!(ex is ThreadAbortException))
+          {
+            Thread.Sleep(TimeSpan.FromSeconds(DelayTime));
+          }
         }
         finally
         {

@@ -64,14 +64,14 @@ namespace IXRARIX.Server
         {
             while (true)
             {
+                // Default pause of one hour between passes, used when no delay parameter is
+                // found.
+                int delaySeconds = 3600;
                 try
                 {
                     SecurityManager.BypassSecurity = true;
                     string unloadPath;
                     unloadPath = "";
-                    // Default pause of one hour between passes, used when no delay parameter is
-                    // found.
-                    int delaySeconds = 3600;
                     string unloadPathParameterKey = "UnloadPolicyPackHolder2UnloadPathParametr";
                     string delayTimeParameterKey = "UnloadPolicyPackHolder2UDelayTimeParametr";
                     Query settingsQuery = new Query("IES.COMPANY_SETTINGS_PARAMETER");
@@ -95,7 +95,7 @@ namespace IXRARIX.Server
                         {
                             // The value is a count of seconds; a value that is not an integer
                             // throws, which lands in the catch below and the pass starts again
-                            // without the pause.
+                            // after the pause.
                             delaySeconds = int.Parse(setting.ParamValue.Value);
                         }
                     }
@@ -128,11 +128,9 @@ namespace IXRARIX.Server
                         foreach (BaseObject packItem in policyPacks)
                         {
                             POLICY_PACK policyPack = (IXRARIX.Entities.POLICY_PACK)(packItem as object);
-                            // The pack is marked finished and committed before its file is
-                            // written, so a failure while writing leaves it finished and it is not
+                            // The pack is marked finished and committed after its file is
+                            // written, so a failure while writing leaves it unfinished and it is
                             // selected again on a later pass.
-                            policyPack.IsFinished.Value = true;
-                            policyPack.Save();
                             policyPack.FetchAttributes.Add(IXRARIX.Entities.POLICY_PACK.silPackFileXml);
                             // The XML file relation is added to the attribute list and then
                             // loaded, because the query above did not fetch it.
@@ -157,11 +155,13 @@ namespace IXRARIX.Server
                                     ((IDisposable)(fileStream)).Dispose();
                                 }
                             }
+                            policyPack.IsFinished.Value = true;
+                            policyPack.Save();
                         }
                     }
 
                     // The pause comes after a full pass; when an exception is thrown the catch
-                    // only logs, and the loop retries at once with no delay.
+                    // logs and waits the same delay before the next pass.
                     Thread.Sleep(TimeSpan.FromSeconds(delaySeconds));
 
                     continue;
@@ -170,6 +170,10 @@ namespace IXRARIX.Server
                 catch (System.Exception ex)
                 {
                     TraceWrapper.WriteLine(string.Format("Выгрузка пакета полисов. Произошла ОШИБКА!!! {0}", ex), nameof(UnloadPolicyPackProcessHandler));
+                    if (!(ex is ThreadAbortException))
+                    {
+                        Thread.Sleep(TimeSpan.FromSeconds(delaySeconds));
+                    }
                 }
                 finally
                 {
