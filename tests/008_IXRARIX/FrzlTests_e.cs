@@ -126,6 +126,82 @@ namespace Tests.IesServer
 			}
 		}
 
+		// A pack sent again while its message is still being sent: the pool does not send that message a second time.
+		[Fact]
+		public void AMessageStillBeingSentIsNotSentAgain()
+		{
+			var listener = new HttpListener();
+			var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			listener.Prefixes.Add("http://127.0.0.1:" + port + "/frzl/");
+			listener.Start();
+			int requests = 0;
+			var hold = new System.Threading.ManualResetEventSlim(false);
+			new System.Threading.Thread(() =>
+			{
+				try
+				{
+					while (true)
+					{
+						var context = listener.GetContext();
+						System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+						{
+							// the first send is held until the pack has been sent again
+							if (System.Threading.Interlocked.Increment(ref requests) == 1)
+								hold.Wait(TimeSpan.FromSeconds(30));
+							new StreamReader(context.Request.InputStream).ReadToEnd();
+							var body = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body>"
+								+ "<getPersonDataHistoryResponse xmlns=\"http://frzl\"><getPersonDataHistoryResult xmlns:a=\"http://schemas.datacontract.org/2004/07/FRZL.FrzlService\">"
+								+ "<a:pd><a:person><a:Person><a:birthDay>1980-05-01T00:00:00</a:birthDay><a:firstName>Пётр</a:firstName><a:gender>1</a:gender>"
+								+ "<a:surname>Иванов</a:surname></a:Person></a:person></a:pd></getPersonDataHistoryResult></getPersonDataHistoryResponse></s:Body></s:Envelope>");
+							context.Response.ContentType = "text/xml; charset=utf-8";
+							context.Response.OutputStream.Write(body, 0, body.Length);
+							context.Response.Close();
+						});
+					}
+				}
+				catch (Exception) { }
+			}) { IsBackground = true }.Start();
+			try
+			{
+				StartServer(COMPANY_SETTINGS._FrzlMaskBit._4, "FrzlCreateProcessHandler", "FrzlResponseProcessHandler", "FrzlMessagePackHolder");
+				var settings = CompanySettingsHolder.CurrentHolder.GetValues()[0];
+				settings.FrzlAddress.Value = "http://127.0.0.1:" + port + "/frzl/";
+				settings.FrzlToken.Value = "token-1";
+				var apartment = new Apartment();
+				var pack = FRZL_MESSAGE_PACK.GetInstance(true, apartment);
+				var message = FRZL_MESSAGE_ZP.GetInstance(true, apartment);
+				message.SchetZap = Record("0");
+				message.FrzlMessagePack = pack;
+				pack.FrzlMessages.Add(message);
+				apartment.Commit();
+
+				new Process("FRZL_Send_Process", pack).Run();
+				var deadline = DateTime.Now.AddSeconds(30);
+				while (System.Threading.Volatile.Read(ref requests) == 0 && DateTime.Now < deadline)
+					System.Threading.Thread.Sleep(100);
+				new Process("FRZL_Send_Process", pack).Run();
+				System.Threading.Thread.Sleep(3000);
+				int sent = System.Threading.Volatile.Read(ref requests);
+				hold.Set();
+				deadline = DateTime.Now.AddSeconds(30);
+				while (!Apartment.Root.GetObjects(FRZL_PERSON_DATA._Entity).Any() && DateTime.Now < deadline)
+					System.Threading.Thread.Sleep(100);
+
+				Assert.Equal(1, sent);
+				Assert.NotEmpty(Apartment.Root.GetObjects(FRZL_PERSON_DATA._Entity));
+			}
+			finally
+			{
+				hold.Set();
+				ProcessManager.Stop();
+				ProcessManager.Clear();
+				listener.Close();
+			}
+		}
+
 		[Fact]
 		public void ARecordBecomesAPersonDataRequestWithTheKeysTheSettingsChoose()
 		{

@@ -38,9 +38,10 @@ namespace Pooling
 
         protected virtual void ProcessItem(DataType packet)
         {
+            if (!FProcessing.TryAdd((KeyValueType)packet.PrimaryKey, 0))
+                return;
             try
             {
-                FProcessing.TryAdd((KeyValueType)packet.PrimaryKey, 0);
                 DeletePacket(packet);
                 return;
 

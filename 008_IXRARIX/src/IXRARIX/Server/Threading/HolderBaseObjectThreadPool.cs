@@ -32,11 +32,13 @@ namespace IXRARIX.Server.Threading
 
         protected virtual void Run(VT obj)
         {
+            // The key is added before the work runs and removed in finally, so it stays in
+            // PrimaryKeys only while the item is running, even if the work throws. An item whose
+            // key is already held is not run again.
+            if (!this.PrimaryKeys.TryAdd((KT)obj.PrimaryKey, 0))
+                return;
             try
             {
-                // The key is added before the work runs and removed in finally, so it stays in
-                // PrimaryKeys only while the item is running, even if the work throws.
-                this.PrimaryKeys.TryAdd((KT)obj.PrimaryKey, 0);
                 ThreadRun(obj);
             }
             catch (Exception ex)
