@@ -42,8 +42,8 @@ namespace PostponedDelete
 
             var related = new List<Guid>();
             // Computed on first use rather than here, so the settings dictionary can be filled
-            // with every rule before related rules are looked up. PublicationOnly lets concurrent
-            // callers each run the factory; only one result is kept.
+            // with every rule before related rules are looked up. ExecutionAndPublication lets only
+            // one caller run the factory; the others wait for its result.
             pathsByKind = new Lazy<Dictionary<int, List<Path>>>(() =>
             {
                 if (groups != null)
@@ -61,7 +61,7 @@ namespace PostponedDelete
                 }
 
                 return BuildPaths(Runtime2.ahq.iqx(Runtime2.dzu.snl(entity)), settings);
-            }, LazyThreadSafetyMode.PublicationOnly);
+            }, LazyThreadSafetyMode.ExecutionAndPublication);
             // The same list instance the lazy factory fills, so relatedIds stays empty until
             // pathsByKind.Value has been read on this context.
             relatedIds = related;
@@ -128,7 +128,12 @@ namespace PostponedDelete
         /// </summary>
         private static Dictionary<int, List<Path>> BuildPaths(Guid id, ConcurrentDictionary<Guid, PostponedDeleteContext> settings)
         {
-            if (!settings.TryGetValue(id, out var context))
+            return BuildPaths(id, settings, new HashSet<Guid>());
+        }
+
+        private static Dictionary<int, List<Path>> BuildPaths(Guid id, ConcurrentDictionary<Guid, PostponedDeleteContext> settings, HashSet<Guid> visited)
+        {
+            if (!settings.TryGetValue(id, out var context) || !visited.Add(id))
             {
                 return new Dictionary<int, List<Path>>();
             }
@@ -149,7 +154,7 @@ namespace PostponedDelete
 
                     // Recurses into the related rule, so chains of related rules are joined
                     // transitively.
-                    foreach (var child in BuildPaths(parent.entityId, settings))
+                    foreach (var child in BuildPaths(parent.entityId, settings, visited))
                     {
                         if (!result.TryGetValue(child.Key, out var paths))
                         {
@@ -159,7 +164,7 @@ namespace PostponedDelete
                             result.Add(child.Key, paths);
                         }
 
-                        if (own.Key.Equals(parent.kind))
+                        if (own.Key == Runtime2.amx.jnr(parent.kind))
                         {
                             // Every own prefix is joined with every child path: 2 prefixes and 3
                             // child paths append 6 paths.
@@ -182,6 +187,7 @@ namespace PostponedDelete
                 }
             }
 
+            visited.Remove(id);
             return result;
         }
     }

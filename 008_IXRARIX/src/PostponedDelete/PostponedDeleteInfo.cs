@@ -67,7 +67,7 @@ internal readonly struct PostponedDeleteInfo
 		var relatedIds = new List<Guid>();
 
 		// Built on first use, not here, because the other settings may not be in the dictionary
-		// yet. Only one result is published, even if threads race to build it.
+		// yet. Only one thread builds it; the others wait for its result.
 		_pathIndex = new Lazy<Dictionary<ModelEntity, List<Path>>>(() => {
 			if (dependencies != null)
 			{
@@ -85,7 +85,7 @@ internal readonly struct PostponedDeleteInfo
 			// Reads this setting back from the dictionary, so it returns an empty index until this
 			// struct is stored under its id.
 			return MergePaths(entity.ManagingMetadata.UniqueKey, settings);
-		}, LazyThreadSafetyMode.PublicationOnly);
+		}, LazyThreadSafetyMode.ExecutionAndPublication);
 
 		_relatedIds = relatedIds;
 
@@ -164,7 +164,13 @@ internal readonly struct PostponedDeleteInfo
 	private static Dictionary<ModelEntity, List<Path>> MergePaths(Guid entityId,
 		ConcurrentDictionary<Guid, PostponedDeleteInfo> settings)
 	{
-		if (!settings.TryGetValue(entityId, out var info))
+		return MergePaths(entityId, settings, new HashSet<Guid>());
+	}
+
+	private static Dictionary<ModelEntity, List<Path>> MergePaths(Guid entityId,
+		ConcurrentDictionary<Guid, PostponedDeleteInfo> settings, HashSet<Guid> visited)
+	{
+		if (!settings.TryGetValue(entityId, out var info) || !visited.Add(entityId))
 		{
 			return new Dictionary<ModelEntity, List<Path>>();
 		}
@@ -190,7 +196,7 @@ internal readonly struct PostponedDeleteInfo
 					continue;
 				}
 
-				foreach (var relatedPaths in MergePaths(related._entityId, settings))
+				foreach (var relatedPaths in MergePaths(related._entityId, settings, visited))
 				{
 					if (!merged.TryGetValue(relatedPaths.Key, out var target))
 					{
@@ -212,6 +218,7 @@ internal readonly struct PostponedDeleteInfo
 			}
 		}
 
+		visited.Remove(entityId);
 		return merged;
 	}
 }
