@@ -87,6 +87,9 @@ namespace PostponedDelete
             // RestoreState expects the "_settings" entry written by SaveState; the cast fails on a
             // missing key or a different type.
             pendingDeletes = (ConcurrentDictionary<Guid, PostponedDeleteSetting>)objectStorage["_settings"];
+            var restored = pendingDeletes;
+            pendingEntries = new Lazy<List<DeleteTriggerEntry>>(() =>
+                ConvertSettingsToObjectList(restored.Values), System.Threading.LazyThreadSafetyMode.PublicationOnly);
         }
 
         protected override void RegisterProcess()
@@ -191,14 +194,13 @@ namespace PostponedDelete
                             || CollectionTools.CompareOrdinalIgnoreCase(processName, "KERNEL_UPDATE"))
                         {
                             // Before insert or update, the name and parent trigger paths are
-                            // loaded and the entity is marked unmodified before it reaches the
-                            // kernel operation.
+                            // loaded and the resulting setting is kept for the Finally step.
                             POSTPONED_DELETE_ENTITY lastEnt = ent;
                             PropertyParameters pp = new PropertyParameters();
                             pp.Add(POSTPONED_DELETE_ENTITY.siaName);
                             pp.Add(POSTPONED_DELETE_ENTITY.siaParentTriggerPaths);
                             lastEnt.LoadProperties(pp);
-                            ent.IsModified = false;
+                            process.parameterCollection["PostponedDeleteSetting"] = new PostponedDeleteSetting(lastEnt);
                             return;
                         }
                         if (!CollectionTools.CompareOrdinalIgnoreCase(processName, "KERNEL_DELETE"))
