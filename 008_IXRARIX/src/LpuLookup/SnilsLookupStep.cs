@@ -37,12 +37,18 @@ namespace LpuLookup
             AppServices.SocketTransfer.Send(socket, request, request.Length, SocketFlags.None);
             int received = 0;
             AppServices.SocketTimeouts.SetReceiveTimeout(socket, 6000);
-            // Only one Receive is made into a 65536-byte buffer, so a reply longer than that or
-            // split across packets is cut at what arrived first.
+            // The reply is read through a 65536-byte buffer until the end code 28 arrives or the
+            // peer closes the connection, so a long or split reply is read whole.
             byte[] buffer = new byte[65536];
-            received = AppServices.SocketTransfer.Receive(socket, buffer, buffer.Length, SocketFlags.None);
-            // Decodes only the received byte count, using the same encoding as the request.
-            string response = AppServices.TextDecoder.GetString(AppServices.MessageEncoding.Get(), buffer, 0, received);
+            MemoryStream data = new MemoryStream();
+            while ((received = AppServices.SocketTransfer.Receive(socket, buffer, buffer.Length, SocketFlags.None)) > 0)
+            {
+                data.Write(buffer, 0, received);
+                if (AppServices.TextDecoder.GetString(AppServices.MessageEncoding.Get(), data.GetBuffer(), 0, (int)data.Length).Contains(AppServices.CharCodes.FromCode(28).ToString()))
+                    break;
+            }
+            // Decodes the bytes received, using the same encoding as the request.
+            string response = AppServices.TextDecoder.GetString(AppServices.MessageEncoding.Get(), data.GetBuffer(), 0, (int)data.Length);
             AppServices.SocketCloser.Close(socket);
             return response;
         }

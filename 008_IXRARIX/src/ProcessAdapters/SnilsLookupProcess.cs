@@ -50,15 +50,25 @@ namespace ProcessAdapters
 			int
 				received = 0;
 			Services2.ckf.pbk(socket, 6000);
-			// The reply is read in a single receive call into a 65536-byte buffer, so only the
-			// first 64 KB that arrive are decoded.
+			// The reply is read in chunks through a 65536-byte buffer until the end marker
+			// arrives or the connection is closed.
 			byte[]
 				buffer = new byte[65536];
-			received = Services2.ckj.b8529f091e1b400d9549d9cdc661cb4e(socket, buffer, buffer.Length, System.Net.Sockets.SocketFlags.None);
+			System.IO.MemoryStream
+				data = new System.IO.MemoryStream();
+			string
+				endMarker = Services2.ckh.pbo(28).ToString();
+			while ((received = Services2.ckj.b8529f091e1b400d9549d9cdc661cb4e(socket, buffer, buffer.Length, System.Net.Sockets.SocketFlags.None)) > 0)
+			{
+				data.Write(buffer, 0, received);
+				if (Services2.abe.iaa(
+				Services2.xy.hoz(), data.GetBuffer(), 0, (int)data.Length).Contains(endMarker))
+					break;
+			}
 			string
 				response =
 				Services2.abe.iaa(
-				Services2.xy.hoz(), buffer, 0, received);
+				Services2.xy.hoz(), data.GetBuffer(), 0, (int)data.Length);
 			// The socket is closed only on this success path; an exception from the send or
 			// receive skips this line.
 			Services2.ckk.pbv(socket);
