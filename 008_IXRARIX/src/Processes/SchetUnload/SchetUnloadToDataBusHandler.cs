@@ -189,7 +189,7 @@ namespace Processes.SchetUnload
                         // If two invoices produce the same file name, the second gets the current
                         // date-time added before its extension. Dictionary.Add would throw on the
                         // duplicate otherwise.
-                        if (content.ContainsKey(key))
+                        while (content.ContainsKey(key))
                         {
                             key = $"{Path.GetFileNameWithoutExtension(key)} - {ProcessUnloadHelper.CurrentDateTimeNow()}{Path.GetExtension(key)}";
                         }
