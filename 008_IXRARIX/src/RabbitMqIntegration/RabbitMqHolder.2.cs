@@ -530,13 +530,16 @@ namespace RabbitMqIntegration
         }
 
         /// <summary>
-        /// Publishes over its own new connection, copying only the host and credentials from
+        /// Publishes over its own new connection, copying the host, port, virtual host, TLS settings and credentials from
         /// Factory. Each outgoing message therefore opens and closes one connection.
         /// </summary>
         private void SendMQMessage(OutgoingMessage rmq, string routingKey, string header, string exchange, string replyTo, MessageMode op = MessageMode.Json)
         {
             ConnectionFactory cttql = new ConnectionFactory();
             cttql.HostName = Factory.HostName;
+            cttql.Port = Factory.Port;
+            cttql.VirtualHost = Factory.VirtualHost;
+            cttql.Ssl = Factory.Ssl;
             cttql.UserName = Factory.UserName;
             cttql.Password = Factory.Password;
             cttql.AutomaticRecoveryEnabled = true;

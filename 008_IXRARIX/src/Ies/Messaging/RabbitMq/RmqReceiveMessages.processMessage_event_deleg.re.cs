@@ -522,13 +522,16 @@ namespace Ies.Messaging.RabbitMq
 		}
 
 		/// <summary>
-		/// Opens a new connection and channel for every package, reusing the host name and
-		/// credentials of the polling factory.
+		/// Opens a new connection and channel for every package, reusing the host name, port, virtual
+		/// host, TLS settings and credentials of the polling factory.
 		/// </summary>
 		private void MakeRoute(OutboundMessage package, string routingKey, string correlationId, string exchange, string replyTo, PayloadFormat payloadFormat = PayloadFormat.Json)
 		{
 			RabbitMQ.Client.ConnectionFactory connectionFactory = new RabbitMQ.Client.ConnectionFactory();
 			connectionFactory.HostName = m_connectionFactory.HostName;
+			connectionFactory.Port = m_connectionFactory.Port;
+			connectionFactory.VirtualHost = m_connectionFactory.VirtualHost;
+			connectionFactory.Ssl = m_connectionFactory.Ssl;
 			connectionFactory.UserName = m_connectionFactory.UserName;
 			connectionFactory.Password = m_connectionFactory.Password;
 			connectionFactory.AutomaticRecoveryEnabled = true;
