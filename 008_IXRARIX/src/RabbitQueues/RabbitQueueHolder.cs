@@ -237,6 +237,8 @@ namespace RabbitQueues
 						{
 							// The write needs the writer lock because other callers read the same
 							// dictionary under reader locks.
+							if (queueDict.TryGetValue(command, out val) && val != 2)
+								return false;
 							queueDict[command] = 0;
 						}
 						finally
