@@ -37,8 +37,8 @@ namespace ReportNames
 			this.SecureHashTable();
 			try
 			{
-				// The key can match either raw or Base64-decoded, but the lookup below always uses
-				// the raw text.
+				// The key can match either raw or Base64-decoded, and the lookup below uses
+				// whichever form matched.
 				if (
 					this.ContainsKey(text) || 
 					this.ContainsKey(Cryptographer.DecodeBase64(text))
@@ -47,7 +47,7 @@ namespace ReportNames
 					GroupingItem item = 
 						(GroupingItem)Server.Instance.GetObject(
 							Cryptographer.GetMD5(
-								this[text].OwnerPath
+								this[this.ContainsKey(text) ? text : Cryptographer.DecodeBase64(text)].OwnerPath
 							)
 						);
 					MessageList messages = new MessageList();
