@@ -217,8 +217,11 @@ namespace ReportUnloadHandlers
                     else
                     {
                         // Items without grouping pass their condition to every report unchanged.
-                        // An item with no condition at all leaves condition null here.
-                        itemFilters.Add(grItem.GenericReportMainItem.ID, condition.ToString());
+                        // An item with no condition at all leaves condition null here and adds no filter.
+                        if (condition != null)
+                        {
+                            itemFilters.Add(grItem.GenericReportMainItem.ID, condition.ToString());
+                        }
                     }
                 }
 
