@@ -36,11 +36,21 @@ namespace Reporting.GenericReports
                 // application configuration.
                 ChannelFactory<IMsgService> cf = new ChannelFactory<IMsgService>("RaldaVia.MsgService");
 
-                GENERIC_REPORT result = GENERIC_REPORT.fromXml(cf.CreateChannel().process_central_server(new MsgRequest()
+                GENERIC_REPORT result;
+                try
                 {
-                    Name = "process_central_server",
-                    XML = generic_report.getXml(GENERIC_REPORT.Mode.Default)
-                }).Data, GENERIC_REPORT.Mode.Default);
+                    result = GENERIC_REPORT.fromXml(cf.CreateChannel().process_central_server(new MsgRequest()
+                    {
+                        Name = "process_central_server",
+                        XML = generic_report.getXml(GENERIC_REPORT.Mode.Default)
+                    }).Data, GENERIC_REPORT.Mode.Default);
+                    cf.Close();
+                }
+                catch
+                {
+                    cf.Abort();
+                    throw;
+                }
 
                 RaldaVia.Common.Process process = new RaldaVia.Common.Process("ViewGenericReportFromVCRS", result.getXml(GENERIC_REPORT.Mode.Default));
 
