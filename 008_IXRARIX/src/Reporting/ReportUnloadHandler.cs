@@ -145,6 +145,7 @@ namespace Reporting
                 if (greport != null && greport.Queries.Count > 0)
                 {
                     var queries = new List<ReportQuery>();
+                    var queryItems = new List<ReportQueryItem>();
                     var filters = new Hashtable();
                     IList<ActEntry> acts = new List<ActEntry>(greport.Form.Acts);
 
@@ -189,6 +190,7 @@ namespace Reporting
                             query.GroupColumns = columns;
                             query.SortColumns = columns;
                             queries.Add(query);
+                            queryItems.Add(item);
                         }
                         else
                         {
@@ -207,9 +209,9 @@ namespace Reporting
                     else
                     {
                         var rowFilters = new Dictionary<RowKey, Hashtable>();
-                        for (int index = 0; index < greport.Queries.Count; index++)
+                        for (int index = 0; index < queries.Count; index++)
                         {
-                            var item = (ReportQueryItem)greport.Queries[index];
+                            var item = queryItems[index];
                             var query = queries[index];
                             foreach (object[] row in query.Execute())
                             {
