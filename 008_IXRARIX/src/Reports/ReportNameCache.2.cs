@@ -33,8 +33,8 @@ namespace Reports {
         // Unknown ids, raw or normalized, skip evaluation and come back unchanged.
         if (base.ContainsKey(report_id) || base.ContainsKey(KeyHelper.NormalizeKey(report_id)))
         {
-          // The item is fetched by the raw id even when only the normalized key matched.
-          Lexem expression = ExpressionParser.Parse(TextHelper.Normalize(ReportNameFields.GetExpression(((EntityCacheAccessor<string, IXRARIX.Entities.REPORT_NAME>)this).GetItem(report_id))));
+          // The item is fetched by the raw id when it is a key, otherwise by the normalized key.
+          Lexem expression = ExpressionParser.Parse(TextHelper.Normalize(ReportNameFields.GetExpression(((EntityCacheAccessor<string, IXRARIX.Entities.REPORT_NAME>)this).GetItem(base.ContainsKey(report_id) ? report_id : KeyHelper.NormalizeKey(report_id)))));
           var evalContext = new EvaluationContext();
           LexemBinder.Bind(expression, evalContext);
           RenderContextSetup.SetEvaluationContext(context, evalContext);
