@@ -60,10 +60,10 @@ namespace Reports
             try
             {
                 // The raw text is tried first, then its canonical form. Find is called with the
-                // raw text either way.
+                // form that matched.
                 if (ContainsKey(expr) || ContainsKey(KeyTools.ToCanonical(expr)))
                 {
-                    Lexem lexem = ExpressionParser.Parse(StringTools.Normalize(((IEntityLookup<string, IXRARIX.Entities.REPORT_NAME>)this).Find(expr).EXPRESSION));
+                    Lexem lexem = ExpressionParser.Parse(StringTools.Normalize(((IEntityLookup<string, IXRARIX.Entities.REPORT_NAME>)this).Find(ContainsKey(expr) ? expr : KeyTools.ToCanonical(expr)).EXPRESSION));
                     QueryDefinition definition = new QueryDefinition();
                     // Default parameters are applied to the data before it is prepared, so the
                     // evaluation sees them.
