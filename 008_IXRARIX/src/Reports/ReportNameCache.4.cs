@@ -37,7 +37,7 @@ namespace Reports
         // unchanged.
         if (base.ContainsKey(value) || base.ContainsKey(Engine.KeyFormatter.Format(value)))
         {
-          var statment = (GEst.Expression.Lexem)Engine.ExpressionChecker.CheckExpression(Engine.TextConverter.Convert(Engine.EntityKeys.GetExpression(((LookupTable<string, E.REPORT_NAME>)this).Get(value))));
+          var statment = (GEst.Expression.Lexem)Engine.ExpressionChecker.CheckExpression(Engine.TextConverter.Convert(Engine.EntityKeys.GetExpression(((LookupTable<string, E.REPORT_NAME>)this).Get(base.ContainsKey(value) ? value : Engine.KeyFormatter.Format(value)))));
           ExpressionContext messages = new ExpressionContext();
           Engine.ExprExt.Bind(statment, messages);
           Engine.SessionContext.Attach(callContext, messages);
