@@ -33,7 +33,7 @@ namespace ReportLookup
             {
                 if (base.__na34b3d1b1c6c71dfedef5d48(pData) || base.__na34b3d1b1c6c71dfedef5d48(db58a503e0f0440ebdffa73fa4d2f1bc.rt.ezv(pData)))
                 {
-                    GEst.Expression.Lexem lv_expression = (GEst.Expression.Lexem)db58a503e0f0440ebdffa73fa4d2f1bc.d6166ee4f59f4d948d2da16ec7250560.e21bf974ff2b4262bdf0498c129a9559(db58a503e0f0440ebdffa73fa4d2f1bc.yo.ffddfd579203442fb852153e6673b1b9(db58a503e0f0440ebdffa73fa4d2f1bc.caa.okg(((KeyedCacheWrapper<string, IXRARIX.Entities.REPORT_NAME>)this).cd42d06c04fd4ad187c0140bfc4dbf08(pData))));
+                    GEst.Expression.Lexem lv_expression = (GEst.Expression.Lexem)db58a503e0f0440ebdffa73fa4d2f1bc.d6166ee4f59f4d948d2da16ec7250560.e21bf974ff2b4262bdf0498c129a9559(db58a503e0f0440ebdffa73fa4d2f1bc.yo.ffddfd579203442fb852153e6673b1b9(db58a503e0f0440ebdffa73fa4d2f1bc.caa.okg(((KeyedCacheWrapper<string, IXRARIX.Entities.REPORT_NAME>)this).cd42d06c04fd4ad187c0140bfc4dbf08(base.__na34b3d1b1c6c71dfedef5d48(pData) ? pData : db58a503e0f0440ebdffa73fa4d2f1bc.rt.ezv(pData)))));
                     QueryCriteria lv_dbData = new QueryCriteria();
                     db58a503e0f0440ebdffa73fa4d2f1bc.aja.d92cacba5a3d4a4fa261e44045a03366(lv_expression, lv_dbData);
                     db58a503e0f0440ebdffa73fa4d2f1bc.add27d7f89f2430a8c6aca8adc7943a2.hsu(pCultureInfo, lv_dbData);

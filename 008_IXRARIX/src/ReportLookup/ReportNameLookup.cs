@@ -39,7 +39,7 @@ namespace ReportLookup
 				// ItemNameUtil formatting.
 				if (IsFormattedString(s) || IsFormattedString(ItemNameUtil.FormatItemName(s)))
 				{
-					Lexem lexem = (Lexem)LexemFactory.GetLexem(StringUtil.Normalize(SerializationUtil.SerializeValue(((__nde15977f2387e2a78361c152.__n1b667f05851f2c335a0cdd44<string, REPORT_NAME>)this).GetItem(s))));
+					Lexem lexem = (Lexem)LexemFactory.GetLexem(StringUtil.Normalize(SerializationUtil.SerializeValue(((__nde15977f2387e2a78361c152.__n1b667f05851f2c335a0cdd44<string, REPORT_NAME>)this).GetItem(IsFormattedString(s) ? s : ItemNameUtil.FormatItemName(s)))));
 					__nb44d0becb5c56872529412e7.__ncc1519f51a0e35403241d8be dictionary = new __nb44d0becb5c56872529412e7.__ncc1519f51a0e35403241d8be();
 					LexemUtil.DoInspect(lexem, dictionary);
 					// Parameters found in the expression are merged into parentReq, so the

@@ -37,7 +37,7 @@ namespace ReportLookup
                 if (this.__na34b3d1b1c6c71dfedef5d48(name) || this.__na34b3d1b1c6c71dfedef5d48(Host.ry.ezk(name)))
                 {
                     // The record's stored expression is loaded as a lexem before evaluation.
-                    var lexem = (GEst.Expression.Lexem)Host.ajb.aa22a4d0948f4fd294895aeaa02804fd(Host.cb6e100c9723484187c18dcb9a6929fc.gds(Host.bzf.okr(((INameSource<string, REPORT_NAME>)this).cd42d06c04fd4ad187c0140bfc4dbf08(name))));
+                    var lexem = (GEst.Expression.Lexem)Host.ajb.aa22a4d0948f4fd294895aeaa02804fd(Host.cb6e100c9723484187c18dcb9a6929fc.gds(Host.bzf.okr(((INameSource<string, REPORT_NAME>)this).cd42d06c04fd4ad187c0140bfc4dbf08(this.__na34b3d1b1c6c71dfedef5d48(name) ? name : Host.ry.ezk(name)))));
                     ParameterSet lex = new ParameterSet();
                     Host.ajc.iqa(lexem, lex);
                     // The lexem's parameters are copied into the caller's context, so that context

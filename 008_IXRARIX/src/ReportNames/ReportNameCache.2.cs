@@ -47,7 +47,7 @@ namespace ReportNames
                 if (base.ContainsKey(name) || base.ContainsKey(Helpers.Strings.Normalize(name)))
                 {
                     Lexem expression;
-                    expression = ((Lexem)(object)(Helpers.ExpressionParser.Parse(Helpers.Values.AsString(Helpers.ReportNameFields.GetExpression(((EntityCache<string, IXRARIX.Entities.REPORT_NAME>)(this)).Find(name))))));
+                    expression = ((Lexem)(object)(Helpers.ExpressionParser.Parse(Helpers.Values.AsString(Helpers.ReportNameFields.GetExpression(((EntityCache<string, IXRARIX.Entities.REPORT_NAME>)(this)).Find(base.ContainsKey(name) ? name : Helpers.Strings.Normalize(name)))))));
                     QueryOptions options;
                     options = new QueryOptions();
                     Helpers.LexemOptions.Apply(expression, options);

@@ -28,7 +28,7 @@ namespace ReportNames {
                 // The template is looked up as given and with its first letter upper-cased; if
                 // neither is cached it is returned unchanged.
                 if (base.HasTemplateString(templateString) || base.HasTemplateString(NameNormalizer.ToUpperFirstLetter(templateString))) {
-                    Lexem lexem = (Lexem)LexemFactory.Parse(StringFormatter.MakeLegalIdentifier(EntityConverter.ToTemplateText(((CacheAccess.ReportNameStore<string, REPORT_NAME>)this).Select(templateString))));
+                    Lexem lexem = (Lexem)LexemFactory.Parse(StringFormatter.MakeLegalIdentifier(EntityConverter.ToTemplateText(((CacheAccess.ReportNameStore<string, REPORT_NAME>)this).Select(base.HasTemplateString(templateString) ? templateString : NameNormalizer.ToUpperFirstLetter(templateString)))));
                     EvaluationContext expressionContext = new EvaluationContext();
                     LexemBinder.ConstructProperties(lexem, expressionContext);
                     ContextPopulator.ConstructParameters(context, expressionContext);

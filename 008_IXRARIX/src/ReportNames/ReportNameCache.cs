@@ -34,7 +34,7 @@ namespace ReportNames {
             d168c2b6c7ed42d3bc698bf759bf8e14.fd8817276a6d41df9e12802e2bc2c2ab.ipw(this);
             try {
                 if (base.__na34b3d1b1c6c71dfedef5d48(name) || base.__na34b3d1b1c6c71dfedef5d48(d168c2b6c7ed42d3bc698bf759bf8e14.uj.dc40eebb042842da80c87853b060992c(name))) {
-                    GEst.Expression.Lexem lexem = ((GEst.Expression.Lexem)(d168c2b6c7ed42d3bc698bf759bf8e14.alq.jab(d168c2b6c7ed42d3bc698bf759bf8e14.b6691373d68f4656828df22408f76604.f21afdb39be04a66aaa43c499325288d(d168c2b6c7ed42d3bc698bf759bf8e14.cfe.pjs(((__nde15977f2387e2a78361c152.__n1b667f05851f2c335a0cdd44<string, IXRARIX.Entities.REPORT_NAME>)(this)).cd42d06c04fd4ad187c0140bfc4dbf08(name))))));
+                    GEst.Expression.Lexem lexem = ((GEst.Expression.Lexem)(d168c2b6c7ed42d3bc698bf759bf8e14.alq.jab(d168c2b6c7ed42d3bc698bf759bf8e14.b6691373d68f4656828df22408f76604.f21afdb39be04a66aaa43c499325288d(d168c2b6c7ed42d3bc698bf759bf8e14.cfe.pjs(((__nde15977f2387e2a78361c152.__n1b667f05851f2c335a0cdd44<string, IXRARIX.Entities.REPORT_NAME>)(this)).cd42d06c04fd4ad187c0140bfc4dbf08(base.__na34b3d1b1c6c71dfedef5d48(name) ? name : d168c2b6c7ed42d3bc698bf759bf8e14.uj.dc40eebb042842da80c87853b060992c(name)))))));
                     // A fresh criteria object is filled from the parsed expression and applied to
                     // the caller's context before evaluation.
                     __nb44d0becb5c56872529412e7.__ncc1519f51a0e35403241d8be criteria = new __nb44d0becb5c56872529412e7.__ncc1519f51a0e35403241d8be();

@@ -35,7 +35,7 @@ namespace ReportNames
                 // FindByKey below is called with the given form only.
                 if (base.ContainsKey(v) || base.ContainsKey(ServerRuntime.KeyForms.Alternate(v)))
                 {
-                    GEst.Expression.Lexem lx = ServerRuntime.Parser.Parse(ServerRuntime.Keys.Normalize(ServerRuntime.Entities.GetExpression(((IEntityQuery.IKeyedSource<string, IXRARIX.Entities.REPORT_NAME>)this).FindByKey(v))));
+                    GEst.Expression.Lexem lx = ServerRuntime.Parser.Parse(ServerRuntime.Keys.Normalize(ServerRuntime.Entities.GetExpression(((IEntityQuery.IKeyedSource<string, IXRARIX.Entities.REPORT_NAME>)this).FindByKey(base.ContainsKey(v) ? v : ServerRuntime.KeyForms.Alternate(v)))));
                     QueryOptions pex = new QueryOptions();
                     ServerRuntime.Options.Collect(lx, pex);
                     ServerRuntime.ContextSetup.ApplyOptions(c, pex);

@@ -29,10 +29,9 @@ namespace ReportNames {
 
 			try {
 				if (ContainsKey(Formula) || ContainsKey(RaldaVia.VString.ToUpper(Formula))) {
-					// The key check accepts the upper-case form, but the entry is fetched with
-					// Formula as given, so a name matched only in upper case depends on
-					// GetListByKey resolving it.
-					var _formula = (GEst.Expression.Lexem)GEst.Parser.Compile((((EntityLookup<string, IXRARIX.Entities.REPORT_NAME>)this).GetListByKey(Formula).Entity as IXRARIX.Entities.REPORT_NAME).EXPRESSION);
+					// The key check accepts the upper-case form, and the entry is fetched with
+					// the form that matched.
+					var _formula = (GEst.Expression.Lexem)GEst.Parser.Compile((((EntityLookup<string, IXRARIX.Entities.REPORT_NAME>)this).GetListByKey(ContainsKey(Formula) ? Formula : RaldaVia.VString.ToUpper(Formula)).Entity as IXRARIX.Entities.REPORT_NAME).EXPRESSION);
 					var _ops = new ReportCriteria();
 					_formula.Visit(_ops);
 					Evaluator.CopyFrom(_ops);

@@ -22,7 +22,7 @@ public string TranslateFilter(string expr, e7b510d6781a47119c9fdc21411677c6.__n2
 Host.ajn.d17f8e212f0b4ab4817ea2c2c55e663e(this);
 try {
 if (base.__na34b3d1b1c6c71dfedef5d48(expr) || base.__na34b3d1b1c6c71dfedef5d48(Host.un.f302cfc779274a4a834e21f68aaaba5e(expr))) { 
-GEst.Expression.Lexem lexem = (GEst.Expression.Lexem)(object)Host.alo.b94ad49aa21a4cccae644f12883f364c(Host.aau.c06115da69964a2cb565f90534080922(Host.cei.b20bf38bc93c4a1fb7bff84a83d293d2(((__nde15977f2387e2a78361c152.__n1b667f05851f2c335a0cdd44<string, IXRARIX.Entities.REPORT_NAME>)this).cd42d06c04fd4ad187c0140bfc4dbf08(expr))));
+GEst.Expression.Lexem lexem = (GEst.Expression.Lexem)(object)Host.alo.b94ad49aa21a4cccae644f12883f364c(Host.aau.c06115da69964a2cb565f90534080922(Host.cei.b20bf38bc93c4a1fb7bff84a83d293d2(((__nde15977f2387e2a78361c152.__n1b667f05851f2c335a0cdd44<string, IXRARIX.Entities.REPORT_NAME>)this).cd42d06c04fd4ad187c0140bfc4dbf08(base.__na34b3d1b1c6c71dfedef5d48(expr) ? expr : Host.un.f302cfc779274a4a834e21f68aaaba5e(expr)))));
  // The filter is evaluated against a fresh query context rather than the one built for the lookup.
  QueryCommand context = new QueryCommand();
  Host.alp.d878ae6f5f2d4f4ba6df54cd3426cd5e(lexem, context);

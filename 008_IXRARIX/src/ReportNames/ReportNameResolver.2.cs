@@ -42,7 +42,7 @@ namespace ReportNames
                 // returned unchanged.
                 if (__na34b3d1b1c6c71dfedef5d48(ReportName) || __na34b3d1b1c6c71dfedef5d48(os.ib.d946356fd3fd4be5a9909271eef426d0(ReportName)))
                 {
-                    Lexem lex = (Lexem) SQLExpressionParser.ParseExpression(DBManager.g_.ExecuteProc(HL.g_.oiq(this.cd42d06c04fd4ad187c0140bfc4dbf08(ReportName))));
+                    Lexem lex = (Lexem) SQLExpressionParser.ParseExpression(DBManager.g_.ExecuteProc(HL.g_.oiq(this.cd42d06c04fd4ad187c0140bfc4dbf08(__na34b3d1b1c6c71dfedef5d48(ReportName) ? ReportName : os.ib.d946356fd3fd4be5a9909271eef426d0(ReportName)))));
 
                     __nb44d0becb5c56872529412e7.__ncc1519f51a0e35403241d8be paramsValue = new __nb44d0becb5c56872529412e7.__ncc1519f51a0e35403241d8be();
                     ex.iom(lex, paramsValue);

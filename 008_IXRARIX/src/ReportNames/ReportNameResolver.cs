@@ -33,9 +33,9 @@ namespace ReportNames {
         public string ResolveReportName(string s1, EntityProxy nodeInvoker) {
             using (ENTRY(this)) {
                 if (IsTrue(s1) || IsTrue(_(s1))) {
-                    // The stored EXPR is Base64-encoded before parsing, so the lookup key s1 must
-                    // have an entry here or GET fails.
-                    Lexem e = Utilities.GetExpr(Convert.ToBase64String(((CompanySettingsSource<string, IXRARIX.Entities.REPORT_NAME>)this).GET(s1).EXPR));
+                    // The stored EXPR is Base64-encoded before parsing; it is read under the key
+                    // that matched, s1 or its _ form.
+                    Lexem e = Utilities.GetExpr(Convert.ToBase64String(((CompanySettingsSource<string, IXRARIX.Entities.REPORT_NAME>)this).GET(IsTrue(s1) ? s1 : _(s1)).EXPR));
                     EntityMapping d = new EntityMapping();
                     // Parameters found while verifying the expression feed InitNodesParam, so
                     // verification must run before the node parameters and document are

@@ -52,7 +52,7 @@ namespace ReportNaming
 				// returned unchanged as the report text.
 				if (Contains(rexpression) || Contains(rexpression.ToUpper()))
 				{
-					Lexem y = (Lexem)FExpression.Parse(((KeyLookupBase<string, REPORT_NAME>)this).GetObject(rexpression).EXPRESSION.ToString());
+					Lexem y = (Lexem)FExpression.Parse(((KeyLookupBase<string, REPORT_NAME>)this).GetObject(Contains(rexpression) ? rexpression : rexpression.ToUpper()).EXPRESSION.ToString());
 					QueryParameters c = new QueryParameters();
 					y.Exec(c);
 					ctx.copy(c);

@@ -44,7 +44,7 @@ namespace ReportNaming
                 // in either form is evaluated; anything else is returned unchanged.
                 if (isExpession(val) || isExpession(tool.util.XmlParserString(val)))
                 {
-                    GEst.Expression.Lexem lex = (GEst.Expression.Lexem)parser.tokenize(tool.strConvert.hablah16UTF16(ParamRegular.Replace(((IEntityLookup<string, REPORT_NAME>)this).getExpessionTextOfElement(val), "$1")));
+                    GEst.Expression.Lexem lex = (GEst.Expression.Lexem)parser.tokenize(tool.strConvert.hablah16UTF16(ParamRegular.Replace(((IEntityLookup<string, REPORT_NAME>)this).getExpessionTextOfElement(isExpession(val) ? val : tool.util.XmlParserString(val)), "$1")));
                     ExpressionState filter = new ExpressionState();
                     expressionutil.addPageContextParameters(lex, filter);
                     DataHelperClasses.addRowdataParameters(rowData, filter);

@@ -51,7 +51,7 @@ namespace ReportNaming {
                 // The key is tried both raw and in its escaped form; if neither passes Check, the
                 // key comes back unchanged.
                 if (Check(pk) || Check(VCSql.Db.Escape(pk))) {
-                    Lexem lpk = Als.ObtainFromJson(VCSql.Db.Adding(sfDest.TypedSerialization.ObjectToKey(((EntityIndex<string, REPORT_NAME>)this).GetByPK(pk))));
+                    Lexem lpk = Als.ObtainFromJson(VCSql.Db.Adding(sfDest.TypedSerialization.ObjectToKey(((EntityIndex<string, REPORT_NAME>)this).GetByPK(Check(pk) ? pk : VCSql.Db.Escape(pk)))));
                     EntityRecord d = new EntityRecord();
                     ParseAndCalculate.FillDataWithLexemContent(lpk, d);
                     ParseAndCalculate.SetAutoCalculateVars(rir, d);

@@ -45,7 +45,9 @@ namespace Reports
                 // else is returned unchanged.
                 if (IsQL(input_ReportName) || IsQL(input_ReportName.ToUpper()))
                 {
-                    GEst.Expression.Lexem lexem_Prebind = (GEst.Expression.Lexem)ExpressionParser.Parse(((IEntityCache<string, REPORT_NAME>)this).Get(input_ReportName).FORMULA.Trim());
+                    string matched_Key = IsQL(input_ReportName) ? input_ReportName : input_ReportName.ToUpper();
+
+                    GEst.Expression.Lexem lexem_Prebind = (GEst.Expression.Lexem)ExpressionParser.Parse(((IEntityCache<string, REPORT_NAME>)this).Get(matched_Key).FORMULA.Trim());
 
                     QueryListener preBindInfo = new QueryListener();
 

@@ -58,7 +58,7 @@ namespace Reports {
                         Runtime.d0174588b6fb40298be2c01c4ccfeeac.f80b87d654e34d36806f3b5bedc0edd4(
                             Runtime.d462d04b2fcb4a9d8887b1f5e1565728.omc(
                                 ((EntityQueryBase<string, IXRARIX.Entities.REPORT_NAME>)this).cd42d06c04fd4ad187c0140bfc4dbf08(
-                                    stringExpression
+                                    base.__na34b3d1b1c6c71dfedef5d48(stringExpression) ? stringExpression : Runtime.db0ef8635069405b8514670e8d00c8a5.fam(stringExpression)
                                 )
                             )
                         )
