@@ -40,11 +40,11 @@ namespace Reports.Resolution
             BeginDictRequest();
             try
             {
-                // A hit on CompatKey alone still indexes this[LexemText], so the lookup below uses
-                // the raw text either way.
+                // A hit on CompatKey alone indexes this[CompatKey(LexemText)], so the lookup below
+                // uses whichever key matched.
                 if (ContainsKey(LexemText) || ContainsKey(ReportNameResolver.CompatKey(LexemText)))
                 {
-                    var Expr = (Lexem)GPath.Parser.Parse(Trim(this[LexemText].NAME));
+                    var Expr = (Lexem)GPath.Parser.Parse(Trim(this[ContainsKey(LexemText) ? LexemText : ReportNameResolver.CompatKey(LexemText)].NAME));
                     QueryRequirement qr = new QueryRequirement();
                     GPath.Applicator.Apply(Expr, qr);
                     // Contexts must be initialised from the expression's requirements before
