@@ -85,9 +85,9 @@ namespace SchetActProcessing
 
                     if (reCreateActFileWithoutName)
                     {
-                        // When the act is recreated without a name, the file is named after the
-                        // entity type Guid and this name is passed to the query.
-                        actFileName = System.IO.Path.GetFileNameWithoutExtension(schetEnt.LogEntityType.Guid.GetString()) + ".xml";
+                        // When the act is recreated without a name, the file keeps the name of the
+                        // existing act file and this name is passed to the query.
+                        actFileName = System.IO.Path.GetFileNameWithoutExtension(Convert.ToString(schetEnt.GetValue(new Path(new ExpressionCore.PathSegment[] { SCHET.silSchetActFile, FILE.siaName })))) + ".xml";
                         schetActFLs = DBManager.GetClobFLAsFL(schetEnt, spGetSchetOmsXml, actFileName);
                     }
                     else
