@@ -130,11 +130,12 @@ namespace Billing
                         // as when two extra rows share a prefix.
                         System.Collections.Generic.Dictionary<string, byte[]> files = new System.Collections.Generic.Dictionary<string, byte[]>();
 
-                        System.Text.StringBuilder actBuilder = new System.Text.StringBuilder();
+                        System.IO.MemoryStream actBuilder = new System.IO.MemoryStream();
 
                         System.Xml.XmlWriterSettings actSettings = new System.Xml.XmlWriterSettings();
 
                         AppServices.XmlSettingsIndent.SetIndent(actSettings, true);
+                        AppServices.XmlSettingsEncoding.SetEncoding(actSettings, AppServices.CodePages.GetEncoding(1251));
 
                         System.Xml.XmlWriter actWriter = AppServices.XmlWriters.Create(actBuilder, actSettings);
                         try
@@ -149,10 +150,9 @@ namespace Billing
                             }
                         }
 
-                        // The text is turned into Windows-1251 bytes after VersionFormatter has
-                        // processed the builder's text. The same encoding is used for every file
-                        // in this method.
-                        byte[] actBytes = AppServices.EncodingBytes.GetBytes(AppServices.EncodingLookup.GetEncoding("Windows-1251"), AppServices.VersionFormatter.Format(actBuilder));
+                        // The writer gives Windows-1251 bytes, and its declaration names that
+                        // encoding. The same encoding is used for every file in this method.
+                        byte[] actBytes = actBuilder.ToArray();
 
                         // With isZipActFile, files go into the archive, and the archive alone is
                         // added to files at the end. Without it, each file is returned on its own
@@ -207,11 +207,12 @@ namespace Billing
                                         {
                                             AppServices.XmlReaderLoader.Load(moreDocument, moreXmlReader);
 
-                                            System.Text.StringBuilder moreBuilder = new System.Text.StringBuilder();
+                                            System.IO.MemoryStream moreBuilder = new System.IO.MemoryStream();
 
                                             System.Xml.XmlWriterSettings moreSettings = new System.Xml.XmlWriterSettings();
 
                                             AppServices.XmlSettingsIndent.SetIndent(moreSettings, true);
+                                            AppServices.XmlSettingsEncoding.SetEncoding(moreSettings, AppServices.CodePages.GetEncoding(1251));
 
                                             System.Xml.XmlWriter moreWriter = AppServices.XmlWriters.Create(moreBuilder, moreSettings);
                                             try
@@ -228,7 +229,7 @@ namespace Billing
 
                                             string moreName = AppServices.TextFormatter.Format("{0}{1}.XML", prefix, baseName);
 
-                                            byte[] moreBytes = AppServices.EncodingBytes.GetBytes(AppServices.EncodingLookup.GetEncoding("Windows-1251"), AppServices.VersionFormatter.Format(moreBuilder));
+                                            byte[] moreBytes = moreBuilder.ToArray();
 
                                             if (isZipActFile)
                                             {
@@ -344,11 +345,12 @@ namespace Billing
 
                         System.Collections.Generic.Dictionary<string, byte[]> result = new System.Collections.Generic.Dictionary<string, byte[]>();
 
-                        System.Text.StringBuilder documentBuilder = new System.Text.StringBuilder();
+                        System.IO.MemoryStream documentBuilder = new System.IO.MemoryStream();
 
                         System.Xml.XmlWriterSettings documentSettings = new System.Xml.XmlWriterSettings();
 
                         AppServices.XmlSettingsIndent.SetIndent(documentSettings, true);
+                        AppServices.XmlSettingsEncoding.SetEncoding(documentSettings, AppServices.CodePages.GetEncoding(1251));
 
                         System.Xml.XmlWriter documentWriter = AppServices.XmlWriters.Create(documentBuilder, documentSettings);
                         try
@@ -423,7 +425,7 @@ namespace Billing
                             // The main document is added after the final name is known, so the
                             // file and the archive both follow the name from
                             // sp_GetOuterFilenameBySchet.
-                            byte[] documentBytes = AppServices.EncodingBytes.GetBytes(AppServices.EncodingLookup.GetEncoding("Windows-1251"), AppServices.VersionFormatter.Format(documentBuilder));
+                            byte[] documentBytes = documentBuilder.ToArray();
                             if (isZipActFile)
                             {
                                 Export.ExportFile documentFile = new Export.ExportFile();
@@ -471,10 +473,11 @@ namespace Billing
                                                 try
                                                 {
                                                     AppServices.XmlReaderLoader.Load(extraDocument, extraXmlReader);
-                                                    System.Text.StringBuilder extraBuilder = new System.Text.StringBuilder();
+                                                    System.IO.MemoryStream extraBuilder = new System.IO.MemoryStream();
                                                     System.Xml.XmlWriterSettings extraSettings = new System.Xml.XmlWriterSettings();
 
                                                     AppServices.XmlSettingsIndent.SetIndent(extraSettings, true);
+                                                    AppServices.XmlSettingsEncoding.SetEncoding(extraSettings, AppServices.CodePages.GetEncoding(1251));
                                                     System.Xml.XmlWriter extraWriter = AppServices.XmlWriters.Create(extraBuilder, extraSettings);
                                                     try
                                                     {
@@ -488,7 +491,7 @@ namespace Billing
                                                         }
                                                     }
                                                     string extraName = AppServices.TextFormatter.Format("{0}{1}.XML", extraPrefix, AppServices.PathNames.GetFileNameWithoutExtension(AppServices.TextConverter.ToText(AppServices.FileNames.GetName(AppServices.ActFiles.GetActFile(account)))));
-                                                    byte[] extraBytes = AppServices.EncodingBytes.GetBytes(AppServices.EncodingLookup.GetEncoding("Windows-1251"), AppServices.VersionFormatter.Format(extraBuilder));
+                                                    byte[] extraBytes = extraBuilder.ToArray();
                                                     if (isZipActFile)
                                                     {
                                                         Export.ExportFile extraFile = new Export.ExportFile();
@@ -607,6 +610,8 @@ namespace Billing
                             // the returned FileName. Later rows do not change it.
                             bool isFirstEntry = true;
 
+                            string signBaseName = signFileName;
+
                             Packaging.FileSet signPackage = new Packaging.FileSet();
 
                             System.Data.IDataReader signReader = (System.Data.IDataReader)AppServices.ReaderExecutor.Execute(signCommand, DataReading.ReaderBehavior.Default, AppServices.ExecutionSettings.GetDefault(), null);
@@ -618,15 +623,14 @@ namespace Billing
 
                                     // A prefix longer than one character is used as the whole
                                     // entry name. A prefix of one character or less is joined to
-                                    // the part of signFileName that TextParts.Substring gives for
-                                    // 1, plus ".xml". Because signFileName is replaced on the
-                                    // first row, later short prefixes build on the first entry's
-                                    // name rather than on the ".sig" name.
+                                    // the part of the ".sig" name (signBaseName) that
+                                    // TextParts.Substring gives for 1, plus ".xml", for every row,
+                                    // although signFileName is replaced on the first row.
                                     string entryPrefix = (string)AppServices.ReaderValues.GetValue(signReader, 0);
                                     string entryXml = (string)AppServices.ReaderValues.GetValue(signReader, 1);
                                     // Casting a null prefix to string gives null. GetLength may
                                     // then receive null.
-                                    string entryName = AppServices.TextLengths.GetLength(entryPrefix) > 1 ? entryPrefix : AppServices.TextFormatter.Format("{0}{1}.xml", entryPrefix, AppServices.TextParts.Substring(signFileName, 1));
+                                    string entryName = AppServices.TextLengths.GetLength(entryPrefix) > 1 ? entryPrefix : AppServices.TextFormatter.Format("{0}{1}.xml", entryPrefix, AppServices.TextParts.Substring(signBaseName, 1));
 
                                     if (isFirstEntry)
                                     {
@@ -640,13 +644,13 @@ namespace Billing
                                     // Malformed XML throws and stops the whole package.
                                     AppServices.XmlTextLoader.LoadXml(entryDocument, entryXml);
 
-                                    System.Text.StringBuilder entryBuilder = new System.Text.StringBuilder();
+                                    System.IO.MemoryStream entryBuilder = new System.IO.MemoryStream();
 
                                     System.Xml.XmlWriterSettings entrySettings = new System.Xml.XmlWriterSettings();
 
                                     AppServices.XmlSettingsIndent.SetIndent(entrySettings, true);
-                                    // Windows-1251 is set on the writer settings as well as used
-                                    // for the final bytes.
+                                    // Windows-1251 is set on the writer settings, so the bytes
+                                    // and the declaration share it.
                                     AppServices.XmlSettingsEncoding.SetEncoding(entrySettings, AppServices.CodePages.GetEncoding(1251));
 
                                     System.Xml.XmlWriter entryWriter = AppServices.XmlWriters.Create(entryBuilder, entrySettings);
@@ -664,7 +668,7 @@ namespace Billing
                                     Export.ExportFile entryFile = new Export.ExportFile();
 
                                     entryFile.FileName = entryName;
-                                    entryFile.Content = AppServices.EncodingBytes.GetBytes(AppServices.EncodingLookup.GetEncoding("Windows-1251"), AppServices.VersionFormatter.Format(entryBuilder));
+                                    entryFile.Content = entryBuilder.ToArray();
 
                                     AppServices.FileSetFiles.GetFiles(signPackage).Add(entryFile);
                                 }

@@ -97,14 +97,14 @@ namespace SchetActs
 
                         Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 
-                        StringBuilder actBuilder = new StringBuilder();
+                        MemoryStream actStream = new MemoryStream();
 
-                        using (System.Xml.XmlWriter actWriter = System.Xml.XmlWriter.Create(actBuilder, new System.Xml.XmlWriterSettings { Indent = true }))
+                        using (System.Xml.XmlWriter actWriter = System.Xml.XmlWriter.Create(actStream, new System.Xml.XmlWriterSettings { Indent = true, Encoding = Encoding.GetEncoding("Windows-1251") }))
                         {
                             actDocument.Save(actWriter);
                         }
 
-                        byte[] actData = Encoding.GetEncoding("Windows-1251").GetBytes(actBuilder.ToString());
+                        byte[] actData = actStream.ToArray();
 
                         if (isZipActFile)
                         {
@@ -141,15 +141,15 @@ namespace SchetActs
                                         {
                                             moreDocument.Load(moreXmlReader);
 
-                                            StringBuilder moreBuilder = new StringBuilder();
+                                            MemoryStream moreBuilder = new MemoryStream();
 
-                                            using (System.Xml.XmlWriter moreWriter = System.Xml.XmlWriter.Create(moreBuilder, new System.Xml.XmlWriterSettings { Indent = true }))
+                                            using (System.Xml.XmlWriter moreWriter = System.Xml.XmlWriter.Create(moreBuilder, new System.Xml.XmlWriterSettings { Indent = true, Encoding = Encoding.GetEncoding("Windows-1251") }))
                                             {
                                                 moreDocument.Save(moreWriter);
                                             }
 
                                             string moreFileName = string.Format("{0}{1}.XML", prefix, baseName);
-                                            byte[] moreData = Encoding.GetEncoding("Windows-1251").GetBytes(moreBuilder.ToString());
+                                            byte[] moreData = moreBuilder.ToArray();
 
                                             if (isZipActFile)
                                             {
@@ -199,9 +199,9 @@ namespace SchetActs
 
                     Dictionary<string, byte[]> outFiles = new Dictionary<string, byte[]>();
 
-                    StringBuilder outBuilder = new StringBuilder();
+                    MemoryStream outBuilder = new MemoryStream();
 
-                    using (System.Xml.XmlWriter outWriter = System.Xml.XmlWriter.Create(outBuilder, new System.Xml.XmlWriterSettings { Indent = true }))
+                    using (System.Xml.XmlWriter outWriter = System.Xml.XmlWriter.Create(outBuilder, new System.Xml.XmlWriterSettings { Indent = true, Encoding = Encoding.GetEncoding("Windows-1251") }))
                     {
                         actDocument.Save(outWriter);
                     }
@@ -230,7 +230,7 @@ namespace SchetActs
                         }
                     }
 
-                    byte[] outData = Encoding.GetEncoding("Windows-1251").GetBytes(outBuilder.ToString());
+                    byte[] outData = outBuilder.ToArray();
 
                     if (isZipActFile)
                     {
@@ -269,15 +269,15 @@ namespace SchetActs
                                         {
                                             moreDocument.Load(moreXmlReader);
 
-                                            StringBuilder moreBuilder = new StringBuilder();
+                                            MemoryStream moreBuilder = new MemoryStream();
 
-                                            using (System.Xml.XmlWriter moreWriter = System.Xml.XmlWriter.Create(moreBuilder, new System.Xml.XmlWriterSettings { Indent = true }))
+                                            using (System.Xml.XmlWriter moreWriter = System.Xml.XmlWriter.Create(moreBuilder, new System.Xml.XmlWriterSettings { Indent = true, Encoding = Encoding.GetEncoding("Windows-1251") }))
                                             {
                                                 moreDocument.Save(moreWriter);
                                             }
 
                                             string moreFileName = string.Format("{0}{1}.XML", prefix, System.IO.Path.GetFileNameWithoutExtension(schet.SchetFile.Name.Trim()));
-                                            byte[] moreData = Encoding.GetEncoding("Windows-1251").GetBytes(moreBuilder.ToString());
+                                            byte[] moreData = moreBuilder.ToArray();
 
                                             if (isZipActFile)
                                             {
@@ -348,6 +348,8 @@ namespace SchetActs
 
                             bool isFirst = true;
 
+                            string signBaseName = signFileName;
+
                             ArchiveEntryList signArchive = new ArchiveEntryList();
 
                             using (IDataReader signReader = (IDataReader)DbExecutor.ExecuteReader(signCommand, DataAccess.CommandBehavior.Default, DbExecutor.DefaultOptions, null))
@@ -357,7 +359,7 @@ namespace SchetActs
                                     string name = (string)signReader.GetValue(0);
                                     string xml = (string)signReader.GetValue(1);
 
-                                    string entryName = name.Length > 1 ? name : string.Format("{0}{1}.xml", name, signFileName.Substring(1));
+                                    string entryName = name.Length > 1 ? name : string.Format("{0}{1}.xml", name, signBaseName.Substring(1));
 
                                     if (isFirst)
                                     {
@@ -368,14 +370,14 @@ namespace SchetActs
                                     XmlDocument entryDocument = new XmlDocument();
                                     entryDocument.LoadXml(xml);
 
-                                    StringBuilder entryBuilder = new StringBuilder();
+                                    MemoryStream entryStream = new MemoryStream();
 
-                                    using (System.Xml.XmlWriter entryWriter = System.Xml.XmlWriter.Create(entryBuilder, new System.Xml.XmlWriterSettings { Indent = true, Encoding = Encoding.GetEncoding(1251) }))
+                                    using (System.Xml.XmlWriter entryWriter = System.Xml.XmlWriter.Create(entryStream, new System.Xml.XmlWriterSettings { Indent = true, Encoding = Encoding.GetEncoding(1251) }))
                                     {
                                         entryDocument.Save(entryWriter);
                                     }
 
-                                    signArchive.Files.Add(new ExportFile(entryName, Encoding.GetEncoding("Windows-1251").GetBytes(entryBuilder.ToString())));
+                                    signArchive.Files.Add(new ExportFile(entryName, entryStream.ToArray()));
                                 }
                             }
 
