@@ -103,8 +103,8 @@ namespace SchetIdentification {
                     // matches. Otherwise the request ends without any action.
                     if (isHasZapQuery.Execute().Count > 0)
                     {
-                      FomsProcessMessagePack(searchCondition, Convert.ToInt32(settings.HANDLING_SCHET), false, false);
-                      if (Convert.ToInt32(settings.HANDLING_SCHET_STOMA) == 3) { createPackageByXml(searchCondition, null, false); } 
+                      FOMS_MESSAGE_PACK package = FomsProcessMessagePack(searchCondition, Convert.ToInt32(settings.HANDLING_SCHET), false, false) as FOMS_MESSAGE_PACK;
+                      if (Convert.ToInt32(settings.HANDLING_SCHET_STOMA) == 3) { createPackageByXml(searchCondition, package, false); } 
                       StartIdentification(sender, null, null);
                     return;
                     } 
@@ -112,7 +112,7 @@ namespace SchetIdentification {
                 else
                 {
                     Guid outPath = new Guid(process.GetParameterValue("OutPath").ToString());
-                    string routingKey = process.GetParameterValue("RoutingKey").ToString();
+                    string routingKey = process.GetParameterValue("RoutingKey")?.ToString();
                     FOLDER_QUEUE foldQueue = settings.GetFolderQueueForPath(outPath) as FOLDER_QUEUE;
                     // If HANDLING_SCHET_STOMA is null or 0, package generation is skipped and the
                     // invoice goes straight to expertise and result sending.
@@ -170,7 +170,7 @@ namespace SchetIdentification {
                     {
                         ProcessManager.StartProcess(new RaldaVia.Common.Process("ExpertiseSchet", sender));
                     }
-                    sendSchetResultStoma(sender, Convert.ToBoolean(foldQueue.CONSTANTA), outPath);
+                    if (foldQueue != null) { sendSchetResultStoma(sender, Convert.ToBoolean(foldQueue.CONSTANTA), outPath); }
                     return;
                 }
             } 
@@ -383,6 +383,21 @@ namespace SchetIdentification {
             moDebugManager.LoadObject(p.Sender);
 
             StartIdentification(p.Sender, p.OutQueue, p.RoutingKey);
+            }
+            catch(Exception e)
+            {
+                Logger.WriteError(e.ToString());
+                try
+                {
+                    var failed = ((ThreadContext)state).Sender;
+                    failed.Status.Value = 5;
+                    moDebugManager.UpdateObject(failed);
+                    SetLoadHistoryError(failed.GetID(), e.ToString());
+                }
+                catch(Exception e2)
+                {
+                    Logger.WriteError(e2.ToString());
+                }
             }
             finally
             {
