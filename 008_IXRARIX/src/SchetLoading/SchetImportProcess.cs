@@ -65,9 +65,9 @@ namespace SchetLoading
 
                         foreach (UPDATE_CRITERIA criteria in companySettings.GetUPDATE_CRITERIAList())
                         {
-                            // Rules are picked by comparing the rule's record type as text with
-                            // the invoice key text.
-                            if (Convert.ToInt32(criteria.sichRecType).ToString().Equals(schetUID))
+                            // Rules are picked by comparing the rule's record type with the
+                            // record type of the processed object.
+                            if (Convert.ToInt32(criteria.sichRecType) == Convert.ToInt32(objectSchet.ТипТаблицыОбъектаОбработки))
                             {
                                 found = true;
                                 // A missing element gives a null value, and the condition then
