@@ -294,7 +294,7 @@ namespace SmoUnloadProcesses
                            throw new Exception("Акт с дополнительными суммами не должен выгружаться");
                         }
 
-                        var name1 = $"A{enumSchet.FILENAME.GetFormattedString()}";
+                        var name1 = $"A{enumSchet.FILENAME?.GetFormattedString()}";
 
                         // The act archive is nested inside the package under "A" plus FILENAME.
                         unSettings.zipSettings.Files.Add(new PackageFile($"{name1}.zip", acts.First().Value));

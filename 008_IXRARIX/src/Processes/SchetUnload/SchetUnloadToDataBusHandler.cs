@@ -291,9 +291,9 @@ namespace Processes.SchetUnload
                             throw new Exception("Акт с дополнительными суммами не должен выгружаться");
                         }
 
-                        // The act archive name uses FILENAME.Trim() without the null check used
-                        // above, so a null FILENAME throws here.
-                        request.Archive.Files.Add(new FileAttachment($"A{item.FILENAME.Trim()}.zip", actContent.First().Value));
+                        // The act archive name uses FILENAME, which the checks above allow to be
+                        // null; a null FILENAME gives the name "A.zip".
+                        request.Archive.Files.Add(new FileAttachment($"A{item.FILENAME?.Trim()}.zip", actContent.First().Value));
                         request.Archive.Files.Add(new FileAttachment(Path.GetFileNameWithoutExtension(actContent.First().Key) + ".xls",
                                 item.StringValue("SCHET_ACT_MEK")));
                         request.Archive.Files.Add(new FileAttachment("PersSchet.xls", item.StringValue("SchetReeMain")));
