@@ -48,7 +48,7 @@ namespace SmoUnloadProcesses
                         Database.SetConnection(dc, conn);
                         Command.SetOwner(dc, EntityManager.Connection);
                         Command.SetCommandType(dc, CommandType.StoredProcedure);
-                        Database.SetCommandText(dc, "sp_GetSchetOmsXml");
+                        Database.SetCommandText(dc, Command.ReplaceName(SpReplaceProcessor.Instance, "sp_GetSchetOmsXml"));
                         Database.AddParameter(dc.Parameters, DbEntity.NameOfParameter(EntityManager.Connection, "SchetID"), schet.SchetID);
                         var data_reder = (IDataReader)dc.ExecuteReader(CommandBehavior2.Default, EntityManager.GetSchemaName(), null);
                         while (data_reder.Read())
@@ -183,16 +183,16 @@ namespace SmoUnloadProcesses
                                     using (StringReader sreader = new StringReader(xml))
                                     {
                                         doc.Load(sreader);
-                                        var sb = new StringBuilder();
+                                        var sb = new MemoryStream();
 
-                                        using (var writer = XmlWriter.Create(sb, new XmlWriterSettings() { Indent=true}))
+                                        using (var writer = XmlWriter.Create(sb, new XmlWriterSettings() { Indent=true, Encoding = Encoding.GetEncoding(1251)}))
                                         {
                                             doc.WriteContentTo(writer);
                                         }
 
-                                        // The indented text is built in memory and converted to
-                                        // Windows-1251 bytes, so no temporary file is needed.
-                                        unSettings.zipSettings.Files.Add(new PackageFile(path_file, Encoding.GetEncoding(1251).GetBytes(sb.ToString())));
+                                        // The indented text is written in memory as Windows-1251
+                                        // bytes, so no temporary file is needed.
+                                        unSettings.zipSettings.Files.Add(new PackageFile(path_file, sb.ToArray()));
                                     }
                                 }
                             }

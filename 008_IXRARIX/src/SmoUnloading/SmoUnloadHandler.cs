@@ -32,7 +32,7 @@ namespace SmoUnloading
                     c.Connection = cn;
                     c.CommandType = CommandType.StoredProcedure;
                     c.CommandTimeout = DbSettings.CommandTimeout;
-                    c.CommandText = "sp_GetSchetOmsXml";
+                    c.CommandText = String.Concat(DbSchema.Prefix, "sp_GetSchetOmsXml");
                     c.Parameters.Add(Context.CreateParameter("SchetID", src.ID));
 
                     var re = (IDataReader)DbExecutor.ExecuteReader(c, ReaderBehavior.Default, DbSettings.ReaderOptions, null);
@@ -191,9 +191,10 @@ namespace SmoUnloading
                                 {
                                     xmlData.Load(sr);
 
-                                    var text = new StringBuilder();
+                                    var text = new MemoryStream();
                                     var settings = new XmlWriterSettings();
                                     settings.Indent = true;
+                                    settings.Encoding = Encoding.GetEncoding("Windows-1251");
 
                                     using (XmlWriter tw = XmlWriter.Create(text, settings))
                                     {
@@ -202,11 +203,9 @@ namespace SmoUnloading
 
                                     var x = new ExportFile();
                                     x.Name = fileName;
-                                    // The XML is written to a string and then encoded as
-                                    // Windows-1251. Any declaration inside the text is the one
-                                    // XmlWriter writes for a StringBuilder, which does not name
-                                    // 1251.
-                                    x.Data = Encoding.GetEncoding("Windows-1251").GetBytes(text.ToString());
+                                    // The XML is written as Windows-1251 bytes, and the
+                                    // declaration the writer adds names that encoding.
+                                    x.Data = text.ToArray();
                                     cs.Files.Items.Add(x);
                                 }
                             }

@@ -47,7 +47,7 @@ namespace Oms.SchetUnload
                             Command.Connection = Connection;
                             Command.CommandType = CommandType.StoredProcedure;
                             Command.CommandTimeout = Common.CommandTimeout;
-                            Command.CommandText = "";
+                            Command.CommandText = Common.GetProcedureName(ConnectionKind.Scripts, "sp_GetSchetOmsXml");
                             Command.Parameters.Add(Common.CurrentDataProvider.GetSpecializedParameter("SchetID", OMS_SCHET.GetId(schet)));
 
                             IDataReader Reader = (IDataReader)Common.ExecuteReader(Command, ReaderFlags.None, Common.ReaderOptions, null);
@@ -197,10 +197,11 @@ namespace Oms.SchetUnload
                                     {
                                         XmlResultDocument.Load(SomeSourceReader);
 
-                                        StringBuilder ResultBuilder = new StringBuilder();
-                                        System.Text.StringBuilder someStringBuilder = ResultBuilder;
+                                        MemoryStream ResultBuilder = new MemoryStream();
+                                        MemoryStream someStringBuilder = ResultBuilder;
                                         XmlWriterSettings xmlwritersettings = new XmlWriterSettings();
                                         xmlwritersettings.Indent = true;
+                                        xmlwritersettings.Encoding = System.Text.Encoding.GetEncoding("Windows-1251");
 
                                         using (XmlWriter SomeResultWriter = XmlWriter.Create(someStringBuilder, xmlwritersettings))
                                         {
@@ -210,7 +211,7 @@ namespace Oms.SchetUnload
 
                                         ReportFile ResultFile = new ReportFile();
                                         ResultFile.Name = ResultFileName;
-                                        ResultFile.Content = System.Text.Encoding.GetEncoding("Windows-1251").GetBytes(ResultBuilder.ToString());
+                                        ResultFile.Content = ResultBuilder.ToArray();
                                         SchetRequest.FileGroup.Files.Add(ResultFile);
 
                                     } //END - using
