@@ -189,6 +189,7 @@ namespace StopListImport
                             bool fIsLoaded = true;
 
                             RaldaVia.Common.Process loadProc = null;
+                            Hashtable loadParams = null;
 
                             foreach (ZipFileEntry zfe in zip.FileList)
                             {
@@ -207,10 +208,11 @@ namespace StopListImport
                                 {
                                     RSDataModule.Execute("sp_RepListLoad", slParams);
                                     // If an F entry was read earlier, its kept process is released
-                                    // once the P load has run.
+                                    // once the P load has run, and the F load is started again.
                                     if (loadProc != null)
                                     {
                                         RSDataModule.DisposeProcess(loadProc);
+                                        loadProc = RSDataModule.ExecuteProcess("sp_FlkListLoad", loadParams);
                                     }
 
                                     repListFileForImport.SetInputFile((FileRecord)RSDataModule.QueryInterface("RaldaVia.FILE", true));
@@ -227,6 +229,7 @@ namespace StopListImport
                                         // Runs as a process that is kept, so it can be released if
                                         // a P entry follows.
                                         loadProc = RSDataModule.ExecuteProcess("sp_FlkListLoad", slParams);
+                                        loadParams = slParams;
                                     }
                                     else
                                     {

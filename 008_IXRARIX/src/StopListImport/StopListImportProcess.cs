@@ -185,6 +185,7 @@ namespace StopListImport
                             bool firstRepList = true;
                             bool firstFlkList = true;
                             Process fInstance = null;
+                            Hashtable fParameters = null;
                             foreach (ExportFile gValue in gFiles.Files)
                             {
                                 var gDoc = new XmlDocument();
@@ -202,11 +203,12 @@ namespace StopListImport
                                 {
                                     StoredRoutines.ExecuteProcedure("sp_RepListLoad", gParameters);
                                     // fInstance is set only when a check-list file came before the
-                                    // report-list file in the set; otherwise there is nothing to
-                                    // clear.
+                                    // report-list file in the set; it is cleared and started again
+                                    // now that the report list is loaded.
                                     if (fInstance != null)
                                     {
                                         fInstance.Clear();
+                                        fInstance = StoredRoutines.InstanceDataSelect("sp_FlkListLoad", fParameters);
                                     }
                                     gProcess.LoadDataTree((IRegistry)FormCommExs.GetRegistry("RaldaVia.FILE", true));
                                     // The whole uploaded byte array b is stored, even when it is
@@ -219,6 +221,7 @@ namespace StopListImport
                                 else if (gValue.FileName.Substring(0, 1) == "F" & firstFlkList)
                                 {
                                     fInstance = StoredRoutines.InstanceDataSelect("sp_FlkListLoad", gParameters);
+                                    fParameters = gParameters;
                                     firstFlkList = false;
                                 }
                                 else

@@ -180,6 +180,7 @@ namespace Stoplist.Import
                             bool isForeign = true;
                             bool isProcess = true;
                             Process procFORL = null;
+                            Hashtable hashFORL = null;
                             foreach (FileAttachment fi in fmFMRZ.Files)
                             {
                                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
@@ -193,9 +194,12 @@ namespace Stoplist.Import
                                 {
                                     Metadata.Staff.SQL.HandleStoredProcedure("sp_RepListLoad", hashTmp);
                                     // When the F file came before the P file, the process started
-                                    // for it is killed once the P file is loaded.
+                                    // for it is killed once the P file is loaded and started again.
                                     if (procFORL != null)
+                                    {
                                         procFORL.Kill();
+                                        procFORL = Metadata.Staff.SQL.PerformStoredProcedure("sp_FlkListLoad", hashFORL);
+                                    }
                                     CommonJobs.AttachFileToEntityInstance(rep_list, (FILE)Tools.LoaderManager.GetLoader("RaldaVia.FILE").NewEntity());
                                     FileOperatingJobs.SaveBytesToFile(((FILE)(rep_list.TargetObjectOfLoadAPartitialy)).fsFILE_PATH, FileToLoad);
                                     StringOperatingJobs.WriteStringToFile(((FILE)(rep_list.TargetObjectOfLoadAPartitialy)).fsFILE_NAME, FileName);
@@ -208,6 +212,7 @@ namespace Stoplist.Import
                                     // process is kept, unlike the P file, which is loaded through
                                     // HandleStoredProcedure.
                                     procFORL = Metadata.Staff.SQL.PerformStoredProcedure("sp_FlkListLoad", hashTmp);
+                                    hashFORL = hashTmp;
                                     isForeign = false;
                                 }
                                 else
