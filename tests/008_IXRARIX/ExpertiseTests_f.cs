@@ -229,6 +229,36 @@ namespace Tests.IesServer
 			Assert.Empty(Cost(none));
 			ProcessManager.Stop();
 		}
+		// A deleted agreement (configuration type 1) leaves TariffValueGroupsHolder's cache, as CheckTariffValueHolder
+		// tells when no agreement is left.
+		[Fact]
+		public void ADeletedAgreementLeavesTheTariffHolder()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			var store = new Apartment();
+			var agreement = (TARIFF_AGREEMENT)store.GetInstance(TARIFF_AGREEMENT._Entity, true);
+			agreement.DateBegin.Value = new DateTime(2026, 1, 1);
+			agreement.ConfigurationType.Value = 1;
+			agreement.TariffSection = (TARIFF_SECTION)store.GetInstance(TARIFF_SECTION._Entity, true);
+			store.Commit();
+			var starter = new ModuleStarter();
+			starter.AddComponent(new ComponentKey("IES", "TariffValueGroupsHolder"), typeof(IXRARIX.Server.Expertise.IResolver).Assembly.GetType("IXRARIX.Server.Holders.TariffValueGroupsHolder", true));
+			starter.StartSchemas();
+			ProcessManager.Start();
+			Process.Runner = new ApplicationServer(new string[0]);
+			object Check()
+			{
+				var check = new Process("CheckTariffValueHolder", null);
+				return check.Run()[check];
+			}
+
+			Assert.Null(Check());
+			DeleteProcess.Run((TARIFF_AGREEMENT)BaseObject.GetInstance(TARIFF_AGREEMENT._Entity, agreement.PrimaryKey));
+			Assert.Equal("Отсутствуют записи в холдере тарифов", Check());
+			ProcessManager.Stop();
+		}
 
 		// The MO's contract in force today (F003_MO's calculated Conract, as the expertise reads it): its contracts are
 		// sorted by their start through a LexemList of the attribute's step.

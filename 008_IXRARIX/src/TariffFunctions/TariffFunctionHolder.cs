@@ -125,7 +125,8 @@ namespace TariffFunctions
                                         Services2.ProcessParamAdder.de075a1f16194826941ad035d85c98bf(localProcess, @"AGREEMENT_KEY",
                                             new cr.AgreementKey(Services2.StringFormatter.itw(Services2.axw.lfw(agreement)), Services2.aia.isv(Services2.dvc.a500cb15edc44322b5eed8facc9de560(Services2.ayn.d910d7893fbf492bb2b268d91cbc74a8(agreement)))));
 
-                                        if (Services2.IntConverter.jcw(Services2.dvd.b93406e8673b4d13875528b6a1cf9334(agreement)) == 1)
+                                        if (Services2.IntConverter.jcw(Services2.dvd.b93406e8673b4d13875528b6a1cf9334(agreement)) == 1 &&
+                                            !Services2.xd.hlt(processFunctionName, @"Delete"))
                                         {
                                             Services2.ProcessParamAdder.de075a1f16194826941ad035d85c98bf(localProcess, @"AGREEMENT_ID", Services2.aia.isv(Services2.ebb.spe(agreement)));
                                         }

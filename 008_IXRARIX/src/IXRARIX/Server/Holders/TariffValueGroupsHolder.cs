@@ -144,9 +144,9 @@ namespace IXRARIX.Server.Holders
 								// The key is read before the change runs, so a delete or a date or
 								// section change still finds the old cache entry.
 								headProcess.SetDataValue("AGREEMENT_KEY", new TariffValueGroups.AgreementKey(agr.DateBegin!.Value, agr.TariffSection!.TariffSectionID!.Value!));
-								// AGREEMENT_ID is set only for configuration type 1; without it
-								// AfterEvent removes the key instead of updating it.
-								if (agr.ConfigurationType!.Value == 1) headProcess.SetDataValue("AGREEMENT_ID", agr.TariffAgreementID!.Value);
+								// AGREEMENT_ID is set only for configuration type 1 and not on a delete;
+								// without it AfterEvent removes the key instead of updating it.
+								if (agr.ConfigurationType!.Value == 1 && process.Name != "Delete") headProcess.SetDataValue("AGREEMENT_ID", agr.TariffAgreementID!.Value);
 							}
 							else if (value is Entities.TARIFF_VALUE_GROUP tvg)
 							{
