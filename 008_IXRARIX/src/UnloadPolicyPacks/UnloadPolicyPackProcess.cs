@@ -41,13 +41,13 @@ namespace UnloadPolicyPacks
         {
             while (true)
             {
+                // Default pause between passes when no delay parameter is stored; it is passed
+                // to Durations.FromDelay, not to Sleep directly.
+                int delay = 3600;
                 try
                 {
                     WorkState.SetActive(true);
                     string folder = "";
-                    // Default pause between passes when no delay parameter is stored; it is passed
-                    // to Durations.FromDelay, not to Sleep directly.
-                    int delay = 3600;
                     // Both keys are read on every pass, so changes to the settings table take
                     // effect on the next pass without a restart.
                     string KeyUnloadPolicyPackHolder2UnloadPathParametr = "UnloadPolicyPackHolder2UnloadPathParametr";
@@ -106,8 +106,8 @@ namespace UnloadPolicyPacks
                     paramDates.Add("DateEnd", currentDate);
                     paramDates.Add("date", currentDate);
                     DataServer.ExecuteProcedure("sp_CreateAllPolicyPacks", paramDates);
-                    // Selects only packs not yet finished; each one is flagged and saved before
-                    // its file is written, so a failed write is not retried on later passes.
+                    // Selects only packs not yet finished; each one's file is written before it
+                    // is flagged and saved, so a failed write is retried on later passes.
                     FieldCondition fixExpression = new FieldCondition(new GEst.Expression.Path((FieldReference)IXRARIX.Entities.POLICY_PACK.siaIsFinished), new ConstantValue(false));
                     QueryResult fixResult = QueryFactory.Load(new EntityQuery("IES.POLICY_PACK", fixExpression));
                     if (QueryCounter.Count(fixResult) != 0)
@@ -118,8 +118,6 @@ namespace UnloadPolicyPacks
                             while (EnumeratorHelper.MoveNext(packs))
                             {
                                 IXRARIX.Entities.POLICY_PACK item = (IXRARIX.Entities.POLICY_PACK)(object)packs.Current;
-                                FlagWriter.Set(PolicyPackAccessor.GetFinishedFlag(item), true);
-                                EntityStore.Save(item);
                                 // The XML file relation is added to the load columns and the
                                 // entity is reloaded so PackFileXml is available; it is not part
                                 // of the default load.
@@ -147,6 +145,8 @@ namespace UnloadPolicyPacks
                                         QueryDisposer.Release(fs);
                                     }
                                 }
+                                FlagWriter.Set(PolicyPackAccessor.GetFinishedFlag(item), true);
+                                EntityStore.Save(item);
                             }
                         }
                         finally
@@ -157,14 +157,18 @@ namespace UnloadPolicyPacks
                             }
                         }
                     }
-                    // This sleep runs only after a successful pass. After an exception the loop
-                    // continues at once with no pause, so repeated failures retry immediately.
+                    // This sleep runs after a successful pass. After an exception the catch below
+                    // pauses for the same delay before the next pass.
                     ThreadPause.Sleep(Durations.FromDelay(delay));
                     continue;
                 }
                 catch (Exception e)
                 {
                     ServerUtil.Log(StringFormatter.Format("Выгрузка пакета полисов. Произошла ОШИБКА!!! {0}", CodeFormatter.Describe(e)));
+                    if (!(e is System.Threading.ThreadAbortException))
+                    {
+                        ThreadPause.Sleep(Durations.FromDelay(delay));
+                    }
                     continue;
                 }
                 finally
