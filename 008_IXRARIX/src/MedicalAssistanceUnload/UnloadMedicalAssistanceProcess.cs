@@ -117,9 +117,11 @@ namespace MedicalAssistanceUnload
                   xreader.XmlResolver = null;
                   writer.WriteStartDocument();
                   writer.Formatting = Formatting.Indented;
-                  while (xreader.Read())
+                  xreader.Read();
+                  while (!xreader.EOF)
                   {
-                    XmlTools.WriteNode(writer, xreader, true);
+                    if (xreader.NodeType == XmlNodeType.XmlDeclaration) xreader.Read();
+                    else XmlTools.WriteNode(writer, xreader, true);
                   }
                 }
 

@@ -95,12 +95,15 @@ namespace UnloadMedicalAssistance
                                         xmlReader.XmlResolver = null;
                                         xmlWriter.WriteStartDocument();
                                         xmlWriter.Formatting = Formatting.Indented;
-                                        while (xmlReader.Read())
+                                        xmlReader.Read();
+                                        while (!xmlReader.EOF)
                                         {
                                             // WriteNode with true copies each top-level node with
                                             // its subtree and advances the reader, so the loop
-                                            // walks the document once.
-                                            xmlWriter.WriteNode(xmlReader, true);
+                                            // walks the document once; the source declaration is
+                                            // skipped, as WriteStartDocument wrote one.
+                                            if (xmlReader.NodeType == XmlNodeType.XmlDeclaration) xmlReader.Read();
+                                            else xmlWriter.WriteNode(xmlReader, true);
                                         }
                                     }
                                     ProgressReporter.Report(Input, 75, "Выгрузка сведений об оказанной медпомощи...");

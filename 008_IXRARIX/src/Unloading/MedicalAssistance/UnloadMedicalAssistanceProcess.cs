@@ -99,7 +99,12 @@ namespace Unloading.MedicalAssistance
                                         fileReader.XmlResolver = null;
                                         textWriter.WriteStartDocument();
                                         textWriter.Formatting = Formatting.Indented;
-                                        while (fileReader.Read()) textWriter.WriteNode(fileReader, true);
+                                        fileReader.Read();
+                                        while (!fileReader.EOF)
+                                        {
+                                            if (fileReader.NodeType == XmlNodeType.XmlDeclaration) fileReader.Read();
+                                            else textWriter.WriteNode(fileReader, true);
+                                        }
                                     }
 
                                     a_oProcess.changeProgress(75, "Выгрузка сведений об оказанной медпомощи...");
