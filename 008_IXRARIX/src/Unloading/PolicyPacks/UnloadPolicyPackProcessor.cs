@@ -58,6 +58,7 @@ namespace Unloading.PolicyPacks
         /// </summary>
         private void UnloadPolicyPackHolder()
         {
+            int v_nDelayTimeInSeconds = 3600;
             while (true)
             {
                 try
@@ -70,7 +71,7 @@ namespace Unloading.PolicyPacks
                     // This default of 3600 seconds (one hour) applies when the delay parameter row
                     // is absent. The settings are re-read on every pass, so edits take effect
                     // without a restart.
-                    int v_nDelayTimeInSeconds = 3600;
+                    v_nDelayTimeInSeconds = 3600;
                     string v_sUnloadPolicyPackHolder2UnloadPathParametr = "UnloadPolicyPackHolder2UnloadPathParametr";
                     string v_sUnloadPolicyPackHolder2UDelayTimeParametr = "UnloadPolicyPackHolder2UDelayTimeParametr";
                     
@@ -137,8 +138,8 @@ namespace Unloading.PolicyPacks
 
                     iesBsn.dataAccess.getLocal().executeNonQuery("sp_CreateAllPolicyPacks", v_oParams);
 
-                    // Only packs not yet finished are selected. Each is marked finished before its
-                    // file is written, so a pack is picked up by one pass only.
+                    // Only packs not yet finished are selected. Each is marked finished after its
+                    // file is written, so a pack whose write failed is picked up by a later pass.
                     var v_oPolicyPackQueryFilter = new FilterClause(
                         new FieldSelectorFactory.FieldList(IXRARIX.Entities.POLICY_PACK.siaIsFinished)
                         , new ConstantValue(false)
@@ -153,10 +154,6 @@ namespace Unloading.PolicyPacks
                     {
                         foreach (IXRARIX.Entities.POLICY_PACK v_oPolicyPack in v_nPolicyPackList)
                         {
-                            // The finished state is saved before the file write. If writing then
-                            // fails, the pack is not retried on a later pass.
-                            v_oPolicyPack.getState().switchToFinishedState(true);
-                            iesBsn.dataAccess.getLocal().executeEntityUpdate(v_oPolicyPack);
 
                             // The XML content is a lazy field. Requesting it here and switching to
                             // local state lets loadPackFileXmlEntity fetch the data.
@@ -183,6 +180,11 @@ namespace Unloading.PolicyPacks
                                 v_oFileStream.Write((byte[])v_oPackFileXmlEntity.getPackFileXmlData().Clone()
                                        , 0, ((byte[])v_oPackFileXmlEntity.getPackFileXmlData().Clone()).Length);
                             }
+
+                            // The finished state is saved after the file write. If writing fails,
+                            // the pack is retried on a later pass.
+                            v_oPolicyPack.getState().switchToFinishedState(true);
+                            iesBsn.dataAccess.getLocal().executeEntityUpdate(v_oPolicyPack);
                         }
                     }
 
@@ -192,6 +194,10 @@ namespace Unloading.PolicyPacks
                 catch (System.Exception e)
                 {
                     LogUtil.LogInfo(StringUtil.Format("Выгрузка пакета полисов. Произошла ОШИБКА!!! {0}", ExceptionUtil.GetMessage(e)));
+                    if (!(e is ThreadAbortException))
+                    {
+                        System.Threading.Thread.Sleep(TimeSpan.FromSeconds(v_nDelayTimeInSeconds));
+                    }
                     continue;
                 }
                 finally
