@@ -36,6 +36,7 @@ namespace App.Billing.Registry
         public override List<CommandBinding> GetDependencyRules()
         {
             List<CommandBinding> commands = OperationRegistry.CreateList(this);
+            commands.Add(new CommandBinding("MarkAsDenied", "IES.OMS_SCHET_SLUCH"));
             commands.Add(new CommandBinding("MarkAsDenied", "IES.MTR_SCHET_SLUCH"));
             commands.Add(new CommandBinding("MarkAsDenied", "IES.SCHET_SLUCH_ACCOMPLISHED"));
             commands.Add(new CommandBinding("SetHoldDateClient", "IES.OMS_SCHET_SLUCH"));
