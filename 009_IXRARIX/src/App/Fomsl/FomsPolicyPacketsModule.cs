@@ -42,7 +42,7 @@ namespace App.Fomsl
             report = new MenuEntry
             {
                 Name = "A08-Изменение информации о застрахованном лице и страховке",
-                Filter = new EqualCondition(new ParameterFactory.AccessList((AccessLevel)FomsPacketInfo.MessageTypeField), new ValueFactory.IntegerValue(0, "IXRARIX.FOMS_MESSAGE", "MessageType")),
+                Filter = new EqualCondition(new ParameterFactory.AccessList((AccessLevel)FomsPacketInfo.MessageTypeField), new ValueFactory.IntegerValue(0, "IXRARIX.FOMS_MESSAGE_TYPE_A", "MessageType")),
                 EntityType = typeof(FomsMessageTypeARecord)
             };
             ((ICodedObject)report).EntityKey = "IXRARIX.FOMS_MESSAGE_TYPE_A";
