@@ -140,10 +140,12 @@ namespace ControlRegistration
         case "COMMAND_OPEN_FORM":
           {
             var iElem = form as Appeal;
-            // An Appeal opens as a complaint form only from the operatorSecondLevel data source.
+            // An Appeal opens as a complaint form only from the operatorSecondLevel data source
+            // or its archive counterpart.
             // From any other context it goes to the document branch and, not being an IDocument,
             // opens nothing.
-            if (iElem != null && string.Equals(commandDataSourceName, "operatorSecondLevel"))
+            if (iElem != null && (string.Equals(commandDataSourceName, "operatorSecondLevel")
+              || string.Equals(commandDataSourceName, "operatorSecondLevel_archive")))
             {
               // Ownership is assigned before the refreshes, so the reloaded right-protection and
               // source-type values belong to this element when the form builder reads them.
