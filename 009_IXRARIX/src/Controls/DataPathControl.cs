@@ -286,7 +286,13 @@ namespace Controls
 			// the text box keeps whatever it showed before.
 			if (this.DataObject.GetProperty(this.DataPath) != null)
 			{
-				QueryCollection queryCollection = (QueryCollection)KeyTranslator.GetById(this.DataObject.GetValue(this.DataPath));
+				string text = this.DataObject.GetValue(this.DataPath);
+				if (string.IsNullOrEmpty(text))
+				{
+					this.valueTextBox.Text = string.Empty;
+					return;
+				}
+				QueryCollection queryCollection = (QueryCollection)JSONTransformer.DeserializeObject(text);
 				this.valueTextBox.Text = queryCollection.GetValue(ObjectTypeKey.FromKey(this.objectKeyValue));
 			}
 		}
