@@ -6,7 +6,7 @@ namespace Expertise
     /// <summary>
     /// Client module that prepares report data for export
     /// </summary>
-    internal class ExportClientModule : ClientModuleBase, ILoadableClientModule, IClientModule, IActionProvider
+    internal partial class ExportClientModule : ClientModuleBase, ILoadableClientModule, IClientModule, IActionProvider
     {
         /// <summary>
         /// Loads the related data of an export source and returns it as a report row

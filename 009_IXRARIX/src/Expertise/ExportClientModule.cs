@@ -7,7 +7,7 @@ namespace Expertise {
     using RaldaVia.Client.Servicies;
     using RaldaVia.Client.SD;
     using RaldaVia.Common.Json;
-    internal class ExportClientModule : RaldaVia.Client.ClientModuleBase, GEst.Client.ClientModules.ILoadableClientModule, GEst.Client.ClientModules.IClientModule, IActionProvider {
+    internal partial class ExportClientModule : RaldaVia.Client.ClientModuleBase, GEst.Client.ClientModules.ILoadableClientModule, GEst.Client.ClientModules.IClientModule, IActionProvider {
 
         /// <summary>
         /// Starts from the default actions so every standard action stays available; the
