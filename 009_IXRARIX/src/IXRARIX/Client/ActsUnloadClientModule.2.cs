@@ -37,6 +37,8 @@ namespace IXRARIX.Client
             get { return ClientModulesProcessor.IsModuleLoaded(new RaldaVia.Common.Module("IXRARIX", "ActsUnloadClientModule")); }
         }
 
+        private static string lastUnloadActsPath;
+
 
         /// <summary>
         /// Fields not declared in this file are set from the feature table. A feature turns on when
@@ -128,10 +130,10 @@ namespace IXRARIX.Client
                         {
                             using (var folderDialog = new FolderBrowserDialog())
                             {
-                                // AppSettings is the in-memory collection, so the last folder
-                                // chosen is remembered only until the application exits. It is
-                                // never saved to the config file.
-                                string actsPath = ConfigurationManager.AppSettings?["UnloadActsPath"];
+                                // The last folder chosen is kept in memory, so it is remembered
+                                // only until the application exits. It is never saved to the
+                                // config file, and AppSettings gives the first default.
+                                string actsPath = lastUnloadActsPath ?? ConfigurationManager.AppSettings?["UnloadActsPath"];
                                 if (actsPath != null && !string.IsNullOrEmpty(actsPath))
                                     folderDialog.SelectedPath = actsPath;
 
@@ -140,7 +142,7 @@ namespace IXRARIX.Client
                                 {
                                     // The new folder is stored before any file is written. A
                                     // failed write still leaves it as the next default.
-                                    ConfigurationManager.AppSettings["UnloadActsPath"] = folderDialog.SelectedPath;
+                                    lastUnloadActsPath = folderDialog.SelectedPath;
 
                                     string path = folderDialog.SelectedPath;
                                     // Files go flat into the chosen folder. A returned file name
@@ -188,7 +190,7 @@ namespace IXRARIX.Client
                             // Unlike the UnloadSMOActsRB handler, this dialog is not wrapped in
                             // using and is left for the finalizer.
                             FolderBrowserDialog folderDialog = new FolderBrowserDialog();
-                            string actsPath = ConfigurationManager.AppSettings?["UnloadActsPath"];
+                            string actsPath = lastUnloadActsPath ?? ConfigurationManager.AppSettings?["UnloadActsPath"];
                             if (actsPath != null && !string.IsNullOrEmpty(actsPath))
                                 folderDialog.SelectedPath = actsPath;
 
@@ -196,7 +198,7 @@ namespace IXRARIX.Client
                             if (folderDialog.ShowDialog() == DialogResult.OK)
                             {
                                 String path = folderDialog.SelectedPath;
-                                ConfigurationManager.AppSettings["UnloadActsPath"] = folderDialog.SelectedPath;
+                                lastUnloadActsPath = folderDialog.SelectedPath;
 
                                 // Each checked type goes into its own subfolder (MEK, MEE, EKMP),
                                 // created when missing. The result key for a checked type is
@@ -389,14 +391,14 @@ namespace IXRARIX.Client
                         if (res2 != null)
                         {
                             var folderDialog = new FolderBrowserDialog();
-                            string actsPath = ConfigurationManager.AppSettings?["UnloadActsPath"];
+                            string actsPath = lastUnloadActsPath ?? ConfigurationManager.AppSettings?["UnloadActsPath"];
                             if (actsPath != null && !string.IsNullOrEmpty(actsPath))
                                 folderDialog.SelectedPath = actsPath;
 
                             folderDialog.Description = "Укажите путь выгрузки";
                             if (folderDialog.ShowDialog() == DialogResult.OK)
                             {
-                                ConfigurationManager.AppSettings["UnloadActsPath"] = folderDialog.SelectedPath;
+                                lastUnloadActsPath = folderDialog.SelectedPath;
                                 string path = folderDialog.SelectedPath;
 
                                 // Unlike the period export, all acts are written flat under the

@@ -30,6 +30,8 @@ namespace IXRARIX.Client
     {
         public static bool IsLoaded { get { return ClientModulesProcessor.IsModuleLoaded(new PathNode("IES", "ActsUnloadClientModule")); } }
 
+        private static string lastUnloadActsPath;
+
         public override void BuildAdditionalFeatures(CommandCollection commands, Hashtable features)
         {
             // Each feature flag is on when its key is present, whatever its value.
@@ -111,7 +113,7 @@ namespace IXRARIX.Client
                         {
                             using (var fbd = new System.Windows.Forms.FolderBrowserDialog())
                             {
-                                string UnloadActsPath = ConfigurationManager.AppSettings["UnloadActsPath"];
+                                string UnloadActsPath = lastUnloadActsPath ?? ConfigurationManager.AppSettings["UnloadActsPath"];
                                 // A saved folder is offered only when it is set and non-empty.
                                 // Otherwise the dialog opens at its default location.
                                 if (UnloadActsPath != null && !String.IsNullOrEmpty(UnloadActsPath))
@@ -121,10 +123,10 @@ namespace IXRARIX.Client
                                 fbd.Description = "Укажите путь выгрузки";
                                 if (fbd.ShowDialog() == DialogResult.OK)
                                 {
-                                    // Storing the choice back in AppSettings changes only the
-                                    // in-memory settings, so the next dialog in this session opens
-                                    // at the last folder. Nothing is saved to the config file.
-                                    ConfigurationManager.AppSettings["UnloadActsPath"] = fbd.SelectedPath;
+                                    // The choice is kept in memory only, so the next dialog in
+                                    // this session opens at the last folder. Nothing is saved to
+                                    // the config file.
+                                    lastUnloadActsPath = fbd.SelectedPath;
                                     string folderPath = fbd.SelectedPath;
                                     // Each entry is one file, with the file name as key and the
                                     // content bytes as value. Existing files with the same name
@@ -162,7 +164,7 @@ namespace IXRARIX.Client
                             // This dialog is not disposed, unlike the one in the MEK/MEE/EKMP
                             // branch above.
                             var fbd = new FolderBrowserDialog();
-                            string UnloadActsPath = ConfigurationManager.AppSettings["UnloadActsPath"];
+                            string UnloadActsPath = lastUnloadActsPath ?? ConfigurationManager.AppSettings["UnloadActsPath"];
                             if (UnloadActsPath != null && !String.IsNullOrEmpty(UnloadActsPath))
                             {
                                 fbd.SelectedPath = UnloadActsPath;
@@ -171,7 +173,7 @@ namespace IXRARIX.Client
                             if (fbd.ShowDialog() == DialogResult.OK)
                             {
                                 string folderPath = fbd.SelectedPath;
-                                ConfigurationManager.AppSettings["UnloadActsPath"] = fbd.SelectedPath;
+                                lastUnloadActsPath = fbd.SelectedPath;
                                 // Only the kinds ticked on the form are written, each into its own
                                 // subfolder named MEK, MEE or EKMP under the chosen folder. The
                                 // server result is expected to carry a list under each ticked key.
@@ -326,7 +328,7 @@ namespace IXRARIX.Client
                         if (resultTable != null)
                         {
                             var fbd = new FolderBrowserDialog();
-                            string UnloadActsPath = ConfigurationManager.AppSettings["UnloadActsPath"];
+                            string UnloadActsPath = lastUnloadActsPath ?? ConfigurationManager.AppSettings["UnloadActsPath"];
                             if (UnloadActsPath != null && !String.IsNullOrEmpty(UnloadActsPath))
                             {
                                 fbd.SelectedPath = UnloadActsPath;
@@ -334,7 +336,7 @@ namespace IXRARIX.Client
                             fbd.Description = "Укажите путь выгрузки";
                             if (fbd.ShowDialog() == DialogResult.OK)
                             {
-                                ConfigurationManager.AppSettings["UnloadActsPath"] = fbd.SelectedPath;
+                                lastUnloadActsPath = fbd.SelectedPath;
                                 string folderPath = fbd.SelectedPath;
                                 // This export returns all files under the single key ACTS and
                                 // writes them flat into the chosen folder, with no subfolders.
