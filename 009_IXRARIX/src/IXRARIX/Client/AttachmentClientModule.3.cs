@@ -12,6 +12,8 @@ namespace IXRARIX.Client
     {
         #region Свойства
 
+        private static string lastUnloadAttachmentPath;
+
         public static bool IsLoaded
         {
             get
@@ -154,7 +156,7 @@ namespace IXRARIX.Client
 
                 case UnloadAttachment:
                     MassUnloadForm unloadAttachmentsForm = new MassUnloadForm("Выгрузка прикреплений за период");
-                    var state = System.Configuration.ConfigurationManager.AppSettings?["UnloadAttachmentProcessPath"];
+                    var state = lastUnloadAttachmentPath ?? System.Configuration.ConfigurationManager.AppSettings?["UnloadAttachmentProcessPath"];
                     // An empty or missing setting keeps the form's own default folder.
                     if (state != null && !string.IsNullOrEmpty(state))
                     {
@@ -162,10 +164,10 @@ namespace IXRARIX.Client
                     }
                     if (unloadAttachmentsForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        // This changes only the in-memory settings of the running process and is
+                        // This keeps the folder only in the memory of the running process and is
                         // read back by the next export in the same session; it is not written to
                         // the configuration file.
-                        System.Configuration.ConfigurationManager.AppSettings["UnloadAttachmentProcessPath"] = unloadAttachmentsForm.SelectedPath;
+                        lastUnloadAttachmentPath = unloadAttachmentsForm.SelectedPath;
                         RaldaVia.Common.Process FrmpReportMassProduction = new RaldaVia.Common.Process("MassAttachmentUnload");
                         FrmpReportMassProduction.SetParameterValue("DateBegin", unloadAttachmentsForm.DateBegin);
                         FrmpReportMassProduction.SetParameterValue("DateEnd", unloadAttachmentsForm.DateEnd);
