@@ -174,7 +174,18 @@ namespace IXRARIX.Client
                 {
                     // The chosen folder is stored back into AppSettings before the export runs, so
                     // it is kept even if the export yields no files.
-                    appSettings["UnloadAttachmentProcessPath"] = dialog.SelectedPath;
+                    var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                    var configSettings = config.AppSettings.Settings;
+                    if (configSettings["UnloadAttachmentProcessPath"] == null)
+                    {
+                        configSettings.Add("UnloadAttachmentProcessPath", dialog.SelectedPath);
+                    }
+                    else
+                    {
+                        configSettings["UnloadAttachmentProcessPath"].Value = dialog.SelectedPath;
+                    }
+                    config.Save(ConfigurationSaveMode.Modified);
+                    ConfigurationManager.RefreshSection("appSettings");
                     var unloadProcess = new Process("MassAttachmentUnload");
                     unloadProcess.SetParameterValue("DateBegin", dialog.DateBegin);
                     unloadProcess.SetParameterValue("DateEnd", dialog.DateEnd);
