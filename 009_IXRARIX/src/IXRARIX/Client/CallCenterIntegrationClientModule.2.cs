@@ -88,6 +88,7 @@ namespace IXRARIX.Client
                         RaldaVia.Client.AutoDataForm form = new RaldaVia.Client.AutoDataForm();
                         form.Data = objectProcess;
                         form.ForceReadOnly = true;
+                        form.Show();
                     }
                     break;
 
@@ -341,6 +342,10 @@ namespace IXRARIX.Client
             catch (Exception ex)
             {
                 Diagnostics.WriteDebugMessage(ex.ToString());
+            }
+            finally
+            {
+                ((Socket)state).Close();
             }
         }
     }

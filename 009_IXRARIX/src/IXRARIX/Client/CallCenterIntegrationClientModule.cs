@@ -79,6 +79,7 @@ namespace IXRARIX.Client
                         PriteTra.UI.BaseForm form = new RaldaVia.Client.AutoDataForm();
                         ((PriteTra.UI.Common.IFormOwner)form).Data = dataObject;
                         form.ForceReadOnly = true;
+                        form.Show();
                     }
                     break;
                 case "LoadAudio":
