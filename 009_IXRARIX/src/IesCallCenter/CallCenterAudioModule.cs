@@ -345,6 +345,10 @@ namespace IesCallCenter
             {
                 RMARMClient.DebugMessage(Wrappers.NotNullString(exec));
             }
+            finally
+            {
+                ((Socket)soc).Close();
+            }
         }
         #endregion
     }

@@ -323,6 +323,10 @@ namespace IXRARIX.Client
             {
                 Singleton.AppLog.LogMsg(exp.ToString(), "CallCenter", RaldaVia.Common.Logging.LogLevel.Error);
             }
+            finally
+            {
+                ((Socket)state).Close();
+            }
         }
     }
 

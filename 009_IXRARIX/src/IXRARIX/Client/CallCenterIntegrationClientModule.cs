@@ -283,11 +283,11 @@ namespace IXRARIX.Client
 
 		private void WorkTcpServer(object state)
 		{
+			Socket handler = (Socket)state;
 			try
 			{
 				string data = string.Empty;
 				byte[] bytes = new byte[100];
-				Socket handler = (Socket)state;
 				int bytesRec = handler.Receive(bytes);
 				if (bytesRec > 0)
 				{
@@ -298,6 +298,10 @@ namespace IXRARIX.Client
 			catch (Exception ex)
 			{
 				LogService.Log(ex.ToString());
+			}
+			finally
+			{
+				handler.Close();
 			}
 		}
 	}
