@@ -81,7 +81,7 @@ namespace IXRARIX.Client
                             {
                                 foreach (Process pr in process.ParentProcess)
                                 {
-                                    objects.Add(((IXRARIX.Entities.Expert.Registry.PolicyTask)bo).GetPolicy().PolicyNumber.ID);
+                                    objects.Add(((IXRARIX.Entities.Expert.Registry.PolicyTask)pr.Object).GetPolicy().PolicyNumber.ID);
                                 }
                             }
                             else
