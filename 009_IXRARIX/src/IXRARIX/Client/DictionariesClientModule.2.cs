@@ -1037,6 +1037,8 @@ namespace IXRARIX.Client
                         dictionaryNodes.Add(dictType.Code.Value, dictType.Description.Value);
                     }
                 }
+                else
+                    continue;
 
                 if (dictType.Code.Value.Contains("."))
                 {
