@@ -131,7 +131,7 @@ namespace IXRARIX.Client
 
 					// Any entity whose real property is the plan dictionary gets the plan form,
 					// whatever its own name, so this check runs before the switch on names.
-					if (entity.Description.GetRealProperty().Name == "IES.PLAN_DICTIONARY")
+					if (entity.Description.GetRealProperty() != null && entity.Description.GetRealProperty().Name == "IES.PLAN_DICTIONARY")
 						frm = new PlanDictionaryForm();
 					else
 						switch (entity.Description.Name)
@@ -677,13 +677,12 @@ namespace IXRARIX.Client
 					af.SchemaComponent = schemaComponent;
 
 					//Открываем форму 
-					RaldaVia.Common.Process prc = OpenFormProcess.Create(af);
-					prc.SetParameterValue("ForceModal", true);
-					prc.Run();
+					bool confirmed;
+					OpenFormProcess.Run(af, true, null, new BaseForm(), null, out confirmed);
 
 					// The server-side mass edit is started only if the user filled anything in. An
 					// untouched or cancelled form sends nothing.
-					if (selectedEntity.IsCalculated())
+					if (confirmed && selectedEntity.IsCalculated())
 					{
 						RaldaVia.Common.Process prcMassEdit = new RaldaVia.Common.Process("MassDictionaryBaseEdit", selectedEntity);
 						prcMassEdit.SetParameterValue("Lexem", lex);
