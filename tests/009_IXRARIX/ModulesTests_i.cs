@@ -182,6 +182,22 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void DispDirectListsAsNotIdentifiedOnlyARecordWithNoInsuredPerson()
+        {
+            var unidentified = (DISP_DIRECT)BaseObject.GetInstance(DISP_DIRECT._Entity, false);
+            unidentified.DispDirectID.Value = Guid.NewGuid();
+            stored.Add(unidentified);
+            Apartment.Root.Add(unidentified);
+
+            MainForm.Form.Show();
+            Menu("Диспансерное наблюдение").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Не идентифицированные").PerformClick();
+            var list = Ui.OpenForms().OfType<GEst.UI.StandardListForm>().Last();
+            var shown = list.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => (DISP_DIRECT)i.Tag);
+            Assert.Same(unidentified, Assert.Single(shown));
+            list.Close();
+        }
+
+        [Fact]
         public void ListsOpensANewCustomFormOnTheFirstTemplateOfItsEntityAndRefusesOneWithout()
         {
             var custom = (CUSTOM_FORM_BASE)BaseObject.GetInstance(CUSTOM_FORM_BASE._Entity, true);

@@ -94,8 +94,8 @@ namespace IXRARIX.Client
                 }
             }
 
-            // This entry has only the TFOMS branch and no filter, unlike the year and quarter
-            // entries.
+            // This entry has only the TFOMS branch; its filter keeps the records with no
+            // insured person.
             Selection unidentifiedSel = new Selection(WHERE_TYPE.Or);
             Selection tfomsOnlySel = new Selection();
             var dg = new ExpressionTriple();
@@ -105,7 +105,9 @@ namespace IXRARIX.Client
             dg.RPart = new Join(new Path(COMPANY.siaCompanyID), new Subquery(new From("CURRENT_INSURANCE")));
             tfomsOnlySel.Union(new Join(dg, new Exists("IES.F001_TFOMS", null, null), true));
             unidentifiedSel.Union(tfomsOnlySel);
-            normCat.Add(new Plugin(new PluginData { Caption = "Не идентифицированные", TableName = "IES.DISP_DIRECT", Context = Context, Visible = true, Selection = unidentifiedSel }).Registrate());
+            Selection notInsuredSel = new Selection();
+            notInsuredSel.Union(new Join(new Path(DISP_DIRECT.sipInsured), new Exists("IES.INSURED", null, null), false));
+            normCat.Add(new Plugin(new PluginData { Caption = "Не идентифицированные", TableName = "IES.DISP_DIRECT", Context = Context, Visible = true, Filter = notInsuredSel, Selection = unidentifiedSel }).Registrate());
         }
 
         /// <summary>

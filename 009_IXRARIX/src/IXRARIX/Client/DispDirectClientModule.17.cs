@@ -128,6 +128,9 @@ namespace IXRARIX.Client
             notIdentifiedList.ClassName = "IES.DISP_DIRECT";
             notIdentifiedList.Context = Context;
             notIdentifiedList.IsList = true;
+            WhereCollection unidentifiedCriteria = new WhereCollection();
+            unidentifiedCriteria.Add(new ConditionExpression(new GEst.Expression.Path(DISP_DIRECT.sipInsured), new GEst.Expression.CriteriaEntityValue("IES.INSURED", null, null), false));
+            notIdentifiedList.Criteria = unidentifiedCriteria;
             notIdentifiedList.AccessCriteria = notIdentifiedFilter;
             dispMenu.Add(CommandSecurity.Apply(ListCommandFactory.CreateCommand(notIdentifiedList)));
         }

@@ -128,7 +128,10 @@ namespace IXRARIX.Client
             dd2.EntityName = "IES.DISP_DIRECT";
             dd2.Context = Context;
             dd2.ItemsSelectable = true;
-            // No Filter is set, so this list shows every record that passes the fund filter.
+            // Keeps only records with no linked insured person that pass the fund filter.
+            PropertyFilter fnotid = new PropertyFilter();
+            fnotid.AddFilter(new CompareFilter(new Path(Entities.DISP_DIRECT.sipInsured), new EntityReference("IES.INSURED", null, null), false));
+            dd2.Filter = fnotid;
             dd2.OperationalFilter = filterProperty1;
             dispNabKIgroup.Add(new CommandDescription(dd2));
         }
