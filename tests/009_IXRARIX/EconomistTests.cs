@@ -335,6 +335,40 @@ namespace Tests.IesClient
             Assert.Same(errors[1], group.GetParameterValue("IES.EXPERTISE_ERROR"));
         }
 
+        [Fact]
+        public void AReasonByHandForAnAccomplishedCaseWithNoActItemIsNotSent()
+        {
+            Stored<EXPERTISE_ERROR>(EXPERTISE_ERROR._Entity, 1).F014DenyReason = Stored<F014_DENY_REASON>(F014_DENY_REASON._Entity, 1);
+            var sluch = Stored<SCHET_SLUCH_ACCOMPLISHED>(SCHET_SLUCH_ACCOMPLISHED._Entity, Guid.NewGuid());
+            foreach (string name in new[] { "AddReasonByHand", "ChangeReasonByHand" })
+            {
+                var reason = new Process(name, sluch);
+                Ui.CloseWindows(() => ClientModulesProcessor.Run(reason), form =>
+                {
+                    Button ok = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "OK");
+                    if (ok == null)
+                        return form.Modal;
+                    ok.PerformClick();
+                    return false;
+                });
+                Assert.False(reason.SendOnServer);
+            }
+        }
+
+        [Fact]
+        public void TheMainCaseCommandsOnACaseWithoutAMainCaseOpenNothing()
+        {
+            var sluch = Stored<SCHET_SLUCH>(SCHET_SLUCH._Entity, Guid.NewGuid());
+            foreach (string name in new[] { "GoToSluchMain", "GoToSchetMain" })
+            {
+                Assert.Contains(name, sluch.GetCommands(null, GEst.CommandsRequestType.All).OfType<ProcessCommand>().Select(c => c.ProcessName));
+                var main = new Process(name, sluch);
+                ClientModulesProcessor.Run(main);
+                Assert.False(main.SendOnServer);
+                Assert.Empty(main.Processes);
+            }
+        }
+
         // the MEK by criteria groups with no active group to choose: the Economist stops the process, which goes no
         // further (nothing sent to a server, none registered here; "Не найден обработчик процесса ReestrBaseExpertise" on 014)
         [Fact]

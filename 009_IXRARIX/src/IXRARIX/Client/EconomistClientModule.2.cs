@@ -466,6 +466,10 @@ namespace IXRARIX.Client
                                     break;
                                 }
                             }
+                            else if (an_case.SchetActItems.Count == 0)
+                            {
+                                process.SendOnServer = false;
+                            }
                             else
                             {
                                 if (System.Windows.Forms.MessageBox.Show("Изменение причины удалит ВСЕ причины отказа этого случая, что есть сейчас, чтобы добавить новую причину без удаления старых воспользуйтесь командой \"Добавить причину отказа\"", "Внимание", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.OK)
@@ -660,7 +664,7 @@ namespace IXRARIX.Client
                                 schet.ReadFromDatabase(false);
                                 ActName_ = actDataFileNameLexem.CalculationValue(schet).ToString();
                             }
-                            if (SchetActFileType == "Again")
+                            if (SchetActFileType == "Again" && saFile != null)
                             {
                                 File.WriteAllBytes(System.IO.Path.Combine(createSchetActPath, saFile.Name.AsString()), (byte[])saFile.Content.Value);
                                 ActName_ = saFile.Name.AsString();
@@ -695,7 +699,7 @@ namespace IXRARIX.Client
                                 if (string.IsNullOrEmpty(ActName_))
                                     ActName_ = System.IO.Path.GetFileNameWithoutExtension(actFileName) + ".zip";
                                 File.WriteAllBytes(System.IO.Path.Combine(createSchetActPath, ActName_), act);
-                                if (!SchetActFileType.Equals("CreateToSMO"))
+                                if (SchetActFileType != "CreateToSMO")
                                 {
                                     if (saFile == null)
                                     {
@@ -1069,14 +1073,14 @@ namespace IXRARIX.Client
                             schet.AssureSecondaryState(new VisitComplexCase.XPath());
                             schet.AddExpandPath(new Path(IXRARIX.Entities.SCHET.silSchetFile, RaldaVia.Entities.FILE.siaName));
                             schet.ReadFromDatabase();
-                            byte[] schetFile = RaldaVia.Processes.GetFileContentProcess.Run(schet.SchetFile);
-                            PROCESS_IMPORT_OBJECT importProcess = (PROCESS_IMPORT_OBJECT)VisitComplexCase.Create("IES.PROCESS_IMPORT_OBJECT", true);
-                            importProcess.LoadFile(schetFile, false);
-                            importProcess.Filename.SetString(System.IO.Path.GetFileName(schet.SchetFile.Name.AsString()));
-                            importProcess.LoadFrom.SetInt((int)PROCESS_IMPORT_OBJECT.FromWhere.FW_IES);
-                            importProcess.LoadType.SetInt((int)PROCESS_IMPORT_OBJECT.LoadModes.LM_SCHET_LPU);
+                            byte[] schetFile = schet.SchetFile != null ? RaldaVia.Processes.GetFileContentProcess.Run(schet.SchetFile) : null;
                             if (schetFile != null)
                             {
+                                PROCESS_IMPORT_OBJECT importProcess = (PROCESS_IMPORT_OBJECT)VisitComplexCase.Create("IES.PROCESS_IMPORT_OBJECT", true);
+                                importProcess.LoadFile(schetFile, false);
+                                importProcess.Filename.SetString(System.IO.Path.GetFileName(schet.SchetFile.Name.AsString()));
+                                importProcess.LoadFrom.SetInt((int)PROCESS_IMPORT_OBJECT.FromWhere.FW_IES);
+                                importProcess.LoadType.SetInt((int)PROCESS_IMPORT_OBJECT.LoadModes.LM_SCHET_LPU);
                                 var schetClassType = process.Object.Description.Name;
                                 switch (schetClassType)
                                 {
@@ -1157,7 +1161,8 @@ namespace IXRARIX.Client
                         sluch.AssureSecondaryState(new VisitComplexCase.XPath());
                         sluch.AddExpandPath(IXRARIX.Entities.SCHET_SLUCH.sipSchetSluchMain);
                         sluch.ReadFromDatabase();
-                        process.Add(StandardClientModule.ShowMainViewForm(sluch.SchetSluchMain.Clone(null)));
+                        if (sluch.SchetSluchMain != null)
+                            process.Add(StandardClientModule.ShowMainViewForm(sluch.SchetSluchMain.Clone(null)));
                         process.SendOnServer = false;
                         break;
                     }
@@ -1167,7 +1172,8 @@ namespace IXRARIX.Client
                         sluch.AssureSecondaryState(new VisitComplexCase.XPath());
                         sluch.AddExpandPath(new Path(IXRARIX.Entities.SCHET_SLUCH.sipSchetSluchMain,IXRARIX.Entities.SCHET_SLUCH.sipSchetZap,IXRARIX.Entities.SCHET_ZAP.sipSchet));
                         sluch.ReadFromDatabase();
-                        process.Add(StandardClientModule.ShowMainViewForm(sluch.SchetSluchMain.SchetZap.Schet.Clone(null)));
+                        if (sluch.SchetSluchMain != null)
+                            process.Add(StandardClientModule.ShowMainViewForm(sluch.SchetSluchMain.SchetZap.Schet.Clone(null)));
                         process.SendOnServer = false;
                         break;
                     }
@@ -1214,9 +1220,9 @@ namespace IXRARIX.Client
                         headProc.SetParameterValue("Count", Count);
                         headProc.SetParameterValue("CriteriaGroups", criteriaGroups);
                         bool proccessExpertise = false;
-                        if (process.Object is IXRARIX.Entities.MTR_SCHET_IN)
+                        if (sluch.SchetZap.Schet is IXRARIX.Entities.MTR_SCHET_IN)
                         {
-                            IXRARIX.Entities.MTR_SCHET_IN schetMTRin = (IXRARIX.Entities.MTR_SCHET_IN)process.Object;
+                            IXRARIX.Entities.MTR_SCHET_IN schetMTRin = (IXRARIX.Entities.MTR_SCHET_IN)sluch.SchetZap.Schet;
                             schetMTRin.AssureSecondaryState(new VisitComplexCase.XPath());
                             schetMTRin.AddExpandPath(IXRARIX.Entities.SCHET.sicCorrectSchets);
                             schetMTRin.ReadFromDatabase();

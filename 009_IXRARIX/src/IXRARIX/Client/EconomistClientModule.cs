@@ -401,6 +401,10 @@ namespace IXRARIX.Client
                                 process.SendOnServer = false;
                             }
                         }
+                        else if (sluch.SchetActItems.Count == 0)
+                        {
+                            process.SendOnServer = false;
+                        }
                         else
                         {
                             SelectListByCriteriaCommand gg = new SelectListByCriteriaCommand();
@@ -490,6 +494,10 @@ namespace IXRARIX.Client
                             {
                                 process.SendOnServer = false;
                             }
+                        }
+                        else if (sluch.SchetActItems.Count == 0)
+                        {
+                            process.SendOnServer = false;
                         }
                         else if (MessageBox.Show(
                                 "Изменение причины удалит ВСЕ причины отказа этого случая, что есть сейчас, чтобы добавить новую причину без удаления старых воспользуйтесь командой \"Добавить причину отказа\"",
@@ -1341,14 +1349,16 @@ namespace IXRARIX.Client
                     SCHET_SLUCH schetSlucObj = (SCHET_SLUCH)obj;
                     schetSlucObj.SetCriteria(new CriteriaDescription(SCHET_SLUCH.sipSchetSluchMain));
                     schetSlucObj.LoadProperties();
-                    process.Add(OpenFormProcess.Create(EntityManager.CloneEntityViaAttributes(schetSlucObj.SchetSluchMain)));
+                    if (schetSlucObj.SchetSluchMain != null)
+                        process.Add(OpenFormProcess.Create(EntityManager.CloneEntityViaAttributes(schetSlucObj.SchetSluchMain)));
                     process.SendOnServer = false;
                     break;
                 case "GoToSchetMain":
                     SCHET_SLUCH schetObj = (SCHET_SLUCH)obj;
                     schetObj.SetCriteria(new CriteriaDescription(SCHET_SLUCH.sipSchetSluchMain, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet));
                     schetObj.LoadProperties();
-                    process.Add(OpenFormProcess.Create(EntityManager.CloneEntityViaAttributes(schetObj.SchetSluchMain.SchetZap.Schet)));
+                    if (schetObj.SchetSluchMain != null)
+                        process.Add(OpenFormProcess.Create(EntityManager.CloneEntityViaAttributes(schetObj.SchetSluchMain.SchetZap.Schet)));
                     process.SendOnServer = false;
                     break;
                 // Both commands check a single case. They differ only in the group filter in
@@ -1377,11 +1387,11 @@ namespace IXRARIX.Client
 
                     processOneSluch.SetParameterValue("Count", countOneSluch);
                     bool repeatMekOneSluch = false;
-                    // The object here is a case, so the MTR_SCHET_IN test never matches and the
-                    // check always runs.
-                    if (obj is MTR_SCHET_IN)
+                    // A case of an incoming MTR invoice is checked only while that invoice has no
+                    // corrected invoices; any other case is always checked.
+                    if (oneSluch.SchetZap?.Schet is MTR_SCHET_IN)
                     {
-                        MTR_SCHET_IN s = (MTR_SCHET_IN) obj;
+                        MTR_SCHET_IN s = (MTR_SCHET_IN) oneSluch.SchetZap.Schet;
                         s.SetCriteria(new CriteriaDescription(SCHET.sicCorrectSchets));
                         s.LoadProperties();
                         if (s.CorrectSchets.Count == 0)
