@@ -491,10 +491,14 @@ namespace IXRARIX.Client
                                 return;
                             }
                         }
+                        else if (accomplishedSluch.SchetActItems.Count == 0)
+                        {
+                            process.SendOnServer = false;
+                            return;
+                        }
                         else
                         {
-                            // With one act item or none, index 0 is used without asking. This
-                            // expects at least one item to exist.
+                            // With one act item, index 0 is used without asking.
                             if (MessageBox.Show("Изменение причины удалит ВСЕ причины отказа этого случая, что есть сейчас," +
                                                 " чтобы добавить новую причину без удаления старых воспользуйтесь командой" +
                                                 " \"Добавить причину отказа\"",
@@ -808,9 +812,9 @@ namespace IXRARIX.Client
 
                             actNameMtr = mtrProtocolFormula.Calculate(objSchet, null).ToString();
                         }
-                        // Writes the stored bytes under the stored name. This needs an existing
-                        // act file, and in this flow "Again" is offered only when one exists.
-                        if (createSchetActFileType == "Again")
+                        // Writes the stored bytes under the stored name. A registry without a
+                        // stored act file gets a new act below instead.
+                        if (createSchetActFileType == "Again" && schetActFile != null)
                         {
                             File.WriteAllBytes(System.IO.Path.Combine(schetActPath, schetActFile.Name.Value), (byte[]) schetActFile.Content.Value);
                             actName = schetActFile.Name.Value;
@@ -821,10 +825,10 @@ namespace IXRARIX.Client
                             foreach (var pair in schetActFileList)
                             {
                                 // The formula name wins. Otherwise the first generated name is
-                                // taken.
+                                // taken. With several files, each is written under its own name.
                                 if (string.IsNullOrEmpty(actNameMtr))
                                     actNameMtr = pair.Key;
-                                File.WriteAllBytes(System.IO.Path.Combine(schetActPath, actNameMtr), pair.Value);
+                                File.WriteAllBytes(System.IO.Path.Combine(schetActPath, schetActFileList.Count > 1 ? pair.Key : actNameMtr), pair.Value);
                                 // The act is saved back to the registry only when exactly one file
                                 // was generated. Several files are written to disk only.
                                 if (schetActFileList.Count == 1)
@@ -1364,9 +1368,9 @@ namespace IXRARIX.Client
                     sluchMain.PathsToRequest.Add(IXRARIX.Entities.SCHET_SLUCH.sipSchetSluchMain);
                     sluchMain.Request();
 
-                    // Opens a copy of the main case. This expects the main case to be set, which
-                    // the command's visibility rules ensure for card views.
-                    process.Add(FieldDataForm.GetNewFormProcess(sluchMain.SchetSluchMain.Duplicate(null)));
+                    // Opens a copy of the main case when one is set.
+                    if (sluchMain.SchetSluchMain != null)
+                        process.Add(FieldDataForm.GetNewFormProcess(sluchMain.SchetSluchMain.Duplicate(null)));
                     process.SendOnServer = false;
                     break;
                 case "GoToSchetMain":
@@ -1376,7 +1380,8 @@ namespace IXRARIX.Client
                     sluch.PathsToRequest.Add(new Path(IXRARIX.Entities.SCHET_SLUCH.sipSchetSluchMain, IXRARIX.Entities.SCHET_SLUCH.sipSchetZap, IXRARIX.Entities.SCHET_ZAP.sipSchet));
                     sluch.Request();
 
-                    process.Add(FieldDataForm.GetNewFormProcess(sluch.SchetSluchMain.SchetZap.Schet.Duplicate(null)));
+                    if (sluch.SchetSluchMain != null)
+                        process.Add(FieldDataForm.GetNewFormProcess(sluch.SchetSluchMain.SchetZap.Schet.Duplicate(null)));
                     process.SendOnServer = false;
                     break;
                 // Single-case expertise. It caches the group choice and the counter on the head
