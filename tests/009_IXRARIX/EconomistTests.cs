@@ -48,16 +48,17 @@ namespace Tests.IesClient
         {
             public static readonly List<Process> Sent = new List<Process>();
             public static Hashtable Unloaded;
+            public static Dictionary<string, byte[]> Acts;
 
             public override List<ProcessKey> GetProcessKeys()
             {
-                return new[] { "SchetZapIdentification", "IdentificationProcess", "SetHoldDate", "UnAcceptByHand", "UnloadSchetsProcess" }.Select(name => new ProcessKey(name)).ToList();
+                return new[] { "SchetZapIdentification", "IdentificationProcess", "SetHoldDate", "UnAcceptByHand", "UnloadSchetsProcess", IXRARIX.Processes.SchetActXmlProcesss.Name }.Select(name => new ProcessKey(name)).ToList();
             }
 
             public override void Prepare(Process process, ProcessOutput processOutput)
             {
                 Sent.Add(process);
-                processOutput[process] = Unloaded;
+                processOutput[process] = process.Name == IXRARIX.Processes.SchetActXmlProcesss.Name ? (object)Acts : Unloaded;
                 process.SendOnServer = false;
             }
         }
@@ -97,6 +98,7 @@ namespace Tests.IesClient
                 Apartment.Root.Remove(bo);
             ServerSide.Sent.Clear();
             ServerSide.Unloaded = null;
+            ServerSide.Acts = null;
             LocalConfiguration.CurrentUser = null;
             foreach (Form form in Ui.OpenForms())
                 form.Close();
@@ -260,6 +262,66 @@ namespace Tests.IesClient
             Assert.Contains(shown, s => s.Contains("Все файлы выгружены!"));
             Assert.True(File.Exists(Path.Combine(folder, "SMO", "36001", "HM1.ZIP")) && File.Exists(Path.Combine(folder, "MO", "01", "HM1.ZIP")));
             Assert.Equal(folder, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["UnloadSchetsProcessPath"].Value);
+        }
+
+        [Fact]
+        public void EveryActFileOfAnInvoiceIsWrittenUnderItsOwnName()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "acts-" + Guid.NewGuid().ToString("N"))).FullName;
+            ServerSide.Acts = new Dictionary<string, byte[]> { { "A1.xml", new byte[] { 1 } }, { "A2.xml", new byte[] { 2 } } };
+            var create = new Process("CreateSchetAct", Stored<MTR_SCHET_IN>(MTR_SCHET_IN._Entity, Guid.NewGuid()));
+            create.SetParameterValue("CreateSchetActPath", folder);
+            Ui.CloseWindows(() => ClientModulesProcessor.Run(create));
+            Assert.Equal(new byte[] { 1 }, File.ReadAllBytes(Path.Combine(folder, "A1.xml")));
+            Assert.Equal(new byte[] { 2 }, File.ReadAllBytes(Path.Combine(folder, "A2.xml")));
+        }
+
+        [Fact]
+        public void TheOldActChosenInABatchGivesAnInvoiceWithNoStoredActANewOne()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "acts-" + Guid.NewGuid().ToString("N"))).FullName;
+            ServerSide.Acts = new Dictionary<string, byte[]> { { "N1.xml", new byte[] { 2 } }, { "N2.xml", new byte[] { 3 } } };
+            var withAct = Stored<MTR_SCHET_IN>(MTR_SCHET_IN._Entity, Guid.NewGuid());
+            withAct.SchetActFile = (SCHET_ACT_FILE)BaseObject.GetInstance(SCHET_ACT_FILE._Entity, true);
+            withAct.SchetActFile.Name.Value = "OLD.xml";
+            withAct.SchetActFile.Content.Value = new byte[] { 1 };
+            var group = new Process("GROUP");
+            group.SetParameterValue("CreateSchetActPath", folder);
+            group.Add(new Process("CreateSchetAct", withAct));
+            group.Add(new Process("CreateSchetAct", Stored<MTR_SCHET_IN>(MTR_SCHET_IN._Entity, Guid.NewGuid())));
+            Ui.CloseWindows(() =>
+            {
+                foreach (Process create in group.Processes.ToList())
+                    ClientModulesProcessor.Run(create);
+            }, form =>
+            {
+                if (!(form is IXRARIX.Client.ButtonsForm))
+                    return form.Modal;
+                Buttons(form).Single(b => b.Text == "Сформировать старый акт").PerformClick();
+                return false;
+            });
+            Assert.Equal(new byte[] { 1 }, File.ReadAllBytes(Path.Combine(folder, "OLD.xml")));
+            Assert.True(File.Exists(Path.Combine(folder, "N1.xml")));
+        }
+
+        static IEnumerable<Button> Buttons(Control control)
+        {
+            return control.Controls.OfType<Button>().Concat(control.Controls.Cast<Control>().SelectMany(Buttons));
+        }
+
+        [Fact]
+        public void ReloadingAnInvoiceWithNoSourceFileSaysTheFileIsNotFound()
+        {
+            var schet = Stored<OMS_SCHET>(OMS_SCHET._Entity, Guid.NewGuid());
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("ReloadSchet", schet)), form =>
+            {
+                Button yes = Buttons(form).FirstOrDefault(b => b.Text == "Yes");
+                if (yes == null)
+                    return form.Modal;
+                yes.PerformClick();
+                return false;
+            });
+            Assert.Contains(shown, s => s.Contains("Не найден исходный файл счета"));
         }
 
         static T Case<T>(SCHET schet) where T : BaseObject

@@ -1271,21 +1271,21 @@ namespace IXRARIX.Client
                         schetReload.PathsToRequest.Add(new Path(IXRARIX.Entities.SCHET.silSchetFile, FILE.siaName));
                         schetReload.Request();
 
-                        // The content may be null when the file cannot be found. The check comes
-                        // after the import object is set up.
-                        var fileContent = GetFileContentProcess.Run(schetReload.SchetFile);
-                        var importObject =
-                            (IXRARIX.Entities.PROCESS_IMPORT_OBJECT) IXRARIX.Entities.PROCESS_IMPORT_OBJECT.New(
-                                "IES.PROCESS_IMPORT_OBJECT", true);
-                        importObject.LoadFile(fileContent, false);
-                        importObject.Filename.Value = System.IO.Path.GetFileName(schetReload.SchetFile.Name.Value);
-                        // Source, type and mode are set for the import. The mode depends on the
-                        // registry type, and types without a case keep the default mode.
-                        importObject.LoadFrom.Value = 0;
-                        importObject.LoadType.Value = 0;
+                        // The content is null when the registry has no file or it cannot be
+                        // found. The import object is set up only when the content was found.
+                        var fileContent = schetReload.SchetFile != null ? GetFileContentProcess.Run(schetReload.SchetFile) : null;
 
                         if (fileContent is not null)
                         {
+                            var importObject =
+                                (IXRARIX.Entities.PROCESS_IMPORT_OBJECT) IXRARIX.Entities.PROCESS_IMPORT_OBJECT.New(
+                                    "IES.PROCESS_IMPORT_OBJECT", true);
+                            importObject.LoadFile(fileContent, false);
+                            importObject.Filename.Value = System.IO.Path.GetFileName(schetReload.SchetFile.Name.Value);
+                            // Source, type and mode are set for the import. The mode depends on the
+                            // registry type, and types without a case keep the default mode.
+                            importObject.LoadFrom.Value = 0;
+                            importObject.LoadType.Value = 0;
                             switch (obj.Type().Name())
                             {
                                 case "IES.MTR_SCHET_LPU":

@@ -699,6 +699,11 @@ namespace IXRARIX.Client
                     }
 
                     process.GetHeadProcess().SetParameterValue("CreateSchetActFileType", type);
+                    // A bill without a stored act file cannot be written again; it gets a new act.
+                    if (type == "Again" && act == null)
+                    {
+                        type = null;
+                    }
                     // Cancel is stored on the head process too, so the whole batch stops without
                     // further dialogs.
                     if (type == "Cancel")
@@ -750,12 +755,12 @@ namespace IXRARIX.Client
                             // Every returned file is written to disk, but only a single-file
                             // result is saved back onto the bill.
                             var xmlAct = Processes.SchetActXmlProcesss.Run(schet, true, type);
+                            bool hasTemplateName = !string.IsNullOrEmpty(protocolFileName);
                             foreach (var item in xmlAct)
                             {
-                                // When no template name is set, the first file's own name is kept
-                                // for all later files, so several files would be written to the
-                                // same path.
-                                if (string.IsNullOrEmpty(protocolFileName))
+                                // When no template name is set, each file is written under its
+                                // own name.
+                                if (!hasTemplateName)
                                 {
                                     protocolFileName = item.Key;
                                 }
@@ -1244,16 +1249,16 @@ namespace IXRARIX.Client
                         SCHET schetReload = (SCHET) obj;
                         schetReload.SetCriteria(new CriteriaDescription(SCHET.silSchetFile, FILE.siaName));
                         schetReload.LoadProperties();
-                        byte[] cont = RaldaVia.Processes.GetFileContentProcess.Run(schetReload.SchetFile);
-                        var processIm = (PROCESS_IMPORT_OBJECT)EntityManager.CreateBusinessEntity("IES.PROCESS_IMPORT_OBJECT", true);
-                        processIm.LoadFile(cont, false);
-                        processIm.Filename.NewValue = System.IO.Path.GetFileName(schetReload.SchetFile.Name.Value);
-                        processIm.LoadFrom.NewValue = 0;
-                        processIm.LoadType.NewValue = 0;
-                        // The import entity is filled before the null check, but the import only
-                        // runs when the file content was found.
+                        byte[] cont = schetReload.SchetFile != null ? RaldaVia.Processes.GetFileContentProcess.Run(schetReload.SchetFile) : null;
+                        // The import entity is filled and the import runs only when the file
+                        // content was found.
                         if (cont != null)
                         {
+                            var processIm = (PROCESS_IMPORT_OBJECT)EntityManager.CreateBusinessEntity("IES.PROCESS_IMPORT_OBJECT", true);
+                            processIm.LoadFile(cont, false);
+                            processIm.Filename.NewValue = System.IO.Path.GetFileName(schetReload.SchetFile.Name.Value);
+                            processIm.LoadFrom.NewValue = 0;
+                            processIm.LoadType.NewValue = 0;
                             // The load mode follows the bill type. Types not listed keep the
                             // entity's default mode.
                             switch (obj.Description.Name)
