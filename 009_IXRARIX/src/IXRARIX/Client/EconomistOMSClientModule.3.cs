@@ -209,7 +209,18 @@ namespace IXRARIX.Client
                             folderDialog.Description = "Укажите путь выгрузки";
                             if (folderDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                             {
-                                System.Configuration.ConfigurationManager.AppSettings["UnloadSchetsProcessPath"] = folderDialog.SelectedPath;
+                                try
+                                {
+                                    System.Configuration.Configuration config = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None);
+                                    config.AppSettings.Settings.Remove("UnloadSchetsProcessPath");
+                                    config.AppSettings.Settings.Add("UnloadSchetsProcessPath", folderDialog.SelectedPath);
+                                    config.Save(System.Configuration.ConfigurationSaveMode.Modified);
+                                    System.Configuration.ConfigurationManager.RefreshSection("appSettings");
+                                }
+                                catch (System.Configuration.ConfigurationErrorsException)
+                                {
+                                    // The folder is not remembered when the configuration file cannot be written.
+                                }
 
                                 String mainPath = folderDialog.SelectedPath;
 
