@@ -116,18 +116,17 @@ namespace IXRARIX.Client
                 // is opened in a form without being sent to the server.
                 SchemaRequest request = new SchemaRequest("IES.EXPERTISE_ERROR");
                 request.SetSorting(new Sorting(IXRARIX.Entities.EXPERTISE_ERROR.siaExpertiseErrorID));
-                // Only ExpertiseErrorID is marked as a source field, so the one-row request reads
-                // just the number needed to compute the next ID.
+                // Only ExpertiseErrorID is marked as a source field, so the request reads
+                // just the numbers needed to compute the next ID.
                 request.setIsSource(IXRARIX.Entities.EXPERTISE_ERROR.siaExpertiseErrorID, true);
-                request.FetchCount = 1;
 
                 SchemaObjectCollection errors = request.Execute();
                 int newId;
 
                 if (errors.Count > 0)
                 {
-                    lastError = (IXRARIX.Entities.EXPERTISE_ERROR)errors[0];
-                    // Sorted by ExpertiseErrorID with FetchCount = 1, errors[0] is taken as the
+                    lastError = (IXRARIX.Entities.EXPERTISE_ERROR)errors[errors.Count - 1];
+                    // Sorted ascending by ExpertiseErrorID, the last row is taken as the
                     // highest existing number, so the new number is one above it. If that number
                     // is Int32.MaxValue, adding 1 would overflow, so numbering restarts at 1000
                     // instead.
