@@ -180,12 +180,12 @@ namespace IXRARIX.Client
                                 var xmlDoc = new XmlDocument();
                                 xmlDoc.LoadXml(p.MessageXML.Value);
 
-                                var sb = new StringBuilder();
+                                var messageStream = new MemoryStream();
 
                                 // The stored XML is re-serialized with indentation before saving,
                                 // so the file on disk is formatted for reading while the stored
                                 // value is left as built.
-                                using (var xw = XmlWriter.Create(sb, new XmlWriterSettings { Indent = true }))
+                                using (var xw = XmlWriter.Create(messageStream, new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) }))
                                 {
                                     xmlDoc.WriteTo(xw);
                                 }
@@ -197,7 +197,7 @@ namespace IXRARIX.Client
 
                                 if (dialog.ShowDialog() == DialogResult.OK)
                                 {
-                                    File.WriteAllText(dialog.FileName, sb.ToString());
+                                    File.WriteAllBytes(dialog.FileName, messageStream.ToArray());
                                 }
                             }
                             else

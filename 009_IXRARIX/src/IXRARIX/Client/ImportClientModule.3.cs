@@ -142,8 +142,8 @@ namespace IXRARIX.Client {
                                 // save dialog is shown.
                                 XmlDocument xmldoc = new XmlDocument();
                                 xmldoc.LoadXml(package.MessageXML.Value);
-                                StringBuilder sb = new StringBuilder();
-                                using (XmlWriter writer = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true })) {
+                                MemoryStream messageStream = new MemoryStream();
+                                using (XmlWriter writer = XmlWriter.Create(messageStream, new XmlWriterSettings() { Indent = true, Encoding = new UTF8Encoding(false) })) {
                                     xmldoc.WriteTo(writer);
                                 }
                                 SaveFileDialog dialog = new SaveFileDialog();
@@ -151,7 +151,7 @@ namespace IXRARIX.Client {
                                 dialog.FileName = package.MessageName.Value + ".xml";
                                 dialog.Filter = "XML файл (*.xml)|*.xml|Все файлы (*.*)|*.*";
                                 if (dialog.ShowDialog() == DialogResult.OK) {
-                                    File.WriteAllText(dialog.FileName, sb.ToString());
+                                    File.WriteAllBytes(dialog.FileName, messageStream.ToArray());
                                 }
                             } else {
                                 MessageBox.Show("Ошибка при формировании сообщения, ", "Ошибка");

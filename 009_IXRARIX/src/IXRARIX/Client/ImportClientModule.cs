@@ -172,8 +172,8 @@ namespace IXRARIX.Client
 							// LoadXml.
 							XmlDocument doc = new XmlDocument();
 							doc.LoadXml(pfrPack.MessageXML.Calc());
-							StringBuilder stringBuilder = new StringBuilder();
-							using (XmlWriter writer = XmlWriter.Create(stringBuilder, new XmlWriterSettings() { Indent = true }))
+							MemoryStream messageStream = new MemoryStream();
+							using (XmlWriter writer = XmlWriter.Create(messageStream, new XmlWriterSettings() { Indent = true, Encoding = new UTF8Encoding(false) }))
 							{
 								doc.WriteTo(writer);
 							}
@@ -185,7 +185,7 @@ namespace IXRARIX.Client
 							};
 							if (sfd.ShowDialog() == DialogResult.OK)
 							{
-								File.WriteAllText(sfd.FileName, stringBuilder.ToString());
+								File.WriteAllBytes(sfd.FileName, messageStream.ToArray());
 							}
 						}
 						else
