@@ -13,6 +13,7 @@ using RaldaVia.Common;
 using RaldaVia.Entities;
 using RaldaVia.Entities.Operations;
 using RaldaVia.Expressions;
+using ConditionalExpression = RaldaVia.Expressions.ConditionalExpression;
 using IXRARIX.Entities;
 using GEst.Client;
 using RaldaVia.Client;
