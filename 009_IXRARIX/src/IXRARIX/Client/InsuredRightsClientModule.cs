@@ -442,11 +442,11 @@ namespace IXRARIX.Client
             collection.AddRegular(new RaldaVia.Common.RegularCommand("В архив", "DoArchive"));
           }
 
-          if (!irp.UserClosingDate.IsFull() && LocalAdminClientModule.IsLoaded)
+          if (irp.UserClosingDate.IsFull() && LocalAdminClientModule.IsLoaded)
           {
             collection.AddRegular(new RaldaVia.Common.RegularCommand("Открыть", "Open"));
           }
-          else if (irp.UserClosingDate.IsFull())
+          else if (!irp.UserClosingDate.IsFull())
           {
             collection.AddRegular(new RaldaVia.Common.RegularCommand("Закрыть\u00A0", "Close"));
           }
