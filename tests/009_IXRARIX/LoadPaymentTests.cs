@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GEst.Client.ClientModules;
 using GEst.Common;
@@ -39,20 +40,20 @@ namespace Tests.IesClient
             }
         }
 
-        /// <summary>Takes the processes the module sends to the server; answers the conversion with the orders' count.</summary>
+        /// <summary>Takes the processes the module sends to the server; answers the conversion with the orders' count, the unload with a file.</summary>
         class ServerSide : ClientModuleBase
         {
             public static readonly List<Process> Sent = new List<Process>();
 
             public override List<ProcessKey> GetProcessKeys()
             {
-                return new List<ProcessKey> { new ProcessKey("PaymentConvertProcess") };
+                return new List<ProcessKey> { new ProcessKey("PaymentConvertProcess"), new ProcessKey("UnloadPaymentOrderName") };
             }
 
             public override void Prepare(Process process, ProcessOutput processOutput)
             {
                 Sent.Add(process);
-                processOutput[process] = ((QueryResult)process.Object).Count;
+                processOutput[process] = process.Name == "UnloadPaymentOrderName" ? (object)new Dictionary<string, byte[]> { { "PP.xml", new byte[] { 1 } } } : ((QueryResult)process.Object).Count;
                 process.SendOnServer = false;
             }
         }
@@ -111,6 +112,24 @@ namespace Tests.IesClient
             Assert.False(convert.SendOnServer);
             Assert.Equal(new BaseObject[] { free }, (QueryResult)Assert.Single(ServerSide.Sent).Object);
             Assert.Contains(shown, s => s.Contains("Создано 1 Федеральных платёжных поручений"));
+        }
+
+        [Fact]
+        public void OrdersAreUnloadedIntoTheChosenFolder()
+        {
+            string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "orders-" + Guid.NewGuid().ToString("N"))).FullName;
+            Order(null);
+            var shown = Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("UnloadPaymentPackFile")), form =>
+            {
+                var dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as FolderBrowserDialog;
+                if (dialog == null)
+                    return form.Modal;
+                dialog.SelectedPath = folder;
+                ((Button)typeof(FolderBrowserDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                return false;
+            });
+            Assert.Equal(new byte[] { 1 }, System.IO.File.ReadAllBytes(System.IO.Path.Combine(folder, "PP.xml")));
+            Assert.Contains(shown, s => s.Contains("Выгружено 1 платёжных поручений"));
         }
 
         [Fact]

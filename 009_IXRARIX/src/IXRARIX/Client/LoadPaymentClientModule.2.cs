@@ -409,7 +409,17 @@ namespace IXRARIX.Client
                     }
                     if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        ConfigurationManager.AppSettings["UnloadPaymentPackFilePath"] = sfd.SelectedPath;
+                        try
+                        {
+                            var exeConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                            exeConfig.AppSettings.Settings.Remove("UnloadPaymentPackFilePath");
+                            exeConfig.AppSettings.Settings.Add("UnloadPaymentPackFilePath", sfd.SelectedPath);
+                            exeConfig.Save(ConfigurationSaveMode.Modified);
+                            ConfigurationManager.RefreshSection("appSettings");
+                        }
+                        catch (ConfigurationErrorsException)
+                        {
+                        }
                         var filter = new FilterGroup();
 
                         // Each OR group makes its condition optional. The group passes when the

@@ -37,6 +37,8 @@ namespace IXRARIX.Client
 
 		bool ManualOrderAttachmentEnable;
 
+		static string lastUnloadPaymentPackFilePath;
+
 		public static bool IsLoaded {
 			get { return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "ContractClientModule")); }
 		}
@@ -479,8 +481,8 @@ namespace IXRARIX.Client
 				{
 					var folderDialog = new FolderBrowserDialog();
 					// The folder from the last export is offered as the starting folder. It is
-					// saved back into AppSettings below, but only in memory for this process.
-					var selectedPath = ConfigurationManager.AppSettings?["UnloadPaymentPackFilePath"];
+					// kept below, but only in memory for this process; AppSettings gives the first.
+					var selectedPath = lastUnloadPaymentPackFilePath ?? ConfigurationManager.AppSettings?["UnloadPaymentPackFilePath"];
 					if (selectedPath != null && !string.IsNullOrEmpty(selectedPath))
 					{
 						folderDialog.SelectedPath = selectedPath;
@@ -488,8 +490,7 @@ namespace IXRARIX.Client
 
 					if (folderDialog.ShowDialog() == DialogResult.OK)
 					{
-						ConfigurationManager.AppSettings["UnloadPaymentPackFilePath"] =
-							folderDialog.SelectedPath;
+						lastUnloadPaymentPackFilePath = folderDialog.SelectedPath;
 						var expFilterOrders = new Criteria();
 
 						// Each optional text filter is an OR of three terms: the column match, the
