@@ -251,10 +251,10 @@ namespace IXRARIX.Client
                             // is absent, node is null when it is read below.
                             XmlNode node = xRepl.SelectSingleNode("REPLIST/FILENAME");
 
-                            StringBuilder sb = new StringBuilder();
+                            MemoryStream protocolStream = new MemoryStream();
                             // The document is written out again with indentation, so the saved
                             // protocol is pretty-printed whatever the stored layout.
-                            using (XmlWriter writer = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true }))
+                            using (XmlWriter writer = XmlWriter.Create(protocolStream, new XmlWriterSettings() { Indent = true, Encoding = Encoding.GetEncoding(1251) }))
                                 xRepl.WriteTo(writer);
 
                             SaveFileDialog sfd = new SaveFileDialog();
@@ -264,7 +264,7 @@ namespace IXRARIX.Client
                             {
                                 // The file is written in code page 1251, the same as the FLK
                                 // report.
-                                File.WriteAllText(sfd.FileName, sb.ToString(), Encoding.GetEncoding(1251));
+                                File.WriteAllBytes(sfd.FileName, protocolStream.ToArray());
                             }
                         }
 

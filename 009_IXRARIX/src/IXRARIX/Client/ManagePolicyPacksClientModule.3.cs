@@ -228,11 +228,11 @@ namespace IXRARIX.Client
                         // The default save name is taken from REPLIST/FILENAME; if that node is
                         // missing, fileNameNode is null and the InnerText read throws.
                         var fileNameNode = xmlDoc.SelectSingleNode("REPLIST/FILENAME");
-                        var stringBuilderM = new StringBuilder();
-                        // The document is rewritten with indentation. The StringBuilder writer
-                        // marks its declaration as UTF-16, but the file is saved in code page
-                        // 1251.
-                        using (var writer = XmlWriter.Create(stringBuilderM, new XmlWriterSettings { Indent = true }))
+                        var stringBuilderM = new MemoryStream();
+                        // The document is rewritten with indentation. The writer encodes it and
+                        // marks its declaration in code page 1251, the encoding the file is
+                        // saved in.
+                        using (var writer = XmlWriter.Create(stringBuilderM, new XmlWriterSettings { Indent = true, Encoding = Encoding.GetEncoding(1251) }))
                         {
                             xmlDoc.WriteTo(writer);
                         }
@@ -240,7 +240,7 @@ namespace IXRARIX.Client
                         sfd.FileName = fileNameNode.InnerText;
                         sfd.Title = "Сохранение файла протокола";
                         if (sfd.ShowDialog() == DialogResult.OK)
-                            File.WriteAllText(sfd.FileName, stringBuilderM.ToString(), Encoding.GetEncoding(1251));
+                            File.WriteAllBytes(sfd.FileName, stringBuilderM.ToArray());
                     }
                     process.SendOnServer = false;
                     break;
