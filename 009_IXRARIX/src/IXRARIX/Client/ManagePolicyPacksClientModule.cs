@@ -223,7 +223,7 @@ namespace IXRARIX.Client
 						StringBuilder sb = new StringBuilder();
 						// Re-serialising with indentation makes the saved protocol readable
 						// instead of a single line.
-						using (XmlWriter xw = XmlWriter.Create(sb, new XmlWriterSettings() { Indent = true }))
+						using (XmlWriter xw = XmlWriter.Create(new Cp1251StringWriter(sb), new XmlWriterSettings() { Indent = true }))
 						{
 							doc.WriteTo(xw);
 						}
@@ -236,6 +236,16 @@ namespace IXRARIX.Client
 					}
 					process.SendOnServer = false;
 					return;
+			}
+		}
+
+		private class Cp1251StringWriter : StringWriter
+		{
+			public Cp1251StringWriter(StringBuilder sb) : base(sb) { }
+
+			public override System.Text.Encoding Encoding
+			{
+				get { return System.Text.Encoding.GetEncoding(1251); }
 			}
 		}
 
