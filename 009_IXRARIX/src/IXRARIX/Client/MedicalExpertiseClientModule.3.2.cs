@@ -181,13 +181,13 @@ namespace IXRARIX.Client
                                     if (result is Byte[])
                                     {
                                         // For a main act, each child act is written to its own
-                                        // file using the same pattern. Unlike the single-act path,
-                                        // the number here is not sanitized.
+                                        // file using the same pattern. As in the single-act path,
+                                        // invalid file-name characters in the number become '_'.
                                         File.WriteAllBytes(Path.Combine(outputPath, string.Format("RS{0}M{1}_{2:yyMMdd}{3}.zip",
                                             ((OMS_SCHET)childMedicalAct.Schet).PLAT.PrimaryKey,
                                             ((OMS_SCHET)childMedicalAct.Schet).CODE_MO.PrimaryKey,
                                             childMedicalAct.Schet.DSCHET.Value,
-                                            childMedicalAct.Schet.NSCHET.Value
+                                            string.Join("_", (childMedicalAct.Schet.NSCHET.Value ?? string.Empty).Split(Path.GetInvalidFileNameChars()))
                                             )), result as Byte[]);
                                     }
                                 }
@@ -255,7 +255,7 @@ namespace IXRARIX.Client
                                         ((OMS_SCHET)schetAct).PLAT.PrimaryKey,
                                         ((OMS_SCHET)schetAct).CODE_MO.PrimaryKey,
                                         schetAct.DSCHET.Value,
-                                        schetAct.NSCHET.Value
+                                        string.Join("_", (schetAct.NSCHET.Value ?? string.Empty).Split(Path.GetInvalidFileNameChars()))
                                         )), result as Byte[]);
                                 }
                             }
@@ -703,7 +703,7 @@ namespace IXRARIX.Client
                                         medicalRequestItem3.SchetSluchAccomplished.DATE_Z_2.Value),
                                     ComparisonSigns.LessOrEqual);
                                 precendCondition.PathTop = 1;
-                                precendCondition.IsAscending = true;
+                                precendCondition.IsAscending = false;
                                 precendCondition.Paths.Add(SOUL_TARIFF.siaDateBegin);
                                 var soulTariffs = precendCondition.GetEntityList();
                                 if (soulTariffs.Count == 1)
@@ -736,7 +736,7 @@ namespace IXRARIX.Client
                                         medicalRequestItem3.SchetSluchAccomplished.DATE_Z_2.Value),
                                     ComparisonSigns.LessOrEqual);
                                 precendCondition.PathTop = 1;
-                                precendCondition.IsAscending = true;
+                                precendCondition.IsAscending = false;
                                 precendCondition.Paths.Add(SMO_FINANCE.siaDateBegin);
                                 var smoFinList = precendCondition.GetEntityList();
                                 if (smoFinList.Count == 1)
@@ -779,7 +779,7 @@ namespace IXRARIX.Client
                                     );
                                 precendCondition.Path = conditionGroupForCbrf;
                                 precendCondition.PathTop = 1;
-                                precendCondition.IsAscending = true;
+                                precendCondition.IsAscending = false;
                                 precendCondition.Paths.Add(MIN_CBRF.siaDateBegin);
                                 var minCbrfList = precendCondition.GetEntityList();
                                 if (minCbrfList.Count == 1)
@@ -2049,10 +2049,10 @@ namespace IXRARIX.Client
                             }
                             else
                             {
-                                // The entities are compared by reference. The result is 1 (shown
+                                // The reasons are compared by primary key. The result is 1 (shown
                                 // as "Совпало") only when the main error holds the same reason
-                                // object as the sanction, and 4 otherwise.
-                                if (defect.DenyReason != sanction.S_OSN)
+                                // as the sanction, and 4 otherwise.
+                                if (!Object.Equals(defect.DenyReason?.PrimaryKey, sanction.S_OSN?.PrimaryKey))
                                 {
                                     medReqItem1.ReExpCompareResult.SetValueCore(4);
                                 }
