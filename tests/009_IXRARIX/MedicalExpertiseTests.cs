@@ -264,6 +264,30 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void ExpertReportsOfARequestGoIntoTheChosenFolderWhichTheConfigKeeps()
+        {
+            Start(new[] { BaseObject.SaveProcessName });
+            Type type = typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client.MedicalExpertiseClientModule", true);
+            var module = (ClientModuleBase)Activator.CreateInstance(type, true);
+            string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "reports-" + Guid.NewGuid().ToString("N"))).FullName;
+
+            var process = new Process("printExpertReport", MEDICAL_REQUEST.GetInstance(true));
+            Ui.CloseWindows(() => module.Prepare(process, new ProcessOutput()), form =>
+            {
+                var dialog = form.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form) as FolderBrowserDialog;
+                Button ok = dialog == null ? form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes") : (Button)typeof(FolderBrowserDialog).GetField("okButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+                if (ok == null)
+                    return form.Modal;
+                if (dialog != null)
+                    dialog.SelectedPath = folder;
+                ok.PerformClick();
+                return false;
+            });
+            Assert.False(process.SendOnServer);
+            Assert.Equal(folder, System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings["printExpertReportPath"].Value);
+        }
+
+        [Fact]
         public void ReExpertiseSelectionFromAnActGoesToTheServerWithTheChosenReExpertiseFolder()
         {
             var company = COMPANY.GetInstance(true);

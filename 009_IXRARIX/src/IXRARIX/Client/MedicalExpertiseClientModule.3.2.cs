@@ -142,7 +142,7 @@ namespace IXRARIX.Client
                                     // characters not allowed in file names are replaced with '_'.
                                     char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
 
-                                    var fileName = medicalAct.Schet.NSCHET.Value;
+                                    var fileName = medicalAct.Schet.NSCHET.Value ?? string.Empty;
                                     foreach (char c in invalidFileNameChars)
                                     {
                                         fileName = fileName.Replace(c, '_');
@@ -209,6 +209,10 @@ namespace IXRARIX.Client
                             else
                             {
                                 MAIN_MEDICAL_ACT mainMedicalAct = (MAIN_MEDICAL_ACT)item;
+                                ExecuteStructure executeStructure = new ExecuteStructure();
+                                executeStructure.AddExecute(new AttributePath(MAIN_MEDICAL_ACT.sicMedicalActs));
+                                mainMedicalAct.InflateDataBinding(executeStructure);
+                                mainMedicalAct.AcceptChanges();
                                 foreach (MEDICAL_ACT childMedicalAct in mainMedicalAct.MedicalActs)
                                 {
                                     Process processGetMedicalActXmlProcess = new Process("GetMedicalActXmlProcess", childMedicalAct);
@@ -263,6 +267,10 @@ namespace IXRARIX.Client
                             {
                                 processGetMedicalActXmlProcess.Run();
                             }
+                        }
+                        else
+                        {
+                            new Process("GetMedicalActXmlProcess", schetAct).Run();
                         }
                     }
                     process.SendOnServer = false;

@@ -168,7 +168,7 @@ namespace IXRARIX.Client
                                     ma.UpdateView();
 
                                     char[] invalidChars = System.IO.Path.GetInvalidFileNameChars();
-                                    string nSchet = ma.Schet.NSCHET.GetValue();
+                                    string nSchet = ma.Schet.NSCHET.GetValue() ?? string.Empty;
 
                                     // Every character that Windows forbids in file names becomes
                                     // an underscore. For example, an account number "12/5" becomes
@@ -258,6 +258,9 @@ namespace IXRARIX.Client
                             {
                                 MAIN_MEDICAL_ACT mma = (MAIN_MEDICAL_ACT)mecb;
 
+                                mma.BeginEdit(MAIN_MEDICAL_ACT.sicMedicalActs);
+                                mma.UpdateView();
+
                                 foreach (MEDICAL_ACT tmpMa in mma.MedicalActs)
                                 {
                                     Process p = new Process("GetMedicalActXmlProcess", tmpMa);
@@ -326,6 +329,10 @@ namespace IXRARIX.Client
                                 p.Run();
                             }
 
+                        }
+                        else
+                        {
+                            new Process("GetMedicalActXmlProcess", schet).Run();
                         }
                     }
                     process.SendOnServer = false;
@@ -503,7 +510,17 @@ namespace IXRARIX.Client
 
                             if (fbd.ShowDialog() == DialogResult.OK)
                             {
-                                System.Configuration.ConfigurationManager.AppSettings["printExpertReportPath"] = fbd.SelectedPath;
+                                try
+                                {
+                                    System.Configuration.Configuration exeConfig = System.Configuration.ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                                    exeConfig.AppSettings.Settings.Remove("printExpertReportPath");
+                                    exeConfig.AppSettings.Settings.Add("printExpertReportPath", fbd.SelectedPath);
+                                    exeConfig.Save(ConfigurationSaveMode.Modified);
+                                    System.Configuration.ConfigurationManager.RefreshSection("appSettings");
+                                }
+                                catch (ConfigurationErrorsException)
+                                {
+                                }
                                 savePath = fbd.SelectedPath;
                             }
                             else
@@ -1875,9 +1892,9 @@ namespace IXRARIX.Client
                             }
                             else
                             {
-                                // The two are compared by reference, so the same reason loaded as
-                                // two separate objects counts as different and gives result 4.
-                                if (medical_error.DenyReason != schetSluchSanOMC.S_OSN)
+                                // The two are compared by reason id, so the same reason loaded as
+                                // two separate objects counts as a match.
+                                if (!object.Equals(medical_error.DenyReason?.F014DenyReasonID.To_Int32(), schetSluchSanOMC.S_OSN?.F014DenyReasonID.To_Int32()))
                                 {
                                     mriMismatch.ReExpCompareResult.Set(4);
                                 }

@@ -130,7 +130,7 @@ namespace IXRARIX.Client
                                     medicalAct.FillDataSet();
                                     //Сохраняем файл
                                     char[] invalidChars = System.IO.Path.GetInvalidFileNameChars();
-                                    string nschet = medicalAct.Schet.NSCHET.GetValue();
+                                    string nschet = medicalAct.Schet.NSCHET.GetValue() ?? string.Empty;
                                     foreach (char c in invalidChars) nschet = nschet.Replace(c, '_');
                                     // The name is built as RS{PLAT key}M{CODE_MO key}_{DSCHET as
                                     // yyMMdd}{NSCHET}.zip, with a six-digit date. The bytes are
@@ -191,8 +191,11 @@ namespace IXRARIX.Client
                             else
                             {
                                 MAIN_MEDICAL_ACT medicalActMain = (MAIN_MEDICAL_ACT)expObject;
-                                // Here the child acts are not loaded first, so only those already
-                                // in MedicalActs are processed.
+                                // The child acts are loaded first, as in the folder export.
+                                DefinitionExpression exp = new DefinitionExpression();
+                                exp.AddSelectItem(new Path(MAIN_MEDICAL_ACT.sicMedicalActs));
+                                medicalActMain.SetDataSet(exp);
+                                medicalActMain.FillDataSet();
                                 foreach (MEDICAL_ACT act in medicalActMain.MedicalActs)
                                 {
                                     Process process1 = new Process("GetMedicalActXmlProcess", act);
@@ -248,6 +251,10 @@ namespace IXRARIX.Client
                             {
                                 process1.Run();
                             }
+                        }
+                        else
+                        {
+                            new Process("GetMedicalActXmlProcess", omsSchet).Run();
                         }
                     }
 
