@@ -33,6 +33,7 @@ namespace IXRARIX.Client
     /// <summary>   Medical expertise client module.</summary>
     internal partial class MedicalExpertiseClientModule : ClientModuleBase, IMedicalExpertiseModule
     {
+        private static string lastPrintExpertReportPath;
 
         /// <summary>   Executes the process described by process.</summary>
         ///
@@ -409,7 +410,7 @@ namespace IXRARIX.Client
                                 MessageBoxButtons.YesNo) == DialogResult.Yes)
                         {
                             var folderDialog = new FolderBrowserDialog();
-                            var pathT = System.Configuration.ConfigurationManager.AppSettings?["printExpertReportPath"];
+                            var pathT = lastPrintExpertReportPath ?? System.Configuration.ConfigurationManager.AppSettings?["printExpertReportPath"];
                             if (pathT != null && !String.IsNullOrEmpty(pathT))
                             {
                                 folderDialog.SelectedPath = pathT;
@@ -417,10 +418,9 @@ namespace IXRARIX.Client
 
                             if (folderDialog.ShowDialog() == DialogResult.OK)
                             {
-                                // The chosen folder is written to the in-memory AppSettings only,
-                                // so it is suggested again for the rest of the session.
-                                System.Configuration.ConfigurationManager.AppSettings["printExpertReportPath"] =
-                                    folderDialog.SelectedPath;
+                                // The chosen folder is kept in memory only, so it is suggested
+                                // again for the rest of the session.
+                                lastPrintExpertReportPath = folderDialog.SelectedPath;
                                 savePath = folderDialog.SelectedPath;
                             }
                             else

@@ -28,6 +28,8 @@ namespace IXRARIX.Client
 {
     internal partial class MedicalExpertiseClientModule : ClientModuleBase
     {
+        private static string lastPrintExpertReportPath;
+
         /// <summary>
         /// Entry point for every client-side command of the medical-expertise module. The command
         /// is chosen by process.Name, and expObject is null when process.Object is not an Entity.
@@ -397,16 +399,16 @@ namespace IXRARIX.Client
                             DialogResult.Yes)
                         {
                             FolderBrowserDialog folderDlg = new FolderBrowserDialog();
-                            string path = ConfigurationManager.AppSettings?["printExpertReportPath"];
+                            string path = lastPrintExpertReportPath ?? ConfigurationManager.AppSettings?["printExpertReportPath"];
 
                             if (path != null && !string.IsNullOrEmpty(path))
                                 folderDlg.SelectedPath = path;
 
                             if (folderDlg.ShowDialog() == DialogResult.OK)
                             {
-                                // The chosen folder is written back to AppSettings so the next
+                                // The chosen folder is kept in memory so the next
                                 // dialog in this session opens there.
-                                ConfigurationManager.AppSettings["printExpertReportPath"] = folderDlg.SelectedPath;
+                                lastPrintExpertReportPath = folderDlg.SelectedPath;
                                 savePath = folderDlg.SelectedPath;
                             }
                             else
