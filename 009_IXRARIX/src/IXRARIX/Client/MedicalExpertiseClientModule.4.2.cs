@@ -292,10 +292,9 @@ namespace IXRARIX.Client
                                     !mri.MedicalActEKMP.IsConfirm.IsInitialized() ||
                                     ((bool)mri.MedicalActEKMP.IsConfirm).Equals(false))
                                 {
-                                    // Here IsMultiEKMP is cast straight to bool, so it must be
-                                    // initialized. An unset value would throw here and also at the
-                                    // multi-ЭКМП check below.
-                                    if (mri.MedicalErrors.Count(me => object.Equals(me.GetVal(MEDICAL_ERROR.sichSanctionType), 1)) == 0 && !(bool)mri.MedicalRequest.IsMultiEKMP && !IsExistAnyMedicalAct(mri))
+                                    // Here an unset IsMultiEKMP counts the same as false, both in
+                                    // this check and at the multi-ЭКМП check below.
+                                    if (mri.MedicalErrors.Count(me => object.Equals(me.GetVal(MEDICAL_ERROR.sichSanctionType), 1)) == 0 && !(mri.MedicalRequest.IsMultiEKMP == true) && !IsExistAnyMedicalAct(mri))
                                     {
                                         collection.AddToMenuAsGroup(new Command("Факт проведения ЭКМП", CommandsEnum.IS_EKMP) { IsChecked = mri.IsEKMP == true }, null, null);
                                     }
@@ -305,7 +304,7 @@ namespace IXRARIX.Client
                                         // On a multi-ЭКМП request, results may be entered once at
                                         // least one МД ЭКМП fact exists, even if the ЭКМП fact
                                         // itself is not set.
-                                        if (mri.IsEKMP == true || ((bool)mri.MedicalRequest.IsMultiEKMP == true && mri.MDEKMPFacts.Count > 0))
+                                        if (mri.IsEKMP == true || (mri.MedicalRequest.IsMultiEKMP == true && mri.MDEKMPFacts.Count > 0))
                                         {
                                             if (!ExistsErr(mri) && !IsExistAnyMedicalAct(mri))
                                             {
