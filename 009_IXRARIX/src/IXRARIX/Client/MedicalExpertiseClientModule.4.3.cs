@@ -205,9 +205,8 @@ namespace IXRARIX.Client {
       }
       if (bo is MEDICAL_REQUEST_ITEM)
       {
-        // The item branch loads the same data without the subitem prefix. It does not load the
-        // MEE/EKMP/MEK flags, worker, strafe basis or accomplished-case dates that the subitem
-        // branch selects.
+        // The item branch loads the same data without the subitem prefix, apart from the
+        // subitem's own case dates and errors.
         bo.Select(new SelectItem(new Path(new PathItem[]
         {
           MEDICAL_REQUEST_ITEM.sicMedicalErrors,
@@ -276,6 +275,21 @@ namespace IXRARIX.Client {
           MEDICAL_REQUEST.siaDateActs
         }), false);
         bo.SelectChildren(new Path(MEDICAL_REQUEST_ITEM.sichReExpCompareResult), false);
+        bo.SelectChildren(new Path(MEDICAL_REQUEST_ITEM.siaIsMEE), false);
+        bo.SelectChildren(new Path(MEDICAL_REQUEST_ITEM.siaIsEKMP), false);
+        bo.SelectChildren(new Path(MEDICAL_REQUEST_ITEM.siaIsMEK), false);
+        bo.SelectChildren(new Path(MEDICAL_REQUEST_ITEM.sipWorker), false);
+        bo.SelectChildren(new Path(MEDICAL_REQUEST_ITEM.siaSmoStrafOsn), false);
+        bo.SelectChildren(new Path(new PathItem[]
+        {
+          MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished,
+          SCHET_SLUCH_ACCOMPLISHED.siaDATE_Z_1
+        }), false);
+        bo.SelectChildren(new Path(new PathItem[]
+        {
+          MEDICAL_REQUEST_ITEM.sipSchetSluchAccomplished,
+          SCHET_SLUCH_ACCOMPLISHED.siaDATE_Z_2
+        }), false);
         bo.LazyLoad = false;
         return (MEDICAL_REQUEST_ITEM)bo;
       }
