@@ -414,9 +414,9 @@ namespace IXRARIX.Client
                         collection.AddCommand(Command.Create("Закрыть акт", "closeAct"), "IES.Client", "IES.Client.Resources.ProtectForm.ico");
                         collection.AddMenuCommand(Command.Create("Выгрузить", "unloadAct"), null, null);
                         collection.AddCommand(Command.Create("Проставить признак отправки акта экспертизы", "SetIsSended"), null, null);
-                        // In list mode both send-mark commands carry the "SetIsSended" key, while
-                        // a single object uses "UnSetIsSended" for removal.
-                        collection.AddCommand(Command.Create("Убрать признак отправки акта экспертизы", "SetIsSended"), null, null);
+                        // In list mode the send-mark commands carry the "SetIsSended" and
+                        // "UnSetIsSended" keys, as for a single object.
+                        collection.AddCommand(Command.Create("Убрать признак отправки акта экспертизы", "UnSetIsSended"), null, null);
                         // The payment date command is given only to organization type code 0. This
                         // chain has no null checks, unlike the insurer error check.
                         if (UserContext.GetCurrent().GetUser().GetOrganization().GetOrgType().GetCode() == 0)
@@ -472,7 +472,7 @@ namespace IXRARIX.Client
                         collection.AddCommand(Command.Create("Закрыть акт", "closeAct"), "IES.Client", "IES.Client.Resources.ProtectForm.ico");
                         collection.AddMenuCommand(Command.Create("Выгрузить", "unloadAct"), null, null);
                         collection.AddCommand(Command.Create("Проставить признак отправки акта экспертизы", "SetIsSended"), null, null);
-                        collection.AddCommand(Command.Create("Убрать признак отправки акта экспертизы", "SetIsSended"), null, null);
+                        collection.AddCommand(Command.Create("Убрать признак отправки акта экспертизы", "UnSetIsSended"), null, null);
                         if (UserContext.GetCurrent().GetUser().GetOrganization().GetOrgType().GetCode() == 0)
                             collection.AddCommand(Command.Create("Указать дату оплаты", "SetDateOfPay"), null, null);
                         collection.AddCommand(Command.Create("Заявка к акту", "GoToRequest"), null, null);
