@@ -22,7 +22,7 @@ using RaldaVia.Entities.Projection.Client;
 
 namespace IXRARIX.Client
 {
-	class MedicalExpertiseClientModule : ClientModuleBase, ILoadableClientModule
+	partial class MedicalExpertiseClientModule : ClientModuleBase, ILoadableClientModule
 	{
 		/// <summary>
 		/// Returns the request item for a MedicalRequest or an IMedicalRequestItem; returns null
