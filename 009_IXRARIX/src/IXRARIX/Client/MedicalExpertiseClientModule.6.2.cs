@@ -21,7 +21,7 @@ using IXRARIX.Client.Helpers;
 
 namespace IXRARIX.Client
 {
-    internal class MedicalExpertiseClientModule : ClientModuleBase, ILoadableClientModule
+    internal partial class MedicalExpertiseClientModule : ClientModuleBase, ILoadableClientModule
     {
         /// <summary>
         /// Reports whether the item has an approved error of the requested kind. Errors with key 0
