@@ -391,7 +391,9 @@ namespace IXRARIX.Client
 
             // This check decides whether the archive offers consolidated acts or plain acts under
             // the same caption. The two choices are exclusive, so the archive never shows both.
-            COMPANY_SETTINGS xCompanySettings2 = CompanySettingsHolder.CurrentHolder.GetValue(LocalConfiguration.CurrentBrunch.Company.GetKey());
+            COMPANY_SETTINGS xCompanySettings2 = (LocalConfiguration.CurrentBrunch != null && LocalConfiguration.CurrentBrunch.Company != null)
+                ? CompanySettingsHolder.CurrentHolder.GetValue(LocalConfiguration.CurrentBrunch.Company.GetKey())
+                : null;
 
             if (xCompanySettings2 != null && (xCompanySettings2.IsCreateMainMedicalActs).HasValue && xCompanySettings2.IsCreateMainMedicalActs == true)
             {
