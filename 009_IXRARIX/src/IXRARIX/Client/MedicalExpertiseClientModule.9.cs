@@ -311,10 +311,11 @@ namespace IXRARIX.Client
             {
                 // Here the settings are looked up by the current branch's company key, while the
                 // current-acts section reads the first entry of GetValues(). When the two differ,
-                // the current tree and the archive tree can disagree on summary acts. This line
-                // also dereferences CurrentBrunch.Company with no null check, whereas the other
-                // sections guard against a missing branch or company.
-                var companySettings = CompanySettingsHolder.CurrentHolder.GetValue(LocalConfiguration.CurrentBrunch.Company.GetKey());
+                // the current tree and the archive tree can disagree on summary acts. With no
+                // branch or company, no settings entry is used and plain acts are shown.
+                var companySettings = LocalConfiguration.CurrentBrunch != null && LocalConfiguration.CurrentBrunch.Company != null
+                    ? CompanySettingsHolder.CurrentHolder.GetValue(LocalConfiguration.CurrentBrunch.Company.GetKey())
+                    : null;
                 if (
                     companySettings != null &&
                     !companySettings.IsCreateMainMedicalActs.IsNull() &&
