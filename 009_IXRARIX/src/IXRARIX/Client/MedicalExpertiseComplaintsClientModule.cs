@@ -12,7 +12,7 @@ namespace IXRARIX.Client
     /// <summary>
     /// NoInlining makes every IsLoaded read call the getter rather than letting the JIT inline it.
     /// </summary>
-    class MedicalExpertiseComplaintsClientModule : ClientModuleBase, IModuleLoader
+    partial class MedicalExpertiseComplaintsClientModule : ClientModuleBase, IModuleLoader
     {
         /// <summary>
         /// Проинициализирован ли модуль?
