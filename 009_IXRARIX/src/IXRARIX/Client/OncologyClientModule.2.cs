@@ -122,10 +122,9 @@ namespace IXRARIX.Client
                     // case has no billed episode, and the command then does nothing.
                     if ((bo as ONCOLOGY_SLUCH).SchetSluch != null)
                     {
-                        // The condition is true when the flag is already true or null, so a false
-                        // flag is left as it is. A null flag is set to true and saved, and a true
-                        // flag is saved again unchanged.
-                        if ((bo as ONCOLOGY_SLUCH).SchetSluch.IsToExpertise == true || (bo as ONCOLOGY_SLUCH).SchetSluch?.IsToExpertise == null)
+                        // The condition is true when the flag is false or null, so a true
+                        // flag is left as it is. A false or null flag is set to true and saved.
+                        if ((bo as ONCOLOGY_SLUCH).SchetSluch.IsToExpertise == false || (bo as ONCOLOGY_SLUCH).SchetSluch?.IsToExpertise == null)
                         {
                             (bo as ONCOLOGY_SLUCH).SchetSluch.IsToExpertise = true;
                             (bo as ONCOLOGY_SLUCH).SchetSluch.Save();
@@ -163,8 +162,8 @@ namespace IXRARIX.Client
                     if ((bo as ONCOLOGY_SLUCH).SchetSluch != null)
                     {
                         // Same condition as the execute handler. For requests other than 0, the
-                        // command is offered only when execution would set or keep the flag.
-                        if ((bo as ONCOLOGY_SLUCH).SchetSluch.IsToExpertise == true || (bo as ONCOLOGY_SLUCH).SchetSluch?.IsToExpertise == null)
+                        // command is offered only when execution would set the flag.
+                        if ((bo as ONCOLOGY_SLUCH).SchetSluch.IsToExpertise == false || (bo as ONCOLOGY_SLUCH).SchetSluch?.IsToExpertise == null)
                         {
                             collection.addCommand(new Command("Выставить на экспертизу", AddToExpertise), null, null);
                         }
