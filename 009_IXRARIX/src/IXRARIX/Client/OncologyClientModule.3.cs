@@ -17,7 +17,7 @@ namespace IXRARIX.Client
     /// Client module for oncology monitoring: registers menu commands, maps command names to
     /// handlers, opens the monitor and case forms, and marks cases for expert review.
     /// </summary>
-    public class OncologyClientModule : ClientModuleBase, IRIASClientModule
+    public partial class OncologyClientModule : ClientModuleBase, IRIASClientModule
     {        
         public override void InitializeModule(CommandCollection commands, Hashtable features)
         {
