@@ -37,6 +37,8 @@ namespace IXRARIX.Client
     /// </summary>
     public class ReportUnloadClientModule : ClientModuleBase
     {
+        private static string lastUnloadPath;
+
         public override void ModuleInitialize(RaldaVia.Common.Collections.ActionCommandCollection commands, Hashtable features)
         {
             // The feature only needs to be present; any non-null value turns on the "generate and
@@ -232,7 +234,7 @@ namespace IXRARIX.Client
                         FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
                         // The last folder chosen is read back from the app settings, so the dialog
                         // starts where the user left off.
-                        var path = ConfigurationManager.AppSettings?["ReportUnloadClientProcessPath"];
+                        var path = lastUnloadPath ?? ConfigurationManager.AppSettings?["ReportUnloadClientProcessPath"];
                         if (path != null && !string.IsNullOrEmpty(path))
                         {
                             folderBrowserDialog.SelectedPath = path;
@@ -240,9 +242,9 @@ namespace IXRARIX.Client
                         folderBrowserDialog.Description = "Укажите путь для выгрузки результата...";
                         if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
                         {
-                            // This writes only the in-memory settings collection, so the
+                            // This keeps the folder only in memory, so the
                             // remembered folder lasts for the running session.
-                            System.Configuration.ConfigurationManager.AppSettings["ReportUnloadClientProcessPath"] = folderBrowserDialog.SelectedPath;
+                            lastUnloadPath = folderBrowserDialog.SelectedPath;
                             p.SetParameterValue("SAVE_PATH", folderBrowserDialog.SelectedPath);
                         }
                         else
