@@ -200,11 +200,12 @@ namespace IXRARIX.Client
 						RaldaVia.FileLib.FontConvertor.SetFileAsHidden(fot);
 
 						var fonCollect = new System.Drawing.Text.PrivateFontCollection();
-						fonCollect.AddFontFile(info.Name);
+						fonCollect.AddFontFile(info.FullName);
 						// The family name is read from the font file itself rather than taken from
 						// the file name. This is because the registry entry must match the name
 						// Windows reports for the font.
 						var sFontName = fonCollect.Families[0].Name;
+						fonCollect.Dispose();
 
 						// The value name follows the Windows convention "<family name>
 						// (TrueType)", with the bare file name as data. Windows resolves that file
