@@ -209,16 +209,17 @@ namespace IXRARIX.Client
                 FontReference.CreateFontReferenceFile(0, fotFileName, localFileName, string.Empty);
                 FontReference.LockReferenceFile(fotFileName);
                 PrivateFontCollection fontCollection = new PrivateFontCollection();
-                fontCollection.AddFontFile(fileInfo.Name);
+                fontCollection.AddFontFile(localFileName);
 
                 // The first family in the collection names the registry value, so a file holding
                 // family "Foo" is registered as "Foo (TrueType)". A file that yields no family
                 // throws here and stops the rest of the loop.
                 string fontName = fontCollection.Families[0].Name;
+                fontCollection.Dispose();
 
                 // The value is written under HKEY_LOCAL_MACHINE, so the process needs write access
                 // to that key; without it this throws and later files are not processed.
-                Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", fontName + " (TrueType)", fileInfo.Name, RegistryValueKind.String);
+                Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", fontName + " (TrueType)", localFileName, RegistryValueKind.String);
                 // The bundled file is removed from the program folder after it is registered. The
                 // next start then finds no *.ttf files and returns early, so each shipped font is
                 // installed only once.
