@@ -15,7 +15,7 @@ namespace IXRARIX.Client
     /// Client schema for actual indicators: menu entries for the calculation settings and volume
     /// control, recalculation commands, and their processes.
     /// </summary>
-    internal class SchetItemFactCalculatingClientModule : ClientModuleBase, GEst.Common.Interfaces.Schemas.IClientSchema, ISchetItemFactCalculatingModule
+    internal partial class SchetItemFactCalculatingClientModule : ClientModuleBase, GEst.Common.Interfaces.Schemas.IClientSchema, ISchetItemFactCalculatingModule
     {
         public override void DefineMenu(RaldaVia.Client.CommandCollection commands, System.Collections.Hashtable features)
         {
