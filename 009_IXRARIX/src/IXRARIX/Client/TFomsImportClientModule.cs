@@ -20,7 +20,7 @@ namespace IXRARIX.Client
     /// <summary>
     /// Модуль для загрузки данных ЗЛ и СП из ФОМС посредством файлов
     /// </summary>
-    public class TFomsImportClientModule : ClientModuleBase, IDefineCommand
+    public partial class TFomsImportClientModule : ClientModuleBase, IDefineCommand
     {
         public override void DefineCommands(RaldaVia.Client.CommandDeclaration.Text.CommandsList commands, Hashtable features)
         {
