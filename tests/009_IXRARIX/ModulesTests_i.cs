@@ -166,6 +166,22 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void TarifAgreementCopiesACoefficientWithItsCalculateAndNotMultiplyFlag()
+        {
+            var agreement = TARIFF_AGREEMENT.GetInstance(true, new Apartment());
+            var coefficient = (AGREEMENT_COEFFICIENT)agreement.AgreementCoefficients.AddNewChild();
+            coefficient.Name.Value = "КСЛП";
+            coefficient.IsCalculateAndNotMultiply.Value = true;
+
+            ClientModulesProcessor.Run(new Process("CopyCoefficient", coefficient));
+
+            var saved = Assert.IsType<TARIFF_AGREEMENT>(Assert.Single(ServerSide.Sent).Object);
+            var copy = saved.AgreementCoefficients.Cast<AGREEMENT_COEFFICIENT>().Single(c => c != coefficient);
+            Assert.Equal("КСЛП", copy.Name.Value);
+            Assert.True(copy.IsCalculateAndNotMultiply.Value);
+        }
+
+        [Fact]
         public void DispDirectListsItsRecordsByYearAndQuarter()
         {
             var menu = Menu("Диспансерное наблюдение");

@@ -264,9 +264,10 @@ namespace IXRARIX.Client
                     new_coef.IsRound.SetValue(!((IEntityField)coef.IsRound).IsNull() && coef.IsRound.Value);
                     new_coef.EntPath.Value = ((IEntityField)coef.EntPath).IsNull() ? null : coef.EntPath.Value;
                     // This branch copies the coefficient fields the same way as the agreement
-                    // copy, except IsCalculateAndNotMultiply, which is not copied here.
+                    // copy.
                     new_coef.GroupName.Value = coef.GroupName == null ? null : coef.GroupName.Value;
                     new_coef.SysDescription.Value = coef.SysDescription == null ? null : coef.SysDescription.Value;
+                    new_coef.IsCalculateAndNotMultiply.SetValue(!((IEntityField)coef.IsCalculateAndNotMultiply).IsNull() && coef.IsCalculateAndNotMultiply.Value);
                     new_coef.Entities = coef.Entities == null ? null : (ENTITIES)((VisualEntity)coef.Entities).ExploreRow();
                     ((VisualEntity)new_coef).SetProperty(Entities.AGREEMENT_COEFFICIENT.siaDecimals, ((VisualEntity)coef).GetProperty(Entities.AGREEMENT_COEFFICIENT.siaDecimals));
                     process.SendOnServer = false;

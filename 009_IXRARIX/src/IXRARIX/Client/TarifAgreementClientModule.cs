@@ -262,6 +262,7 @@ namespace IXRARIX.Client
 					newCoefficient.EntPath.Value = coefficient.EntPath.IsNull ? null : coefficient.EntPath.Value;
 					newCoefficient.GroupName.Value = (object)coefficient.GroupName == null ? null : coefficient.GroupName.Value;
 					newCoefficient.SysDescription.Value = (object)coefficient.SysDescription == null ? null : coefficient.SysDescription.Value;
+					newCoefficient.IsCalculateAndNotMultiply.Value = !coefficient.IsCalculateAndNotMultiply.IsNull && coefficient.IsCalculateAndNotMultiply.Value;
 					newCoefficient.Entities = coefficient.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(coefficient.Entities, (ObjectModelData)null);
 					newCoefficient.SetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, coefficient.GetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
 					process.SendOnServer = false;
