@@ -144,7 +144,7 @@ namespace IXRARIX.Client
 				coefficientLexem.Load(new PropertySelection(Property.All));
 				coefficientLexem.Refresh();
 				CoefficientLexem newLexem = (CoefficientLexem)Entity.CreateNew("IXRARIX.COEFFICIENT_LEXEM", true);
-				if (!newLexem.Code.IsEmpty())
+				if (!coefficientLexem.Code.IsEmpty())
 				{
 					newLexem.Code.SetString(coefficientLexem.Code.GetString());
 				}
