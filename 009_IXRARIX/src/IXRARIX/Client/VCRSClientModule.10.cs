@@ -121,7 +121,10 @@ namespace IXRARIX.Client
                         // values collected, an empty dictionary is sent instead so the server
                         // always gets a "Params" entry.
                         if (dict == null && ucoValues.Count > 0)
+                        {
+                            process.SendOnServer = false;
                             return;
+                        }
                         else if (dict == null)
                             dict = new Dictionary<string, Expression>();
 

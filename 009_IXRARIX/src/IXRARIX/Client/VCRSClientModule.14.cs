@@ -111,10 +111,10 @@ namespace IXRARIX.Client
 					Dictionary<string, ParameterValue> prms = DataRow.ToParameterValues(rows);
 
 					// When the collected rows give no parameter set, the process ends here without
-					// setting "Params" or the serialized report, so nothing further is attached to
-					// the process.
+					// setting "Params" or the serialized report, and is kept from the server.
 					if (prms == null && rows.Count > 0)
 					{
+						process.SendOnServer = false;
 						return;
 					}
 

@@ -92,9 +92,10 @@ namespace IXRARIX.Client
                         var ucos = CollectUCOValues(grm);
                         var ucoDict = UserConstantValue.LoadUCOValues(ucos);
                         // A null result when there were constants to ask for stops generation
-                        // here, and the request is never saved.
+                        // here, and the request is neither saved nor sent.
                         if(ucoDict == null && ucos.Count>0)
                         {
+                            process.SendOnServer = false;
                             return;
                         }
                         // When there were no constants, "Params" is still set, to an empty

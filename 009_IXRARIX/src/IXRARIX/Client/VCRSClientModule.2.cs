@@ -118,12 +118,13 @@ namespace IXRARIX.Client
 
                     // A null dictionary with a non-empty lexem list means the values could not be
                     // turned into parameters. Returning here leaves both "Params" and
-                    // "RaldaVia.GENERIC_REPORT_MAIN" unset on the process.
+                    // "RaldaVia.GENERIC_REPORT_MAIN" unset, so the process is kept from the server.
                     if (specParams == null)
                     {
                         if (extractedVCOValuesFromReport.Count > 0)
                         {
                             // SPEC PARAMS cannot be extracted (typically conversion from CHAR to something has been performed so potentially a user should complete this on the client)
+                            process.SendOnServer = false;
                             return;
                         }
                         else
