@@ -246,13 +246,15 @@ namespace IXRARIX.Client
 						{
 							var param = (ObjectParameter)gp1;
 
-							// Unlike static parameters, object parameters are resolved without a
-							// null or load check.
-							List<DataRow> prms = new List<DataRow>();
-							DataRow.Fill((ParameterValue)(ObjectReference)ObjectSerializer.ResolveKey(param.ObjectValue.Key), prms);
-							foreach (DataRow row in prms)
+							// Like static parameters, unloaded or null object values are skipped.
+							if (!param.ObjectValue.IsUnloaded && !param.ObjectValue.IsNull)
 							{
-								values[row.Key] = (ParameterValue)row;
+								List<DataRow> prms = new List<DataRow>();
+								DataRow.Fill((ParameterValue)(ObjectReference)ObjectSerializer.ResolveKey(param.ObjectValue.Key), prms);
+								foreach (DataRow row in prms)
+								{
+									values[row.Key] = (ParameterValue)row;
+								}
 							}
 						}
 					}
