@@ -93,6 +93,7 @@ namespace IXRARIX.Client
                     path.Expand(new GEst.Expression.Path(new Expression[] { GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorLinks, GENERATOR_LINK.sipGrCommonGenerator, GR_COMMON_GENERATOR.sicGenericReportGroups, GENERIC_REPORT_GROUP.siaName }));
                     path.Expand(new GEst.Expression.Path(new Expression[] { GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorLinks, GENERATOR_LINK.sipGrCommonGenerator, GR_COMMON_GENERATOR.sicGenericReportGroups, GENERIC_REPORT_GROUP.siaLink }));
                     path.Expand(new GEst.Expression.Path(new Expression[] { GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorParams, GENERATOR_PARAMS.siaValue }));
+                    path.Expand(new GEst.Expression.Path(new Expression[] { GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorParams, GENERATOR_PARAMS.siaName }));
                     path.Expand(new GEst.Expression.Path(new Expression[] { GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorParams, GENERATOR_PARAMS.siaMakeUser }));
 
                     // All paths must be loaded before saving and building, because the builder and

@@ -73,6 +73,7 @@ namespace IXRARIX.Client
                     getFilter.Add(GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorLinks, GENERATOR_LINK.sipGrCommonGenerator, GR_COMMON_GENERATOR.sicGenericReportGroups, GENERIC_REPORT_GROUP.siaName);
                     getFilter.Add(GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorLinks, GENERATOR_LINK.sipGrCommonGenerator, GR_COMMON_GENERATOR.sicGenericReportGroups, GENERIC_REPORT_GROUP.siaLink);
                     getFilter.Add(GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorParams, GENERATOR_PARAMS.siaValue);
+                    getFilter.Add(GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorParams, GENERATOR_PARAMS.siaName);
                     getFilter.Add(GENERIC_REPORT_MAIN.sicGenericReportMainItems, GENERIC_REPORT_MAIN_ITEM.sipGenericReport, GENERIC_REPORT.sicGeneratorParams, GENERATOR_PARAMS.siaMakeUser);
                     grm.LoadFiltered(getFilter, false);
                     grm.LoadDiagnosed(true, true);
@@ -178,14 +179,15 @@ namespace IXRARIX.Client
                 foreach (BusinessObject bo in gmi.GenericReport.GeneratorParams)
                 {
                     GENERATOR_PARAMS gp = (GENERATOR_PARAMS)bo;
-                    // Only params that do not have MakeUser set are parsed here.
-                    if (!gp.MakeUser.GetCanonicalAndNormalizedValue())
+                    // Only params that have MakeUser set are parsed here.
+                    if (gp.MakeUser.GetCanonicalAndNormalizedValue())
                     {
-                        // A param is keyed by its own name, not by the constant's key. Its value
-                        // must parse to at least one constant, because only the first one is used.
+                        // A param is keyed by its own name, not by the constant's key. Only the
+                        // first constant its value parses to is used.
                         var ucoVals = new List<UserConstantValue>(1);
                         UserConstantValue.Parse((Value)ExpressionConstructor.Construct(gp.Value.GetCanonicalAndNormalizedValue()), ucoVals);
-                        mapDict[gp.Name.GetCanonicalAndNormalizedValue()] = ucoVals[0];
+                        if (ucoVals.Count > 0)
+                            mapDict[gp.Name.GetCanonicalAndNormalizedValue()] = ucoVals[0];
                     }
                 }
                 foreach (BusinessObject bo in gmi.GenericReport.GeneratorLinks)
