@@ -268,5 +268,24 @@ namespace Tests.IesClient
                 .SelectMany(f => f.Controls.OfType<IXRARIX.Client.GenericReportViewerForm>()).Single().Data;
             Assert.Equal("Счета", report.Items.Single().Key);
         }
+
+        [Fact]
+        public void VCRSSendsEmptyParamsForAGeneratorParamWithoutUserValues()
+        {
+            var grm = (RaldaVia.Entities.GENERIC_REPORT_MAIN)BaseObject.GetInstance(RaldaVia.Entities.GENERIC_REPORT_MAIN._Entity, true);
+            var item = (RaldaVia.Entities.GENERIC_REPORT_MAIN_ITEM)BaseObject.GetInstance(RaldaVia.Entities.GENERIC_REPORT_MAIN_ITEM._Entity, true);
+            grm.GenericReportMainID.Value = Guid.NewGuid();
+            item.GenericReport = (RaldaVia.Entities.GENERIC_REPORT)BaseObject.GetInstance(RaldaVia.Entities.GENERIC_REPORT._Entity, true);
+            var param = (RaldaVia.Entities.GENERATOR_PARAMS)BaseObject.GetInstance(RaldaVia.Entities.GENERATOR_PARAMS._Entity, true);
+            param.Name.Value = "Год";
+            param.MakeUser.Value = true;
+            param.Value.Value = GEst.Expression.XmlHRSerializer.WriteString(new GEst.Expression.ConstOperand(2024));
+            item.GenericReport.GeneratorParams.Add(param);
+            grm.GenericReportMainItems.Add(item);
+
+            var run = new Process("GenerateGenericReportFromVCRS", grm);
+            ClientModulesProcessor.Run(run);
+            Assert.Empty((Dictionary<string, Expression>)run.GetParameterValue("Params"));
+        }
     }
 }

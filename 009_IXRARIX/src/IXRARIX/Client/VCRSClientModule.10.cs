@@ -204,9 +204,9 @@ namespace IXRARIX.Client
                         List<Expression> ucos = new List<Expression>(1);
                         SDHelper.FExpressDCToListParams(new RaldaVia.Expressions.Expression(generatorParam.Value.Value), ucos);
                         // Only the first parsed lexem is kept, keyed by the generator parameter's
-                        // own name rather than the lexem name; an empty parse result would throw
-                        // here.
-                        dict[generatorParam.Name.Value] = ucos[0];
+                        // own name rather than the lexem name; an empty parse result adds nothing.
+                        if (ucos.Count > 0)
+                            dict[generatorParam.Name.Value] = ucos[0];
                     }
                 }
 

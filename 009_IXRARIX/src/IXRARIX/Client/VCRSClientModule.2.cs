@@ -225,7 +225,10 @@ namespace IXRARIX.Client
                     {
                         List<UCOLexem> makeUserLit = new List<UCOLexem>(1);
                         UCOLexem.CollectFrom((LiteralLexem)ObjectXmlSerializer.Parse(generatorParam.Value.GetStringValue()), makeUserLit);
-                        ucoValues[generatorParam.Name.GetStringValue()] = (LiteralLexem)makeUserLit[0];
+                        if (makeUserLit.Count > 0)
+                        {
+                            ucoValues[generatorParam.Name.GetStringValue()] = (LiteralLexem)makeUserLit[0];
+                        }
                     }
                 }
 
