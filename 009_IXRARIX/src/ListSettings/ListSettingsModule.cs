@@ -202,7 +202,7 @@ namespace ListSettings
                     {
                         DataRequestArgs entity = new DataRequestArgs("IES.PROPERTY_CUSTOM_FORM_BASE");
                         FilterGroup cr4 = new FilterGroup();
-                        cr4.Add(new CompareCondition(new ParameterFactory.AccessList(new AccessRightItem[] { FormTemplate.EntityAttribute, ReferenceEntity.CodeAttribute }), new BoolValue(navIt.EntityType.Code)));
+                        cr4.Add(new CompareCondition(new ParameterFactory.AccessList(new AccessRightItem[] { FormTemplate.EntityAttribute, ReferenceEntity.CodeAttribute }), new StringValue(navIt.EntityType.Code)));
                         ((IDeadInfoHolder)entity).Filter = cr4;
                         ((IDeadInfoHolder)entity).Limit = 1;
                         entity.LoadAttributes.Add(new ParameterFactory.AccessList(AccessLevel.Edit));
