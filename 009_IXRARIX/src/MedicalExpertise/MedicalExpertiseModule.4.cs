@@ -12,7 +12,7 @@ using RaldaVia.Client;
 using GEst.Client.ClientModules;
 namespace MedicalExpertise
 {
-    class MedicalExpertiseModule : ClientModuleBase, ILoadableClientModule, IClientModule, IClientModule2
+    partial class MedicalExpertiseModule : ClientModuleBase, ILoadableClientModule, IClientModule, IClientModule2
     {
         public bool CanLoad()
         {
