@@ -96,8 +96,8 @@ namespace MtrClient
       // Incoming invoices from the territorial fund are those with either of the two type codes;
       // any other type is hidden.
       FilterGroup mtrInFilter = new FilterGroup(FilterOperation.Or);
-      mtrInFilter.Add(new FilterCondition(AccessRights.TypeProperty, new BoolValue(538)));
-      mtrInFilter.Add(new FilterCondition(AccessRights.TypeProperty, new BoolValue(555)));
+      mtrInFilter.Add(new FilterCondition(AccessRights.TypeProperty, new ValueFactory.IntegerValue(538, "IES.MTR_SCHET", "Type")));
+      mtrInFilter.Add(new FilterCondition(AccessRights.TypeProperty, new ValueFactory.IntegerValue(555, "IES.MTR_SCHET", "Type")));
       ReestrsMenuMtrInInfo.Filter = mtrInFilter;
       ((ICodedObject)ReestrsMenuMtrInInfo).PermissionIdentifier = "operator";
       ReestrsMenuMtrInInfo.UseColorType = true;
