@@ -10,6 +10,7 @@ namespace RadioBoolControls
 	{
 		private CommonDCProcessing contrProcessing;
 		private bool storeAsInteger;
+		private bool loadingSelection;
 
 		public BoolRadioControl()
 		{
@@ -154,6 +155,9 @@ namespace RadioBoolControls
 				return; 
 			} 
 			
+			YESradioButton.Enabled = true;
+			NOradioButton.Enabled = true;
+
 			// Enabled is changed only when it equals ForceReadOnly, so the control ends up enabled
 			// exactly when it is not forced read-only.
 			if (Enabled == ForceReadOnly)
@@ -162,40 +166,53 @@ namespace RadioBoolControls
 			}
 
 			object m = contrProcessing.DataObject.GetPropValue(this.DataPath);
-			if (StoreAsInteger == true)
+			loadingSelection = true;
+			try
 			{
-				// Convert.ToInt32(null) returns 0, so a missing value shows "Нет". A string that
-				// is not numeric throws here.
-				if (Convert.ToInt32(m) == 1)
+				if (StoreAsInteger == true)
 				{
-					YESradioButton.Checked = true;
+					// Convert.ToInt32(null) returns 0, so a missing value shows "Нет". A string that
+					// is not numeric throws here.
+					if (Convert.ToInt32(m) == 1)
+					{
+						YESradioButton.Checked = true;
+					}
+					else
+						NOradioButton.Checked = true;
+				}
+				else if (m is bool)
+				{
+					if ((bool)m)
+					{
+						YESradioButton.Checked = true;
+					}
+					else
+					{
+						NOradioButton.Checked = true;
+					}
 				}
 				else
-					NOradioButton.Checked = true;
+				{
+					YESradioButton.Checked = false;
+					NOradioButton.Checked = false;
+				}
 			}
-			else if (m is bool)
+			finally
 			{
-				if ((bool)m)
-				{
-					YESradioButton.Checked = true;
-				}
-				else
-				{
-					NOradioButton.Checked = true;
-				}
+				loadingSelection = false;
 			}
 		}
         
         /// <summary>
         /// Both buttons share this handler, and one click raises CheckedChanged on each of them, so
         /// the same value is written twice. Setting Checked in LoadRadioSelection also runs this
-        /// handler and writes the loaded value back.
+        /// handler, which then skips writing.
         /// </summary>
         private void radioButton_CheckedChanged(object sender, EventArgs e)
         {
             try
             {
-                if (DataObject != null)
+                if (DataObject != null && !loadingSelection)
                 {
                     // The value is read from YESradioButton whichever button raised the event, so
                     // both calls store the same result.
