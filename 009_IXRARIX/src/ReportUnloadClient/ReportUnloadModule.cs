@@ -117,7 +117,11 @@ namespace ReportUnloadClient
 						{
 							if (!Expression.IsExpression(whereClause.Value))
 							{
-								((QueryCollection)UserQueryCatalog.Find(Convert.ToString(whereClause.Value))).AddTo(reportQueries);
+								QueryCollection whereQuery = (QueryCollection)UserQueryCatalog.Find(Convert.ToString(whereClause.Value));
+								if (whereQuery != null)
+								{
+									whereQuery.AddTo(reportQueries);
+								}
 							}
 						}
 						Dictionary<string, AccessRightItem> parameters = UserQueryDialog.Resolve(reportQueries);
