@@ -103,7 +103,7 @@ namespace TariffAgreements {
 					td.CODE.Value = tg.CODE.Value;
 					td.NAME.Value = String.Format("{0} (Копия от {1})", tg.NAME.Value, DateTime.Now);
 					td.DATE_START.Value = tg.DATE_START.Value;
-					td.PARENT = (AgreementReference)tg.PARENT.EntityWrap();
+					td.PARENT = tg.PARENT == null ? null : (AgreementReference)tg.PARENT.EntityWrap();
 					// Coefficients are copied before groups; lexems and types are wrapped
 					// references, not cloned, so the copy shares them with the source.
 					foreach (CoefficientEntity v in tg.COEFFICIENTS) {
@@ -228,7 +228,7 @@ namespace TariffAgreements {
 				case "CopyCoefficient":
 					{
 					// The copy joins the source's own agreement, and committing the agreement
-					// saves it. IS_ACTIVE is not copied here, although the agreement copy carries
+					// saves it. IS_ACTIVE is copied here, as the agreement copy also carries
 					// it over.
 					var ts = (CoefficientEntity)sc;
 					var rule = new ActAttributeRule();
@@ -255,6 +255,7 @@ namespace TariffAgreements {
 		            tk.ROUNDING_RULE.Value = ts.ROUNDING_RULE.IsNull ? null : ts.ROUNDING_RULE.Value;
 		            tk.FORMULA.Value = ts.FORMULA == null ? null : ts.FORMULA.Value;
 		            tk.CONDITION.Value = ts.CONDITION == null ? null : ts.CONDITION.Value;
+		            tk.IS_ACTIVE.Value = !ts.IS_ACTIVE.IsNull && ts.IS_ACTIVE.Value;
 		            tk.TAR_TUNES = ts.TAR_TUNES == null ? null : (ReferenceEntity)ts.TAR_TUNES.EntityWrap();
 		            tk.SetValue(CoefficientEntity.SettingsField, ts.GetValue(CoefficientEntity.SettingsField));
 					
