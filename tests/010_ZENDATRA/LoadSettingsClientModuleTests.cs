@@ -106,6 +106,18 @@ namespace Tests.ZendatraClient
         }
 
         [Fact]
+        public void TestRegexButtonFailsAnInvalidPattern()
+        {
+            var pattern = (FILE_PATTERN)BaseObject.GetInstance(FILE_PATTERN._Entity, true);
+            pattern.Pattern.Value = @"\d+(";
+            var form = new FilePatternForm { Data = pattern };
+            form.Controls.Find("TestText", true).Single().Text = "123";
+            var click = typeof(FilePatternForm).GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            var shown = Ui.CloseWindows(() => click.Invoke(form, new object[] { null, EventArgs.Empty }));
+            Assert.Contains("|Паттерн не прошел проверку.|", shown.Single());
+        }
+
+        [Fact]
         public void PatternPickerAddsTheChosenPatternToTheSettings()
         {
             var settings = (LOAD_SETTINGS)BaseObject.GetInstance(LOAD_SETTINGS._Entity, true);

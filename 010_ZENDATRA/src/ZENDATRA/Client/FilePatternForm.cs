@@ -52,7 +52,16 @@ namespace ZENDATRA.Client
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
-            var allMaches = Regex.Matches(TestText.Text, FilePattern.Pattern.Value);
+            MatchCollection allMaches;
+            try
+            {
+                allMaches = Regex.Matches(TestText.Text, FilePattern.Pattern.Value);
+            }
+            catch (ArgumentException)
+            {
+                MessageBox.Show("Паттерн не прошел проверку.", "Паттерн");
+                return;
+            }
 
             foreach (Match matchObj in allMaches)
                 if (TestText.Text.Length == matchObj.Length)
