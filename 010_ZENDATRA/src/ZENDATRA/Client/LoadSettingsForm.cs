@@ -113,6 +113,11 @@ namespace ZENDATRA.Client
 			
 
 			ZENDATRA.Entities.VERIFICATION_PATTERN obj = (ZENDATRA.Entities.VERIFICATION_PATTERN)GEst.Processes.UI.OpenListProcess.OpenListModal(p);
+			if (obj == null)
+			{
+				e.Cancel = true;
+				return;
+			}
 			var new_obj = LoadSettings.LoadSettingsPatternss.AddNewChild();
 
 			((ZENDATRA.Entities.LOAD_SETTINGS_PATTERNS)new_obj).VerificationPattern = (ZENDATRA.Entities.VERIFICATION_PATTERN)obj;
