@@ -141,6 +141,22 @@ namespace Tests.ZendatraClient
         }
 
         [Fact]
+        public void PatternPickersClosedWithoutAChoiceAddNoRow()
+        {
+            var settings = (LOAD_SETTINGS)BaseObject.GetInstance(LOAD_SETTINGS._Entity, true);
+            var settingsForm = new LoadSettingsForm { Data = settings };
+            Ui.CloseWindows(() => ((DbcListView2)settingsForm.Controls.Find("LoadSettingsPatternssDbcListView2", true).Single()).Add());
+            Assert.Empty(settings.LoadSettingsPatternss);
+            Assert.False(settingsForm.IsDirty);
+
+            var pattern = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, true);
+            var patternForm = new VerificationPatternForm { Data = pattern };
+            Ui.CloseWindows(() => ((DbcListView2)patternForm.Controls.Find("FilePatternsDbcListView2", true).Single()).Add());
+            Assert.Empty(pattern.LoadSettingsPatternss);
+            Assert.False(patternForm.IsDirty);
+        }
+
+        [Fact]
         public void HistoryCommandsShowTheChangesAndOpenTheRecordedObjectsForm()
         {
             var queue = (INTEGRATION_QUEUE)BaseObject.GetInstance(INTEGRATION_QUEUE._Entity, true);

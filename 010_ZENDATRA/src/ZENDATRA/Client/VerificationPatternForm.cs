@@ -55,6 +55,11 @@ namespace ZENDATRA.Client
                 {
                     Entity = "ZENDATRA.VERIFICATION_PATTERN"
                         , AutoSelectNewObject = true, MultiSelect = false });
+            if (visFN481VERIFICATION_PATTERNA148ZENDATRA_VERIFICATION_PATTERN == null)
+            {
+                e.Cancel = true;
+                return;
+            }
             // Adds a new child to the current pattern's load-settings collection and assigns the
             // picked pattern to it.
             var visFN481LOAD_SETTINGS_PATTERNSA148ZENDATRA_VERIFICATION_PATTERN =
