@@ -180,10 +180,9 @@ namespace GraphicObjects
                     this.Image = null;
                     return;
                 }
-                using (System.IO.MemoryStream ms = new System.IO.MemoryStream(value))
-                {
-                    this.Image = new Bitmap(ms);
-                }
+                // GDI+ reads the bitmap from its stream for as long as the bitmap lives, so the
+                // stream is left open.
+                this.Image = new Bitmap(new System.IO.MemoryStream(value));
             }
         }
     }
