@@ -129,7 +129,9 @@ namespace GraphicObjects
 		#region Overrides
         public override GraphicObject Clone()
         {
-            return new LineGraphic(GetStartPosition(), GetEndPosition(), LineWidth, LineColor);
+            LineGraphic clone = new LineGraphic(GetStartPosition(), GetEndPosition(), LineWidth, LineColor);
+            clone.m_Rotation = m_Rotation;
+            return clone;
         }
 
 		public override void Draw(Graphics g)

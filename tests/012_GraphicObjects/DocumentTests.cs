@@ -128,6 +128,8 @@ namespace Tests.Graphic
             Assert.Equal(Color.Yellow.ToArgb(), ((RectangleGraphic)rect.Clone()).FillColor.ToArgb());
             Assert.Equal(90, rect.Clone().Rotation);
             Assert.Equal("Счёт 1", ((TextGraphic)page.Children[4]).Clone().Text);
+            line.Rotation = 90;     // about (100,400): the line now runs down to (100,1000)
+            Assert.True(line.Clone().HitTest(new Point(101, 700)));
             Assert.Same(((EmbeddedImageGraphic)page.Children[5]).Image, ((EmbeddedImageGraphic)((GraphicObject)page.Children[5]).Clone()).Image);
         }
 
