@@ -39,9 +39,11 @@ namespace GraphicObjects
             // Steps past the enclosing element's start tag. The second ReadEndElement at the end
             // closes that element, so the reader finishes after the whole wrapper.
             r.Read();
+            r.MoveToContent();
+            bool isEmpty = r.IsEmptyElement;
             r.ReadStartElement("Dictionary");
             // Entries are read until the Dictionary end tag is reached.
-            while (r.NodeType != XmlNodeType.EndElement)
+            while (!isEmpty && r.NodeType != XmlNodeType.EndElement)
             {
                 r.ReadStartElement("KeyValuePair");
                 r.ReadStartElement("Key");
@@ -59,7 +61,8 @@ namespace GraphicObjects
                 // or the end tag.
                 r.MoveToContent();
             }
-            r.ReadEndElement();
+            if (!isEmpty)
+                r.ReadEndElement();
             r.ReadEndElement();
         }
 
