@@ -143,9 +143,9 @@ namespace App.ControlRegistration
 						{
 							flag = true;
 						}
-						else if (Runtime2.CardLinks.GetInsuredRigthProtect(this) is App.Complaints.Complaint && Enumerable.FirstOrDefault<EntityModels.EntityInstance>(Runtime2.ComplaintFields.GetOrganizations((App.Complaints.Complaint)Runtime2.CardLinks.GetInsuredRigthProtect(this)), new Func<EntityModels.EntityInstance, bool>((EntityModels.EntityInstance organization) => Enumerable.FirstOrDefault<EntityModels.EntityInstance>(Runtime2.ComplaintOrganizationFields.GetItems((ComplaintOrganizations.ComplaintOrganization)organization), new Func<EntityModels.EntityInstance, bool>((EntityModels.EntityInstance item) => Runtime2.EmptyCheck.IsEmpty(Runtime2.ComplaintItemFields.GetDecision((App.Complaints2.ComplaintItem)item)))) != null)) != null)
+						else if (Runtime2.CardLinks.GetInsuredRigthProtect(this) is App.Complaints.Complaint && Enumerable.FirstOrDefault<EntityModels.EntityInstance>(Runtime2.ComplaintFields.GetOrganizations((App.Complaints.Complaint)Runtime2.CardLinks.GetInsuredRigthProtect(this)), new Func<EntityModels.EntityInstance, bool>((EntityModels.EntityInstance organization) => Enumerable.FirstOrDefault<EntityModels.EntityInstance>(Runtime2.ComplaintOrganizationFields.GetItems((ComplaintOrganizations.ComplaintOrganization)organization), new Func<EntityModels.EntityInstance, bool>((EntityModels.EntityInstance item) => Runtime2.EmptyCheck.IsEmpty(Runtime2.ComplaintItemFields.GetDecision((App.Complaints2.ComplaintItem)item)))) != null)) == null)
 						{
-							flag = false;
+							flag = true;
 						}
 						if (flag)
 						{
