@@ -69,7 +69,7 @@ namespace App.DispositionResults
 		protected override EntityInstance CloneEmpty()
 		{
 			// Keeps this object's template so the copy has the same definition.
-			return new DispositionResult((ObjectDefinition)this.__Template);
+			return new DispositionResult((ObjectDefinition)this.__Template, null, null);
 		}
 		#region Свойства
 		/// <summary>
