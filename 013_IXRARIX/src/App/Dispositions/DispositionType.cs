@@ -68,7 +68,7 @@ namespace App.Dispositions
 		protected override EntityInstance CloneEmpty()
 		{
 			// Keeps the current template so the empty copy shares this object's definition.
-			return new DispositionType((ObjectDefinition)this.__Template);
+			return new DispositionType((ObjectDefinition)this.__Template, null, null);
 		}
 		#region Свойства
 		/// <summary>
