@@ -77,6 +77,7 @@ namespace App.Keyed
             if (this.owner == null)
             {
                 this.owner = item.__n7881579d8e8e3f0e925b9ac2;
+                base.Add(key, item);
             }
             else if (this.owner != item.__n7881579d8e8e3f0e925b9ac2)
             {
