@@ -69,7 +69,7 @@ namespace App.Specialties
 		{
 			// Reuses this object's template rather than the default data name, so the empty copy
 			// keeps the same definition even when a subclass was built from another template.
-			return new MedicalSpecialty((ObjectDefinition)this.__Template);
+			return new MedicalSpecialty((ObjectDefinition)this.__Template, null, null);
 		}
 		#region Свойства
 		/// <summary>
