@@ -66,7 +66,7 @@ namespace App.VmpTypes
 		protected override EntityInstance CloneEmpty()
 		{
 			// Copies the template reference so the empty object shares this definition.
-			return new VmpType((ObjectDefinition)this.__Template);
+			return new VmpType((ObjectDefinition)this.__Template, null, null);
 		}
 		#region Свойства
 		/// <summary>
