@@ -1,6 +1,7 @@
 namespace Certificates
 {
 	using System;
+	using System.Linq;
 
 	/// <summary>
 	/// Диапазоны серий и номеров сертификата
@@ -120,15 +121,26 @@ namespace Certificates
 		/// </summary>
 		protected override __n7cd98456cb1672a09b5420af.ValidationResult ValidatePeriod(__nb4e874d8b55b362c48396b2b.ValidationContext chr){
 			__n7cd98456cb1672a09b5420af.ValidationResult cr=base.ValidatePeriod(chr);
-			// DateTime.Compare returns 1 only when StartsOn is later than EndsOn, so equal dates
-			// pass; for example a 10 March start and 1 March end is rejected.
-			if (DateTime.Compare(StartsOn.Value, EndsOn.Value) == 1) {
+			// StartsOn and EndsOn are certificate numbers, not dates: digit-only values are compared
+			// by numeric value, so "900" to "1000" passes; equal values pass.
+			if (CompareRangeValues(Convert.ToString(StartsOn.Value), Convert.ToString(EndsOn.Value)) > 0) {
 				// The same message is set on both fields so whichever one the user edits shows the
 				// error.
 				cr.Set(this, StartsOnField, "Период задан не верно");
 				cr.Set(this, EndsOnField, "Период задан не верно");
 			}
 			return cr;
+		}
+
+		private static int CompareRangeValues(string a, string b){
+			if (string.IsNullOrEmpty(a) || string.IsNullOrEmpty(b)
+				|| !a.All(c => c >= '0' && c <= '9') || !b.All(c => c >= '0' && c <= '9'))
+				return string.CompareOrdinal(a, b);
+			a = a.TrimStart('0');
+			b = b.TrimStart('0');
+			if (a.Length != b.Length)
+				return a.Length.CompareTo(b.Length);
+			return string.CompareOrdinal(a, b);
 		}
 #endregion Серверная обработка
 	}
