@@ -4,7 +4,7 @@ namespace ChangesetHistory
 {
     /// <summary>
     /// History entry record; it is marked serializable so that CreateCopy can round-trip it through
-    /// the entity serializer.
+    /// serialization.
     /// </summary>
     [Serializable]
     public class HistoryEntity : __n56d89abb4d1f1d01627603ac.TrackedEntity { 
@@ -35,7 +35,10 @@ namespace ChangesetHistory
 		/// carries no references shared with the source.
 		/// </summary>
 		protected override __na958f3cba9bd86a1e31bf5e3.ObjectRecord CreateCopy() {
-			return new HistoryEntity(gd.EntitySerializer.Serialize(this));
+			System.Runtime.Serialization.SerializationInfo info = new System.Runtime.Serialization.SerializationInfo(typeof(HistoryEntity), new System.Runtime.Serialization.FormatterConverter());
+			System.Runtime.Serialization.StreamingContext context = new System.Runtime.Serialization.StreamingContext(System.Runtime.Serialization.StreamingContextStates.Clone);
+			((System.Runtime.Serialization.ISerializable)this).GetObjectData(info, context);
+			return new HistoryEntity(info, context);
 		}
 
 		public override void AddContextMenuItems(b20f4e5d375747b9acb9c290e70498fb.ContextMenu menu, __na958f3cba9bd86a1e31bf5e3.ObjectRecord record, string menuContext, f6fd243b49394dd8b7d3f8ef8e61a147.CommandArgs args) {
