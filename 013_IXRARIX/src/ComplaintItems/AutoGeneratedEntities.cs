@@ -28,7 +28,7 @@ namespace ComplaintItems {
                 base(info, context) {
         }
         
-        protected override EntityInstance CreateWith(ObjectDefinition f, Session s, object ap) {
+        protected override EntityInstance CreateInstance(ObjectDefinition f, Session s, object ap) {
             return new ComplaintItemSai(f, s, ap);
         }
         
