@@ -34,9 +34,9 @@ protected AttachmentInfoHistory(System.Runtime.Serialization.SerializationInfo i
 /// </summary>
 protected override EntityModels.EntityInstance CreateInstance(Data2.ObjectDefinition definition, Domain.Session session, object primaryKey) { return new AttachmentInfoHistory(definition, session, primaryKey); }
 /// <summary>
-/// The copy is built from the cloned data, so it has the same field values as this instance.
+/// The copy is built with the same data name, so it has the same data type as this instance.
 /// </summary>
-protected override EntityModels.EntityInstance CreateCopy() { return new AttachmentInfoHistory(Runtime2.EntityHelper.Clone(this)); }
+protected override EntityModels.EntityInstance CreateCopy() { return new AttachmentInfoHistory("IXRARIX.ATTACHMENT_INFO_HISTORY"); }
 /// <summary>
 /// Getter-only fields such as this identifier have no setter here, so callers cannot reassign them
 /// through this class.

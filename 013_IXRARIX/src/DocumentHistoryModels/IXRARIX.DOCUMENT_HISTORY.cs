@@ -24,9 +24,9 @@ protected DocumentHistory(System.Runtime.Serialization.SerializationInfo info, S
 /// </summary>
 protected override EntityModels.EntityInstance CreateInstance(Data2.ObjectDefinition definition, Domain.Session session, object primaryKey) { return new DocumentHistory(definition, session, primaryKey); }
 /// <summary>
-/// The copy is built from the cloned data, so it has the same field values as this instance.
+/// The copy is built with the same data name, so it has the same data type as this instance.
 /// </summary>
-protected override EntityModels.EntityInstance CreateCopy() { return new DocumentHistory(Runtime2.EntityHelper.Clone(this)); }
+protected override EntityModels.EntityInstance CreateCopy() { return new DocumentHistory("IXRARIX.DOCUMENT_HISTORY"); }
 [System.Runtime.CompilerServices.SpecialName]
 public Types.IdValue GetDocumentID()
 { return (Types.IdValue)(object)Runtime2.FieldAccessor.GetMember(Runtime2.EntityAccess.GetSourceTable(this), "DocumentID"); }
