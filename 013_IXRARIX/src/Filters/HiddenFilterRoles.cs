@@ -88,8 +88,8 @@ public class HiddenFilterRoles : Common.Data.PersistentObjectBase
 	protected override EntityModels.EntityInstance
 	CreateCopy() {
 		// The data name is taken from this instance rather than the literal, so the empty copy
-		// keeps whatever data name this object was built with.
-		return new HiddenFilterRoles (Runtime2.EntityHelper.GetBuiltInPkDataName(this));
+		// keeps the data name this object was built with and binds to the same definition.
+		return new HiddenFilterRoles (Runtime2.EntityHelper.GetDataName(this));
 	}
 
 	#endregion

@@ -83,7 +83,7 @@ public class Holiday : Common.Data.PersistentObjectBase
 
 	protected override EntityModels.EntityInstance
 	CreateCopy() {
-		return new Holiday (Runtime2.EntityHelper.GetBuiltInPkDataName(this));
+		return new Holiday (Runtime2.EntityHelper.GetDataName(this));
 	}
 
 	#endregion

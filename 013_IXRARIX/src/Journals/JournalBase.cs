@@ -85,7 +85,7 @@ public class JournalBase : Common.Data.PersistentObjectBase
 	protected override EntityModels.EntityInstance
 	CreateCopy() {
 		// The copy keeps this instance's data name rather than the literal one.
-		return new JournalBase (Runtime2.EntityHelper.GetBuiltInPkDataName(this));
+		return new JournalBase (Runtime2.EntityHelper.GetDataName(this));
 	}
 
 	#endregion

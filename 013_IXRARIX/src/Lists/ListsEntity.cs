@@ -86,7 +86,7 @@ public class ListsEntity : Common.Data.PersistentObjectBase
 	protected override EntityModels.EntityInstance
 	CreateCopy() {
 		// The copy keeps this instance's data name rather than the literal one.
-		return new ListsEntity (Runtime2.EntityHelper.GetBuiltInPkDataName(this));
+		return new ListsEntity (Runtime2.EntityHelper.GetDataName(this));
 	}
 
 	#endregion
