@@ -40,7 +40,7 @@ namespace Ixrarix.CZab {
         /// Must return this concrete type, or the casts in Open and OpenByKey would fail for
         /// records built through the base class.
         /// </summary>
-        protected override EntityInstance CreateWith(ObjectDefinition definition, Session session, object pkValue) {
+        protected override EntityInstance CreateInstance(ObjectDefinition definition, Session session, object pkValue) {
             return new ZabRecord(definition, session, pkValue);
         }
         
