@@ -375,7 +375,12 @@ namespace IXRARIX.Common
             Query query = new Query(objDesc.Name);
             // Unlike BaseObjectStorage.Create, a caller-supplied collection is used as is, so it
             // must already contain the key and level attributes.
-            query.ReturnAttributes = pc == null ? new PathsCollection(keyAttr) : pc;
+            if (pc == null)
+            {
+                pc = new PathsCollection(keyAttr);
+                pc.Add(levelAttr);
+            }
+            query.ReturnAttributes = pc;
             QueryResult qr = query.Run();
             return Create(qr, levelAttr, keyAttr, ap);
         }
