@@ -169,6 +169,36 @@ namespace Tests.IesEntities
 			Assert.Equal("A00-A09", mkb.Fields[MKB.aFullCode].Value);
 		}
 
+		[Fact]
+		public void FactCalcSettingsAreTakenByYearThenPeriod()
+		{
+			var holder = new FactCalcSettingHolder();
+			holder.Load();
+			var apartment = new Apartment();
+			FACT_CALC_SETTING firstOpen = NewFactCalcSetting(apartment, false, 2023, 3, new DateTime(2024, 1, 1));
+			NewFactCalcSetting(apartment, false, 2023, 4, new DateTime(2024, 2, 1));
+			NewFactCalcSetting(apartment, true, 2022, 12, new DateTime(2024, 3, 1));
+			FACT_CALC_SETTING lastClosed = NewFactCalcSetting(apartment, true, 2023, 1, new DateTime(2023, 2, 1));
+			apartment.Commit();
+			holder.Load();
+
+			FACT_CALC_SETTING open, closed;
+			Assert.True(holder.TryGetOpenSetting(out open));
+			Assert.Equal(firstOpen.FactCalcSettingID.Value, open.FactCalcSettingID.Value);
+			Assert.True(holder.TryGetClosedSetting(out closed));
+			Assert.Equal(lastClosed.FactCalcSettingID.Value, closed.FactCalcSettingID.Value);
+		}
+
+		[Fact]
+		public void CertificateRangeMayEndOnANumberWithMoreDigits()
+		{
+			CERTIFICATE_NUMBER_RANGE range = CERTIFICATE_NUMBER_RANGE.GetInstance(true, new Apartment());
+			range.StartsOn.Value = "900";
+			range.EndsOn.Value = "1000";
+
+			Assert.Null(range.Validate(new ValidationContext())[range, CERTIFICATE_NUMBER_RANGE.siaStartsOn]);
+		}
+
 		private static COMPANY_SETTINGS NewSettings(Apartment apartment, int companyType)
 		{
 			COMPANY_SETTINGS settings = COMPANY_SETTINGS.GetInstance(true, apartment);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 
 using GEst;
@@ -124,8 +125,8 @@ namespace IXRARIX.Entities
         /// </summary>
         public StringField StartsOn
         {
-            // StartsOn and EndsOn are strings, not numbers, so their order is the ordinal order of
-            // the text.
+            // StartsOn and EndsOn are strings; digit-only values are ordered by numeric value,
+            // other text by ordinal order.
             get { return (StringField)this.Fields[aStartsOn]; }
         }
         /// <summary>
@@ -239,9 +240,9 @@ namespace IXRARIX.Entities
         {
             ValidateErrorsCollection errors = base.InternalValidate(context);
 
-            // Ordinal comparison: "0100" to "0200" passes, but "900" to "1000" is flagged because
-            // '9' sorts after '1'. Equal values pass, so a single-number range is allowed.
-            var isAfter = string.CompareOrdinal(StartsOn.Value, EndsOn.Value) > 0;
+            // Digit-only values are compared by numeric value, so "900" to "1000" passes; other text
+            // is compared ordinally. Equal values pass, so a single-number range is allowed.
+            var isAfter = CompareRangeValues(StartsOn.Value, EndsOn.Value) > 0;
             if (isAfter)
             {
                 // The same message is put on both ends so either field shows the error.
@@ -250,6 +251,20 @@ namespace IXRARIX.Entities
             }
 
             return errors;
+        }
+
+        private static int CompareRangeValues(string a, string b)
+        {
+            if (string.IsNullOrEmpty(a) || string.IsNullOrEmpty(b)
+                || !a.All(c => c >= '0' && c <= '9') || !b.All(c => c >= '0' && c <= '9'))
+                return string.CompareOrdinal(a, b);
+
+            a = a.TrimStart('0');
+            b = b.TrimStart('0');
+            if (a.Length != b.Length)
+                return a.Length.CompareTo(b.Length);
+
+            return string.CompareOrdinal(a, b);
         }
     }
 }
