@@ -167,7 +167,7 @@ namespace IXRARIX.Entities
 					// Every row matches itself by key, so the ID comparison excludes it. Any other
 					// row with an equal key marks this row's ParamKey. When a key is duplicated,
 					// each row of the pair reports the error during its own validation.
-					if (csp.ParamKey.Value.Equals(ParamKey.Value) && !csp.CompanySettingsParameterID.Value.Equals(CompanySettingsParameterID.Value))
+					if (csp.ParamKey.Value != null && csp.ParamKey.Value.Equals(ParamKey.Value) && !csp.CompanySettingsParameterID.Value.Equals(CompanySettingsParameterID.Value))
 					{
 						result[this, siaParamKey] = "Данное значение уже есть в словавре!";
 					}
