@@ -199,6 +199,23 @@ namespace Tests.IesEntities
 			Assert.Null(range.Validate(new ValidationContext())[range, CERTIFICATE_NUMBER_RANGE.siaStartsOn]);
 		}
 
+		[Fact]
+		public void SettingsRowsValidateWithoutTheirSettingsOrASiblingsKey()
+		{
+			var apartment = new Apartment();
+			COMPANY_STOP_LIST_SETTINGS stopList = COMPANY_STOP_LIST_SETTINGS.GetInstance(true, apartment);
+			stopList.REASON.Value = COMPANY_STOP_LIST_SETTINGS._REASON._1;
+			Assert.Null(stopList.Validate(new ValidationContext())[stopList, COMPANY_STOP_LIST_SETTINGS.sichREASON]);
+
+			COMPANY_SETTINGS settings = NewSettings(apartment, COMPANY._CompanyType._0);
+			COMPANY_SETTINGS_PARAMETER blank = COMPANY_SETTINGS_PARAMETER.GetInstance(true, apartment);
+			blank.CompanySettings = settings;
+			COMPANY_SETTINGS_PARAMETER keyed = COMPANY_SETTINGS_PARAMETER.GetInstance(true, apartment);
+			keyed.ParamKey.Value = "UnloadPath";
+			keyed.CompanySettings = settings;
+			Assert.Null(keyed.Validate(new ValidationContext())[keyed, COMPANY_SETTINGS_PARAMETER.siaParamKey]);
+		}
+
 		private static COMPANY_SETTINGS NewSettings(Apartment apartment, int companyType)
 		{
 			COMPANY_SETTINGS settings = COMPANY_SETTINGS.GetInstance(true, apartment);

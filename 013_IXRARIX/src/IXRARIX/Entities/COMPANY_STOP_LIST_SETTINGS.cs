@@ -208,8 +208,8 @@ namespace IXRARIX.Entities
         {
             base.Initialize();
             // The owner is filled only when the local configuration names a settings id. Otherwise
-            // CompanySettings stays null, and validating with a reason set would then fail when it
-            // reads the child list.
+            // CompanySettings stays null, and validation then skips the duplicate check because
+            // there is no child list to read.
             if (LocalConfiguration.CompanySettingsId != null)
             {
                 CompanySettings = ((CachedDataHolder<Guid, COMPANY_SETTINGS>)CompanySettingsHolder.CurrentHolder)[LocalConfiguration.CompanySettingsId.Value];
@@ -238,7 +238,7 @@ namespace IXRARIX.Entities
             GEst.Common.ValidateErrorsCollection validateErrors = base.InternalValidate(context);
             // An empty reason is never counted as a duplicate, so any number of siblings may leave
             // it blank.
-            if (!REASON.IsNull)
+            if (!REASON.IsNull && CompanySettings != null)
             {
                 // проверка на дубилкат
                 foreach (COMPANY_STOP_LIST_SETTINGS companyStopListSettings in CompanySettings.CompanyStopListSettings)
