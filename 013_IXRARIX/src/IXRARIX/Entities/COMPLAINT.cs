@@ -202,8 +202,8 @@ namespace IXRARIX.Entities
 
 				case cComplaintItems:
 					// The first calculation keeps the list object and fills it with the items of
-					// all organisations. Later calculations copy from that kept list, so items
-					// added or removed afterwards are not reflected.
+					// all organisations. Later calculations refill the list from the current
+					// organisations, so items added or removed afterwards are reflected.
 					if (icComplaintItemList == null)
 					{
 						icComplaintItemList = (ChildList)of.Value;
@@ -214,9 +214,12 @@ namespace IXRARIX.Entities
 					}
 					else
 					{
-						var realList = ((ChildList)of.Value).GetRealList();
-						foreach (BaseObject I in icComplaintItemList)
-							realList.Add(I);
+						icComplaintItemList = (ChildList)of.Value;
+						var realList = icComplaintItemList.GetRealList();
+						realList.Clear();
+						foreach (COMPLAINT_ORGANIZATION co in ComplaintOrganizations)
+							foreach (COMPLAINT_ITEM I in co.ComplaintItems)
+								realList.Add(I);
 					}
 					break;
 
