@@ -195,7 +195,7 @@ namespace IXRARIX.Entities
                         CbrfTypeCode2.Add(po);
                 }
                 Mrot = CbrfTypeCode1;
-                CorrectCoef = CbrfTypeCode1;
+                CorrectCoef = CbrfTypeCode2;
             }
         }
     }
