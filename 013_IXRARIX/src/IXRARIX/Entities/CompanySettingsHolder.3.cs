@@ -52,6 +52,8 @@ namespace IXRARIX.Entities
 					else if (mcr.CbrfType.Code.Value == "2")
 						corrCoefLSP.Add(p);
 				}
+				Mrot = mrotLSP;
+				CorrectCoef = corrCoefLSP;
 		    }
 		}
 		
