@@ -263,8 +263,12 @@ namespace IXRARIX.Entities
                 switch (process.Name)
                 {
                     case "Save":
-                        // On Save, a reason is reloaded only when IsMarkDeleting returns true.
+                        // On Save, a reason marked for deletion is removed; otherwise it is reloaded.
                         if (f014DenyReason.IsMarkDeleting())
+                        {
+                            RemoveItem(f014DenyReason.F014DenyReasonID.Value);
+                        }
+                        else
                         { 
                             ReloadItem(f014DenyReason.F014DenyReasonID.Value); 
                         }
