@@ -232,6 +232,16 @@ namespace Tests.IesEntities
 			minCbrf.Price.Value = price;
 		}
 
+		private static FACT_CALC_SETTING NewFactCalcSetting(Apartment apartment, bool closed, int year, int period, DateTime edited)
+		{
+			FACT_CALC_SETTING setting = FACT_CALC_SETTING.GetInstance(true, apartment);
+			setting.IsClosed.Value = closed;
+			setting.PeriodYear.Value = year;
+			setting.PeriodValue.Value = period;
+			setting.EditDate.Value = edited;
+			return setting;
+		}
+
 		private static F006_CONTROL_TYPE NewControlType(Apartment apartment, int idvid, DateTime begin, DateTime? end)
 		{
 			F006_CONTROL_TYPE controlType = F006_CONTROL_TYPE.GetInstance(true, apartment);

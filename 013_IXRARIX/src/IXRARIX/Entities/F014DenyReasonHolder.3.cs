@@ -281,6 +281,23 @@ namespace IXRARIX.Entities
 
             if (f014DenyType != null)
             {
+                // After execution a deleted type row is gone, so its owners are found in the cache.
+                if (process.Name == "Delete")
+                {
+                    List<int> ownerIdList;
+                    this.EnterReadLock();
+                    try
+                    {
+                        ownerIdList = innerHashtable.Values.Where(r => r.DenyTypes.Cast<F014_DENY_TYPE>().Any(t => t.DenyTypeID.AValue().Equals(f014DenyType.DenyTypeID.AValue()))).Select(r => r.F014DenyReasonID.Value).ToList();
+                    }
+                    finally
+                    {
+                        this.ExitReadLock();
+                    }
+                    RemoveItems(ownerIdList);
+                    return;
+                }
+
                 // A changed type can belong to several reasons. Their ids are found first, and
                 // then only those cache entries are refreshed or removed.
                 ScalarQueryStatement sqs = new ScalarQueryStatement();

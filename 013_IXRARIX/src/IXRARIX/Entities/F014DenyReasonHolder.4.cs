@@ -212,6 +212,19 @@ namespace IXRARIX.Entities
 					}
 					else if (entity is F014_DENY_TYPE fdt)
 					{
+						// After commit a deleted type row is gone, so its owners are found in the cache.
+						if (process.Name == "Delete")
+						{
+							List<int> ownerIds;
+							performLock();
+							try
+							{
+								ownerIds = innerHashtable.Values.Where(r => r.DenyTypes.Cast<F014_DENY_TYPE>().Any(t => Equals(t.DenyTypeID.GetValue(), fdt.DenyTypeID.GetValue()))).Select(r => r.F014DenyReasonID.GetValue()).ToList();
+							}
+							finally { releaseLock(); }
+							RemoveItems(ownerIds);
+							return;
+						}
 						// A type change affects every reason linking to it, so the owning reason
 						// ids are read first; with none found the handler returns without touching
 						// the cache.

@@ -75,6 +75,26 @@ namespace IXRARIX.Entities
             }
         }
 
+        List<int> GetCachedOwnersOfType(Guid denyTypeId)
+        {
+            AcquireReaderLock();
+            try
+            {
+                if (innerHashtable == null)
+                {
+                    return new List<int>();
+                }
+                return innerHashtable.Values
+                    .Where(r => r.DenyTypes.Cast<F014_DENY_TYPE>().Any(t => t.DenyTypeID.Value == denyTypeId))
+                    .Select(r => r.F014DenyReasonID.Value)
+                    .ToList();
+            }
+            finally
+            {
+                ReleaseReaderLock();
+            }
+        }
+
         void ReloadItem(int f014DenyReasonId)
         {
             ReloadItems(new List<int>() { f014DenyReasonId });
@@ -350,6 +370,11 @@ namespace IXRARIX.Entities
                 // there is nothing to update. Deleting a type removes the owning reasons from the
                 // cache entirely instead of reloading them.
                 case F014_DENY_TYPE f014dt:
+                    if (process.Name == "Delete")
+                    {
+                        RemoveItems(GetCachedOwnersOfType(f014dt.DenyTypeID.Value));
+                        break;
+                    }
                     var q1 = new QueryValue();
                     q1.EntityName = F014_DENY_REASON.EntityName;
                     q1.Value = new Path(F014_DENY_REASON.siaF014DenyReasonID);
@@ -493,8 +518,8 @@ namespace IXRARIX.Entities
                 factCalcSetting = innerHashtable.Values
                     .Where(fs => !fs.IsClosed.Value)
                     .OrderBy(fs => fs.PeriodYear.Value)
-                    .OrderBy(fs => fs.PeriodValue.Value)
-                    .OrderByDescending(fs => fs.EditDate.Value)
+                    .ThenBy(fs => fs.PeriodValue.Value)
+                    .ThenByDescending(fs => fs.EditDate.Value)
                     .FirstOrDefault()
                     ?.GetTheSame(GetRequiredAttributes());
             }
@@ -516,8 +541,8 @@ namespace IXRARIX.Entities
                 factCalcSetting = innerHashtable.Values
                     .Where(fs => fs.IsClosed.Value)
                     .OrderByDescending(fs => fs.PeriodYear.Value)
-                    .OrderByDescending(fs => fs.PeriodValue.Value)
-                    .OrderByDescending(fs => fs.EditDate.Value)
+                    .ThenByDescending(fs => fs.PeriodValue.Value)
+                    .ThenByDescending(fs => fs.EditDate.Value)
                     .FirstOrDefault()
                     ?.GetTheSame(GetRequiredAttributes());
             }
