@@ -87,7 +87,7 @@ namespace IXRARIX.Entities
 
 		protected override DataObject CreateInstance()
 		{
-			return new FILE_PATTERN(ObjDef);
+			return new FILE_PATTERN();
 		}
 		#endregion
 
