@@ -100,6 +100,8 @@ namespace IXRARIX.Entities
                         ((process.Object is FACT_CALC_SETTING) ||
                         (process.Object is PLAN_CUT_DICTIONARY pcd && pcd.GetAttributeValues()[PLAN_CUT_DICTIONARY.sipFactCalcSetting].HasValue))))
                     {
+                        base.BeforeProcessProcessing(stage, process, processOutput);
+
                         // The cache is reloaded before the kernel update is queued.
                         new RaldaVia.Common.Process(RefreshFactCalcSettingHolder).Run();
 
@@ -121,8 +123,8 @@ namespace IXRARIX.Entities
                             IXRARIX.ServicesCommon.ProcessFacade.ProcessFacade.ProcessMultiple(complexProcess).Run();
                         }
 
-                        // Matched processes return here and never reach
-                        // base.BeforeProcessProcessing.
+                        // Matched processes have already run base.BeforeProcessProcessing
+                        // above.
                         return;
                     }
                     break;

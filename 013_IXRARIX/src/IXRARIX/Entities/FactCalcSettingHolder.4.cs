@@ -130,8 +130,10 @@ namespace IXRARIX.Entities
                         (process.Object is FACT_CALC_SETTING ? true : process.Object is PLAN_CUT_DICTIONARY && ((PLAN_CUT_DICTIONARY)process.Object).GetValues().GetValue(PLAN_CUT_DICTIONARY.sipFactCalcSetting).HasValue());
                     if (needUpdateFactSchetOnServer || needUpdateFactSchetOnRemote)
                     {
-                        // The cache is refreshed before the recalculation is started below. The
-                        // base handler is not called on this path.
+                        base.HandleProcess(stage, process, processOutput);
+
+                        // The cache is refreshed after the base handler, before the recalculation
+                        // is started below.
                         new RaldaVia.Common.Process(FactCalcSettingHolder.RefreshFactCalcSettingHolder).Run();
 
                         // Recalculation is started only for a setting itself, not for a plan-cut
