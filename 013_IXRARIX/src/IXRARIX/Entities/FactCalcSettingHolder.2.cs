@@ -156,10 +156,9 @@ namespace IXRARIX.Entities
             {
                 FACT_CALC_SETTING fcsPriority;
 
-                // Each OrderBy re-sorts the whole sequence. Because the sort is stable, EditDate
-                // decides first, then PeriodValue, then PeriodYear breaks the remaining ties. An
-                // empty cache, or no open settings, gives null.
-                fcsPriority = innerHashtable.Values.Where(fs => !fs.IsClosed.Value).OrderBy(fs => fs.PeriodYear.Value).OrderBy(fs => fs.PeriodValue.Value).OrderByDescending(fs => fs.EditDate.Value)
+                // PeriodYear decides first, then PeriodValue, then the latest EditDate breaks the
+                // remaining ties. An empty cache, or no open settings, gives null.
+                fcsPriority = innerHashtable.Values.Where(fs => !fs.IsClosed.Value).OrderBy(fs => fs.PeriodYear.Value).ThenBy(fs => fs.PeriodValue.Value).ThenByDescending(fs => fs.EditDate.Value)
                    .FirstOrDefault();
 
                 // The caller gets a view copy, so changes to it do not reach the cached entity.
@@ -181,9 +180,9 @@ namespace IXRARIX.Entities
             {
                 FACT_CALC_SETTING fcsPriority;
 
-                // The same sort chain applies here, all descending: latest EditDate first, then
-                // PeriodValue, then PeriodYear.
-                fcsPriority = innerHashtable.Values.Where(fs => fs.IsClosed.Value).OrderByDescending(fs => fs.PeriodYear.Value).OrderByDescending(fs => fs.PeriodValue.Value).OrderByDescending(fs => fs.EditDate.Value)
+                // The same sort chain applies here, all descending: latest PeriodYear first, then
+                // PeriodValue, then EditDate.
+                fcsPriority = innerHashtable.Values.Where(fs => fs.IsClosed.Value).OrderByDescending(fs => fs.PeriodYear.Value).ThenByDescending(fs => fs.PeriodValue.Value).ThenByDescending(fs => fs.EditDate.Value)
                    .FirstOrDefault();
 
                 factCalcSetting = fcsPriority == null ? null : Creature.CreateForView(fcsPriority, GetQueryDescriptor(), null);

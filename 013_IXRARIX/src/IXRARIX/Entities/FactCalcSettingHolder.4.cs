@@ -195,8 +195,8 @@ namespace IXRARIX.Entities
                     .Values
                     .Where(fs => !fs.IsClosed.Val)
                     .OrderBy(fs => fs.PeriodYear.Val)
-                    .OrderBy(fs => fs.PeriodValue.Val)
-                    .OrderByDescending(fs => fs.EditDate.Val)
+                    .ThenBy(fs => fs.PeriodValue.Val)
+                    .ThenByDescending(fs => fs.EditDate.Val)
                     .FirstOrDefault()?.CloneByContext(GetDefaultDataSchema());
             }
             finally
@@ -223,8 +223,8 @@ namespace IXRARIX.Entities
                     .Values
                     .Where(fs => fs.IsClosed.Val)
                     .OrderByDescending(fs => fs.PeriodYear.Val)
-                    .OrderByDescending(fs => fs.PeriodValue.Val)
-                    .OrderByDescending(fs => fs.EditDate.Val)
+                    .ThenByDescending(fs => fs.PeriodValue.Val)
+                    .ThenByDescending(fs => fs.EditDate.Val)
                     .FirstOrDefault()?.CloneByContext(GetDefaultDataSchema());
             }
             finally
