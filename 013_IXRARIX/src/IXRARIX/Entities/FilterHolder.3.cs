@@ -110,7 +110,7 @@ namespace IXRARIX.Entities
 			}
 			HashSet<Guid> hid = collectIdsSet(((HIDDEN_COMPONENTS_CRITERIALIST)hidden).InnerEnumerator);
 			HashSet<Guid> ftm = collectIdsSet(((HIDDEN_COMPONENTS_CRITERIALIST)firstTime).InnerEnumerator);
-			HashSet<Guid> pre = collectIdsSet(((HIDDEN_COMPONENTS_CRITERIALIST)prefered).InnerEnumerator);
+			HashSet<Guid> pre = prefered == null ? new HashSet<Guid>() : collectIdsSet(((HIDDEN_COMPONENTS_CRITERIALIST)prefered).InnerEnumerator);
 			EntityAssemblyName.FullNameQualifyName fnn = EntityTypes.eEntities(entity);
 			// The cache stays locked for enumeration until the finally block, so it cannot change
 			// while it is being walked.
@@ -149,7 +149,7 @@ namespace IXRARIX.Entities
 												firstTime.AddComponents(path);
 											if (pair.Key.FilterType.ObjectValue() == 2)
 											{
-												if (!pre.Contains(pair.Key.HiddenFilterID.ObjectValue()))
+												if (prefered != null && !pre.Contains(pair.Key.HiddenFilterID.ObjectValue()))
 													prefered.AddComponents(path);
 											}
 											break;
