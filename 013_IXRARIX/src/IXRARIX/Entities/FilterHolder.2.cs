@@ -152,7 +152,7 @@ namespace IXRARIX.Entities
 				((Expression.Predicate)hidden).InnerEnumerator);
 			System.Collections.Generic.HashSet<Guid> idFirstTime = CollectRuleIds(
 				((Expression.Predicate)firstTime).InnerEnumerator);
-			System.Collections.Generic.HashSet<Guid> idPrefered = CollectRuleIds(
+			System.Collections.Generic.HashSet<Guid> idPrefered = prefered == null ? new System.Collections.Generic.HashSet<Guid>() : CollectRuleIds(
 				((Expression.Predicate)prefered).InnerEnumerator);
 
 			RaldaVia.Expressions.ClassType classType =			
@@ -195,7 +195,7 @@ namespace IXRARIX.Entities
 								// Показывать первый раз?
 								if(!idFirstTime.Contains(pair.Key.HiddenFilterID.Read()))
 									firstTime.Add(lexem);
-								if(pair.Key.FilterType.Read() == 2)
+								if(pair.Key.FilterType.Read() == 2 && prefered != null)
 									if(!idPrefered.Contains(pair.Key.HiddenFilterID.Read()))// Предпочитительный?
 										prefered.Add(lexem);
 								break;

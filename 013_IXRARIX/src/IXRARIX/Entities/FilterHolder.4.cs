@@ -121,7 +121,7 @@ namespace IXRARIX.Entities
 
             HashSet<EntityID> firstTimeSet = collectIdsSet(firstTime.InnerEnumerator);
 
-            HashSet<EntityID> preferedSet = collectIdsSet(prefered.InnerEnumerator);
+            HashSet<EntityID> preferedSet = prefered == null ? new HashSet<EntityID>() : collectIdsSet(prefered.InnerEnumerator);
 
             // Filters declared on an ancestor entity also apply to this entity.
             RaldaVia.Entities.EntityDescriptor ed = RaldaVia.Entities.EntityBase.GetEntityDescriptorByNameStatic(entity);
@@ -163,7 +163,7 @@ namespace IXRARIX.Entities
                                             if (!firstTimeSet.Contains(kv.Key.HiddenFilterID.Value))
                                                 firstTime.Add(l);
 
-                                            if (kv.Key.FilterType.Value == 2 && !preferedSet.Contains(kv.Key.HiddenFilterID.Value))
+                                            if (kv.Key.FilterType.Value == 2 && prefered != null && !preferedSet.Contains(kv.Key.HiddenFilterID.Value))
                                                 prefered.Add(l);
                                         }
                                         break;

@@ -84,7 +84,7 @@ namespace IXRARIX.Entities
 			// present is not added twice.
 			var hiddenIds = collectIdsSet(hidden.GetEnumerator());
 			var firstTimeIds = collectIdsSet(firstTime.GetEnumerator());
-			var preferedIds = collectIdsSet(prefered.GetEnumerator());
+			var preferedIds = prefered == null ? new HashSet<Guid>() : collectIdsSet(prefered.GetEnumerator());
 			IXRARIXEntity currEntity = EntityObject.GetEntityFromCache(entity);
 
 			this.ComputeGetAndWaitAction();
@@ -124,7 +124,7 @@ namespace IXRARIX.Entities
 									{
 										firstTime.AddLexem(lexem);
 									}
-									if (pair.Key.FilterType.Value == 2 && !preferedIds.Contains(pair.Key.HiddenFilterID.Value))
+									if (pair.Key.FilterType.Value == 2 && prefered != null && !preferedIds.Contains(pair.Key.HiddenFilterID.Value))
 									{
 										prefered.AddLexem(lexem);
 									}

@@ -118,7 +118,7 @@ namespace IXRARIX.Entities
         public void CollectListCriterias(string entity, string context,
             LexemStringValue hidden, LexemStringValue firstTime, LexemStringValue prefered)
         {
-            // Only hidden and firstTime are checked here; prefered is used without a check.
+            // Only hidden and firstTime are required; a null prefered is skipped.
             if (hidden == null)
                 throw new ArgumentNullException("hidden");
             if (firstTime == null)
@@ -145,7 +145,7 @@ namespace IXRARIX.Entities
             // These ids are already present in the caller's lists and are not added a second time.
             var hiddenFilterIds = collectIdsSet(hidden.GetConstituents());
             var firstTimeFilterIds = collectIdsSet(firstTime.GetConstituents());
-            var preferedFilterIds = collectIdsSet(prefered.GetConstituents());
+            var preferedFilterIds = prefered == null ? new System.Collections.Generic.HashSet<Guid>() : collectIdsSet(prefered.GetConstituents());
             
             var entityAgent = ENTITY_AGENT.GetByEntityCodeAndPackageCode(entity);
 
@@ -184,7 +184,7 @@ namespace IXRARIX.Entities
                                 if (!firstTimeFilterIds.Contains(filter.Key.HiddenFilterID.Val))
                                     firstTime.AddConstituent(lexem);
 
-                                if ((filter.Key.FilterType.Val == 2) && (!preferedFilterIds.Contains(filter.Key.HiddenFilterID.Val)))
+                                if ((filter.Key.FilterType.Val == 2) && (prefered != null) && (!preferedFilterIds.Contains(filter.Key.HiddenFilterID.Val)))
                                     prefered.AddConstituent(lexem);
                                 break;
                         }

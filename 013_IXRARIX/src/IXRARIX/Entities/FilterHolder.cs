@@ -122,7 +122,7 @@ namespace IXRARIX.Entities
             var f = hz(firstTime.InnerEnumerator);
             // Filter ids already present in each target, taken from lexem aliases, so a repeated
             // call adds nothing twice.
-            var p = hz(prefered.InnerEnumerator);
+            var p = prefered == null ? new HashSet<Guid>() : hz(prefered.InnerEnumerator);
 
             var val = BaseObject.GetObjectDescription(entity);
             AcquireReaderLock();
@@ -158,7 +158,7 @@ namespace IXRARIX.Entities
                                     {
                                         firstTime.Add(op);
                                     }
-                                    if (item.Key.FilterType.Value == 2 && !p.Contains(item.Key.HiddenFilterID.Value))
+                                    if (item.Key.FilterType.Value == 2 && prefered != null && !p.Contains(item.Key.HiddenFilterID.Value))
                                     {
                                         prefered.Add(op);
                                     }
