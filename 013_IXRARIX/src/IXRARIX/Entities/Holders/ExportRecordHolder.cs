@@ -20,9 +20,10 @@ namespace IXRARIX.Entities.Holders
 
         public ExportRecordHolder()
         {
-            // Every construction replaces CurrentHolder, including construction of
+            // Every construction replaces CurrentHolder, except construction of
             // ExportRecordServiceHolder through this base constructor.
-            CurrentHolder = this;
+            if (!(this is ExportRecordServiceHolder))
+                CurrentHolder = this;
             Description = "Холдер процесса выгрузки";
             storedEntity = "IES.EXPORT_RECORD";
         }
