@@ -384,9 +384,9 @@ namespace IXRARIX.Entities
 		/// </summary>
 		public string GenerateENPCore()
 		{
-			// Returns a value only when sex was read and the birthday is set. Otherwise the result
-			// is null.
-			if (Fields[sipSex].WasReaded && Birthday.HasValue)
+			// Returns a value only when sex was read and linked and the birthday is set. Otherwise
+			// the result is null.
+			if (Fields[sipSex].WasReaded && Sex != null && Birthday.HasValue)
 			{
 				int value1 = Birthday.Month;
 				// The month is offset by birth period: up to 1950 it gets +20, from 1951 to 2000
