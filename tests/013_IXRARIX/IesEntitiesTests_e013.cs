@@ -176,5 +176,17 @@ namespace Tests.IesEntities
 			Assert.Equal(1, ((R003_CLAIM_METHOD)apartment.GetInstance(R003_CLAIM_METHOD._Entity, 1)).Kod.Value);
 			Assert.Equal("630001", ((F003_MO)apartment.GetInstance(F003_MO._Entity, "630001")).MCOD.Value);
 		}
+
+		[Fact]
+		public void AnEmptyNamePartPassesWithTheReliabilityFlagThatNamesIt()
+		{
+			INSURED_POLICY policy = INSURED_POLICY.GetInstance(false, new Apartment());
+			policy.FirstName.Value = "Иван";
+			policy.DOST.Value = INSURED_POLICY._DOST._2 | INSURED_POLICY._DOST._8;
+
+			ValidateErrorsCollection errors = policy.Validate(new ValidationContext());
+			Assert.Null(errors[policy, INSURED_POLICY.siaLastName]);
+			Assert.Null(errors[policy, INSURED_POLICY.siaPatronymic]);
+		}
 	}
 }

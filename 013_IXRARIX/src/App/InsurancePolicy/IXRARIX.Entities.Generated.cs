@@ -841,28 +841,28 @@ namespace App.InsurancePolicy
       }
       if (TextState.IsEmpty(NameReader.GetLastName(this)))
       {
-        // Bit 4 of the reliability flags lets the last name be empty. Without that bit, an empty
-        // last name is an error. For example, flags = 6 (binary 110) has bit 4 set, so it passes;
-        // flags = 10 (binary 1010) does not, so it fails.
-        if ((NumberReader.GetValue(NumberFields.GetReliabilityFlags(this)) & 4) == 0)
+        // Bit 2 of the reliability flags lets the last name be empty. Without that bit, an empty
+        // last name is an error. For example, flags = 6 (binary 110) has bit 2 set, so it passes;
+        // flags = 12 (binary 1100) does not, so it fails.
+        if ((NumberReader.GetValue(NumberFields.GetReliabilityFlags(this)) & 2) == 0)
         {
           ErrorAdder.Add(result, this, LastNameField, "При не заполнении данного поля нужно указать ключ достоверности");
         }
       }
       if (TextState.IsEmpty(NameReader.GetFirstName(this)))
       {
-        // Bit 8 of the reliability flags lets the first name be empty. For example, flags = 8 or
-        // 12 pass, while flags = 4 fails.
-        if ((NumberReader.GetValue(NumberFields.GetReliabilityFlags(this)) & 8) == 0)
+        // Bit 4 of the reliability flags lets the first name be empty. For example, flags = 4 or
+        // 12 pass, while flags = 8 fails.
+        if ((NumberReader.GetValue(NumberFields.GetReliabilityFlags(this)) & 4) == 0)
         {
           ErrorAdder.Add(result, this, FirstNameField, "При не заполнении данного поля нужно указать ключ достоверности");
         }
       }
       if (TextState.IsEmpty(NameReader.GetPatronymic(this)))
       {
-        // Bit 2 of the reliability flags lets the patronymic be empty. The bits are checked
+        // Bit 8 of the reliability flags lets the patronymic be empty. The bits are checked
         // separately, so flags = 14 allows all three names to be empty.
-        if ((NumberReader.GetValue(NumberFields.GetReliabilityFlags(this)) & 2) == 0)
+        if ((NumberReader.GetValue(NumberFields.GetReliabilityFlags(this)) & 8) == 0)
         {
           ErrorAdder.Add(result, this, PatronymicField, "При не заполнении данного поля нужно указать ключ достоверности");
         }

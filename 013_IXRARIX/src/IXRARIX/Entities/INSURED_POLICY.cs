@@ -1528,21 +1528,21 @@ namespace IXRARIX.Entities
 		{
 			errors[this, siaDateEnd] = "Дата окончания действия полиса введена не корректно!";
 		}
-		// The reliability-key flag checked for each empty name part is not the one whose label
-		// names that part. An empty last name needs flag 4, an empty first name needs flag 8, and
-		// an empty patronymic needs flag 2. Because DOST is a bit set, a value of 14 (2+4+8) lets
+		// The reliability-key flag checked for each empty name part is the one whose label
+		// names that part. An empty last name needs flag 2, an empty first name needs flag 4, and
+		// an empty patronymic needs flag 8. Because DOST is a bit set, a value of 14 (2+4+8) lets
 		// all three name parts be empty.
-		if (LastName.IsEmpty && (DOST.Value & (int)_DOST._4) == 0)
+		if (LastName.IsEmpty && (DOST.Value & (int)_DOST._2) == 0)
 		{
 			errors[this, siaLastName] = "При не заполнении данного поля нужно указать ключ достоверности";
 		}
-		if (FirstName.IsEmpty && (DOST.Value & (int)_DOST._8) == 0)
+		if (FirstName.IsEmpty && (DOST.Value & (int)_DOST._4) == 0)
 		{
 			errors[this, siaFirstName] = "При не заполнении данного поля нужно указать ключ достоверности";
 		}
-		// An empty patronymic is accepted only when bit 2 is set in DOST. Bit 16 alone does not
+		// An empty patronymic is accepted only when bit 8 is set in DOST. Bit 16 alone does not
 		// satisfy this check, so DOST = 16 still produces the error.
-		if (Patronymic.IsEmpty && (DOST.Value & (int)_DOST._2) == 0)
+		if (Patronymic.IsEmpty && (DOST.Value & (int)_DOST._8) == 0)
 		{
 			errors[this, siaPatronymic] = "При не заполнении данного поля нужно указать ключ достоверности";
 		}
