@@ -158,8 +158,8 @@ namespace IXRARIX.Entities
             {
                 Mrot = new List<CompanySettingsHolder.PriceOnDate>();
                 CorrectCoef = new List<CompanySettingsHolder.PriceOnDate>();
-                IList<CompanySettingsHolder.PriceOnDate> prices = new List<CompanySettingsHolder.PriceOnDate>();
-                IList<CompanySettingsHolder.PriceOnDate> mzdmrot = new List<CompanySettingsHolder.PriceOnDate>();
+                IList<CompanySettingsHolder.PriceOnDate> prices = Mrot;
+                IList<CompanySettingsHolder.PriceOnDate> mzdmrot = CorrectCoef;
                 // Reads all MIN_CBRF records sorted by start date, so each list fills in ascending
                 // date order.
                 ExecutionContext executionContext = new ExecutionContext("IES.MIN_CBRF");
