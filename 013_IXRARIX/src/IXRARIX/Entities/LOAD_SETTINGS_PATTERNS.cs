@@ -76,7 +76,7 @@ namespace IXRARIX.Entities
 
 		protected override DataObject CreateInstance()
 		{
-			return new LOAD_SETTINGS_PATTERNS(ObjDef);
+			return new LOAD_SETTINGS_PATTERNS(_Entity);
 		}
 		#endregion
 

@@ -78,7 +78,7 @@ namespace IXRARIX.Entities
 
 		protected override DataObject CreateInstance()
 		{
-			return new VERIFICATION_PATTERN(ObjDef);
+			return new VERIFICATION_PATTERN(_Entity);
 		}
 		#endregion
 
