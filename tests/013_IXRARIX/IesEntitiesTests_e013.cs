@@ -188,5 +188,18 @@ namespace Tests.IesEntities
 			Assert.Null(errors[policy, INSURED_POLICY.siaLastName]);
 			Assert.Null(errors[policy, INSURED_POLICY.siaPatronymic]);
 		}
+
+		[Fact]
+		public void AnActIsClosedNoEarlierThanItIsSentForPayment()
+		{
+			MEDICAL_ACT act = MEDICAL_ACT.GetInstance(true, new Apartment());
+			act.DateOfPay.Value = new System.DateTime(2024, 3, 1);
+			act.DateConfirm.Value = new System.DateTime(2024, 3, 5);
+			Assert.Null(act.Validate(new ValidationContext())[act, MEDICAL_ACT.siaDateOfPay]);
+
+			act.DateConfirm.Value = new System.DateTime(2024, 2, 20);
+			Assert.Equal("Дата закрытия не может быть меньше даты направления на оплату",
+				act.Validate(new ValidationContext())[act, MEDICAL_ACT.siaDateOfPay]);
+		}
 	}
 }

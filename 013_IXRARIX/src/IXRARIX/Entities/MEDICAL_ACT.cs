@@ -489,7 +489,7 @@ namespace IXRARIX.Entities
             // error.
             if (!DateConfirm.IsNull && !DateOfPay.IsNull)
             {
-                if (DateConfirm.Value > DateOfPay.Value)
+                if (DateConfirm.Value < DateOfPay.Value)
                 {
                     // The error is attached to DateOfPay, so the message shows against the payment
                     // date field.
