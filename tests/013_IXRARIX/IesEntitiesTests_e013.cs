@@ -201,5 +201,14 @@ namespace Tests.IesEntities
 			Assert.Equal("Дата закрытия не может быть меньше даты направления на оплату",
 				act.Validate(new ValidationContext())[act, MEDICAL_ACT.siaDateOfPay]);
 		}
+
+		[Fact]
+		public void AnExpertWithoutItsRequestGetsAFieldError()
+		{
+			MEDICAL_REQUEST_EXPERT expert = MEDICAL_REQUEST_EXPERT.GetInstance(true, new Apartment());
+
+			Assert.Equal("Обязательное поле",
+				expert.Validate(new ValidationContext())[expert, MEDICAL_REQUEST_EXPERT.sipMedicalRequest]);
+		}
 	}
 }

@@ -246,9 +246,13 @@ namespace IXRARIX.Entities
             {
                 errors[this, sipExpertSpeciality] = "Обязательное поле";
             }
-            // Relies on MedicalRequest being set; a null request throws here. The error goes on
+            // A missing MedicalRequest is reported as a field error. The error goes on
             // F004Expert, and a duplicate marks only this member, not every matching one.
-            foreach (MEDICAL_REQUEST_EXPERT me in this.MedicalRequest.MedicalRequestExperts)
+            if (this.MedicalRequest == null)
+            {
+                errors[this, sipMedicalRequest] = "Обязательное поле";
+            }
+            else foreach (MEDICAL_REQUEST_EXPERT me in this.MedicalRequest.MedicalRequestExperts)
             {
                 // Equals skips the member itself, so only a second member with the same expert is
                 // rejected. Two members with no expert both null and would match.
