@@ -269,9 +269,9 @@ namespace IXRARIX.Entities
         /// </summary>
         public PROCESS_OBJECT_SCHET Copy(COMPANY_SETTINGS cs)
         {
-            // The copy is requested under this object's primary key and then flagged as new, so
+            // The copy is requested as a new instance and flagged as new, so
             // saving it inserts a record rather than updating this one.
-            PROCESS_OBJECT_SCHET o = (PROCESS_OBJECT_SCHET)BaseObject.GetInstance(_Entity, this.PrimaryKey);
+            PROCESS_OBJECT_SCHET o = (PROCESS_OBJECT_SCHET)BaseObject.GetInstance(_Entity, true);
             o.SetIsNewFlag();
             o.SetAttribute(siaRoutingKey, GetAttribute(siaRoutingKey));
             o.SetAttribute(siaIntegrationQueueKey, GetAttribute(siaIntegrationQueueKey));
@@ -287,6 +287,7 @@ namespace IXRARIX.Entities
             o.SetAttribute(siaCODE_MO, GetAttribute(siaCODE_MO));
             o.SetAttribute(siaDSCHET, GetAttribute(siaDSCHET));
             o.SetAttribute(siaPLAT, GetAttribute(siaPLAT));
+            o.SetAttribute(siaMONTH, GetAttribute(siaMONTH));
             
             o.SetAttribute(sipImportRecord, GetAttribute(sipImportRecord));
 
