@@ -51,6 +51,18 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void AnMtrCaseWithoutItsAccomplishedCaseLeavesItsRowsUncoloured()
+		{
+			var apartment = new Apartment();
+			var zap = (MTR_SCHET_ZAP)apartment.GetInstance(MTR_SCHET_ZAP._Entity, true);
+			var sluch = (MTR_SCHET_SLUCH)apartment.GetInstance(MTR_SCHET_SLUCH._Entity, true);
+			zap.SchetSluchs.Add(sluch);
+
+			Assert.Null(sluch.GetStyle("COLOR_TYPE", null));
+			Assert.Null(zap.GetStyle("COLOR_TYPE", null));
+		}
+
+		[Fact]
 		public void ComplaintCodesJoinTheReasonsOfEveryItem()
 		{
 			var apartment = new Apartment();

@@ -312,9 +312,8 @@ namespace IXRARIX.Entities
 						// Only the first case is checked; act items on later cases do not colour
 						// the row. The cast throws if that case is not an MTR_SCHET_SLUCH.
 						MTR_SCHET_SLUCH sluch = (MTR_SCHET_SLUCH)this.SchetSluchs[0];
-						// SchetSluchAccomplished is dereferenced without a null check, so the
-						// first case must have one.
-						if (sluch.SchetSluchAccomplished.OuterActItems.Count > 0)
+						// A first case with no SchetSluchAccomplished leaves the row uncoloured.
+						if (sluch.SchetSluchAccomplished != null && sluch.SchetSluchAccomplished.OuterActItems.Count > 0)
 						{
 							return "RED";
 						}

@@ -856,9 +856,9 @@ namespace IXRARIX.Entities
                 {
                     // In both branches the order of the tests sets priority. A red marker found
                     // first wins over a later green result.
-                    if (SchetSluchAccomplished.OuterActItems.Count > 0)
+                    if (SchetSluchAccomplished != null && SchetSluchAccomplished.OuterActItems.Count > 0)
                         return "RED";
-                    if (SchetSluchAccomplished.SchetActItems.Count > 0)
+                    if (SchetSluchAccomplished != null && SchetSluchAccomplished.SchetActItems.Count > 0)
                         return Utils.HavingActItemError(SchetSluchAccomplished) ? "RED" : "GREEN";
                 }
                 else
