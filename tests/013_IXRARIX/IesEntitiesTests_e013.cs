@@ -222,5 +222,16 @@ namespace Tests.IesEntities
 			Assert.Equal("Обязательное поле",
 				expert.Validate(new ValidationContext())[expert, MEDICAL_REQUEST_EXPERT.sipMedicalRequest]);
 		}
+
+		[Fact]
+		public void ASanctionWithAReasonButNoControlTypeIsValidated()
+		{
+			var apartment = new Apartment();
+			SCHET_SLUCH_SANK sanction = SCHET_SLUCH_SANK.GetInstance(true, apartment);
+			sanction.S_OSN = F014_DENY_REASON.GetInstance(true, apartment);
+			sanction.S_OSN.DenyType.Value = 4;
+
+			Assert.Null(sanction.Validate(new ValidationContext())[sanction, SCHET_SLUCH_SANK.sipS_OSN]);
+		}
 	}
 }

@@ -346,7 +346,7 @@ namespace IXRARIX.Entities
 			// ControlType 0, bit 2 for ControlType 1, bit 4 for ControlType 2. For example, a
 			// DenyType of 5 (bits 1 and 4) passes for ControlType 0 and 2 but is rejected when
 			// ControlType is 1.
-			if (S_OSN != null && (S_OSN.DenyType.Value & 2) != 2 &&  S_TIP_F006.ControlType.Value == 1)
+			if (S_OSN != null && (S_OSN.DenyType.Value & 2) != 2 && S_TIP_F006 != null && S_TIP_F006.ControlType.Value == 1)
 			{
 				errors[this, sipS_OSN] = "Основание отказа не применяется для МЭЭ";
 				errors[this, sipS_TIP_F006] = "Основание отказа не применяется для МЭЭ";
@@ -354,7 +354,7 @@ namespace IXRARIX.Entities
 
 			// This is the same bit test as above, with bit 4 and ControlType 2. At most one of
 			// these three checks can fire, since each needs a different ControlType.
-			if (S_OSN != null && (S_OSN.DenyType.Value & 4) != 4 && S_TIP_F006.ControlType.Value == 2)
+			if (S_OSN != null && (S_OSN.DenyType.Value & 4) != 4 && S_TIP_F006 != null && S_TIP_F006.ControlType.Value == 2)
 			{
 				errors[this, sipS_OSN] = "Основание отказа не применяется для ЭКМП";
 				errors[this, sipS_TIP_F006] = "Основание отказа не применяется для ЭКМП";
@@ -362,7 +362,7 @@ namespace IXRARIX.Entities
 			
 			// This is the same bit test, with bit 1 and ControlType 0. A null S_OSN skips all
 			// three checks, so a sanction with no reason code is never rejected here.
-			if (S_OSN != null && (S_OSN.DenyType.Value & 1) != 1 && S_TIP_F006.ControlType.Value == 0)
+			if (S_OSN != null && (S_OSN.DenyType.Value & 1) != 1 && S_TIP_F006 != null && S_TIP_F006.ControlType.Value == 0)
 			{
 				errors[this, sipS_OSN] = "Основание отказа не применяется для МЭК";
 				errors[this, sipS_TIP_F006] = "Основание отказа не применяется для МЭК";
