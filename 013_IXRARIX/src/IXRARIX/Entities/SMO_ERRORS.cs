@@ -248,8 +248,8 @@ namespace IXRARIX.Entities
 		}
 
 		/// <summary>
-		/// Marks these three attributes as required only during validation, so other contexts do
-		/// not demand them. InternalValidate then narrows the rules by type.
+		/// Marks these attributes as required only during validation, so other contexts do
+		/// not demand them. PercentType and StrafeValue are required only for the types that need them.
 		/// </summary>
 		public override GEst.Expression.PathsCollection GetRequiredAttributes(GEst.RequiredAttributeContext context)
 		{
@@ -257,8 +257,10 @@ namespace IXRARIX.Entities
 			if (context is GEst.ValidationContext)
 			{
 				list.Add(SMO_ERRORS.sichStrafeType);
-				list.Add(SMO_ERRORS.sichPercentType);
-				list.Add(SMO_ERRORS.siaStrafeValue);
+				if (!StrafeType.IsNull && StrafeType.Value != SMO_ERRORS._StrafeType._0 && StrafeType.Value != SMO_ERRORS._StrafeType._4)
+					list.Add(SMO_ERRORS.sichPercentType);
+				if (!StrafeType.IsNull && StrafeType.Value != SMO_ERRORS._StrafeType._4)
+					list.Add(SMO_ERRORS.siaStrafeValue);
 			}
 			return list;
 		}
