@@ -247,7 +247,7 @@ namespace IXRARIX.Entities
         /// </summary>
         public STOP_LIST_ERROR Reason
         {
-            // Reason may be null; GetStyle reads Reason.Number without checking for null in its
+            // Reason may be null; GetStyle checks for null before reading Reason.Number in its
             // last branch.
             get { return (STOP_LIST_ERROR)this.Fields[STOP_LIST_ITEM.pReason].Value; }
             set { this.Fields[STOP_LIST_ITEM.pReason].Value = value; }
@@ -408,7 +408,7 @@ namespace IXRARIX.Entities
                 {
                     // Light blue only when the Reason number is a key in the company settings for
                     // the direction from the RSP to the company; otherwise the base style applies.
-                    if (LocalConfiguration.GetCompanyStopListSettings(StopListDirectionEnum.FromRspToCompany).ContainsKey(Reason.Number.Value))
+                    if (Reason != null && LocalConfiguration.GetCompanyStopListSettings(StopListDirectionEnum.FromRspToCompany).ContainsKey(Reason.Number.Value))
                         return "BGLIGHTBLUE";
                 }
 
