@@ -42,7 +42,7 @@ namespace IXRARIX.Entities.ViewModels
         /// Items are built by the chained constructor before the checked state is applied to them.
         /// </summary>
         public BaseCheckedViewModel(IObjectDescription objectDescription, IEnumerable<BaseObject> objects, IEnumerable<M> items, P? mainItemId, bool isDeleteItems = false, PathsCollection pc = null)
-            : this(objectDescription, objects, isDeleteItems)
+            : this(objectDescription, objects, isDeleteItems, pc)
         {
             InitializeChecked(items, mainItemId);
         }
