@@ -85,7 +85,10 @@ namespace IXRARIX.Entities.ViewModels
             // is marked.
             F014_DENY_REASON keyReason = list.FirstOrDefault<F014_DENY_REASON>(x => x.F014DenyReasonID.a5499fd3227e44e6a616277716df6256() == reasonId);
             if (keyReason != null)
+            {
                 keyReason.IsKeySelected = true;
+                this.SelectedItem = keyReason;
+            }
             // Replaces Items with the narrowed list, so reasons outside the given set are no
             // longer shown.
             this.Items = list.ToList<F014_DENY_REASON>();
@@ -309,8 +312,8 @@ namespace IXRARIX.Entities.ViewModels
         /// </summary>
         private void Select(F014_DENY_REASON item)
         {
-            // SelectedItem starts as a blank reason, so the first call clears a flag on an object
-            // that is not in Items.
+            // SelectedItem starts as a blank reason unless a key reason was preset, so the first
+            // call may clear a flag on an object that is not in Items.
             this.SelectedItem.IsKeySelected = false;
             item.IsKeySelected = true;
             this.SelectedItem = item;
