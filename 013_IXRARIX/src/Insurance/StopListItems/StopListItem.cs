@@ -67,8 +67,8 @@ namespace Insurance.StopListItems
               // matched below, falls through to the base result.
               if (FNAtts.compareValues(FieldName, "COLOR_TYPE"))
               {
-                  // An item with no parent stop list is always red, whatever the policy says.
-                  if (this.StopList==null)
+                  // An item with no matched policy is always red.
+                  if (this.InsuredPolicy==null)
                       return "BGRED";
                   // For an acceptable policy, POLIND 0 shows dark gray and 1 or 2 shows green; any
                   // other POLIND value falls through to the base colour.
