@@ -283,8 +283,8 @@ namespace Medical.Billing
                 }
 
                 // For COLOR_TYPE with no linked SchetSluch on an MtrAccountRecord and no act
-                // items, the result is null and the base colour is not consulted.
-                return null;
+                // items, the base colour is used.
+                return Runtime2.ColorResolver.GetBaseColor(this, key, field);
             }
             else if (Runtime2.StringMatcher.AreEqual(key, "COLOR_TYPE2"))
             {
