@@ -579,11 +579,11 @@ namespace MedicalBilling {
                         foreach (InsuranceClaimsExport.InvoiceRecord record in Runtime2.StatementNavigator.GetRecords(this)) {
                             // Records with no cases are skipped before indexing item 0, which
                             // would otherwise fail on an empty list.
-                            if ((Runtime2.CollectionCounter.Count(Runtime2.RecordNavigator.GetCases(record)) > 0)) {
+                            if (((Runtime2.CollectionCounter.Count(Runtime2.RecordNavigator.GetCases(record)) > 0) 
+                                        && (object.ReferenceEquals(Runtime2.CaseNavigator.GetAccomplished(((Insurance.Claims.AccountCase)((object)(Runtime2.CollectionIndexer.GetAt(Runtime2.RecordNavigator.GetCases(record), 0))))), null) == false))) {
                                 // Sanctions come only from the accomplished entry of the first
-                                // case of each record. Unlike the branch above, this one does not
-                                // check that accomplished entry for null before reading its
-                                // sanctions.
+                                // case of each record. Like the branch above, a null accomplished
+                                // entry is skipped before reading its sanctions.
                                 foreach (Billing.Sanctions.CaseSanction sanction in Runtime2.SanctionNavigator.GetSanctions(Runtime2.CaseNavigator.GetAccomplished(((Insurance.Claims.AccountCase)((object)(Runtime2.CollectionIndexer.GetAt(Runtime2.RecordNavigator.GetCases(record), 0))))))) {
                                     Runtime2.ItemListWriter.Add(sanctionItems, sanction);
                                 }
