@@ -465,13 +465,13 @@ namespace MedicalRequests
 		}
 
 		/// <summary>
-		/// For users holding the "SMO" role, every field read is replaced by a semicolon-joined
+		/// For users holding the "SMO" role, a read of the SMO field is replaced by a semicolon-joined
 		/// list of insurer short names taken from the linked schets; the base value is never used
-		/// for them. The name argument is ignored on that path, so each field gets the same list.
+		/// for it. Every other field goes through the base processing.
 		/// </summary>
 		protected override void ProcessFieldValue(FieldContext field, FieldName name)
 		{
-			if (RoleChecker.HasRole(SessionReader.GetUser(FieldContextReader.GetSession(field)), "SMO")){
+			if (FieldSMO.Equals(name) && RoleChecker.HasRole(SessionReader.GetUser(FieldContextReader.GetSession(field)), "SMO")){
 				// With no schets the field is set to an empty string rather than left unwritten.
 				string value = string.Empty;
 				var hs = new Dictionary<string, bool>();
