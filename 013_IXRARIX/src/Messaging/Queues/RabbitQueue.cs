@@ -99,15 +99,15 @@ namespace Messaging.Queues
             // flag skips it.
             if (!NullChecker.IsNull(QueueFields.ReadFlag(this)) && FlagConverter.IsSet(QueueFields.ReadFlag(this))) {
                 bool isError = false;
-                // This walks every queue in the owner's collection, including this one, so the
-                // peer flag read on each item decides the outcome.
+                // This walks every queue in the owner's collection, skipping this one, so the
+                // peer flag read on each other item decides the outcome.
                 IEnumerator<EntityInstance> enumerator = EnumerableHelper.GetEnumerator(CollectionHelper.GetItems(QueueOwner.GetOwnerCollection(this)));
                 try {
                     while (EnumeratorHelper.MoveNext(enumerator)) {
                         IntegrationQueue item = (IntegrationQueue)enumerator.Current;
                         // Only RabbitQueue items with the same parent key as this queue are
                         // compared; queues of other types or other parents never conflict.
-                        if (item is RabbitQueue && ValueComparer.AreEqual(KeyHelper.GetKey(ParentAccessor.GetParentOf(item)), KeyHelper.GetKey(ParentAccessor.GetParent(this)))) {
+                        if (!ReferenceEquals(item, this) && item is RabbitQueue && ValueComparer.AreEqual(KeyHelper.GetKey(ParentAccessor.GetParentOf(item)), KeyHelper.GetKey(ParentAccessor.GetParent(this)))) {
                             RabbitQueue other = (RabbitQueue)item;
                             if (!NullChecker.IsNull(QueueFields.ReadPeerFlag(other)) && FlagConverter.IsSet(QueueFields.ReadPeerFlag(other))) {
                                 isError = true;
