@@ -233,5 +233,23 @@ namespace Tests.IesEntities
 
 			Assert.Null(sanction.Validate(new ValidationContext())[sanction, SCHET_SLUCH_SANK.sipS_OSN]);
 		}
+
+		[Fact]
+		public void AFunctionReportsItsUnknownVariableWhenAnEarlierFunctionHasNoEntity()
+		{
+			var apartment = new Apartment();
+			TARIFF_AGREEMENT agreement = TARIFF_AGREEMENT.GetInstance(true, apartment);
+			TARIFF_VALUE_GROUP earlier = TARIFF_VALUE_GROUP.GetInstance(true, apartment);
+			earlier.TariffAgreement = agreement;
+			earlier.Priority.Value = 0;
+			TARIFF_VALUE_GROUP function = TARIFF_VALUE_GROUP.GetInstance(true, apartment);
+			function.TariffAgreement = agreement;
+			function.Priority.Value = 1;
+			function.Entities = RaldaVia.Entities.ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, apartment);
+			function.CalcLexem.Value = new GEst.Expression.VariableLexem("KOEF").Xml;
+
+			Assert.StartsWith("Не удалось инициализировать перменную KOEF",
+				function.Validate(new ValidationContext())[function, TARIFF_VALUE_GROUP.siaCalcLexem]);
+		}
 	}
 }

@@ -306,7 +306,7 @@ namespace Tariff
                         // variable, so two groups at priority 0 cannot reference each other.
                         bool hasName = TariffAgreement.TariffValueGroups.Cast<TariffValueGroup>()
                             .Where(group => group.Priority.Value < Priority.Value)
-                            .Where(group => object.Equals(Entities.Id.Value, group.Entities.Id.Value))
+                            .Where(group => group.Entities != null && object.Equals(Entities.Id.Value, group.Entities.Id.Value))
                             .Any(group => (string)group.Name == variable.Name);
                         TariffParameter exists = TariffAgreement.TariffParameters.Cast<TariffParameter>()
                             .Where(parameter => object.Equals(Entities.Id.Value, parameter.Entities.Id.Value))

@@ -419,7 +419,7 @@ namespace IXRARIX.Entities
                     bool isOK = TariffAgreement.TariffValueGroups
                                                .Cast<TARIFF_VALUE_GROUP>()
                                                .Where(vg => vg.Priority.Value < Priority.Value)
-                                               .Where(vg => BaseObject.IsInheritedFrom(Entities.EntityID.Value, vg.Entities.EntityID.Value))
+                                               .Where(vg => vg.Entities != null && BaseObject.IsInheritedFrom(Entities.EntityID.Value, vg.Entities.EntityID.Value))
                                                .Any(vg => string.Equals(vg.Name.Value, varLx.VariableName));
 
                     TARIFF_PARAMETER param = TariffAgreement.TariffParameters
@@ -451,7 +451,7 @@ namespace IXRARIX.Entities
                             // listed entity types apply.
                             bool isKsgOrUslGroup = TariffAgreement.TariffValueGroups
                                                                 .Cast<TARIFF_VALUE_GROUP>()
-                                                                .Where(vg => vg.Priority.Value < Priority.Value)
+                                                                .Where(vg => vg.Priority.Value < Priority.Value && vg.Entities != null)
                                                                 .Where(vg =>
                                                                     BaseObject.IsInheritedFrom(uslDescriptionIndex, vg.Entities.EntityID.Value) ||
                                                                     BaseObject.IsInheritedFrom(ksgCalcDescriptionIndex, vg.Entities.EntityID.Value) ||
