@@ -195,7 +195,7 @@ namespace TariffParameters2
           result.AddError(this, nameColumn,
             "Наименование параметра не должно начинаться с цифры и может состоять только из латинских букв и цифр");
         }
-        else {
+        else if (this.TariffAgreement != null) {
           // A parameter whose name equals a value group's name is rejected. One error is enough,
           // so the loop stops at the first clash.
           foreach (TariffValueGroup group in this.TariffAgreement.TariffValueGroups) 
