@@ -69,5 +69,14 @@ namespace Tests.Launcher
             var previews = Ui.CloseWindows(() => Main("tpx", "/pp", file), f => f is PrintPreviewDialog);
             Assert.Single(previews);
         }
+
+        [Fact]
+        public void TpxOpenCommandQuotesTheProgramPath()
+        {
+            Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree(".tpx", false);
+            Main("tpx");
+            using (var command = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@".tpx\shell\open\command"))
+                Assert.Equal("\"" + Program.Assembly.Location + "\" tpx \"%1\"", command.GetValue(null));
+        }
     }
 }

@@ -151,13 +151,13 @@ namespace IXRARIX.ClientApp
 					{
 						using (RegistryKey open = shell.CreateSubKey("open"))
 						using (RegistryKey command = open.CreateSubKey("command"))
-						{command.SetValue(null, path + " tpx \"%1\"", RegistryValueKind.String);}
+						{command.SetValue(null, "\"" + path + "\" tpx \"%1\"", RegistryValueKind.String);}
 						using (RegistryKey print = shell.CreateSubKey("print"))
 						using (RegistryKey command = print.CreateSubKey("command"))
-						{command.SetValue(null, path + " tpx /p \"%1\"", RegistryValueKind.String);}
+						{command.SetValue(null, "\"" + path + "\" tpx /p \"%1\"", RegistryValueKind.String);}
 						using (RegistryKey printto = shell.CreateSubKey("printto"))
 						using (RegistryKey command = printto.CreateSubKey("command"))
-						{command.SetValue(null, path + " tpx /p \"%1\" \"%2\"", RegistryValueKind.String);}
+						{command.SetValue(null, "\"" + path + "\" tpx /p \"%1\" \"%2\"", RegistryValueKind.String);}
 					}
 				}
 				else
@@ -221,13 +221,13 @@ namespace IXRARIX.ClientApp
 							var clientSection = ConfigurationManager.GetSection("GEst.Client");
 							string cfg = Application.ExecutablePath + ".config";
 							f = _App.Start();
+							Application.Run(f);
 						}
 						finally
 						{
 							mx.ReleaseMutex();
 						}
 					}
-					Application.Run(f);
 				}
 				catch (Exception e)
 				{
