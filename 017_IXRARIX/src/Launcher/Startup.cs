@@ -77,10 +77,10 @@ namespace Launcher
 							using (Microsoft.Win32.RegistryKey regOpen = regShell.CreateSubKey("open"))
 							using (Microsoft.Win32.RegistryKey regOpenCmd = regOpen.CreateSubKey("command"))
 							{
-								// The command is the bare executable path with "tpx" prepended, so
-								// Explorer routes the file into the command-line branch below. A
-								// path containing spaces is not quoted here.
-								regOpenCmd.SetValue(null, Application.ExecutablePath + " tpx \"%1\"",
+								// The command is the executable path with "tpx" prepended, so
+								// Explorer routes the file into the command-line branch below. The
+								// path is quoted so that spaces in it do not split it.
+								regOpenCmd.SetValue(null, "\"" + Application.ExecutablePath + "\" tpx \"%1\"",
 									Microsoft.Win32.RegistryValueKind.String);
 							}
 
@@ -88,7 +88,7 @@ namespace Launcher
 							using (Microsoft.Win32.RegistryKey regOpen = regShell.CreateSubKey("print"))
 							using (Microsoft.Win32.RegistryKey regOpenCmd = regOpen.CreateSubKey("command"))
 							{
-								regOpenCmd.SetValue(null, Application.ExecutablePath + " tpx /p \"%1\"",
+								regOpenCmd.SetValue(null, "\"" + Application.ExecutablePath + "\" tpx /p \"%1\"",
 									Microsoft.Win32.RegistryValueKind.String);
 							}
 
@@ -96,7 +96,7 @@ namespace Launcher
 							using (Microsoft.Win32.RegistryKey regOpen = regShell.CreateSubKey("printto"))
 							using (Microsoft.Win32.RegistryKey regOpenCmd = regOpen.CreateSubKey("command"))
 							{
-								regOpenCmd.SetValue(null, Application.ExecutablePath + " tpx /p \"%1\" \"%2\"",
+								regOpenCmd.SetValue(null, "\"" + Application.ExecutablePath + "\" tpx /p \"%1\" \"%2\"",
 									Microsoft.Win32.RegistryValueKind.String);
 							}
 						}
@@ -154,9 +154,9 @@ namespace Launcher
 				Form mainForm;
 				//Protection against multiple run
 				string _Mutex = @"Local\{29C32CEC-433D-4fa6-9344-CF53E3D23F40}";
-				// The mutex is held only while remoting is configured and the start form is built,
-				// and it is released before Application.Run. A second copy that starts during that
-				// window exits silently. One that starts after it proceeds normally.
+				// The mutex is held while remoting is configured, the start form is built and the
+				// main window runs, and it is released after Application.Run returns. A second copy
+				// that starts during that time exits silently.
 				using (System.Threading.Mutex m = new System.Threading.Mutex(false, _Mutex))
 				{
 					if (!m.WaitOne(0, false))
@@ -168,14 +168,14 @@ namespace Launcher
 						RemotingConfiguration.Configure(Application.ExecutablePath + ".config", false);
 						//Process start form
 						mainForm = ClientAppDomain.CreateStartForm();
+
+						Application.Run(mainForm);
 					}
 					finally
 					{
 						m.ReleaseMutex();
 					}
 				}
-
-				Application.Run(mainForm);
 			}
 			catch (Exception exc)
 			{
