@@ -61,6 +61,7 @@ namespace RaldaVia.Update.Client {
 			if (ageHeader != null && long.Parse(ageHeader) > 3600) {
 				request = WebRequest.Create(Configuration.ServerAddress + string.Format("/getupdatefrom?version={0}&appname={1}", version, AppName.ToString()));
 				request.CachePolicy = new RequestCachePolicy(RequestCacheLevel.Revalidate);
+				response.Close();
 				response = request.GetResponse();
 			}
 			Stream responseStream = response.GetResponseStream();
@@ -70,6 +71,8 @@ namespace RaldaVia.Update.Client {
 			FileStream fs = tempFile.Create();
 			byte[] buffer = new byte[16384];
 			byte[] data;
+			using (response)
+			using (responseStream)
 			using (MemoryStream ms = new MemoryStream()) {
 				int count;
 				while ((count = responseStream.Read(buffer, 0, buffer.Length)) > 0) {
