@@ -176,17 +176,26 @@ namespace Tests.IesEntities
 			holder.Load();
 			var apartment = new Apartment();
 			FACT_CALC_SETTING firstOpen = NewFactCalcSetting(apartment, false, 2023, 3, new DateTime(2024, 1, 1));
-			NewFactCalcSetting(apartment, false, 2023, 4, new DateTime(2024, 2, 1));
-			NewFactCalcSetting(apartment, true, 2022, 12, new DateTime(2024, 3, 1));
+			FACT_CALC_SETTING laterOpen = NewFactCalcSetting(apartment, false, 2023, 4, new DateTime(2024, 2, 1));
+			FACT_CALC_SETTING earlierClosed = NewFactCalcSetting(apartment, true, 2022, 12, new DateTime(2024, 3, 1));
 			FACT_CALC_SETTING lastClosed = NewFactCalcSetting(apartment, true, 2023, 1, new DateTime(2023, 2, 1));
 			apartment.Commit();
-			holder.Load();
+			try
+			{
+				holder.Load();
 
-			FACT_CALC_SETTING open, closed;
-			Assert.True(holder.TryGetOpenSetting(out open));
-			Assert.Equal(firstOpen.FactCalcSettingID.Value, open.FactCalcSettingID.Value);
-			Assert.True(holder.TryGetClosedSetting(out closed));
-			Assert.Equal(lastClosed.FactCalcSettingID.Value, closed.FactCalcSettingID.Value);
+				FACT_CALC_SETTING open, closed;
+				Assert.True(holder.TryGetOpenSetting(out open));
+				Assert.Equal(firstOpen.FactCalcSettingID.Value, open.FactCalcSettingID.Value);
+				Assert.True(holder.TryGetClosedSetting(out closed));
+				Assert.Equal(lastClosed.FactCalcSettingID.Value, closed.FactCalcSettingID.Value);
+			}
+			finally
+			{
+				// the shared store keeps no settings for the other tests' holders
+				foreach (FACT_CALC_SETTING setting in new[] { firstOpen, laterOpen, earlierClosed, lastClosed })
+					Apartment.Root.Remove(setting);
+			}
 		}
 
 		[Fact]
