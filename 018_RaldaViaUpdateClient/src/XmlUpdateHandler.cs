@@ -19,6 +19,7 @@ namespace RaldaVia.Update.Client
 
                 var fileInBackupFolder = Path.Combine(tmpBackupFolder, file);
                 if (!File.Exists(fileInBackupFolder)) {
+                    Directory.CreateDirectory(Path.GetDirectoryName(fileInBackupFolder));
                     File.Copy(fileInApplicationFolder, fileInBackupFolder);
                 }
 

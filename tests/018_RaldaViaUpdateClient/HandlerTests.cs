@@ -112,6 +112,22 @@ namespace Tests.Update
         }
 
         [Fact]
+        public void XmlUpdate_BacksUpAndRestoresAFileInASubfolder()
+        {
+            const string config = "<configuration><add key='Server' value='a'/></configuration>";
+            Directory.CreateDirectory(Path.Combine(app, "conf"));
+            File.WriteAllText(Path.Combine(app, "conf", "app.config"), config);
+            var handler = new XmlUpdateHandler();
+            var item = Item("<item handler='XmlUpdate' file='conf/app.config' xpath=\"//add[@key='Server']/@value\" action='UpdateAttribute' value='b'/>");
+
+            handler.ApplyItem(app, tmp, item);
+            Assert.Contains("value=\"b\"", Read("conf/app.config"));
+
+            handler.RollbackItem(app, tmp, item);
+            Assert.Equal(config, Read("conf/app.config"));
+        }
+
+        [Fact]
         public void DBUpdate_WithoutItsScriptAttributeFailsBeforeConnecting()
         {
             var handler = new DBUpdateHandler();
