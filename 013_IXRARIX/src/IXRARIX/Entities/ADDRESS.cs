@@ -428,11 +428,11 @@ namespace IXRARIX.Entities
                 this.FetchAttributes = new PathsCollection(Step.All);
                 this.Fetch(false);
                 // The copy is a new object. AddressID and EditDate are not carried over.
-                ADDRESS address = (ADDRESS)GetInstance();
+                ADDRESS address = GetInstance();
                 address.Block.Value = (this.Block.Value);
                 // GetTheSame is used for the references rather than assigning this object's City
                 // and Street directly.
-                if (this.City != null) address.City = (CITY)this.City.GetTheSame();
+                if (this.City != null) address.City = this.City.GetTheSame();
                 address.CityText.Value = (this.CityText.Value);
                 address.Flat.Value = (this.Flat.Value);
                 address.FlatLet.Value = (this.FlatLet.Value);
@@ -442,7 +442,7 @@ namespace IXRARIX.Entities
                 // default otherwise.
                 if (!this.DateRegistration.IsNull)
                     address.DateRegistration.Value = (this.DateRegistration.Value);
-                if (this.Street != null) address.Street = (STREET)this.Street.GetTheSame();
+                if (this.Street != null) address.Street = this.Street.GetTheSame();
                 address.StreetText.Value = (this.StreetText.Value);
                 return address;
             }

@@ -358,7 +358,7 @@ namespace IXRARIX.Entities
 			IsSum.Value = false;
 			// Binds the coefficient to the IES.SCHET_SLUCH entity by looking up its description
 			// index; EntPath is later parsed against that same entity in CalculateAttribute.
-			Entities = (RaldaVia.Entities.ENTITIES)BaseObject.GetInstance("RaldaVia.ENTITIES", (object)BaseObject.GetObjectDescription("IES.SCHET_SLUCH").Index);
+			Entities = (RaldaVia.Entities.ENTITIES)BaseObject.GetInstance("RaldaVia.ENTITIES", BaseObject.GetObjectDescription("IES.SCHET_SLUCH").Index);
 			// The modification date starts as the creation time, taken from LocalConfiguration.
 			EditDate.Value = LocalConfiguration.GetDateTime();
 		}

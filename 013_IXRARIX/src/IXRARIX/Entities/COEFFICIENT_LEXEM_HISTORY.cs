@@ -90,7 +90,7 @@ namespace IXRARIX.Entities
             }
             set
             {
-                Fields[pEntities].Value = (object)value; 
+                Fields[pEntities].Value = value; 
             }
         } 
         public ENUMS ChangeType
@@ -101,7 +101,7 @@ namespace IXRARIX.Entities
             }
             set
             {
-                Fields[pChangeType].Value = (object)value; 
+                Fields[pChangeType].Value = value; 
             }
         } 
         public CHANGESET Changeset
@@ -112,7 +112,7 @@ namespace IXRARIX.Entities
             }
             set
             {
-                Fields[pChangeset].Value = (object)value; 
+                Fields[pChangeset].Value = value; 
             }
         } 
         /// <summary>

@@ -134,7 +134,7 @@ namespace IXRARIX.Entities {
             // without this the copy could take only the subset fetched earlier.
             this.FetchAttributes = new PathsCollection(Step.All);
             this.Fetch(false);
-            DOCUMENT copy = (DOCUMENT)GetInstance();
+            DOCUMENT copy = GetInstance();
             copy.SetAttribute(DOCUMENT.siaDocDate, this.GetAttribute(DOCUMENT.siaDocDate));
             copy.SetAttribute(DOCUMENT.siaDocEndDate, this.GetAttribute(DOCUMENT.siaDocEndDate));
             copy.SetAttribute(DOCUMENT.siaDocNumber, this.GetAttribute(DOCUMENT.siaDocNumber));

@@ -233,7 +233,7 @@ namespace IXRARIX.Entities
             base.DefineCommands(collection, bo, context, requestType);
             collection.RemoveByName(BaseObject.NewObjectCommandName);
             // Index 0 puts the command first in every command set that receives it.
-            collection.InsertIntoAll(0, (Command)ProcessCommand.CreateForEntity(BaseObject.NewObjectCommandName, "NewExpertiseError"), "RaldaVia.Client", "RaldaVia.Client.DbControls.Icons.Add.ico");
+            collection.InsertIntoAll(0, ProcessCommand.CreateForEntity(BaseObject.NewObjectCommandName, "NewExpertiseError"), "RaldaVia.Client", "RaldaVia.Client.DbControls.Icons.Add.ico");
         }
 
         /// <summary>
@@ -246,30 +246,30 @@ namespace IXRARIX.Entities
             PathsCollection paths = base.GetRequiredAttributes(context);
             if (context is GEst.TransferContext)
             {
-                paths.Add((Step)siaExpertiseErrorID);
-                paths.Add((Step)siaCode);
-                paths.Add((Step)siaName);
-                paths.Add((Step)siaDateAdd);
-                paths.Add((Step)siaDateRemove);
-                paths.Add((Step)siaFOMScode);
-                paths.Add((Step)siaChargeSize);
-                paths.Add((Step)siaPriority);
+                paths.Add(siaExpertiseErrorID);
+                paths.Add(siaCode);
+                paths.Add(siaName);
+                paths.Add(siaDateAdd);
+                paths.Add(siaDateRemove);
+                paths.Add(siaFOMScode);
+                paths.Add(siaChargeSize);
+                paths.Add(siaPriority);
                 // Reference paths are two steps: the reference field, then an attribute of the
                 // target entity. A reference added without them would be transferred without the
                 // values that identify its target.
                 paths.Add(new Path(new ILexem[] { sipF014DenyReason, F014_DENY_REASON.siaKod }));
                 paths.Add(new Path(new ILexem[] { sipF014DenyReason, F014_DENY_REASON.siaDATEBEG }));
-                paths.Add((Step)sichErrorType);
-                paths.Add((Step)sichChargeType);
+                paths.Add(sichErrorType);
+                paths.Add(sichChargeType);
                 paths.Add(new Path(new ILexem[] { sipID_Q017, Q017_TEST_K.siaID_KTEST }));
                 paths.Add(new Path(new ILexem[] { sipID_Q017, Q017_TEST_K.siaDATEBEG }));
                 paths.Add(new Path(new ILexem[] { sipID_EL, Q018_DESCR_R.siaIDZAP }));
                 paths.Add(new Path(new ILexem[] { sipID_EL, Q018_DESCR_R.siaID_EL }));
                 paths.Add(new Path(new ILexem[] { sipID_EL, Q018_DESCR_R.siaDATEBEG }));
-                paths.Add((Step)siaNSI_OBJ);
-                paths.Add((Step)siaNSI_EL);
-                paths.Add((Step)siaUSL_TEST);
-                paths.Add((Step)siaVAL_EL);
+                paths.Add(siaNSI_OBJ);
+                paths.Add(siaNSI_EL);
+                paths.Add(siaUSL_TEST);
+                paths.Add(siaVAL_EL);
                 // For S_TIP the end date is sent as well as the begin date, unlike the other
                 // references.
                 paths.Add(new Path(new ILexem[] { sipS_TIP, F006_CONTROL_TYPE.siaIDVID }));

@@ -832,7 +832,7 @@ namespace IXRARIX.Entities
 
             // The switch picks the case by the name of the attribute being computed, and that name
             // must equal the constants pConract and pMoCapitaTariff.
-            switch (((IAttribute)((IObjectField)of).Description).Name)
+            switch (of.Description.Name)
             {
                 // Finds the contract in force on a date. The optional first step parameter
                 // supplies the date; without it, or when it is a null field, the current local
@@ -845,7 +845,7 @@ namespace IXRARIX.Entities
                     {
                         // The parameter is evaluated against this organization, so an expression
                         // path here starts from the F003_MO instance.
-                        Object v = step.GetParameter(0).Evaluate((Object)this);
+                        Object v = step.GetParameter(0).Evaluate(this);
                         if (v != null)
                         {
                             dtConract = (v is IObjectField)
@@ -885,7 +885,7 @@ namespace IXRARIX.Entities
                     DateTime dtMoCapitaTariff = LocalConfiguration.GetDateTime();
                     if (step.ParametersCount > 0)
                     {
-                        Object v = step.GetParameter(0).Evaluate((Object)this);
+                        Object v = step.GetParameter(0).Evaluate(this);
                         if (v != null)
                         {
                             dtMoCapitaTariff = (v is IObjectField)

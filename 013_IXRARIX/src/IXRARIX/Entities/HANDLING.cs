@@ -212,7 +212,7 @@ namespace IXRARIX.Entities
         /// <param name="step">Шаг выражения, в котором встретился атрибут</param>
         protected override void CalculateAttribute(IObjectField of, StepString step)
         {
-            switch (((IAttribute)of.Description).Name)
+            switch (of.Description.Name)
             {
                 // For an open case, the count is days from registration to today. For a case with
                 // a status other than 0, it is days from registration to CloseDate. For example,

@@ -138,7 +138,7 @@ namespace IXRARIX.Entities
 				if (value != null)
 				{
 					// The cast needs no check, since value is already IMPORT_RECORD.
-					IMPORT_RECORD temp = (IMPORT_RECORD)value;
+					IMPORT_RECORD temp = value;
 					// The name is copied first; a later rename of the record does not update it.
 					SetAttribute(siaImportRecordName, temp.ProcessName.Value);
 				}

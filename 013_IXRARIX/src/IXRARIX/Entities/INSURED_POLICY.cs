@@ -1410,7 +1410,7 @@ namespace IXRARIX.Entities
 			Worker = LocalConfiguration.CurrentUser.Worker;
 		}
 
-		this.CurrentState.Value = (int)_CurrentState._0;
+		this.CurrentState.Value = _CurrentState._0;
 	}
 
 	/// <summary>
@@ -1532,17 +1532,17 @@ namespace IXRARIX.Entities
 		// names that part. An empty last name needs flag 2, an empty first name needs flag 4, and
 		// an empty patronymic needs flag 8. Because DOST is a bit set, a value of 14 (2+4+8) lets
 		// all three name parts be empty.
-		if (LastName.IsEmpty && (DOST.Value & (int)_DOST._2) == 0)
+		if (LastName.IsEmpty && (DOST.Value & _DOST._2) == 0)
 		{
 			errors[this, siaLastName] = "При не заполнении данного поля нужно указать ключ достоверности";
 		}
-		if (FirstName.IsEmpty && (DOST.Value & (int)_DOST._4) == 0)
+		if (FirstName.IsEmpty && (DOST.Value & _DOST._4) == 0)
 		{
 			errors[this, siaFirstName] = "При не заполнении данного поля нужно указать ключ достоверности";
 		}
 		// An empty patronymic is accepted only when bit 8 is set in DOST. Bit 16 alone does not
 		// satisfy this check, so DOST = 16 still produces the error.
-		if (Patronymic.IsEmpty && (DOST.Value & (int)_DOST._8) == 0)
+		if (Patronymic.IsEmpty && (DOST.Value & _DOST._8) == 0)
 		{
 			errors[this, siaPatronymic] = "При не заполнении данного поля нужно указать ключ достоверности";
 		}
@@ -1604,7 +1604,7 @@ namespace IXRARIX.Entities
 				conditions1.Add(new Criterion(new Path(sipDocument, DOCUMENT.siaDocNumber), new ConstOperand(Document.DocNumber.Value)));
 				// The inner null test on DocumentType can never be true here, because the
 				// enclosing condition already requires a document type.
-				conditions1.Add(new Criterion(new Path(sipDocument, DOCUMENT.sipDocumentType), new BaseObjectOperand(F011_DOCUMENT_TYPE._Entity, Document.DocumentType == null ? (object)null : Document.DocumentType.PrimaryKey)));
+				conditions1.Add(new Criterion(new Path(sipDocument, DOCUMENT.sipDocumentType), new BaseObjectOperand(F011_DOCUMENT_TYPE._Entity, Document.DocumentType == null ? null : Document.DocumentType.PrimaryKey)));
 				conditions1.Add(new Criterion(new Path(sipInsured), new BaseObjectOperand(INSURED._Entity, Insured.PrimaryKey), true));
 				ce1.Condition = conditions1;
 				qv1.Condition = ce1;
@@ -1631,8 +1631,8 @@ namespace IXRARIX.Entities
 				conditions2.Add(new Criterion(new Path(siaBirhday), new ConstOperand(Birhday.Value)));
 				// When ADDRES_G or its City or Street is null, a null operand is passed to the
 				// criterion. How a null operand matches is decided by the query layer.
-				conditions2.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.sipCity), new BaseObjectOperand(CITY._Entity, ADDRES_G == null ? (object)null : ADDRES_G.City == null ? (object)null : ADDRES_G.City.PrimaryKey)));
-				conditions2.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.sipStreet), new BaseObjectOperand(STREET._Entity, ADDRES_G == null ? (object)null : ADDRES_G.Street == null ? (object)null : ADDRES_G.Street.PrimaryKey)));
+				conditions2.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.sipCity), new BaseObjectOperand(CITY._Entity, ADDRES_G == null ? null : ADDRES_G.City == null ? null : ADDRES_G.City.PrimaryKey)));
+				conditions2.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.sipStreet), new BaseObjectOperand(STREET._Entity, ADDRES_G == null ? null : ADDRES_G.Street == null ? null : ADDRES_G.Street.PrimaryKey)));
 				conditions2.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.siaHouse), new ConstOperand(ADDRES_G == null ? (object)null : ADDRES_G.House.Value)));
 				conditions2.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.siaFlat), new ConstOperand(ADDRES_G == null ? (object)null : ADDRES_G.Flat.Value)));
 				conditions2.Add(new Criterion(new Path(sipInsured), new BaseObjectOperand(INSURED._Entity, Insured.PrimaryKey), true));
@@ -1658,8 +1658,8 @@ namespace IXRARIX.Entities
 		CriterionExists ce3 = new CriterionExists();
 		ce3.EntityName = _Entity;
 		Criteria conditions3 = new Criteria();
-		conditions3.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.sipCity), new BaseObjectOperand(CITY._Entity, ADDRES_G == null ? (object)null : ADDRES_G.City == null ? (object)null : ADDRES_G.City.PrimaryKey)));
-		conditions3.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.sipStreet), new BaseObjectOperand(STREET._Entity, ADDRES_G == null ? (object)null : ADDRES_G.Street == null ? (object)null : ADDRES_G.Street.PrimaryKey)));
+		conditions3.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.sipCity), new BaseObjectOperand(CITY._Entity, ADDRES_G == null ? null : ADDRES_G.City == null ? null : ADDRES_G.City.PrimaryKey)));
+		conditions3.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.sipStreet), new BaseObjectOperand(STREET._Entity, ADDRES_G == null ? null : ADDRES_G.Street == null ? null : ADDRES_G.Street.PrimaryKey)));
 		conditions3.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.siaHouse), new ConstOperand(ADDRES_G == null ? (object)null : ADDRES_G.House.Value)));
 		conditions3.Add(new Criterion(new Path(sipADDRES_G, ADDRESS.siaFlat), new ConstOperand(ADDRES_G == null ? (object)null : ADDRES_G.Flat.Value)));
 		conditions3.Add(new Criterion(new Path(siaLastName), new ConstOperand(LastName.Value)));

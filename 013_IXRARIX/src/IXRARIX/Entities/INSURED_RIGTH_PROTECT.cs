@@ -675,7 +675,7 @@ namespace IXRARIX.Entities
         /// <param name="step">Шаг выражения, в котором встретился атрибут</param>
         protected override void CalculateAttribute(GEst.Common.IObjectField of, GEst.Expression.StepString step)
         {
-            switch (((GEst.Description.IAttribute)of.Description).Name)
+            switch (of.Description.Name)
             {
                 case chIsClosed:
                     // Closure follows the user's closing date only. A record with WorkStatus _1

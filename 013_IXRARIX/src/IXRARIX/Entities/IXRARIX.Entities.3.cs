@@ -627,7 +627,7 @@ namespace IXRARIX.Entities
 				case aKOL_SCH:
 					int CountPayOrder = 0;
 					// Count is cast to int. A count above int.MaxValue would not fit.
-					CountPayOrder = (int)PaymentOrders.Count;
+					CountPayOrder = PaymentOrders.Count;
 					of.Value = CountPayOrder;
 					break;
 				// Attributes not computed here, including stored ones, are handled by the base

@@ -549,7 +549,7 @@ namespace IXRARIX.Entities
                 // clears the copied name as well.
                 if (value != null)
                 {
-                    importRecord = (IMPORT_RECORD)value;
+                    importRecord = value;
                     // Copies the name once at assignment. It is a snapshot, so later changes to
                     // ProcessName on the record are not reflected.
                     SetAttribute(siaImportRecordName, importRecord.ProcessName.Value);

@@ -33,8 +33,8 @@ namespace IXRARIX.Entities
 		/// description, apartment and key, the other reusing this object's data name.
 		/// </summary>
 		protected override BaseObject KernelGetObject(GEst.Description.IObjectDescription od, Apartment apartment, object pkValue)
-		{ return (M003_PROFILE)new M003_PROFILE(od, apartment, pkValue); }
-		protected override BaseObject KernelGetObject() { return (M003_PROFILE)new M003_PROFILE(this.DataName); }
+		{ return new M003_PROFILE(od, apartment, pkValue); }
+		protected override BaseObject KernelGetObject() { return new M003_PROFILE(this.DataName); }
 		#endregion		
 		#region Properties
 		public GEst.Common.Fields.GuidField M003ProfileID {get { return ((GEst.Common.Fields.GuidField)this.Fields[aM003ProfileID]);}}

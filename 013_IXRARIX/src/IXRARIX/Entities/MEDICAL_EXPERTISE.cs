@@ -143,16 +143,16 @@ namespace IXRARIX.Entities
 			}
 			if (context is GEst.CommandValidationContext)
 			{
-				paths.Add((GEst.Expression.Step)siaIsArchive);
-				paths.Add((GEst.Expression.Step)sichGeneratedBy);
+				paths.Add(siaIsArchive);
+				paths.Add(sichGeneratedBy);
 			}
 			// Validation needs the status, the control type and the invoice count, because
 			// InternalValidate reads all three.
 			if (context is GEst.ValidationContext)
 			{
-				paths.Add((GEst.Expression.Step)sichStatus);
-				paths.Add((GEst.Expression.Step)sipF006ControlType);
-				paths.Add((GEst.Expression.Step)siaSchetsCount);
+				paths.Add(sichStatus);
+				paths.Add(sipF006ControlType);
+				paths.Add(siaSchetsCount);
 			}
 			return paths;
 		}
@@ -163,7 +163,7 @@ namespace IXRARIX.Entities
 		/// </summary>
 		protected override void CalculateAttribute(IObjectField of, GEst.Expression.StepString step)
 		{
-			switch (((IAttribute)of.Description).Name)
+			switch (of.Description.Name)
 			{
 				case aIncludedMo:
 					if (lpunames != null)
@@ -217,7 +217,7 @@ namespace IXRARIX.Entities
 					object count = GetAttribute(siaSchetsCount);
 					// A non-int or null count is treated the same as zero.
 					if (!(count is int) || (int)count == 0)
-						errors[this, siaSchetsCount] = "Для перехода к стадии " + Status.ToString(null, (IFormatProvider)null) + " следует отобрать хотя бы 1 счёт";
+						errors[this, siaSchetsCount] = "Для перехода к стадии " + Status.ToString(null, null) + " следует отобрать хотя бы 1 счёт";
 				}
 			}
 			return errors;

@@ -278,7 +278,7 @@ namespace IXRARIX.Entities
 				{
 					// Loads act items for all cases, though GetStyle looks only at the first one.
 					ret.Add(new Path(SCHET_ZAP.sicSchetSluchs, SCHET_SLUCH.sipSchetSluchAccomplished, SCHET_SLUCH_ACCOMPLISHED.sicOuterActItems));
-					ret.Add(new Path((Step)MTR_SCHET_ZAP.sicMtrSchetZapErrors));
+					ret.Add(new Path(MTR_SCHET_ZAP.sicMtrSchetZapErrors));
 				}
 			}
 			return ret;

@@ -289,7 +289,7 @@ namespace IXRARIX.Entities
 			// case run one after another, while different cases compute in parallel.
 			lock (lockobject)
 			{
-				switch (((IAttribute)of.Description).Name)
+				switch (of.Description.Name)
 				{
 					// Joins the non-empty CODE_USL values of SchetUsls with ", ". The counter i
 					// counts codes already written, so the separator goes only between codes. For

@@ -214,7 +214,7 @@ namespace IXRARIX.Entities
             foreach (IAttributeDescription ad in Description.Attributes)
             {
                 if ((!ad.IsPrimaryKey) && (!ad.IsCalculating))
-                    SetField(Description.Attributes[ad.Name], (short)16400);
+                    SetField(Description.Attributes[ad.Name], 16400);
             }
         }
 

@@ -187,7 +187,7 @@ namespace IXRARIX.Entities
 		protected override void Initialize()
 		{
 			EditDate.Value = LocalConfiguration.GetDateTime();
-			Status.Value = (int)_Status._0;
+			Status.Value = _Status._0;
 
 			base.Initialize();
 		}

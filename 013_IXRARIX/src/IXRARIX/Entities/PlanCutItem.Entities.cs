@@ -229,7 +229,7 @@ namespace IXRARIX.Entities
 		{
 			base.Initialize();
 
-			CutReason.Value = (int)_CutReason._0;
+			CutReason.Value = _CutReason._0;
 			CreationDateTime.Value = LocalConfiguration.GetDateTime();
 		}
 
@@ -267,7 +267,7 @@ namespace IXRARIX.Entities
 						{
 							// Only reason 2, bill less than plan, is painted red. Reasons 0, 1 and
 							// 3 get no colour (null).
-							case (int)_CutReason._2:
+							case _CutReason._2:
 								return "RED";
 						}
 						return null;

@@ -308,7 +308,7 @@ namespace IXRARIX.Entities
                     // The process parameter is reset to an empty dictionary right before
                     // EXPORT_DATA gathers its operands for this call.
                     process.SetParameterValue("RESOLVED_USER_QUERIES", new Dictionary<string, ILexem>());
-                    EXPORT_DATA.CollectUserQueryOperands(process, out var operands1, (EXPORT_DATA)x.ExportData);
+                    EXPORT_DATA.CollectUserQueryOperands(process, out var operands1, x.ExportData);
                     // Table operands go in before export data operands. Since the last operand
                     // with a given name wins below, export data keeps a name they both use.
                     operands.AddRange(uqoExportTables);

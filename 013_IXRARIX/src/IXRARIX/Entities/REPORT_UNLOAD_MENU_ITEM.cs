@@ -108,7 +108,7 @@ namespace IXRARIX.Entities
                         {
                             // The simple report is cast to BaseReport to reach Access, and its
                             // entries expose RoleID rather than Roles.
-                            foreach (RaldaVia.Entities.ReportRole item in ((RaldaVia.Entities.BaseReport)((REPORT_UNLOAD_SIMPLE)reportUnload).Report).Access)
+                            foreach (RaldaVia.Entities.ReportRole item in ((REPORT_UNLOAD_SIMPLE)reportUnload).Report.Access)
                                 result.Add(item.RoleID.Object);
                         }
                     }

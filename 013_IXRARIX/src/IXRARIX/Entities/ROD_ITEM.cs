@@ -114,7 +114,7 @@ namespace IXRARIX.Entities
 		/// </summary>
 		protected override BaseObject KernelGetObject(IObjectDescription od, Apartment apartment, object pkValue)
 		{
-			return (BaseObject) new ROD_ITEM(od, apartment, pkValue);
+			return new ROD_ITEM(od, apartment, pkValue);
 		}
 
 		/// <summary>

@@ -1129,7 +1129,7 @@ namespace IXRARIX.Entities
 		/// </summary>
 		protected override void CalculateAttribute(IObjectField of, StepString step)
 		{
-			switch (((IAttribute)of.Description).Name)
+			switch (of.Description.Name)
 			{
 				// Gathers every case from every record into one flat list. Records with no cases
 				// add nothing, and an empty register gives an empty list.

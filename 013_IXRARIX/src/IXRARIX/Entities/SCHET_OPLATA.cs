@@ -49,7 +49,7 @@ namespace IXRARIX.Entities
 		/// </summary>
 		protected override BaseObject KernelGetObject(IObjectDescription od, Apartment apartment, object pkValue)
 		{
-			return (BaseObject) new SCHET_OPLATA(od, apartment, pkValue);
+			return new SCHET_OPLATA(od, apartment, pkValue);
 		}
 
 		protected override BaseObject KernelGetObject()

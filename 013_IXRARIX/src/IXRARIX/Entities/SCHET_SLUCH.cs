@@ -921,7 +921,7 @@ namespace IXRARIX.Entities
         {
             lock (lockobject)
             {
-                switch (((GEst.Description.IAttribute)of.Description).Name)
+                switch (of.Description.Name)
                 {
                     // Exposes the first row of SchetSluchSums as a single object. Any further rows
                     // are ignored. With no rows the value is null rather than an error.

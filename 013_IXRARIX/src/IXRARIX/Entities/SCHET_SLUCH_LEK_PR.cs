@@ -56,7 +56,7 @@ namespace IXRARIX.Entities
 		/// </summary>
 		protected override BaseObject KernelGetObject(IObjectDescription od, Apartment apartment, object pkValue)
 		{
-			return (BaseObject) new SCHET_SLUCH_LEK_PR(od, apartment, pkValue);
+			return new SCHET_SLUCH_LEK_PR(od, apartment, pkValue);
 		}
 
 		protected override BaseObject KernelGetObject()

@@ -262,12 +262,12 @@ namespace IXRARIX.Entities
 		/// </summary>
 		public static class _S_IST
 		{
-			public const int _1 = (int)1;
-			public const int _2 = (int)2;
-			public const int _3 = (int)3;
-			public const int _4 = (int)4;
-			public const int _5 = (int)5;
-			public const int _7 = (int)7;
+			public const int _1 = 1;
+			public const int _2 = 2;
+			public const int _3 = 3;
+			public const int _4 = 4;
+			public const int _5 = 5;
+			public const int _7 = 7;
 		}
 
 		/// <summary>

@@ -46,7 +46,7 @@ namespace IXRARIX.Entities
 		/// </summary>
 		protected override BaseObject KernelGetObject(IObjectDescription od, Apartment apartment, object pkValue)
 		{
-			return (BaseObject) new SCHET_SLUCH_SANK_EXP(od, apartment, pkValue);
+			return new SCHET_SLUCH_SANK_EXP(od, apartment, pkValue);
 		}
 
 		protected override BaseObject KernelGetObject()

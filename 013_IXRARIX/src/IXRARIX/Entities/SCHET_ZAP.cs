@@ -445,7 +445,7 @@ namespace IXRARIX.Entities
                 paths.Add(new Path(new ILexem[] { sicSchetSluchs, SCHET_SLUCH.silSchetActItem, SCHET_ACT_ITEM.siaIsAddToAct }));
             // The Schet link is requested in every context except validation.
             if (!(context is GEst.ValidationContext))
-                paths.Add(new Path((Step)sipSchet));
+                paths.Add(new Path(sipSchet));
             return paths;
         }
 
@@ -482,7 +482,7 @@ namespace IXRARIX.Entities
         /// </summary>
         protected override void CalculateAttribute(IObjectField of, StepString step)
         {
-            switch (((GEst.Description.IAttribute)of.Description).Name) {
+            switch (of.Description.Name) {
                 // The result is surname, given name and patronymic, joined by single spaces. A
                 // null part becomes empty but keeps its separator. For example, FAM "A", IM "B"
                 // and OT null give "A B " with a trailing space, and all three null give two

@@ -143,7 +143,7 @@ namespace IXRARIX.Entities
         protected override void CalculateAttribute(IObjectField of, StepString step)
 		{
 			// The cast throws InvalidCastException if the field description is not an IAttribute.
-			switch(((IAttribute)of.Description).Name)
+			switch(of.Description.Name)
 			{
 				case aSumSank :
 					decimal value = 0;

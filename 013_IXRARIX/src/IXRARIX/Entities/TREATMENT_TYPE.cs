@@ -26,9 +26,9 @@ namespace IXRARIX.Entities
         /// Field keys used to index Fields; the property getters cast by these names, so renaming
         /// one breaks the matching accessor.
         /// </summary>
-        public const String aID = (String)"ID";
-        public const String aCode = (String)"Code";
-        public const String aName = (String)"Name";
+        public const String aID = "ID";
+        public const String aCode = "Code";
+        public const String aName = "Name";
         #region Операторы доступа к полям объекта
         /// <summary>Первичный ключ таблицы</summary>
         public IntField ID
