@@ -231,7 +231,7 @@ namespace IXRARIX.Client
                             process.SendOnServer = false;
                             return;
                         }
-                        var medAct = (MEDICAL_ACT)invoiceMedAct;
+                        var medAct = invoiceMedAct;
                         var _process = new Process("UnloadActsFormProcess");
                         // The act's type is refreshed before the branch below reads it.
                         medAct.FetchAttributes.Add(new GEst.Expression.Path(MEDICAL_ACT.sichMedicalActType));

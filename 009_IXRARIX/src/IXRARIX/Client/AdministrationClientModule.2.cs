@@ -232,7 +232,7 @@ namespace IXRARIX.Client
         // the company's settings, opened as this module opens IES.COMPANY_SETTINGS
         process.SendOnServer = false;
         process.Add(new Process("COMMAND_OPEN_FORM", LocalConfiguration.CurrentBrunch?.Company?.CompanySettings
-          ?? (BaseObject)new GEst.Expression.Query(COMPANY_SETTINGS._Entity).Run().FirstOrDefault() ?? BaseObject.GetInstance(COMPANY_SETTINGS._Entity, true)));
+          ?? new GEst.Expression.Query(COMPANY_SETTINGS._Entity).Run().FirstOrDefault() ?? BaseObject.GetInstance(COMPANY_SETTINGS._Entity, true)));
       }
       if (process.Name == "COMMAND_OPEN_FORM")
       {
@@ -325,7 +325,7 @@ namespace IXRARIX.Client
       }
       // The form opens only if a main insured was set. If no row held an InsuredPersonId, nothing
       // opens and the flag stays set for this head process.
-      if ((((namesakeInsured != null) && (((NAMESAKE_INSURED)namesakeInsured).Namesake1 != null))))
+      if ((((namesakeInsured != null) && (namesakeInsured.Namesake1 != null))))
       {
         process.Add(GEst.Processes.UI.OpenFormProcess.Create(new AutoDataForm { Data = namesakeInsured }));
       }

@@ -698,7 +698,7 @@ namespace IXRARIX.Client
             // This reads the schema and entity name of every listed dictionary.
             QueryValue flt2 = new QueryValue { EntityName = "IES.DICTIONARY_LIST" };
             flt2.Value = new LexemList(new ILexem[] { new Path(DICTIONARY_LIST.sipEntities, ENTITIES.siaEntName), new Path(DICTIONARY_LIST.sipEntities, ENTITIES.sipSchema, SCHEMAS.siaName) });
-            System.Collections.Generic.List<object[]> collection = (System.Collections.Generic.List<object[]>)flt2.Run();
+            System.Collections.Generic.List<object[]> collection = flt2.Run();
             foreach (object[] item in collection)
                 if (item.Length > 1)
                     list.Add(new ProcessKey("COMMAND_OPEN_FORM", string.Format("{0}.{1}", item[1], item[0])));

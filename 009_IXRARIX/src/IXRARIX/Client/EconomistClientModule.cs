@@ -731,7 +731,7 @@ namespace IXRARIX.Client
                         if (!companySettings.MtrProtocolName.IsNull && companySettings.MtrProtocolName.Value != string.Empty &&
                             schet.ComponentTypeName() != "IES.MTR_SCHET_IN" && schet.ComponentTypeName() != "IES.MTR_SCHET_CORRECT")
                         {
-                            Lexem protocolNameLexem = (Lexem)LexemProcessor.Parse(companySettings.MtrProtocolName.Value);
+                            Lexem protocolNameLexem = LexemProcessor.Parse(companySettings.MtrProtocolName.Value);
                             CriteriaDescription protocolCriteria = new CriteriaDescription();
                             foreach (Path p in LexemProcessor.GetRequiredAttributes(protocolNameLexem)) schet.FetchAttributes.Add(p);
                             schet.SetCriteria(protocolCriteria);
@@ -1001,7 +1001,7 @@ namespace IXRARIX.Client
                         // acts. The user must delete them first.
                         if (omsSchet.MedicalRequestRemek != null)
                         {
-                            var medReq = (MEDICAL_REQUEST)EntityManager.CloneEntityViaAttributes(omsSchet.MedicalRequestRemek, null);
+                            var medReq = EntityManager.CloneEntityViaAttributes(omsSchet.MedicalRequestRemek, null);
                             medReq.SetCriteria(new CriteriaDescription(MEDICAL_REQUEST.sicMedicalActs));
                             medReq.LoadProperties(false);
                             if (medReq.MedicalActs.Count > 0)
@@ -1453,7 +1453,7 @@ namespace IXRARIX.Client
                                 new CriteriaDescription(INTEGRATION_QUEUE.sicQueueResponses, Step.All),
                                 new CriteriaDescription(INTEGRATION_QUEUE.sicQueueSignatures, Step.All));
                             loadHistory.LoadProperties();
-                            Processes.SupportProcess.GenerateResponseRun((SCHET) EntityManager.CloneEntityViaAttributes(schetSend), loadHistory, null, null, true);
+                            Processes.SupportProcess.GenerateResponseRun(EntityManager.CloneEntityViaAttributes(schetSend), loadHistory, null, null, true);
                         }
                     }
                     process.SendOnServer = false;

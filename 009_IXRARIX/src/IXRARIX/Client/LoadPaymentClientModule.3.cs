@@ -498,13 +498,13 @@ namespace IXRARIX.Client
 						// them being true turns the filter off.
 						var efNumber = new Criteria(ConditionType.Or);
 						efNumber.Add(new Criterion(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipSchet, SCHET.siaNSCHET }), new UserQueryOperand(DataType.String, @"Номер счета")));
-						efNumber.Add(new Criterion(new UserQueryOperand(DataType.String, @"Номер счета"), new ConstOperand((object)"")));
+						efNumber.Add(new Criterion(new UserQueryOperand(DataType.String, @"Номер счета"), new ConstOperand("")));
 						efNumber.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"Номер счета"), new ConstOperand(null)));
 						expFilterOrders.Add(efNumber);
 
 						var efOkato = new Criteria(ConditionType.Or);
 						efOkato.Add(new Criterion(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipSchet, new StepAs("IES.MTR_SCHET"), MTR_SCHET.siaC_OKATO1 }), new UserQueryOperand(DataType.String, @"ОКАТО территории")));
-						efOkato.Add(new Criterion(new UserQueryOperand(DataType.String, @"ОКАТО территории"), new ConstOperand((object)"")));
+						efOkato.Add(new Criterion(new UserQueryOperand(DataType.String, @"ОКАТО территории"), new ConstOperand("")));
 						efOkato.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"ОКАТО территории"), new ConstOperand(null)));
 						expFilterOrders.Add(efOkato);
 
@@ -523,7 +523,7 @@ namespace IXRARIX.Client
 
 						var efStatementNumber = new Criteria(ConditionType.Or);
 						efStatementNumber.Add(new Criterion(new GEst.Expression.Path(PAYMENT_ORDER.siaNumberTreasure), new UserQueryOperand(DataType.String, @"Номер выписки")));
-						efStatementNumber.Add(new Criterion(new UserQueryOperand(DataType.String, @"Номер выписки"), new ConstOperand((object)"")));
+						efStatementNumber.Add(new Criterion(new UserQueryOperand(DataType.String, @"Номер выписки"), new ConstOperand("")));
 						efStatementNumber.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"Номер выписки"), new ConstOperand(null)));
 						expFilterOrders.Add(efStatementNumber);
 
@@ -542,7 +542,7 @@ namespace IXRARIX.Client
 						// The file name is matched with LIKE, so the operator can enter a pattern
 						// rather than an exact name.
 						efFileName.Add(new Criterion(new GEst.Expression.Path(new ILexem[] { PAYMENT_ORDER.sipPaymentOrderPackFile, RaldaVia.Entities.FILE.siaName }), new UserQueryOperand(DataType.String, @"Имя файла"), CriterionOperator.LIKE));
-						efFileName.Add(new Criterion(new UserQueryOperand(DataType.String, @"Имя файла"), new ConstOperand((object)"")));
+						efFileName.Add(new Criterion(new UserQueryOperand(DataType.String, @"Имя файла"), new ConstOperand("")));
 						efFileName.Add(new Criterion(new UserQueryOperand(DataType.Boolean, @"Имя файла"), new ConstOperand(null)));
 						expFilterOrders.Add(efFileName);
 

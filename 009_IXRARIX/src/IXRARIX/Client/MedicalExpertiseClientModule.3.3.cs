@@ -615,7 +615,7 @@ namespace IXRARIX.Client
 
                                 // One report can return several results, and each result becomes
                                 // its own file.
-                                foreach (ReportResult reportResult in Utils.GenerateReport(new MEDICAL_REQUEST_ITEM[] { mri }, process.Name == "printMedicalPersonReport" ? $"PERSON_REPORT_{type}" : $"EXPERT_REPORT_{type}", true) as List<ReportResult>)
+                                foreach (ReportResult reportResult in Utils.GenerateReport(new MEDICAL_REQUEST_ITEM[] { mri }, process.Name == "printMedicalPersonReport" ? $"PERSON_REPORT_{type}" : $"EXPERT_REPORT_{type}", true))
                                 {
                                     char[] invalidChars = System.IO.Path.GetInvalidFileNameChars();
                                     // The name joins patient name, case id, account number and the
@@ -654,7 +654,7 @@ namespace IXRARIX.Client
                             MEDICAL_ACT ma = (MEDICAL_ACT)mecb;
                             // Each act gets its own clone of the worker entity rather than a
                             // shared reference to the local configuration object.
-                            ma.Worker = (WORKER)(((Entity)LocalConfiguration.CurrentWorker).Clone() as Entity);
+                            ma.Worker = (WORKER)LocalConfiguration.CurrentWorker.Clone();
                             ma.SaveView();
                         }
                         else if (mecb is MAIN_MEDICAL_ACT)
@@ -668,7 +668,7 @@ namespace IXRARIX.Client
 
                             foreach (MEDICAL_ACT ma in mma.MedicalActs)
                             {
-                                ma.Worker = (WORKER)(((Entity)LocalConfiguration.CurrentWorker).Clone() as Entity);
+                                ma.Worker = (WORKER)LocalConfiguration.CurrentWorker.Clone();
                             }
 
                             mma.SaveView();
@@ -747,7 +747,7 @@ namespace IXRARIX.Client
                     if (LocalConfiguration.CurrentWorker != null)
                     {
                         MEDICAL_REQUEST_ITEM mri = GetMedicalRequestItem(mecb);
-                        mri.Worker = (WORKER)(((Entity)LocalConfiguration.CurrentWorker).Clone() as Entity);
+                        mri.Worker = (WORKER)LocalConfiguration.CurrentWorker.Clone();
                         mri.SaveView();
                     }
                     else
@@ -1351,11 +1351,11 @@ namespace IXRARIX.Client
                                 // item in that mode. Any other context opens the subitem's case.
                                 if (cont == "COST_CORRECT" || cont == "EDIT_DESCRIPTION")
                                 {
-                                    WFManager.ShowFormEdit(((MEDICAL_REQUEST_ITEM)subItem.MedicalRequestItem).Clone(), true, cont);
+                                    WFManager.ShowFormEdit(subItem.MedicalRequestItem.Clone(), true, cont);
                                 }
                                 else
                                 {
-                                    WFManager.ShowFormEdit(((SCHET_SLUCH)subItem.SchetSluch).Clone(), true);
+                                    WFManager.ShowFormEdit(subItem.SchetSluch.Clone(), true);
                                 }
                             }
                             break;
@@ -1487,7 +1487,7 @@ namespace IXRARIX.Client
                                 // Insurer act type 1 matches MEE and 2 matches EKMP. When that act
                                 // names no case, the only case is used. With several cases, none
                                 // is chosen, and no subitem is marked main.
-                                SMO_ACT_ITEM smo = (SMO_ACT_ITEM)mri.SchetSluchAccomplished.SmoActItems.Cast<SMO_ACT_ITEM>().Where(s => { return s.SmoAct.ActType.GetValue().Equals(isMee ? 1 : 2); }).FirstOrDefault();
+                                SMO_ACT_ITEM smo = mri.SchetSluchAccomplished.SmoActItems.Cast<SMO_ACT_ITEM>().Where(s => { return s.SmoAct.ActType.GetValue().Equals(isMee ? 1 : 2); }).FirstOrDefault();
                                 if (smo != null && smo.OmsSchetSluch != null)
                                 {
                                     sch = smo.OmsSchetSluch;
@@ -1685,7 +1685,7 @@ namespace IXRARIX.Client
                         LogicalExpression dateEndCondition = new LogicalExpression(LogicalOperator.Or);
                         dateEndCondition.Add(new OperatorExpression(F014_DENY_REASON.siaDATEEND, new TypedValue(dateCompleteSluch), OperatorCode.GreaterEqual));
                         dateEndCondition.Add(new OperatorExpression(F014_DENY_REASON.siaDATEEND, new TypedValue(dateCompleteSluch), OperatorCode.GreaterEqual));
-                        dateEndCondition.Add(new OperatorExpression(F014_DENY_REASON.siaDATEEND, new TypedValue((TypedValue)null)));
+                        dateEndCondition.Add(new OperatorExpression(F014_DENY_REASON.siaDATEEND, new TypedValue(null)));
                         filterF014_DENY_REASON.Add(dateEndCondition);
                         #endregion
                         // Without an earlier withholding MEE sanction, any valid reason may be
@@ -1713,14 +1713,14 @@ namespace IXRARIX.Client
                                 // The case comes first from the insurer's MEE act, then from a
                                 // non-withholding MEE sanction, then from the first case. It may
                                 // stay null when there are no cases.
-                                SMO_ACT_ITEM smoActItem = (SMO_ACT_ITEM)mriMismatch.SchetSluchAccomplished.SmoActItems.Cast<SMO_ACT_ITEM>().FirstOrDefault(s => { return s.SmoAct.ActType.GetValue().Equals(1); });
+                                SMO_ACT_ITEM smoActItem = mriMismatch.SchetSluchAccomplished.SmoActItems.Cast<SMO_ACT_ITEM>().FirstOrDefault(s => { return s.SmoAct.ActType.GetValue().Equals(1); });
                                 if (smoActItem != null && smoActItem.OmsSchetSluch != null)
                                 {
                                     schetSluch = smoActItem.OmsSchetSluch;
                                 }
                                 else
                                 {
-                                    SCHET_SLUCH_SANK schetSluchSan = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('2') || s.S_TIP_F006.IDVID.To_String[0].Equals('5')); });
+                                    SCHET_SLUCH_SANK schetSluchSan = mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('2') || s.S_TIP_F006.IDVID.To_String[0].Equals('5')); });
                                     if (schetSluchSan != null && schetSluchSan.SchetSluch != null)
                                     {
                                         schetSluch = schetSluchSan.SchetSluch;
@@ -1772,7 +1772,7 @@ namespace IXRARIX.Client
                                 // without adding a defect.
                                 mriMismatch.ReExpCompareResult.Set(3);
                                 mriMismatch.IsMEE.Set(true);
-                                SCHET_SLUCH schetSluch = schetSluchSanOMC.SchetSluch ?? (SCHET_SLUCH)mriMismatch.SchetSluchAccomplished.SchetSluchs.Cast<SCHET_SLUCH>().FirstOrDefault();
+                                SCHET_SLUCH schetSluch = schetSluchSanOMC.SchetSluch ?? mriMismatch.SchetSluchAccomplished.SchetSluchs.Cast<SCHET_SLUCH>().FirstOrDefault();
                                 if (schetSluch != null)
                                 {
                                     mriMismatch.MedicalReqestSubitems.Find(schetSluch, new Path(MEDICAL_REQUEST_SUBITEM.sipSchetSluch))?.SetValue(MEDICAL_REQUEST_SUBITEM.siaMainSubItem, true);
@@ -1788,7 +1788,7 @@ namespace IXRARIX.Client
 
                                 f014_DENY_REASON.UpdateView();
 
-                                SCHET_SLUCH schetSluch = schetSluchSanOMC.SchetSluch ?? (SCHET_SLUCH)mriMismatch.SchetSluchAccomplished.SchetSluchs.Cast<SCHET_SLUCH>().FirstOrDefault();
+                                SCHET_SLUCH schetSluch = schetSluchSanOMC.SchetSluch ?? mriMismatch.SchetSluchAccomplished.SchetSluchs.Cast<SCHET_SLUCH>().FirstOrDefault();
 
                                 if (schetSluch != null)
                                 {
@@ -1827,7 +1827,7 @@ namespace IXRARIX.Client
                         // EKMP uses sanction codes '3', '4', '7' and '8'. The case comes from a
                         // withholding sanction, then the insurer's EKMP act, then a
                         // non-withholding sanction, then the first case.
-                        SCHET_SLUCH_SANK schetSluchSanOMC = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')); });
+                        SCHET_SLUCH_SANK schetSluchSanOMC = mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')); });
                         SCHET_SLUCH schetSluch = null;
                         if (schetSluchSanOMC != null && schetSluchSanOMC.SchetSluch != null)
                         {
@@ -1835,14 +1835,14 @@ namespace IXRARIX.Client
                         }
                         else
                         {
-                            SMO_ACT_ITEM smoActItem = (SMO_ACT_ITEM)mriMismatch.SchetSluchAccomplished.SmoActItems.Cast<SMO_ACT_ITEM>().FirstOrDefault(s => { return s.SmoAct.ActType.GetValue().Equals(2); });
+                            SMO_ACT_ITEM smoActItem = mriMismatch.SchetSluchAccomplished.SmoActItems.Cast<SMO_ACT_ITEM>().FirstOrDefault(s => { return s.SmoAct.ActType.GetValue().Equals(2); });
                             if (smoActItem != null && smoActItem.OmsSchetSluch != null)
                             {
                                 schetSluch = smoActItem.OmsSchetSluch;
                             }
                             else
                             {
-                                SCHET_SLUCH_SANK schetSluchSanFree = (SCHET_SLUCH_SANK)mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')); });
+                                SCHET_SLUCH_SANK schetSluchSanFree = mriMismatch.SchetSluchAccomplished.SchetSluchSanks.Cast<SCHET_SLUCH_SANK>().FirstOrDefault(s => { return !s.IS_SANK.Value && (s.S_TIP_F006.IDVID.To_String[0].Equals('3') || s.S_TIP_F006.IDVID.To_String[0].Equals('4') || s.S_TIP_F006.IDVID.To_String[0].Equals('7') || s.S_TIP_F006.IDVID.To_String[0].Equals('8')); });
                                 if (schetSluchSanFree != null && schetSluchSanFree.SchetSluch != null)
                                 {
                                     schetSluch = schetSluchSanFree.SchetSluch;
@@ -1869,7 +1869,7 @@ namespace IXRARIX.Client
 
                         // The outcome depends on whether a main error exists after the form
                         // closes.
-                        MEDICAL_ERROR medical_error = (MEDICAL_ERROR)mriMismatch.MedicalErrors.Cast<MEDICAL_ERROR>().FirstOrDefault(i => { return i.IsMainError.Value.Equals(true); });
+                        MEDICAL_ERROR medical_error = mriMismatch.MedicalErrors.Cast<MEDICAL_ERROR>().FirstOrDefault(i => { return i.IsMainError.Value.Equals(true); });
 
                         // With no earlier sanction, only an added main error counts: it records
                         // result 2. Without one, nothing is marked.

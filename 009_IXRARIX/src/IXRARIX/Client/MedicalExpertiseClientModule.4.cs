@@ -460,7 +460,7 @@ namespace IXRARIX.Client
                                 {
                                     // Quality criteria appear only when the quality module is
                                     // loaded and the item already has a question group.
-                                    if (MedicalExpertiseQualityClientModule.IsLoaded &&((MEDICAL_REQUEST_ITEM)item).GetAttribute(new GEst.Expression.StepString("QualityQuestionGroup")) != null)
+                                    if (MedicalExpertiseQualityClientModule.IsLoaded &&item.GetAttribute(new GEst.Expression.StepString("QualityQuestionGroup")) != null)
                                     {
                                         var commandDefinition = new CommandDefinition("Критерии качества", "QualityAnswer")
                                                                     {

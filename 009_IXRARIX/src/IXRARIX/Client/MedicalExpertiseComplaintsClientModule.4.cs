@@ -35,7 +35,7 @@ namespace IXRARIX.Client
 		public override void InitializeModule(RaldaVia.Commands.Commands commands, Hashtable features)
 		{
 			#region ПРЕТЕНЗИИ И ЖАЛОБЫ
-			RaldaVia.Commands.Commands attachmentCommands = (RaldaVia.Commands.Commands)commands["Медицинская экспертиза"];
+			RaldaVia.Commands.Commands attachmentCommands = commands["Медицинская экспертиза"];
 
 			attachmentCommands.Add(new OpenListCommand("Претензии", "IES.CLAIM"));
 
@@ -78,7 +78,7 @@ namespace IXRARIX.Client
 
 			// The "Архив" group must already exist under "Медицинская экспертиза"; the cast and
 			// the Add below assume it is present.
-			RaldaVia.Commands.Commands documentCommands = (RaldaVia.Commands.Commands)attachmentCommands["Архив"];
+			RaldaVia.Commands.Commands documentCommands = attachmentCommands["Архив"];
 
 			ConditionGroup archiveContext = new ConditionGroup();
 
@@ -106,7 +106,7 @@ namespace IXRARIX.Client
 			documentCommands.Add(cds);
 
 			// The "Счета-реестры" group is assumed to exist in the collection passed in.
-			RaldaVia.Commands.Commands addedSchetCommands = (RaldaVia.Commands.Commands)commands["Счета-реестры"];
+			RaldaVia.Commands.Commands addedSchetCommands = commands["Счета-реестры"];
 			addedSchetCommands.Add(new OpenListCommand("Добавленные счета", "IES.ADDED_SCHET"));
 			#endregion
 		}

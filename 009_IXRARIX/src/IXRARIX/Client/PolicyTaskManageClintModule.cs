@@ -71,7 +71,7 @@ namespace IXRARIX.Client
                     {
                         foreach(var p in process.ParentProcess.Processes)
                         {
-                            var pr = (RaldaVia.Common.Process)p;
+                            var pr = p;
                             var groupTask = pr.Object as IXRARIX.Entities.POLICY_TASK;
                             // Children that are not POLICY_TASK are skipped.
                             if (groupTask != null)
