@@ -1,4 +1,4 @@
-// Helpers of MedicalExpertiseClientModule's object menus (its .4 file calls them); no file held them.
+// Used by MedicalExpertiseClientModule's object menus (its ObjectCommands file); no file held it.
 using GEst.Common;
 using RaldaVia.Client;
 
