@@ -10,7 +10,7 @@ namespace IXRARIX.Client
 {
     /// <summary>One button per way of doing a job (Economist: how an act or protocol is made);
     /// ReturnValue is 0 for the main button, then 1, 2, ... for the others in their order.</summary>
-    public class ButtonsForm : DateDialogBase
+    public class ButtonsForm : SimpleDialogBase
     {
         public int ReturnValue { get; private set; }
 
@@ -31,7 +31,7 @@ namespace IXRARIX.Client
     }
 
     /// <summary>Asks for the code of a new dictionary entry (Dictionaries: a new expert or MO), offering the next free one.</summary>
-    public class CustomNumberForm : DateDialogBase
+    public class CustomNumberForm : SimpleDialogBase
     {
         readonly TextBox number;
 
@@ -60,7 +60,7 @@ namespace IXRARIX.Client
     }
 
     /// <summary>Asks for the flags of a policy pack request sent by hand (ManagePolicyPacks: A08); Mask has a bit per flag.</summary>
-    public class SelectFlagForm : DateDialogBase
+    public class SelectFlagForm : SimpleDialogBase
     {
         readonly CheckedListBox flags;
 
@@ -89,7 +89,7 @@ namespace IXRARIX.Client
 
     /// <summary>Lets the user tick some of the given objects (ReportMenu, ReportUnload: report templates);
     /// GetSelectedObjects is an array of the list's element type.</summary>
-    public class GenericReportTemplateChooseForm : DateDialogBase
+    public class GenericReportTemplateChooseForm : SimpleDialogBase
     {
         readonly CheckedListBox items;
         readonly Type elementType;
@@ -138,7 +138,7 @@ namespace IXRARIX.Client
     }
 
     /// <summary>Picks one expertise fact out of a list (MedicalExpertise: the case a violation is set on).</summary>
-    public class SelectExpertiseFactForm : DateDialogBase
+    public class SelectExpertiseFactForm : SimpleDialogBase
     {
         /// <summary>The list the facts are shown in; Filter is the condition they were chosen by.</summary>
         public class SelectionList : ListBox
@@ -174,7 +174,7 @@ namespace IXRARIX.Client
     }
 
     /// <summary>Picks one object out of a list (ReExpertise: the folder a selection is stored in).</summary>
-    public class SelectObjectForm : DateDialogBase
+    public class SelectObjectForm : SimpleDialogBase
     {
         readonly ListBox items;
 
@@ -235,7 +235,7 @@ namespace IXRARIX.Client
     /// <summary>The deny reasons of an expertise type for the chosen items or subitems (MedicalExpertise: "Отметить
     /// нарушение"; a WPF window in its version): the reasons are checked, the selected checked one is the main one;
     /// OK sets them through the view model's SetDenyReasonProcess.</summary>
-    public class SchetSluchOffenseWpfForm : DateDialogBase, GEst.UI.Common.IForm
+    public class SchetSluchOffenseWpfForm : SimpleDialogBase, GEst.UI.Common.IForm
     {
         public IXRARIX.Entities.ViewModels.DenyReasonsViewModel ViewModel { get; private set; }
         public object Data { get; set; }

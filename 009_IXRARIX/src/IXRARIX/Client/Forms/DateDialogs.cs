@@ -5,12 +5,12 @@ using System.Windows.Forms;
 
 namespace IXRARIX.Client
 {
-    /// <summary>Base of the dialogs below: OK and Cancel buttons under controls laid out top-down.</summary>
-    public class DateDialogBase : Form
+    /// <summary>Base of the dialogs below and in ChoiceDialogs.cs: OK and Cancel buttons under controls laid out top-down.</summary>
+    public class SimpleDialogBase : Form
     {
         int top = 12;
 
-        public DateDialogBase()
+        public SimpleDialogBase()
         {
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
@@ -43,7 +43,7 @@ namespace IXRARIX.Client
     }
 
     /// <summary>Asks for one date (close, hold or pay date).</summary>
-    public class ChangeCloseDateForm : DateDialogBase
+    public class ChangeCloseDateForm : SimpleDialogBase
     {
         readonly DateTimePicker date;
 
@@ -62,7 +62,7 @@ namespace IXRARIX.Client
     }
 
     /// <summary>Asks for a period.</summary>
-    public class GetBeginEndDateForm : DateDialogBase
+    public class GetBeginEndDateForm : SimpleDialogBase
     {
         readonly DateTimePicker begin, end;
 
@@ -135,7 +135,7 @@ namespace IXRARIX.Client
 namespace IXRARIX.Client
 {
     /// <summary>Asks for a request to the ERZ (PolicyERZ): ZP4 the period of the deaths, ZP6 the period code and year.</summary>
-    public class NewERZRequest : DateDialogBase
+    public class NewERZRequest : SimpleDialogBase
     {
         public enum TypeZP
         {
