@@ -181,7 +181,7 @@ namespace IXRARIX.Server.Handlers
                                 // invoice of its plain case.
                                 if (sai.SchetSluchAccomplished != null && sai.SchetSluchAccomplished.SchetZap != null) {
                                     //Если есть оказанный СЛ у акта, то отбирается он
-                                    SchetSluchAct ssAct = new SchetSluchAct(sai.SchetSluchAccomplished, (SCHET_SLUCH)sai.OmsSchetSluch, sai);
+                                    SchetSluchAct ssAct = new SchetSluchAct(sai.SchetSluchAccomplished, sai.OmsSchetSluch, sai);
                                     if (!dict.TryGetValue(sai.SchetSluchAccomplished.SchetZap.Schet, out HashSet<SchetSluchAct> hash)) {
                                         hash = new HashSet<SchetSluchAct>();
                                         hash.Add(ssAct);
@@ -200,13 +200,13 @@ namespace IXRARIX.Server.Handlers
                                     }
                                 }
                                 else if (sai.OmsSchetSluch != null) {
-                                    SchetSluchAct ssAct = new SchetSluchAct(((SCHET_SLUCH)sai.OmsSchetSluch).SchetSluchAccomplished, (SCHET_SLUCH)sai.OmsSchetSluch, sai);
+                                    SchetSluchAct ssAct = new SchetSluchAct(sai.OmsSchetSluch.SchetSluchAccomplished, sai.OmsSchetSluch, sai);
                                     // This assumes the plain case always has an invoice record; a
                                     // null SchetZap here throws.
-                                    if (!dict.TryGetValue(((SCHET_SLUCH)sai.OmsSchetSluch).SchetZap.Schet, out HashSet<SchetSluchAct> hash)) {
+                                    if (!dict.TryGetValue(sai.OmsSchetSluch.SchetZap.Schet, out HashSet<SchetSluchAct> hash)) {
                                         hash = new HashSet<SchetSluchAct>();
                                         hash.Add(ssAct);
-                                        dict.Add(((SCHET_SLUCH)sai.OmsSchetSluch).SchetZap.Schet, hash);
+                                        dict.Add(sai.OmsSchetSluch.SchetZap.Schet, hash);
                                     }
                                     else {
                                         if (hash.TryGetValue(ssAct, out SchetSluchAct findAct)) {

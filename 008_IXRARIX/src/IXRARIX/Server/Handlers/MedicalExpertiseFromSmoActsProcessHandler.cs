@@ -141,7 +141,7 @@ namespace IXRARIX.Server.Handlers
             }
             else
             {
-              mei = GetMedicalExpertiseItem(dictPkSchetMES, ((SCHET_SLUCH)item.OmsSchetSluch).SchetSluchAccomplished, ((SCHET_SLUCH)item.OmsSchetSluch).SchetZap.Schet, me);
+              mei = GetMedicalExpertiseItem(dictPkSchetMES, item.OmsSchetSluch.SchetSluchAccomplished, item.OmsSchetSluch.SchetZap.Schet, me);
             }
 
             mei.MedicalExpertise = me;
@@ -151,7 +151,7 @@ namespace IXRARIX.Server.Handlers
 
             if (item.OmsSchetSluch != null)
             {
-              medItemError.SchetSluch = (SCHET_SLUCH)item.OmsSchetSluch;
+              medItemError.SchetSluch = item.OmsSchetSluch;
             }
             else if (mei.SchetSluchAccomplished.SchetSluchs.Count > 0)
             {

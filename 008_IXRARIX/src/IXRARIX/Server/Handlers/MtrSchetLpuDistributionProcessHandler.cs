@@ -108,7 +108,7 @@ internal class MtrSchetLpuDistributionProcessHandler : BaseHandler
                     Condition = new Criteria(ConditionType.And)
                     {
                         new Criterion(new Path(SCHET_ACT_ITEM.siaIsAddToAct), new ConstOperand(true)),
-                        new Criterion(new Path(SCHET_ACT_ITEM.siaRetentionSum), new ConstOperand((int)0), CriterionOperator.LessThan)
+                        new Criterion(new Path(SCHET_ACT_ITEM.siaRetentionSum), new ConstOperand(0), CriterionOperator.LessThan)
                     },
                     EntityName = "IES.SCHET_ACT_ITEM"
                 });

@@ -102,7 +102,7 @@ namespace IXRARIX.Server.Handlers
 					piObject.LoadFile(content, false);
 					piObject.Filename.Value = System.IO.Path.GetFileName(schet.SchetFile.Name.Value);
 					piObject.LoadFrom.Value = 0;
-					piObject.User = (RaldaVia.Entities.BASE_USERS)IXRARIX.Entities.LocalConfiguration.CurrentUser;
+					piObject.User = IXRARIX.Entities.LocalConfiguration.CurrentUser;
 					piObject.LoadType.Value = 0;
 
 

@@ -39,7 +39,7 @@ namespace IXRARIX.Server.Handlers
 				{
 					// Only fields marked as edited on this copy are applied below, so untouched
 					// fields never overwrite existing findings.
-					MEDICAL_DESCRIPTION sampleObject = (MEDICAL_DESCRIPTION)medicalDescription.GetTheSame(GEst.Common.BaseObject.GetRequiredAttributes("IES.MEDICAL_DESCRIPTION", new RaldaVia.Common.CopyFieldsContext()));
+					MEDICAL_DESCRIPTION sampleObject = medicalDescription.GetTheSame(GEst.Common.BaseObject.GetRequiredAttributes("IES.MEDICAL_DESCRIPTION", new RaldaVia.Common.CopyFieldsContext()));
 					var kernelFirst = kernelIdsSelected.First();
 					// Selection entries without a Guid object id are dropped, and the entity type
 					// of the first selection is used to query all of them.

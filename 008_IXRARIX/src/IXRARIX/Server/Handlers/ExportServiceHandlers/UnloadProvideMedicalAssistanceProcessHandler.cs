@@ -34,14 +34,14 @@ internal class UnloadProvideMedicalAssistanceProcessHandler : BaseExportServiceH
     protected override LexemList DefineExportParams()
     {
         LexemList lexemList = base.DefineExportParams();
-        lexemList.Add((ILexem) new UserQueryOperand(DataType.Integer, "Отчетный год"));
-        lexemList.Add((ILexem) new UserQueryOperand(DataType.Text, "Отчетный месяц")
+        lexemList.Add(new UserQueryOperand(DataType.Integer, "Отчетный год"));
+        lexemList.Add(new UserQueryOperand(DataType.Text, "Отчетный месяц")
         {
             Entity = "IES.SCHET",
             ChoiceAttributeName = "MONTH"
         });
-        lexemList.Add((ILexem) new UserQueryOperand(DataType.Date, "Дата с"));
-        lexemList.Add((ILexem) new UserQueryOperand(DataType.Date, "Дата по"));
+        lexemList.Add(new UserQueryOperand(DataType.Date, "Дата с"));
+        lexemList.Add(new UserQueryOperand(DataType.Date, "Дата по"));
         return lexemList;
     }
 
@@ -86,23 +86,23 @@ internal class UnloadProvideMedicalAssistanceProcessHandler : BaseExportServiceH
         ReportResults results = new ReportResults();
         string str1 = SPReplaceHolder.CurrentHolder.GetReplacedSPName("sp_UnloadMedicalAssistance");
         Hashtable hashtable = new Hashtable();
-        hashtable.Add((object) "year", (object) result1);
-        hashtable.Add((object) "month", (object) result2);
+        hashtable.Add("year", result1);
+        hashtable.Add("month", result2);
         // Only the date part is passed, so a time of day chosen by the user cannot shift the range
         // bounds.
-        hashtable.Add((object) "datebegin", (object) result3.Date);
-        hashtable.Add((object) "dateend", (object) result4.Date);
-        ExecStoredProcedureProcess.Create(str1, (BaseObject) null, (IDictionary) hashtable, new ExecStoredProcedureProcess.ResultHandler[1]
+        hashtable.Add("datebegin", result3.Date);
+        hashtable.Add("dateend", result4.Date);
+        ExecStoredProcedureProcess.Create(str1, null, hashtable, new ExecStoredProcedureProcess.ResultHandler[1]
         {
-            (ExecStoredProcedureProcess.ResultHandler) ((p, po, reader) =>
+            (p, po, reader) =>
             {
                 process.SetProcesStatus(50, "Выгрузка сведений об оказанной медпомощи...");
                 while (reader.Read())
                 {
                     // Column 0 holds the base file name and column 1 the XML text; a NULL in
                     // either becomes null and is rejected just below.
-                    string str2 = reader.IsDBNull(0) ? (string) null : reader.GetString(0);
-                    string str3 = reader.IsDBNull(1) ? (string) null : reader.GetString(1);
+                    string str2 = reader.IsDBNull(0) ? null : reader.GetString(0);
+                    string str3 = reader.IsDBNull(1) ? null : reader.GetString(1);
                     // One bad row aborts the whole run, so zips already built for earlier rows are
                     // never returned.
                     if (string.IsNullOrEmpty(str2))
@@ -117,13 +117,13 @@ internal class UnloadProvideMedicalAssistanceProcessHandler : BaseExportServiceH
                         // The text is parsed first so that malformed XML throws before a zip is
                         // built; the document is then written back out indented, re-encoded as
                         // Windows-1251.
-                        xmlDocument.Load((TextReader) stringReader);
+                        xmlDocument.Load(stringReader);
                         // The writer must be disposed before the file is read back below, or the
                         // bytes may be incomplete.
                         using (XmlTextWriter xmlTextWriter = new XmlTextWriter(path, IesConst.Encoding.Windows1251))
                         {
                             xmlTextWriter.Formatting = System.Xml.Formatting.Indented;
-                            xmlDocument.WriteTo((XmlWriter) xmlTextWriter);
+                            xmlDocument.WriteTo(xmlTextWriter);
                         }
                     }
                     process.SetProcesStatus(75, "Выгрузка сведений об оказанной медпомощи...");
@@ -136,14 +136,14 @@ internal class UnloadProvideMedicalAssistanceProcessHandler : BaseExportServiceH
                     // exception during load or write leaves it on disk.
                     System.IO.File.Delete(path);
                     fileZip.Files.Add(file);
-                    ((List<ReportResult>) results).Add(new ReportResult(fileZip.Name, fileZip.GetContent()));
+                    results.Add(new ReportResult(fileZip.Name, fileZip.GetContent()));
                 }
                 // Stop ends processing after this first result set; rows in any later result sets
                 // are not read.
                 return ExecStoredProcedureProcess.Next.Stop;
-            })
+            }
         }).Run();
         // An empty result set still stores an empty result list for the process.
-        processOutput[(object) process] = (object) results;
+        processOutput[(object) process] = results;
     }
 }

@@ -36,10 +36,10 @@ internal class UnloadSmoActsRBHandler : BaseExportServiceHandler
     protected override LexemList DefineExportParams()
     {
         LexemList lexemList = base.DefineExportParams();
-        lexemList.Add((ILexem) new UserQueryOperand(DataType.Date, "Дата закрытия с"));
-        lexemList.Add((ILexem) new UserQueryOperand(DataType.Date, "Дата закрытия по"));
-        lexemList.Add((ILexem) new UserQueryOperand(DataType.Boolean, "Выгрузить МЭК"));
-        lexemList.Add((ILexem) new UserQueryOperand(DataType.Boolean, "Выгрузить МЭЭ/ЭКМП"));
+        lexemList.Add(new UserQueryOperand(DataType.Date, "Дата закрытия с"));
+        lexemList.Add(new UserQueryOperand(DataType.Date, "Дата закрытия по"));
+        lexemList.Add(new UserQueryOperand(DataType.Boolean, "Выгрузить МЭК"));
+        lexemList.Add(new UserQueryOperand(DataType.Boolean, "Выгрузить МЭЭ/ЭКМП"));
         return lexemList;
     }
 
@@ -87,18 +87,18 @@ internal class UnloadSmoActsRBHandler : BaseExportServiceHandler
         Hashtable parameterTypes = new Hashtable();
         // The dates are passed with their time of day, unlike the medical-care export, which
         // truncates them to the date.
-        parameterTypes.Add((object) "databegin", (object) result1);
-        parameterTypes.Add((object) "dataend", (object) result2);
-        parameterTypes.Add((object) "isMEK", (object) result3);
-        parameterTypes.Add((object) "isMEEEKMP", (object) result4);
+        parameterTypes.Add("databegin", result1);
+        parameterTypes.Add("dataend", result2);
+        parameterTypes.Add("isMEK", result3);
+        parameterTypes.Add("isMEEEKMP", result4);
         ExecStoredProcedureProcess.Create(str, null, parameterTypes, new ExecStoredProcedureProcess.ResultHandler[1]
         {
-            (ExecStoredProcedureProcess.ResultHandler) ((p, po, reader) =>
+            (p, po, reader) =>
             {
                 while (reader.Read())
                 {
-                    string str2 = reader.IsDBNull(0) ? (string) null : reader.GetString(0);
-                    string str3 = reader.IsDBNull(1) ? (string) null : reader.GetString(1);
+                    string str2 = reader.IsDBNull(0) ? null : reader.GetString(0);
+                    string str3 = reader.IsDBNull(1) ? null : reader.GetString(1);
                     // One bad row aborts the whole export, and results gathered from earlier rows
                     // are discarded.
                     if (string.IsNullOrEmpty(str2))
@@ -111,13 +111,13 @@ internal class UnloadSmoActsRBHandler : BaseExportServiceHandler
                     {
                         // Parsing before writing makes malformed XML fail the run; valid XML is
                         // rewritten indented in Windows-1251.
-                        xmlDocument.Load((TextReader) stringReader);
+                        xmlDocument.Load(stringReader);
                         // The writer is disposed before the file is read back, so the file holds
                         // the complete output.
                         using (XmlTextWriter xmlTextWriter = new XmlTextWriter(path, IesConst.Encoding.Windows1251))
                         {
                             xmlTextWriter.Formatting = System.Xml.Formatting.Indented;
-                            xmlDocument.WriteTo((XmlWriter) xmlTextWriter);
+                            xmlDocument.WriteTo(xmlTextWriter);
                         }
                     }
                     FileZip fileZip = new FileZip();
@@ -128,12 +128,12 @@ internal class UnloadSmoActsRBHandler : BaseExportServiceHandler
                     // behind.
                     System.IO.File.Delete(path);
                     fileZip.Files.Add(file);
-                    ((List<ReportResult>) results).Add(new ReportResult(fileZip.Name, fileZip.GetContent()));
+                    results.Add(new ReportResult(fileZip.Name, fileZip.GetContent()));
                 }
                 // Only the first result set is consumed.
                 return ExecStoredProcedureProcess.Next.Stop;
-            })
+            }
         }).Run();
-        processOutput[(object) process] = (object) results;
+        processOutput[(object) process] = results;
     }
 }

@@ -218,7 +218,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                 // Each stored parameter is a serialized expression. User query values entered at
                 // start are substituted into it before it is evaluated into the procedure
                 // argument.
-                ILexem lex = (ILexem)XmlHRSerializer.ReadString(param.ParamValue.Value);
+                ILexem lex = XmlHRSerializer.ReadString(param.ParamValue.Value);
                 UserQueryOperand.ImportResolvedUserQueries(lex, pars_from_user);
                 query_params.Add(Parser.Current.CreateParameter(param.ParamName.Value, lex.Evaluate()));
             }

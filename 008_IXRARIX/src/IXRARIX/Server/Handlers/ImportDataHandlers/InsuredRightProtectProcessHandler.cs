@@ -139,7 +139,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
 
                     foreach (COMPLAINT complaint in result)
                     {
-                        foreach (COMPLAINT_ORGANIZATION cogn in ((COMPLAINT)complaint).ComplaintOrganizations)
+                        foreach (COMPLAINT_ORGANIZATION cogn in complaint.ComplaintOrganizations)
                         {
                             foreach (COMPLAINT_ITEM cit in cogn.ComplaintItems)
                                 dp.Add(DeleteProcess.Create(cit));
@@ -217,7 +217,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
                     // Worker is passed when a current worker exists, otherwise as a DB null Guid.
                     if (LocalConfiguration.CurrentWorker != null)
                     {
-                        prms.Add(Parser.Current.CreateParameter(((GEst.Common.Fields.ObjectField)LocalConfiguration.CurrentWorker.WorkerID).Description, "Worker", LocalConfiguration.CurrentWorker.WorkerID.Value));
+                        prms.Add(Parser.Current.CreateParameter(LocalConfiguration.CurrentWorker.WorkerID.Description, "Worker", LocalConfiguration.CurrentWorker.WorkerID.Value));
                     }
                     else
                     {

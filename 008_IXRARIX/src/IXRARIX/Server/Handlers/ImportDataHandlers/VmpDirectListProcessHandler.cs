@@ -50,7 +50,7 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             var schetData = new Dictionary<string, string>();
             // Parsing fills loadFiles and schetData; schetData must contain FILENAME, YEAR, MONTH
             // and S_ORG_CODE, or Execute throws on lookup.
-            var loadErrors = DataLoadUtils.LoadFiles(file.Name.Value, (byte[])file.Content.Value, loadFiles, schetData, file.DataName, pio);
+            var loadErrors = DataLoadUtils.LoadFiles(file.Name.Value, file.Content.Value, loadFiles, schetData, file.DataName, pio);
             // определяем кодировку
             Encoding encoding = process.GetParameter("FlkFileOutputEncodingParam") as Encoding ?? IesConst.Encoding.Windows1251;
             // Format errors stop the import here, before any database write.

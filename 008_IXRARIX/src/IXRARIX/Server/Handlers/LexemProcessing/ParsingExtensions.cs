@@ -20,7 +20,7 @@ namespace IXRARIX.Server.Handlers.LexemProcessing
 			try
 			{
 				Lexem lexem = LexemProcessor.Parse(lexemText);
-				object result = lexem.Evaluate(reportResult, (Hashtable)null);
+				object result = lexem.Evaluate(reportResult, null);
 				return result;
 			}
 			catch(Exception ex)

@@ -137,7 +137,7 @@ namespace IXRARIX.Server.Handlers.PlanCut
 				parameterLinksMap[i].Index = FactColumn.Last + 1 + keysCount + valuePathes.Count;
 				valuePathes.Add(new Path(parameterLinksMap[i].MapPath, CLASSIFICATION_SETTING.siaFieldName));
 				valuePathes.Add(new Path(parameterLinksMap[i].MapPath, CLASSIFICATION_SETTING.siaIsValueControlParameter));
-				Criteria whereF014DenyReason = ((ILexem)F014_DENY_REASON.siaKod).Equality(new ConstOperand(PlanCutHandler.DefaultF014DenyReasonKod)).And(((ILexem)F014_DENY_REASON.siaOsn).Equality(new ConstOperand(PlanCutHandler.DefaultF014DenyReasonOsn)));
+				Criteria whereF014DenyReason = F014_DENY_REASON.siaKod.Equality(new ConstOperand(PlanCutHandler.DefaultF014DenyReasonKod)).And(F014_DENY_REASON.siaOsn.Equality(new ConstOperand(PlanCutHandler.DefaultF014DenyReasonOsn)));
 				QueryValue qvF014IdNullStab = new QueryValue("IES.F014_DENY_REASON", whereF014DenyReason) { Top = 1, Value = F014_DENY_REASON.siaF014DenyReasonID };
 				// When the setting has no reason, the default reason is used, taking the one with
 				// the latest start date and then the id as a tie-break.

@@ -221,7 +221,7 @@ namespace IXRARIX.Server.Handlers.ReportUnload
             // This always-false filter (1 != 1) is given to items whose data lacks a group row, so
             // those items produce nothing for that group.
             string fails =
-                ((Lexem)new ConstOperand(1).NotEquals(new ConstOperand(1))).Xml;
+                new ConstOperand(1).NotEquals(new ConstOperand(1)).Xml;
             foreach (REPORT_UNLOAD_ITEM unloadItem in unloadItems)
             {
                 Guid id = (Guid)unloadItem.GetAttribute(REPORT_UNLOAD_ITEM.siaRealReportID);
