@@ -15,7 +15,7 @@ namespace IXRARIX.Server.Holders.Frzl
         private bool _isDisposed = false;
 
         public CommunicationState? State => _isDisposed || _channelFactory == null ? 
-            (CommunicationState?)null : _channelFactory.Value.State;
+            null : _channelFactory.Value.State;
 
         public TFOMS_PortType6Client Client => _isDisposed || _channelFactory == null ? null : _channelFactory.Value;
 

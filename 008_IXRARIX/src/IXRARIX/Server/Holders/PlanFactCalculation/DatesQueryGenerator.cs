@@ -50,9 +50,9 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
                 Path dateFrom = new Path(_schetItemFactPath, ((ISchetItemFact)bd.TypicalObject()).DateFromPath);
                 // Date paths of every item fact type are chained with IsNull, so the first
                 // non-null path in description order is used for each row.
-                dateFroms = (dateFroms != null) ? new IsNull(dateFroms, dateFrom) : (Lexem)dateFrom;
+                dateFroms = (dateFroms != null) ? new IsNull(dateFroms, dateFrom) : dateFrom;
                 Path dateTo = new Path(_schetItemFactPath, ((ISchetItemFact)bd.TypicalObject()).DateToPath);
-                dateTos = (dateTos != null) ? new IsNull(dateTos, dateTo) : (Lexem)dateTo;
+                dateTos = (dateTos != null) ? new IsNull(dateTos, dateTo) : dateTo;
             }
             LexemList qvValue = new LexemList()
             {

@@ -170,8 +170,8 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                                     FOLDER_REDIRECT.sipFolderQueueTo
                                 };
                                 oldFolderQueueContainer.Fetch();
-                                process.SetDataValue(DeleteQueueFromParam, ((ZENDATRA.Entities.INTEGRATION_QUEUE)oldFolderQueueContainer.FolderQueueFrom).IntegrationQueueID.Value);
-                                process.SetDataValue(DeleteQueueToParam, ((ZENDATRA.Entities.INTEGRATION_QUEUE)oldFolderQueueContainer.FolderQueueTo).IntegrationQueueID.Value);
+                                process.SetDataValue(DeleteQueueFromParam, oldFolderQueueContainer.FolderQueueFrom.IntegrationQueueID.Value);
+                                process.SetDataValue(DeleteQueueToParam, oldFolderQueueContainer.FolderQueueTo.IntegrationQueueID.Value);
                             }
                             break;
                         case "KERNEL_DELETE":
@@ -183,8 +183,8 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                                     FOLDER_REDIRECT.sipFolderQueueTo
                                 };
                                 delFolderQueueContainer.Fetch(false);
-                                process.SetDataValue(DeleteQueueFromParam, ((ZENDATRA.Entities.INTEGRATION_QUEUE)delFolderQueueContainer.FolderQueueFrom).IntegrationQueueID.Value);
-                                process.SetDataValue(DeleteQueueToParam, ((ZENDATRA.Entities.INTEGRATION_QUEUE)delFolderQueueContainer.FolderQueueTo).IntegrationQueueID.Value);
+                                process.SetDataValue(DeleteQueueFromParam, delFolderQueueContainer.FolderQueueFrom.IntegrationQueueID.Value);
+                                process.SetDataValue(DeleteQueueToParam, delFolderQueueContainer.FolderQueueTo.IntegrationQueueID.Value);
                             }
                             break;
                     }
@@ -203,8 +203,8 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                                     FOLDER_REDIRECT.sipFolderQueueTo
                                 };
                                 insertOrUpdateFolderQueueRedirect.Fetch(false);
-                                process.SetDataValue(InsertQueueFromParam, ((ZENDATRA.Entities.INTEGRATION_QUEUE)insertOrUpdateFolderQueueRedirect.FolderQueueFrom).IntegrationQueueID.Value);
-                                process.SetDataValue(InsertQueueToParam, ((ZENDATRA.Entities.INTEGRATION_QUEUE)insertOrUpdateFolderQueueRedirect.FolderQueueTo).IntegrationQueueID.Value);
+                                process.SetDataValue(InsertQueueFromParam, insertOrUpdateFolderQueueRedirect.FolderQueueFrom.IntegrationQueueID.Value);
+                                process.SetDataValue(InsertQueueToParam, insertOrUpdateFolderQueueRedirect.FolderQueueTo.IntegrationQueueID.Value);
                             }
                             break;
                     }

@@ -31,7 +31,7 @@ namespace IXRARIX.Server.Holders.TariffAgreements
             }
             else
             {
-                SectionCondition = (ILexem)XmlHRSerializer.ReadString(template.TariffSection.Condition.Value);
+                SectionCondition = XmlHRSerializer.ReadString(template.TariffSection.Condition.Value);
                 // Attributes the condition reads are gathered into SectionPaths so callers can
                 // fetch them on the invoice before evaluating it.
                 Utilities.CollectRequiredAttributes(SectionCondition, SectionPaths);
