@@ -260,7 +260,7 @@ namespace IXRARIX.Server
                     // 35 rows and 2 threads, 35 / 2 = 17, and 17.5 > 17 gives 18. The chunks are
                     // then [0,18) and [18,35).
                     int count = qr.Count / threadCount;
-                    if ((float) qr.Count / (float) threadCount > count)
+                    if ((float) qr.Count / threadCount > count)
                     {
                         count++;
                     }

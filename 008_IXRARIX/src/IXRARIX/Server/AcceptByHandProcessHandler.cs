@@ -321,7 +321,7 @@ namespace IXRARIX.Server
 							mtrSchetSluch.Fetch();
 
 							//Удаление дополнительных исх счетов
-							SCHET_SLUCH_ACCOMPLISHED mtrSch = ((SCHET_SLUCH)mtrSchetSluch).SchetSluchAccomplished;
+							SCHET_SLUCH_ACCOMPLISHED mtrSch = mtrSchetSluch.SchetSluchAccomplished;
 							// Services, diagnoses, sanctions and KSG are deleted before their
 							// case. The cases are deleted before the accomplished case and the
 							// record.
@@ -338,9 +338,9 @@ namespace IXRARIX.Server
 								process2.Add(KernelDeleteProcess.Create(mtrSchS));
 							}
 							process2.Add(KernelDeleteProcess.Create(mtrSch));
-							process2.Add(KernelDeleteProcess.Create(((SCHET_SLUCH)mtrSchetSluch).SchetZap));
+							process2.Add(KernelDeleteProcess.Create(mtrSchetSluch.SchetZap));
 
-							var mtrSchetOut = (MTR_SCHET_OUT)((SCHET_SLUCH)mtrSchetSluch).SchetZap.Schet;
+							var mtrSchetOut = (MTR_SCHET_OUT)mtrSchetSluch.SchetZap.Schet;
 							mtrSchetOut.FetchAttributes.Add(new Path(SCHET.sicSchetZaps));
 							mtrSchetOut.Fetch(false);
 							// The deletions above are only queued, so the count still includes

@@ -119,15 +119,15 @@ namespace IXRARIX.Server
             // must return a Boolean or the cast throws.
             if (lexem1 != null && lexem2 != null)
             {
-                return (Boolean)(Object)lexem1.Evaluate(bo) && (Boolean)(Object)lexem2.Evaluate(bo);
+                return (Boolean)lexem1.Evaluate(bo) && (Boolean)lexem2.Evaluate(bo);
             }
             else if (lexem1 != null)
             {
-                return (Boolean)(Object)lexem1.Evaluate(bo);
+                return (Boolean)lexem1.Evaluate(bo);
             }
             else if (lexem2 != null)
             {
-                return (Boolean)(Object)lexem2.Evaluate(bo);
+                return (Boolean)lexem2.Evaluate(bo);
             }
             // No filters: every object passes.
             return true;

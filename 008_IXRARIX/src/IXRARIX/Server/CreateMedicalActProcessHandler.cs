@@ -278,7 +278,7 @@ namespace IXRARIX.Server
                         // An IObjectField is unwrapped so the key uses its value text. A null
                         // result aborts the whole run before anything is saved.
                         if (gro is IObjectField)
-                            groText = ((object)(gro as IObjectField).Value).ToString();
+                            groText = (gro as IObjectField).Value.ToString();
                         else if (gro != null)
                             groText = gro.ToString();
                         else

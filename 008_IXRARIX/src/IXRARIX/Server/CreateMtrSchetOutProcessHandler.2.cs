@@ -240,7 +240,7 @@ namespace IXRARIX.Server
 								if(omsSchetZap.MtrSchetOut.CorrectSchets.Count > 0 
 									&& !CompanySettingsProcess.GetBoolParamValue("CreateNewMtrSchet"))
 								{
-									kassa = (MTR_SCHET_OUT)omsSchetZap.MtrSchetOut.CorrectSchets
+									kassa = omsSchetZap.MtrSchetOut.CorrectSchets
 										.Cast<MTR_SCHET_OUT>()
 										.FirstOrDefault(x => x.SchetKind.Value == 2 
 											&& x.Status.Value == 0 

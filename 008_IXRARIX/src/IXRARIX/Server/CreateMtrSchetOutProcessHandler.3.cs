@@ -144,7 +144,7 @@ namespace IXRARIX.Server
                     sf = SCHET_FILE.GetInstance();
                     sf.CreateDateTime.Value = LocalConfiguration.GetDateTime();
                     sf.Name.Value = zipName;
-                    sf.Schet = (SCHET)mso.GetTheSame();
+                    sf.Schet = mso.GetTheSame();
                     // Status 1 is set only when a new file is made; the invoice update and the
                     // file save are committed together by the envelope run.
                     mso.Status.Value = 1;

@@ -318,7 +318,7 @@ namespace IXRARIX.Server
                     {
                         // Before the transaction, the stored item is loaded again to find the
                         // corrected completed case it is about to lose, together with its cases.
-                        var oldRecord = (OUTER_ACT_ITEM)oai.GetTheSame();
+                        var oldRecord = oai.GetTheSame();
                         oldRecord.FetchAttributes = new PathsCollection(new Path(OUTER_ACT_ITEM.sipSchetSluchAccomplishedCorrect, SCHET_SLUCH_ACCOMPLISHED.sicSchetSluchs));
                         oldRecord.Fetch(true);
                         process.SetDataValue("DELETE_OLD_ACCOMPLISHED", oldRecord.SchetSluchAccomplishedCorrect);

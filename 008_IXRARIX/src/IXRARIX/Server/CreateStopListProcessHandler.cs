@@ -58,7 +58,7 @@ namespace IXRARIX.Server
                         command.Parameters.Add(Parser.Current.CreateParameter("StopListID", stopList.PrimaryKey));
                         var newFile = new FileZip();
                         newFile.Name = $"{System.IO.Path.GetFileNameWithoutExtension(stopList.FILENAME.Value)}.zip";
-                        using (var reader = (System.Data.IDataReader)SqlLogFile.ExecuteAndLog(command,
+                        using (var reader = SqlLogFile.ExecuteAndLog(command,
                             SqlCommandType.Execute, CancellationToken.None))
                         {
                             // With no rows the archive stays empty but is still returned.

@@ -256,7 +256,7 @@ namespace IXRARIX.Server
                         sf.SetContent(ps.GetContent(false));
                         // The file refers to the same-identity copy returned by GetTheSame, not to
                         // the working object s.
-                        sf.Schet = (SCHET)s.GetTheSame();
+                        sf.Schet = s.GetTheSame();
                         sf.IsSigned.Value = ps.IsSignedContent.Value;
                         sf.Save();
 

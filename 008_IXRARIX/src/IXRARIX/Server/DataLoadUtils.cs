@@ -1720,9 +1720,9 @@ namespace IXRARIX.Server
             // Bit 2 of ImportSetting puts the inner XML file name into the protocol as FNAME_FLK.
             bool needNameFlk = (pio.ImportRecord.ImportSetting.Value & 2) != 0;
             // The queue's own load settings take precedence over fileNameSettings.xml.
-            if (lh != null && lh.IntegrationQueue!=null && ((ZENDATRA.Entities.INTEGRATION_QUEUE)lh.IntegrationQueue).LoadSettings != null)
+            if (lh != null && lh.IntegrationQueue!=null && lh.IntegrationQueue.LoadSettings != null)
             {
-                foreach (BaseObject bo in ((ZENDATRA.Entities.INTEGRATION_QUEUE)lh.IntegrationQueue).LoadSettings.LoadSettingsPatternss)
+                foreach (BaseObject bo in lh.IntegrationQueue.LoadSettings.LoadSettingsPatternss)
                 {
                     LOAD_SETTINGS_PATTERNS ls = (LOAD_SETTINGS_PATTERNS)bo;
                     foreach (var pi in loadPackage.LoadPackageItems)
@@ -1773,7 +1773,7 @@ namespace IXRARIX.Server
                                     xd.Load(pi.Path);
                                     try
                                     {
-                                        FillSchetData(schet_data, fileScheme.Version.Value, fileScheme.Procedure.Value, ((ZENDATRA.Entities.INTEGRATION_QUEUE)lh.IntegrationQueue).LoadSettings.IsBulk.Value, ((ZENDATRA.Entities.INTEGRATION_QUEUE)lh.IntegrationQueue).LoadSettings.IsAdditional.Value, xd, dataName, fileName, pio, oldSchetIds);
+                                        FillSchetData(schet_data, fileScheme.Version.Value, fileScheme.Procedure.Value, lh.IntegrationQueue.LoadSettings.IsBulk.Value, lh.IntegrationQueue.LoadSettings.IsAdditional.Value, xd, dataName, fileName, pio, oldSchetIds);
                                     }
                                     catch (Exception ex)
                                     {

@@ -54,7 +54,7 @@ namespace IXRARIX.Server
 
 					if (uqoParams != null)
 					{
-						ILexem filterCriteria = XmlHRSerializer.ReadString(exd.FilterLexem.Value) as ILexem;
+						ILexem filterCriteria = XmlHRSerializer.ReadString(exd.FilterLexem.Value);
 
 						UserQueryOperand.ImportResolvedUserQueries(filterCriteria, uqoParams);
 
@@ -64,7 +64,7 @@ namespace IXRARIX.Server
 
 						foreach (EXPORT_XML_DATA_PARAMS param in exd.ExportXmlDataParamss)
 						{
-							ILexem paramLexem = XmlHRSerializer.ReadString(param.ParamValue.Value) as ILexem;
+							ILexem paramLexem = XmlHRSerializer.ReadString(param.ParamValue.Value);
 
 							UserQueryOperand.ImportResolvedUserQueries(paramLexem, uqoParams);
 

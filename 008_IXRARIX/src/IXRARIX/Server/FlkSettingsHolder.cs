@@ -133,7 +133,7 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
         Criteria crit = new Criteria();
         crit.Add(
             new Criterion(
-            new Path((Step)FLK_SETTINGS.sichSettingsType),
+            new Path(FLK_SETTINGS.sichSettingsType),
             new ChoiceOperand(836, "IES.FLK_SETTINGS", "SettingsType")
             ));
         query.Condition = crit;

@@ -199,7 +199,7 @@ namespace IXRARIX.Server
 		private static void ParseRegisterAttachResponse(FRZL_MESSAGE message, RaldaVia.Common.Process saveProcess, registerAttachResponse1 response)
 		{
 			FRZL_RESPONSE_PARSE_DATAHISTORY parse = FRZL_RESPONSE_PARSE_DATAHISTORY.GetInstance();
-			((FRZL_RESPONSE_PARSE)parse).FrzlMessage = message.GetTheSame<FRZL_MESSAGE>();
+			parse.FrzlMessage = message.GetTheSame<FRZL_MESSAGE>();
 			saveProcess.Add(KernelInsertProcess.Create(parse));
 
 			// текущее прикрепление застрахованного
@@ -231,9 +231,9 @@ namespace IXRARIX.Server
 				currAttachItem.MoOkato.Value = currAttach.moOkato;
 				currAttachItem.AttachStatus.Value = currAttach.attachStatus;
 				if (currAttach.enp != null) { currAttachItem.Enp.Value = currAttach.enp; }
-				if (currAttach.descr != null) { ((FRZL_RESPONSE_ITEM)currAttachItem).Descr.Value = currAttach.descr; }
-				((FRZL_RESPONSE_ITEM)currAttachItem).DSource.Value = currAttach.dsource;
-				((FRZL_RESPONSE_ITEM)currAttachItem).DSourceType.Value = currAttach.dsourceType;
+				if (currAttach.descr != null) { currAttachItem.Descr.Value = currAttach.descr; }
+				currAttachItem.DSource.Value = currAttach.dsource;
+				currAttachItem.DSourceType.Value = currAttach.dsourceType;
 				saveProcess.Add(KernelInsertProcess.Create(currAttachItem));
 			}
 		}
@@ -244,7 +244,7 @@ namespace IXRARIX.Server
 		private static void ParseGetInsuranceStatusResponse(FRZL_MESSAGE message, RaldaVia.Common.Process saveProcess, getInsuranceStatusResponse response)
 		{
 			FRZL_RESPONSE_PARSE_STATUSDATA parse = FRZL_RESPONSE_PARSE_STATUSDATA.GetInstance();
-			((FRZL_RESPONSE_PARSE)parse).FrzlMessage = message.GetTheSame<FRZL_MESSAGE>();
+			parse.FrzlMessage = message.GetTheSame<FRZL_MESSAGE>();
 			saveProcess.Add(KernelInsertProcess.Create(parse));
 			StatusData sd = response.status;
 			if (sd != null)
@@ -288,7 +288,7 @@ namespace IXRARIX.Server
 		private static void ParseGetPersonDataResponse(FRZL_MESSAGE message, RaldaVia.Common.Process saveProcess, getPersonDataResponse response)
 		{
 			FRZL_RESPONSE_PARSE_DATAHISTORY parse = FRZL_RESPONSE_PARSE_DATAHISTORY.GetInstance();
-			((FRZL_RESPONSE_PARSE)parse).FrzlMessage = message.GetTheSame<FRZL_MESSAGE>();
+			parse.FrzlMessage = message.GetTheSame<FRZL_MESSAGE>();
 			saveProcess.Add(KernelInsertProcess.Create(parse));
 
 			if (response.pd != null)
@@ -354,9 +354,9 @@ namespace IXRARIX.Server
 						}
 						aItem.MoOkato.Value = attach.moOkato;
 						aItem.AttachStatus.Value = attach.attachStatus;
-						if (attach.descr != null) { ((FRZL_RESPONSE_ITEM)aItem).Descr.Value = attach.descr; }
-						((FRZL_RESPONSE_ITEM)aItem).DSource.Value = attach.dsource;
-						((FRZL_RESPONSE_ITEM)aItem).DSourceType.Value = attach.dsourceType;
+						if (attach.descr != null) { aItem.Descr.Value = attach.descr; }
+						aItem.DSource.Value = attach.dsource;
+						aItem.DSourceType.Value = attach.dsourceType;
 						saveProcess.Add(KernelInsertProcess.Create(aItem));
 					}
 				}
@@ -407,9 +407,9 @@ namespace IXRARIX.Server
 						if (dudl.birthOksm != null) { dItem.BirthOksm.Value = dudl.birthOksm; }
 						dItem.DudlStatus.Value = dudl.dudlStatus;
 						if (dudl.dost != null) { dItem.Dost.Value = dudl.dost; }
-						if (dudl.descr != null) { ((FRZL_RESPONSE_ITEM)dItem).Descr.Value = dudl.descr; }
-						((FRZL_RESPONSE_ITEM)dItem).DSource.Value = dudl.dsource;
-						((FRZL_RESPONSE_ITEM)dItem).DSourceType.Value = dudl.dsourceType;
+						if (dudl.descr != null) { dItem.Descr.Value = dudl.descr; }
+						dItem.DSource.Value = dudl.dsource;
+						dItem.DSourceType.Value = dudl.dsourceType;
 						saveProcess.Add(KernelInsertProcess.Create(dItem));
 					}
 				}
@@ -422,9 +422,9 @@ namespace IXRARIX.Server
 						FRZL_SNILS_ITEM sItem = FRZL_SNILS_ITEM.GetInstance();
 						sItem.FrzlResponseParseDatahistory = parse.GetTheSame<FRZL_RESPONSE_PARSE_DATAHISTORY>();
 						sItem.SNILS.Value = snils.snils;
-						if (snils.descr != null) { ((FRZL_RESPONSE_ITEM)sItem).Descr.Value = snils.descr; }
-						((FRZL_RESPONSE_ITEM)sItem).DSource.Value = snils.dsource;
-						((FRZL_RESPONSE_ITEM)sItem).DSourceType.Value = snils.dsourceType;
+						if (snils.descr != null) { sItem.Descr.Value = snils.descr; }
+						sItem.DSource.Value = snils.dsource;
+						sItem.DSourceType.Value = snils.dsourceType;
 						saveProcess.Add(KernelInsertProcess.Create(sItem));
 					}
 				}
@@ -505,9 +505,9 @@ namespace IXRARIX.Server
 							pItem.BirthDay.Value = policy.birthDay;
 						}
 						if (policy.blankNum != null) { pItem.BlankNum.Value = policy.blankNum; }
-						if (policy.descr != null) { ((FRZL_RESPONSE_ITEM)pItem).Descr.Value = policy.descr; }
-						((FRZL_RESPONSE_ITEM)pItem).DSource.Value = policy.dsource;
-						((FRZL_RESPONSE_ITEM)pItem).DSourceType.Value = policy.dsourceType;
+						if (policy.descr != null) { pItem.Descr.Value = policy.descr; }
+						pItem.DSource.Value = policy.dsource;
+						pItem.DSourceType.Value = policy.dsourceType;
 						saveProcess.Add(KernelInsertProcess.Create(pItem));
 					}
 				}

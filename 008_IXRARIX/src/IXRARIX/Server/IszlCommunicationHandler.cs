@@ -64,13 +64,13 @@ namespace IXRARIX.Server
                             new GEst.Expression.ConstOperand(false)));
                         sc.Add(new GEst.Expression.Criterion( // счета, признак выгрузки которых не был установлен
                             SCHET.siaUnloadToIszl,
-                            new GEst.Expression.ConstOperand(null as GEst.Expression.ConstOperand)));
+                            new GEst.Expression.ConstOperand(null)));
                         c.Add(sc);
                         // The trailing true turns this into "not equal", so only invoices with
                         // close information are taken.
                         c.Add(new GEst.Expression.Criterion( // для которых есть информация о закрытии счета в СП РП
                             SCHET.silReestrCloseInfo,
-                            new GEst.Expression.ConstOperand(null as GEst.Expression.ConstOperand),
+                            new GEst.Expression.ConstOperand(null),
                             // NOTE: не равно
                             true));
                         // An optional extra filter stored in company settings as serialized XML is
@@ -78,7 +78,7 @@ namespace IXRARIX.Server
                         if (!currCompanySettings.SchetToIszlLexem.IsNull)
                         {
                             // добавляем условия выбора
-                            GEst.Expression.Lexem filterLexem = (GEst.Expression.Lexem)GEst.Expression.XmlHRSerializer.ReadString((string)currCompanySettings.SchetToIszlLexem.Value);
+                            GEst.Expression.Lexem filterLexem = (GEst.Expression.Lexem)GEst.Expression.XmlHRSerializer.ReadString(currCompanySettings.SchetToIszlLexem.Value);
                             c.Add(filterLexem);
                         }
                         q.Condition = c;               

@@ -729,7 +729,7 @@ namespace IXRARIX.Server.Handlers
                     // A re-expertise ignores it.
                     if (!isReexp && !medExpertise.MedicalExpertiseFolder.Filter.IsEmpty)
                     {
-                        c.Add((ILexem)XmlHRSerializer.ReadString(medExpertise.MedicalExpertiseFolder.Filter.Value));
+                        c.Add(XmlHRSerializer.ReadString(medExpertise.MedicalExpertiseFolder.Filter.Value));
                     }
                     q.Condition = c;
                     q.IsolationLevel = isolationLevel;

@@ -195,7 +195,7 @@ namespace IXRARIX.Server
                                         // index, so a second write for the same document replaces
                                         // the first file.
                                         string fileName = doc.PrimaryKey.ToString() + "." + doc.Description.Index.ToString();
-                                        System.IO.File.WriteAllBytes(Path.Combine(BaseConfiguration.FileStorageFolder, fileName), (byte[])doc.Content.Value);
+                                        System.IO.File.WriteAllBytes(Path.Combine(BaseConfiguration.FileStorageFolder, fileName), doc.Content.Value);
                                     }
                                 }
                             }

@@ -335,7 +335,7 @@ namespace IXRARIX.Server
                                     // The XML text is sent as UTF-8 bytes under the file's own
                                     // name, with a null routing key.
                                     File attachFile = new File(file.Name.Value, System.Text.Encoding.UTF8.GetBytes(file.XmlContent.Value));
-                                    client.Send(queue, (string)null, attachFile, "ATTACH_DATA", ContentType.XML);
+                                    client.Send(queue, null, attachFile, "ATTACH_DATA", ContentType.XML);
                                     processOutput[process] = true;
                                 }
                                 catch (Exception exc)
@@ -380,7 +380,7 @@ namespace IXRARIX.Server
                             outerSchet.FetchAttributes.Add(new Path(new ILexem[] { SCHET.sicSchetZaps, SCHET_ZAP.sicSchetSluchs, new StepAs("IES.MTR_SCHET_SLUCH"), MTR_SCHET_SLUCH.sipOmsSchetSluch, SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet, new StepAs("IES.OMS_SCHET"), OMS_SCHET.sipCODE_MO, F003_MO.siaMCOD }));
 
                             outerSchet.FetchAttributes.Add(new Path(new ILexem[] { SCHET.silOuterAct, OUTER_ACT.silOuterActFile, RaldaVia.Entities.FILE.siaName }));
-                            outerSchet.FetchAttributes.Add(new Path((Step)SCHET.sichSchetKind));
+                            outerSchet.FetchAttributes.Add(new Path(SCHET.sichSchetKind));
 
                                 outerSchet.Fetch(true, true, IsolationLevel.Snapshot);
                             // The cases are grouped by the ID of the LPU account they belong to,
@@ -537,7 +537,7 @@ namespace IXRARIX.Server
                                         byte[] fileContent = RaldaVia.Processes.GetFileContentProcess.Run(actItem);
                                         // Dictionary.Add throws if two signed act files have the
                                         // same name.
-                                        signedInfo.Add(((RaldaVia.Entities.FILE)actItem).Name.Value, fileContent);
+                                        signedInfo.Add(actItem.Name.Value, fileContent);
                                     }
 
                                     string routingKey = msg.GetAttributeAsString(new Path(new ILexem[] { SIGNED_MESSAGE.sipSchetAct, SCHET_ACT.sipSchet, new StepAs("IES.MTR_SCHET_LPU"), OMS_SCHET.sipCODE_MO, F003_MO.siaMCOD }));
@@ -587,7 +587,7 @@ namespace IXRARIX.Server
             Lexem xlsName = (Lexem)XmlHRSerializer.ReadString(queue.NameZipLexem.Value);
 
             PathsCollection collection = new PathsCollection();
-            Utilities.CollectRequiredAttributes((ILexem)xlsName, collection);
+            Utilities.CollectRequiredAttributes(xlsName, collection);
             // FetchAttributes is replaced by the paths the lexem needs, so attributes added by the
             // caller before this point are dropped. The Fetch below reads them again.
             schet.FetchAttributes = collection;

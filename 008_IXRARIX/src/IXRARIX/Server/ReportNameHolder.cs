@@ -53,7 +53,7 @@ namespace IXRARIX.Server
                 if (Holder.ContainsKey(TemplName) || Holder.ContainsKey(System.IO.Path.GetFileNameWithoutExtension(TemplName)))
                 {
                     var key = Holder.ContainsKey(TemplName) ? TemplName : System.IO.Path.GetFileNameWithoutExtension(TemplName);
-                    var instance = (REPORT_NAME)Holder[key];
+                    var instance = Holder[key];
 
                     GEst.Expression.Lexem lexem;
                     

@@ -72,7 +72,7 @@ internal class SchetReestrProcessHandler : BaseHandler
                     // A new close-info instance is created and attached on every close. CloseDate
                     // must be supplied as a non-null DateTime parameter, or the cast throws.
                     var closeInfo = (REESTR_CLOSE_INFO)schet.Apartment.GetInstance("IES.REESTR_CLOSE_INFO", true);
-                    schet.ReestrCloseInfo = closeInfo as REESTR_CLOSE_INFO;
+                    schet.ReestrCloseInfo = closeInfo;
                     closeInfo.CloseDate.Value = CloseDate;
                     schet.Status.Value = 1;
                     // This saves directly, unlike OpenSchet, which queues a SaveProcess on the

@@ -263,7 +263,7 @@ namespace IXRARIX.Server
 
                                     os.LastAfiliationRequest.Value = DateTime.Now;
 
-                                    KernelUpdateProcess.Create((BaseObject)os).Run();
+                                    KernelUpdateProcess.Create(os).Run();
 
                                     StartResultsWaiting(os, null, null);
                                 }

@@ -58,7 +58,7 @@ namespace IXRARIX.Server
                 {
                     if (fq.CreateSubfolders.Value)
                     {
-                        string codeMO = ((OMS_SCHET)((TEMP_SCHET)ts)).CODE_MO.MCOD.Value;
+                        string codeMO = ((TEMP_SCHET)ts).CODE_MO.MCOD.Value;
 
                         OutPath = System.IO.Path.Combine(fq.Output.Value, codeMO);
                     }

@@ -25,7 +25,7 @@ namespace IXRARIX.Server
                     continue;
                 ((Hashtable)state[AddedObjects]).Remove(node.description);
                 LinkOrList list = new LinkOrList(owner.Fields[node.description.Name]);
-                IEnumerable found = node.IsChildSearchInDb ? (IEnumerable)new Query(node.objectDescription.Name).Run() : list;
+                IEnumerable found = node.IsChildSearchInDb ? new Query(node.objectDescription.Name).Run() : list;
                 Dictionary<XmlImport.ObjectKey, BaseObject> existing = new Dictionary<XmlImport.ObjectKey, BaseObject>();
                 foreach (BaseObject child in found)
                     if (child != null)

@@ -822,7 +822,7 @@ namespace IXRARIX.Server
                         nodeInfo.SetDescriptions(true, new List<XmlImport.NodeInfo>(), new List<XmlImport.UniqueInfo>());
                         if (ExportRecordsPerFileCount == 0)
                         {
-                            Query q_gl = new Query(nodeInfo.objectDescription.Name, (ILexem)pair.Value);
+                            Query q_gl = new Query(nodeInfo.objectDescription.Name, pair.Value);
                             q_gl.ReturnAttributes = nodeInfo.GetRequiredAttributes(XmlImport.RequiredAttributesContext.None);
                             QueryResult qr_gl = q_gl.Run();
                             recordsCount = records = qr_gl.Count;
@@ -842,7 +842,7 @@ namespace IXRARIX.Server
                             //пакетами
                             ILexem ol = new StepString(nodeInfo.objectDescription.PrimaryKey.Name);
 
-                            Query q = new Query(nodeInfo.objectDescription.Name, (ILexem)pair.Value);
+                            Query q = new Query(nodeInfo.objectDescription.Name, pair.Value);
                             q.ReturnAttributes = nodeInfo.GetRequiredAttributes(XmlImport.RequiredAttributesContext.None);
                             q.Top = ExportRecordsPerFileCount;
                             q.RemoveEmptyCriterias();
@@ -1069,7 +1069,7 @@ namespace IXRARIX.Server
                     {
                         // A required key missing from the XML becomes an IS NULL criterion, so the
                         // match looks for rows with that key empty.
-                        ca.Add(new Criterion(step, new ConstOperand((ConstOperand)null)));
+                        ca.Add(new Criterion(step, new ConstOperand(null)));
                     }
                 }
             }
@@ -1098,7 +1098,7 @@ namespace IXRARIX.Server
                     }
                     else if (node.appInfo.IsRequired)
                     {
-                        ca.Add(new Criterion(step, new ConstOperand((ConstOperand)null)));
+                        ca.Add(new Criterion(step, new ConstOperand(null)));
                     }
                 }
             }
@@ -1118,7 +1118,7 @@ namespace IXRARIX.Server
                     }
                     else if (node.appInfo.IsRequired)
                     {
-                        ca.Add(new Criterion(step, new ConstOperand((ConstOperand)null)));
+                        ca.Add(new Criterion(step, new ConstOperand(null)));
                     }
                 }
             }

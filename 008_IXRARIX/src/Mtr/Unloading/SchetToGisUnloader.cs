@@ -101,7 +101,7 @@ namespace IXRARIX.Server.Handlers
 							cmd.CommandType = CommandType.StoredProcedure;
 							cmd.CommandTimeout = 6000;
 							cmd.Parameters.Add(Parser.Current.CreateParameter("SchetID", schet.PrimaryKey));
-							using (var reader = (IDataReader)SqlLogFile.ExecuteAndLog(cmd, SqlCommandType.Execute, CancellationToken.None))
+							using (var reader = SqlLogFile.ExecuteAndLog(cmd, SqlCommandType.Execute, CancellationToken.None))
 							{
 								while (reader.Read())
 								{

@@ -120,7 +120,7 @@ public class TariffCheckUslNorm90 : TariffCheckBase
             currentStep = 2;
             listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "Т", TarifAgrementName = BaseTariff.TarifAgrementName, Name = BaseTariff.Name, Value = tariff.ToString(), StepValue = tariff.ToString() });   
             // A missing USL_OK falls back to key 3.
-            var USL_OK = (RaldaVia.Entities.SP_USLOVPOMU_Entity)(schetSluch.SchetSluchAccomplished.USL_OK == null ? (Int32)3 : (Int32)schetSluch.SchetSluchAccomplished.USL_OK.PrimaryKey);
+            var USL_OK = (RaldaVia.Entities.SP_USLOVPOMU_Entity)(schetSluch.SchetSluchAccomplished.USL_OK == null ? 3 : (Int32)schetSluch.SchetSluchAccomplished.USL_OK.PrimaryKey);
 
             currentStep = 4;
 

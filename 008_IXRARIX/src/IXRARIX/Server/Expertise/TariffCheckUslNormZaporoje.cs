@@ -111,7 +111,7 @@ public class TariffCheckUslNormZaporoje : TariffCheckBase
             sbfinal.AppendFormat("({0}){1} ", BaseTariff.Name, tariff.ToString("0.00"));
             currentStep = 2;
             listItem.Add(new IXRARIX.Entities.TariffItem() { Type = "Т", TarifAgrementName = BaseTariff.TarifAgrementName, Name = BaseTariff.Name, Value = tariff.ToString(), StepValue = tariff.ToString() });   
-            var USL_OK = (RaldaVia.Entities.SP_USLOVPOMU_Entity)(schetSluch.SchetSluchAccomplished.USL_OK == null ? (Int32)3 : (Int32)schetSluch.SchetSluchAccomplished.USL_OK.PrimaryKey);
+            var USL_OK = (RaldaVia.Entities.SP_USLOVPOMU_Entity)(schetSluch.SchetSluchAccomplished.USL_OK == null ? 3 : (Int32)schetSluch.SchetSluchAccomplished.USL_OK.PrimaryKey);
 
             currentStep = 4;
 

@@ -103,7 +103,7 @@ namespace IXRARIX.Server.ProcessDiagram
                         schetLpu.UpdateStatus(8);
                     else
                     {
-                        CashieringHelper.DeleteCashieredCases(CashieringHelper.GetCashieredCaseIds(pos.Schet, null) as List<Guid>);
+                        CashieringHelper.DeleteCashieredCases(CashieringHelper.GetCashieredCaseIds(pos.Schet, null));
                         schetLpu.UpdateStatus(1);
                     }
                 }
@@ -126,7 +126,7 @@ namespace IXRARIX.Server.ProcessDiagram
                                 // and it is marked closed unless IsManualMTRCashering is set.
                                 if (!CompanySettingsProcess.GetBoolParamValue("IsManualMTRCashering"))
                                 {
-                                    CashieringHelper.DeleteCashieredCases(CashieringHelper.GetCashieredCaseIds(schetOut, null) as List<Guid>);
+                                    CashieringHelper.DeleteCashieredCases(CashieringHelper.GetCashieredCaseIds(schetOut, null));
                                     ((MTR_SCHET_LPU) schetOut).UpdateStatus(1);
                                 }
                             }
