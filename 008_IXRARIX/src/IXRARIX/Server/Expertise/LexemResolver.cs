@@ -29,9 +29,9 @@ namespace IXRARIX.Server.Expertise
 			this.entityName = entityName;
 		}
 
-		/// <summary>Применяется ли критерий сейчас (срок действия).</summary>
 		protected Lexem Condition => condition;
 
+		/// <summary>Применяется ли критерий сейчас (срок действия).</summary>
 		protected abstract bool IsActive { get; }
 
 		/// <summary>Описание сработавшего критерия.</summary>

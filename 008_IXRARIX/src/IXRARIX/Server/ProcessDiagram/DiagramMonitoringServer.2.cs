@@ -23,9 +23,9 @@ namespace IXRARIX.Server.ProcessDiagram
             port = 10433;
             apps = new Dictionary<string, ClientInfo>();
             activeClients = new List<ClientInfo>();
-            // Only the first settings entry is read; an empty settings list throws here.
+            // The port is the company parameter MONITORING_PORT; without that parameter this throws.
             var ss = CompanySettingsHolder.CurrentHolder.TryGetParamValue("MONITORING_PORT");
-            // An empty or missing MONITORING_PORT falls back to the default port; a non-numeric
+            // An empty MONITORING_PORT falls back to the default port; a non-numeric
             // value makes int.Parse throw here, before the listener exists.
             server = new TcpListener(ip, ss.IsNullOrEmpty()?port:int.Parse(ss));
             currentMonitor = this;
