@@ -37,8 +37,7 @@ namespace GEst.Authentication
         public static void Exit()
         {
             User = null;
-            object company;
-            VariableExpression.Values.TryRemove("CURRENT_INSURANCE", out company);
+            VariableExpression.Values.TryRemove("CURRENT_INSURANCE", out _);
         }
     }
 }

@@ -117,8 +117,7 @@ namespace GEst.Common
 
 		public bool ContainsKey(TKey key)
 		{
-			TValue value;
-			return TryGetValue(key, out value);
+			return TryGetValue(key, out _);
 		}
 
 		public List<TValue> GetValues()

@@ -17,8 +17,7 @@ namespace RaldaVia.Server
 
         public void Unregister(SafeLoopThread thread)
         {
-            SafeLoopThread removed;
-            Threads.TryRemove(thread.ThreadName, out removed);
+            Threads.TryRemove(thread.ThreadName, out _);
         }
     }
 }
