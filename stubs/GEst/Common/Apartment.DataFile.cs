@@ -81,7 +81,7 @@ namespace GEst.Common
 						field.IsModified = false;
 					}
 					else
-						field.LoadValue((ad as IValueAttributeDescription)?.Type == typeof(byte[]) ? Convert.FromBase64String(value.Value) : (object)value.Value);
+						field.LoadValue((ad as IValueAttributeDescription)?.Type == typeof(byte[]) ? Convert.FromBase64String(value.Value) : value.Value);
 				}
 		}
 

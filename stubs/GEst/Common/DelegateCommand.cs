@@ -31,7 +31,7 @@ namespace GEst.Common
     public partial class DelegateCommand : DelegateCommand<object>
     {
         public DelegateCommand(Action execute, Func<bool> canExecute = null)
-            : base(o => execute(), canExecute == null ? (Func<object, bool>)null : o => canExecute())
+            : base(o => execute(), canExecute == null ? null : o => canExecute())
         {
         }
     }

@@ -13,7 +13,7 @@ namespace GEst.Expression
 	{
 		public static ILexem ParseXml(string xml)
 		{
-			return (ILexem)XmlHRSerializer.ReadString(xml);
+			return XmlHRSerializer.ReadString(xml);
 		}
 
 		/// <summary>A path written as attribute names joined by dots.</summary>

@@ -24,7 +24,7 @@ namespace GEst.Expression
 		public override object Evaluate(object mainObj, System.Collections.Hashtable parameters)
 		{
 			object left = Left.Evaluate(mainObj, parameters).AsValue(), right = Right.Evaluate(mainObj, parameters).AsValue();
-			return left == null || right == null ? null : (object)(Convert.ToDecimal(left) + Convert.ToDecimal(right));
+			return left == null || right == null ? null : Convert.ToDecimal(left) + Convert.ToDecimal(right);
 		}
 	}
 }

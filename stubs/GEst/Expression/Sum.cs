@@ -14,7 +14,7 @@ namespace GEst.Expression
 		internal override object Compute(IEnumerable<object> values)
 		{
 			var numbers = values.Where(v => v != null).ToList();
-			return numbers.Count == 0 ? (object)null : numbers.Sum(v => Convert.ToDecimal(v));
+			return numbers.Count == 0 ? null : numbers.Sum(v => Convert.ToDecimal(v));
 		}
 	}
 }

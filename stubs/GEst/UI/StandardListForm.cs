@@ -84,7 +84,7 @@ namespace GEst.UI
                 return;
             }
             OpenForm(created);
-            ListViewItem item = list.Items.Cast<ListViewItem>().FirstOrDefault(i => ((GEst.Common.BaseObject)i.Tag).EqualsTo((GEst.Common.BaseObject)created));
+            ListViewItem item = list.Items.Cast<ListViewItem>().FirstOrDefault(i => ((GEst.Common.BaseObject)i.Tag).EqualsTo(created));
             if (item != null && Parameters.AutoSelectNewObject)
             {
                 item.Selected = true;

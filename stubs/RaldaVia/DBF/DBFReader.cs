@@ -86,18 +86,18 @@ namespace RaldaVia.DBF
 					return text;
 				case NativeDbType.Numeric:
 				case NativeDbType.Float:
-					return text.Length == 0 ? null : (object)decimal.Parse(text, CultureInfo.InvariantCulture);
+					return text.Length == 0 ? null : decimal.Parse(text, CultureInfo.InvariantCulture);
 				case NativeDbType.Date:
-					return text.Length == 0 ? null : (object)DateTime.ParseExact(text, "yyyyMMdd", CultureInfo.InvariantCulture);
+					return text.Length == 0 ? null : DateTime.ParseExact(text, "yyyyMMdd", CultureInfo.InvariantCulture);
 				case NativeDbType.Logical:
-					return "TtYy".Contains(text) && text.Length == 1 ? true : "FfNn".Contains(text) && text.Length == 1 ? (object)false : null;
+					return "TtYy".Contains(text) && text.Length == 1 ? true : "FfNn".Contains(text) && text.Length == 1 ? false : null;
 				case NativeDbType.Integer:
 					return BitConverter.ToInt32(record, offset);
 				case NativeDbType.Double:
 					return BitConverter.ToDouble(record, offset);
 				case NativeDbType.Datetime:
 					int day = BitConverter.ToInt32(record, offset);
-					return day == 0 ? null : (object)new DateTime(1, 1, 1).AddDays(day - 1721426).AddMilliseconds(BitConverter.ToInt32(record, offset + 4));
+					return day == 0 ? null : new DateTime(1, 1, 1).AddDays(day - 1721426).AddMilliseconds(BitConverter.ToInt32(record, offset + 4));
 				default:
 					return record.Skip(offset).Take(field.FieldLength).ToArray();
 			}

@@ -105,7 +105,7 @@ namespace GEst.Common.Fields
 			if (v == null || type == null || type.IsInstanceOfType(v))
 				return v;
 			if (type == typeof(Guid))
-				return v is string ? Guid.Parse((string)v) : (object)new Guid((byte[])v);
+				return v is string ? Guid.Parse((string)v) : new Guid((byte[])v);
 			if (type == typeof(string))
 				return System.Convert.ToString(v, CultureInfo.InvariantCulture);
 			if (type == typeof(DateTime) && v is string)

@@ -47,7 +47,7 @@ namespace GEst.Common.XmlImport
                         {
                             var field = typeof(AppInfo).GetField(a.LocalName);
                             if (field != null)
-                                field.SetValue(info, field.FieldType == typeof(bool) ? (object)XmlConvert.ToBoolean(a.Value) : a.Value);
+                                field.SetValue(info, field.FieldType == typeof(bool) ? XmlConvert.ToBoolean(a.Value) : a.Value);
                         }
                     }
             return info;
@@ -62,7 +62,7 @@ namespace GEst.Common.XmlImport
 
         public ObjectKey(params object[] values)
         {
-            this.values = values.Select(v => v is BaseObject bo ? (object)(bo.Description.Name + ":" + bo.PrimaryKey) : v).ToArray();
+            this.values = values.Select(v => v is BaseObject bo ? bo.Description.Name + ":" + bo.PrimaryKey : v).ToArray();
         }
 
         public bool IsEmpty { get { return values.All(v => v == null || v as string == ""); } }
