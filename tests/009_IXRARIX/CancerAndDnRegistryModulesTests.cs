@@ -17,7 +17,7 @@ namespace Tests.IesClient
     /// IES schema starter registers them, then run through their own menus and processes.
     /// </summary>
     [Collection("client UI")]
-    public class ModulesTests_d : IDisposable
+    public class CancerAndDnRegistryModulesTests : IDisposable
     {
         class IesModules : SchemaStarter
         {
@@ -39,7 +39,7 @@ namespace Tests.IesClient
 
         readonly ClientStarter starter = new ClientStarter(true);
 
-        public ModulesTests_d()
+        public CancerAndDnRegistryModulesTests()
         {
             MainForm.CreateMain();
             starter.AddClientModule(new IesModules(starter));

@@ -19,9 +19,9 @@ namespace Tests.IesServer
 	/// Expertise rules of IES.Server run by the server's process dispatch on objects kept in its store.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class ExpertiseTests_f
+	public class ExpertiseRulesTests
 	{
-		static ExpertiseTests_f()
+		static ExpertiseRulesTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

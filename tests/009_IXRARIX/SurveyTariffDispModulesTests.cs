@@ -19,7 +19,7 @@ namespace Tests.IesClient
     /// IES schema starter registers them, then run through their own menus and processes.
     /// </summary>
     [Collection("client UI")]
-    public class ModulesTests_i : IDisposable
+    public class SurveyTariffDispModulesTests : IDisposable
     {
         static readonly string[] Names = { "SurveyClientModule", "TarifAgreementClientModule", "DispDirectClientModule", "ListsClientModule", "VCRSClientModule" };
 
@@ -62,7 +62,7 @@ namespace Tests.IesClient
 
         readonly List<BaseObject> stored = new List<BaseObject>();
 
-        public ModulesTests_i()
+        public SurveyTariffDispModulesTests()
         {
             StoreDispensaryRecords();
             MainForm.CreateMain();

@@ -13,11 +13,11 @@ namespace Tests.IesServer
 	/// The IES server's own rules of Server/ (helper g): the holiday calendar.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class ServerTests_g
+	public class HolidayCalendarTests
 	{
 		private static readonly System.Reflection.Assembly Server = typeof(IXRARIX.Server.Holders.DataAccessEntryHolder).Assembly;
 
-		static ServerTests_g()
+		static HolidayCalendarTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

@@ -5,9 +5,9 @@ using Xunit;
 
 namespace Tests.IesEntities
 {
-	public class EntitiesTests_b
+	public class EntityValidationAndCopyTests
 	{
-		static EntitiesTests_b()
+		static EntityValidationAndCopyTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

@@ -15,9 +15,9 @@ namespace Tests.IesServer
 	/// starter adds it, over the in-memory store.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class DiagramTests_e
+	public class DiagramProcessNotifyTests
 	{
-		static DiagramTests_e()
+		static DiagramProcessNotifyTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

@@ -20,9 +20,9 @@ namespace Tests.IesServer
 	/// packets of the queues.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class ServerTests_a
+	public class ServerRulesTests
 	{
-		static ServerTests_a()
+		static ServerRulesTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

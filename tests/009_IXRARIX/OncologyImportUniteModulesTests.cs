@@ -18,7 +18,7 @@ namespace Tests.IesClient
     /// the IES schema starter registers it, then run through its own commands and processes.
     /// </summary>
     [Collection("client UI")]
-    public class ModulesTests_c : IDisposable
+    public class OncologyImportUniteModulesTests : IDisposable
     {
         /// <summary>Registers the IES entities and the named modules as SchemaClientStarter does.</summary>
         class ModulesStarter : ClientSchemaStarter
@@ -46,7 +46,7 @@ namespace Tests.IesClient
 
         readonly ClientStarter starter = new ClientStarter(true);
 
-        public ModulesTests_c()
+        public OncologyImportUniteModulesTests()
         {
             starter.AddClientModule(new ModulesStarter(starter, new[] { typeof(OncologyClientModule), typeof(TFomsImportClientModule), typeof(OncologyClientModule).Assembly.GetType("IXRARIX.Client.UniteObjectsClientModule") }));
             starter.Start();

@@ -13,7 +13,7 @@ namespace Tests.IesServer
 	/// The process diagram: a scheme of 007's model read through the server's BusinessDiagramConverter,
 	/// and the reconnecting loop threads (SafeLoopThreadWithUpdate).
 	/// </summary>
-	public class ProcessDiagramTests_h
+	public class ProcessDiagramTests
 	{
 		private class Monitor : SafeLoopThreadWithUpdate
 		{

@@ -24,9 +24,9 @@ namespace Tests.IesServer
 	/// ComponentsDiagram and the components that wait on it, added under the starter's keys over the in-memory store.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class DiagramComponentsTests_d
+	public class DiagramComponentsTests
 	{
-		static DiagramComponentsTests_d()
+		static DiagramComponentsTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

@@ -16,9 +16,9 @@ namespace Tests.IesServer
 	/// the starter's keys and reached through the server's process dispatch.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class JoinedComponentsTests_j
+	public class JoinedRechecksAndResendsTests
 	{
-		static JoinedComponentsTests_j()
+		static JoinedRechecksAndResendsTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

@@ -26,7 +26,7 @@ namespace Tests.IesServer
 	/// first asked without parameters, then with the user's answers.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class PlanFactTests_i
+	public class ExportServiceHandlersTests
 	{
 		/// <summary>The database's answer to a stored procedure: its rows, and the parameters it was called with.</summary>
 		private class ProcedureRows : BaseHandler

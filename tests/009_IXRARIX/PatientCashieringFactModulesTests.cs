@@ -20,7 +20,7 @@ namespace Tests.IesClient
     /// menus and their objects' commands.
     /// </summary>
     [Collection("client UI")]
-    public class ModulesTests_t009 : IDisposable
+    public class PatientCashieringFactModulesTests : IDisposable
     {
         class ModulesStarter : ClientSchemaStarter
         {
@@ -66,7 +66,7 @@ namespace Tests.IesClient
         readonly FACT_CALC_SETTING closedSetting = (FACT_CALC_SETTING)BaseObject.GetInstance(FACT_CALC_SETTING._Entity, false);
         readonly MEDICAL_EXPERTISE_FOLDER[] folders = { MEDICAL_EXPERTISE_FOLDER.GetInstance(false), MEDICAL_EXPERTISE_FOLDER.GetInstance(false) };
 
-        public ModulesTests_t009()
+        public PatientCashieringFactModulesTests()
         {
             closedSetting.FactCalcSettingID.Value = Guid.NewGuid();
             closedSetting.IsClosed.Value = true;

@@ -16,9 +16,9 @@ namespace Tests.IesServer
 	/// diagram's monitoring server (DiagramMonitoringHolder) on the port the company settings give.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class ComponentsDiagramTests_h2
+	public class DiagramStatusTests
 	{
-		static ComponentsDiagramTests_h2()
+		static DiagramStatusTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

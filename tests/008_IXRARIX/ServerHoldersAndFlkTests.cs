@@ -20,9 +20,9 @@ namespace Tests.IesServer
 	/// The holders of Server/ (J..Z), filled from the server's store and reached by its process dispatch, and its FLK errors.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class ServerHoldersTests_b
+	public class ServerHoldersAndFlkTests
 	{
-		static ServerHoldersTests_b()
+		static ServerHoldersAndFlkTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

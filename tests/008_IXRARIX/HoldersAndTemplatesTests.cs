@@ -18,11 +18,11 @@ namespace Tests.IesServer
 	/// The IES server's holders answering after the saves they hear of, its lexem templates and its plan cut keys.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class ServerHoldersTests_d
+	public class HoldersAndTemplatesTests
 	{
 		private static readonly System.Reflection.Assembly Server = typeof(IXRARIX.Server.Holders.DataAccessEntryHolder).Assembly;
 
-		static ServerHoldersTests_d()
+		static HoldersAndTemplatesTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 			Starter.CurrentStarter.RegisterObjectType(ENTITIES._Entity, typeof(ENTITIES));

@@ -23,9 +23,9 @@ namespace Tests.IesServer
 	/// The handlers of Server/Handlers run by the server's process dispatch on objects kept in its store.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class ServerHandlersTests_c
+	public class ServerHandlersTests
 	{
-		static ServerHandlersTests_c()
+		static ServerHandlersTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

@@ -20,9 +20,9 @@ namespace Tests.IesServer
 	/// through the handlers the starter registers, over the in-memory store.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class FrzlTests_e
+	public class FrzlTests
 	{
-		static FrzlTests_e()
+		static FrzlTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

@@ -21,7 +21,7 @@ namespace Tests.IesClient
     /// objects' commands and the processes they take part in.
     /// </summary>
     [Collection("client UI")]
-    public class ModulesTests_h : IDisposable
+    public class ComplaintsAndCallsModulesTests : IDisposable
     {
         class ModulesStarter : ClientSchemaStarter
         {
@@ -63,7 +63,7 @@ namespace Tests.IesClient
         readonly ClientStarter starter = new ClientStarter(true);
         readonly List<BaseObject> stored = new List<BaseObject>();
 
-        public ModulesTests_h()
+        public ComplaintsAndCallsModulesTests()
         {
             MainForm.CreateMain();
             starter.AddClientModule(new ModulesStarter(starter));

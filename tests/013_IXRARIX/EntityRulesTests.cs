@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Tests.IesEntities
 {
-	public class IesEntitiesTestsE013
+	public class EntityRulesTests
 	{
-		static IesEntitiesTestsE013()
+		static EntityRulesTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

@@ -17,9 +17,9 @@ namespace Tests.IesServer
 	/// Components SchemaServerStarter registers that no other file held: reached by the server's process dispatch.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class StarterComponentsTests_e
+	public class StarterComponentsTests
 	{
-		static StarterComponentsTests_e()
+		static StarterComponentsTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}

@@ -20,9 +20,9 @@ namespace Tests.IesServer
 	/// starter's key.
 	/// </summary>
 	[Collection("IXRARIX server")]
-	public class JoinedComponentsTests_i
+	public class JoinedPaymentsAndUnloadsTests
 	{
-		static JoinedComponentsTests_i()
+		static JoinedPaymentsAndUnloadsTests()
 		{
 			SchemaEntities.RegisterObjectTypes(new Starter());
 		}
