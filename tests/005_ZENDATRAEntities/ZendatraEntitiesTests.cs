@@ -26,7 +26,7 @@ namespace Tests.ZendatraEntities
 			Assert.InRange(ls.CreateData.Value, before, DateTime.Now);
 			Assert.NotEqual(Guid.Empty, ls.LoadSettingsID.Value);
 			Assert.True(ls.Name.IsNull);
-			Assert.Same(ls, LOAD_SETTINGS.GetInstance((object)ls.LoadSettingsID.Value, apartment));
+			Assert.Same(ls, LOAD_SETTINGS.GetInstance(ls.LoadSettingsID.Value, apartment));
 		}
 
 		[Fact]
@@ -38,10 +38,10 @@ namespace Tests.ZendatraEntities
 			queue.State.Value = INTEGRATION_QUEUE._State._1;
 			Guid key = queue.IntegrationQueueID.Value;
 
-			Assert.True(INTEGRATION_QUEUE.GetInstance((object)key, new Apartment()).Name.IsNull);
+			Assert.True(INTEGRATION_QUEUE.GetInstance(key, new Apartment()).Name.IsNull);
 			apartment.Commit();
 
-			INTEGRATION_QUEUE found = INTEGRATION_QUEUE.GetInstance((object)key.ToString(), new Apartment());
+			INTEGRATION_QUEUE found = INTEGRATION_QUEUE.GetInstance(key.ToString(), new Apartment());
 			Assert.False(found.IsNew);
 			Assert.Equal("Входящие", found.Name.Value);
 			Assert.Equal(INTEGRATION_QUEUE._State._1, found.State.Value);

@@ -74,7 +74,7 @@ namespace Tests.BusinessDiagram
         [InlineData("xml", "1.2")]
         public void SchemeRoundTrips(string format, string version)
         {
-            IModelSerializer serializer = format == "json" ? new JsonModelSerializer() : (IModelSerializer)new XmlModelSerializer();
+            IModelSerializer serializer = format == "json" ? new JsonModelSerializer() : new XmlModelSerializer();
             var scheme = Scheme(version);
             var bytes = MessageTools.Pack(scheme, serializer);
             var back = MessageTools.Unpack<BaseDiagramScheme<BaseProcessItem, BaseProcessItemPath<string>, string>>(bytes, serializer);

@@ -100,7 +100,7 @@ namespace Tests.IesServer
 		private static void StoreAgreement()
 		{
 			var store = new Apartment();
-			var entity = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).RootDescription.Index, store);
+			var entity = ENTITIES.GetInstance(BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).RootDescription.Index, store);
 			var section = (TARIFF_SECTION)store.GetInstance(TARIFF_SECTION._Entity, true);
 			var agreement = (TARIFF_AGREEMENT)store.GetInstance(TARIFF_AGREEMENT._Entity, true);
 			agreement.Name.Value = "Тарифное соглашение 2026";
@@ -188,7 +188,7 @@ namespace Tests.IesServer
 			group.TariffAgreement = agreement;
 			group.Name.Value = "Base";
 			group.Priority.Value = 1;
-			group.Entities = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, store);
+			group.Entities = ENTITIES.GetInstance(BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, store);
 			group.CalcLexem.Value = new MathOperator { Sign = "*", Operand1 = new Path(SCHET_SLUCH.siaSUMV), Operand2 = new VariableLexem("KOEF") }.Xml;
 			group.ConditionLexem.Value = new Criterion(new Path(SCHET_SLUCH.siaKD), new ConstOperand(0), CriterionOperator.More).Xml;
 			group.TariffParameters.Value = new LexemList(new UserQueryOperand(DataType.Xml) { Name = "KOEF", Value = new Path(SCHET_SLUCH.siaKD) }).Xml;
@@ -196,7 +196,7 @@ namespace Tests.IesServer
 			var criteria = (CRITERIA_GROUP)store.GetInstance(CRITERIA_GROUP._Entity, true);
 			criteria.IsActive.Value = true;
 			criteria.ExpertiseType.Value = (int)IXRARIX.Server.Expertise.ExpertiseType.Material;
-			criteria.Entities = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription("IES.SCHET").Index, store);
+			criteria.Entities = ENTITIES.GetInstance(BaseObject.GetObjectDescription("IES.SCHET").Index, store);
 			var item = (CRITERIA_ITEM_TARIFF)store.GetInstance(CRITERIA_ITEM_TARIFF._Entity, true);
 			item.CriteriaGroup = criteria;
 			item.TariffAgreement = agreement;

@@ -128,7 +128,7 @@ namespace Tests.IesServer
 			StartServer(typeof(UnloadSmoActsRBHandler));
 			var export = new Process("UnloadSMOActsRB");
 			export.SetParameterValue("UQO_PARAM", Answers(
-				"Дата закрытия с", dateFrom == null ? (object)null : DateTime.Parse(dateFrom),
+				"Дата закрытия с", dateFrom == null ? null : DateTime.Parse(dateFrom),
 				"Дата закрытия по", new DateTime(2024, 2, 1),
 				"Выгрузить МЭК", false));
 

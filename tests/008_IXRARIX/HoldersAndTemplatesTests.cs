@@ -40,12 +40,12 @@ namespace Tests.IesServer
 			Process.Runner = new ApplicationServer(new string[0]);
 			holder.Load();
 			int index = BaseObject.GetObjectDescription(REGRESSION_ACTION._Entity).Index;
-			var entity = ENTITIES.GetInstance((object)index, new Apartment());
+			var entity = ENTITIES.GetInstance(index, new Apartment());
 			KernelInsertProcess.Create(entity).Run();
 
 			DATA_ACCESS Rule(string name)
 			{
-				var rule = DATA_ACCESS.GetInstance((object)Guid.NewGuid(), new Apartment());
+				var rule = DATA_ACCESS.GetInstance(Guid.NewGuid(), new Apartment());
 				rule.Name.Value = name;
 				rule.Entities = entity;
 				return rule;
@@ -84,7 +84,7 @@ namespace Tests.IesServer
 		private static object RestKey(int level, params (Path, int, object)[] keys)
 		{
 			var type = Server.GetType("IXRARIX.Server.Handlers.PlanCut.RestKey", true);
-			return Activator.CreateInstance(type, level, (IEnumerable<(Path path, int level, object value)>)keys);
+			return Activator.CreateInstance(type, level, keys);
 		}
 
 		[Fact]
@@ -119,7 +119,7 @@ namespace Tests.IesServer
 			error426.Code.Value = "426";
 			error426.DateAdd.Value = new DateTime(2020, 1, 1);
 			// a new expertise takes its number from a stored procedure: this one is made with its key
-			var expertise = MEDICAL_EXPERTISE.GetInstance((object)Guid.NewGuid(), store);
+			var expertise = MEDICAL_EXPERTISE.GetInstance(Guid.NewGuid(), store);
 			expertise.IsReexpertise.Value = true;
 			var accomplished = SCHET_SLUCH_ACCOMPLISHED.GetInstance(true, store);
 			var sluch = SCHET_SLUCH.GetInstance(true, store);
@@ -243,7 +243,7 @@ namespace Tests.IesServer
 				record.ParentTriggerPaths.Value = triggers;
 				record.DependentPaths.Value = dependent;
 				var setting = Activator.CreateInstance(settingType, record, settings);
-				settings.GetType().GetMethod("TryAdd").Invoke(settings, new[] { (object)record.PostponedDeleteEntityID.Value, setting });
+				settings.GetType().GetMethod("TryAdd").Invoke(settings, new[] { record.PostponedDeleteEntityID.Value, setting });
 				return setting;
 			}
 			string[] ParentPaths(object setting, string owner) =>
@@ -269,7 +269,7 @@ namespace Tests.IesServer
 			var store = new Apartment();
 			ENTITIES Entity(string name)
 			{
-				var entity = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(name).Index, store);
+				var entity = ENTITIES.GetInstance(BaseObject.GetObjectDescription(name).Index, store);
 				entity.EntName.Value = name;
 				return entity;
 			}

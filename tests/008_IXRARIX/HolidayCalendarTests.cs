@@ -37,11 +37,11 @@ namespace Tests.IesServer
 			var monday = DateTime.Today.AddDays(-30);
 			while (monday.DayOfWeek != DayOfWeek.Monday)
 				monday = monday.AddDays(1);
-			var common = HOLIDAY.GetInstance((object)Guid.NewGuid(), new Apartment());
+			var common = HOLIDAY.GetInstance(Guid.NewGuid(), new Apartment());
 			common.HolidayDate.Value = monday;
 			common.Type.Value = 0;
 			Insert(common);
-			var moved = HOLIDAY.GetInstance((object)Guid.NewGuid(), new Apartment());
+			var moved = HOLIDAY.GetInstance(Guid.NewGuid(), new Apartment());
 			moved.HolidayDate.Value = monday.AddDays(1);
 			moved.TransferDate.Value = monday.AddDays(5); // Saturday worked instead
 			moved.Type.Value = 0;

@@ -202,7 +202,7 @@ namespace Tests.IesServer
 					item.DSTOP.Value = new DateTime(2024, 5, 20);
 					item.Reason = (STOP_LIST_ERROR)apartment.GetInstance("IES.STOP_LIST_ERROR", true);
 					item.Reason.Number.Value = number;
-					item.InsuredPolicy = (INSURED_POLICY)apartment.GetInstance(INSURED_POLICY._Entity, (object)Guid.NewGuid());
+					item.InsuredPolicy = (INSURED_POLICY)apartment.GetInstance(INSURED_POLICY._Entity, Guid.NewGuid());
 					if (closed != null)
 						item.InsuredPolicy.DateStop.Value = closed.Value;
 					return item;

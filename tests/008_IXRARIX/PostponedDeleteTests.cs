@@ -72,11 +72,11 @@ namespace Tests.IesServer
 			Process.Runner = new ApplicationServer(new string[0]);
 			Starter.CurrentStarter.RegisterObjectType(ENTITIES._Entity, typeof(ENTITIES));
 			Starter.CurrentStarter.RegisterObjectType(DATA_ACCESS._Entity, typeof(DATA_ACCESS));
-			var entity = ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, new Apartment());
+			var entity = ENTITIES.GetInstance(BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, new Apartment());
 			KernelInsertProcess.Create(entity).Run();
 			DATA_ACCESS Rule(string name)
 			{
-				var rule = DATA_ACCESS.GetInstance((object)Guid.NewGuid(), new Apartment());
+				var rule = DATA_ACCESS.GetInstance(Guid.NewGuid(), new Apartment());
 				rule.Name.Value = name;
 				rule.Entities = entity;
 				KernelInsertProcess.Create(rule).Run();

@@ -65,7 +65,7 @@ namespace Tests.IesServer
 		{
 			StartServer("RegressionActionDeleteNotifyHandler");
 			// A new action takes its number from a stored procedure: this one is made with its key.
-			var action = Insert(REGRESSION_ACTION.GetInstance((object)Guid.NewGuid(), new Apartment()));
+			var action = Insert(REGRESSION_ACTION.GetInstance(Guid.NewGuid(), new Apartment()));
 			var victim = RA_VICTIM.GetInstance(true, new Apartment());
 			victim.RegressionAction = action;
 			Insert(victim);

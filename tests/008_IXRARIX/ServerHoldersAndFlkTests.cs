@@ -207,7 +207,7 @@ namespace Tests.IesServer
 			var smo = F002_SMO.GetInstance(true, new Apartment());
 			smo.SMOCOD.Value = "42001";
 			// A new policy takes its period from the temporary-policy holder: this one is made with its key.
-			var policy = (INSURED_POLICY)new Apartment().GetInstance(INSURED_POLICY._Entity, (object)Guid.NewGuid());
+			var policy = (INSURED_POLICY)new Apartment().GetInstance(INSURED_POLICY._Entity, Guid.NewGuid());
 			policy.SMO = smo;
 			Stored(policy);
 			var lost = R001_CHANGE_REASON.GetInstance(true, new Apartment());
@@ -228,7 +228,7 @@ namespace Tests.IesServer
 
 			ProcessManager.Run(new RaldaVia.Common.Process("PolicyTaskProcess", new[] { first.PolicyTaskID.Value, second.PolicyTaskID.Value, skipped.PolicyTaskID.Value }));
 
-			Func<POLICY_TASK, POLICY_TASK> read = t => POLICY_TASK.GetInstance((object)t.PolicyTaskID.Value, new Apartment());
+			Func<POLICY_TASK, POLICY_TASK> read = t => POLICY_TASK.GetInstance(t.PolicyTaskID.Value, new Apartment());
 			var stopList = read(first).StopList;
 			Assert.Equal("S420010" + DateTime.Now.ToString("MMyy") + "0001", stopList.FILENAME.Value);
 			Assert.Equal(stopList.PrimaryKey, read(second).StopList.PrimaryKey);

@@ -122,10 +122,10 @@ namespace Tests.IesServer
 			starter.StartSchemas();
 			Process.Runner = new ApplicationServer(new string[0]);
 			// A new card takes its defaults from the signed-in branch: these are made with their keys.
-			var card = CONTROL_REGISTRATION_CARD.GetInstance((object)Guid.NewGuid(), new Apartment());
+			var card = CONTROL_REGISTRATION_CARD.GetInstance(Guid.NewGuid(), new Apartment());
 			card.Number.Value = "123";
 			KernelInsertProcess.Create(card).Run();
-			var other = CONTROL_REGISTRATION_CARD.GetInstance((object)Guid.NewGuid(), new Apartment());
+			var other = CONTROL_REGISTRATION_CARD.GetInstance(Guid.NewGuid(), new Apartment());
 			other.Number.Value = "7";
 			KernelInsertProcess.Create(other).Run();
 

@@ -87,7 +87,7 @@ namespace Tests.IesServer
 			var call = Assert.Single(procedure.Seen);
 			Assert.Equal("sp_SchetRecalc", call.GetParameterValue("ParamSPName"));
 			var parameters = (IDictionary)call.GetParameterValue("Parameters");
-			Assert.Equal((object)schetId, parameters["SchetID"]);
+			Assert.Equal(schetId, parameters["SchetID"]);
 			Assert.Equal("SchetRecalcOut", parameters["ProcessName"]);
 		}
 	}

@@ -58,7 +58,7 @@ namespace Tests.IesClient
             public override void Prepare(Process process, ProcessOutput processOutput)
             {
                 Sent.Add(process);
-                processOutput[process] = process.Name == IXRARIX.Processes.SchetActXmlProcesss.Name ? (object)Acts : Unloaded;
+                processOutput[process] = process.Name == IXRARIX.Processes.SchetActXmlProcesss.Name ? Acts : Unloaded;
                 process.SendOnServer = false;
             }
         }

@@ -53,7 +53,7 @@ namespace Tests.IesClient
             public override void Prepare(Process process, ProcessOutput processOutput)
             {
                 Sent.Add(process);
-                processOutput[process] = process.Name == "UnloadPaymentOrderName" ? (object)new Dictionary<string, byte[]> { { "PP.xml", new byte[] { 1 } } } : ((QueryResult)process.Object).Count;
+                processOutput[process] = process.Name == "UnloadPaymentOrderName" ? new Dictionary<string, byte[]> { { "PP.xml", new byte[] { 1 } } } : ((QueryResult)process.Object).Count;
                 process.SendOnServer = false;
             }
         }

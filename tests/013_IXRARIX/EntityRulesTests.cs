@@ -245,7 +245,7 @@ namespace Tests.IesEntities
 			TARIFF_VALUE_GROUP function = TARIFF_VALUE_GROUP.GetInstance(true, apartment);
 			function.TariffAgreement = agreement;
 			function.Priority.Value = 1;
-			function.Entities = RaldaVia.Entities.ENTITIES.GetInstance((object)BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, apartment);
+			function.Entities = RaldaVia.Entities.ENTITIES.GetInstance(BaseObject.GetObjectDescription(SCHET_SLUCH._Entity).Index, apartment);
 			function.CalcLexem.Value = new GEst.Expression.VariableLexem("KOEF").Xml;
 
 			Assert.StartsWith("Не удалось инициализировать перменную KOEF",
