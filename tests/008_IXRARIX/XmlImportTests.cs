@@ -124,7 +124,7 @@ namespace Tests.IesServer
 		public void ErrorsComeBackWithTheirNodesAndNothingIsSaved()
 		{
 			Start();
-			Import("<root><FILTER NAME='Все'/></root>", out string none);
+			Import("<root><FILTER NAME='Все'/></root>", out _);
 
 			var output = Import("<root><FILTER NAME='Все'/><FILTER NAME='Новый' ENTITY='IES.NONE'/></root>", out string text);
 
@@ -144,7 +144,7 @@ namespace Tests.IesServer
 		public void ExportWritesTheStoredObjectsAsTheSchemaMapsThem()
 		{
 			Start();
-			Import("<root><FILTER NAME='Закрытые счета' TYPE='Default' ENTITY='IES.SCHET'><LEXEM>Status = 1</LEXEM><ROLE NAME='Эксперт'/></FILTER></root>", out string none);
+			Import("<root><FILTER NAME='Закрытые счета' TYPE='Default' ENTITY='IES.SCHET'><LEXEM>Status = 1</LEXEM><ROLE NAME='Эксперт'/></FILTER></root>", out _);
 			var process = new Process("EXPORT_XML", "filters.xsd");
 			process.SetParameterValue("paramEXPORT_TO_XML", new Dictionary<ElementInfo, Lexem> { { ImportXmlUtils.ReadSchema(XmlSchema.Read(new StringReader(Schema), null)).Childs["FILTER"], null } });
 
@@ -168,7 +168,7 @@ namespace Tests.IesServer
 		public void DeleteByXmlDeletesTheObjectsTheElementsName()
 		{
 			Start();
-			Import("<root><FILTER NAME='Все'/><FILTER NAME='Старый'/></root>", out string none);
+			Import("<root><FILTER NAME='Все'/><FILTER NAME='Старый'/></root>", out _);
 			var process = new Process("DELETE_BY_XML");
 			process.SetParameterValue("ImportXmlDocument", "<root><FILTER NAME='Старый'/><FILTER NAME='Нет такого'/></root>");
 			process.SetParameterValue("SchemaRootElement", ImportXmlUtils.ReadSchema(XmlSchema.Read(new StringReader(Schema), null)));
