@@ -157,7 +157,7 @@ namespace Tests.IesServer
 
 			// a closed setting whose cut is final: the whole period, without transitions
 			var cut = PLAN_CUT_DICTIONARY.GetInstance(true, new Apartment());
-			cut.Status.Value = 2;
+			cut.Status.Value = (int)IXRARIX.Entities.PlanFact.PlanCutStatus.Final;
 			var closed = FACT_CALC_SETTING.GetInstance(true, new Apartment());
 			closed.IsClosed.Value = true;
 			closed.PeriodYear.Value = 2024;
