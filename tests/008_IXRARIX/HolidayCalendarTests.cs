@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.IesServer
 {
 	/// <summary>
-	/// The IES server's own rules of Server/ (helper g): the holiday calendar.
+	/// The IES server's own rules of Server/: the holiday calendar.
 	/// </summary>
 	[Collection("IXRARIX server")]
 	public class HolidayCalendarTests

@@ -17,7 +17,7 @@ using Xunit;
 namespace Tests.IesServer
 {
 	/// <summary>
-	/// The holders of Server/ (J..Z), filled from the server's store and reached by its process dispatch, and its FLK errors.
+	/// The holders of Server/, filled from the server's store and reached by its process dispatch, and its FLK errors.
 	/// </summary>
 	[Collection("IXRARIX server")]
 	public class ServerHoldersAndFlkTests

@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests.IesServer
 {
 	/// <summary>
-	/// IES.Server's own rules among Server/A..I: coefficients, the expertise error codes by date, the error
+	/// IES.Server's own rules: coefficients, the expertise error codes by date, the error
 	/// packets of the queues.
 	/// </summary>
 	[Collection("IXRARIX server")]

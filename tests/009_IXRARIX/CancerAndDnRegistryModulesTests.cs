@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.IesClient
 {
     /// <summary>
-    /// 009's modules (c009d's part of the list), started by the client starter under their keys as the
+    /// 009's modules CancerReestr and DnList, started by the client starter under their keys as the
     /// IES schema starter registers them, then run through their own menus and processes.
     /// </summary>
     [Collection("client UI")]

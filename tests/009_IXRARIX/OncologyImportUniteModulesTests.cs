@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests.IesClient
 {
     /// <summary>
-    /// 009's modules (c009c's part of the list), each started by the client starter under its key as
+    /// 009's modules Oncology, TFomsImport and UniteObjects, each started by the client starter under its key as
     /// the IES schema starter registers it, then run through its own commands and processes.
     /// </summary>
     [Collection("client UI")]

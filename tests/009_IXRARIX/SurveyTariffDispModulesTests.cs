@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.IesClient
 {
     /// <summary>
-    /// 009's modules (c009i's part of the list), started by the client starter under their keys as the
+    /// 009's modules Survey, TarifAgreement, DispDirect, Lists and VCRS, started by the client starter under their keys as the
     /// IES schema starter registers them, then run through their own menus and processes.
     /// </summary>
     [Collection("client UI")]
