@@ -31,18 +31,18 @@ namespace Tests.BusinessDiagram
             Assert.False(RoundTrip<AckedMessage>(new AckedMessage(MessageType.Finish, null)).HasID());
 
             var meta = Meta("a.xml");
-            var m = RoundTrip<FileMetadata>(meta);
-            Assert.Equal(meta.ID, m.ID);
-            Assert.Equal(meta.ProcessID, m.ProcessID);
-            Assert.Equal("a.xml", m.FileName);
-            Assert.Null(m.FilePath);
-            Assert.Equal(3, (int)((Newtonsoft.Json.Linq.JToken)m.Object)["rows"]);
+            var metaBack = RoundTrip<FileMetadata>(meta);
+            Assert.Equal(meta.ID, metaBack.ID);
+            Assert.Equal(meta.ProcessID, metaBack.ProcessID);
+            Assert.Equal("a.xml", metaBack.FileName);
+            Assert.Null(metaBack.FilePath);
+            Assert.Equal(3, (int)((Newtonsoft.Json.Linq.JToken)metaBack.Object)["rows"]);
 
             var big = new byte[200000];
             big[199999] = 7;
-            var w = RoundTrip<WrappedMessage>(new WrappedMessage(MessageType.Execute, meta, big));
-            Assert.Equal(meta.ID, w.ID);
-            Assert.Equal(big, w.File);
+            var wrappedBack = RoundTrip<WrappedMessage>(new WrappedMessage(MessageType.Execute, meta, big));
+            Assert.Equal(meta.ID, wrappedBack.ID);
+            Assert.Equal(big, wrappedBack.File);
             var empty = RoundTrip<WrappedMessage>(new WrappedMessage(MessageType.Reset));
             Assert.Null(empty.Metadata);
             Assert.Null(empty.File);
@@ -60,17 +60,17 @@ namespace Tests.BusinessDiagram
             var scheme = new DiagramScheme();
             scheme.BaseProcessItems.Add(item);
             scheme.BaseProcessItemPaths.Add(path);
-            var s = RoundTrip<DiagramScheme>(scheme);
-            var i = Assert.Single(s.BaseProcessItems);
-            Assert.Equal(item.ID, i.ID);
-            Assert.Equal("BufferProcessItem", i.Type);
-            Assert.Null(i.Description);
-            Assert.Equal(new[] { 10, 40 }, new[] { i.X, i.Height });
-            var p = i.Parameters["ProcessCount"];
-            Assert.Equal(new[] { "ProcessCount", "System.Int32", "2" }, new[] { p.Name, p.Type, p.Value });
-            Assert.Equal(MessageType.BaseProcessItemParameter, p.MessageType);
-            var pp = Assert.Single(s.BaseProcessItemPaths);
-            Assert.Equal(new object[] { path.ID, item.ID, Guid.Empty, "<a/>", 2, true }, new object[] { pp.ID, pp.FromID, pp.ToID, pp.XmlCondition, pp.Priority, pp.IsActive });
+            var schemeBack = RoundTrip<DiagramScheme>(scheme);
+            var itemBack = Assert.Single(schemeBack.BaseProcessItems);
+            Assert.Equal(item.ID, itemBack.ID);
+            Assert.Equal("BufferProcessItem", itemBack.Type);
+            Assert.Null(itemBack.Description);
+            Assert.Equal(new[] { 10, 40 }, new[] { itemBack.X, itemBack.Height });
+            var parameter = itemBack.Parameters["ProcessCount"];
+            Assert.Equal(new[] { "ProcessCount", "System.Int32", "2" }, new[] { parameter.Name, parameter.Type, parameter.Value });
+            Assert.Equal(MessageType.BaseProcessItemParameter, parameter.MessageType);
+            var pathBack = Assert.Single(schemeBack.BaseProcessItemPaths);
+            Assert.Equal(new object[] { path.ID, item.ID, Guid.Empty, "<a/>", 2, true }, new object[] { pathBack.ID, pathBack.FromID, pathBack.ToID, pathBack.XmlCondition, pathBack.Priority, pathBack.IsActive });
         }
 
         [Fact]
