@@ -140,7 +140,7 @@ namespace IXRARIX.Client
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "MassSignatureLoadClientModule"), typeof(MassSignatureLoadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "UIClientModule"), typeof(UIClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "VCRSClientModule"), typeof(VCRSClientModule));
-            //[not built yet] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReportUnloadClientModule"), typeof(ReportUnloadClientModule));
+            //[not built] this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReportUnloadClientModule"), typeof(ReportUnloadClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "TempCertClientModule"), typeof(TempCertClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "ReExpertiseClientModule"), typeof(ReExpertiseClientModule));
             this.RegisterObjectType(new ObjectId(Settings.SchemaName, "FOMSPolicyPacketsClientModule"), typeof(FOMSPolicyPacketsClientModule));

@@ -90,15 +90,15 @@ namespace IXRARIX.Server.ProcessDiagram
 			Current.RegisterType(typeof(BufferProcessItem), "Очередь обработки");
 			Current.RegisterType(typeof(CreateMessageProcessItem), "Создание сообщений в ЦС ЕРЗ");
 			Current.RegisterType(typeof(SendMessageProcessItem), "Отправка сообщений в ЦС ЕРЗ");
-			//[not built yet] Current.RegisterType(typeof(WaitFileProcessItem), "Ожидание файла");
-			//[not built yet] Current.RegisterType(typeof(ResponseProcessItem), "Обработка ответов ЦС");
+			//[not built] Current.RegisterType(typeof(WaitFileProcessItem), "Ожидание файла");
+			//[not built] Current.RegisterType(typeof(ResponseProcessItem), "Обработка ответов ЦС");
 			Current.RegisterType(typeof(SchetMtrOutCreateProcessItem), "Раскассирование");
 			Current.RegisterType(typeof(SPExecProcessItem), "Выполнение хранимой процедуры");
 			Current.RegisterType(typeof(LogProcessItem), "Логирование");
 			Current.RegisterType(typeof(AnswerProcessItem), "Ответ в интеграционную очередь");
 			Current.RegisterType(typeof(ExceptionProcessItem), "Прерывание по условию");
 			Current.RegisterType(typeof(ProcessRunProcessItem), "Выполнение именованного процесса");
-			//[not built yet] Current.RegisterType(typeof(SchetUpdateProccesItem), "Выполнение обновления файлов по критериям обновления");
+			//[not built] Current.RegisterType(typeof(SchetUpdateProccesItem), "Выполнение обновления файлов по критериям обновления");
 			Current.RegisterType(typeof(FrzlCreateProcessItem), "Создание сообщений в ФРЗЛ");
 		}
 
