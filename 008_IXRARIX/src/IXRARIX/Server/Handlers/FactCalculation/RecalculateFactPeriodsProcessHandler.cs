@@ -66,9 +66,9 @@ namespace IXRARIX.Server.Handlers.FactCalculation
                     if (!setting.IsClosed.Value)
                         inclusivePeriod = InclusivePeriod.Start;
                     GroupingFlags flags = GroupingFlags.Full;
-                    // Plan cut dictionary status 2 adds NoTransitions to the full grouping; a
+                    // A final plan cut dictionary adds NoTransitions to the full grouping; a
                     // missing dictionary leaves Full alone.
-                    if (setting.PlanCutDictionary?.Status.Value == 2)
+                    if (setting.PlanCutDictionary?.Status.Value == (int)IXRARIX.Entities.PlanFact.PlanCutStatus.Final)
                         flags |= GroupingFlags.NoTransitions;
                     processOutput.Merge(GroupAndConnectPlanFactProcess.Create(setting, flags, inclusivePeriod).Run());
                     break;
