@@ -131,8 +131,8 @@ namespace GraphicObjects
 			}
 
 			// Position and offset are truncated to int separately, e.g. Y=5 and dY=0.9 gives 5.
-			Rectangle deviceRectangle = new Rectangle((int)X+(int)dX,
-														(int)Y+(int)dY,
+			Rectangle deviceRectangle = new Rectangle(X+(int)dX,
+														Y+(int)dY,
 														Width, Height);
 		
 			// The fill goes first so the outline is drawn over its edge.

@@ -131,8 +131,8 @@ namespace GraphicObjects
 			}
 
 			// Position and offset are truncated to int separately, e.g. X=10 and dX=2.7 gives 12.
-			Rectangle deviceRectangle = new Rectangle((int)X+(int)dX,
-														(int)Y+(int)dY,
+			Rectangle deviceRectangle = new Rectangle(X+(int)dX,
+														Y+(int)dY,
 														Width, Height);
 		
 			// The fill is painted before the outline so the outline stays visible on top.

@@ -297,7 +297,7 @@ namespace WELTELIN.Server
                             multiProcess.Run();
                             result_addedversions = string.IsNullOrEmpty(start) ? "текущие версии актуальны" :
                                                     start == end ? $"загружена версия ГАР ФИАС от {start}" : $"загружены данные о версиях ГАР ФИАС с {start} по {end}";
-                            processOutput["successMessage"] = (object)new Process("GenerateMessageBoxOnClient", (object)new ClientMessageBoxInfo()
+                            processOutput["successMessage"] = new Process("GenerateMessageBoxOnClient", new ClientMessageBoxInfo()
                             {
                                 Caption = completionMessage,
                                 Text = $"Обновление прошло успешно, {result_addedversions}",
@@ -307,7 +307,7 @@ namespace WELTELIN.Server
                         }
                         else
                         {
-                            processOutput["errorMessage"] = (object)new Process("GenerateMessageBoxOnClient", (object)new ClientMessageBoxInfo()
+                            processOutput["errorMessage"] = new Process("GenerateMessageBoxOnClient", new ClientMessageBoxInfo()
                             {
                                 Caption = completionMessage,
                                 Text = $"Не удалось обновить данные ({response.ErrorMessage})",

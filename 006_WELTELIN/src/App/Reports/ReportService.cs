@@ -65,11 +65,11 @@ namespace App.Reports
             // With no extension, the whole file name comes first and no suffix follows the label.
             if (String.IsNullOrWhiteSpace(postfix))
             {
-                windowTitle = String.Format("{0} - {1}", report.FileName, (object)"print.preview".Translate());
+                windowTitle = String.Format("{0} - {1}", report.FileName, "print.preview".Translate());
             }
             else
             {
-                windowTitle = String.Format("{0} - {1}{2}", report.FileName.NameWithoutExtension(), (object)"print.preview".Translate(), postfix);
+                windowTitle = String.Format("{0} - {1}{2}", report.FileName.NameWithoutExtension(), "print.preview".Translate(), postfix);
             }
             // config is always passed as null; printing and force behaviour are left to
             // ShowReportInWindow.

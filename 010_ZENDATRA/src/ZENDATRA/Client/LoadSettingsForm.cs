@@ -120,7 +120,7 @@ namespace ZENDATRA.Client
 			}
 			var new_obj = LoadSettings.LoadSettingsPatternss.AddNewChild();
 
-			((ZENDATRA.Entities.LOAD_SETTINGS_PATTERNS)new_obj).VerificationPattern = (ZENDATRA.Entities.VERIFICATION_PATTERN)obj;
+			((ZENDATRA.Entities.LOAD_SETTINGS_PATTERNS)new_obj).VerificationPattern = obj;
 			// The row was added to the data object rather than through the list, so the list
 			// refetches and redraws, and the form is marked dirty by hand.
 			this.LoadSettingsPatternssDbcListView2.NeedMoreData();

@@ -135,7 +135,7 @@ namespace ZENDATRA.Client
 			// 
 			this.LoadSettingsRaldaViaLinkBox.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			this.LoadSettingsRaldaViaLinkBox.EnteredText = "";
-			this.LoadSettingsRaldaViaLinkBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
+			this.LoadSettingsRaldaViaLinkBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 204);
 			this.LoadSettingsRaldaViaLinkBox.Location = new System.Drawing.Point(37, 42);
 			this.LoadSettingsRaldaViaLinkBox.Name = "LoadSettingsRaldaViaLinkBox";
 			this.LoadSettingsRaldaViaLinkBox.Size = new System.Drawing.Size(224, 20);
@@ -145,7 +145,7 @@ namespace ZENDATRA.Client
 			// 
 			this.VerificationPatternRaldaViaLinkBox.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			this.VerificationPatternRaldaViaLinkBox.EnteredText = "";
-			this.VerificationPatternRaldaViaLinkBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
+			this.VerificationPatternRaldaViaLinkBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 204);
 			this.VerificationPatternRaldaViaLinkBox.Location = new System.Drawing.Point(37, 81);
 			this.VerificationPatternRaldaViaLinkBox.Name = "VerificationPatternRaldaViaLinkBox";
 			this.VerificationPatternRaldaViaLinkBox.Size = new System.Drawing.Size(224, 20);
