@@ -63,7 +63,7 @@ namespace RaldaVia.Update.Server {
 					data = package;
 				}
 				else {
-					response.StatusCode = 404;
+					response.StatusCode = (int)HttpStatusCode.NotFound;
 					data = new byte[0];
 				}
 				response.ContentLength64 = data.Length;
@@ -71,7 +71,7 @@ namespace RaldaVia.Update.Server {
 			}
 			catch (Exception ex) {
 				TraceWrapper.WriteLine(ex.ToString(), "UpdateServer", LogLevel.Error);
-				response.StatusCode = 500;
+				response.StatusCode = (int)HttpStatusCode.InternalServerError;
 			}
 			finally {
 				response.Close();
