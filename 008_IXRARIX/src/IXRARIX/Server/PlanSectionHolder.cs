@@ -61,7 +61,7 @@ namespace IXRARIX.Server
             criteria.Add(new Criterion(PLAN_SECTION.siaDateBegin, new ParamHolderParam(ParametersHolder.StepCurrentDate), CriterionOperator.LessEqual));
             var filter = new Criteria(ConditionType.Or);
             filter.Add(new Criterion(PLAN_SECTION.siaDateEnd, new ParamHolderParam(ParametersHolder.StepCurrentDate), CriterionOperator.GreaterEqual));
-            filter.Add(new Criterion(PLAN_SECTION.siaDateEnd, new ConstOperand(null)));
+            filter.Add(new Criterion(PLAN_SECTION.siaDateEnd, new ConstOperand((ConstOperand)null)));
             criteria.Add(filter);
             return criteria;
         }

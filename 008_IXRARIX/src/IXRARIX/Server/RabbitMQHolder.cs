@@ -335,7 +335,7 @@ namespace IXRARIX.Server
                                     // The XML text is sent as UTF-8 bytes under the file's own
                                     // name, with a null routing key.
                                     File attachFile = new File(file.Name.Value, System.Text.Encoding.UTF8.GetBytes(file.XmlContent.Value));
-                                    client.Send(queue, null, attachFile, "ATTACH_DATA", ContentType.XML);
+                                    client.Send(queue, (string)null, attachFile, "ATTACH_DATA", ContentType.XML);
                                     processOutput[process] = true;
                                 }
                                 catch (Exception exc)

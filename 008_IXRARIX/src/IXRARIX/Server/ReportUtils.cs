@@ -111,7 +111,7 @@ namespace IXRARIX.Server
             var ret = new List<byte[]>();
             // Content is loaded from the stored file. Clearing WasEdited keeps the load from
             // counting as a user edit.
-            report.SetContent(GetFileContentProcess.Run(report.GetTheSame<GENERIC_REPORT_FILE>(null)), null);
+            report.SetContent(GetFileContentProcess.Run(report.GetTheSame<GENERIC_REPORT_FILE>((Apartment)null)), null);
             report.Content.WasEdited = false;
             report.Content.WasReaded = true;
 

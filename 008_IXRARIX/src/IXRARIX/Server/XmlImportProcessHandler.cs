@@ -1069,7 +1069,7 @@ namespace IXRARIX.Server
                     {
                         // A required key missing from the XML becomes an IS NULL criterion, so the
                         // match looks for rows with that key empty.
-                        ca.Add(new Criterion(step, new ConstOperand(null)));
+                        ca.Add(new Criterion(step, new ConstOperand((ConstOperand)null)));
                     }
                 }
             }
@@ -1098,7 +1098,7 @@ namespace IXRARIX.Server
                     }
                     else if (node.appInfo.IsRequired)
                     {
-                        ca.Add(new Criterion(step, new ConstOperand(null)));
+                        ca.Add(new Criterion(step, new ConstOperand((ConstOperand)null)));
                     }
                 }
             }
@@ -1118,7 +1118,7 @@ namespace IXRARIX.Server
                     }
                     else if (node.appInfo.IsRequired)
                     {
-                        ca.Add(new Criterion(step, new ConstOperand(null)));
+                        ca.Add(new Criterion(step, new ConstOperand((ConstOperand)null)));
                     }
                 }
             }

@@ -45,7 +45,7 @@ namespace IXRARIX.Client
             list.Add(new ProcessKey("OpenDate", "IES.CRITERIA_GROUP"));
             // Registered with a null type, so it is not tied to any entity scheme. It is the only
             // process that builds a new entity instead of acting on the one passed in.
-            list.Add(new ProcessKey("NewExpertiseError", null));
+            list.Add(new ProcessKey("NewExpertiseError", (string)null));
             return list;
         }
 

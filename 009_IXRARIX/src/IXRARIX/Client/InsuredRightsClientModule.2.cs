@@ -207,7 +207,7 @@ namespace IXRARIX.Client
             metadata.Add(new ProcessKey("UndoArchive", "IES.INSURED_RIGTH_PROTECT"));
             metadata.Add(new ProcessKey("Open", "IES.INSURED_RIGTH_PROTECT"));
             metadata.Add(new ProcessKey("Close", "IES.INSURED_RIGTH_PROTECT"));
-            metadata.Add(new ProcessKey("ManualLoadIrp", null));
+            metadata.Add(new ProcessKey("ManualLoadIrp", (string)null));
             return metadata;
         }
 

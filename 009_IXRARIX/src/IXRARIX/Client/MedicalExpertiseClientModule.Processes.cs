@@ -1685,7 +1685,7 @@ namespace IXRARIX.Client
                         LogicalExpression dateEndCondition = new LogicalExpression(LogicalOperator.Or);
                         dateEndCondition.Add(new OperatorExpression(F014_DENY_REASON.siaDATEEND, new TypedValue(dateCompleteSluch), OperatorCode.GreaterEqual));
                         dateEndCondition.Add(new OperatorExpression(F014_DENY_REASON.siaDATEEND, new TypedValue(dateCompleteSluch), OperatorCode.GreaterEqual));
-                        dateEndCondition.Add(new OperatorExpression(F014_DENY_REASON.siaDATEEND, new TypedValue(null)));
+                        dateEndCondition.Add(new OperatorExpression(F014_DENY_REASON.siaDATEEND, new TypedValue((TypedValue)null)));
                         filterF014_DENY_REASON.Add(dateEndCondition);
                         #endregion
                         // Without an earlier withholding MEE sanction, any valid reason may be

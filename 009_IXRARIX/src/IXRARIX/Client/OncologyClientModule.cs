@@ -40,7 +40,7 @@ namespace IXRARIX.Client
             cmds.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ONCOLOGY_MONITOR"));
             cmds.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.ONCOLOGY_SLUCH"));
             cmds.Add(new ProcessKey(AddToExpertise, "IES.ONCOLOGY_SLUCH"));
-            cmds.Add(new ProcessKey(OncologyMonitorUpdate, null));
+            cmds.Add(new ProcessKey(OncologyMonitorUpdate, (string)null));
             return cmds;
         }
         public override void Prepare(RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput processOutput)

@@ -49,7 +49,7 @@ namespace IXRARIX.Client
             result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PATIENT"));
             result.Add(new ProcessKey("COMMAND_OPEN_FORM", "IES.PATIENT_SLUCH"));
 
-            result.Add(new ProcessKey(PatientMonitorUpdate, null));
+            result.Add(new ProcessKey(PatientMonitorUpdate, (string)null));
 
             return result;
         }

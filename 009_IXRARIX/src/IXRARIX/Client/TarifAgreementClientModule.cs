@@ -101,7 +101,7 @@ namespace IXRARIX.Client
 					ta.DateBegin.Value = tariffAgreement.DateBegin.Value;
 					// Related objects are passed through CreateOrCopy instead of being assigned
 					// directly, and every reference below does the same.
-					ta.TariffSection = EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_SECTION>(tariffAgreement.TariffSection, null);
+					ta.TariffSection = EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_SECTION>(tariffAgreement.TariffSection, (ObjectModelData)null);
 					foreach (IXRARIX.Entities.AGREEMENT_COEFFICIENT a in tariffAgreement.AgreementCoefficients)
 					{
 						var coefficient = (IXRARIX.Entities.AGREEMENT_COEFFICIENT)ta.AgreementCoefficients.AddNewChild();
@@ -118,8 +118,8 @@ namespace IXRARIX.Client
 						// short-circuit on IsNull.
 						coefficient.IsRdop.Value = !a.IsRdop.IsNull && a.IsRdop.Value;
 						coefficient.IsRvreat.Value = !a.IsRvreat.IsNull && a.IsRvreat.Value;
-						coefficient.CoefficientLexem = a.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(a.CoefficientLexem, null);
-						coefficient.Lpu = a.Lpu == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.F003_MO>(a.Lpu, null);
+						coefficient.CoefficientLexem = a.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(a.CoefficientLexem, (ObjectModelData)null);
+						coefficient.Lpu = a.Lpu == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.F003_MO>(a.Lpu, (ObjectModelData)null);
 						coefficient.IsMTR.Value = !a.IsMTR.IsNull && a.IsMTR.Value;
 						coefficient.IsKslp.Value = !a.IsKslp.IsNull && a.IsKslp.Value;
 						coefficient.IsRound.Value = !a.IsRound.IsNull && a.IsRound.Value;
@@ -129,7 +129,7 @@ namespace IXRARIX.Client
 						coefficient.GroupName.Value = a.GroupName == null ? null : a.GroupName.Value;
 						coefficient.SysDescription.Value = a.SysDescription == null ? null : a.SysDescription.Value;
 						coefficient.IsCalculateAndNotMultiply.Value = !a.IsCalculateAndNotMultiply.IsNull && a.IsCalculateAndNotMultiply.Value;
-						coefficient.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, null);
+						coefficient.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, (ObjectModelData)null);
 						// Decimals is carried through GetValue/SetValue by its descriptor, so
 						// whatever the source holds goes over unchanged.
 						coefficient.SetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, a.GetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
@@ -141,7 +141,7 @@ namespace IXRARIX.Client
 						tariffGroup.Priority.Value = a.Priority.Value;
 						tariffGroup.Condition.Value = a.Condition.IsNull ? null : a.Condition.Value;
 						tariffGroup.EntPath.Value = a.EntPath.IsNull ? null : a.EntPath.Value;
-						tariffGroup.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, null);
+						tariffGroup.Entities = a.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(a.Entities, (ObjectModelData)null);
 						foreach (IXRARIX.Entities.AGREEMENT_TARIFF t in a.AgreementTariffs)
 						{
 							var tariff = (IXRARIX.Entities.AGREEMENT_TARIFF)tariffGroup.AgreementTariffs.AddNewChild();
@@ -153,8 +153,8 @@ namespace IXRARIX.Client
 								tariff.TariffLexem.Value = t.TariffLexem.Value;
 							tariff.CustomLexem.Value = t.CustomLexem.IsNull ? null : t.CustomLexem.Value;
 							tariff.IsDays.Value = !t.IsDays.IsNull && t.IsDays.Value;
-							tariff.CoefficientLexem = t.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(t.CoefficientLexem, null);
-							tariff.SchetTariffType = t.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(t.SchetTariffType, null);
+							tariff.CoefficientLexem = t.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(t.CoefficientLexem, (ObjectModelData)null);
+							tariff.SchetTariffType = t.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(t.SchetTariffType, (ObjectModelData)null);
 							tariff.TariffType.Value = t.TariffType.Value;
 							// TariffType and IsNotCoefficients are read with no IsNull check,
 							// unlike the other tariff fields.
@@ -207,7 +207,7 @@ namespace IXRARIX.Client
 					newTariffGroup.Priority.Value = tariffGroup.Priority.Value;
 					newTariffGroup.Condition.Value = tariffGroup.Condition.IsNull ? null : tariffGroup.Condition.Value;
 					newTariffGroup.EntPath.Value = tariffGroup.EntPath.IsNull ? null : tariffGroup.EntPath.Value;
-					newTariffGroup.Entities = tariffGroup.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(tariffGroup.Entities, null);
+					newTariffGroup.Entities = tariffGroup.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(tariffGroup.Entities, (ObjectModelData)null);
 
 					foreach (IXRARIX.Entities.AGREEMENT_TARIFF a in tariffGroup.AgreementTariffs)
 					{
@@ -222,8 +222,8 @@ namespace IXRARIX.Client
 						}
 						newTariff.CustomLexem.Value = a.CustomLexem.IsNull ? null : a.CustomLexem.Value;
 						newTariff.IsDays.Value = !a.IsDays.IsNull && a.IsDays.Value;
-						newTariff.CoefficientLexem = a.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(a.CoefficientLexem, null);
-						newTariff.SchetTariffType = a.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(a.SchetTariffType, null);
+						newTariff.CoefficientLexem = a.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(a.CoefficientLexem, (ObjectModelData)null);
+						newTariff.SchetTariffType = a.SchetTariffType == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.SCHET_TARIFF_TYPE>(a.SchetTariffType, (ObjectModelData)null);
 						newTariff.TariffType.Value = a.TariffType.Value;
 						newTariff.IsNotCoefficients.Value = a.IsNotCoefficients.Value;
 					}
@@ -254,8 +254,8 @@ namespace IXRARIX.Client
 					newCoefficient.CustomCondition.Value = coefficient.CustomCondition.IsNull ? null : coefficient.CustomCondition.Value;
 					newCoefficient.IsRdop.Value = !coefficient.IsRdop.IsNull && coefficient.IsRdop.Value;
 					newCoefficient.IsRvreat.Value = !coefficient.IsRvreat.IsNull && coefficient.IsRvreat.Value;
-					newCoefficient.CoefficientLexem = coefficient.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(coefficient.CoefficientLexem, null);
-					newCoefficient.Lpu = coefficient.Lpu == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.F003_MO>(coefficient.Lpu, null);
+					newCoefficient.CoefficientLexem = coefficient.CoefficientLexem == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.COEFFICIENT_LEXEM>(coefficient.CoefficientLexem, (ObjectModelData)null);
+					newCoefficient.Lpu = coefficient.Lpu == null ? null : EntityFactory.CreateOrCopy<IXRARIX.Entities.F003_MO>(coefficient.Lpu, (ObjectModelData)null);
 					newCoefficient.IsMTR.Value = !coefficient.IsMTR.IsNull && coefficient.IsMTR.Value;
 					newCoefficient.IsKslp.Value = !coefficient.IsKslp.IsNull && coefficient.IsKslp.Value;
 					newCoefficient.IsRound.Value = !coefficient.IsRound.IsNull && coefficient.IsRound.Value;
@@ -263,7 +263,7 @@ namespace IXRARIX.Client
 					newCoefficient.GroupName.Value = coefficient.GroupName == null ? null : coefficient.GroupName.Value;
 					newCoefficient.SysDescription.Value = coefficient.SysDescription == null ? null : coefficient.SysDescription.Value;
 					newCoefficient.IsCalculateAndNotMultiply.Value = !coefficient.IsCalculateAndNotMultiply.IsNull && coefficient.IsCalculateAndNotMultiply.Value;
-					newCoefficient.Entities = coefficient.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(coefficient.Entities, null);
+					newCoefficient.Entities = coefficient.Entities == null ? null : EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(coefficient.Entities, (ObjectModelData)null);
 					newCoefficient.SetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals, coefficient.GetAttribute(IXRARIX.Entities.AGREEMENT_COEFFICIENT.siaDecimals));
 					process.SendOnServer = false;
 					tariffAgreement.Save();
@@ -323,8 +323,8 @@ namespace IXRARIX.Client
 										// The new condition takes its Entities and TariffAgreement
 										// from the parent group, so it points at the same
 										// agreement as the group.
-										ce.SetAttribute(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipEntities, EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(group.Entities, null));
-										ce.SetAttribute(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipTariffAgreement, EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_AGREEMENT>(group.TariffAgreement, null));
+										ce.SetAttribute(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipEntities, EntityFactory.CreateOrCopy<RaldaVia.Entities.ENTITIES>(group.Entities, (ObjectModelData)null));
+										ce.SetAttribute(IXRARIX.Entities.TARIFF_VALUE_CONDITION.sipTariffAgreement, EntityFactory.CreateOrCopy<IXRARIX.Entities.TARIFF_AGREEMENT>(group.TariffAgreement, (ObjectModelData)null));
 									}
 								}
 							}

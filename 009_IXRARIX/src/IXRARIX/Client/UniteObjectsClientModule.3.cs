@@ -29,7 +29,7 @@ namespace IXRARIX.Client
     public override List<ProcessKey> GetProcessKeys()
     {
       List<ProcessKey> pks = base.GetProcessKeys();
-      pks.Add(new ProcessKey(UniteObjectsProcess, null));
+      pks.Add(new ProcessKey(UniteObjectsProcess, (string)null));
       return pks;
     }
 

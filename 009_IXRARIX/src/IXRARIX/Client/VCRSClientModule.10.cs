@@ -52,7 +52,7 @@ namespace IXRARIX.Client
 
             infos.Add(new ProcessKey("GenerateGenericReportFromVCRS", "RaldaVia.GENERIC_REPORT_MAIN"));
             // A null class name means the process object is not a business object.
-            infos.Add(new ProcessKey("ViewGenericReportFromVCRS", null));
+            infos.Add(new ProcessKey("ViewGenericReportFromVCRS", (string)null));
 
             return infos;
         }

@@ -296,7 +296,7 @@ namespace IXRARIX.Entities
 			// An empty DATEEND means the reason is still open-ended, so it counts as valid.
 			dateCriteria.Add(new Criterion(
 				new Path(EXPERTISE_ERROR.sipF014DenyReason, siaDATEEND),
-				new ConstOperand(null)
+				new ConstOperand((ConstOperand)null)
 			));
 
 			dateCriteria.Add(new Criterion(

@@ -312,7 +312,7 @@ namespace IXRARIX.Entities
 				// ReestrCloseInfo link is not null.
 				if (CalculationReadyLexem.IsEmpty)
 				{
-					return LexemExtensions.NotEquals(new Path(SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet, SCHET.silReestrCloseInfo), new ConstOperand(null));
+					return LexemExtensions.NotEquals(new Path(SCHET_SLUCH.sipSchetZap, SCHET_ZAP.sipSchet, SCHET.silReestrCloseInfo), new ConstOperand((ConstOperand)null));
 				}
 
 				return LexemProcessor.ParseXml(CalculationReadyLexem.Value);

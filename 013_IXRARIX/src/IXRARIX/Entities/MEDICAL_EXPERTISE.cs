@@ -217,7 +217,7 @@ namespace IXRARIX.Entities
 					object count = GetAttribute(siaSchetsCount);
 					// A non-int or null count is treated the same as zero.
 					if (!(count is int) || (int)count == 0)
-						errors[this, siaSchetsCount] = "Для перехода к стадии " + Status.ToString(null, null) + " следует отобрать хотя бы 1 счёт";
+						errors[this, siaSchetsCount] = "Для перехода к стадии " + Status.ToString(null, (IFormatProvider)null) + " следует отобрать хотя бы 1 счёт";
 				}
 			}
 			return errors;

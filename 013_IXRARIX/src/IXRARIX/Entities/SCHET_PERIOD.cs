@@ -99,7 +99,7 @@ namespace IXRARIX.Entities   {
         this.DateCreate.Value = LocalConfiguration.GetDateTime();
         // The current user is re-fetched as a USERS object with a null apartment, because the
         // field needs an entity of that type and not the configuration's user object.
-        this.User = LocalConfiguration.CurrentUser.GetTheSame<USERS>(null);
+        this.User = LocalConfiguration.CurrentUser.GetTheSame<USERS>((Apartment)null);
     }
 
     #endregion

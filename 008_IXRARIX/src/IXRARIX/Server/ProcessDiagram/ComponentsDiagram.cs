@@ -317,7 +317,7 @@ namespace IXRARIX.Server.ProcessDiagram
 		public override List<ProcessKey> GetProcessKeys()
 		{
 			List<ProcessKey> descriptors = base.GetProcessKeys();
-			descriptors.Add(new ProcessKey("DIAGRAMM_PROCESS", null));
+			descriptors.Add(new ProcessKey("DIAGRAMM_PROCESS", (string)null));
 			return descriptors;
 		}
 

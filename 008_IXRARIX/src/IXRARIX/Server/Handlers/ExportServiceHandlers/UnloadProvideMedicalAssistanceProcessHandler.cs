@@ -92,7 +92,7 @@ internal class UnloadProvideMedicalAssistanceProcessHandler : BaseExportServiceH
         // bounds.
         hashtable.Add("datebegin", result3.Date);
         hashtable.Add("dateend", result4.Date);
-        ExecStoredProcedureProcess.Create(str1, null, hashtable, new ExecStoredProcedureProcess.ResultHandler[1]
+        ExecStoredProcedureProcess.Create(str1, (BaseObject) null, (IDictionary) hashtable, new ExecStoredProcedureProcess.ResultHandler[1]
         {
             (p, po, reader) =>
             {

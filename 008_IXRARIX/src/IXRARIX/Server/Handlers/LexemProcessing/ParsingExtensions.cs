@@ -20,7 +20,7 @@ namespace IXRARIX.Server.Handlers.LexemProcessing
 			try
 			{
 				Lexem lexem = LexemProcessor.Parse(lexemText);
-				object result = lexem.Evaluate(reportResult, null);
+				object result = lexem.Evaluate(reportResult, (Hashtable)null);
 				return result;
 			}
 			catch(Exception ex)

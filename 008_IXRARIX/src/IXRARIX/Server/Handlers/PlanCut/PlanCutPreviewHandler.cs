@@ -193,7 +193,7 @@ namespace IXRARIX.Server.Handlers.PlanCut
 						var planCutCondition = new Criteria
 						{
 							SCHET_ITEM_FAKT.siaIsMek.GetStepString().Equality(false.GetConstOperand()),
-							SCHET_ITEM_FAKT.silPlanCutItem.GetStepString().NotEquals(new ConstOperand(null))
+							SCHET_ITEM_FAKT.silPlanCutItem.GetStepString().NotEquals(new ConstOperand((ConstOperand)null))
 						};
 						var PeriodPlanCutQueryValue = new QueryValue("IES.SCHET_ITEM_FAKT", expressions.And(planCutCondition));
 						PeriodPlanCutQueryValue.Value = new Sum(SCHET_ITEM_FAKT.siaValue);
@@ -205,7 +205,7 @@ namespace IXRARIX.Server.Handlers.PlanCut
 						var acceptedPositionCondition = new Criteria
 						{
 							SCHET_ITEM_FAKT.siaIsMek.GetStepString().Equality(false.GetConstOperand()),
-							SCHET_ITEM_FAKT.silPlanCutItem.GetStepString().Equality(new ConstOperand(null))
+							SCHET_ITEM_FAKT.silPlanCutItem.GetStepString().Equality(new ConstOperand((ConstOperand)null))
 						};
 						var PeriodAcceptedQueryValue = new QueryValue("IES.SCHET_ITEM_FAKT", expressions.And(acceptedPositionCondition));
 						PeriodAcceptedQueryValue.Value = new Sum(SCHET_ITEM_FAKT.siaValue);

@@ -88,7 +88,7 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
         {
             var result = base.GetProcessKeys();
             result.Add(new ProcessKey(nameof(CreateSchetItemFactsMass), FACT_CALC_SETTING.EntityName));
-            result.Add(new ProcessKey(nameof(GroupAndConnectPlanFactProcess), null));
+            result.Add(new ProcessKey(nameof(GroupAndConnectPlanFactProcess), (string)null));
             return result;
         }
 

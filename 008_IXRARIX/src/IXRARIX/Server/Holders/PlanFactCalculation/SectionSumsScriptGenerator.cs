@@ -81,7 +81,7 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
                 //Т.к. наборы связок ИК-ФП и ИК-СП полностью идентичны, то можно взять любой запрос
                 var qv2 = new QueryValue(description.Name,
                     new Path(ITEM_PLAN.sipPlanClassificationNoFk, PLAN_CLASSIFICATION.siaPlanClassificationID)
-                        .NotEquals(new ConstOperand(null))) {
+                        .NotEquals(new ConstOperand((ConstOperand) null))) {
                     IsolationLevel = IsolationLevel.Snapshot
                 };
                 result.Add(qv2);

@@ -22,7 +22,7 @@ namespace IXRARIX.Server.Scoped.Handlers
         {
             var list = base.GetProcessKeys();
             // A null second key part registers the process without binding it to an entity class.
-            list.Add(new ProcessKey("CollectExportParamsProcess", null));
+            list.Add(new ProcessKey("CollectExportParamsProcess", (string)null));
             return list;
         }
         public override void Prepare(Process process, ProcessOutput processOutput)
