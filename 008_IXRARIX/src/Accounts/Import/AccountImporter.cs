@@ -764,26 +764,26 @@ namespace Accounts.Import {
                         }
 
                         groupAct = AppServices.AccountActs.GetAct(account);
-                        // Unlike the other sums here, an empty act accepted sum becomes zero and
-                        // the group amount is not added to it. The rejected sum below follows the
-                        // same rule. For example, act accepted 400 and group accepted 100 gives
-                        // 500, but an empty act accepted sum gives 0.
+                        // As with the other sums here, an empty act sum counts as zero and the
+                        // group amount still moves. The rejected sum below follows the same rule.
+                        // For example, act accepted 400 and group accepted 100 gives 500, and an
+                        // empty act accepted sum gives 100.
                         AppServices.FieldValues.Set(AppServices.ActSums.Accepted(groupAct),
-                            AppServices.Values.IsEmpty(AppServices.ActSums.Accepted(groupAct))
-                                ? decimal.Zero
-                                : AppServices.Amounts.Add(
-                                    AppServices.Converter.ToDecimal(AppServices.ActSums.Accepted(groupAct)),
-                                    AppServices.Values.IsEmpty(AppServices.GroupSums.Accepted(group))
-                                        ? decimal.Zero
-                                        : AppServices.Converter.ToDecimal(AppServices.GroupSums.Accepted(group))));
+                            AppServices.Amounts.Add(
+                                AppServices.Values.IsEmpty(AppServices.ActSums.Accepted(groupAct))
+                                    ? decimal.Zero
+                                    : AppServices.Converter.ToDecimal(AppServices.ActSums.Accepted(groupAct)),
+                                AppServices.Values.IsEmpty(AppServices.GroupSums.Accepted(group))
+                                    ? decimal.Zero
+                                    : AppServices.Converter.ToDecimal(AppServices.GroupSums.Accepted(group))));
                         AppServices.FieldValues.Set(AppServices.ActSums.Rejected(groupAct),
-                            AppServices.Values.IsEmpty(AppServices.ActSums.Rejected(groupAct))
-                                ? decimal.Zero
-                                : AppServices.Amounts.Subtract(
-                                    AppServices.Converter.ToDecimal(AppServices.ActSums.Rejected(groupAct)),
-                                    AppServices.Values.IsEmpty(AppServices.GroupSums.Accepted(group))
-                                        ? decimal.Zero
-                                        : AppServices.Converter.ToDecimal(AppServices.GroupSums.Accepted(group))));
+                            AppServices.Amounts.Subtract(
+                                AppServices.Values.IsEmpty(AppServices.ActSums.Rejected(groupAct))
+                                    ? decimal.Zero
+                                    : AppServices.Converter.ToDecimal(AppServices.ActSums.Rejected(groupAct)),
+                                AppServices.Values.IsEmpty(AppServices.GroupSums.Accepted(group))
+                                    ? decimal.Zero
+                                    : AppServices.Converter.ToDecimal(AppServices.GroupSums.Accepted(group))));
                         AppServices.ProcessQueue.Enqueue(batch, AppServices.Operations.Update(groupAct));
 
                         mtrAccount = account as MtrAccount;
