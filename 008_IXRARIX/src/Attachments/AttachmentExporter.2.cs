@@ -483,7 +483,7 @@ namespace IXRARIX.Server
                                     if (count_item++ >= 50)
                                     {
                                         full_count_pac_packet++;
-                                        count_item = 0;
+                                        count_item = 1;
                                     }
                                 }
                                 if (count_item != 0)
@@ -533,7 +533,7 @@ namespace IXRARIX.Server
                                                 clai_package.SendAttachPackage(rqServer, pair.Key, packet, "Attachment", true, DeliveryMode.AfterFileSend);
                                             else
                                                 clai_package.SendAttachPackage(Configuration.IntegrationBusRmis, pair.Key, packet, "Attachment", true, DeliveryMode.AfterFileSend);
-                                            count_item = 0;
+                                            count_item = 1;
                                             packet.ListPackages.Clear();
                                         }
                                         packet.ListPackages.Add(model);
