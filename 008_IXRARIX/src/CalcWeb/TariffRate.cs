@@ -46,7 +46,7 @@ namespace CalcWeb {
 							return (decimal)d;
 						default: {
 							decimal res;
-							if (TF<decimal?>.DecimalTryParse(TF<object>.ObjGetType(v), out res))
+							if (TF<decimal?>.DecimalTryParse(Convert.ToString(v), out res))
 								return res;
 							else
 								return decimal.Zero;
