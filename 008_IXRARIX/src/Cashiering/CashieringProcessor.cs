@@ -59,11 +59,15 @@ namespace Cashiering
                         // one transaction and are queued together after the loop.
                         ProcessingManager.StartTransact(process_2, true);
                         var smos = new Dictionary<string, OMS_SCHET>(); //коды смо в раскассированных счетах
+                        var keptOnSource = false;
                         foreach (OMS_SCHET_ZAP schetZap in omsSchet.JoinedOmsSchetZaps)
                         {
                             // In this mode, records with errors always stay on the source bill.
                             if (schetZap.HasEf())
+                            {
+                                keptOnSource = true;
                                 continue;
+                            }
                             var smo = schetZap.GetMyF002_SMO();
                             // Records whose insurer is missing, inactive or has a null active flag
                             // are not moved.
@@ -81,6 +85,8 @@ namespace Cashiering
                                 OMS_SCHET_ZAPSchema.SetSchetRef(schetZap, smoOmsSchet);
                                 process_2.AddCurrentStates(ProcessingObjectState.ToUpdateProcessingObjectState(schetZap));
                             }
+                            else
+                                keptOnSource = true;
                         }
                         if (omsSchet.SchetFile != null)
                             process_2.AddCurrentStates(ProcessingObjectState.ToSaveProcessingObjectState(omsSchet.SchetFile));
@@ -95,9 +101,10 @@ namespace Cashiering
 
                         ProcessingManager.AddProcessAsync(process_2);
 
-                        // The source bill is deleted right after its changes are queued. The
-                        // report jobs below use only the new bills.
-                        OmsSchemaContext.OmsRepository.DeleteObject(omsSchet);
+                        // The source bill is deleted right after its changes are queued, unless
+                        // records stay on it. The report jobs below use only the new bills.
+                        if (!keptOnSource)
+                            OmsSchemaContext.OmsRepository.DeleteObject(omsSchet);
 
                         foreach (var newSchetSmoR in smos)
                         {
