@@ -130,7 +130,7 @@ namespace ClientMessaging
             {
                 if (!TryResolveMapped(parameters, ref resultDirPath))
                 {
-                    resultDirPath = exportPath;
+                    resultDirPath = Path.GetDirectoryName(exportPath);
                 }
 
                 if (!TryResolveMapped(parameters, ref resultRespDirPath))
