@@ -6,9 +6,9 @@ namespace DocumentCreation
     {
         public override void Execute(ProcessStage _actionType, RaldaVia.Common.Process process, RaldaVia.Common.ProcessOutput _output)
         {
-            // Acts only in the Before stage of "CREATE_DOCUMENT"; every stage still reaches the
+            // Acts only in the Completed stage of "CREATE_DOCUMENT"; every stage still reaches the
             // base call.
-            if (_actionType == ProcessStage.Before && AppServices.TextMatcher.Matches(AppServices.ProcessNames.GetName(process), "CREATE_DOCUMENT"))
+            if (_actionType == ProcessStage.Completed && AppServices.TextMatcher.Matches(AppServices.ProcessNames.GetName(process), "CREATE_DOCUMENT"))
             {
                 ActEntry ReportTemplate = null;
 
