@@ -749,7 +749,7 @@ namespace FlkSchema
 
         private static void OnSchemaValidation(object sender, ValidationEventArgs args)
         {
-            if (AppServices.bhh.fd980984280c4f51988f01c3400a1fe8(args) != XmlSeverityType.Warning)
+            if (AppServices.bhh.fd980984280c4f51988f01c3400a1fe8(args) == XmlSeverityType.Warning)
             {
                 return;
             }
