@@ -369,8 +369,8 @@ namespace FomsExchange.Responses
                                             break;
                                     }
                                 }
-                                passTQErrors.Execute();
                             }
+                            passTQErrors.Execute();
                         }
                         catch (Exception e)
                         {
