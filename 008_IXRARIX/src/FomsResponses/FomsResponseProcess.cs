@@ -458,11 +458,10 @@ namespace FomsResponses
                                             break;
                                     }
                                 }
-                                // Everything queued above, including the deferred saves from the
-                                // error handling, runs here and only on the federal path. On the
-                                // regional path the actionsResult process is never run.
-                                actionsResult.Run();
                             }
+                            // Everything queued above, including the deferred saves from the
+                            // error handling, runs here on both the federal and regional paths.
+                            actionsResult.Run();
                         }
                         catch (Exception ex)
                         {
