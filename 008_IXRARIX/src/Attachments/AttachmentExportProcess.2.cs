@@ -98,10 +98,10 @@ parameters.Add(global::BillingServices.Stringifier.ToStringValue(global::Billing
 }
 }
 }finally {if (((object)rows)!=null) global::BillingServices.QueryDisposer.Dispose(rows);}if (this.TryGetParameter(parameters, ref sourceFile) && global::BillingServices.Checks.FileExists(sourceFile)) {
-// When the robot folder is not set, sourceFile is used in its place, and the response folder in
+// When the robot folder is not set, sourceFile's folder is used in its place, and the response folder in
 // turn falls back to the robot folder.
 if (!this.TryGetParameter(parameters, ref robotPath)) {
-robotPath = sourceFile;
+robotPath = global::BillingServices.PathHelper.GetDirectoryName(sourceFile);
 }
 if (!this.TryGetParameter(parameters, ref robotResponsePath)) {
 robotResponsePath = robotPath;
@@ -113,8 +113,6 @@ waitTimeout = this.GetRequiredParameter(parameters, waitTimeout);
 global::System.String columns = this.GetRequiredParameter(parameters, global::BillingServices.StringUtil.AreEqual(fileType, "MLE") ? mColumns : gColumns);
 global::System.String version = this.GetRequiredParameter(parameters, global::BillingServices.StringUtil.AreEqual(fileType, "MLE") ? mVersion : gVersion);
 this.EnsureDirectory(global::BillingServices.PathHelper.GetDirectoryName(sourceFile));
-// EnsureDirectory is given robotPath as a directory, so when it falls back to sourceFile, that
-// file path is treated as a directory name.
 this.EnsureDirectory(robotPath);
 this.EnsureDirectory(robotResponsePath);
 this.EnsureDirectory(processedAnswerPath);

@@ -156,10 +156,10 @@ namespace Attachments
             // value the message below shows null, not the key.
             if (TryGetSetting(lMetaData, ref murFile) && FileHelper.IsFileExists(murFile))
             {
-                // The robot path falls back to the data file path, and the response path falls
+                // The robot path falls back to the data file's directory, and the response path falls
                 // back to the robot path.
                 if (!TryGetSetting(lMetaData, ref lRobotAttachFile))
-                    lRobotAttachFile = murFile;
+                    lRobotAttachFile = Path.GetDirectoryName(murFile);
 
                 if (!TryGetSetting(lMetaData, ref lRobotAttachRespFile))
                     lRobotAttachRespFile = lRobotAttachFile;

@@ -241,8 +241,8 @@ namespace FomsResponses {
                                                 break;
                                         }
                                     }
-                                    AppServices.ProcessRunner.Run(followUp);
                                 }
+                                AppServices.ProcessRunner.Run(followUp);
                             } catch (Exception ex) {
                                 AppServices.Logger.Write(AppServices.VersionFormatter.ToText(ex), "AfterLoadProcessingError: ", MessageLevel);
                             }
