@@ -4,7 +4,7 @@ namespace AddressObjectTables
 {
     public partial class AddressObjectTableReader : DataReaders.XmlDataReaderBase
     {
-        public AddressObjectTableReader(XmlReader xmlReader) : base(xmlReader)
+        public AddressObjectTableReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

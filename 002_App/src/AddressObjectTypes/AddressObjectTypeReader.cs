@@ -4,7 +4,7 @@ namespace AddressObjectTypes
 {
     public partial class AddressObjectTypeReader : DataReaders.XmlDataReaderBase
     {
-        public AddressObjectTypeReader(XmlReader xmlReader) : base(xmlReader)
+        public AddressObjectTypeReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

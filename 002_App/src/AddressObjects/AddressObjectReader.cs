@@ -4,7 +4,7 @@ namespace AddressObjects
 {
     public partial class AddressObjectReader : DataReaders.XmlDataReaderBase
     {
-        public AddressObjectReader(XmlReader xmlReader) : base(xmlReader)
+        public AddressObjectReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

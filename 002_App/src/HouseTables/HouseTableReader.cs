@@ -4,7 +4,7 @@ namespace HouseTables
 {
     public partial class HouseTableReader : DataReaders.XmlDataReaderBase
     {
-        public HouseTableReader(XmlReader xmlReader) : base(xmlReader)
+        public HouseTableReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

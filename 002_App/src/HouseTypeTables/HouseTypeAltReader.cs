@@ -4,7 +4,7 @@ namespace HouseTypeTables
 {
     public partial class HouseTypeAltReader : DataReaders.XmlDataReaderBase
     {
-        public HouseTypeAltReader(XmlReader xmlReader) : base(xmlReader)
+        public HouseTypeAltReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

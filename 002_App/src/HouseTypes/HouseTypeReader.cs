@@ -4,7 +4,7 @@ namespace HouseTypes
 {
     public partial class HouseTypeReader : DataReaders.XmlDataReaderBase
     {
-        public HouseTypeReader(XmlReader xmlReader) : base(xmlReader)
+        public HouseTypeReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

@@ -4,7 +4,7 @@ namespace Houses
 {
     public partial class HouseReader : DataReaders.XmlDataReaderBase
     {
-        public HouseReader(XmlReader xmlReader) : base(xmlReader)
+        public HouseReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

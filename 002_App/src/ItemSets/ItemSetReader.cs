@@ -4,7 +4,7 @@ namespace ItemSets
 {
     public partial class ItemSetReader : DataReaders.XmlDataReaderBase
     {
-        public ItemSetReader(XmlReader xmlReader) : base(xmlReader)
+        public ItemSetReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

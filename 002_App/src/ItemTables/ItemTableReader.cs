@@ -4,7 +4,7 @@ namespace ItemTables
 {
     public partial class ItemTableReader : DataReaders.XmlDataReaderBase
     {
-        public ItemTableReader(XmlReader xmlReader) : base(xmlReader)
+        public ItemTableReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

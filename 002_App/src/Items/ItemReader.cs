@@ -4,7 +4,7 @@ namespace Items
 {
     public partial class ItemReader : DataReaders.XmlDataReaderBase
     {
-        public ItemReader(XmlReader xmlReader) : base(xmlReader)
+        public ItemReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

@@ -4,7 +4,7 @@ namespace NormativeDocuments
 {
     public partial class NormativeDocumentReader : DataReaders.XmlDataReaderBase
     {
-        public NormativeDocumentReader(XmlReader xmlReader) : base(xmlReader)
+        public NormativeDocumentReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

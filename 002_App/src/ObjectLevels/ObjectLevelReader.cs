@@ -4,7 +4,7 @@ namespace ObjectLevels
 {
     public partial class ObjectLevelReader : DataReaders.XmlDataReaderBase
     {
-        public ObjectLevelReader(XmlReader xmlReader) : base(xmlReader)
+        public ObjectLevelReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

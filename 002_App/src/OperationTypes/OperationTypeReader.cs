@@ -4,7 +4,7 @@ namespace OperationTypes
 {
     public partial class OperationTypeReader : DataReaders.XmlDataReaderBase
     {
-        public OperationTypeReader(XmlReader xmlReader) : base(xmlReader)
+        public OperationTypeReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

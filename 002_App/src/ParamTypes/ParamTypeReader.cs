@@ -4,7 +4,7 @@ namespace ParamTypes
 {
     public partial class ParamTypeReader : DataReaders.XmlDataReaderBase
     {
-        public ParamTypeReader(XmlReader xmlReader) : base(xmlReader)
+        public ParamTypeReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

@@ -4,7 +4,7 @@ namespace Params
 {
     public partial class ParamReader : DataReaders.XmlDataReaderBase
     {
-        public ParamReader(XmlReader xmlReader) : base(xmlReader)
+        public ParamReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

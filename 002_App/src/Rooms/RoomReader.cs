@@ -4,7 +4,7 @@ namespace Rooms
 {
     public partial class RoomReader : DataReaders.XmlDataReaderBase
     {
-        public RoomReader(XmlReader xmlReader) : base(xmlReader)
+        public RoomReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 

@@ -4,7 +4,7 @@ namespace Steads
 {
     public partial class SteadReader : DataReaders.XmlDataReaderBase
     {
-        public SteadReader(XmlReader xmlReader) : base(xmlReader)
+        public SteadReader(XmlReader xmlReader) : base(xmlReader, ColumnCount, ElementName)
         {
         }
 
