@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using GEst.Client.ClientModules;
 using GEst.Common;
@@ -56,6 +58,9 @@ namespace Tests.IesClient
             {
                 if (process.Name != "BLANK_PROCESS")
                     Sent.Add(process);
+                // the listener's thread runs a call's process: its card is taken here and not opened off the window's thread
+                if (process.Name != "BLANK_PROCESS" && MainForm.Form.InvokeRequired)
+                    throw new InvalidOperationException("saved on the listener's thread");
                 process.SendOnServer = false;
             }
         }
@@ -249,6 +254,52 @@ namespace Tests.IesClient
             card = (CONTROL_REGISTRATION_CARD)ServerSide.Sent.Last().Object;
             Assert.Null(card.InsuredPolicyDeclarant);
             Assert.Equal("8-900-000-00-00", card.PhoneFreeDeclarant.Value);
+        }
+
+        /// <summary>Sends a message to the listener (port 11000 on the host's first address) from the given address, and
+        /// waits till the listener is done with it (it closes the connection).</summary>
+        static void SendToListener(IPAddress from, string message)
+        {
+            IPAddress listening = Dns.GetHostEntry(Dns.GetHostName()).AddressList[0];
+            for (int tries = 0; ; tries++)
+                using (var socket = new Socket(listening.AddressFamily, SocketType.Stream, ProtocolType.Tcp))
+                {
+                    socket.Bind(new IPEndPoint(from, 0));
+                    try
+                    {
+                        socket.Connect(listening, 11000);
+                    }
+                    catch (SocketException) when (tries < 50)   // the listener's thread is starting
+                    {
+                        System.Threading.Thread.Sleep(100);
+                        continue;
+                    }
+                    socket.Send(System.Text.Encoding.ASCII.GetBytes(message));
+                    try
+                    {
+                        while (socket.Receive(new byte[1]) > 0) { }
+                    }
+                    catch (SocketException) { }   // closed with the message unread
+                    return;
+                }
+        }
+
+        [Fact]
+        public void ListenerTakesCallsOnlyFromThisComputerAndTheCallCentreServer()
+        {
+            // the insurer's settings name the call centre's server (008's CallCenterProcess fetches the recordings there)
+            var settings = Store(COMPANY_SETTINGS.GetInstance(true));
+            settings.Company = COMPANY.GetInstance(true);
+            settings.CallCenterServer.Value = "127.0.0.3:4055";
+            new CompanySettingsHolder().Load();
+            IPAddress thisComputer = Dns.GetHostEntry(Dns.GetHostName()).AddressList[0];
+
+            SendToListener(IPAddress.Parse("127.0.0.2"), "8-900-000-00-01;2101;S-19;op5");
+            Assert.Empty(ServerSide.Sent);
+
+            SendToListener(IPAddress.Parse("127.0.0.3"), "8-900-000-00-02;2101;S-20;op5");
+            SendToListener(thisComputer, "8-900-000-00-03;2101;S-21;op5");
+            Assert.Equal(new[] { "S-20", "S-21" }, ServerSide.Sent.Select(p => ((CONTROL_REGISTRATION_CARD)p.Object).CallCenterInfo.SessionID.Value));
         }
 
         [Fact]

@@ -308,6 +308,12 @@ namespace IXRARIX.Client
                 string data = string.Empty;
                 Socket handler = (Socket)state;
 
+                // calls come from this computer or the call centre's server (the company settings' CallCenterServer, where
+                // 008's CallCenterProcess fetches the recordings); another host's connection is closed unread
+                IPAddress sender = ((IPEndPoint)handler.RemoteEndPoint).Address;
+                if (!sender.Equals(((IPEndPoint)handler.LocalEndPoint).Address) && !Dns.GetHostAddresses(new Uri("http://" + CompanySettingsHolder.CurrentHolder.GetValues()[0].CallCenterServer.Value).DnsSafeHost).Contains(sender))
+                    return;
+
                 // Мы дождались клиента, пытающегося с нами соединиться
                 byte[] bytes = new byte[100];
                 int bytesRec = handler.Receive(bytes);
