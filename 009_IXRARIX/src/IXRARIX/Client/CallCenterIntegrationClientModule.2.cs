@@ -330,6 +330,12 @@ namespace IXRARIX.Client
                 string data = string.Empty;
                 Socket sObj = (Socket)state;
 
+                // calls come from this computer or the call centre's server (the company settings' CallCenterServer, where
+                // the CallCenterProcess fetches the recordings); another host's connection is closed unread
+                IPAddress sender = ((IPEndPoint)sObj.RemoteEndPoint).Address;
+                if (!sender.Equals(((IPEndPoint)sObj.LocalEndPoint).Address) && Array.IndexOf(Dns.GetHostAddresses(new Uri("http://" + CompanySettingsHolder.CurrentHolder.GetValues()[0].CallCenterServer.GetStringValue()).DnsSafeHost), sender) < 0)
+                    return;
+
                 byte[] bytes = new byte[100];
                 int bytesRec = sObj.Receive(bytes);
 

@@ -287,6 +287,11 @@ namespace IXRARIX.Client
 			try
 			{
 				string data = string.Empty;
+				// calls come from this computer or the call centre's server (the company settings' CallCenterServer, where
+				// the CallCenterProcess fetches the recordings); another host's connection is closed unread
+				IPAddress sender = ((IPEndPoint)handler.RemoteEndPoint).Address;
+				if (!sender.Equals(((IPEndPoint)handler.LocalEndPoint).Address) && !Dns.GetHostAddresses(new Uri("http://" + CompanySettingsHolder.CurrentHolder.GetValues()[0].CallCenterServer.GetStringValue()).DnsSafeHost).Contains(sender))
+					return;
 				byte[] bytes = new byte[100];
 				int bytesRec = handler.Receive(bytes);
 				if (bytesRec > 0)
