@@ -39,5 +39,18 @@ namespace Tests.IesServer
 
 			Assert.Null(Assert.Single(received.AttachmentsList).AttachmentID);
 		}
+
+		[Fact]
+		public void ACancellationComesBackWithItsDocumentDate()
+		{
+			var sent = new AttachmentCancel { AttachmentCancelID = "C1", DocDate = new DateTime(2024, 3, 25), DocNumber = "77",
+				CancelledAttachment = new Attachment { LastName = "Иванов", FirstName = "Пётр", Birthday = new DateTime(1980, 3, 5), Sex = 1, DocNumber = "4500 123456",
+					MoCode = "420001", MoType = 2, Cause = 3, AttachmentType = 1 } };
+
+			var received = new AttachmentCancel();
+			received.FillFromJsonObject(sent.GetJsonObject());
+
+			Assert.Equal(new DateTime(2024, 3, 25), received.DocDate);
+		}
 	}
 }

@@ -51,8 +51,8 @@ namespace IXRARIX.Server
             // XmlSerializableDictionary; a null attachment throws NullReferenceException.
             var result = (IXRARIX.XmlSerializers.XmlSerializableDictionary<string, object>)CancelledAttachment.GetJsonObject();
             result["AttachmentCancelID"] = AttachmentCancelID;
-            // DocDate goes out as "dd.MM.yyyy", but FillFromJsonObject reads it with
-            // culture-dependent DateTime.Parse rather than ParseExact.
+            // DocDate goes out as "dd.MM.yyyy", and FillFromJsonObject reads it back with the
+            // same exact pattern.
             result["DocDate"] = DocDate.ToString("dd.MM.yyyy");
             result["DocNumber"] = DocNumber;
 
@@ -66,7 +66,7 @@ namespace IXRARIX.Server
             CancelledAttachment = new Attachment();
             CancelledAttachment.FillFromJsonObject(obj);
             AttachmentCancelID = obj["AttachmentCancelID"] as string;
-            DocDate = DateTime.Parse((string)obj["DocDate"]);
+            DocDate = DateTime.ParseExact((string)obj["DocDate"], "dd.MM.yyyy", null);
             DocNumber = obj["DocNumber"] as string;
         }
 
