@@ -40,8 +40,9 @@ namespace Tests.IesServer
 			Assert.Null(Assert.Single(received.AttachmentsList).AttachmentID);
 		}
 
+		// the cancellation's fields sit beside its attachment's in one dictionary
 		[Fact]
-		public void ACancellationComesBackWithItsDocumentDate()
+		public void ACancellationComesBackWithItsOwnAndItsAttachmentsDocument()
 		{
 			var sent = new AttachmentCancel { AttachmentCancelID = "C1", DocDate = new DateTime(2024, 3, 25), DocNumber = "77",
 				CancelledAttachment = new Attachment { LastName = "Иванов", FirstName = "Пётр", Birthday = new DateTime(1980, 3, 5), Sex = 1, DocNumber = "4500 123456",
@@ -50,7 +51,7 @@ namespace Tests.IesServer
 			var received = new AttachmentCancel();
 			received.FillFromJsonObject(sent.GetJsonObject());
 
-			Assert.Equal(new DateTime(2024, 3, 25), received.DocDate);
+			Assert.Equal(("77", new DateTime(2024, 3, 25), "4500 123456"), (received.DocNumber, received.DocDate, received.CancelledAttachment.DocNumber));
 		}
 	}
 }

@@ -54,7 +54,9 @@ namespace IXRARIX.Server
             // DocDate goes out as "dd.MM.yyyy", and FillFromJsonObject reads it back with the
             // same exact pattern.
             result["DocDate"] = DocDate.ToString("dd.MM.yyyy");
-            result["DocNumber"] = DocNumber;
+            // The attachment's own DocNumber is in the same dictionary, so the cancel's goes
+            // under its own key.
+            result["CancelDocNumber"] = DocNumber;
 
             return result;
         }
@@ -67,7 +69,7 @@ namespace IXRARIX.Server
             CancelledAttachment.FillFromJsonObject(obj);
             AttachmentCancelID = obj["AttachmentCancelID"] as string;
             DocDate = DateTime.ParseExact((string)obj["DocDate"], "dd.MM.yyyy", null);
-            DocNumber = obj["DocNumber"] as string;
+            DocNumber = obj["CancelDocNumber"] as string;
         }
 
         string IRoutedObject.RoutingKey
