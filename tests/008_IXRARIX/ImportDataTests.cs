@@ -174,6 +174,28 @@ namespace Tests.IesServer
 			File.Delete(notZip);
 		}
 
+		// A treasury file that fails to load keeps no file record, so that the same file name can be loaded again.
+		[Fact]
+		public void ATreasuryFileThatFailsToLoadIsNotKept()
+		{
+			StartComponents(
+				(RaldaVia.Server.Holders.TempFileHolder.Key, typeof(RaldaVia.Server.Holders.TempFileHolder)),
+				(new ComponentKey("IES", "TreasuryPaymentsProcessHandler"), ServerType("IXRARIX.Server.Handlers.ImportDataHandlers.TreasuryPaymentsProcessHandler")),
+				(new ComponentKey("IES", "TempFileRepairingHandler"), ServerType("IXRARIX.Server.Handlers.TempFileRepairingHandler")));
+			var apartment = new Apartment();
+			COMPANY_SETTINGS.GetInstance(true, apartment).Company = COMPANY.GetInstance(true, apartment);
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			string notXlsx = Path.GetTempFileName();
+			File.WriteAllText(notXlsx, "not a spreadsheet");
+			var process = new Process("TreasuryPayments", ImportObject("TreasuryPayments", "PP01.XLSX", notXlsx));
+
+			Assert.ThrowsAny<Exception>(() => process.Run());
+
+			Assert.Empty(Apartment.Root.GetObjects("IES.PAYMENT_TREASURE_FILE"));
+			File.Delete(notXlsx);
+		}
+
 		// A process diagram asks to load a file again: the holder writes the file back into its queue's input folder once
 		// the watcher has taken the old one away, and the watcher's next import of that name is marked as the reload.
 		[Fact]

@@ -55,52 +55,62 @@ namespace IXRARIX.Server.Handlers.ImportDataHandlers
             List<object> rowDatePaymants = new List<object>();
             List<object> rowNumberTreasures = new List<object>();
             List<object> rowDateTreasures = new List<object>();
-            using (MemoryStream fstream = new MemoryStream(content))
+            try
             {
-                using (IExcelDataReader excelReader = ExcelReaderFactory.CreateReader(fstream))
+                using (MemoryStream fstream = new MemoryStream(content))
                 {
-                    // Moves to the second sheet of the workbook; the rows are read from that
-                    // sheet, not the first.
-                    excelReader.NextResult();
-                    while (excelReader.Read())
+                    using (IExcelDataReader excelReader = ExcelReaderFactory.CreateReader(fstream))
                     {
-                        // Columns 0, 3, 4 and 6 are collected row by row, so the four lists always
-                        // share one index per spreadsheet row.
-                        var row_primary = excelReader.GetValue(0);
-                        rowPrymaries.Add(row_primary);
-                        var row_datePaymant = excelReader.GetValue(3);
-                        rowDatePaymants.Add(row_datePaymant);
-                        var row_numberTreasure = excelReader.GetValue(4);
-                        rowNumberTreasures.Add(row_numberTreasure);
-                        var row_dateTreasure = excelReader.GetValue(6);
-                        rowDateTreasures.Add(row_dateTreasure);
+                        // Moves to the second sheet of the workbook; the rows are read from that
+                        // sheet, not the first.
+                        excelReader.NextResult();
+                        while (excelReader.Read())
+                        {
+                            // Columns 0, 3, 4 and 6 are collected row by row, so the four lists always
+                            // share one index per spreadsheet row.
+                            var row_primary = excelReader.GetValue(0);
+                            rowPrymaries.Add(row_primary);
+                            var row_datePaymant = excelReader.GetValue(3);
+                            rowDatePaymants.Add(row_datePaymant);
+                            var row_numberTreasure = excelReader.GetValue(4);
+                            rowNumberTreasures.Add(row_numberTreasure);
+                            var row_dateTreasure = excelReader.GetValue(6);
+                            rowDateTreasures.Add(row_dateTreasure);
+                        }
+                    }
+                }
+                // If the heading is absent, FindIndex returns -1 and the loop then starts at row 3.
+                int fromRow_1 = rowPrymaries.FindIndex(i => i != null && i.ToString().Equals("2.4. Выплаты в валюте Российской Федерации"));
+                // Data begins four rows below the heading row; for a heading at row 10, the first
+                // payment row is 14.
+                fromRow_1 += 4;
+                for (int i = fromRow_1; i < rowPrymaries.Count; i++)
+                {
+                    // The first empty cell in column 0 ends the section; rows after it are never read.
+                    if (rowPrymaries[i] != null)
+                    {
+                        PAYMENT_TREASURE payment = (PAYMENT_TREASURE)BaseObject.GetInstance("IES.PAYMENT_TREASURE", true);
+                        payment.NumberPayment.Value = rowPrymaries[i].ToString();
+                        // DateTime.Parse uses the server culture and throws on an unparseable cell,
+                        // which fails the whole import.
+                        payment.DatePayment.Value = DateTime.Parse(rowDatePaymants[i].ToString());
+                        payment.NumberTreasure.Value = rowNumberTreasures[i].ToString();
+                        payment.DateTreasure.Value = DateTime.Parse(rowDateTreasures[i].ToString());
+                        payment.PaymentTreasureFile = file.GetTheSame<PAYMENT_TREASURE_FILE>((GEst.Expression.PathsCollection)null);
+                        process.Add(SaveProcess.Create(payment));
+                    }
+                    else
+                    {
+                        break;
                     }
                 }
             }
-            // If the heading is absent, FindIndex returns -1 and the loop then starts at row 3.
-            int fromRow_1 = rowPrymaries.FindIndex(i => i != null && i.ToString().Equals("2.4. Выплаты в валюте Российской Федерации"));
-            // Data begins four rows below the heading row; for a heading at row 10, the first
-            // payment row is 14.
-            fromRow_1 += 4;
-            for (int i = fromRow_1; i < rowPrymaries.Count; i++)
+            catch
             {
-                // The first empty cell in column 0 ends the section; rows after it are never read.
-                if (rowPrymaries[i] != null)
-                {
-                    PAYMENT_TREASURE payment = (PAYMENT_TREASURE)BaseObject.GetInstance("IES.PAYMENT_TREASURE", true);
-                    payment.NumberPayment.Value = rowPrymaries[i].ToString();
-                    // DateTime.Parse uses the server culture and throws on an unparseable cell,
-                    // which fails the whole import.
-                    payment.DatePayment.Value = DateTime.Parse(rowDatePaymants[i].ToString());
-                    payment.NumberTreasure.Value = rowNumberTreasures[i].ToString();
-                    payment.DateTreasure.Value = DateTime.Parse(rowDateTreasures[i].ToString());
-                    payment.PaymentTreasureFile = file.GetTheSame<PAYMENT_TREASURE_FILE>((GEst.Expression.PathsCollection)null);
-                    process.Add(SaveProcess.Create(payment));
-                }
-                else
-                {
-                    break;
-                }
+                // A file that fails to load is not kept, so that the same file can be loaded again
+                // past the check above.
+                file.Delete();
+                throw;
             }
             process.SetProcesStatus(100, "Готово...");
             return false;
