@@ -260,6 +260,36 @@ namespace Tests.IesServer
 			ProcessManager.Stop();
 		}
 
+		// An agreement saved with another begin date is kept in TariffValueGroupsHolder's cache under its new date only.
+		[Fact]
+		public void AnAgreementMovedToAnotherDateIsCachedUnderItOnly()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			var store = new Apartment();
+			var agreement = (TARIFF_AGREEMENT)store.GetInstance(TARIFF_AGREEMENT._Entity, true);
+			agreement.DateBegin.Value = new DateTime(2026, 1, 1);
+			agreement.ConfigurationType.Value = 1;
+			agreement.TariffSection = (TARIFF_SECTION)store.GetInstance(TARIFF_SECTION._Entity, true);
+			store.Commit();
+			var starter = new ModuleStarter();
+			starter.AddComponent(new ComponentKey("IES", "TariffValueGroupsHolder"), typeof(IXRARIX.Server.Holders.TariffValueGroupsHolder));
+			starter.StartSchemas();
+			ProcessManager.Start();
+			Process.Runner = new ApplicationServer(new string[0]);
+			var edited = (TARIFF_AGREEMENT)BaseObject.GetInstance(TARIFF_AGREEMENT._Entity, agreement.PrimaryKey).Clone();   // as the client sends it
+			edited.DateBegin.Value = new DateTime(2026, 2, 1);
+
+			SaveProcess.Run(edited);
+
+			Guid section = agreement.TariffSection.TariffSectionID.Value;
+			var keys = new[] { new IXRARIX.Server.Holders.TariffValueGroups.AgreementKey(new DateTime(2026, 1, 1), section), new IXRARIX.Server.Holders.TariffValueGroups.AgreementKey(new DateTime(2026, 2, 1), section) };
+			var holder = ProcessManager.Handlers.OfType<IXRARIX.Server.Holders.TariffValueGroupsHolder>().Single();
+			Assert.Equal(new[] { new DateTime(2026, 2, 1) }, holder.GetAgreements(keys).Select(a => a.Date));
+			ProcessManager.Stop();
+		}
+
 		// The MO's contract in force today (F003_MO's calculated Conract, as the expertise reads it): its contracts are
 		// sorted by their start through a LexemList of the attribute's step.
 		[Fact]

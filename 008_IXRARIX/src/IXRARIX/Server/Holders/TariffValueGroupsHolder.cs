@@ -141,9 +141,11 @@ namespace IXRARIX.Server.Holders
 							{
 								agr.FetchAttributes = atts;
 								agr.Fetch(false, true);
-								// The key is read before the change runs, so a delete or a date or
-								// section change still finds the old cache entry.
+								// The key is read from the agreement as it is saved; the stored one's
+								// key, which a date or section change leaves behind, is read apart.
 								headProcess.SetDataValue("AGREEMENT_KEY", new TariffValueGroups.AgreementKey(agr.DateBegin!.Value, agr.TariffSection!.TariffSectionID!.Value!));
+								foreach (Entities.TARIFF_AGREEMENT stored in new GEst.Expression.Query("IES.TARIFF_AGREEMENT", new GEst.Expression.Criterion(Entities.TARIFF_AGREEMENT.siaTariffAgreementID, new GEst.Expression.ConstOperand(agr.TariffAgreementID!.Value))) { ReturnAttributes = atts }.Run())
+									headProcess.SetDataValue("AGREEMENT_OLD_KEY", new TariffValueGroups.AgreementKey(stored.DateBegin!.Value, stored.TariffSection!.TariffSectionID!.Value!));
 								// AGREEMENT_ID is set only for configuration type 1 and not on a delete;
 								// without it AfterEvent removes the key instead of updating it.
 								if (agr.ConfigurationType!.Value == 1 && process.Name != "Delete") headProcess.SetDataValue("AGREEMENT_ID", agr.TariffAgreementID!.Value);
@@ -215,6 +217,9 @@ namespace IXRARIX.Server.Holders
 								// Clearing the key makes sure a later notification in the same
 								// head process does not apply it a second time.
 								headProcess.SetDataValue("AGREEMENT_KEY", null);
+								if (headProcess.GetDataValue("AGREEMENT_OLD_KEY") is TariffValueGroups.AgreementKey oldKey && !oldKey.Equals(key))
+									_agreements?.TryRemove(oldKey, out _);
+								headProcess.SetDataValue("AGREEMENT_OLD_KEY", null);
 								value = headProcess.GetDataValue("AGREEMENT_ID");
 								headProcess.SetDataValue("AGREEMENT_ID", null);
 								if (value is Guid)
