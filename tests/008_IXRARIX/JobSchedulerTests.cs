@@ -79,5 +79,48 @@ namespace Tests.IesServer
 			Assert.Empty(Directory.GetFiles(dir));
 			Directory.Delete(dir);
 		}
+
+		// Outside cycle mode the first file of the pattern is loaded, in one pass, and the run ends without an error.
+		[Fact]
+		public void ScheduledXmlLoadOutsideCycleModeLoadsTheFirstFileOnlyAndLogsNoError()
+		{
+			Apartment.ResetRoot();
+			ProcessManager.Clear();
+			var procedure = new ProcedureCalls();
+			ProcessManager.AddHandler(procedure);
+			var starter = new ModuleStarter();
+			starter.AddComponent(new ComponentKey("IES", "JobSchedulerProcessHandler"), Type.GetType("IXRARIX.Server.Handlers.JobSchedulerProcessHandler, IES.Server", true));
+			starter.StartSchemas();
+			Process.Runner = new ApplicationServer(new string[0]);
+			string dir = Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(dir + "b_rates.xml", "<RATES N=\"2\" />");
+			File.WriteAllText(dir + "a_rates.xml", "<RATES N=\"1\" />");
+			var scheduler = new ACTION_SCHEDULER();
+			scheduler.Name.Value = "XmlLoadProcess";
+			scheduler.ScriptName.Value = "p_LoadRates";
+			scheduler.FilePath.Value = dir;
+			scheduler._File.Value = "*.xml";
+			scheduler.SqlTableName.Value = "RATES";
+			scheduler.Cycle.Value = false;
+			scheduler.SortType.Value = 4; // NameAsc
+			KernelInsertProcess.Create(scheduler).Run();
+			string log = Path.GetTempFileName(), logBefore = Singleton.AppLog.File;
+			Singleton.AppLog.File = log;
+
+			try
+			{
+				new Process("SCHEDULER_OPERATION_PROCESS", scheduler).Run();
+			}
+			finally
+			{
+				Singleton.AppLog.File = logBefore;
+			}
+
+			Assert.Equal("<RATES N=\"1\" />", Assert.Single(procedure.Calls)["xml"]);
+			Assert.DoesNotContain("JobSchedulerProcessHandler", File.ReadAllText(log));
+			Directory.Delete(dir, true);
+			File.Delete(log);
+		}
 	}
 }

@@ -350,7 +350,8 @@ namespace IXRARIX.Server.Handlers
                     Path = acs.FilePath.Value;
                     // Path must exist. DirectoryInfo.GetFiles throws for a missing folder, and the
                     // job fails.
-                    length = GetMinCount(PatternArray, Path);
+                    // Outside cycle mode each pattern keeps one file, so there is one pass at most.
+                    length = cycle ? GetMinCount(PatternArray, Path) : Math.Min(1, GetMinCount(PatternArray, Path));
 
                     Count = PatternArray.Length;
 
