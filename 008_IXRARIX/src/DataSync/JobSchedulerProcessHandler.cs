@@ -336,8 +336,9 @@ namespace DataSync
                 filePath = Convert.ToString(scheduler.FilePath);
                 // The count is the smallest number of matches across all masks, e.g. masks with 5,
                 // 3 and 7 files give 3. Only that many files per mask are processed, and file i of
-                // every mask is handled together.
-                fileCount = GetMinFileCount(masks, filePath);
+                // every mask is handled together. Without cycling each mask keeps one file, so the
+                // count is 1 at most.
+                fileCount = isCycle ? GetMinFileCount(masks, filePath) : Math.Min(1, GetMinFileCount(masks, filePath));
                 maskCount = masks.Length;
                 if (!ValueHelper.IsNullOrEmpty(scheduler.chSortType))
                 {
@@ -394,7 +395,7 @@ namespace DataSync
                         fileNames[maskIndex] = new string[fileCount];
                     else
                     {
-                        fileNames[maskIndex] = new string[fileIndex];
+                        fileNames[maskIndex] = new string[fileIndex + 1];
                     }
 
                     for (int index = 0; index < files.Length; fileIndex++, index++)
