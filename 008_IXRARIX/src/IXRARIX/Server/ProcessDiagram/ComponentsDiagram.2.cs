@@ -513,8 +513,8 @@ namespace IXRARIX.Server.ProcessDiagram
 		{
 			ClearCache();
 			ackedIDs.Clear();
-            thread.Cache.Clear();
-			thread.Imports.Reset();
+            thread?.Cache.Clear();
+			thread?.Imports.Reset();
 		}
         #region Обработка записи диаграммы процессов
 
