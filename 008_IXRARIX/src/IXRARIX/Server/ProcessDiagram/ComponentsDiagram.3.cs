@@ -578,9 +578,13 @@ namespace IXRARIX.Server.ProcessDiagram
 
             ackedIDs.Clear();
 
-            SaveSettings();
-            thread.Close().Wait();
-            thread.CancellationTokenSource.Cancel();
+            // Without a started monitor there is no diagram to save and nothing to close.
+            if (thread != null)
+            {
+                SaveSettings();
+                thread.Close().Wait();
+                thread.CancellationTokenSource.Cancel();
+            }
         }
 
         private static ProcessRequestContext getNormilizedPc(ProcessObjectHandle po, ProcessRequestContext pc)
