@@ -751,7 +751,7 @@ namespace IXRARIX.Server.ProcessDiagram
             finally
             {
                 Current.SafeSubmitChanges();
-                if (pi != null && pi.isProcessCompleted)
+                if (pi != null && pi.isProcessCompleted && pi.Exception == null)
                 {
                     Current.RemoveProcess(po.PO.ID.Value);
                 }
