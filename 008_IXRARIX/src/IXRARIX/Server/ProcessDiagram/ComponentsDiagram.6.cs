@@ -372,7 +372,7 @@ namespace IXRARIX.Server.ProcessDiagram {
         protected override void ReleaseResources() {
             base.ReleaseResources();
             this.ResetCollections();
-            this.thread.Close().Wait();
+            this.thread?.Close().Wait();
         }
 
         public bool DoWork(ProcessObject po) {
