@@ -682,8 +682,8 @@ namespace IXRARIX.Server.ProcessDiagram
             base.OnClear();
             this.ackedIDs.Clear();
             RemoveQueue(this);
-            thread.Close().Wait();
-            thread.CancellationTokenSource.Cancel();
+            thread?.Close().Wait();
+            thread?.CancellationTokenSource.Cancel();
         }
 
         private static ProcessContext getNormilizedPc(cg.PROCESS_OBJECT po, ProcessContext pc)

@@ -574,7 +574,7 @@ namespace IXRARIX.Server.ProcessDiagram
         {
             base.Shutdown();
             Stop();
-            thread.Close().GetAwaiter().GetResult();
+            thread?.Close().GetAwaiter().GetResult();
         }
 
         private static SortSpecifications.PathSelector getNormilizedPc(ProcessObject po, SortSpecifications.PathSelector pc)
