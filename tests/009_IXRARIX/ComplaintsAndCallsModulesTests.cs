@@ -287,7 +287,10 @@ namespace Tests.IesClient
         [Fact]
         public void ListenerTakesCallsOnlyFromThisComputerAndTheCallCentreServer()
         {
-            // the insurer's settings name the call centre's server (008's CallCenterProcess fetches the recordings there)
+            // the insurer's settings name the call centre's server (008's CallCenterProcess fetches the recordings there);
+            // the holder reads the first settings, so those other tests left in the store are taken out
+            foreach (BaseObject other in Apartment.Root.GetObjects(COMPANY_SETTINGS._Entity))
+                Apartment.Root.Remove(other);
             var settings = Store(COMPANY_SETTINGS.GetInstance(true));
             settings.Company = COMPANY.GetInstance(true);
             settings.CallCenterServer.Value = "127.0.0.3:4055";
