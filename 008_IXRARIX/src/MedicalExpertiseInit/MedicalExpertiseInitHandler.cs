@@ -31,9 +31,10 @@ namespace MedicalExpertiseInit
 						.GetByID(schet.MEDICAL_EXPERTISE_ACT.MEDICAL_EXPERTISE_FOLDER_ID)?
 						.Clone(new AttributeList(MEDICAL_EXPERTISE_FOLDER.siaIsReexpertise), null);
 
-                    // The folder is cloned with only the reexpertise attribute loaded; if no
-                    // folder is found, the cast of null to bool throws.
-                    schet.isReexpertise = (bool)folder?.isReexpertise;
+                    // The folder is cloned with only the reexpertise attribute loaded; a folder
+                    // that is not found leaves the record unchanged.
+                    if (folder != null)
+                        schet.isReexpertise = (bool)folder.isReexpertise;
                 }
             }
 		}
