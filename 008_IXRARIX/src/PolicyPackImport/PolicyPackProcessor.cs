@@ -824,7 +824,7 @@ namespace PolicyPackImport
                 }
                 foreach (var item in validationWarnings)
                 {
-                    XmlElement contentElement = null;
+                    XmlElement contentElement = AppServices.Elements.Create(_outputXmlDocument, "PR");
                     validationError = AppServices.Attributes.Create(_outputXmlDocument, "validationWarning");
                     AppServices.NodeValues.SetValue(validationError, item.Message);
                     AppServices.AttributeLists.Append(AppServices.ElementAttributes.Get(contentElement), validationError);
