@@ -110,7 +110,8 @@ namespace PolicyPackImport
                         }
                         ActTask task = new ActTask { ErrorText = AppServices.VersionFormatter.Format(ex), PackName = packName };
                         AppServices.ActTaskSources.SetSource(task, source);
-                        AppServices.MessageProperties.SetType(AppServices.MessageHeaders.GetProperties(message), AppServices.ActTaskSerializer.Serialize(task));
+                        if (message != null)
+                            AppServices.MessageProperties.SetType(AppServices.MessageHeaders.GetProperties(message), AppServices.ActTaskSerializer.Serialize(task));
                         AppServices.ResponseWriter.Write(output, process, new List<ReportItem> { (ReportItem)task });
                     }
                     break;

@@ -117,7 +117,8 @@ namespace PolicyPackProcessing
                             FILE_NAME = fileName,
                         };
                         err.MESSAGE_ID = messageId;
-                        res.BasicProperties.ReplyTo = JsonToRabbitConverter.Convert(err);
+                        if (res != null)
+                            res.BasicProperties.ReplyTo = JsonToRabbitConverter.Convert(err);
                         po.AddOutput(process, new List<cu.IQueueItem>() { err });
                     }
                     break;
