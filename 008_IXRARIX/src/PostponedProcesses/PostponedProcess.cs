@@ -33,7 +33,7 @@ namespace PostponedProcesses
             EntityItem entity = process.Target as EntityItem;
             if (entity == null)
             {
-                var kernelId = (ValidationError)process.GetParameter("PostponedDeleteEntityKernelId");
+                var kernelId = (KernelId)process.GetParameter("PostponedDeleteEntityKernelId");
                 entity = EntityItem.Create(kernelId.GetEntityClass(), Convert.ToString(kernelId.Value));
             }
 
