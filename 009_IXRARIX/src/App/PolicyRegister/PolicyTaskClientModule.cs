@@ -55,7 +55,11 @@ namespace App.PolicyRegister
                             while (AppServices.EnumeratorCalls.MoveNext(enumerator))
                             {
                                 Process childProcess = (Process)AppServices.EnumeratorCurrent.Get(enumerator);
-                                ids.Add(AppServices.GuidValues.ToGuid(AppServices.ObjectKeys.GetId(task)));
+                                PolicyTaskObject childTask = AppServices.ProcessObjects.GetObject(childProcess) as PolicyTaskObject;
+                                if (childTask != null)
+                                {
+                                    ids.Add(AppServices.GuidValues.ToGuid(AppServices.ObjectKeys.GetId(childTask)));
+                                }
                             }
                         }
                         finally
