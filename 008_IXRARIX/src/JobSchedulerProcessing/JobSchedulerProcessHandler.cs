@@ -342,8 +342,9 @@ namespace JobSchedulerProcessing
                     // fileCount is the smallest number of matches over all masks, so the outer
                     // loops only reach as many files per mask as the sparsest mask has. For
                     // example, masks "a*.dbf;b*.dbf" matching 5 and 3 files give fileCount 3, and
-                    // the last two "a" files are left for a later run.
-                    fileCount = GetFileMinCountFromMaskArray(arr, sPath);
+                    // the last two "a" files are left for a later run. Outside one-row mode each
+                    // mask keeps one file, so fileCount is 1 at most.
+                    fileCount = bOneRow ? GetFileMinCountFromMaskArray(arr, sPath) : Math.Min(1, GetFileMinCountFromMaskArray(arr, sPath));
                     maskCount = arr.Length;
 
                     if (!Convert.IsDBNull(jobParameters.SortOrder))
@@ -407,7 +408,7 @@ namespace JobSchedulerProcessing
                         {
                             // nFile is the running index carried over from earlier masks. It is
                             // reset only when it equals the previous mask's match count.
-                            sFileNames[nFiles] = new string[nFile];
+                            sFileNames[nFiles] = new string[nFile + 1];
                         }
 
                         for (int k = 0; k < aFiles.Length; nFile++, k++)

@@ -446,8 +446,9 @@ namespace SchedulerImport
                 DirectoryPath = SchedulerAction.FilePath.ToString();
                 // FileCount is the smallest match count across all masks, so with masks matching 5
                 // and 3 files only 3 rounds run and the extra files of the first mask stay
-                // untouched until a later run.
-                FileCount = GetMinFileCount(masks, DirectoryPath);
+                // untouched until a later run. Outside cycle mode each mask keeps one file, so
+                // there is one round at most.
+                FileCount = IsCycle ? GetMinFileCount(masks, DirectoryPath) : Math.Min(1, GetMinFileCount(masks, DirectoryPath));
                 MaskCount = masks.Length;
                 if (!SchedulerAction.SortType.IsNull())
                 {
