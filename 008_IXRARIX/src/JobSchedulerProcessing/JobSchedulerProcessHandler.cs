@@ -332,11 +332,11 @@ namespace JobSchedulerProcessing
                     // because arr2[nFiles] is indexed per mask.
                     String[] arr2 = altfile_arr.Split(del, StringSplitOptions.RemoveEmptyEntries);
                     altfile_Arr = new string[arr.Length];
-                    // Only the first entry, trimmed, becomes fileMask. HandleProcess compares it
-                    // to ".dbf", ".xml", ".csv" or ".xls" as a whole string, so the first entry
-                    // must be exactly that text for the load to run. Any other value reaches
-                    // SetNotStandardAction and throws.
-                    fileMask = arr[0].Trim();
+                    // Only the extension of the first entry, trimmed, becomes fileMask.
+                    // HandleProcess compares it to ".dbf", ".xml", ".csv" or ".xls" as a whole
+                    // string, so a mask such as "*.dbf" runs the DBF load. Any other extension
+                    // reaches SetNotStandardAction and throws.
+                    fileMask = Path.GetExtension(arr[0].Trim());
                     bOneRow = Convert.ToBoolean(jobParameters.OneRow);
                     sPath = Convert.ToString(jobParameters.SourcePath);
                     // fileCount is the smallest number of matches over all masks, so the outer
