@@ -124,6 +124,11 @@ namespace IXRARIX.Server.ProcessDiagram
             {
                 _paths.Remove(pip);
             }
+
+            if (pip.ToItem != null)
+            {
+                outPaths.Remove(pip.ToItem);
+            }
         }
 
 
