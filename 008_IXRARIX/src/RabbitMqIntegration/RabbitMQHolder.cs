@@ -138,7 +138,7 @@ namespace RabbitMqIntegration
             query.Condition = condition;
             foreach (RABBIT_QUEUE queue in query.Select())
             {
-                for (int k = 0; k < queue.FK_ClientQueues.Count; k++)
+                if (queue.FK_ClientQueues.Count > 0)
                 {
                     ToggleQueue(queue, false);
                 }
