@@ -53,12 +53,12 @@ namespace PlanCutProcesses
 
                         if (dictionary != null)
                         {
-                            // Only the status column is loaded, because it is the only field the
-                            // deletion check reads.
-                            dictionary.OrDefault(new ColumnSet(PLAN_CUT_DICTIONARY.sichStatus));
                             // The lock is taken before the status is read, so the status checked
                             // here is the one in force while the items are dropped.
                             ARPermissionLockManager.Lock(dictionary, true);
+                            // Only the status column is loaded, because it is the only field the
+                            // deletion check reads.
+                            dictionary.OrDefault(new ColumnSet(PLAN_CUT_DICTIONARY.sichStatus));
 
                             // Status 2 means the final cut has been made. Such a cut must be kept,
                             // so deletion is refused with a message to the client.
