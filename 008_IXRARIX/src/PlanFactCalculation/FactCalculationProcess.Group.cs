@@ -228,12 +228,13 @@ namespace PlanFactCalculation
                     year));
                 if (month > 0)
                 {
-                    sb.AppendLine(string.Format("        and pm.{0} <= {1} );", sourceEntity.Attributes["PlanMonth"].AttributeInfo.Name, month));
+                    sb.AppendLine(string.Format("        and pm.{0} <= {1}", sourceEntity.Attributes["PlanMonth"].AttributeInfo.Name, month));
                 }
                 if (quarter > 0)
                 {
-                    sb.AppendLine(string.Format("        and pm.{0} <= {1} );", sourceEntity.Attributes["PlanQuarter"].AttributeInfo.Name, quarter));
+                    sb.AppendLine(string.Format("        and pm.{0} <= {1}", sourceEntity.Attributes["PlanQuarter"].AttributeInfo.Name, quarter));
                 }
+                sb.AppendLine("    );");
                 sb.AppendLine();
             }
             sb.AppendLine("select pc." + classificationEntity.PrimaryKey.AttributeInfo.Name +
