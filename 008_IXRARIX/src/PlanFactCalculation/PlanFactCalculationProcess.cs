@@ -343,7 +343,7 @@ namespace PlanFactCalculation
 							{
 								cancellationToken.ThrowIfCancellationRequested();
 								List<FactRecord> matched = new List<FactRecord>();
-								bool optional = true;
+								bool optional = false;
 								foreach (FactRecord record in matchingRecords[key])
 								{
 									cancellationToken.ThrowIfCancellationRequested();
@@ -357,7 +357,7 @@ namespace PlanFactCalculation
 											break;
 									}
 								}
-								if (matched.Count > 0 || !optional)
+								if (matched.Count > 0 || optional)
 									matches.Add(key, matched);
 							}
 							fullMatch = matchingRecords.Count == matches.Count;
