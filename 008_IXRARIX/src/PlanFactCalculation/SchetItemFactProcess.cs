@@ -289,7 +289,7 @@ namespace PlanFactCalculation
 										{
 											cancelToken.ThrowIfCancellationRequested();
 											insertItems.Add(fact);
-											hasLateValues |= fact.LATE_VALUE_CALCULATION.Value;
+											if (fact.LATE_VALUE_CALCULATION.Value) hasLateValues = true;
 										}
 									}
 

@@ -384,7 +384,7 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
                                                             item.IsFull.Value = isFull;
                                                             sluchInserts.AddLast(item);
 
-                                                            needLateCalculate |= item.LateValueCalculation.Value;
+                                                            if (item.LateValueCalculation.Value) needLateCalculate = true;
                                                         }
                                                     else
                                                     {
@@ -442,7 +442,7 @@ namespace IXRARIX.Server.Holders.PlanFactCalculation
                                                                     itemNew.IsFull.Value = isFull;
                                                                     sluchInserts.AddLast(itemNew);
 
-                                                                    needLateCalculate |= itemNew.LateValueCalculation.Value;
+                                                                    if (itemNew.LateValueCalculation.Value) needLateCalculate = true;
 
                                                                     item = item.Next;
                                                                     i++;
