@@ -281,7 +281,7 @@ internal class PlanFactCalculationProcess : PlanFactProcessBase
                                                 cancellationToken.ThrowIfCancellationRequested();
 
                                                 entityBag.Add(fakt);
-                                                generateClassificationScripts |= fakt.LateValueCalculation;
+                                                if (fakt.LateValueCalculation) generateClassificationScripts = true;
                                             }
                                         }
                                         Interlocked.Increment(ref count);
