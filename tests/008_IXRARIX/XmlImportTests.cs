@@ -63,11 +63,30 @@ namespace Tests.IesServer
   </xs:element>
 </xs:schema>";
 
-		private static ProcessOutput Import(string xml, out string errors)
+		private const string DeviceSchema = @"<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'>
+  <xs:element name='root'>
+    <xs:annotation><xs:appinfo><map/></xs:appinfo></xs:annotation>
+    <xs:complexType><xs:sequence>
+      <xs:element name='DEVICE' maxOccurs='unbounded'>
+        <xs:annotation><xs:appinfo><map Attribute='IXRARIX.EHR_TYPE_MEDICAL_DEVICES'/></xs:appinfo></xs:annotation>
+        <xs:complexType>
+          <xs:attribute name='ID' type='xs:int'>
+            <xs:annotation><xs:appinfo><map Attribute='ID' IsKey='true'/></xs:appinfo></xs:annotation>
+          </xs:attribute>
+          <xs:attribute name='PARENT' type='xs:int'>
+            <xs:annotation><xs:appinfo><map Attribute='PARENT' ParentKey='ID'/></xs:appinfo></xs:annotation>
+          </xs:attribute>
+        </xs:complexType>
+      </xs:element>
+    </xs:sequence></xs:complexType>
+  </xs:element>
+</xs:schema>";
+
+		private static ProcessOutput Import(string xml, out string errors, string schema = Schema)
 		{
 			var process = new Process("IMPORT_XML");
 			process.SetParameterValue("ImportXmlDocument", Encoding.UTF8.GetBytes(xml));
-			process.SetParameterValue("SchemaRootElement", ImportXmlUtils.ReadSchema(XmlSchema.Read(new StringReader(Schema), null)));
+			process.SetParameterValue("SchemaRootElement", ImportXmlUtils.ReadSchema(XmlSchema.Read(new StringReader(schema), null)));
 			var output = process.Run();
 			errors = (string)output[process];
 			return output;
@@ -138,6 +157,22 @@ namespace Tests.IesServer
 			Assert.Equal("Новый", ((XmlElement)nodes[1].FirstChild).GetAttribute("NAME"));
 			Assert.Single(Apartment.Root.GetObjects(HIDDEN_FILTER._Entity));
 		}
+		// Two objects of the file that refer to each other by the entity's own parent are both saved, each with the other as parent.
+		[Fact]
+		public void ObjectsOfTheFileThatReferToEachOtherAreSavedWithTheirParents()
+		{
+			Start();
+			var apartment = new Apartment();
+			((ENTITIES)apartment.GetInstance(ENTITIES._Entity, true)).EntName.Value = EHR_TYPE_MEDICAL_DEVICES._Entity;
+			apartment.Commit();
+
+			Import("<root><DEVICE ID='1' PARENT='2'/><DEVICE ID='2' PARENT='1'/></root>", out string errors, DeviceSchema);
+
+			Assert.Null(errors);
+			var devices = Apartment.Root.GetObjects(EHR_TYPE_MEDICAL_DEVICES._Entity).Cast<EHR_TYPE_MEDICAL_DEVICES>().OrderBy(d => d.ID.Value).ToList();
+			Assert.Equal(new[] { 2, 1 }, devices.Select(d => d.PARENT.ID.Value));
+		}
+
 		// A root element's stored objects are written as the schema maps them: values, a choice by its text, a parent
 		// by its key, a child list as elements.
 		[Fact]

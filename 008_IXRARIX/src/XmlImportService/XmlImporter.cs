@@ -1238,9 +1238,10 @@ namespace XmlImportService
                 return true;
             }
             hasErrors = false;
-            if (objectLinkKeys.TryGetValue(target, out targetKey))
+            if (objectLinkKeys.TryGetValue(target, out targetKey) && objectLinkKeys.Remove(target))
             {
                 hasErrors = ResolveLink(item, targetKey, pendingLinks[targetKey], errorsDocument);
+                objectLinkKeys.Add(target, targetKey);
             }
             foreach (CalcContext obj in objects)
             {

@@ -1244,9 +1244,10 @@ namespace XmlObjectImport
                 return true;
             }
             hasErrors = false;
-            if (pendingParentKeys.TryGetValue(parent, out grandParentKey))
+            if (pendingParentKeys.TryGetValue(parent, out grandParentKey) && pendingParentKeys.Remove(parent))
             {
                 hasErrors = ResolveParentReferences(node, grandParentKey, childrenByParentKey[grandParentKey], errors);
+                pendingParentKeys.Add(parent, grandParentKey);
             }
             foreach (ActEntry child in children)
             {

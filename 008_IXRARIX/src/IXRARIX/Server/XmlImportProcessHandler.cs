@@ -1466,12 +1466,13 @@ namespace IXRARIX.Server
             XmlImport.ObjectKey newRefKey;
             // The target itself waits on another package object, so that chain is resolved first.
             // An error anywhere up the chain marks every object below it as failed.
-            if (selfReferenceObj2Ref.TryGetValue(bo, out newRefKey))
+            if (selfReferenceObj2Ref.TryGetValue(bo, out newRefKey) && selfReferenceObj2Ref.Remove(bo))
             {
-                // Recursion follows the reference chain upward. A reference cycle inside the
-                // package ends with an empty list, because the list is cleared before the inner
-                // call returns, but an intermediate list is only cleared after its own recursion.
+                // Recursion follows the reference chain upward. The target is taken out of
+                // selfReferenceObj2Ref while its chain is resolved, so a reference cycle inside the
+                // package ends when it comes back to it, and is put back for later chains.
                 hasErrors = GetReferenceObject(nodeInfo, newRefKey, selfReferenceObjects[newRefKey], resultErrorDocument);
+                selfReferenceObj2Ref.Add(bo, newRefKey);
             }
 
             foreach (BaseObject objToSave in refList)
