@@ -157,6 +157,21 @@ namespace Tests.IesServer
 			Assert.Equal("Новый", ((XmlElement)nodes[1].FirstChild).GetAttribute("NAME"));
 			Assert.Single(Apartment.Root.GetObjects(HIDDEN_FILTER._Entity));
 		}
+		// A parent read from the store at once, named by an empty key, is reported as missing with its node.
+		[Fact]
+		public void AParentNamedByAnEmptyKeyIsReportedAsMissing()
+		{
+			Start();
+
+			var output = Import("<root><FILTER NAME='Новый' ENTITY=''/></root>", out string text, Schema.Replace("ParentKey='EntName'/>", "ParentKey='EntName' IsCache='true'/>"));
+
+			Assert.False((bool)output["ObjectsImported"]);
+			var errors = new XmlDocument();
+			errors.LoadXml(text);
+			Assert.Contains("отсутствует объект Тип объекта", ((XmlElement)errors.DocumentElement.FirstChild).GetAttribute("text"));
+			Assert.Empty(Apartment.Root.GetObjects(HIDDEN_FILTER._Entity));
+		}
+
 		// Two objects of the file that refer to each other by the entity's own parent are both saved, each with the other as parent.
 		[Fact]
 		public void ObjectsOfTheFileThatReferToEachOtherAreSavedWithTheirParents()

@@ -1565,7 +1565,7 @@ namespace XmlImportService
                     }
                     else if (!item.Definition.Optional)
                     {
-                        errors.AppendFormat("В базе данных отсутствует объект {0} с ключом: {1}; \n", item.Entity.Caption, key.ToString());
+                        errors.AppendFormat("В базе данных отсутствует объект {0} с ключом: {1}; \n", item.Entity.Caption, key?.ToString());
                     }
                 }
                 else if (item.Definition.UpdateExisting)

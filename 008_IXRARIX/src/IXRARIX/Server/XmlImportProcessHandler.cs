@@ -1849,7 +1849,7 @@ namespace IXRARIX.Server
                     }
                     else if (!nodeInfo.appInfo.IgnoreNotFoundObject)
                     {
-                        error.AppendFormat("В базе данных отсутствует объект {0} с ключом: {1}; \n", nodeInfo.objectDescription.Description, key.ToString());
+                        error.AppendFormat("В базе данных отсутствует объект {0} с ключом: {1}; \n", nodeInfo.objectDescription.Description, key?.ToString());
                     }
                 }
                 else
