@@ -29,7 +29,7 @@ namespace XmlObjectImport
             string description = AppServices.EntryFormatting.Describe(entry);
             if (AppServices.TextInfo.Length(description) > 255)
             {
-                AppServices.TextInfo.Truncate(description, 255);
+                description = AppServices.TextInfo.Truncate(description, 255);
             }
             AppServices.FieldWriter.SetText(AppServices.LogRecordAccess.GetDescription(record), description);
         }
