@@ -10,7 +10,7 @@ using IXRARIX.Entities;
 namespace StorageFileLoad
 {
     /// <summary>
-    /// Moves each stored rights-protection file into its attachment document (hash and name), then
+    /// Moves each stored rights-protection file into its attachment document (content, hash and name), then
     /// deletes the stored copy and the record.
     /// </summary>
     class LoadFilesFromStorageProcessHandler : ProcessCore.ProcessHandlerBase
@@ -74,6 +74,7 @@ namespace StorageFileLoad
 							string md5_1 = GEst.MD5.GetMD5Hash(fileBuf);
 							
 							loadfile.Hash.Value = md5_1;
+							loadfile.ContentB64.Value = Convert.ToBase64String(fileBuf);
 							loadfile.Name.Value = Path.GetFileName(file.Name.ToString()); //даем новое имя файлу
 										
 							loadfile.RegisterChange(); //обновляем данные IRP_ATTACHMENT_DOC
