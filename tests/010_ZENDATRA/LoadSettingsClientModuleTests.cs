@@ -152,7 +152,7 @@ namespace Tests.ZendatraClient
             var pattern = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, true);
             var patternForm = new VerificationPatternForm { Data = pattern };
             Ui.CloseWindows(() => ((DbcListView2)patternForm.Controls.Find("FilePatternsDbcListView2", true).Single()).Add());
-            Assert.Empty(pattern.LoadSettingsPatternss);
+            Assert.Empty(pattern.FilePatterns);
             Assert.False(patternForm.IsDirty);
         }
 

@@ -119,7 +119,8 @@ namespace Tests.ClientStore
             host.Close();
 
             var stored = (VERIFICATION_PATTERN)BaseObject.GetInstance(VERIFICATION_PATTERN._Entity, pattern.PrimaryKey);
-            Assert.Equal(pattern.PrimaryKey, ((LOAD_SETTINGS_PATTERNS)stored.LoadSettingsPatternss.Single()).VerificationPattern.PrimaryKey);
+            Assert.Equal(pattern.PrimaryKey, ((FILE_PATTERN)stored.FilePatterns.Single()).VerificationPattern.PrimaryKey);
+            Assert.Empty(stored.LoadSettingsPatternss);
         }
 
         [Fact]

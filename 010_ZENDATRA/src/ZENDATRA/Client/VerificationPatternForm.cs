@@ -60,12 +60,12 @@ namespace ZENDATRA.Client
                 e.Cancel = true;
                 return;
             }
-            // Adds a new child to the current pattern's load-settings collection and assigns the
+            // Adds a new child to the current pattern's file-pattern collection and assigns the
             // picked pattern to it.
-            var visFN481LOAD_SETTINGS_PATTERNSA148ZENDATRA_VERIFICATION_PATTERN =
-                (ZENDATRA.Entities.LOAD_SETTINGS_PATTERNS)VerificationPattern.LoadSettingsPatternss.AddNewChild()
+            var visFN481FILE_PATTERNA148ZENDATRA_VERIFICATION_PATTERN =
+                (ZENDATRA.Entities.FILE_PATTERN)VerificationPattern.FilePatterns.AddNewChild()
                 ;
-            visFN481LOAD_SETTINGS_PATTERNSA148ZENDATRA_VERIFICATION_PATTERN.VerificationPattern =
+            visFN481FILE_PATTERNA148ZENDATRA_VERIFICATION_PATTERN.VerificationPattern =
                 visFN481VERIFICATION_PATTERNA148ZENDATRA_VERIFICATION_PATTERN;
             // Tells the file-pattern list to fetch again, then redraws it.
             FilePatternsDbcListView2.NeedMoreData();
