@@ -52,13 +52,13 @@ namespace Claims.DrugCases
         #endregion
         #region Static Singleton Methods
         /// <summary>
-        /// With no session the shared instance is returned; with a session the record is loaded
+        /// With no session the instance is created; with a session the record is loaded
         /// within it. The flag is passed through unchanged in both paths.
         /// </summary>
         public static CaseDrugRecord Fetch(bool f = true, Domain.Session s = null)
         {
             if (s == null)
-                return (CaseDrugRecord)EntityFactory.GetShared("IES.SCHET_SLUCH_LEK_PR", f);
+                return (CaseDrugRecord)EntityFactory.Create("IES.SCHET_SLUCH_LEK_PR", f);
             else
                 return (CaseDrugRecord)EntityLoader.Load(s, "IES.SCHET_SLUCH_LEK_PR", f);
         }

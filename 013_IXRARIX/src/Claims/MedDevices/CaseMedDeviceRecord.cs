@@ -65,13 +65,13 @@ namespace Claims.MedDevices
         #region Static Singleton Methods
 
         /// <summary>
-        /// Without a session the shared instance comes back; with one the record is loaded in that
+        /// Without a session the instance is created; with one the record is loaded in that
         /// session.
         /// </summary>
         public static CaseMedDeviceRecord Fetch(bool f = true, Domain.Session s = null)
         {
             if (s == null)
-                return (CaseMedDeviceRecord)EntityFactory.GetShared("IES.SCHET_USL_MED_DEV", f);
+                return (CaseMedDeviceRecord)EntityFactory.Create("IES.SCHET_USL_MED_DEV", f);
             else
                 return (CaseMedDeviceRecord)EntityLoader.Load(s, "IES.SCHET_USL_MED_DEV", f);
         }

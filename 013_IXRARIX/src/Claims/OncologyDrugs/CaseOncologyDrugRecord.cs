@@ -49,12 +49,12 @@ namespace Claims.OncologyDrugs
         #region Static Singleton Methods
 
         /// <summary>
-        /// A null session yields the shared instance; a given session loads the record within it.
+        /// A null session creates the instance; a given session loads the record within it.
         /// </summary>
         public static CaseOncologyDrugRecord Fetch(bool f = true, Domain.Session s = null)
         {
             if (s == null)
-                return (CaseOncologyDrugRecord)EntityFactory.GetShared("IES.SCHET_USL_ONK_LEK_PR", f);
+                return (CaseOncologyDrugRecord)EntityFactory.Create("IES.SCHET_USL_ONK_LEK_PR", f);
             else
                 return (CaseOncologyDrugRecord)EntityLoader.Load(s, "IES.SCHET_USL_ONK_LEK_PR", f);
         }

@@ -40,13 +40,13 @@ namespace Claims.SanctionExports
         #endregion
         #region Static Singleton Methods
         /// <summary>
-        /// A null session returns the shared instance; otherwise the record is loaded in that
+        /// A null session creates the instance; otherwise the record is loaded in that
         /// session.
         /// </summary>
         public static CaseSanctionRecord Fetch(bool f = true, Domain.Session s = null)
         {
             if (s == null)
-                return (CaseSanctionRecord)EntityFactory.GetShared("IES.SCHET_SLUCH_SANK_EXP", f);
+                return (CaseSanctionRecord)EntityFactory.Create("IES.SCHET_SLUCH_SANK_EXP", f);
             else
                 return (CaseSanctionRecord)EntityLoader.Load(s, "IES.SCHET_SLUCH_SANK_EXP", f);
         }
