@@ -56,9 +56,9 @@ namespace DispositionResults {
             }
         }
 
-        public TextValue DateEnd {
+        public DateValue DateEnd {
             get {
-                return ((TextValue)(FieldAccessor.GetField(EntityAccess.GetProperties(this), "DateEnd")));
+                return ((DateValue)(FieldAccessor.GetField(EntityAccess.GetProperties(this), "DateEnd")));
             }
         }
 
