@@ -110,8 +110,8 @@ namespace FactCalculation
 			BeginRead();
 			try
 			{
-				v = innerHashtable.Values.Where((FactCalc.FactCalcSetting x) => !x.IsClosed).OrderBy((FactCalc.FactCalcSetting x) => x.BeginDate.Year).OrderBy((FactCalc.FactCalcSetting x) => (int)x.SchetType)
-					.OrderByDescending((FactCalc.FactCalcSetting x) => x.EndDate.Date)
+				v = innerHashtable.Values.Where((FactCalc.FactCalcSetting x) => !x.IsClosed).OrderBy((FactCalc.FactCalcSetting x) => x.BeginDate.Year).ThenBy((FactCalc.FactCalcSetting x) => (int)x.SchetType)
+					.ThenByDescending((FactCalc.FactCalcSetting x) => x.EndDate.Date)
 					.FirstOrDefault()
 					?.Clone(BuildQueryParameters()) as FactCalc.FactCalcSetting;
 			}
@@ -126,8 +126,8 @@ namespace FactCalculation
 			BeginRead();
 			try
 			{
-				v = innerHashtable.Values.Where((FactCalc.FactCalcSetting x) => x.IsClosed).OrderByDescending((FactCalc.FactCalcSetting x) => x.BeginDate.Year).OrderByDescending((FactCalc.FactCalcSetting x) => (int)x.SchetType)
-					.OrderByDescending((FactCalc.FactCalcSetting x) => x.EndDate.Date)
+				v = innerHashtable.Values.Where((FactCalc.FactCalcSetting x) => x.IsClosed).OrderByDescending((FactCalc.FactCalcSetting x) => x.BeginDate.Year).ThenByDescending((FactCalc.FactCalcSetting x) => (int)x.SchetType)
+					.ThenByDescending((FactCalc.FactCalcSetting x) => x.EndDate.Date)
 					.FirstOrDefault()
 					?.Clone(BuildQueryParameters()) as FactCalc.FactCalcSetting;
 			}

@@ -180,10 +180,9 @@ namespace IXRARIX.Entities
 			this.ComputeGetAndWaitAction();
 			try
 			{
-				// Consecutive orderby clauses each re-sort the whole sequence, and the sort is
-				// stable. So the last clause decides first: the newest EditDate wins, ties fall to
-				// PeriodValue, then PeriodYear, all ascending except EditDate.
-				factCalcSetting = (FACT_CALC_SETTING)(from fs in this.innerHashtable.Values where !fs.IsClosed.Value orderby fs.PeriodYear.Value orderby fs.PeriodValue.Value orderby fs.EditDate.Value descending 
+				// The earliest PeriodYear wins, ties fall to PeriodValue, then to the newest
+				// EditDate.
+				factCalcSetting = (FACT_CALC_SETTING)(from fs in this.innerHashtable.Values where !fs.IsClosed.Value orderby fs.PeriodYear.Value, fs.PeriodValue.Value, fs.EditDate.Value descending 
 								   select fs).FirstOrDefault()?.PerfomAfterGet(GetQueryParams());
 			}
 			finally
@@ -204,9 +203,9 @@ namespace IXRARIX.Entities
 			this.ComputeGetAndWaitAction();
 			try
 			{
-				// As in TryGetOpenSetting, the last orderby is primary: newest EditDate first,
-				// then the higher PeriodValue, then the higher PeriodYear.
-				factCalcSetting = (FACT_CALC_SETTING)(from fs in this.innerHashtable.Values where fs.IsClosed.Value orderby fs.PeriodYear.Value descending orderby fs.PeriodValue.Value descending orderby fs.EditDate.Value descending
+				// The same keys as TryGetOpenSetting, all descending: the latest PeriodYear first,
+				// then the higher PeriodValue, then the newest EditDate.
+				factCalcSetting = (FACT_CALC_SETTING)(from fs in this.innerHashtable.Values where fs.IsClosed.Value orderby fs.PeriodYear.Value descending, fs.PeriodValue.Value descending, fs.EditDate.Value descending
 								   select fs).FirstOrDefault()?.PerfomAfterGet(GetQueryParams());
 			}
 			finally
