@@ -170,6 +170,26 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void SavedInsuredIsNoDuplicateOfItsOwnSnils()
+		{
+			var apartment = new Apartment();
+			INSURED insured = INSURED.GetInstance(true, apartment);
+			insured.SNILS.Value = "200-300-400 48";
+			apartment.Commit();
+			try
+			{
+				Assert.Null(insured.Validate(new ValidationContext())[insured, INSURED.siaSNILS]);
+				INSURED other = INSURED.GetInstance(true, new Apartment());
+				other.SNILS.Value = "200-300-400 48";
+				Assert.StartsWith("Уже существует", other.Validate(new ValidationContext())[other, INSURED.siaSNILS]);
+			}
+			finally
+			{
+				Apartment.Root.Remove(insured);
+			}
+		}
+
+		[Fact]
 		public void FactCalcSettingsAreTakenByYearThenPeriod()
 		{
 			var holder = new FactCalcSettingHolder();

@@ -398,11 +398,15 @@ namespace Insured
 			if (!ValueChecks.IsEmpty(SnilsReader.Read(this)) && TextCompare.AreDifferent(StringFormatter.ToText(SnilsReader.Read(this)), "000-000-000 00"))
 			{
 				PropNameForCalc = StringFormatter.ToText(SnilsReader.Read(this));
-				// Searches other insured records with the same SNILS. One row is enough to report
-				// a duplicate, and FIO is fetched only to name the existing person in the message.
+				// Searches other insured records with the same SNILS (the person's own stored row is
+				// left out). One row is enough to report a duplicate, and FIO is fetched only to name
+				// the existing person in the message.
 				RuleQuery snilssearch = new RuleQuery();
 				QuerySetup.SetObjectName(snilssearch, "IES.INSURED");
-				((IExpressionHolder)snilssearch).Condition = new ConditionExpression((ParameterValue)SnilsField, (ParameterValue)new ConstantValue((object)PropNameForCalc));
+				ParameterSet snilsCondition = new ParameterSet();
+				snilsCondition.Add(new ConditionExpression((ParameterValue)SnilsField, (ParameterValue)new ConstantValue((object)PropNameForCalc)));
+				snilsCondition.Add(new ConditionExpression((ParameterValue)InsuredIdField, (ParameterValue)new ConstantValue((object)InsuredId.Value), CompareOperator.NotEqual));
+				((IExpressionHolder)snilssearch).Condition = snilsCondition;
 				((IExpressionHolder)snilssearch).RowLimit = 1;
 				snilssearch.ResultField = FioField;
 				QueryResultSet found = QueryExecutor.Execute(snilssearch);

@@ -333,13 +333,14 @@ namespace IXRARIX.Entities
 				//Проверяем на уникальность
 				QueryValue query = new QueryValue();
 				query.EntityName = _Entity;
-				query.Condition = new Criterion(siaSNILS, new ConstOperand(SNILSValue));
+				// The insured's own saved record is no duplicate of itself.
+				query.Condition = new Criteria { new Criterion(siaSNILS, new ConstOperand(SNILSValue)), new Criterion(siaInsuredID, new ConstOperand(InsuredID.Value), CriterionOperator.NotEqual) };
 				// One row is enough to report a duplicate. FIO of the first match goes into the
 				// message.
 				query.Top = 1;
 				query.Value = siaFIO;
 				QueryValueResult q = query.Run();
-				// Any record with the same SNILS counts as a duplicate.
+				// Any other record with the same SNILS counts as a duplicate.
 				if (q.Count > 0) {
 					validateErrors[this, siaSNILS] = string.Format("Уже существует застрахованный с указанным СНИЛС-ом. ФИО: {0}", q[0,0]);
 				}
