@@ -100,22 +100,21 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
-		public void ControlTypeHolderAnswersTheLatestClosedRecordOfAKind()
+		public void ControlTypeHolderAnswersTheOpenRecordOfAKindElseTheLatestClosed()
 		{
 			var apartment = new Apartment();
 			F006_CONTROL_TYPE open = NewControlType(apartment, 51, new DateTime(2020, 1, 1), null);
 			NewControlType(apartment, 51, new DateTime(2019, 1, 1), new DateTime(2021, 1, 1));
-			F006_CONTROL_TYPE latest = NewControlType(apartment, 51, new DateTime(2022, 1, 1), new DateTime(2023, 1, 1));
-			F006_CONTROL_TYPE other = NewControlType(apartment, 52, new DateTime(2018, 1, 1), null);
+			NewControlType(apartment, 52, new DateTime(2019, 1, 1), new DateTime(2021, 1, 1));
+			F006_CONTROL_TYPE latest = NewControlType(apartment, 52, new DateTime(2022, 1, 1), new DateTime(2023, 1, 1));
 			apartment.Commit();
 
 			var holder = new F006Holder();
 			holder.Load();
 
-			Assert.Same(latest, holder.GetInstanceByIDVID(51));
-			Assert.Same(other, holder.GetInstanceByIDVID(52));
+			Assert.Same(open, holder.GetInstanceByIDVID(51));
+			Assert.Same(latest, holder.GetInstanceByIDVID(52));
 			Assert.Null(holder.GetInstanceByIDVID(53));
-			Assert.NotSame(open, holder.GetInstanceByIDVID(51));
 		}
 
 		[Fact]

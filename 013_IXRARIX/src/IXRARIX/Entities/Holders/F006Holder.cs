@@ -48,9 +48,9 @@ namespace IXRARIX.Entities.Holders
         }
 
         /// <summary>
-        /// Among records with this IDVID, the closed one with the latest DATEEND wins. An open
-        /// record, the one with the earliest DATEBEG, is used only when none is closed. With no
-        /// match the result is null.
+        /// Among records with this IDVID, the open one (the earliest DATEBEG of them) wins. The
+        /// closed record with the latest DATEEND is used only when none is open. With no match the
+        /// result is null.
         /// </summary>
         public F006_CONTROL_TYPE GetInstanceByIDVID(int idvid)
         {
@@ -76,7 +76,7 @@ namespace IXRARIX.Entities.Holders
                     instanceWithDateBeg = instance;
                 }
             }
-            return (instanceWithDateEnd ?? instanceWithDateBeg)?.GetTheSame(GetRequiredAttributes());
+            return (instanceWithDateBeg ?? instanceWithDateEnd)?.GetTheSame(GetRequiredAttributes());
         }
 
         protected override Guid GetHashKey(F006_CONTROL_TYPE bo) => bo.F006ControlTypeID.Value;
