@@ -58,7 +58,9 @@ namespace IXRARIX.Entities.Holders
             F006_CONTROL_TYPE instanceWithDateEnd = null;
             DateTime? dateBeg = null;
             DateTime? dateEnd = null;
-            foreach (var instance in innerHashtable.Values.Where(x => x.IDVID.Value == idvid))
+            // The records are read under the holder's reader lock (GetValues), since a batch
+            // refresh may rewrite the cache meanwhile.
+            foreach (var instance in GetValues().Where(x => x.IDVID.Value == idvid))
             {
                 if (!instance.DATEEND.IsNull)
                 {
