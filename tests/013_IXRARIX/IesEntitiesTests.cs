@@ -169,6 +169,15 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void AddressLineSeparatesTheHouseFromItsBlockWithoutALetter()
+		{
+			ADDRESS address = ADDRESS.GetInstance(true, new Apartment());
+			address.House.Value = "5";
+			address.Block.Value = "2";
+			Assert.Equal("д.5, корп.2", address.Fields[ADDRESS.aAddress].Value);
+		}
+
+		[Fact]
 		public void SavedInsuredIsNoDuplicateOfItsOwnSnils()
 		{
 			var apartment = new Apartment();

@@ -354,13 +354,13 @@ namespace IXRARIX.Entities
                         if (!string.IsNullOrEmpty(HouseLet.Value))
                         {
                             sb.Append(HouseLet.Value);
+                        }
 
-                            // The separator after the house letter is added only when a block or
-                            // flat follows.
-                            if (!string.IsNullOrEmpty(Block.Value) || !string.IsNullOrEmpty(Flat.Value))
-                            {
-                                sb.Append(SEPARATOR);
-                            }
+                        // The separator after the house (and its letter) is added only when a
+                        // block or flat follows.
+                        if (!string.IsNullOrEmpty(Block.Value) || !string.IsNullOrEmpty(Flat.Value))
+                        {
+                            sb.Append(SEPARATOR);
                         }
                     }
 
