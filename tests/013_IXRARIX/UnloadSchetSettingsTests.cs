@@ -31,5 +31,12 @@ namespace Tests.IesEntities
 			Assert.Equal(OMS_SCHET._Entity, read.SchetType.Entity);
 			Assert.Equal(stream.Length, stream.Position);
 		}
+
+		[Fact]
+		public void TheMoFlagUnloadsTheInvoicesOfMedicalOrganizations()
+		{
+			var settings = new UnloadSchetSettings { UnloadType = UnloadType.Mo };
+			Assert.Equal((true, false), (settings.IsMO, settings.IsSMO));
+		}
 	}
 }

@@ -75,22 +75,6 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 		{
 			get
 			{
-				return (UnloadType & UnloadType.Mo) == UnloadType.Mo;
-			}
-			set
-			{
-				if (value)
-					UnloadType |= UnloadType.Mo;
-				else
-					UnloadType &= ~UnloadType.Mo;
-			}
-		}
-
-		[XmlIgnore]
-		public bool IsMO
-		{
-			get
-			{
 				return (UnloadType & UnloadType.Smo) == UnloadType.Smo;
 			}
 			set
@@ -99,6 +83,22 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 					UnloadType |= UnloadType.Smo;
 				else
 					UnloadType &= ~UnloadType.Smo;
+			}
+		}
+
+		[XmlIgnore]
+		public bool IsMO
+		{
+			get
+			{
+				return (UnloadType & UnloadType.Mo) == UnloadType.Mo;
+			}
+			set
+			{
+				if (value)
+					UnloadType |= UnloadType.Mo;
+				else
+					UnloadType &= ~UnloadType.Mo;
 			}			
 		}
 

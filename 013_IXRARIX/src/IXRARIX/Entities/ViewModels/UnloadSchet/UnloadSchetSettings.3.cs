@@ -45,13 +45,13 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 		[XmlIgnore]
         public bool IsSMO
         { 
-            get => (UnloadType & UnloadType.Mo) == UnloadType.Mo;
+            get => (UnloadType & UnloadType.Smo) == UnloadType.Smo;
             set
             {
                 if (value)
-                    UnloadType |= UnloadType.Mo;
+                    UnloadType |= UnloadType.Smo;
                 else
-                    UnloadType = (UnloadType)((byte)UnloadType & ~(byte)UnloadType.Mo);
+                    UnloadType = (UnloadType)((byte)UnloadType & ~(byte)UnloadType.Smo);
             }
         }
 		/// <summary>
@@ -60,13 +60,13 @@ namespace IXRARIX.Entities.ViewModels.UnloadSchet
 		[XmlIgnore]
         public bool IsMO
         {
-            get => (UnloadType & UnloadType.Smo) == UnloadType.Smo;
+            get => (UnloadType & UnloadType.Mo) == UnloadType.Mo;
             set
             {
                 if (value)
-                    UnloadType |= UnloadType.Smo;
+                    UnloadType |= UnloadType.Mo;
                 else
-                    UnloadType &= ~UnloadType.Smo;
+                    UnloadType &= ~UnloadType.Mo;
             }
         }
         /// <summary>
