@@ -191,7 +191,7 @@ namespace IXRARIX.Expression
 
         public override DataType DataTypeImpl(EntityContext context)
         {
-            return DataType.DATETIME;
+            return DataType.VARBINARY;
         }
 
         public ExprLexem UnixTime

@@ -97,7 +97,7 @@ namespace IXRARIX.Expression
         public override DataType CalculateDataType(ExpressionConext context)
         {
             // The result is an 8-byte array rather than a number.
-            return DataType.TimeTicks;
+            return DataType.BinaryLarge;
         }
 
         public NOperand UnixTime
