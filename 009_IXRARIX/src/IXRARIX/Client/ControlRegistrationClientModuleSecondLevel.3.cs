@@ -303,10 +303,17 @@ namespace IXRARIX.Client
                         var controlRegistrationCard = (CONTROL_REGISTRATION_CARD)process.Object;
                         controlRegistrationCard.FetchAttributes.Add(new FieldPath(CONTROL_REGISTRATION_CARD.sipInsuredRigthProtect, INSURED_RIGTH_PROTECT.siaIsArchive));
                         controlRegistrationCard.Fetch();
-                        // Unlike DoArchive there is no null check, so a card without
-                        // its protection record throws a NullReferenceException here.
-                        controlRegistrationCard.InsuredRigthProtect.IsArchive.Value = false;
-                        controlRegistrationCard.InsuredRigthProtect.Save();
+                        // As in DoArchive, a card without its protection record is left unchanged
+                        // and the user gets an error message.
+                        if (controlRegistrationCard.InsuredRigthProtect != null)
+                        {
+                            controlRegistrationCard.InsuredRigthProtect.IsArchive.Value = false;
+                            controlRegistrationCard.InsuredRigthProtect.Save();
+                        }
+                        else
+                        {
+                            System.Windows.Forms.MessageBox.Show("Невозможно вернуть запись из архива. Сначала нужно заполнить тип карты", "Ошибка");
+                        }
                     }
                     process.SendOnServer = false;
                     break;
