@@ -245,6 +245,12 @@ namespace Tests.IesClient
             Assert.False(open.SendOnServer);
             var form = MainForm.Form.MdiChildren.SelectMany(f => f.Controls.OfType<IXRARIX.Client.FomsPolicyAnalisationForm>()).Single();
             Assert.Same(message.InsuredPolicy, form.Data);
+
+            // a message of another type (ZWI) opens in its own form
+            var zwi = BaseObject.GetInstance(FOMS_MESSAGE_TYPE_ZWI._Entity, true);
+            var openZwi = new Process("COMMAND_OPEN_FORM", zwi);
+            ClientModulesProcessor.Run(openZwi);
+            Assert.Same(zwi, ((AutoDataForm)Assert.Single(openZwi.Processes).Object).Data);
         }
     
 

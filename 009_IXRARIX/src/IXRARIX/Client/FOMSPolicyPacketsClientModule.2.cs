@@ -191,7 +191,7 @@ namespace IXRARIX.Client
                         switch (bo_name)
                         {
                             // Only the two message types with a temporary policy get the review
-                            // form; any other entity name leaves form null and nothing opens.
+                            // form; any other entity name leaves form null and its own form opens.
                             case "IXRARIX.FOMS_MESSAGE_TYPE_ZP":
                                 FOMS_MESSAGE_TYPE_ZP zp = (FOMS_MESSAGE_TYPE_ZP)entity;
                                 zp.EditContext = new ALRITOPolicyAnalisationEditContext();
@@ -201,8 +201,7 @@ namespace IXRARIX.Client
                                 zp.BeginLoadProperty(FOMS_MESSAGE_TYPE_ZP.sipTempInsuredPolicy);
                                 zp.AcceptChanges();
                                 // The form opens only when the temporary policy loaded; otherwise
-                                // form stays null and nothing opens, though the process still
-                                // stays on the client.
+                                // form stays null and the message's own form opens.
                                 if (zp != null && zp.TempInsuredPolicy != null)
                                 {
                                     form = new FomsPolicyAnalisationForm();
@@ -226,14 +225,14 @@ namespace IXRARIX.Client
                     }
                     else if (process.Object is ReestrCommandHelper)
                         form = new ReestrListForm((ReestrCommandHelper)process.Object);
+                    // With a form the command is handled entirely on the client; without one the
+                    // open-form request goes on, so the object's own form opens.
                     if (form != null)
                     {
                         form.Data = entity;
                         process.Add(OpenFormProcess.Create(form, true));
+                        process.SendOnServer = false;
                     }
-                    // The command is handled entirely on the client; without this the open-form
-                    // request would also go to the server.
-                    process.SendOnServer = false;
                     break;
             }
         }

@@ -98,7 +98,7 @@ namespace IXRARIX.Client {
 
 				if (message != null) {
 					// Dispatch is on the runtime business class name, not on the command context;
-					// any other class falls through with no form, so nothing is opened.
+					// any other class falls through with no analysis form, so its own form opens.
 					string messageContext = message.BusinessClassName;
 					switch (messageContext) {
 						case "IES.FOMS_MESSAGE_TYPE_ZP":
@@ -133,14 +133,12 @@ namespace IXRARIX.Client {
 					form = new ReestrListForm((BarCommand)process.Object);
 				}
 				// When no form was chosen (unknown class, or no linked policy), the process is
-				// left without a child form.
+				// left without a child form and goes on, so the object's own form opens.
 				if (form != null) {
 					form.Data = message;
 					process.Add(ProcessProcessor.RunProcess(form, true));
+					process.SendOnServer = false;
 				}
-				// Set for every COMMAND_OPEN_FORM, including when no form opened, so opening a
-				// form never reaches the server.
-				process.SendOnServer = false;
 			}
 		}
 

@@ -111,8 +111,8 @@ namespace IXRARIX.Client
 				if (list != null)
 				{
 					var objType = list.DataName;
-					// Only these two object types get a form; any other business object falls
-					// through with frm null.
+					// Only these two object types get the analysis form; any other business object
+					// falls through with frm null.
 					switch (objType)
 					{
 						case "IES.FOMS_MESSAGE_TYPE_ZP":
@@ -137,8 +137,8 @@ namespace IXRARIX.Client
 							FOMS_MESSAGE_TYPE_A baseA = (FOMS_MESSAGE_TYPE_A)list;
 							baseA.FetchAttributes.Add(new GEst.Expression.Path(FOMS_MESSAGE_TYPE_A.sipInsuredPolicy));
 							baseA.Fetch(true);
-							// With no linked policy, frm stays null and nothing opens, though the
-							// command is still kept off the server.
+							// With no linked policy, frm stays null and the message's own form
+							// opens.
 							if (baseA.InsuredPolicy != null)
 							{
 								frm = new FomsPolicyAnalisationForm();
@@ -150,14 +150,14 @@ namespace IXRARIX.Client
 				else if (process.Object is OpenListCommand)
 					frm = new ReestrListForm((OpenListCommand)process.Object);
 
+				// With the analysis form the command is handled here on the client; without it
+				// (another message type, or no linked policy) the object's own form opens.
 				if (frm != null)
 				{
 					frm.Data = list;
 					process.Add(new Process("COMMAND_OPEN_FORM", frm));
+					process.SendOnServer = false;
 				}
-				// The command is always handled here on the client, whether or not a form was
-				// opened.
-				process.SendOnServer = false;
 			}
 		}
 
