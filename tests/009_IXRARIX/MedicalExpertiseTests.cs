@@ -245,6 +245,20 @@ namespace Tests.IesClient
         }
 
         [Fact]
+        public void ClosingAnActWithoutItsDateIsRefusedAndTheActKeepsItsChanges()
+        {
+            var module = (ClientModuleBase)Activator.CreateInstance(typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client.MedicalExpertiseClientModule", true), true);
+            var act = MEDICAL_ACT.GetInstance(true);
+            act.DatePost.SetNull();
+            act.IsConfirm.Value = true;   // an edit not saved yet
+            var close = new Process("closeAct", act);
+            close.SetParameterValue("CloseSchetDate", new DateTime(2024, 3, 1));
+            Assert.Contains("Заполните атрибут дата акта", Assert.Single(Ui.CloseWindows(() => module.Prepare(close, new ProcessOutput()))));
+            Assert.Empty(close.Processes);
+            Assert.True(act.Fields["IsConfirm"].IsModified);
+        }
+
+        [Fact]
         public void GoToRequestOfAnActOpensACopyOfItsRequestOnTheClient()
         {
             Type type = typeof(IXRARIX.Client.Settings).Assembly.GetType("IXRARIX.Client.MedicalExpertiseClientModule", true);

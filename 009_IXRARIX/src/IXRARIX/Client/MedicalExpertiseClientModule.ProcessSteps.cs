@@ -66,15 +66,13 @@ namespace IXRARIX.Client
             {
                 if(bo is MEDICAL_ACT || bo is MAIN_MEDICAL_ACT)
                 {
-                    // The object is marked unmodified before the act date is checked, so this
-                    // happens even when closing is refused.
-                    foreach (GEst.Common.Fields.ObjectField field in bo.Fields)
-                        field.IsModified = false;
-
                     // An act without a date is never closed; the user is told to fill it in
-                    // instead.
+                    // instead, and the act keeps its changes.
                     if (!bo.Fields["DatePost"].IsNull)
                     {
+                        // The object is marked unmodified only when it is closed.
+                        foreach (GEst.Common.Fields.ObjectField field in bo.Fields)
+                            field.IsModified = false;
                         process.Add(IXRARIX.Processes.OpenOrCloseMedicalActProcess.Create(bo, "CloseMedicalActProcess", closeDate.Value, LightCloseMedicalAct));
                     }
                     else
