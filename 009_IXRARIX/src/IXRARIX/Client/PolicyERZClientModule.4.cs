@@ -156,7 +156,7 @@ namespace IXRARIX.Client
                         switch (((IС0602)item.Typed).ErzQueryStatus)
                         {
                             case 6:
-                                ZPProcessor.OneQueryZP6(item);
+                                ZPProcessor.OneQueryZP2(item);
                                 break;
                             case 7:
                                 ZPProcessor.OneQueryZP3(item);
@@ -165,7 +165,7 @@ namespace IXRARIX.Client
                                 ZPProcessor.OneQueryZP4(item);
                                 break;
                             case 10:
-                                ZPProcessor.OneQueryZP2(item);
+                                ZPProcessor.OneQueryZP6(item);
                                 break;
                         }
                         process.SendOnServer = false;
@@ -184,7 +184,7 @@ namespace IXRARIX.Client
                         switch (((IС0602)item.Typed).ErzQueryStatus)
                         {
                             case 6:
-                                ZPProcessor.Cancel_ZP6(item);
+                                ZPProcessor.Cancel_ZP2(item);
                                 break;
                             case 7:
                                 ZPProcessor.Cancel_ZP3(item);
@@ -193,7 +193,7 @@ namespace IXRARIX.Client
                                 ZPProcessor.Cancel_ZP4(item);
                                 break;
                             case 10:
-                                ZPProcessor.Cancel_ZP2(item);
+                                ZPProcessor.Cancel_ZP6(item);
                                 break;
                         }
                         process.SendOnServer = false;
