@@ -127,7 +127,9 @@ namespace Tests.IesClient
             Assert.DoesNotContain("Журнал \"Судебные иски\"", MainForm.Form.MainMenu.Items.Cast<ToolStripItem>().Select(i => i.Text));
 
             var module = (ClientModuleBase)Activator.CreateInstance(Module("RegressionActionClientModule"), true);
+            typeof(ClientModuleBase).GetProperty("Key").SetValue(module, new ComponentKey("IES", "RegressionActionClientModule"));
             ClientModulesProcessor.Load(module);
+            Assert.True((bool)Module("RegressionActionClientModule").GetProperty("IsLoaded").GetValue(null));   // its own key, not MedicalExpertise's
             var menu = new RaldaVia.Commands.Commands("");
             module.InitializeModule(menu, new Hashtable());
             var archive = (OpenListCommand)menu.AddCommand("Журнал \"Судебные иски\"").FindCommand("Архив");

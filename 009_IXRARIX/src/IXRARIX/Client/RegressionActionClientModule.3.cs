@@ -26,13 +26,11 @@ namespace IXRARIX.Client
     class RegressionActionClientModule : ClientModuleBase, ILoadableClientModule, RaldaVia.Client.IContextCommandProvider
     {
         /// <summary>
-        /// Загружен ли модуль "medical expertise" 
+        /// Загружен ли модуль "Судебные иски" 
         /// </summary>
         public static bool IsLoaded 
         {
-            // Checks the module name given here, not this class's own name, so the result reflects
-            // whether that module is loaded.
-            get { return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "MedicalExpertiseClientModule")); }
+            get { return ClientModulesProcessor.IsModuleLoaded(new ComponentKey("IES", "RegressionActionClientModule")); }
         }
 
         /// <summary>
