@@ -392,7 +392,7 @@ namespace SchetClient
                         
                     }
                     AppServices.ZpRequestSender.Send((Guid)Form.Id);
-                    ((AccessRights)Process.Argument).Refresh();
+                    sender.Reload();
                     Process.Continue = false;
 
                     return;
