@@ -162,7 +162,8 @@ namespace StopList
                     folderDialog.ShowNewFolderButton = true;
                     if (folderDialog.ShowDialog() == DialogResult.OK)
                     {
-                        ClientServices.UserSettings["StopListUnLoadPath"] = folderDialog.SelectedPath;
+                        if (settings != null)
+                            settings["StopListUnLoadPath"] = folderDialog.SelectedPath;
                         outPath = folderDialog.SelectedPath;
                     }
                     else
