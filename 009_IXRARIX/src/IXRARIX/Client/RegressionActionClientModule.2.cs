@@ -27,7 +27,7 @@ namespace IXRARIX.Client
         /// <summary>
         /// Модуль загружен.
         /// </summary>
-        public static bool IsLoaded => PriteTra.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(new ClientModuleKey("IES", "MedicalExpertiseClientModule"));
+        public static bool IsLoaded => PriteTra.Client.ClientModules.ClientModulesProcessor.IsModuleLoaded(new ClientModuleKey("IES", "RegressionActionClientModule"));
 
         public override void ConfigureFeatures(PriteTra.Client.ClientRolesForms.FeaturesCollection commands, Hashtable features)
         {

@@ -27,7 +27,7 @@ namespace IXRARIX.Client
     {
         public static bool IsLoaded
         {
-            get { return ClientModulesProcessor.IsModuleLoaded(new Module("IES", "MedicalExpertiseClientModule")); }
+            get { return ClientModulesProcessor.IsModuleLoaded(new Module("IES", "RegressionActionClientModule")); }
         }
 
         public override void InitClientContent(CommandsCollection commands, Hashtable features)
