@@ -217,7 +217,7 @@ namespace Tests.IesClient
             Assert.True(working.InsuredRigthProtect.IsArchive.Value);
             Assert.Same(working.InsuredRigthProtect, Assert.Single(ServerSide.Sent).Object);
             Assert.Contains("Невозможно отправить запись в архив", Assert.Single(Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("DoArchive", noRecord)))));
-            // a card without its record (a new one made in the archive journal) offers the return too
+            // the return from the archive of a card without its record is refused with a message too
             Assert.Contains("Невозможно вернуть запись из архива", Assert.Single(Ui.CloseWindows(() => ClientModulesProcessor.Run(new Process("UndoArchive", noRecord)))));
         }
 
