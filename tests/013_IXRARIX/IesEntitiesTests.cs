@@ -198,6 +198,26 @@ namespace Tests.IesEntities
 		}
 
 		[Fact]
+		public void SavedWeekendIsNoDuplicateOfItsOwnDate()
+		{
+			var apartment = new Apartment();
+			WEEKEND_DICTIONARY weekend = WEEKEND_DICTIONARY.GetInstance(true, apartment);
+			weekend.WeekendDate.Value = new DateTime(2031, 5, 9);
+			apartment.Commit();
+			try
+			{
+				Assert.Null(weekend.Validate(new ValidationContext())[weekend, WEEKEND_DICTIONARY.siaWeekendDate]);
+				WEEKEND_DICTIONARY other = WEEKEND_DICTIONARY.GetInstance(true, new Apartment());
+				other.WeekendDate.Value = new DateTime(2031, 5, 9);
+				Assert.Equal("эта дата уже отмечена как выходной день", other.Validate(new ValidationContext())[other, WEEKEND_DICTIONARY.siaWeekendDate]);
+			}
+			finally
+			{
+				Apartment.Root.Remove(weekend);
+			}
+		}
+
+		[Fact]
 		public void FactCalcSettingsAreTakenByYearThenPeriod()
 		{
 			var holder = new FactCalcSettingHolder();

@@ -94,8 +94,9 @@ namespace WeekendCalendar {
             QueryBuilder.SetTarget(filter0, "IES.WEEKEND_DICTIONARY");
             ParameterSet obj0 = new ParameterSet();
             // The filter compares WeekendDateColumn with a literal evaluated from this entity's
-            // state.
+            // state, and leaves out this record's own row.
             ParameterBuilder.Add(obj0, new ConditionExpression((ParameterValue)WeekendDateColumn, (ParameterValue)new LiteralValue(ValueEvaluator.Evaluate(EntityState.GetValue(this)))));
+            ParameterBuilder.Add(obj0, new ConditionExpression((ParameterValue)WeekendDictionaryIdColumn, (ParameterValue)new LiteralValue(ValueEvaluator.Evaluate(WeekendDictionaryId)), ConditionOperator.NotEqual));
             ((IExpressionHolder)filter0).Body = obj0;
             ((IExpressionHolder)query0).Body = filter0;
             // Only the id column is fetched, since the check needs a row count and not the data

@@ -147,22 +147,21 @@ namespace IXRARIX.Entities
       // ReadUncommitted lets the check also see dates that other transactions have added but not
       // yet committed.
       qr.IsolationLevel = IsolationLevel.ReadUncommitted;
-      // The EXISTS test looks for any row of this same entity whose WeekendDate equals the date
-      // being saved.
+      // The EXISTS test looks for any other row of this same entity whose WeekendDate equals the
+      // date being saved.
       var exists = new CriterionExists();
       exists.EntityName = _Entity;
       var criteria = new Criteria();
       // Exact-equality match, so dates that differ only in their time part count as different
       // days.
       criteria.Add(new Criterion(siaWeekendDate, new ConstOperand(WeekendDate.Value)));
+      criteria.Add(new Criterion(siaWeekendDictionaryID, new ConstOperand(WeekendDictionaryID.Value), CriterionOperator.NotEqual));
       exists.Condition = criteria;
       qr.Condition = exists;
       qr.Value = siaWeekendDictionaryID;
       // One row is enough to prove the date is taken, so the query stops after the first match.
       qr.Top = 1;
       var res = qr.Run();
-      // Current row is not excluded, so re-saving an existing row with an unchanged date also
-      // reports this error.
       if (res.Count > 0)
       {
         // The error is tied to WeekendDate, so the message points at the date field.
