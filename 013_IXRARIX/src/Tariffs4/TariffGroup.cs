@@ -136,9 +136,9 @@ namespace Tariffs4 {
         /// <param name="f">Контекст поля.</param>
         /// <param name="s">Имя поля.</param>
         protected override void LoadField(Contexts.FieldContext f, FieldNames.FieldName s) {
-            // Only a load whose field definition lists "HRPath" is computed here; for any other
-            // definition the stored value is loaded by the base class unchanged.
-            if(Runtime2.FieldNameList.Contains(Runtime2.DefinitionReader.GetFieldNames(Runtime2.ContextReader.GetDefinition(f)), "HRPath")) {
+            // Only the "HRPath" field is computed here; any other field's stored value is loaded
+            // by the base class unchanged.
+            if(Runtime2.NameComparer.AreEqual(Runtime2.TextConverter.ToText(s), "HRPath")) {
                 // Both a non-null HRPath value and non-blank text are required, so a null value,
                 // an empty string or whitespace all fall through to the empty-string branch rather
                 // than being parsed.
@@ -158,7 +158,7 @@ namespace Tariffs4 {
                 Runtime2.ValueWriter.SetValue(f, string.Empty);
                 return;
             }
-            //HRPath doesn't exist
+            //not HRPath
             base.LoadField(f, s);
         }
 
