@@ -43,21 +43,45 @@ namespace Tests.IesServer
 			}
 		}
 
-		[Fact]
-		public void ScheduledXmlLoadHandsEachFileToTheScriptInNameOrderAndDeletesIt()
+		/// <summary>The DBF load: the bytes it is given.</summary>
+		private class DbfLoads : BaseHandler
+		{
+			public readonly List<byte[]> Files = new List<byte[]>();
+
+			public override List<ProcessKey> GetProcessKeys()
+			{
+				var keys = base.GetProcessKeys();
+				keys.Add(new ProcessKey("DBFLoadProcess", null));
+				return keys;
+			}
+
+			public override void Execute(Process process, ProcessOutput processOutput)
+			{
+				Files.Add((byte[])process.Object);
+			}
+		}
+
+		/// <summary>Starts the job scheduler among the given handlers; returns a new folder for the job's files.</summary>
+		private static string StartScheduler(params BaseHandler[] handlers)
 		{
 			Apartment.ResetRoot();
 			ProcessManager.Clear();
-			var procedure = new ProcedureCalls();
-			ProcessManager.AddHandler(procedure);
+			foreach (var handler in handlers)
+				ProcessManager.AddHandler(handler);
 			var starter = new ModuleStarter();
-			var type = Type.GetType("IXRARIX.Server.Handlers.JobSchedulerProcessHandler, IES.Server", true);
-			starter.AddComponent(new ComponentKey("IES", "JobSchedulerProcessHandler"), type);
+			starter.AddComponent(new ComponentKey("IES", "JobSchedulerProcessHandler"), Type.GetType("IXRARIX.Server.Handlers.JobSchedulerProcessHandler, IES.Server", true));
 			starter.StartSchemas();
 			Process.Runner = new ApplicationServer(new string[0]);
-
 			string dir = Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		[Fact]
+		public void ScheduledXmlLoadHandsEachFileToTheScriptInNameOrderAndDeletesIt()
+		{
+			var procedure = new ProcedureCalls();
+			string dir = StartScheduler(procedure);
 			File.WriteAllText(dir + "b_rates.xml", "<RATES N=\"2\" />");
 			File.WriteAllText(dir + "a_rates.xml", "<RATES N=\"1\" />");
 			var scheduler = new ACTION_SCHEDULER();
@@ -84,16 +108,8 @@ namespace Tests.IesServer
 		[Fact]
 		public void ScheduledXmlLoadOutsideCycleModeLoadsTheFirstFileOnlyAndLogsNoError()
 		{
-			Apartment.ResetRoot();
-			ProcessManager.Clear();
 			var procedure = new ProcedureCalls();
-			ProcessManager.AddHandler(procedure);
-			var starter = new ModuleStarter();
-			starter.AddComponent(new ComponentKey("IES", "JobSchedulerProcessHandler"), Type.GetType("IXRARIX.Server.Handlers.JobSchedulerProcessHandler, IES.Server", true));
-			starter.StartSchemas();
-			Process.Runner = new ApplicationServer(new string[0]);
-			string dir = Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-			Directory.CreateDirectory(dir);
+			string dir = StartScheduler(procedure);
 			File.WriteAllText(dir + "b_rates.xml", "<RATES N=\"2\" />");
 			File.WriteAllText(dir + "a_rates.xml", "<RATES N=\"1\" />");
 			var scheduler = new ACTION_SCHEDULER();
@@ -121,6 +137,28 @@ namespace Tests.IesServer
 			Assert.DoesNotContain("JobSchedulerProcessHandler", File.ReadAllText(log));
 			Directory.Delete(dir, true);
 			File.Delete(log);
+		}
+
+		// A DBF file goes to the DBF load byte for byte, its codepage text and binary header as they are.
+		[Fact]
+		public void ScheduledDbfLoadHandsTheFileBytesAsTheyAre()
+		{
+			var loads = new DbfLoads();
+			string dir = StartScheduler(new ProcedureCalls(), loads);
+			byte[] dbf = { 0x03, 0x7D, 0x0C, 0x1F, 0x01, 0x00, 0x00, 0x00, 0x41, 0x00, 0xE0, 0xAE, 0xA4, 0x0D };
+			File.WriteAllBytes(dir + "rates.dbf", dbf);
+			var scheduler = new ACTION_SCHEDULER();
+			scheduler.Name.Value = "JobDBFLoadProcess";
+			scheduler.ScriptName.Value = "p_LoadRates";
+			scheduler.FilePath.Value = dir;
+			scheduler._File.Value = "*.dbf";
+			scheduler.Cycle.Value = true;
+			KernelInsertProcess.Create(scheduler).Run();
+
+			new Process("SCHEDULER_OPERATION_PROCESS", scheduler).Run();
+
+			Assert.Equal(dbf, Assert.Single(loads.Files));
+			Directory.Delete(dir, true);
 		}
 	}
 }

@@ -86,18 +86,10 @@ namespace DataSync
                                                 else
                                                     tableName = tableNames[maskIndex];
 
-                                                byte[] content;
-                                                // The file is decoded as text by StreamReader, then
-                                                // turned into bytes in the configured encoding
-                                                // before import.
-                                                using (StreamReader reader = new StreamReader(filePath + fileNames[maskIndex][fileIndex]))
-                                                {
-                                                    content = encoding.GetBytes(reader.ReadToEnd());
-                                                }
+                                                // The file's bytes are handed over as they are,
+                                                // with the configured encoding of its text fields.
+                                                byte[] content = File.ReadAllBytes(filePath + fileNames[maskIndex][fileIndex]);
 
-                                                // The bytes are handed over in the same encoding
-                                                // that produced them, so encoding must stay in sync
-                                                // between these two calls.
                                                 ExternalDbServices.ImportFileToDataBase(content, "VCIMPORT", tableName, true, encoding, fileNames[maskIndex][fileIndex]);
                                                 Hashtable parameters = new Hashtable();
                                                 parameters.Add("TableName", tableName);

@@ -72,15 +72,9 @@ namespace JobSchedulerProcessing
                                                 {
                                                     m_csFileName = altfile_Arr[i];
                                                 }
-                                                Byte[] readbuffer;
-                                                // The file is decoded as text by StreamReader and
-                                                // then encoded again with strEncoding. The importer
-                                                // therefore gets bytes in strEncoding, not the raw
-                                                // file bytes.
-                                                using (var reader = new StreamReader(sPath + sFileNames[i][x]))
-                                                {
-                                                    readbuffer = strEncoding.GetBytes(reader.ReadToEnd());
-                                                }
+                                                // The importer gets the raw file bytes, with
+                                                // strEncoding for their text fields.
+                                                Byte[] readbuffer = File.ReadAllBytes(sPath + sFileNames[i][x]);
                                                 // m_csFileName is the target table name. The table
                                                 // name and the source file name are passed
                                                 // separately.

@@ -167,12 +167,9 @@ namespace SchedulerImport
                     context.TableName = context.TableNames[maskIndex];
                 }
 
-                // The file is read as text and turned back into bytes in the same encoding before
-                // being passed to the DBF import.
-                using (StreamReader reader = new StreamReader(context.DirectoryPath + context.FileNames[maskIndex][fileIndex]))
-                {
-                    DbfImporter.Import(context.FileEncoding.GetBytes(reader.ReadToEnd()), "VCIMPORT", context.TableName, true, context.FileEncoding, context.FileNames[maskIndex][fileIndex]);
-                }
+                // The file's bytes go to the DBF import as they are, with the encoding of its text
+                // fields.
+                DbfImporter.Import(File.ReadAllBytes(context.DirectoryPath + context.FileNames[maskIndex][fileIndex]), "VCIMPORT", context.TableName, true, context.FileEncoding, context.FileNames[maskIndex][fileIndex]);
 
                 Hashtable parameters = new Hashtable();
                 parameters.Add("TableName", context.TableName);

@@ -86,14 +86,9 @@ namespace IXRARIX.Server.Handlers
                                     // i.
                                     if (info.cycle) info.Table = System.IO.Path.GetFileNameWithoutExtension(info.FileName[i][j]);
                                     else info.Table = info.TableName[i];
-                                    byte[] data;
-                                    // The file is read with the default UTF-8 detection and then
-                                    // re-encoded with the job encoding. Bytes that do not fit that
-                                    // encoding are altered.
-                                    using (StreamReader sr = new StreamReader(info.Path + info.FileName[i][j]))
-                                    {
-                                        data = info.enc.GetBytes(sr.ReadToEnd());
-                                    }
+                                    // The file's bytes go to the loader as they are; the job
+                                    // encoding tells it how to read the text fields.
+                                    byte[] data = System.IO.File.ReadAllBytes(info.Path + info.FileName[i][j]);
                                     IXRARIX.Processes.Load.DBFLoadProcess.Run(data, "VCIMPORT", info.Table, true, info.enc, info.FileName[i][j]);
                                     Hashtable parameters = new Hashtable();
                                     parameters.Add("TableName", info.Table);
