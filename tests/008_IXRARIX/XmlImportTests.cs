@@ -172,6 +172,19 @@ namespace Tests.IesServer
 			Assert.Empty(Apartment.Root.GetObjects(HIDDEN_FILTER._Entity));
 		}
 
+		// A parent read from the store at once and made when missing, named by an empty key, is left empty and the object saved.
+		[Fact]
+		public void AParentToMakeNamedByAnEmptyKeyIsLeftEmpty()
+		{
+			Start();
+
+			var output = Import("<root><FILTER NAME='Новый' ENTITY=''/></root>", out string text, Schema.Replace("ParentKey='EntName'/>", "ParentKey='EntName' IsCache='true' CreateIfNotExist='true'/>"));
+
+			Assert.Null(text);
+			Assert.True((bool)output["ObjectsImported"]);
+			Assert.Null(((HIDDEN_FILTER)Apartment.Root.GetObjects(HIDDEN_FILTER._Entity).Single()).Entities);
+		}
+
 		// Two objects of the file that refer to each other by the entity's own parent are both saved, each with the other as parent.
 		[Fact]
 		public void ObjectsOfTheFileThatReferToEachOtherAreSavedWithTheirParents()

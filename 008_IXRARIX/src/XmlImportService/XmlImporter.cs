@@ -1553,7 +1553,7 @@ namespace XmlImportService
                     if (item.Definition.CreateIfMissing)
                     {
                         string createErrors = null;
-                        found = FindOrCreateObject(item, node, key, parameters, out createErrors);
+                        found = FindOrCreateObject(item, node, key ?? CreateObjectKey(item, values), parameters, out createErrors);
                         if (!string.IsNullOrEmpty(createErrors))
                         {
                             errors.Append(createErrors);

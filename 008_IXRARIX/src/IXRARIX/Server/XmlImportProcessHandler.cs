@@ -1837,7 +1837,7 @@ namespace IXRARIX.Server
                     if (nodeInfo.appInfo.CreateIfNotExist)
                     {
                         string childError = null;
-                        bo = CreateParentIfNotExist(nodeInfo, xmlNode, key, state, out childError);
+                        bo = CreateParentIfNotExist(nodeInfo, xmlNode, key ?? nodeInfo.GetKey(parentFields), state, out childError);
                         if (!string.IsNullOrEmpty(childError))
                         {
                             error.Append(childError);
