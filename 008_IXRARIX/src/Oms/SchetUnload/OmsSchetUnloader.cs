@@ -322,7 +322,7 @@ namespace Oms.SchetUnload
                         }
 
                         ReportFile ActFile = new ReportFile();
-                        ActFile.Name = String.Format("A{0}.zip", Schet.NUM_REES.ToString());
+                        ActFile.Name = String.Format("A{0}.zip", Schet.NUM_REES?.ToString());
                         ActFile.Content = isSchetAct.First().Value;
                         ActRequest.FileGroup.Files.Add(ActFile);
 
