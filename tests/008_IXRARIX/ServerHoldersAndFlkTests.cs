@@ -147,6 +147,23 @@ namespace Tests.IesServer
 			System.IO.File.Delete(xsd);
 		}
 
+		// A bulk-load mapping (LOAD_FLK_SCHEMA, not .xsd) gives each element its attribute type, the first one too.
+		[Fact]
+		public void ABulkMappingGivesTheFirstElementOfATypeItsType()
+		{
+			StartServer();
+			string xml = Path.Combine(Path.GetTempPath(), "FLK" + Guid.NewGuid().ToString("N") + ".xml");
+			System.IO.File.WriteAllText(xml, "<Schema xmlns:sql=\"urn:schemas-microsoft-com:xml-sql\"><AttributeType name=\"T\" sql:datatype=\"int\" />"
+				+ "<ElementType name=\"ROOT\" sql:is-constant=\"1\"><element type=\"T\" /><element type=\"T\" /></ElementType></Schema>");
+
+			new FlkSettingsHolder().Prepare(new RaldaVia.Common.Process("LOAD_FLK_SCHEMA", xml), new RaldaVia.Common.ProcessOutput());
+
+			var schema = (FLK_SCHEMA)Assert.Single(Apartment.Root.GetObjects(FLK_SCHEMA._Entity));
+			var items = schema.FlkSchemaItem.FlkSchemaItems.Cast<FLK_SCHEMA_ITEM>().ToList();
+			Assert.Equal(new[] { "T", "T" }, items.Select(i => i.FlkSchemaType?.Name.Value));
+			System.IO.File.Delete(xml);
+		}
+
 		// A field of type code 4 (an identifier) is restricted to a type the XSD language has.
 		[Fact]
 		public void AnIdentifierFieldGivesAnXsdThatCompiles()

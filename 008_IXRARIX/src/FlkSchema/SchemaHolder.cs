@@ -887,6 +887,7 @@ namespace FlkSchema
                                 }
                                 AppServices.ww.b0f336f06ed0462e8a5ef6aac9c35923(fukSchTyp);
                                 allRefDates.Add(AppServices.d99e5ba7fee04794b6e1cb35949d117b.gcc(AppServices.cd83ac40a26c4e6e90752693fcc0cda8.c8958eac684a410c9bd588046409f61f(fukSchTyp)), fukSchTyp);
+                                AppServices.b7daaa3961844905bdd136e7de58ff10.nxx(item, fukSchTyp);
                             }
                             else
                             {

@@ -945,11 +945,10 @@ internal class FlkSettingsHolder : QueriedCachedDataHolder<Guid, SchemaSettings>
                         }
                         flkType.Save();
                         bulkTypes.Add(flkType.Name.Value, flkType);
+                        flkItem.FlkSchemaType = flkType;
                     }
                     else
                     {
-                        // The stored type is attached only when it already exists. A type created
-                        // on this pass is not attached to the item.
                         flkItem.FlkSchemaType = bulkTypes[typeName];
                     }
                 }
