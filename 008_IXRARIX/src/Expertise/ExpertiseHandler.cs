@@ -1068,6 +1068,7 @@ namespace Expertise
                     }
                 }
 
+                bool reusedActItem = schetActItem != null;
                 if (schetActItem == null)
                 {
                     if (reCreateAct || schetSluch.GetSchetActItem() == null)
@@ -1099,6 +1100,10 @@ namespace Expertise
                     schetActItem.SetDefaultProperty(SCHET_ACT_ITEM.sipF006ControlType, expTyp);
                 }
                 schetActItem.SetExpertiseType(ExpertiseTypeHelper.Combine(expertiseTypes));
+                if (reusedActItem && schetActItem.IsModified())
+                {
+                    processQueue.Enqueue(ProcessFactory.CreateSaveProcess(schetActItem));
+                }
 
                 foreach (var item in reasons)
                 {

@@ -1223,6 +1223,7 @@ namespace ExpertiseProcessing
                     Admin.Set(remek_item, REMEK_ITEM.sipSchetSluch, ResultModel.Entities.ToReference<SCHET_SLUCH>(reSluchItem, null));
                     queue.Enqueue(remek_item.GetCreateProcess());
                 }
+                bool reusedActItem = actItem != null;
                 if (actItem == null)
                 {
                     if (isAutoAct || reSluchItem.SchetActItem == null)
@@ -1254,6 +1255,10 @@ namespace ExpertiseProcessing
                 }
 
                 actItem.ExpertiseType = ExpertiseTypes.Combine(expTypes);
+                if (reusedActItem && actItem.HasChanges)
+                {
+                    queue.Enqueue(actItem.GetSaveProcess());
+                }
                 foreach (Tuple<string, string> tuple in errorCodes)
                 {
                     token.ThrowIfCancellationRequested();
