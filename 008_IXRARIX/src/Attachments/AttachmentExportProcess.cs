@@ -420,6 +420,7 @@ namespace Attachments
 						int recordCount = 0;
 						int packageCount = 0;
 						Dictionary<string, List<AttachmentItem>> itemsByMo = new Dictionary<string, List<AttachmentItem>>();
+						List<Guid> failedPolicyIds = new List<Guid>();
 						foreach (INSURED_POLICY policy in policies)
 						{
 							ATTACHMENT_INFO attachment = GetActualAttachment(policy);
@@ -438,6 +439,10 @@ namespace Attachments
 										new AttachmentItem(policy, attachment, false)
 									});
 								}
+							}
+							else
+							{
+								failedPolicyIds.Add(BillingServices.GuidValueReader.GetGuid(BillingServices.PolicyIdReader.GetPolicyId(policy)));
 							}
 						}
 						foreach (KeyValuePair<string, List<AttachmentItem>> pair in itemsByMo)
@@ -471,7 +476,6 @@ namespace Attachments
 						{
 							queue = (RABBIT_QUEUE)BillingServices.QueryItemReader.GetItem(queues, 0);
 						}
-						List<Guid> failedPolicyIds = new List<Guid>();
 						StringBuilder errors = null;
 						int packageNumber = 0;
 						foreach (KeyValuePair<string, List<AttachmentItem>> pair in itemsByMo)

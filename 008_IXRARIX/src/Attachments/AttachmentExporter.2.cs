@@ -457,6 +457,8 @@ namespace IXRARIX.Server
                             int full_count_pac_packet = 0;
                             Dictionary<string, List<PendingRecord>> dctPackages;
                             dctPackages = new Dictionary<string, List<PendingRecord>>();
+                            List<Guid> lstProblemInsuredPolicy;
+                            lstProblemInsuredPolicy = new List<Guid>();
                             foreach (INSURED_POLICY com in currentData)
                             {
                                 ATTACHMENT_INFO model = GetAttachPackageEntityModel(com);
@@ -472,6 +474,10 @@ namespace IXRARIX.Server
                                     {
                                         dctPackages.Add(model.Mo.MCOD, new List<PendingRecord>() { new PendingRecord(com, model, false) });
                                     }
+                                }
+                                else
+                                {
+                                    lstProblemInsuredPolicy.Add(com.GuidId);
                                 }
                             }
 
@@ -510,8 +516,6 @@ namespace IXRARIX.Server
                                 rqServer = (RABBIT_QUEUE)rabbitQueues[0];
                             }
 
-                            List<Guid> lstProblemInsuredPolicy;
-                            lstProblemInsuredPolicy = new List<Guid>();
                             StringBuilder sbExceptionMessage = null;
                             int count_part = 0;
                             foreach (KeyValuePair<string, List<PendingRecord>> pair in dctPackages)

@@ -412,6 +412,7 @@ namespace ClientMessaging
                         int count = 0;
                         int executeCount = 0;
                         var peopleSortByHospitalCodeCollection = new Dictionary<string, List<AttachmentRecord>>();
+                        var peopleMissingAttachment = new List<Guid>();
                         foreach (InsuredPolicy insuredPolicy in insuredPolicies)
                         {
                             InsuredPerson peopleInfoByHospital = AppServices.PersonInfoBuilder.Build(this, insuredPolicy);
@@ -428,6 +429,8 @@ namespace ClientMessaging
                                             new AttachmentRecord(insuredPolicy, peopleInfoByHospital, false)
                                         });
                             }
+                            else
+                                peopleMissingAttachment.Add(AppServices.GuidValues.Get(AppServices.EntityIds.GetId(insuredPolicy)));
                         }
 
                         foreach (KeyValuePair<string, List<AttachmentRecord>> section in peopleSortByHospitalCodeCollection)
@@ -459,7 +462,6 @@ namespace ClientMessaging
                         RabbitConnectionSettings rabbitMQConfiguration = null;
                         if (AppServices.PlanInfo.Count(connections) > 0)
                             rabbitMQConfiguration = (RabbitConnectionSettings)AppServices.PlanRows.Get(connections, 0);
-                        var peopleMissingAttachment = new List<Guid>();
                         StringBuilder errorMessage = null;
                         int prepareCount = 0;
                         foreach (KeyValuePair<string, List<AttachmentRecord>> section in peopleSortByHospitalCodeCollection)
