@@ -140,7 +140,7 @@ namespace App.MedicalExpertise
                         AppServices.FilterLists.Add(filters, new FilterClause(new ConditionGroup((CompareOperator)ExpertiseCase.ExpertiseField), new TypedParameter((ActEntry)expertise, null)));
                         // Only the rows matching the typed request parameter are dropped, through
                         // the stored procedure, one id per call.
-                        AppServices.FilterLists.Add(filters, new FilterClause(new ConditionGroup((CompareOperator)ExpertiseCase.KeyField), new TypedParameter("IXRARIX.MEDICAL_REQUEST", null, null)));
+                        AppServices.FilterLists.Add(filters, new FilterClause(new ConditionGroup((CompareOperator)ExpertiseCase.RequestField), new TypedParameter("IXRARIX.MEDICAL_REQUEST", null, null)));
                         EntityQuery caseQuery = new EntityQuery("IXRARIX.MEDICAL_EXPERTISE_SCHET_SLUCH_ACCOMPLISHED");
                         ((FilterableQuery)caseQuery).Filters = filters;
                         foreach (ExpertiseCase expertiseCase in AppServices.QueryRunner.Execute(caseQuery))
