@@ -71,7 +71,7 @@ namespace FileNameRule
 
                     ExpressionValuesHolder aValues = new ExpressionValuesHolder(aDictName);
 
-                    ExpressionProcessor.ExpandExpression(aDictName, aValues, null);
+                    ExpressionProcessor.ExpandExpression(aDictName, aValues, WorkExpression);
 
                     string ret = aDictName.ToString();
                     // Each restricted character is removed rather than replaced, so "a/b" with '/'
