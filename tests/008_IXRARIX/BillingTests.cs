@@ -202,6 +202,41 @@ namespace Tests.IesServer
 			}
 		}
 
+		// An insurance lookup whose service does not answer (nothing listens at the company's ServiceAddres) is an error,
+		// not an empty list of matches.
+		[Fact]
+		public void AnUnreachableInsuranceLookupServiceIsAnError()
+		{
+			var handler = Handler("IXRARIX.Server.ServiceLinkQueryProcessHandler");
+			var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			var apartment = new Apartment();
+			var settings = COMPANY_SETTINGS.GetInstance(true, apartment);
+			settings.Company = COMPANY.GetInstance(true, apartment);
+			settings.Company.CompanySettings = settings;
+			settings.ServiceAddres.Value = "http://127.0.0.1:" + port + "/";
+			SERVICE_LINK.GetInstance(true, apartment).CompanySettings = settings;
+			apartment.Commit();
+			new CompanySettingsHolder().Load();
+			LocalConfiguration.CurrentUser = USERS.GetInstance(true);
+			LocalConfiguration.CurrentUser.Branch = BRANCH.GetInstance(true);
+			LocalConfiguration.CurrentUser.Branch.Company = settings.Company;
+			var process = new Process("GetServLinkProcess");
+			process.SetParameterValue("dt", new DateTime(1980, 5, 1));
+			process.SetParameterValue("type", 0);
+			process.SetParameterValue("insDt", new DateTime(2024, 1, 1));
+			try
+			{
+				Assert.ThrowsAny<System.ServiceModel.CommunicationException>(() => handler.Prepare(process, new ProcessOutput()));
+			}
+			finally
+			{
+				LocalConfiguration.CurrentUser = null;
+			}
+		}
+
 		/// <summary>SchetRecalc (a stored procedure on SQL Server): keeps the invoices it is asked to recalculate.</summary>
 		private class RecalcProbe : BaseHandler
 		{

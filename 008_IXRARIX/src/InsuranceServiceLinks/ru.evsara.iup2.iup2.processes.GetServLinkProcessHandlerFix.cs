@@ -127,8 +127,8 @@ namespace InsuranceServiceLinks
                     tfom.Add(l.TFOMSCode);
                 }
 
-                // Failures here are only logged: result stays empty and the process still
-                // completes with zero rows.
+                // Failures here are logged and thrown on, so the process fails instead of
+                // completing with zero rows.
                 try
                 {
                     var serv = compSettings.ForeignEsiaRegPolicyServiceAddress;
@@ -157,6 +157,7 @@ namespace InsuranceServiceLinks
                 catch (Exception ex)
                 {
                     Vega.Errors.Operator.WriteToLogEx(ex.ToString());
+                    throw;
                 }
 
                 var listRes = new List<Hashtable>();

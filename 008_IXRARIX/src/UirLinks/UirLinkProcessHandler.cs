@@ -112,8 +112,7 @@ namespace UirLinks
                     linkCodes.Add(Convert.ToString(link.CODE));
                 }
 
-                // A failed call is logged and swallowed, so responses stays empty and an empty row
-                // list is still returned.
+                // A failed call is logged and thrown on, so no empty row list is returned for it.
                 try
                 {
                     string url = Convert.ToString(settings.UIR_URL);
@@ -140,6 +139,7 @@ namespace UirLinks
                 catch (Exception ex)
                 {
                     Logger.Error(ex.Message);
+                    throw;
                 }
 
                 List<Hashtable> rows = new List<Hashtable>();

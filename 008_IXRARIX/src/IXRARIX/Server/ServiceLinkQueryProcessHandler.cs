@@ -159,8 +159,8 @@ internal class ServiceLinkQueryProcessHandler : BaseHandler
                             }
                         }
 
-                        // Service failures are only traced; the response stays empty, so the
-                        // caller gets an empty list, not an error.
+                        // Service failures are traced and thrown on, so the caller gets an
+                        // error, not an empty list.
                         try
                         {
                             var serviceAddress = companySettings.ServiceAddres.Value;
@@ -188,6 +188,7 @@ internal class ServiceLinkQueryProcessHandler : BaseHandler
                         catch (Exception ex)
                         {
                             TraceWrapper.WriteLine(ex.ToString());
+                            throw;
                         }
 
                         List<Hashtable> result = new List<Hashtable>();
