@@ -38,6 +38,11 @@ namespace FolderQueue
             LockerAccess();
             try
             {
+                object old;
+                if (innerHashtable.TryGetValue(((RaldaVia.Entities.ENTITY)item).Id, out old))
+                {
+                    QueueRRMqThread.BirkaKillerForThr((QueueRRMqThread)old);
+                }
                 this.innerHashtable.Remove(((RaldaVia.Entities.ENTITY)item).Id);
                 addFolderThr(item).Start();
                 LogProvider.siStaticLogger.LogMessage($"Очередь {Languages.Translate(item.entityType.FullName)} запущена","Очередь робота папки", LogLevel.Info);

@@ -37,6 +37,7 @@ namespace App.FolderQueues
 				object obj;
 				if (innerHashtable.TryGetValue(queueEntity.The_КЬЮМН, out obj))
 				{
+					((KeyDblQueueMgr)obj).stop();
 					this.innerHashtable.Remove(queueEntity.The_КЬЮМН);
 				}
 				this.newProcess(queueEntity).start();
