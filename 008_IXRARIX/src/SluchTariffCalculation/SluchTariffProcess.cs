@@ -90,9 +90,17 @@ namespace SluchTariffCalculation
                                                 parameters.GenerateInMemory = true;
                                                 parameters.GenerateExecutable = false;
                                                 parameters.IncludeDebugInformation = true;
-                                                // компилируем код
-                                                var results = provider.CompileAssemblyFromSource(parameters,
-                                                    ((CRITERIA_ITEM_CODE)item).siaFormula);
+                                                // компилируем код: каждый текст один раз, сборка используется для следующих случаев
+                                                CompilerResults results;
+                                                lock (compiledCriteria)
+                                                {
+                                                    if (!compiledCriteria.TryGetValue(((CRITERIA_ITEM_CODE)item).siaFormula, out results))
+                                                    {
+                                                        results = provider.CompileAssemblyFromSource(parameters,
+                                                            ((CRITERIA_ITEM_CODE)item).siaFormula);
+                                                        compiledCriteria[((CRITERIA_ITEM_CODE)item).siaFormula] = results;
+                                                    }
+                                                }
                                                 if (results.Errors.Count > 0)
                                                 {
                                                     var builder = new StringBuilder();
@@ -230,6 +238,8 @@ namespace SluchTariffCalculation
         {
             return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), fileName);
         }
+
+        private static readonly Dictionary<string, CompilerResults> compiledCriteria = new Dictionary<string, CompilerResults>();
 
         static SluchTariffProcess()
         {

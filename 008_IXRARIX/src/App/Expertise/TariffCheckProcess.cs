@@ -17,6 +17,7 @@ namespace App.Expertise
     internal class TariffCheckProcess : ProcessCore.ProcessHandlerBase
     {
         private static readonly ServerParameter OneSluchTariffCheckLogEnabled;
+        private static readonly Dictionary<string, CompilerResults> compiledCriteria = new Dictionary<string, CompilerResults>();
 
         static TariffCheckProcess()
         {
@@ -117,7 +118,16 @@ namespace App.Expertise
                                             parms.GenerateExecutable = false;
                                             parms.IncludeDebugInformation = true;
 
-                                            CompilerResults results = provider.CompileAssemblyFromSource(parms, (item as CRITERIA_ITEM_CODE).siaClassCode);
+                                            //каждый текст компилируется один раз, сборка используется для следующих случаев
+                                            CompilerResults results;
+                                            lock (compiledCriteria)
+                                            {
+                                                if (!compiledCriteria.TryGetValue((item as CRITERIA_ITEM_CODE).siaClassCode, out results))
+                                                {
+                                                    results = provider.CompileAssemblyFromSource(parms, (item as CRITERIA_ITEM_CODE).siaClassCode);
+                                                    compiledCriteria[(item as CRITERIA_ITEM_CODE).siaClassCode] = results;
+                                                }
+                                            }
 
                                             if (results.Errors.Count > 0)
                                             {
