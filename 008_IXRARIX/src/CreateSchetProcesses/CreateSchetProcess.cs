@@ -73,9 +73,13 @@ namespace CreateSchetProcesses
                         string clientToken = null;
                         string ierror = null;
                         // The import job is built from a temporary token for the uploaded file,
-                        // not from the file content; ierror is filled but not checked here, so a
-                        // failed request leaves clientToken null.
+                        // not from the file content; a failed request fills ierror, which is shown
+                        // to the client instead of building a job without a token.
                         RaldaVia.Tools.SQLUtils.GetTempToken(webApiHolder.Get<WebApiConnection>(), obj.getFilesData(), ref ierror, ref clientToken);
+                        if (!string.IsNullOrEmpty(ierror))
+                        {
+                            throw new ClientInformationException(ierror, "Ошибка выполнения операции", ErrorKind.Information, null, null);
+                        }
                         var filesData = Processes.CreateProcess("IES.PROCESS_IMPORT_OBJECT", true);
                         PROCESS_IMPORT_OBJECT proc_import = (PROCESS_IMPORT_OBJECT)filesData;
                         // Both timeouts are set to zero before the work is built.
