@@ -556,7 +556,7 @@ namespace Billing2
                                 }
                                 catch (Exception ex)
                                 {
-                                    exceptions.Enqueue(string.Format("", processedCriterion, ex));
+                                    exceptions.Enqueue(string.Format("Критерия: {0}, Ошибка: {1}", processedCriterion, ex));
                                 }
 
                                 log.AppendLine("");

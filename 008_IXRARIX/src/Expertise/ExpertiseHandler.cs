@@ -260,7 +260,7 @@ namespace Expertise
                                 }
                                 catch (Exception ex)
                                 {
-                                    errors.Enqueue(string.Format("", critName, ex));
+                                    errors.Enqueue(string.Format("Критерия: {0}, Ошибка: {1}", critName, ex));
                                 }
                                 totalWatch.Stop();
                                 sb.AppendLine("Выполнение фильтров в памяти:");
@@ -615,7 +615,7 @@ namespace Expertise
                         {
                             if (!cancelToken.IsCancellationRequested)
                             {
-                                errorQueue.Enqueue(string.Format("", critName, ex));
+                                errorQueue.Enqueue(string.Format("Критерия: {0}, Ошибка: {1}", critName, ex));
                             }
                             state.Stop();
                         }
