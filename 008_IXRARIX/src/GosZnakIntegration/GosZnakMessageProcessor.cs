@@ -352,11 +352,11 @@ namespace GosZnakIntegration {
                                             ackPacks.Add(AppServices.GuidFieldReader.Read(AppServices.PackFields.GetId(AppServices.MessagePacks.GetPack(ackEntry))), true);
                                         }
                                         if (AppServices.TextMatcher.AreNotEqual(ackCodeValue, "AA")) {
-                                            AppServices.IntFieldWriter.Write(AppServices.InsuredFields.GetStatus(AppServices.MessageInsured.GetInsured(ackEntry)), 3);
-                                            AppServices.StringFieldWriter.Write(AppServices.MessageCodeFields.GetErrorText(ackEntry), AppServices.SingleFormat.Format("", ackCodeValue));
+                                            AppServices.IntFieldWriter.Write(AppServices.InsuredFields.GetStatus(AppServices.MessageInsured.GetInsured(ackEntry)), 5);
+                                            AppServices.StringFieldWriter.Write(AppServices.MessageCodeFields.GetErrorText(ackEntry), AppServices.SingleFormat.Format("Ошибка в ответе Ordak2, код: {0}", ackCodeValue));
                                         }
                                         else {
-                                            AppServices.IntFieldWriter.Write(AppServices.InsuredFields.GetStatus(AppServices.MessageInsured.GetInsured(ackEntry)), 5);
+                                            AppServices.IntFieldWriter.Write(AppServices.InsuredFields.GetStatus(AppServices.MessageInsured.GetInsured(ackEntry)), 3);
                                         }
                                         AppServices.ProcessProgress.Report(process, AppServices.MessageDescriptions.Describe(ackEntry));
                                     }
