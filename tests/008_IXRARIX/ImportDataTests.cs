@@ -230,6 +230,35 @@ namespace Tests.IesServer
 			Directory.Delete(input, true);
 		}
 
+		// Deleting in turn two redirects of the same pair leaves the source's other targets in the holder's map.
+		[Fact]
+		public void DeletingARedirectTwiceKeepsTheSourcesOtherTargets()
+		{
+			StartComponents((RedirectImportDataHolder.Key, typeof(RedirectImportDataHolder)));
+			var holder = ProcessManager.Handlers.OfType<RedirectImportDataHolder>().Single();
+			var apartment = new Apartment();
+			var from = FOLDER_QUEUE.GetInstance(true, apartment);
+			var to = FOLDER_QUEUE.GetInstance(true, apartment);
+			var other = FOLDER_QUEUE.GetInstance(true, apartment);
+			FOLDER_REDIRECT Redirect(FOLDER_QUEUE target)
+			{
+				var redirect = FOLDER_REDIRECT.GetInstance(true, apartment);
+				redirect.FolderQueueFrom = from;
+				redirect.FolderQueueTo = target;
+				GEst.Processes.LowLevel.KernelInsertProcess.Create(redirect).Run();
+				return redirect;
+			}
+			var first = Redirect(to);
+			var second = Redirect(to);
+			Redirect(other);
+
+			GEst.Processes.LowLevel.KernelDeleteProcess.Create(FOLDER_REDIRECT.GetInstance(first.PrimaryKey)).Run();
+			GEst.Processes.LowLevel.KernelDeleteProcess.Create(FOLDER_REDIRECT.GetInstance(second.PrimaryKey)).Run();
+			var map = (System.Collections.Concurrent.ConcurrentDictionary<Guid, HashSet<Guid>>)typeof(RedirectImportDataHolder)
+				.GetField("_integrationQueueRedirects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(holder);
+			Assert.Equal(new[] { other.IntegrationQueueID.Value }, map[from.IntegrationQueueID.Value]);
+		}
+
 		// A bill uploaded through the web API (WebCreateObjectProcess of an OMS bill with its file) is imported at once
 		// by its import record's process, as the file's content with its name; a bill without a file is refused.
 		[Fact]

@@ -219,11 +219,13 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                             // a source with no targets disappears from the map.
                             if (process.GetDataValue(DeleteQueueFromParam) is Guid _deleteQueueFrom &&
                                 process.GetDataValue(DeleteQueueToParam) is Guid _deleteQueueTo &&
-                                _integrationQueueRedirects.TryRemove(_deleteQueueFrom, out var deleted) &&
-                                deleted.Remove(_deleteQueueTo) &&
-                                deleted.Count > 0)
+                                _integrationQueueRedirects.TryRemove(_deleteQueueFrom, out var deleted))
                             {
-                                _integrationQueueRedirects.AddOrUpdate(_deleteQueueFrom, deleted, (k, v) => addOrUpdateValue(deleted, v));
+                                deleted.Remove(_deleteQueueTo);
+                                if (deleted.Count > 0)
+                                {
+                                    _integrationQueueRedirects.AddOrUpdate(_deleteQueueFrom, deleted, (k, v) => addOrUpdateValue(deleted, v));
+                                }
                             }
 
                             // Removal runs before insertion, so an update that keeps the same pair
