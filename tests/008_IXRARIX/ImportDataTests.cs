@@ -259,6 +259,43 @@ namespace Tests.IesServer
 			Assert.Equal(new[] { other.IntegrationQueueID.Value }, map[from.IntegrationQueueID.Value]);
 		}
 
+		// An answer redirected into a queue's input folder replaces an older, longer file of its name.
+		[Fact]
+		public async Task ARedirectedAnswerReplacesAnOlderFileOfItsName()
+		{
+			string input = Path.Combine(Path.GetTempPath(), "queue" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(input);
+			Apartment.ResetRoot();
+			var apartment = new Apartment();
+			var settings = COMPANY_SETTINGS.GetInstance(true, apartment);
+			settings.Company = COMPANY.GetInstance(true, apartment);
+			var from = FOLDER_QUEUE.GetInstance(true, apartment);
+			var to = FOLDER_QUEUE.GetInstance(true, apartment);
+			to.Input.Value = input;
+			settings.IntegrationQueues.Add(to);
+			apartment.Commit();
+			ProcessManager.Clear();
+			ProcessManager.AddHandler(new KernelProcessHandler());
+			var starter = new ModuleStarter();
+			starter.AddComponent(CompanySettingsHolder.Key, typeof(CompanySettingsHolder));
+			starter.AddComponent(RedirectImportDataHolder.Key, typeof(RedirectImportDataHolder));
+			starter.StartSchemas();
+			ProcessManager.Start();
+			Process.Runner = new ApplicationServer(new string[0]);
+			var holder = ProcessManager.Handlers.OfType<RedirectImportDataHolder>().Single();
+			var redirect = FOLDER_REDIRECT.GetInstance(true, apartment);
+			redirect.FolderQueueFrom = from;
+			redirect.FolderQueueTo = to;
+			GEst.Processes.LowLevel.KernelInsertProcess.Create(redirect).Run();
+			File.WriteAllBytes(Path.Combine(input, "A.XML"), new byte[] { 1, 2, 3 });
+			var answer = new QueueResult((KernelId)null) { Success = true };
+			answer.Files.Add("A.XML", new SingleResult(new byte[] { 9 }));
+
+			Assert.NotNull(await ((ISchetWatcherInterceptor)holder).InterceptAnswerAsync(new SchetInterceptorKey(from.IntegrationQueueID.Value, "A.XML"), answer, CancellationToken.None));
+			Assert.Equal(new byte[] { 9 }, File.ReadAllBytes(Path.Combine(input, "A.XML")));
+			Directory.Delete(input, true);
+		}
+
 		// A bill uploaded through the web API (WebCreateObjectProcess of an OMS bill with its file) is imported at once
 		// by its import record's process, as the file's content with its name; a bill without a file is refused.
 		[Fact]

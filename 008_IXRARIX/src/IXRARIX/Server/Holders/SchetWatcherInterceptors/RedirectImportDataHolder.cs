@@ -300,9 +300,7 @@ namespace IXRARIX.Server.Holders.SchetWatcherInterceptors
                     // The pending entry is set before the file is written, so an import triggered
                     // by the new file can already find it.
                     _pendingFileRedirects.AddOrUpdate(targetKey, interceptedResult.LoadHistoryID, (k, v) => interceptedResult.LoadHistoryID);
-                    // OpenWrite does not truncate, so a shorter file over an existing one keeps
-                    // the old trailing bytes.
-                    using (var writer = System.IO.File.OpenWrite(targetFile))
+                    using (var writer = System.IO.File.Create(targetFile))
                     {
                         success |= await file.Value.CopyContentAsync(writer, cancellationToken);
                     }
